@@ -1,0 +1,7 @@
+namespace Shared {
+    public enum AxisType {
+        None = 0,
+        Left,
+        Right
+    }
+}

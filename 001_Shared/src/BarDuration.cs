@@ -1,0 +1,26 @@
+using System.ComponentModel;
+
+namespace Shared {
+    public enum BarDuration : byte {
+        [ListBindable(false), Description("None")]
+        None = 0,
+        [ListBindable(false), Description("1 Minute")]
+        Minute = 1,
+        [ListBindable(false), Description("5 Minutes")]
+        Minute5 = 2,
+        [ListBindable(false), Description("15 Minutes")]
+        Minute15 = 3,
+        [ListBindable(false), Description("30 Minutes")]
+        Minute30 = 4,
+        [ListBindable(false), Description("1 Hour")]
+        Hour = 5,
+        [Description("4 Hours")]
+        Hour4 = 6,
+        [Description("1 Day")]
+        Day = 7,
+        [Description("1 Week")]
+        Week = 8,
+        [Description("1 Month")]
+        Month = 9
+    }
+}

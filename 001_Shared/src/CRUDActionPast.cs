@@ -1,0 +1,8 @@
+namespace Shared {
+    public enum CRUDActionPast {
+        Added = 0,
+        Read,
+        Modified,
+        Deleted
+    }
+}

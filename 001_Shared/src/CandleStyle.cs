@@ -1,0 +1,8 @@
+namespace Shared {
+    public enum CandleStyle {
+        Stick,
+        Bar,
+        OpenClose,
+        Line
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shared {
+    public enum ContractType {
+        None = 0,
+        Equity,
+        Forex,
+        FutureCash,
+        FutureContract,
+        FutureContinuous
+    }
+}

@@ -1,0 +1,13 @@
+namespace Shared {
+    public enum GroupType {
+        None = 0,
+        Future,
+        Forex,
+        Etf,
+        Stock,
+        AustraliaStock,
+        CanadaStock,
+        IndiaStock,
+        UkStock
+    }
+}

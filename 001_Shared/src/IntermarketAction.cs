@@ -1,0 +1,13 @@
+namespace Shared {
+    public enum IntermarketAction {
+        UpdateAll = 0,
+        UpdateByClass,
+        UpdateByGroup,
+        ClearKey,
+        ClearMin,
+        ClearHour,
+        ClearDay,
+        ClearAllNonKey,
+        ClearAll
+    }
+}

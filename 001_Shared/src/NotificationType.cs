@@ -1,0 +1,7 @@
+namespace Shared {
+    public enum NotificationType {
+        Information,
+        Warning,
+        Critical
+    }
+}

@@ -1,0 +1,8 @@
+namespace Shared {
+    public enum PRangeTrend {
+        None = 0,
+        Down,
+        Up,
+        Both
+    }
+}

@@ -1,0 +1,7 @@
+namespace Shared {
+    public enum SearchBy {
+        StartsWith,
+        Contains,
+        WholeWord
+    }
+}

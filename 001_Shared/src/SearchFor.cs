@@ -1,0 +1,6 @@
+namespace Shared {
+    public enum SearchFor {
+        Market,
+        Symbol
+    }
+}

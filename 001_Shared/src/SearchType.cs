@@ -1,0 +1,7 @@
+namespace Shared {
+    public enum SearchType {
+        StartsWith,
+        Contains,
+        Equals
+    }
+}

@@ -1,0 +1,9 @@
+namespace Shared {
+    public enum TrendDirection {
+        None = 0,
+        Up,
+        Down,
+        UpNoChange,
+        DownNoChange
+    }
+}

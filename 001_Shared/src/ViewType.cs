@@ -1,0 +1,7 @@
+namespace Shared {
+    public enum ViewType {
+        Chart = 0,
+        HistoryGrid,
+        IntelliScan = 3
+    }
+}

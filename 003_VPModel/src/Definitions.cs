@@ -1,0 +1,218 @@
+using System;
+namespace VPModel {
+        #region Algos
+        #region Shared
+
+        public enum EMAType { SMA, EMA, WMA }
+
+        public enum ENormalization { None, Linear, ZScore, Sigmoidal }
+
+        public enum EOptInput { ALL, BEST, NONE }
+        #endregion
+    #endregion
+    #region Common
+    public enum Currency {
+        /// <summary>
+        /// None
+        /// </summary>
+        None,
+        ARS,
+        AUD,
+        BRL,
+        CAD,
+        CHF,
+        CLP,
+        CZK,
+        DKK,
+        EUR,
+        GBP,
+        HKD,
+        HUF,
+        IDR,
+        ILS,
+        INR,
+        ISK,
+        JPY,
+        KRW,
+        MXN,
+        MYR,
+        NOK,
+        NZD,
+        PHP,
+        PLN,
+        /// <summary>
+        /// Renminbi, also known as the Chinese Yuan
+        /// </summary>
+        RMB,
+        RUB,
+        SEK,
+        SGD,
+        THB,
+        TRY,
+        TWD,
+        USD,
+        ZAR,
+        MBdFt,
+    }
+
+    public enum DisplayFactor {
+        None,
+        Quarters,
+        Halves,
+        ThirtySecondthsAndQuarters,
+        TwoFiftySixths,
+        OneTwentyEights,
+        SixtyFourths,
+        ThirtySecondths,
+        Sixteenths,
+        Eights,
+        WholeNumber,
+        Tenths,
+        Hundredths,
+        Thousandths,
+        TenThousandths,
+        HundredThousandths,
+        Millionths,
+        Hundreds,
+        Thousands,
+        ThirtySecondsAndHalves,
+    }
+
+    public delegate void DoEvents();
+
+    #region StatsEnum
+    public enum EAction {
+        None,
+        Startup,
+        Cleanup,
+        CreateIntermarkets,
+        Import,
+        LoadView,
+        LoadViewAllView,
+        LoadWorkspace,
+        Train
+    }
+
+    public enum ECDProp { Open, High, Low, Close, Volume, OpenInterest, MidPoint, CenterPoint, Typical, General, PHigh, PLow, PMid2, PMid3, PMid1, PIndex, PStrength, PClose, POpen, PTS, PTM, PTL, DifPTrendS, DifPTrendM, DifPTrendL, Term1, Term2, Temp, Temp2, Temp3, Temp4, Temp5, Temp6, PTypical }
+
+    public enum EDisplayRange {
+        Days, Custom, Days14, Months1, Months2, Months3, Months6, Months9, Months12, Months24, Months36, Months48, Months60
+    }
+
+    public enum EIndicatorGroupType { Basic, MovingAverage, Momentum, Direction, Volatility, Strength, Premium }
+
+    public enum EIndicatorStyle { MACD, RSI, Stochastic, TSI, None }
+
+    public enum EIndicatorType {
+        Date, Open, High, Low, Close, Volume, OpenInterest, TrendS, TrendM, TrendL, PHigh, PLow, PTrendS, PTrendM, PTrendL, PIndex, PStrength,
+        MACD, MACDTrigger, MACDThreshold1, RSI, PredictedRSIOverbought, PredictedRSIMidLine, PredictedRSIOversold, CandleUp, CandleDown,
+        PTrend4, PTrend9, PTrend18, DifPHigh, DifPLow, DifTrendS, DifTrendM, DifTrendL, DifPTrendS, DifPTrendM, DifPTrendL, TSI, TSITrigger,
+        TSIThreshold1, TSIThreshold2, PSensitivity, PWilliamsPCTR, PDMI, PCCI, PCCIThreshold1, PCCIThreshold2, PADX, PDMP, PDMN, PASI, PCMO, PCMOOverbought,
+        PCMOOversold, PWilliamsPCTRThreshold1, PWilliamsPCTRThreshold2, PADXThreshold1, PADXThreshold2, MassIndex, MassIndexThreshold, Momentum,
+        MomentumMidLine, MoneyFlowIndex, MoneyFlowOverbought, MoneyFlowOversold, PriceOscillator, PriceOscillatorMidLine, StochasticOscillator,
+        StochasticOscillatorSDS, StochasticOscillatorOverbought, StochasticOscillatorMidLine, StochasticOscillatorOversold, UltimateOscillator, UltimateOscillatorOverbought,
+        UltimateOscillatorMidLine, UltimateOscillatorOversold, WilliamsPercentR, WilliamsPercentROverbought, WilliamsPercentRMidLine, WilliamsPercentROversold,
+
+        DetrendedPriceOscillator, DetrendedPriceOscillatorMidLine, TrixOscillator, TrixTrigger, TrixMidLine, WilliamsAD, WilliamsADMidLine, AccumulationDistribution,
+        AccumulationDistributionMidLine, OnBalanceVolume, OnBalanceVolumeMidLine, VolumeOscillator, VolumeOscillatorMidLine,
+
+        // Trend
+        AroonOscillator, DirectionalMovementSystem, DirectionalMovementSystemPlusDI, DirectionalMovementSystemMinusDI, DirectionalMovementSystemOverbought, DirectionalMovementSystemOversold,
+        AutoRegression, ARIMA, LinearRegression, ParabolicStopAndReverse, VerticalHorizontalFilter,
+
+        // Volatility
+        AroonUp, AroonDown, QStick, QStickMidLine, Inertia, InertiaMidLine, Bollinger, BollingerUpper, BollingerLower, BollingerBand,
+        RandomWalkIndexHighs, RandomWalkIndexLows, AverageTrueRange, ChaikinVolatility, ChaikinVolatilityMidLine, RelativeVolatilityIndex, RelativeVolatilityIndexOverbought,
+        RelativeVolatilityIndexMidLine, RelativeVolatilityIndexOversold, Volatility, VolatilityBandsUpper, VolatilityBandsLower,
+
+        ChaikinMoneyFlow, ChaikinMoneyFlowMidLine, EaseOfMovement, EaseOfMovementTrigger, EaseOfMovementMidLine, NegativeVolumeIndex,
+        NegativeVolumeIndexTrigger, PositiveVolumeIndex, PositiveVolumeIndexTrigger, PriceVolumeTrend, TradeVolumeIndex, ChaikinAD, ChaikinADZeroLine,
+        MarketFacilitationIndex, MarketFacilitationIndexZeroLine, PeriodEMA4, PeriodEMA9, PeriodEMA18, PredictedLongEMA, PredictedLongSMA, PredictedMediumEMA,
+        PredictedMediumSMA, PredictedShortEMA, PredictedShortSMA, DifSpringS, SpringS, PStrZeroLine, SpringM, MassIndexLowerLevel, PTSDiffZeroLine, PTMDiffZeroLine,
+        PTLDiffZeroLine, PHighDiffZeroLine, PLowDiffZeroLine, WilliamsEMAI, WilliamsPSI, WilliamsPSIUpper, WilliamsPSILower, WilliamsOI
+    }
+
+    public enum EIndicatorUnit { TrendPrice, Price, PredictedNeuralIndex, PredictedDifference, MomentumVolume, Volume, TrendIndex, Trend, MomentumIndex, MomentumOscillator, VolatilityIndex, Volatility, StrengthIndex, Strength }
+
+    public enum ELessonType { TRIAL, TRAIN, TEST }
+
+    public enum EScope { PrimaryMarket, Intermarkets, Both }
+
+    public enum EStage { None, Scheduled, Facts, LoadData, CalcValues, CalcStats, OptInputs, OptNeurons, OptDataRange, OptAlgorithm, OptScaling, Train, Test, Finished, Failed }
+
+    public enum ETrendStyle { NextDay, ShortTerm, MediumTerm, LongTerm, TripleCrossover, None }
+    #endregion
+    #region CategoryType
+    public enum ECategoryType {
+        /// <summary>
+        /// None
+        /// </summary>
+        None,
+        /// <summary>
+        /// Type: Future
+        /// </summary>
+        Future,
+        /// <summary>
+        /// Type: Forex
+        /// </summary>
+        Forex,
+        /// <summary>
+        /// Type: ETF
+        /// </summary>
+        ETF,
+        /// <summary>
+        /// Type: Stock
+        /// </summary>
+        Stock,
+        /// <summary>
+        /// Type: Stock, Country: Australia
+        /// </summary>
+        AustraliaStock,
+        /// <summary>
+        /// Type: Stock, Country: Canada
+        /// </summary>
+        CanadaStock,
+        /// <summary>
+        /// Type: Fund, Country: Canada
+        /// </summary>
+        CanadaFund,
+        /// <summary>
+        /// Type: Stock, Country: India
+        /// </summary>
+        IndiaStock,
+        /// <summary>
+        /// Type: Stock, Country: UK
+        /// </summary>
+        UKStock,
+    }
+    #endregion
+    #region Status
+    public delegate void Error(Exception ex);
+    public delegate void Progress(EAction eAction, bool finished, bool success, Object details, int progBar);
+    public delegate void Status(string text);
+    public delegate void Warning(string text);
+    #endregion
+    public enum OrderType { byNone, byGuid, byToString }
+    public enum SearchBy { StartsWith, Contains, WholeWord }
+    public enum SearchFor { Market, Symbol }
+    #endregion
+    #region Utility
+    public delegate void PriorityChangedHandler(IPrioritizable priorityChanged);
+    public delegate void RemoveHandler(IPrioritizable remove);
+
+    public interface ICheckable { bool IsChecked { get; set; } }
+
+    public interface IPrioritizable {
+        event PriorityChangedHandler OnPriorityChanged;
+        void RaisePriorityChanged();
+        event RemoveHandler OnRemove;
+        void RaiseRemove();
+    }
+    #endregion
+    #region ViewerType
+    public enum EBarStyle { Bars, CandleSticks, None }
+    public enum EViewAction { CreateView, ReplaceContract, ReplaceAllContracts }
+    public enum EViewType { Chart, Report, Grid, All }
+    public enum LineType { None, Indicator, Fixed, Moveable }
+    #endregion
+}

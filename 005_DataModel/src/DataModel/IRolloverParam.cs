@@ -1,0 +1,7 @@
+namespace DataModel
+{
+    public interface IRolloverParam
+    {
+        void CopyFrom(IRolloverParam copy);
+    }
+}

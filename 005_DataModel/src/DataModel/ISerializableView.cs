@@ -1,0 +1,7 @@
+namespace DataModel
+{
+    public interface ISerializableView : IPredictiveView
+    {
+        string Name { get; set; }
+    }
+}

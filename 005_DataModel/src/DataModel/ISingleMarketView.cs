@@ -1,0 +1,9 @@
+using Shared;
+
+namespace DataModel
+{
+  public interface ISingleMarketView
+  {
+    Symbol Symbol { get; set; }
+  }
+}

@@ -1,0 +1,9 @@
+namespace DataModel
+{
+    public class RolloverParamsFirstDayOfExpirationMonth : IRolloverParam
+    {
+        public void CopyFrom(IRolloverParam copy)
+        {
+        }
+    }
+}

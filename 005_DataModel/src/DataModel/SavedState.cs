@@ -1,0 +1,10 @@
+namespace DataModel
+{
+    public enum SavedState
+    {
+        New,
+        Synchronized,
+        Modified,
+        Removed,
+    }
+}

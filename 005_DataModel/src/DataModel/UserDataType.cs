@@ -1,0 +1,7 @@
+namespace DataModel
+{
+    public enum UserDataType : int
+    {
+        Portfolio = 1,
+    }
+}

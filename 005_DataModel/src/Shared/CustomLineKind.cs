@@ -1,0 +1,9 @@
+namespace Shared
+{
+    public enum CustomLineKind
+    {
+        Free = 0,
+        Vertical = 1,
+        Horizontal = 2
+    }
+}

@@ -1,0 +1,4 @@
+namespace Shared
+{
+    public delegate bool Error(System.Exception ex);
+}

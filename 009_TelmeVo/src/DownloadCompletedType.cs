@@ -1,0 +1,12 @@
+namespace TelmeVo
+{
+    public enum DownloadCompletedType
+    {
+        Unknown,
+        Success,
+        GeneralError,
+        UserAbort,
+        InvalidClientLicense,
+        StartupValidationFailure
+    }
+}

@@ -1,0 +1,8 @@
+namespace TelmeVo
+{
+    public enum DownloadType
+    {
+        Initialize,
+        Update
+    }
+}

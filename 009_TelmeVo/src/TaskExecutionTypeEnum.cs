@@ -1,0 +1,8 @@
+namespace TelmeVo
+{
+    public enum TaskExecutionTypeEnum
+    {
+        User = 0,
+        System = 1
+    }
+}

@@ -1,0 +1,72 @@
+/*
+ * Maps Holiday objects to and from the database through one shared instance. AddParameters turns
+ * an entity into six named SQL parameters, and FillEntity copies six columns of the current result
+ * row back into an entity. Both reject any other type with the same localized exception. Building
+ * from a DataRow is not supported and throws.
+ */
+using System.Data;
+using System.Data.Linq;
+using System.Data.Linq.Mapping;
+using System.Data.SqlClient;
+using VPModel;
+using GaldaZa;
+
+namespace Holders
+{
+    internal sealed class HolidayMapper
+        : EntityDataAccess //VPModel.Holiday
+    {
+        HolidayMapper()
+        {
+        }
+        private static readonly HolidayMapper instance = new HolidayMapper();
+        public static HolidayMapper Instance
+        {
+            get
+            {
+                return instance;
+            }
+        }
+
+        protected override void AddParameters(Entity entity, SqlParameterCollection parms)
+        {
+            // as yields null for both a null entity and a different type, so one check covers both
+            // cases.
+            var convEntity = entity as Holiday;
+            if (convEntity == null)
+            {
+                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+            }
+            // Each ValueHolder058.Invoke call takes the collection and a name read from
+            // StringTable at a fixed offset, and Holder025.Invoke gets its result together with
+            // the entity's value.
+            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(1921)), Sentinel29.Invoke(convEntity));
+            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(5836)), Holder008.Invoke(convEntity));
+            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(3533)), ValueHolder054.Invoke(convEntity));
+            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(5859)), InstanceHolder0422.Invoke(convEntity));
+            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(2013)), InstanceHolder067.Invoke(convEntity));
+            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(2030)), Sentinel05.Invoke(convEntity));
+        }
+        protected internal override void FillEntity(Entity entity)
+        {
+            var convEntity = entity as Holiday;
+            if (!(entity is Holiday))
+            {
+                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+            }
+            // Columns are read by position, two longs, one string, then three DateTime values, so
+            // the query must return them in that order.
+            var column = 0;
+            InstanceHolder0162.Invoke(convEntity, GetLong(column++));
+            Holder050.Invoke(convEntity, GetLong(column++));
+            SingletonHolder115.Invoke(convEntity, GetString(column++));
+            Marker19.Invoke(convEntity, GetDateTime(column++));
+            SingletonHolder141.Invoke(convEntity, GetDateTime(column++));
+            Holder129.Invoke(convEntity, GetDateTime(column++));
+        }
+        protected override void FillEntityFromRow(DataRow row, Entity entity)
+        {
+            throw ValueHolder002.Call();
+        }
+    }
+}

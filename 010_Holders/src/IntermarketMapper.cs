@@ -1,0 +1,87 @@
+/*
+ * Stores and loads links between two markets: a key, source and target IDs, a date, an enabled
+ * flag and a value. AddParameters writes these six fields to named command parameters. FillEntity
+ * reads them by position from the current record. FillEntityFromRow reads them from a DataRow by
+ * column names taken from StringTable. Both load paths set the same six properties.
+ */
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
+using VPModel;
+
+namespace Holders
+{
+    internal sealed class IntermarketMapper : EntityDataAccess
+    {
+        #region Singleton
+
+        private IntermarketMapper() { }
+        /// <summary>
+        /// Single shared instance, reached only through Instance.
+        /// </summary>
+        private readonly static IntermarketMapper _Instance = new IntermarketMapper();
+        public static IntermarketMapper Instance { get { return _Instance; } }
+
+        #endregion 
+
+        #region Factory Members
+
+        protected override void AddParameters(Entity entry, SqlParameterCollection comm)
+        {
+            var iObj = entry as Intermarket;
+            // Null or any non-Intermarket entity is rejected before parameters are touched.
+            if (null == iObj) throw new VPException(LocalizedStrings.VPADOInvalidEntity);
+
+            comm[Params.VP003_UniqueKey].Value = iObj.UniqueKey;
+            comm[Params.VP003_Source_CO_ID].Value = iObj.SourceCO;
+            comm[Params.VP003_Target_CO_ID].Value = iObj.TargetCO;
+            comm[Params.VP003_Date].Value = iObj.Date;
+            comm[Params.VP003_Enabled].Value = iObj.Enabled;
+            comm[Params.VP003_Value].Value = iObj.Value;
+        }
+
+        protected internal override void FillEntity(Entity entry)
+        {
+            var iObj = entry as Intermarket;
+            if (null == iObj) throw new VPException(LocalizedStrings.VPADOInvalidEntity);
+
+            // Column order must be key, source, target, date, enabled, value; i advances once per
+            // read.
+            int i = 0;
+            iObj.UniqueKey = GetLong(i++);
+            iObj.SourceCO = GetLong(i++);
+            iObj.TargetCO = GetLong(i++);
+            iObj.Date = GetDateTime(i++);
+            iObj.Enabled = GetBool(i++);
+            iObj.Value = GetDouble(i++);
+        }
+
+        protected override void FillEntityFromRow(DataRow row, Entity entry)
+        {
+            var iObj = entry as Intermarket;
+            if (null == iObj) throw new VPException(LocalizedStrings.VPADOInvalidEntity);
+
+            // Each cell is converted to text first, so a DBNull becomes an empty string, which
+            // Convert.ToInt64 rejects with a FormatException.
+            var uk = Convert.ToInt64(row[StringTable.ReadString(2068)].ToString());
+            var sCO = Convert.ToInt64(row[StringTable.ReadString(6731)].ToString());
+            var tCO = Convert.ToInt64(row[StringTable.ReadString(6748)].ToString());
+            var date = row[StringTable.ReadString(6777)].ToString();
+            var enabled = row[StringTable.ReadString(6364)].ToString();
+            var value = row[StringTable.ReadString(6802)].ToString();
+
+            iObj.UniqueKey = uk;
+            iObj.SourceCO = sCO;
+            iObj.TargetCO = tCO;
+            // Date parsing uses the invariant culture. The flag must read "True" or "False" in any
+            // case. The value is parsed with the current thread culture, since no provider is
+            // passed.
+            iObj.Date = Convert.ToDateTime(date, CultureInfo.InvariantCulture);
+            iObj.Enabled = Convert.ToBoolean(enabled);
+            iObj.Value = Convert.ToDouble(value);
+        }
+        
+        #endregion
+    }
+}

@@ -1,0 +1,3 @@
+namespace CyriRa;
+
+public delegate void ApplyProperties(VPModel.View view, bool applyToAll);

@@ -1,0 +1,88 @@
+using System.Windows.Forms;
+using Infragistics.Shared;
+using Infragistics.Win;
+using Infragistics.Win.Misc;
+using Infragistics.Win.UltraWinProgressBar;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinTree;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinExplorerBar;
+
+using VP.Common.Deduction;
+using VP.Common.PayPeriod;
+using VP.Common.Employee;
+using VP.Common.Provider;
+using VP.Common.Shift;
+using VP.Common.Common;
+using VP.Common.Utilities;
+using VP.Common.GraphSupport;
+using VP.Common.Timesheet;
+
+namespace CyriRa
+{
+    public partial class FormBraleDexDownload : Form
+    {
+        private void UpdateProgressDisplay(string c)
+        {
+            switch (c)
+            {
+                case Update.ClearAll:
+                    Helper.SetPropertyThreadSafe<string>(warningLabel, () => warningLabel.Text, "");
+                    Helper.SetPropertyThreadSafe<string>(progressLabel, () => progressLabel.Text, "");
+                    Helper.SetPropertyThreadSafe<string>(remainingLabel, () => remainingLabel.Text, "");
+                    Helper.SetPropertyThreadSafe<string>(fileNameLabel, () => fileNameLabel.Text, "");
+                    Helper.SetPropertyThreadSafe<string>(detailLabel, () => detailLabel.Text, "");
+                    Helper.SetPropertyThreadSafe<string>(noticeLabel, () => noticeLabel.Text, "");
+                    Helper.SetPropertyThreadSafe<int>(downloadProgressBar, () => downloadProgressBar.Value, 0);
+                    Helper.SetPropertyThreadSafe<string>(footerLabel, () => footerLabel.Text, "");
+                    Helper.SetPropertyThreadSafe<string>(hintLabel, () => hintLabel.Text, "");
+                    Helper.SetPropertyThreadSafe<string>(captionLabel, () => captionLabel.Text, "");
+                    break;
+                case Update.ProgressText:
+                    Helper.SetPropertyThreadSafe<string>(warningLabel, () => warningLabel.Text, ProgressText);
+                    break;
+                case Update.TotalExchanges:
+                    Helper.SetPropertyThreadSafe<string>(progressLabel, () => progressLabel.Text, TotalExchanges.ToString());
+                    break;
+                case Update.TotalSymbols:
+                    Helper.SetPropertyThreadSafe<string>(remainingLabel, () => remainingLabel.Text, TotalSymbols.ToString());
+                    break;
+                case Update.CurrentSymbolProcessingCount:
+                    Helper.SetPropertyThreadSafe<string>(fileNameLabel, () => fileNameLabel.Text, CurrentSymbolProcessingCount.ToString());
+                    break;
+                case Update.ErrorCount:
+                    Helper.SetPropertyThreadSafe<string>(detailLabel, () => detailLabel.Text, ErrorCount.ToString());
+                    break;
+                case Update.CurrentSymbolName:
+                    Helper.SetPropertyThreadSafe<string>(noticeLabel, () => noticeLabel.Text, CurrentSymbolName);
+                    break;
+                case Update.PrecentageCompleted:
+                    Helper.SetPropertyThreadSafe<int>(downloadProgressBar, () => downloadProgressBar.Value, PrecentageCompleted);
+                    break;
+                case Update.TextPrecentageCompleted:
+                    Helper.SetPropertyThreadSafe<string>(footerLabel, () => footerLabel.Text, TextPrecentageCompleted.ToString());
+                    break;
+                case Update.TextTimeSpanOfProgress:
+                    Helper.SetPropertyThreadSafe<string>(hintLabel, () => hintLabel.Text, TextTimeSpanOfProgress.ToString());
+                    break;
+                case Update.EstimatedTimeOfCompletion:
+                    Helper.SetPropertyThreadSafe<string>(captionLabel, () => captionLabel.Text, EstimatedTimeOfCompletion.ToString());
+                    break;
+                case Update.CancelButtonEnabled:
+                    if (!CancelButtonEnabled)
+                    {
+                        // Signal to cancel any pending web service requests
+                        if (localWebServiceWrapper.tokenSource != null) localWebServiceWrapper.tokenSource.Cancel();
+
+                        Helper.SetPropertyThreadSafe<string>(cancelButton, () => cancelButton.Text, "");
+
+                        if (ErrorCount == 0 && !completionNotified)
+                        {
+                            StartCountdown();
+                        }
+                    }
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace CyriRa
+{
+public partial class FormBraleDexDownload : System.Windows.Forms.Form
+{
+}
+}

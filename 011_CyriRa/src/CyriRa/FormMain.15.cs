@@ -1,0 +1,111 @@
+using MDIDocument;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.Security.AccessControl;
+using System.Security.Principal;
+using System.Text;
+using System.Windows.Forms;
+using Singletons;
+using VIZPROVUtility;
+using CyriRa.Util;
+using VPDGlobalVariable;
+using VPHelper;
+using VPModel;
+using VPProduct;
+using VPProduct.Versioning;
+using VPProvClientMap;
+using VPProvEvent;
+using VPProvUtil;
+using VPProvUtility;
+using VPSQLITETableAdapters;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinExplorerBar;
+using Infragistics.Win.UltraWinTabControl;
+using Infragistics.Win.UltraWinTabbedMdi;
+
+namespace CyriRa
+{
+    public partial class FormMain : Form
+    {
+        private sealed class OutputRecorder
+        {
+            public StringBuilder Output;
+
+            internal void HandleOutput(object sender, DataReceivedEventArgs e)
+            {
+                StringBuilder result = Holder73.Invoke(Output, OutputLineReader.Invoke(e));
+            }
+
+            internal void HandleError(object sender, DataReceivedEventArgs e)
+            {
+                StringBuilder result = Holder73.Invoke(Output, OutputLineReader.Invoke(e));
+            }
+        }
+
+        [Serializable]
+        private sealed class HandlerCache
+        {
+            public static Action OnRefresh;
+            public static Action<FormProductUpdate> OnUpdateAvailable;
+            public static readonly HandlerCache Instance2 = new HandlerCache();
+
+            internal void ScheduleRestart()
+            {
+                SetSplashStatus(Durations.GetString(69678));
+            }
+
+            internal void ApplyUpdate(FormProductUpdate form)
+            {
+                SingletonHolder1174.Invoke(form);
+            }
+        }
+
+        private sealed class AccessRuleMatcher
+        {
+            public WindowsIdentity Identity;
+
+            internal bool MatchesIdentity(FileSystemAccessRule rule)
+            {
+                return InstanceHolder0586.Equal(InstanceHolder95.Invoke(SingletonHolder0594.Invoke(rule)), IdentityTokens.Invoke(Identity));
+            }
+        }
+
+        private sealed class OpenTabCollector
+        {
+            public List<TabView> Tabs;
+
+            internal void AddTab(Form form)
+            {
+                InstanceHolder0712.Invoke(Tabs, form as TabView);
+            }
+        }
+
+        private sealed class TabViewFinder
+        {
+            public View TargetView;
+
+            internal bool IsViewOf(Form form)
+            {
+                return ReferenceEquals((form as TabView).View, TargetView);
+            }
+        }
+
+        private enum LicenseDisplayState
+        {
+            Error = -1,
+            Idle = 0,
+            Active = 1,
+            Finished = 2
+        }
+
+        private enum ToggleState
+        {
+            Disabled = 0,
+            Enabled = 1
+        }
+
+        private delegate void CloseHandler();
+    }
+}

@@ -1,0 +1,378 @@
+using System;
+using System.Linq;
+using System.Drawing;
+using System.Collections;
+using System.Xml.Serialization;
+using System.Collections.Generic;
+
+using VPM = VPModel;
+
+using CyriRa;
+
+using Steema.TeeChart;
+using Steema.TeeChart.Styles;
+using Steema.TeeChart.Tools;
+using Steema.TeeChart.Themes;
+
+namespace Singletons
+{
+    internal sealed partial class 
+IndicatorChartTab 
+: TabView
+    {
+        private void
+        PlotIndicatorValue(VPModel.ChartIndicator indicator, VPModel.ContractData data, int index, int lastIndex, bool redraw)
+        {
+            if (index <= lastIndex)
+            {
+                if (null != indicator.Indicator)
+                {
+                    if (0 < indicator.Indicator.Values.Count)
+                    {
+                        if (indicator.Indicator.Values.ContainsKey(data.Date))
+                        {
+                            var value = double.MinValue;
+
+                            if (null != data)
+                            {
+                                if (data.IsValid)
+                                {
+                                    value = indicator.Indicator.Values[data.Date].Value;
+                                }
+                            }
+
+                            MarkSeriesValue(indicator, index, value);
+                        }
+                    }
+                }
+            }
+        }
+
+        private void
+        RegisterIndicatorAxis(VPModel.ChartIndicator indicator, Axis axis)
+        {
+            if (false == indicatorsByUnit.ContainsKey(indicator.Info.Unit))
+            {
+                indicatorsByUnit.Add(indicator.Info.Unit, new SortedList<VPModel.ChartIndicator, AxisSubLineGroup>(new ChartIndicatorTypeComparer()));
+            }
+
+            indicatorsByUnit[ indicator.Info.Unit ].Add(indicator, new AxisSubLineGroup(axis));
+        }
+
+        private void
+        MarkSeriesValue(VPModel.ChartIndicator indicator, int index, double value)
+        {
+            if (indicator.IsEnabled)
+            {
+                Series series = indicator.ChartElement as Series;
+
+                if ((double.MinValue >= value) || Double.IsNaN(value) || (double.MaxValue <= value))
+                {
+                    value = series.DefaultNullValue;
+                }
+
+                if (series.DefaultNullValue == value)
+                {
+                    if (0 < series.Count)
+                    {
+                        if ((index < (this.View.DataSet.Count - 1))
+                            || ((VPM.EIndicatorType.RP == indicator.Info.Type)
+                                || (VPM.EIndicatorType.PP == indicator.Info.Type)))
+                        {
+                            value = series[series.Count - 1].Y;
+                        }
+                    }
+                }
+
+                if (series.DefaultNullValue == value)
+                {
+                    series.Add(index, value, Color.Transparent);
+                }
+                else
+                {
+                    series.Add(index, value);
+                }
+            }
+        }
+
+        private void
+        ExpandValueRange(VPModel.ChartIndicator indicator, DateTime date, ref double min, ref double max)
+        {
+            if (indicator.IsEnabled)
+            {
+                if (indicator.ChartElement is ColorLine)
+                {
+                    double lineValue = (indicator.ChartElement as ColorLine).Value;
+
+                    if (false == double.IsNaN(lineValue))
+                    {
+                        if (double.MinValue != lineValue)
+                        {
+                            min = Math.Min(min, lineValue);
+                            max = Math.Max(max, lineValue);
+                        }
+                    }
+                }
+                else if (null != indicator.Indicator)
+                {
+                    if (null != indicator.Indicator.Values)
+                    {
+                        if (indicator.Indicator.Values.ContainsKey(date))
+                        {
+                            double value
+                            = indicator.Indicator.Values[date]
+                                .Value;
+
+                            if ((false == Double.IsNaN(value)) && (Double.MinValue != value))
+                            {
+                                min = Math.Min(min, value);
+                                max = Math.Max(max, value);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private void
+        ApplyAxisRange(List<VPModel.ChartIndicator> indicators, Axis axis, bool keepCurrent)
+        {
+            if (indicators[0].IsEnabled)
+            {
+                double min = Double.MaxValue;
+                double max = Double.MinValue;
+
+                int first = this.View.DataSet.ClampIndex(this.View.FirstVisibleIndex);
+
+                for (int last = this.View.DataSet.ClampIndex(this.View.LastVisibleIndex), index = first; index <= last; index++)
+                {
+                    if (0 <= index)
+                    {
+                        foreach(VPModel.ChartIndicator indicator in indicators)
+                        {
+                            ExpandValueRange(indicator, this.View.DataSet.Items[index].Date, ref min, ref max);
+                        }
+                    }
+                }
+
+                ExpandRange(ref min, ref max);
+
+                if (VPM.EIndicatorType.HIchart == indicators[0].Info.Type)
+                {
+                    axis.Minimum = (keepCurrent
+                        ? Math.Min(axis.Minimum, min) : min);
+                    axis.Maximum = (keepCurrent
+                        ? Math.Max(axis.Maximum, max) : max);
+
+                    axis.Minimum = Math.Min(axis.Minimum, 20.0);
+                    axis.Maximum = Math.Max(axis.Maximum, 40.0);
+                }
+                else
+                {
+                    axis.Minimum = (keepCurrent
+                        ? Math.Min(axis.Minimum, min) : min);
+                    axis.Maximum = (keepCurrent
+                        ? Math.Max(axis.Maximum, max) : max);
+                }
+            }
+        }
+
+        private void
+        InitCandleSeries()
+        {
+            if (null != candleIndicator)
+            {
+                if (candleIndicator.ChartElement is Candle)
+                {
+                    Candle
+                    candle = candleIndicator.ChartElement as Candle;
+
+                    candle.Clear();
+                    candle.CandleWidth = Convert.ToInt32(candleIndicator.Width);
+                    candle.OpenCloseWidth = Convert.ToInt32(this.View.Settings.Indicators[VPM.EIndicatorType.BarHL].Width);
+                    candle.UpCloseColor = candle.Color;
+                    candle.HighLowPen.Width = 1;
+                    candle.Pen.Width = 1;
+                    candle.LineWidth = 1;
+
+                    switch (this.View.Settings.BarStyle)
+                    {
+                        case VPModel.EBarStyle.Close:
+
+                            candle.Style = CandleStyles.CandleBar;
+                            candle.HighLowPen.Width =
+                                candleIndicator.LineWidth;
+
+                            candle.LineWidth =
+                                candleIndicator.LineWidth * 3;
+
+                            Series hd_close_bar_series_up = chart.Chart.Series.Add(candle);
+                            break;
+
+                        case VPModel.EBarStyle.OHLC:
+
+                            candle.Style = CandleStyles.CandleStick;
+                            candle.LineWidth = candleIndicator.LineWidth * 2;
+                            candle.Pen.Width =
+                                candleIndicator.LineWidth;
+
+                            Series hd_ohlc_left_bar_series_down = chart.Chart.Series.Add(candle);
+                            break;
+
+                        case VPModel.EBarStyle.Candle:
+
+                            if(true == candleIndicator.IsEnabled)
+                            {
+                                candle.Style = CandleStyles.CandleBar;
+                                candle.HighLowPen.Width =
+                                    candleIndicator.LineWidth;
+
+                                candle.LineWidth =
+                                    candleIndicator.LineWidth;
+
+                                Series hd_candle_line_series = chart.Chart.Series.Add(candle);
+                                break;
+                            }
+
+                            break;
+                    }
+                }
+            }
+
+            foreach (VPM.EIndicatorType type in Enum.GetValues(typeof(VPM.EIndicatorType)))
+            {
+                if (this.View.Settings.Indicators.ContainsKey(type))
+                {
+                    VPModel.ChartIndicator
+                    indicator = this.View.Settings.Indicators[type];
+
+                    if (false == IsIndicatorVisible(indicator))
+                    {
+                        indicator.Visible = false;
+                    }
+
+                    try
+                    {
+                        VPM.EIndicatorUnit
+                        unit = indicator.Info.Unit;
+
+                        if (VPM.EIndicatorUnit.PriceRange == unit)
+                        {
+                            ApplyBarStyle(indicator);
+                        }
+                        else if (VPM.EIndicatorType.Zero_Span != type)
+                        {
+                            if (Guid.Empty != indicator.Info.GroupId)
+                            {
+                                if ((VPM.EIndicatorType.BarOC != type) && (VPM.EIndicatorType.BarHL != type))
+                                {
+                                    ApplyFastLineStyle(indicator);
+                                }
+                            }
+                            else if (null != indicator.Indicator)
+                            {
+                                ApplyFastLineStyle(indicator);
+                            }
+                            else if (indicator.ChartElement is ColorLine)
+                            {
+                                ApplyColorLineStyle(indicator);
+                            }
+                         }
+                    }
+                    catch (Exception ex)
+                    {
+                        VPUI.UI.ShowError(this, ex);
+                    }
+                }
+            }
+        }
+
+        private void
+        AdjustCursorPosition()
+        {
+            if (this.cursorTool.XValue >= this.chart.Axes.Bottom.Maximum)
+            {
+                this.cursorTool.XValue = (this.chart.Axes.Bottom.Maximum - 1);
+            }
+            else if (this.cursorTool.XValue <= this.chart.Axes.Bottom.Minimum)
+            {
+                this.cursorTool.XValue = (this.chart.Axes.Bottom.Minimum + 1);
+            }
+
+            var
+            axis = this.GetSeriesAxis(this.cursorTool.Series);
+
+            if (null != axis)
+            {
+                if (this.View.Settings.CenterCursor && null != cursorTool && null != selectedIndicator)
+                {
+                    if (null != selectedIndicator.Info)
+                    {
+                        if (VPM.EIndicatorUnit.Volume != selectedIndicator.Info.Unit)
+                        {
+                            this.cursorTool.YValue = (0 > axis.Minimum
+                            ? ((axis.Maximum - Math.Abs(axis.Minimum)) / 2.0) : axis.Minimum +
+                            ((axis.Maximum - axis.Minimum) / 2.0));
+
+                            return;
+                        }
+                    }
+                }
+            }
+
+            OnCursorChanged(null, null);
+        }
+
+        private double
+        MeasureAxisSpan(Axis axis)
+        {
+            double
+            span = 0;
+
+            if (axis.MinYValue != axis.MaxYValue)
+            {
+                VPModel.Indicator
+                indicator = null;
+
+                double low = (double.MinValue == axis.Minimum ? 0
+                    : axis.MinYValue);
+
+                string
+                lowText = String.Empty, highText = String.Empty;
+
+                if (TryFindAxisIndicator(axis, out indicator))
+                {
+                    lowText = this.View.Contract.Formatter.FormatValue(indicator, low);
+                    highText = this.View.Contract.Formatter.FormatValue(indicator, axis.MaxYValue);
+                }
+                else
+                {
+                    lowText = this.View.Contract.Formatter.FormatValue(null, low);
+                    highText = this.View.Contract.Formatter.FormatValue(null, axis.MaxYValue);
+                }
+
+                var lowWidth = chart.Graphics3D.TextWidth(axis.Labels.Font, lowText.Trim());
+                var highWidth = chart.Graphics3D.TextWidth(axis.Labels.Font, highText.Trim());
+
+                span = Math.Max(lowWidth, highWidth);
+            }
+
+            return span;
+        }
+
+        private void
+        ClearAndReset()
+        {
+            this.CloseTabView();
+
+            this.indicatorsByUnit.Clear();
+
+            if (null != this.chartSettings)
+            {
+                this.chartSettings.ResetToDefault();
+            }
+
+            FormMain.Instance.ClearPanels();
+        }
+    }
+}

@@ -1,0 +1,358 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using Steema.TeeChart;
+using CyriRa;
+using VPModel;
+using VPUI;
+
+namespace Singletons
+{
+	internal sealed partial class IndicatorChartTab : TabView
+	{
+
+#region "Print functions"
+
+		protected override void PrepareToPrint()
+		{
+			chart.Printer.BeginPrint();
+
+			PageSettings pSetting = PrintDocument.DefaultPageSettings;
+
+			// Setting printer specific stuff
+			chart.Printer.Landscape = pSetting.Landscape;
+			chart.Printer.Margins = Rectangle.FromLTRB(pSetting.Margins.Left, pSetting.Margins.Top, pSetting.Margins.Right, pSetting.Margins.Bottom);
+
+			System.Drawing.Rectangle chartRect = new Rectangle(pSetting.Margins.Left, pSetting.Margins.Top, pSetting.Bounds.Width - (pSetting.Margins.Left + pSetting.Margins.Right), pSetting.Bounds.Height - (pSetting.Margins.Top + pSetting.Margins.Bottom));
+
+			chart.Printer.PrintRectangle = chartRect;
+
+			chart.Header.Text = string.Format(Durations.Get(1166), captionText);
+			chart.Header.Visible = true;
+			chart.Header.Alignment = StringAlignment.Near;
+			chart.Footer.Visible = View.Chart.ShowFooter;
+			chart.Footer.Text = string.Empty;
+		}
+
+		private void DrawLogo(Steema.TeeChart.Drawing.Graphics3D g3d)
+		{
+			if (chart.Visible)
+			{
+				System.Drawing.Image VPLogo = UiResources.VPLogo;
+				System.Drawing.Rectangle inRect = chart.Chart.ChartRect;
+				System.Drawing.Rectangle r1 = new System.Drawing.Rectangle(inRect.Right - VPLogo.Width, chart.Header.Top, VPLogo.Width, chart.Header.Height);
+				g3d.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
+				g3d.Draw(r1, VPLogo, true);
+				VPLogo.Dispose();
+			}
+		}
+
+#endregion
+
+#region "Event"
+
+		protected override void RunApplyProperties(VPModel.View newView, bool applyToAll)
+		{
+			isInitialized = false;
+
+			if (newView.Symbol != View.Symbol)
+			{
+				throw new Exception("Failed to refresh, scanner doesn't allow to change setting.");
+			}
+
+			try
+			{
+				VPModel.View.Copy(newView, View);
+
+				ReverseEngine.AddView(View.Chart);
+				Reset();
+				VPModel.View.Copy(View, newView);
+				IsDirty = true;
+			}
+			catch (Exception ex)
+			{
+				VPUI.UI.ShowError(this, ex);
+			}
+
+			if (applyToAll)
+			{
+				CyriRa.FormMain.Instance.ApplyToAllOthers(View);
+			}
+		}
+
+#endregion
+
+#region "Function"
+
+		private void UpdateAxes()
+		{
+			ScaleZeroUnitAxis();
+			ScaleUnitOneAxis();
+			ScaleUnitThreeAxis();
+			ScaleSpreadAxis();
+			ApplyIndicatorAxes();
+		}
+
+		private void ScaleZeroUnitAxis()
+		{
+			double dMin = double.MaxValue;
+			double dMax = double.MinValue;
+
+			int i;
+			int endI = View.App_FX.GetIndex(View.EndDate);
+			for (i = View.App_FX.GetIndex(View.StartDate); i <= endI; i++)
+			{
+				if (i < 0)
+				{
+					continue;
+				}
+				System.DateTime tt = View.App_FX.Dates.GetValue(i);
+
+				foreach (VPModel.ChartIndicator indicator in View.Chart.App_Indicator.Values)
+				{
+					if (indicator.Setting.IndicatorUnit == VPModel.EIndicatorUnit.Left) //EIndicatorUnit=0
+					{
+						if (indicator.IsOn)
+						{
+							ExpandValueRange(indicator, tt, ref dMin, ref dMax);
+						}
+					}
+				}
+			}
+
+			ExpandRange(ref dMin, ref dMax);
+
+			if (dMin != chart.Axes.Left.Minimum)
+			{
+				chart.Axes.Left.Minimum = dMin;
+			}
+
+			if (dMax != chart.Axes.Left.Maximum)
+			{
+				chart.Axes.Left.Maximum = dMax;
+			}
+		}
+
+		private void ScaleUnitOneAxis()
+		{
+			double dMin = double.MaxValue;
+			double dMax = double.MinValue;
+
+			int i;
+			int endI = View.App_FX.GetIndex(View.EndDate);
+			for (i = View.App_FX.GetIndex(View.StartDate); i <= endI; i++)
+			{
+				if (i < 0)
+				{
+					continue;
+				}
+
+				// get bid/ask data from contractdata class
+				VPModel.ContractData ctrData = View.App_FX.ContractCollection.Item(i);
+
+				if (!(candleIndicator == null))
+				{
+					if (candleIndicator.IsOn)
+					{
+						dMin = Math.Min(dMin, ctrData.Bid);
+						if (ctrData.Bid_Open != 0)
+						{
+							dMin = Math.Min(dMin, ctrData.Bid_Open);
+						}
+
+						dMax = Math.Max(dMax, ctrData.Ask);
+						if (ctrData.Ask_Open != 0)
+						{
+							dMax = Math.Max(dMax, ctrData.Ask_Open);
+						}
+					}
+				}
+
+				foreach (VPModel.ChartIndicator indicator in View.Chart.App_Indicator.Values)
+				{
+					if (indicator.Setting.IndicatorUnit == VPModel.EIndicatorUnit.Right) //EIndicatorUnit=1
+					{
+						try
+						{
+							if (indicator.IsOn)
+							{
+								if (indicator.Setting.IndicatorType == VPModel.EIndicatorType.PastPeakTroughBounds)
+								{
+									System.Collections.Generic.List<VPModel.ChartIndicator> srs = new System.Collections.Generic.List<VPModel.ChartIndicator>(indicatorsByUnit[VPModel.EIndicatorUnit.Right][indicator].SubLines);
+									srs.Insert(0, indicator);
+									ApplyAxisRange(srs, indicatorsByUnit[VPModel.EIndicatorUnit.Right][indicator].Axis, false);
+								}
+								else
+								{
+									ExpandValueRange(indicator, ctrData.Time, ref dMin, ref dMax);
+								}
+							}
+						}
+						catch (Exception ex)
+						{
+							VPUI.UI.ShowError(this, ex);
+						}
+					}
+				}
+			}
+
+			ExpandRange(ref dMin, ref dMax);
+
+			if (dMin != chart.Axes.Right.Minimum)
+			{
+				chart.Axes.Right.Minimum = dMin;
+			}
+			if (dMax != chart.Axes.Right.Maximum)
+			{
+				chart.Axes.Right.Maximum = dMax;
+			}
+		}
+
+		private void ScaleSpreadAxis()
+		{
+			double dMax = double.MinValue;
+			double dMin = double.MaxValue;
+
+			int i;
+			int endI = View.App_FX.GetIndex(View.EndDate);
+			for (i = View.App_FX.GetIndex(View.StartDate); i <= endI; i++)
+			{
+
+				if (i < 0)
+				{
+					continue;
+				}
+
+				System.DateTime tt = View.App_FX.Dates.GetValue(i);
+
+				if (firstBandIndicator != null)
+				{
+					if (firstBandIndicator.IsOn && secondBandIndicator != null)
+					{
+						if (secondBandIndicator.IsOn)
+						{
+							if (View.App_ScannerOpt.IsUseCurrency)
+							{
+								if (View.App_ScannerOpt.IsUsePercent)
+								{
+									double first_val = (double) firstBandIndicator.Value.Table[tt];
+									double second_val = (double) secondBandIndicator.Value.Table[tt];
+
+									if (double.MinValue == first_val || double.MinValue == second_val)
+									{
+										continue;
+									}
+
+									double spd_val = Math.Max(first_val, second_val);
+									if (double.IsNaN(spd_val) || double.MinValue == spd_val)
+									{
+										continue;
+									}
+									dMax = Math.Max(dMax, spd_val);
+
+									continue;
+								}
+							}
+						}
+					}
+				}
+
+				if (firstBandIndicator != null)
+				{
+					if (firstBandIndicator.IsOn)
+					{
+						if (View.App_ScannerOpt.IsUseCurrency)
+						{
+							ExpandValueRange(firstBandIndicator, tt, ref dMin, ref dMax);
+						}
+					}
+				}
+
+
+				if (secondBandIndicator != null)
+				{
+					if (secondBandIndicator.IsOn)
+					{
+						if (View.App_ScannerOpt.IsUsePercent)
+						{
+							ExpandValueRange(secondBandIndicator, tt, ref dMin, ref dMax);
+						}
+					}
+				}
+			}
+
+			if (dMax < 10)
+			{
+				dMax = 10;
+			}
+
+			ExpandRange(ref dMin, ref dMax);
+
+			if (dMax != bottomAxis.Maximum)
+			{
+				bottomAxis.Maximum = dMax;
+			}
+		}
+
+		private void ScaleUnitThreeAxis()
+		{
+			double dMin = double.MaxValue;
+			double dMax = double.MinValue;
+
+			int i;
+			int endI = View.App_FX.GetIndex(View.EndDate);
+			for (i = View.App_FX.GetIndex(View.StartDate); i <= endI; i++)
+			{
+
+				if (i < 0)
+				{
+					continue;
+				}
+
+				System.DateTime tt = View.App_FX.Dates.GetValue(i);
+
+				foreach (VPModel.EIndicatorType indicatorType in Enum.GetValues(typeof(VPModel.EIndicatorType)))
+				{
+					if (View.Chart.App_Indicator.ContainsKey(indicatorType))
+					{
+						VPModel.ChartIndicator indicator = View.Chart.App_Indicator[indicatorType];
+						try
+						{
+							VPModel.EIndicatorUnit unit = indicator.Setting.IndicatorUnit;
+							if (unit == VPModel.EIndicatorUnit.Percent) //EIndicatorUnit=3
+							{
+								ExpandValueRange(indicator, tt, ref dMin, ref dMax);
+							}
+						}
+						catch (Exception ex)
+						{
+							VPUI.UI.ShowError(this, ex);
+						}
+					}
+				}
+			}
+
+			ExpandRange(ref dMin, ref dMax);
+
+			double maxAbs = Math.Abs(dMax);
+
+			if (Math.Abs(dMin) > maxAbs)
+			{
+				maxAbs = Math.Abs(dMin);
+			}
+
+			if (dMin != leftAxis.Minimum)
+			{
+				leftAxis.Minimum = maxAbs * -1;
+			}
+			if (dMax != leftAxis.Maximum)
+			{
+				leftAxis.Maximum = maxAbs;
+			}
+		}
+
+#endregion
+
+	}
+}

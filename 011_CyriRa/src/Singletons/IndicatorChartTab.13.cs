@@ -1,0 +1,287 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using Steema.TeeChart.Styles;
+using Steema.TeeChart.Tools;
+using Steema.TeeChart;
+using Steema.TeeChart.Drawing;
+using CyriRa;
+using VPModel;
+using VPLib;
+using VPLib.Utility;
+using VPHelper;
+using GaldaZa;
+
+namespace Singletons
+{
+    internal sealed partial class IndicatorChartTab : TabView
+    {
+        #region Title & Indicators Operation
+        /// <summary>
+        /// Draw indicators title word rects
+        /// </summary>
+        private void DrawIndicators(Graphics3D g)
+        {
+            dateLabelsDrawn = false;
+
+            ChartFont lf = SystemConfig.GetApplicationFontByArea().CreateTeeChartFont();
+            ApplyFont(View.Font, lf);
+
+            lf.Bold = true;
+            g.Font = lf;
+
+            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+
+            if (View.Options.ShowHeader)
+            {
+                Rectangle rect = chart.Header.ShapeBounds;
+                leftMargin = rect.Height + 7;//the 7 is the bottom height off the title
+            }
+            else
+            {
+                leftMargin = 3;
+            }
+
+            float twoWordOffset = 0F;
+            int debugInt = leftMargin;
+
+            int lastPanelUnit = -1;
+            foreach (EIndicatorUnit unit in indicatorsByUnit.Keys)
+            {
+                #region Unit Change Control
+                if ((int)unit % 2 == 0 || (int)unit > lastPanelUnit + 1)
+                {
+                    twoWordOffset = chart.Axes.Bottom.IStartPos;
+                    leftMargin = debugInt;
+                }
+                #endregion
+
+                Steema.TeeChart.Axis baseAxis = null;
+                foreach (ChartIndicator indicator in indicatorsByUnit[unit].Keys)
+                {
+                    #region Draw Basic Indicators' TitleWord and Set AxisLabel
+                    if (indicator.IsShowSerie || IsOverlayType(indicator.Indicator.Type))
+                    {
+                        if (IsIndicatorVisible(indicator))
+                        {
+                            if (indicator.Indicator.Type != EIndicatorType.Exchangerate)
+                            {
+                                if (indicator.Indicator.Type != EIndicatorType.FreeExchangerate)
+                                {
+                                    if (indicator.Indicator.Type != EIndicatorType.PriceLine || View.PriceScale.ShowPriceLine)
+                                    {
+                                        if (indicatorsByUnit[unit][indicator].Axis.Visible)
+                                        {
+                                            lastPanelUnit = (int)unit; baseAxis = indicatorsByUnit[unit][indicator].Axis;
+                                            if (twoWordOffset == chart.Axes.Bottom.IStartPos)
+                                            {
+                                                DrawAnnotationBox(g, baseAxis);
+                                                if (View.Options.ShowCursorValue && selectedIndicator != null)
+                                                {
+                                                    if (selectedIndicator.Indicator != null && indicator != null && (selectedIndicator.Indicator.Unit == EIndicatorUnit.Trend && indicator.Indicator.Type == EIndicatorType.CustomTrend) || indicatorsByUnit[selectedIndicator.Indicator.Unit].Values[0].Axis == baseAxis)
+                                                    {
+                                                        if (cursorTool.Series.GetVertAxis.Maximum > cursorTool.YValue && cursorTool.Series.GetVertAxis.Minimum < cursorTool.YValue)
+                                                        {
+                                                            lf.Color = (View.TitleColor != 0 ? PanNetColor.GetChartColor(View.TitleColor) : Color.Black);
+                                                            DrawIndicatorLabel(g, null, lf, ref twoWordOffset, View.PriceScale.Formatter.Format(selectedIndicator.Indicator, cursorTool.YValue));
+                                                        }
+                                                    }
+                                                }
+                                                DrawIndicatorLabel(g, null, lf, ref twoWordOffset);
+                                            }
+
+                                            if (IsOverlayType(indicator.Indicator.Type) || (indicator.Indicator.Type == EIndicatorType.QualExchangeRate || indicator.Indicator.Type == EIndicatorType.QualExchangeRateAverage))
+                                            {
+                                                DrawIndicatorLabel(g, indicator, lf, ref twoWordOffset);
+                                            }
+                                            else
+                                            {
+                                                DrawIndicatorValue(g, indicator, baseAxis, lf, ref twoWordOffset);
+                                            }
+
+                                            foreach (ChartIndicator subLine in indicatorsByUnit[unit][indicator].SubLines)
+                                            {
+                                                if (subLine.Indicator.DrawStyle == EDrawStyle.Line)
+                                                {
+                                                    DrawIndicatorValue(g, subLine, baseAxis, lf, ref twoWordOffset);
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    #endregion
+                }
+                #region Draw TrendTitle
+                if (baseAxis != null)
+                {
+                    debugInt = baseAxis.IEndPos + 2;
+                    if (unit == EIndicatorUnit.Default)
+                    {
+                        DrawIndicatorLabels(g, ref twoWordOffset, leftMargin, lf);
+                        float dl = chartSettings.DrawTrendTitle(g, ref twoWordOffset, leftMargin, lf);
+                    }
+                }
+                #endregion
+            }
+        }
+
+
+        protected override int TotalPages
+        {
+            get
+            {
+                return chart.Chart.Page.Count;
+            }
+        }
+
+        #endregion
+
+        #region Set Indicators' Serie Style
+
+        private void ApplyBarStyle(ChartIndicator indicator)
+        {
+            bool IsConfirm = IsIndicatorVisible(indicator);
+            Steema.TeeChart.Styles.Bar BarSerie = indicator.TeeChartSeries as Steema.TeeChart.Styles.Bar;
+            if (BarSerie != null)//柱形图
+            {
+                LinkBars(BarSerie);
+                BarSerie.ShowInLegend = indicator.IsShowSerie && IsConfirm;
+                if (BarSerie.Marks != null) BarSerie.Marks.Visible = false;
+                BarSerie.Color = PanNetColor.GetChartColor(indicator.Color);
+                BarSerie.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
+                LinkSerie(BarSerie, indicator.Title);
+                if (indicator.IsShowSerie && IsConfirm)
+                {
+                	chart.Chart.Series.Add(BarSerie);
+                }
+            }
+        }
+        private void ApplyColorLineStyle(ChartIndicator indicator) //划线笔
+        {
+            Steema.TeeChart.Tools.ColorLine LinePen = indicator.TeeChartSeries as Steema.TeeChart.Tools.ColorLine;
+            LinkSerie(LinePen.Pen, indicator.Title);
+            LinePen.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
+            LinePen.Value = indicator.Value;
+            LinePen.Active = indicator.IsShowSerie;
+        }
+        private void ApplyFastLineStyle(ChartIndicator indicator) //划线
+        {
+            Steema.TeeChart.Styles.FastLine tempLine = indicator.TeeChartSeries as Steema.TeeChart.Styles.FastLine;
+            LinkBars(tempLine);
+            tempLine.ShowInLegend = indicator.IsShowSerie;
+            LinkSerie(tempLine.Pointer, indicator.Title);
+            tempLine.Pointer.Color = PanNetColor.GetChartColor(indicator.Color);
+            tempLine.Pointer.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
+
+            bool IsConfirm = IsIndicatorVisible(indicator);
+
+            if (indicator.IsShowSerie && IsConfirm)
+            {
+                chart.Chart.Series.Add(tempLine);
+            }
+
+            if (indicator.Indicator.Content == Guid.Empty) return;
+
+            foreach (ChartIndicator temp in indicatorsByUnit[indicator.Indicator.Unit][indicator].SubLines)
+            {
+                if (temp.TeeChartSeries is Steema.TeeChart.Styles.FastLine)
+                {
+                    ApplyFastLineStyle(temp);
+                    temp.IsShowSerie = indicator.IsShowSerie;
+                }
+                else
+                {
+                   temp.IsShowSerie = indicator.IsShowSerie;
+                   if (temp.TeeChartSeries is Steema.TeeChart.Tools.ColorLine)
+                   {
+                       ApplyColorLineStyle(temp);
+                   }
+                }                
+            }
+        }
+        #endregion
+
+        #region Change Trend Link Functions
+        private void SelectTrendType(ToolStripMenuItem cmdTrend, ToolStripMenuItem cmdChangeTo, EIndicatorType indicatorType)
+        {
+            if (cmdTrend.Checked)
+            {
+                chartSettings.LinkCustomTrendToTrend(null, indicatorType, indicatorType);
+                View.Modified = true;
+                ClearCheckedItems(cmdTrend);
+                cmdChangeTo.Checked = true;
+            }
+            else
+            {
+                chartSettings.UnlinkSelectedTrendLine();
+                ClearCheckedItems(cmdTrend);
+            }
+            UncheckOtherItems(cmdTrend);
+        }
+
+        private void ClearCheckedItems(ToolStripMenuItem toolItem)
+        { 
+            foreach (var toolSubItem in toolItem.DropDownItems)
+            {
+                ((ToolStripMenuItem)toolSubItem).Checked = false;
+            }
+        }
+
+        private void UncheckOtherItems(ToolStripMenuItem toolItem)
+        {
+            if (toolItem != flatMenuItem)
+            {
+                flatMenuItem.Checked = false;
+                ClearCheckedItems(flatMenuItem);
+            }
+            if (toolItem != verticalMenuItem)
+            {
+                verticalMenuItem.Checked = false;
+                ClearCheckedItems(verticalMenuItem);
+            }
+            if (toolItem != rayMenuItem)
+            {
+                rayMenuItem.Checked = false;
+                ClearCheckedItems(rayMenuItem);
+            }
+            if (toolItem != extendedMenuItem)
+            {
+                extendedMenuItem.Checked = false;
+                ClearCheckedItems(extendedMenuItem);
+            }
+        }
+
+        private void SelectTrendPair(ToolStripMenuItem cmdCustom, ToolStripMenuItem cmdChangeTo, EIndicatorType startIndicatorType, EIndicatorType endIndicatorType)
+        {
+            if (cmdChangeTo.Checked)
+            {
+                chartSettings.LinkCustomTrendToTrend(null, startIndicatorType, endIndicatorType);
+                View.Modified = true;
+                cmdCustom.Checked = true;
+                ClearCheckedItems(cmdCustom);
+                cmdChangeTo.Checked = true;
+            }
+            else
+            {
+                chartSettings.UnlinkSelectedTrendLine();
+                cmdCustom.Checked = false;
+                ClearCheckedItems(cmdCustom);
+            }
+            UncheckOtherItems(cmdCustom);
+        }
+        #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (components != null)
+                    components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,326 @@
+#pragma warning disable 1591 // Missing XML comment
+using System;
+using System.ComponentModel;
+using System.Drawing.Printing;
+using System.Globalization;
+using System.Windows.Forms;
+using Steema.TeeChart.Drawing;
+using Steema.TeeChart.Styles;
+using Steema.TeeChart.Tools;
+using VPModel;
+using VPUI;
+
+namespace Singletons
+{
+    internal sealed partial class IndicatorChartTab : CyriRa.TabView
+    {
+        #region Reset
+
+        public override void Reset()
+        {
+            if (this.IsSettling)
+            {
+                return;
+            }
+
+            var tab = CyriRa.FormMain.Instance.UltraTabbedMdiManager.TabFromForm(this);
+            bool saveEnableUpdate = (tab != null) && this.Visible && this.IsActive && ((tab.IsSelected) || (tab.IsFormActive));
+
+            try
+            {
+                if (this.View.IsEmpty)
+                {
+                    this.UpdateMsgLabel(string.Empty);
+                    return;
+                }
+
+                if ((this.View.CurrentChart == null) || (this.View.GetChartableDataRows().Count == 0))
+                {
+                    chart.Hide();
+                    CyriRa.FormMain.Instance.EnableChildClose(this, false);
+
+                    if (saveEnableUpdate)
+                    {
+                        CyriRa.FormMain.Instance.UpdateToolbarButtons();
+                    }
+
+                    return;
+                }
+                
+                if (saveEnableUpdate)
+                {
+                    CyriRa.FormMain.Instance.UpdateToolbarButtons();
+                }
+
+                chart.Invalidate();
+
+                foreach (ColorLine colorLine in this.indicatorsByKey.Keys)
+                {
+                    colorLine.Active = false;
+                }
+
+                indicatorsByKey.Clear();
+
+                #region Deactivate color lines
+
+                trendLinesById.Clear();
+
+                for (int toolIndex = chart.Tools.Count - 1; toolIndex >= 0; toolIndex--)
+                {
+                    Steema.TeeChart.Tools.Tool tool = chart.Tools[toolIndex];
+                    if ((object)this.chart.Chart == (object)tool.Chart)
+                    {
+                        if (typeof(ColorLine) == tool.GetType())
+                        {
+                            tool.Active = false;
+                        }
+                    }
+                }
+
+                #endregion
+
+                chart.Chart.Series.RemoveAllSeries();
+                chart.Axes.Custom.Clear();
+
+                View.RefreshData();
+                View.Indicators.Recalculate();
+
+                ResetSeries();
+                UpdateCursorStyle();
+
+                ApplyFont(View.Font, chart.Graphics3D.Font);
+                ApplyFont(View.Font, chart.SubHeader.Font);
+                ApplyFont(View.Font, chart.Axes.Bottom.Labels.Font);
+
+                foreach (EIndicatorUnit unit in indicatorsByUnit.Keys)
+                {
+                    if (indicatorsByUnit.ContainsKey(unit))
+                    {
+                        foreach (IndicatorSeriesMap seriesMap in indicatorsByUnit[unit].Values)
+                        {
+                            ApplyFont(View.Font, seriesMap.Axis.Labels.Font);
+                            break;
+                        }
+                    }
+                }
+
+                ApplyFont(View.Font, chart.Legend.Font);
+                ApplyFont(View.Font, chart.Footer.Font);
+
+                ChartFont chartFont = chart.Footer.Font;
+                chartFont.Size = chartFont.Size + 4;
+
+                ApplyFont(View.Font, chart.Header.Font);
+                chart.Header.Font.Size = Convert.ToInt32(View.Font.Size + 4f);
+                chart.Header.Font.Bold = true;
+                chart.Header.Text = chartHeaderText;
+                chart.Header.AdjustFrame = false;
+                chart.SubHeader.Text = captionText;
+                chart.SubHeader.AdjustFrame = false;
+                chart.AutoRepaint = true;
+
+                // Force a recalculation
+                try
+                {
+                    chart.Draw();
+                }
+                catch
+                {
+                }
+
+                int finishIndex = View.GetChartableDataRows().IndexOf(View.Finish);
+                int startIndex = View.GetChartableDataRows().IndexOf(View.Start);
+
+                if (finishIndex - startIndex + 1 >= View.MinimumRecordsPerChart)
+                {
+                    InitCandleSeries();
+                    RefreshIndicatorSeries();
+                    LayoutAxes();
+                    ArrangeAxes();
+                    UpdateScrollBar();
+                    HandleScroll(null, new ScrollEventArgs(ScrollEventType.EndScroll, horizontalScrollBar.Value));
+                    this.EndInvoke(this.BeginInvoke(new Action(InitializeTrendLines)));
+                    return;
+                }
+
+                View.ResetDateRange(true);
+                chart.AutoRepaint = false;
+                View.ResetDefaults();
+
+                DateTime startDate = View.Start;
+                string strStart = startDate.ToString("d", CultureInfo.CurrentCulture);
+                startDate = View.Finish;
+                string strFinish = startDate.ToString("d", CultureInfo.CurrentCulture);
+
+                string strMsg = string.Format(CultureInfo.CurrentCulture,
+                UiResources.ChartInvalidDataRange, strStart, strFinish,
+                string.Concat(View.CurrentChart.Contract.ToString(), ConstantCatalog.GetString(961), View.CurrentChart.ToString()));
+
+                MessageBox.Show(strMsg, CyriRa.FormMain.Instance.GetProductDescription(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+
+                CyriRa.FormMain.Instance.UpdatingTabs = false;
+                tab.Close();
+            }
+            finally
+            {
+                if (!this.IsSettling)
+                {
+                    CyriRa.FormMain.Instance.EnableChildClose(this, true);
+                    this.Cursor = Cursors.Default;
+                    this.chart.Show();
+                }
+            }
+        }
+        #endregion
+
+
+        #region InitializePrintDocument
+
+        public static void InitializePrintDocument()
+        {
+            printDocument = new PrintDocument();
+
+            var printOptions = CyriRa.FormMain.Instance.Settings.PrintOptions;
+            printDocument.DefaultPageSettings.Margins.Left = printOptions.MarginLeft;
+            printDocument.DefaultPageSettings.Margins.Right = printOptions.MarginRight;
+            printDocument.DefaultPageSettings.Margins.Top = printOptions.MarginTop;
+            printDocument.DefaultPageSettings.Margins.Bottom = printOptions.MarginBottom;
+            printDocument.DefaultPageSettings.Landscape = printOptions.Landscape;
+        }
+
+        #endregion InitializePrintDocument
+
+
+        #region SetStatusPanels
+
+        public override void SetStatusPanels()
+        {
+            CyriRa.FormMain.Instance.SetPanels(string.Empty, View);
+        }
+
+        #endregion SetStatusPanels
+
+        #region StartReplaceContract
+
+        public override void StartReplaceContract(VPModel.View view, VPModel.Contract contract)
+        {
+            #region Remove cursor tool 
+            
+            if (cursorTool != null)
+            {
+                cursorTool.Change -= OnCursorChanged;
+                cursorTool.XValue = 0.0;
+                cursorTool.FollowMouse = false;
+                cursorTool.Active = false;
+            }
+
+            #endregion 
+            
+            chart.Visible = false;
+            chart.AutoRepaint = false;
+
+            if (chartSettings != null)
+            {
+                chartSettings.ResetToDefault();
+            }
+
+            base.StartReplaceContract(view, contract);
+        }
+
+        #endregion StartReplaceContract
+
+        #region UpdateMsgLabel
+
+        public override void UpdateMsgLabel(string msg)
+        {
+            if (string.Equals(msg, string.Empty))
+            {
+                msg = string.Format(UiResources.CyriRaUnableToLoad, "'{0}'");
+            }
+
+            this.statusLabel.Text = msg;
+            this.statusLabel.Refresh();
+        }
+
+        #endregion UpdateMsgLabel
+
+        #region OnChartDraw
+
+        void OnChartDraw(object sender, Graphics3D e)
+        {
+            e.ClearShadow();
+        }
+
+        #endregion
+
+
+        #region OnBarPaint
+     
+        void OnBarPaint(object sender, Graphics3D e)
+        {
+            Bar seriesToDraw = sender as Bar;
+
+            // Only when the scroll bar shows the last page
+            if (horizontalScrollBar.Value + horizontalScrollBar.LargeChange == horizontalScrollBar.Maximum + 1)
+            {
+                int iStartPos = seriesToDraw.GetHorizAxis.IStartPos;
+                int iEndPos = seriesToDraw.GetHorizAxis.IEndPos;
+                int iStartPosValue = seriesToDraw.GetVertAxis.IStartPos;
+                int iEndPosValue = seriesToDraw.GetVertAxis.IEndPos;
+
+                if (seriesToDraw.MinYValue() <= seriesToDraw.GetVertAxis.Minimum)
+                {
+                    seriesToDraw.Origin = seriesToDraw.GetVertAxis.Minimum - seriesToDraw.GetVertAxis.Increment;
+                }
+                else if (seriesToDraw.YValues.Maximum >= seriesToDraw.GetVertAxis.Maximum)
+                {
+                    seriesToDraw.Origin = seriesToDraw.GetVertAxis.Maximum + seriesToDraw.GetVertAxis.Increment;
+                }
+                else
+                {
+                    seriesToDraw.Origin = seriesToDraw.YValues[0];
+                }
+
+                e.Rectangle(iStartPos, iStartPosValue, iEndPos, iEndPosValue);
+            }
+        }
+        #endregion
+
+
+        #region OnToolStripItemClicked
+
+        void OnToolStripItemClicked(object sender, ToolStripItemClickedEventArgs e)
+        {
+            try
+            {
+                if (e.ClickedItem == removeTrendLineMenuItem)
+                {
+                    chartSettings.RemoveSelectedTrendLine();
+                }
+                else if (e.ClickedItem == opportunityCalculatorMenuItem)
+                {
+                    chartSettings.ActivateOpportunityCalculator();
+                }
+            }
+            catch (Exception ex)
+            {
+                UI.ShowError(this, ex);
+            }
+        }
+
+        #endregion
+
+
+        #region OnClosing2
+
+        private void OnClosing2(object sender, CancelEventArgs e)
+        {
+            this.EndInvoke(this.BeginInvoke(new Action<CancelEventArgs>(CleanUp), e));
+        }
+
+        #endregion 
+
+    }
+}
+
+#pragma warning restore 1591 // Missing XML comment

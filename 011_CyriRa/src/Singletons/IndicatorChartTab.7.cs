@@ -1,0 +1,261 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Infragistics.Win.UltraWinTabControl;
+using Infragistics.Win.UltraWinTree;
+using Steema.TeeChart;
+using Steema.TeeChart.Tools;
+using Steema.TeeChart.Drawing;
+using Steema.TeeChart.Styles;
+using Infragistics.Win.UltraWinListBar;
+using CyriRa;
+using VPModel;
+using GaldaZa;
+using EventArgs = Steema.TeeChart.EventArgs;
+using Series = Steema.TeeChart.Styles.Series;
+
+namespace Singletons
+{
+    internal sealed partial class IndicatorChartTab : TabView
+    {
+        private void DrawIndicatorLabel(Graphics3D c, ChartIndicator s, ChartFont font, ref float tickLength)
+        {
+            ContractData contractData = null;
+            if (s == null || (s.Study.IndicatorType != EIndicatorType.HeikinAshi && s.Study.IndicatorType != EIndicatorType.HeikinAshiC))
+            {
+                if (this.contractData != null)
+                {
+                    contractData = this.contractData;
+                }
+            }
+            if (s != null)
+            {
+                if (s.Study.IndicatorType == EIndicatorType.HeikinAshi || s.Study.IndicatorType == EIndicatorType.HeikinAshiC)
+                {
+                    if (previousContract != null)
+                    {
+                        contractData = previousContract;
+                    }
+                }
+            }
+
+            string categoryLabel = string.Empty;
+
+            if (s == null)
+            {
+                if (!dateLabelsDrawn)
+                {
+                    if ((View.ChartSettings.YearlyHighLowLines))
+                    {
+                        DateTime dt;
+                        if (contractData != null)
+                        {
+                            dt = contractData.Date;
+                            categoryLabel = dt.ToShortDateString();
+                            DrawIndicatorLabel(c, null, font, ref tickLength, categoryLabel);
+                        }
+                        else if (previousContract != null)
+                        {
+                            dt = Utility.IncreaseDate(previousContract.Date, 1);
+                            categoryLabel = dt.ToShortDateString();
+                            DrawIndicatorLabel(c, null, font, ref tickLength, categoryLabel);
+                        }
+                        dateLabelsDrawn = true;
+                    }
+                }
+                return;
+            }
+
+            if (contractData == null)
+            {
+                return;
+            }
+
+            if (!contractData.IsValid && ReferenceEquals(contractData, previousContract))
+            {
+                if ((View.ChartSettings.YearlyHighLowLines))
+                {
+                    categoryLabel = s.Study.ShortName.Length > 0 ? s.Study.ShortName + Environment.NewLine : "";
+                    categoryLabel += "Close";
+                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Study);
+                    DrawIndicatorLabel(c, s, font, ref tickLength, categoryLabel);
+                    return;
+                }
+            }
+
+            // process study
+            switch (s.Study.IndicatorType)
+            {
+                case EIndicatorType.HistogramLine:
+                    if (View.ChartSettings.Indicators[EIndicatorType.Candlestick].Visible)
+                    {
+                        if (View.ChartSettings.ChartStyle == EBarStyle.Candlestick || View.ChartSettings.ChartStyle == EBarStyle.HeikinAshi)
+                        {
+                            categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Line1);
+                        }
+                    }
+                    break;
+                case EIndicatorType.HistogramLine2:
+                    if ((View.ChartSettings.Indicators[EIndicatorType.Candlestick].Visible && (View.ChartSettings.ChartStyle == EBarStyle.Candlestick || View.ChartSettings.ChartStyle == EBarStyle.HeikinAshi))
+                        || View.ChartSettings.Indicators[EIndicatorType.HistogramLine2].Visible)
+                    {
+                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Line2);
+                    }
+                    break;
+                case EIndicatorType.HistogramLine3:
+                    if ((View.ChartSettings.Indicators[EIndicatorType.Candlestick].Visible && (View.ChartSettings.ChartStyle == EBarStyle.Candlestick || View.ChartSettings.ChartStyle == EBarStyle.HeikinAshi))
+                        || View.ChartSettings.Indicators[EIndicatorType.HistogramLine3].Visible)
+                    {
+                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Line3);
+                    }
+                    break;
+                case EIndicatorType.HistogramLine4:
+                    if ((View.ChartSettings.Indicators[EIndicatorType.Candlestick].Visible && (View.ChartSettings.ChartStyle == EBarStyle.Candlestick || View.ChartSettings.ChartStyle == EBarStyle.HeikinAshi))
+                        || View.ChartSettings.Indicators[EIndicatorType.HistogramLine4].Visible)
+                    {
+                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Line4);
+                    }
+                    break;
+                case EIndicatorType.Histogram1:
+                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Histogram1);
+                    break;
+                case EIndicatorType.Histogram2:
+                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Histogram2);
+                    break;
+                case EIndicatorType.HeikinAshi:
+                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.High);
+                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Study);
+                    break;
+                case EIndicatorType.HeikinAshiC:
+                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Low);
+                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Study);
+                    break;
+            }
+            if ((View.ChartSettings.YearlyHighLowLines))
+            {
+                DrawIndicatorLabel(c, s, font, ref tickLength, categoryLabel);
+            }
+        }
+
+        private void AddIndicatorBars(ChartIndicator s)
+        {
+            Bar bigBar = new Bar(chart.Chart);
+            bigBar.CustomVertAxis = bottomAxis;
+            bigBar.Marks.Visible = false;
+            bigBar.Color = s.Study.Color;
+            bigBar.MultiBar = (MultiBars.Side);
+            s.AddSeries(bigBar);
+        }
+
+        private void UpdateBarSeries()
+        {
+            if (View.ChartSettings.ChartStyle != EBarStyle.Line)
+            {
+            if (candleIndicator.Visible)
+            {
+                int lastBarBeforeTick = View.Contracts.Count - 1;
+                if ((lastBarBeforeTick >= 0) && View.Contracts.Items[lastBarBeforeTick].IsValid)
+                {
+                    double height = View.Contracts.Items[lastBarBeforeTick].High;
+                    double baseYValue = View.Contracts.Items[lastBarBeforeTick].Low;
+                    if ((double.MinValue != height) && (double.MinValue != baseYValue))
+                    {
+                        Bar newBar = new Bar(chart.Chart);
+                        newBar.ColorEach = true;
+
+                        newBar.BeforeDrawValues += OnChartDraw;
+                        newBar.AfterDrawValues += OnBarPaint;
+                        newBar.BarStyle = (BarStyles.Rectangle);
+                        newBar.Brush.Solid = false;
+                        newBar.Brush.Style = (System.Drawing.Drawing2D.HatchStyle.SmallConfetti);
+                        newBar.Color = (Color.Empty);
+                        newBar.BarWidthPercent = (2);
+                        newBar.DefaultNullValue = double.MinValue;
+                        // Turn off the marks, which default to on.
+                        newBar.Marks.Visible = false;
+                        newBar.MultiBar = (MultiBars.Side);
+                        newBar.Origin = baseYValue;
+
+                        newBar.VertAxis = VerticalAxis.Right;
+                        newBar.Pen.Visible = false;
+                        newBar.Add(View.Contracts.Count, baseYValue);
+                        newBar.Add(View.Contracts.Count, height);
+                        chart.Series.Add(newBar);
+                        cursorTool.XValue = View.Contracts.Count;
+                    }
+                }
+            }
+            }
+        }
+
+        private void AddFastLine(ChartIndicator s, VerticalAxis axis)
+        {
+            FastLine newLine = new FastLine(chart.Chart);
+            newLine.Color = s.Study.Color;
+            newLine.VertAxis = (axis);
+            newLine.TreatNulls = (TreatNullsStyle.DoNotPaint);
+            s.AddSeries(newLine);
+        }
+
+        private void AddFastLine(ChartIndicator s, Axis axis)
+        {
+            FastLine newLine = new FastLine(chart.Chart);
+            newLine.Color = s.Study.Color;
+            newLine.VertAxis = (VerticalAxis.Custom);
+            newLine.CustomVertAxis = (axis);
+            newLine.TreatNulls = (TreatNullsStyle.DoNotPaint);
+            s.AddSeries(newLine);
+        }
+
+        /// <summary>
+        /// Creates a dashed color line for a given value.
+        /// </summary>
+        /// <param name="value">Position to draw the line at.</param>
+        /// <param name="axis">The axis to draw the line on.</param>
+        /// <returns>The newly created color line.</returns>
+        private ColorLine CreateColorLine(int value, Axis axis)
+        {
+            TooltipColorLine newColorLine = new TooltipColorLine(chart.Chart);
+
+            newColorLine.AllowDrag = true;
+            // Set the custom axis.
+            newColorLine.Axis = axis;
+            // Set the color.
+            newColorLine.Pen.Color = Color.Gray;
+            // Set the Dash pattern.
+            newColorLine.Pen.Style = System.Drawing.Drawing2D.DashStyle.Dash;
+            // Set the value at which to draw the line.
+            newColorLine.Value = value;
+            return newColorLine;
+        }
+
+        private void RefreshBandSeries()
+        {
+            List<Guid> idToAnchorBand = new List<Guid>();
+            foreach (SeriesBandTool band in bandToolIds.Keys)
+            {
+                chart.Chart.Tools.Remove(band);
+            }
+
+            bandToolIds.Clear();
+
+            foreach (CustomBand band in View.ChartSettings.CustomBands.Values)
+            {
+                if (trendLinesById.ContainsKey(band.FirstLineID))
+                {
+                    if (trendLinesById.ContainsKey(band.SecondLineID))
+                    {
+                        AddLineBand(trendLinesById[band.FirstLineID].Line, trendLinesById[band.SecondLineID].Line, band.ID);
+                        continue;
+                    }
+                }
+                idToAnchorBand.Add(band.ID);
+            }
+
+            foreach (Guid id in idToAnchorBand)
+            {
+                View.ChartSettings.CustomBands.Remove(id);
+            }
+        }
+    }
+}

@@ -1,0 +1,295 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+using Steema.TeeChart;
+using Steema.TeeChart.Tools;
+
+using CyriRa;
+using VPModel;
+using VPUI;
+using GaldaZa;
+
+namespace Singletons {
+
+  internal sealed partial class IndicatorChartTab : CyriRa.TabView {
+
+    private SortedList<EIndicatorUnit, SortedList<ChartIndicator, AxisSubLineGroup>> indicatorsByUnit;
+    private ChartIndicator candleIndicator;
+    private ChartIndicator firstBandIndicator;
+    private ChartIndicator secondBandIndicator;
+    private ChartIndicator selectedIndicator;
+    private Dictionary<object, ChartIndicator> indicatorsByKey;
+    private EventHandler applyPropertiesDelegate;
+    private bool isInitialized;
+    private string captionText;
+    private readonly string chartHeaderText;
+    private SeriesBandTool bandTool;
+    private SeriesBandTool lowerBandTool;
+    private ContractData contractData;
+    private ContractData previousContract;
+    private int leftMargin;
+    private Axis leftAxis2;
+    private Axis leftAxis;
+    private Axis topAxis;
+    private Axis bottomAxis;
+    private Axis secondaryLeftAxis;
+    private Axis secondaryRightAxis;
+    private Axis volumeAxis;
+    private Axis indicatorAxis;
+    private Axis dateAxis;
+    private Axis priceAxis;
+    private Axis marginAxis;
+    private Axis auxiliaryAxis;
+    private double bandWidth;
+    private bool dateLabelsDrawn;
+    private Dictionary<Guid, LineStyleHolder> trendLinesById;
+    private SortedList<SeriesBandTool, Guid> bandToolIds;
+    private TrendLineController chartSettings;
+    private System.ComponentModel.IContainer components;
+    private System.Windows.Forms.HelpProvider helpProvider;
+    private System.Windows.Forms.HScrollBar horizontalScrollBar;
+    private Steema.TeeChart.TChart chart;
+    private CursorTool cursorTool;
+    private System.Windows.Forms.ContextMenuStrip chartContextMenu;
+    private System.Windows.Forms.ToolStripMenuItem menuItem1;
+    private System.Windows.Forms.ToolStripMenuItem menuItem2;
+    private System.Windows.Forms.ToolStripMenuItem menuItem3;
+    private System.Windows.Forms.ToolStripMenuItem menuItem4;
+    private System.Windows.Forms.ToolTip tooltip;
+    private System.Windows.Forms.ToolStripMenuItem menuItem5;
+    private System.Windows.Forms.Label statusLabel;
+    private System.Windows.Forms.ToolStripMenuItem removeTrendLineMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem menuItem6;
+    private System.Windows.Forms.ToolStripMenuItem menuItem7;
+    private System.Windows.Forms.ToolStripMenuItem flatMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem menuItem8;
+    private System.Windows.Forms.ToolStripMenuItem menuItem9;
+    private System.Windows.Forms.ToolStripMenuItem menuItem10;
+    private System.Windows.Forms.ToolStripMenuItem menuItem11;
+    private System.Windows.Forms.ToolStripMenuItem rayMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem menuItem12;
+    private System.Windows.Forms.ToolStripMenuItem menuItem13;
+    private System.Windows.Forms.ToolStripMenuItem menuItem14;
+    private System.Windows.Forms.ToolStripMenuItem menuItem15;
+    private System.Windows.Forms.ToolStripMenuItem extendedMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem menuItem16;
+    private System.Windows.Forms.ToolStripMenuItem menuItem17;
+    private System.Windows.Forms.ToolStripMenuItem menuItem18;
+    private System.Windows.Forms.ToolStripMenuItem menuItem19;
+    private System.Windows.Forms.ToolStripMenuItem verticalMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem menuItem20;
+    private System.Windows.Forms.ToolStripMenuItem menuItem21;
+    private System.Windows.Forms.ToolStripMenuItem menuItem22;
+    private System.Windows.Forms.ToolStripMenuItem menuItem23;
+    private System.Windows.Forms.ToolStripMenuItem opportunityCalculatorMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem menuItem24;
+    private System.Windows.Forms.ToolStripMenuItem menuItem25;
+    private System.Windows.Forms.ToolStripMenuItem menuItem26;
+    private System.Windows.Forms.ToolStripSeparator firstSeparator;
+    private System.Windows.Forms.ToolStripSeparator secondSeparator;
+
+    /// <summary>
+    /// Constructor.
+    /// </summary>
+    public IndicatorChartTab()
+      : base() {
+      indicatorsByUnit = new SortedList<EIndicatorUnit, SortedList<ChartIndicator, AxisSubLineGroup>>();
+      indicatorsByKey = new Dictionary<object, ChartIndicator>();
+      string copyright = UiResources.CyriRaCopyrightFooter;
+      DateTime now = DateTime.Now;
+      captionText = string.Format(copyright, now.Year);
+      bandTool = new Steema.TeeChart.Tools.SeriesBandTool();
+      lowerBandTool = new Steema.TeeChart.Tools.SeriesBandTool();
+      trendLinesById = new Dictionary<Guid, LineStyleHolder>();
+      bandToolIds = new SortedList<Steema.TeeChart.Tools.SeriesBandTool, Guid>(new SeriesBandToolComparer());
+
+      InitializeComponent();
+      helpProvider.HelpNamespace = FormMain.HelpFileName;
+
+      FormMain.Instance.EnableChildClose(this, false);
+      chartHeaderText = GaldaZa.Utility.ProductName;
+
+      base.ExportableTChart = true;
+      chart.Visible = false;
+
+      chart.Aspect.View3D = false;
+      chart.Chart.iOpenGL = true;
+      chart.Graphics3D.TextAntiAliasing = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+      chart.Graphics3D.BufferStyle = Steema.TeeChart.Drawing.BufferStyle.DoubleBuffer;
+      chart.Graphics3D.SmoothingMode = global::System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+      chart.Header.Font.Color = Color.FromKnownColor(KnownColor.ControlText);
+    }
+
+    public override bool ControlVisible {
+      get {
+        return (!this.IsDisposed && chart != null && chart.Visible && chart.IsHandleCreated);
+      }
+    }
+
+    private static bool disableLineDrawingFlag = false;
+    public static bool DisableLineDrawing {
+      get { return disableLineDrawingFlag; }
+      set { disableLineDrawingFlag = value; }
+    }
+
+    private static System.Drawing.Printing.PrintDocument printDocument = null;
+    public override System.Drawing.Printing.PrintDocument PrintDocument {
+      get {
+        if (printDocument != null) {
+          // Must restore the page settings and print in landscape orientation.
+          this.chart.Printer.PrintDocument.DefaultPageSettings = printDocument.DefaultPageSettings;
+          this.chart.Printer.PrintDocument.PrinterSettings = printDocument.PrinterSettings;
+          this.chart.Printer.Landscape = true;
+        }
+        return printDocument = this.chart.Printer.PrintDocument;
+      }
+    }
+
+    /// <summary>
+    /// This method applies the print page settings to the printer of the main
+    /// form's chart.
+    /// </summary>
+    public override void ApplyPageSettings() {
+      FormMain.Instance.ActiveChart.Printer.MarginLeft =
+        printDocument.DefaultPageSettings.Margins.Left;
+      FormMain.Instance.ActiveChart.Printer.MarginTop =
+        printDocument.DefaultPageSettings.Margins.Top;
+      FormMain.Instance.ActiveChart.Printer.MarginRight =
+        printDocument.DefaultPageSettings.Margins.Right;
+      FormMain.Instance.ActiveChart.Printer.MarginBottom =
+        printDocument.DefaultPageSettings.Margins.Bottom;
+      FormMain.Instance.ActiveChart.Printer.Landscape =
+        printDocument.DefaultPageSettings.Landscape;
+      FormMain.Instance.ActiveChart.BottomAxisLabelsRect = true;
+    }
+
+    /// <summary>
+    /// This functions starts the process of zooming in or out of the chart when
+    /// the user presses any of the zoom buttons.
+    /// </summary>
+    /// <param name="applyZoomType">Specifies whether to zoom in or to zoom out of the
+    /// chart.</param>	
+    public override void ApplyZoom(VPModel.View.applyZoomType applyZoomType) {
+      View.UpdateZoom();
+      this.Reset();
+      IsDirty = true;
+      return;
+    }
+
+    /// <summary>
+    /// This function puts the chart on the windows clip-board.
+    /// </summary>
+    public void CopyChartToClipboard() {
+      if (this.chart.Visible) {
+        Steema.TeeChart.Tools.Annotation annotation = new Steema.TeeChart.Tools.Annotation(this.chart.Chart);
+        Pen pen = new Pen(Color.Black);
+        Graphics graphics = null;
+        Image logo = UiResources.VPLogo;
+        try {
+          annotation.Shape.Brush.Color = Color.FromArgb(0, annotation.Shape.Brush.Color);
+          DateTime now = DateTime.Now;
+          annotation.Text = string.Format(UiResources.CyriRaCopyright, now.Year);
+          Rectangle chartRect = this.chart.Chart.ChartRect;
+          annotation.Left = chartRect.Left + 30;
+          annotation.Top = chartRect.Bottom - 80;
+
+          Bitmap chartImage = chart.Bitmap;
+
+          Size size = new Size(chartImage.Size.Width, chartImage.Size.Height + logo.Size.Height);
+          Bitmap bitmap = new Bitmap(size.Width, size.Height);
+          graphics = Graphics.FromImage(bitmap);
+          graphics.SmoothingMode = SmoothingMode.HighQuality;
+          graphics.FillRectangle(Brushes.White, 0, 0, size.Width, size.Height);
+          pen.Width = 1;
+          graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+          graphics.DrawRectangle(pen, new Rectangle(0, 0, size.Width - 1, size.Height - 1));
+          graphics.DrawImage(logo, (size.Width / 2) - (logo.Size.Width / 2), 0);
+          graphics.DrawImage(chartImage, 0, logo.Size.Height);
+          Clipboard.SetDataObject(bitmap);
+        } catch (Exception exc) {
+          VPUI.UI.ShowError(this, string.Format(UiResources.CyriRaUnableToCopyToClipboard, exc));
+        } finally {
+          if (annotation != null) annotation.Dispose();
+          if (pen != null) pen.Dispose();
+          if (graphics != null) graphics.Dispose();
+          if (logo != null) logo.Dispose();
+        }
+      }
+    }
+
+    public override void FinishReplaceContract() {
+      this.cursorTool.XValue = 0d;
+      this.chart.Enabled = true;
+      this.chart.Visible = true;
+      base.FinishReplaceContract();
+      this.UpdateCursorStyle();
+
+      this.chartSettings.Initialize();
+      this.cursorTool.Change +=
+        new Steema.TeeChart.Tools.CursorChangeEventHandler(this.OnCursorChanged);
+    }
+
+    /// <summary>
+    /// This function moves the view to the previous page and updates its zoom.
+    /// </summary>
+    private void ResetViewState() {
+      this.View.PreviousPage();
+      this.View.UpdateZoom();
+      this.View.ChartZoom.Reset();
+    }
+
+    /// <summary>
+    /// This function displaying the previous set of datapoints in the chart.
+    /// </summary>
+    public override void PrevPage() {
+      this.ResetViewState();
+      IsDirty = true;
+      this.chart.AutoRepaint = true;
+      this.UpdateScrollBar();
+      this.HandleScroll(null, new System.Windows.Forms.ScrollEventArgs(ScrollEventType.EndScroll, this.horizontalScrollBar.Value));
+    }
+
+    /// <summary>
+    /// This function moves the view to the next page and updates its zoom.
+    /// </summary>
+    private void RefreshViewState() {
+      this.View.NextPage();
+      this.View.UpdateZoom();
+      this.View.ChartZoom.Reset();
+    }
+
+    /// <summary>
+    /// This function displaying the next set of datapoints in the chart.
+    /// </summary>
+    public override void NextPage() {
+      this.RefreshViewState();
+      IsDirty = true;
+      this.chart.AutoRepaint = true;
+      this.UpdateScrollBar();
+      this.HandleScroll(null, new System.Windows.Forms.ScrollEventArgs(ScrollEventType.EndScroll, this.horizontalScrollBar.Value));
+    }
+
+    /// <summary>
+    /// Opens a dialog box for editing the parameters of the selected trend line.
+    /// Once the user confirms, the properties are applied to the chart.
+    /// </summary>
+    public override void Properties() {
+
+      System.Guid trendLineId = this.chartSettings.SelectedTrendLineId;
+      IndicatorSettingsForm dialog = new IndicatorSettingsForm(this.View.Contract, trendLineId);
+      try {
+        dialog.ApplyProperties += this.applyPropertiesDelegate;
+        if (dialog.ShowDialog() == DialogResult.OK) {
+          this.RunApplyProperties(dialog.Annotation, false);
+        }
+        dialog.ApplyProperties -= this.applyPropertiesDelegate;
+      } finally {
+        if (dialog != null) dialog.Dispose();
+      }
+    }
+  }
+}

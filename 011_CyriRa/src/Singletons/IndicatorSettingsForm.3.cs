@@ -1,0 +1,178 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using VPUI;
+using VPHelper;
+using VPModel;
+using VPControl;
+using VPControl.Charts;
+using System.Data.SQLite;
+using System.Xml.Serialization;
+using System.Xml.Schema;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinTabControl;
+using Infragistics.Win.UltraWinTabbedMdi;
+using CyriRaMgr;
+using Utility;
+using VPView;
+
+namespace Singletons
+{
+    internal sealed partial class IndicatorSettingsForm : Form
+    {
+        private void HandleFormLoad(object sender, EventArgs e)
+        {
+            try
+            {
+                indicator01 = view.GetChartIndicator(EIndicatorType.KLineChart);
+                indicator02 = view.GetChartIndicator(EIndicatorType.Volume);
+                indicator03 = view.GetChartIndicator(EIndicatorType.BuySellChart);
+                indicator04 = view.GetChartIndicator(EIndicatorType.WinLossChart);
+                indicator05 = view.GetChartIndicator(EIndicatorType.MovingAverage);
+                indicatorOfType7 = view.GetChartIndicator(EIndicatorType.BBand);
+                indicatorOfType8 = view.GetChartIndicator(EIndicatorType.KDChart);
+                indicatorEight = view.GetChartIndicator(EIndicatorType.RSIChart);
+                indicatorNine = view.GetChartIndicator(EIndicatorType.BiasChart);
+                indicatorOfType11 = view.GetChartIndicator(EIndicatorType.OBVChart);
+                indicatorEleven = view.GetChartIndicator(EIndicatorType.WilliamsChart);
+                indicatorOfType13 = view.GetChartIndicator(EIndicatorType.MACDChart);
+                indicatorOfType14 = view.GetChartIndicator(EIndicatorType.MarketProfile);
+                indicator06 = view.GetChartIndicator(EIndicatorType.ZoomChart);
+                indicatorEighteen = view.GetChartIndicator(EIndicatorType.BSSummaryTable);
+                indicator07 = view.GetChartIndicator(EIndicatorType.ForeigherTable);
+                indicator08 = view.GetChartIndicator(EIndicatorType.DealerTable);
+                indicatorOfType68 = view.GetChartIndicator(EIndicatorType.DepositoryBSTable);
+                indicator09 = view.GetChartIndicator(EIndicatorType.FutureProfitsAndLossesTable);
+                indicatorOfType38 = view.GetChartIndicator(EIndicatorType.BSSummaryTableNoDay);
+                primaryIndicator = view.GetChartIndicator(EIndicatorType.BSQuotasTable);
+                indicatorOfType25 = view.GetChartIndicator(EIndicatorType.QuotasTable);
+                indicatorFourteen = view.GetChartIndicator(EIndicatorType.LeverageTable);
+                indicatorFifteen = view.GetChartIndicator(EIndicatorType.SliceBSTable);
+                indicatorOfType28 = view.GetChartIndicator(EIndicatorType.BidAskTable);
+                indicator11 = view.GetChartIndicator(EIndicatorType.OpenPxDiffTable);
+                indicator12 = view.GetChartIndicator(EIndicatorType.TotalBuySellRatio);
+                indicator13 = view.GetChartIndicator(EIndicatorType.BluePlanet);
+                indicator14 = view.GetChartIndicator(EIndicatorType.TailTable);
+                indicator15 = view.GetChartIndicator(EIndicatorType.BwTable);
+                indicator16 = view.GetChartIndicator(EIndicatorType.RisTable);
+                indicator17 = view.GetChartIndicator(EIndicatorType.RocTable);
+
+                if (AppMgr.Instance.IsFutureAvailable() || AppMgr.Instance.IsStockAvailable())
+                {
+                    showAxisCheckBox.Checked = view.CandleTypeAll;
+                }
+                else
+                {
+                    showAxisCheckBox.Checked = false;
+                }
+
+                if (AppMgr.Instance.IsFutureAvailable())
+                {
+                    futureCheckBox.Checked = view.MarketProfileCandleTypeAll;
+                }
+                else
+                {
+                    futureCheckBox.Checked = false;
+                }
+
+                LoadView();
+                chartTabs.SelectedIndex = CyriRa.Properties.Settings.Default.ChartPropertiesTab;
+
+                if (CyriRa.FormMain.Instance.MdiChildren.Length > 1)
+                {
+                    if (!CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+                        editTrendLinesButton.Enabled = CyriRa.FormMain.Instance.HasSameKindOtherViews();
+                    else
+                        editTrendLinesButton.Enabled = false;
+                }
+                else
+                {
+                    editTrendLinesButton.Enabled = false;
+                }
+
+                if (!CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+                    busyDropDownButton.Enabled = true;
+                else
+                    busyDropDownButton.Enabled = false;
+
+                foreach (CustomTrendLine item in ActiveView.ChartGroup.TrendLines.Values)
+                {
+                    int index = Array.IndexOf(ActiveView.Dates, item.StartTime);
+
+                    if (-1 < index || item.StartTime > DateTime.MinValue || item.EndTime > DateTime.MinValue)
+                    {
+                        ListViewItem lvi = trendLineList.Items.Add(item.Name);
+                        lvi.SubItems.Add(string.Empty);
+                        lvi.SubItems.Add(string.Empty);
+                        lvi.Tag = item;
+                        if (item.Key == selectedTrendLineId) 
+                        {
+                            lvi.Selected = true;
+                            chartTabs.SelectedIndex = chartTabs.TabPages.IndexOf(trendLinesTab);
+                        }
+                    }
+                }
+                if (selectedTrendLineId == Guid.Empty && trendLineList.Items.Count > 0)
+                    trendLineList.Items[0].Selected = true;
+                else
+                    LoadTrendLineProperties(null, null);
+
+                UpdateTrendLineItems();
+
+
+                trendLineList.Visible = true;
+
+                startLineThicknessCombo.Visible = false;
+                endLineThicknessCombo.Visible = false;
+            }
+            catch (Exception ex)
+            {
+                UI.ShowError(this, ex);
+            }
+        }
+
+        private void HandleKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.KeyCode == Keys.Shift)
+                {
+                    HandleToggleKey(e.KeyData);
+                }
+                else
+                {
+                    HandleBarStyleKey(e.KeyData);
+                }
+            }
+            catch (Exception ex)
+            {
+                UI.ShowError(this, ex);
+            }
+        }
+
+        private void HandleIndicatorSelected(object sender, EventArgs e)
+        {
+            try
+            {
+                ChartIndicator chartIndicator = GetSelectedIndicator();
+
+                if (chartIndicator == null)
+                {
+                    return;
+                }
+
+                centerColorButton2.CenterColor = Color.FromArgb(chartIndicator.ForeColor);
+                centerColorButton2.Invalidate();
+                lineThicknessCombo.FillItems(centerColorButton2.CenterColor, (int)chartIndicator.BorderStyle - 1);
+                lineThicknessCombo.Visible = true;
+
+                statusLabel.Text = "Thickness";
+            }
+            catch (Exception ex)
+            {
+                UI.ShowError(this, ex);
+            }
+        }
+
+    }
+}
