@@ -219,7 +219,7 @@ namespace Utility.Logging {
 			}
 
 			internal static string GetPidTid(ThreadInfo info) {
-				return string.Format("{0}:{1}", Process.GetCurrentProcess().Id, GetCurrentThreadIdInfo(info));
+				return string.Format("{0}:{1}", System.Diagnostics.Process.GetCurrentProcess().Id, GetCurrentThreadIdInfo(info));
 			}
 		}
 
@@ -307,7 +307,7 @@ namespace Utility.Logging {
 			}
 
 			public string PId {
-				get { return Process.GetCurrentProcess().Id.ToString(); }
+				get { return System.Diagnostics.Process.GetCurrentProcess().Id.ToString(); }
 			}
 
 			public string ModuleName {
@@ -939,7 +939,7 @@ namespace Utility.Logging {
 		}
 
 		private static void ProcessInfo(Log.Level level) {
-			var process = Process.GetCurrentProcess();
+			var process = System.Diagnostics.Process.GetCurrentProcess();
 			Info(level, "Started: {0}, HandleCount: {1}, NonpagedSystemMemory: {2}, PagedMemory:{3}, PagedSystemMemory:{4}, PeakPagedMemory:{5}, PeakVirtualMemorySize:{6}, PeakWorkingSet64: {7}, PrivateMemorySize:{8}, VirtualMemorySize:{9}, WorkingSet:{10}",
 				process.StartTime, process.HandleCount, process.NonpagedSystemMemorySize64, process.PagedMemorySize64, process.PagedSystemMemorySize64, process.PeakPagedMemorySize64, process.PeakVirtualMemorySize64, process.PeakWorkingSet64, process.PrivateMemorySize64, process.VirtualMemorySize64, process.WorkingSet64);
 
@@ -1142,7 +1142,7 @@ namespace Utility.Logging {
 				return;
 
 			var version = appAssembly.GetName().Version.ToString();
-			var attr = appAssembly.GetAssemblyAttribute<AssemblyTitleAttribute>();
+			var attr = appAssembly.GetAttribute<AssemblyTitleAttribute>();
 			var product = attr == null ? appAssembly.GetName().Name : attr.Title;
 
 			log.LogTitle = string.Format("{0} (Version: {1})", product, version);
