@@ -2,6 +2,7 @@ namespace Shared {
     public enum AxisType {
         None = 0,
         Left,
-        Right
+        Right,
+		PRICE = 3
     }
 }

@@ -21,6 +21,16 @@ namespace Shared {
         [Description("1 Week")]
         Week = 8,
         [Description("1 Month")]
-        Month = 9
+        Month = 9,
+		[Description("1 Day")]
+		OneDay = Day,
+		[ListBindable(false), Description("None")]
+		Unknown = None,
+		[ListBindable(false), Description("Raw")]
+		RAW = 10,
+		[ListBindable(false), Description("Intermediate")]
+		INTERMEDIATE = 11,
+		[ListBindable(false), Description("Non Period")]
+		NonPeriod = 12
     }
 }

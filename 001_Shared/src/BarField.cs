@@ -19,6 +19,10 @@ namespace Shared {
         Range,
         Change,
         PClose,
-        PRelativeStrength
+        PRelativeStrength,
+		Typical2 = MidPoint,
+		Typical3 = CenterPoint,
+		Height = Range,
+		BarAction = Change
     }
 }

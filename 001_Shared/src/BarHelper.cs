@@ -1199,6 +1199,7 @@ namespace Shared
                 var prevBarToMatch = barToMatch;
                 while (primaryBar.StartTime > barToMatch.StartTime)
                 {
+                    prevBarToMatch = barToMatch;
                     if (!barsEnum.MoveNext())
                     {
                         break;

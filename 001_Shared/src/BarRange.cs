@@ -23,6 +23,8 @@ namespace Shared {
         [Description("3 Years")]                          Year3,
         [Description("4 Years")]                          Year4,
         [Description("5 Years")]                          Year5,
-        [Description("10 Years")]                         Year10
+        [Description("10 Years")]                         Year10,
+		[ListBindable(false), Description("None")]
+		Preset = None
     }
 }

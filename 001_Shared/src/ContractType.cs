@@ -5,6 +5,11 @@ namespace Shared {
         Forex,
         FutureCash,
         FutureContract,
-        FutureContinuous
+        FutureContinuous,
+		Fut = FutureContract,
+		FutCont = FutureContinuous,
+		Cash = FutureCash,
+		FutFin = 6,
+		FutCom = 7
     }
 }

@@ -8,6 +8,16 @@ namespace Shared {
         AustraliaStock,
         CanadaStock,
         IndiaStock,
-        UkStock
+        UkStock,
+		NONE = None,
+		FUTURE = Future,
+		FOREX = Forex,
+		ETF = Etf,
+		STOCK = Stock,
+		COMMODITY = 9,
+		CURRENCY = 10,
+		INDEX = 11,
+		BASKET = 12,
+		Security = 13
     }
 }

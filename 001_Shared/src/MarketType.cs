@@ -13,6 +13,10 @@ namespace Shared {
         [Description("ETF")]
         ETF,
         [Description("Trading Index")]
-        TrackingIndex
+        TrackingIndex,
+		[Description("Cash")]
+		Cash = 6,
+		[Description("Other")]
+		Other = 7
     }
 }

@@ -2,6 +2,7 @@ namespace Shared {
     public enum ViewType {
         Chart = 0,
         HistoryGrid,
-        IntelliScan = 3
+        IntelliScan = 3,
+		IntelliScanGrid = IntelliScan
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Interfaces;
 using System.Xml;
 using System.Xml.Linq;
 using Utility.Helpers;

@@ -1,7 +1,6 @@
 using System;
 using Shared;
 using Utility.Helpers;
-using Utility.ModelSupport;
 
 namespace DataModel
 {

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using Utility.Ef5Support;
-using Utility.ModelSupport;
 using Shared;
 using Utility.Helpers;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Shared;
 using Utility.Helpers;
-using Utility.ModelSupport;
 
 namespace DataModel
 {

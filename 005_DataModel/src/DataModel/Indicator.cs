@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using Utility.Ef5Support;
-using Utility.ModelSupport;
 using Shared;
 using Utility.Helpers;
 

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using Utility.GUI;
 using Utility.Helpers;
 
 namespace DataModel

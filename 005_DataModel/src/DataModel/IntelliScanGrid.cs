@@ -14,7 +14,6 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Utility;
-using Utility.GUI;
 using Utility.Helpers;
 
 namespace DataModel

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using Utility.DataStructures;
 using Utility.Helpers;
 using System.Xml.Linq;
 using Shared;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using Shared;
-using Utility.Constants;
 using Utility.Helpers;
 
 namespace DataModel

@@ -1,0 +1,7 @@
+namespace DataModel
+{
+	public interface ICloneableView
+	{
+		void CopyTo(IView view);
+	}
+}

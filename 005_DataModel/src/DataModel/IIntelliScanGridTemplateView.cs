@@ -1,0 +1,6 @@
+namespace DataModel
+{
+	public interface IIntelliScanGridTemplateView : IGridView, ISerializableView
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace DataModel
+{
+	public enum Region
+	{
+		NEW_PANE = 0
+	}
+}

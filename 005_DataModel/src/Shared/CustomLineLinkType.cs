@@ -1,0 +1,7 @@
+namespace Shared
+{
+	public enum CustomLineLinkType
+	{
+		None = 0
+	}
+}
