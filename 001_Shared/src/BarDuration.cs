@@ -31,6 +31,12 @@ namespace Shared {
 		[ListBindable(false), Description("Intermediate")]
 		INTERMEDIATE = 11,
 		[ListBindable(false), Description("Non Period")]
-		NonPeriod = 12
+		NonPeriod = 12,
+		[ListBindable(false), Description("30 Seconds")]
+		Second30 = 13,
+		[ListBindable(false), Description("45 Seconds")]
+		Second45 = 14,
+		[ListBindable(false), Description("10 Minutes")]
+		Minute10 = 15
     }
 }

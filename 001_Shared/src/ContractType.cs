@@ -10,6 +10,8 @@ namespace Shared {
 		FutCont = FutureContinuous,
 		Cash = FutureCash,
 		FutFin = 6,
-		FutCom = 7
+		FutCom = 7,
+		INDEX = 8,
+		CONTINUOUS_PITBULL = 9
     }
 }

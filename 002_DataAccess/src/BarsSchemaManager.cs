@@ -92,7 +92,8 @@ namespace DataAccess
             this.EnsurePreviousVersionDatabaseMoved();
 
             this.DataSource = ThreadsafeSingleton<PathManager>.Instance.BarsDatabasePath;
-            this.databasePassword = this.EncryptionKey;
+            // System.Data.SQLite 2.0 over a stock SQLite has no encryption (sqlite3_key), so the bars cache is kept unencrypted.
+            // this.databasePassword = this.EncryptionKey;
 
             this.ConnectionPolicy.SyncMode = SynchronizationModes.Normal;
             this.ConnectionPolicy.JournalMode = SQLiteJournalModeEnum.Memory;
@@ -164,7 +165,7 @@ namespace DataAccess
 
                         if (result != null)
                         {
-                            this.encryptionKey = result.ToString().GetBytes();
+                            this.encryptionKey = Functions.GetBytes(result.ToString());
                         }
                         else
                         {
@@ -319,7 +320,7 @@ namespace DataAccess
                                 SET Mark = {0}
                                 WHERE SymbolID = {1} And Duration = {2} AND StartTime =
                                     (SELECT StartTime FROM PBAR WHERE SymbolID = {1} And Duration = {2} ORDER BY StartTime LIMIT 1)",
-                                    (int)PBar.RangeMark.Beginning,
+                                    (int)PBar.RangeMark.Start,
                                     symbolId,
                                     (int)duration);
                             this.ExecuteNonQuery(queryMark);
@@ -355,7 +356,7 @@ namespace DataAccess
                     return DateTime.Now.AddDays(-14);
                 case BarDuration.Second45:
                     return DateTime.Now.AddDays(-14);
-                case BarDuration.Second60:
+                case BarDuration.Minute:
                     return DateTime.Now.AddDays(-14);
                 case BarDuration.Minute10:
                     return DateTime.Now.AddMonths(-1);
@@ -560,7 +561,7 @@ namespace DataAccess
                 bar.PRelativeStrength = (float)(Double)row["PRelativeStrength"];
             }
 
-            bar.Mark = PBar.RangeMark.Middle;
+            bar.Mark = PBar.RangeMark.None;
             return bar;
         }
 

@@ -192,9 +192,9 @@ namespace DataAccess
 				List<Symbol> symbols = new List<Symbol>(this["Symbol"].Select(filterExpression).Select<DataRow, Symbol>(this.SymbolFromRow).OrderBy(x => x.Description));
 				List<Symbol> list = new List<Symbol>();
 				list.AddRange(symbols.Where(x => x.ContractType == ContractType.INDEX));
-				list.AddRange(symbols.Where(x => x.ContractType == ContractType.CONTINUOUS_CONTRACT));
+				list.AddRange(symbols.Where(x => x.ContractType == ContractType.FutureContinuous));
 				list.AddRange(symbols.Where(x => x.ContractType == ContractType.CONTINUOUS_PITBULL));
-				list.AddRange(symbols.Where(x => x.ContractType != ContractType.INDEX && x.ContractType != ContractType.CONTINUOUS_CONTRACT && x.ContractType != ContractType.CONTINUOUS_PITBULL));
+				list.AddRange(symbols.Where(x => x.ContractType != ContractType.INDEX && x.ContractType != ContractType.FutureContinuous && x.ContractType != ContractType.CONTINUOUS_PITBULL));
 				return list;
 			}
 			catch 
@@ -288,7 +288,7 @@ namespace DataAccess
 			foreach (DataRow row in this["ComplexMarket"].Select(filterExpression, "GroupOrdinal, CategoryName, MarketName"))
 			{
 				var mi = MarketIdsFromRow(row);
-				mi.SearchObjectType = SearchFor.Markets;
+				mi.SearchObjectType = SearchFor.Market;
 				bool isCancelled = Flags.GetFlag((uint)(int)row["Flags"], 1u);
 				if(!isCancelled)
 				{
@@ -308,7 +308,7 @@ namespace DataAccess
 				if (!isCancelled)
 				{
 					market = MarketIdsFromRow(row);
-					market.SearchObjectType = SearchFor.Markets;
+					market.SearchObjectType = SearchFor.Market;
 				}
 			}
 			return market;
