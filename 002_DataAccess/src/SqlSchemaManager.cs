@@ -288,8 +288,9 @@ namespace DataAccess
             }
             set
             {
+                // The native SQLite library does not share Mono's mapping of Windows separators (MONO_IOMAP).
                 if (!value.Equals(connectionPolicy.DataSource))
-                    connectionPolicy.DataSource = value;
+                    connectionPolicy.DataSource = value.Replace('\\', System.IO.Path.DirectorySeparatorChar);
             }
         }
 

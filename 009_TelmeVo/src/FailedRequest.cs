@@ -2,25 +2,16 @@
  * Keeps a failed price-bar request together with the symbol list it covered; both properties start
  * as null.
  */
-using Base;
 using Utility;
 using Utility.Helpers;
 using Utility.Logging;
-using Utility.Logging.Test;
-using Utility.Time;
 using DataAccess;
-using DataAccess.ModelDataManager;
-using DataAccess.ModelDataManager.DataLoaders;
-using DataAccess.ModelDataManager.DataManagers;
-using DataAccess.ModelDataManager.DataModels;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using TelmeVo.PriviRio;
 using System.Xml.Serialization;
 using System.Collections.Concurrent;
-using Utility.Threading;
-using Common.Test;
 
 #nullable enable
 

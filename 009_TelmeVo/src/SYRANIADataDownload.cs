@@ -5,7 +5,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using Utility.Handlers;
 using Utility.Logging;
 using Utility;
 using System.Collections.Concurrent;
@@ -397,7 +396,7 @@ namespace TelmeVo
                     symbols = sym.SymbolData.Id.AsList(),
                     clientId = config.ClientID,
                     password = config.Password,
-                    duration = DB.BARDURATION_DAILY,
+                    duration = BarDuration.Day,
                     start = (!refreshAllData && !symbolsToRefresh.Contains(sym.SymbolData.Id))
                         ? (sym.LastBarDateTime.HasValue ? sym.LastBarDateTime.Value.AddDays(-daysToGoBack) : startDate)
                         : startDate,
@@ -664,7 +663,7 @@ namespace TelmeVo
         {
             var pBar = new PBar()
             {
-                Duration = DB.BARDURATION_DAILY,
+                Duration = BarDuration.Day,
                 SymbolId = pbarData.SymbolId,
                 Open = pbarData.OpenPrice,
                 High = pbarData.HighPrice,
@@ -718,7 +717,7 @@ namespace TelmeVo
                 DateCreatedUTC = lastExecution ?? StartDate,
                 EffectiveDateUTC = lastExecution ?? StartDate,
                 TaskTypeId = TaskTypes.BarDataDelete,
-                DurationType = DB.BARDURATION_DAILY,
+                DurationType = BarDuration.Day,
             };
 
             reqPendingTasks_Bar.taskTypeId = TaskTypes.BarDataDelete;

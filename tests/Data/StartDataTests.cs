@@ -33,7 +33,8 @@ namespace Tests.Data
 
 		static void MakeStartDatabase()
 		{
-			var path = PathManager.Instance.TradeSharkDatabasePath;
+			// Where the reader opens it: with Windows separators made this system's.
+			var path = PathManager.Instance.TradeSharkDatabasePath.Replace('\\', Path.DirectorySeparatorChar);
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			var script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TradeShark.sql"));
 			using (var connection = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = path, DateTimeFormat = SQLiteDateFormats.Ticks }.ConnectionString))

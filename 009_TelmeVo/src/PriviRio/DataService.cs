@@ -2,7 +2,8 @@ using System.Runtime.Serialization;
 using System;
 
 #nullable enable
-namespace TelmeVo.PriviRio {
+namespace Common.Faults {
+    using TelmeVo.PriviRio;
     
     
     /// <summary>
@@ -63,6 +64,8 @@ namespace TelmeVo.PriviRio {
             }
         }
     }
+}
+namespace TelmeVo.PriviRio {
 
     /// <summary>
     /// Holds details about a price bar

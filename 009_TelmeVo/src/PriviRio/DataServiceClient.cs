@@ -5,10 +5,8 @@ using System.Diagnostics;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Base;
 using Utility;
 using Utility.Helpers;
-using Utility.Threading;
 using Utility.Logging;
 
 #nullable enable
@@ -69,7 +67,8 @@ namespace TelmeVo.PriviRio {
 
     private static string? ReadHeader(ResponseWithHeaders? response, string name) {
       var incomingHeaders = System.ServiceModel.OperationContext.Current.IncomingMessageHeaders;
-      if(incomingHeaders.FindHeader(name, "") < 0) {
+      // Mono's WCF client leaves the reply's headers unset, so there is no header to read there.
+      if(incomingHeaders == null || incomingHeaders.FindHeader(name, "") < 0) {
         return null;
       }
       var value = incomingHeaders.GetHeader<string>(name, "");

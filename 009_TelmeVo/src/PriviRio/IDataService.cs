@@ -1,15 +1,6 @@
 #pragma warning disable 1591
 
 namespace TelmeVo.PriviRio {
-    using Common.RequestObjects;
-
-    using Common.ResponseObjects;
-
-    using TCEntities;
-
-
-    using Base.Entities;
-
     using System;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
