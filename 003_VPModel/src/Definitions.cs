@@ -212,7 +212,7 @@ namespace VPModel {
     #region ViewerType
     public enum EBarStyle { Bars, CandleSticks, None }
     public enum EViewAction { CreateView, ReplaceContract, ReplaceAllContracts }
-    public enum EViewType { Chart, Report, Grid, All }
+    public enum EViewType { Chart, Report, Grid, All, LowsAndHighs }
     public enum LineType { None, Indicator, Fixed, Moveable }
     #endregion
 }

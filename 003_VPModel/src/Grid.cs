@@ -109,7 +109,7 @@ namespace VPModel
 
     public void SetGrid(Grid source)
     {
-      if (EDisplayRange.Custom == source.DisplayRange || EDisplayRange.All == source.DisplayRange)
+      if (EDisplayRange.Custom == source.DisplayRange || EDisplayRange.Days == source.DisplayRange)
       {
         dataFrom = source.dataFrom;
         dataTo = source.dataTo;

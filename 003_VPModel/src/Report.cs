@@ -103,7 +103,7 @@ namespace VPModel
         /*normal setting*/
         public void SetReport(Report source)
         {
-            if (EDisplayRange.Custom == source.DisplayRange || EDisplayRange.Whole == source.DisplayRange)
+            if (EDisplayRange.Custom == source.DisplayRange || EDisplayRange.Days == source.DisplayRange)
             {
                 dataFrom = source.dataFrom;
                 dataTo = source.dataTo;

@@ -249,7 +249,7 @@ namespace VPModel
 
 	    public virtual bool IsZoomedOutMax()
 	    {
-	        return this.view.CurrentViewType != CVType.LowsAndHighs
+	        return this.view.CurrentViewType != EViewType.LowsAndHighs
 	            ? this.zoom >= 8
 	            : this.zoom >= this.MaxZoom;
 	    }
