@@ -1,6 +1,6 @@
 // Stand-in for Infragistics UltraWinDock: UltraDockManager docks each DockAreaPane as a Panel (with a Splitter)
 // on a side of its host form; each DockableControlPane shows its control under a caption with pin and close
-// buttons. Unpinned panes stay shown (no auto-hide). Not the vendor's code.
+// buttons (clickable labels). Unpinned panes stay shown (no auto-hide). Not the vendor's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -199,8 +199,8 @@ namespace Infragistics.Win.UltraWinDock
 		private readonly Panel container = new Panel();
 		private readonly Panel caption = new Panel();
 		private readonly Label captionText = new Label();
-		private readonly Button pinButton = new Button();
-		private readonly Button closeButton = new Button();
+		private readonly Label pinButton = new Label();
+		private readonly Label closeButton = new Label();
 		private Control control;
 		private bool pinned = true;
 
@@ -318,14 +318,14 @@ namespace Infragistics.Win.UltraWinDock
 			}
 		}
 
-		private static void PrepareButton(Button button, string text)
+		private static void PrepareButton(Label button, string text)
 		{
 			button.Text = text;
 			button.Dock = DockStyle.Right;
-			button.Width = 20;
-			button.FlatStyle = FlatStyle.Flat;
-			button.FlatAppearance.BorderSize = 0;
-			button.TabStop = false;
+			button.Width = 18;
+			button.TextAlign = ContentAlignment.MiddleCenter;
+			button.ForeColor = SystemColors.ActiveCaptionText;
+			button.Cursor = Cursors.Hand;
 		}
 	}
 

@@ -306,7 +306,8 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			Grid = grid;
 			BandsSerializer = new BandsSerializer(this);
-			Appearance = new Appearance();
+			appearance = new Appearance();
+			appearance.Changed += OnAppearanceChanged;
 		}
 
 		internal UltraGrid Grid { get; private set; }
