@@ -10,7 +10,7 @@ namespace Infragistics.Win.UltraWinDataSource
 {
 	public class CellDataRequestedEventArgs : EventArgs
 	{
-		public CellDataRequestedEventArgs(UltraDataRow row, UltraDataColumn column)
+		internal CellDataRequestedEventArgs(UltraDataRow row, UltraDataColumn column)
 		{
 			Row = row;
 			Column = column;

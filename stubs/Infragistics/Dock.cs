@@ -36,7 +36,7 @@ namespace Infragistics.Win.UltraWinDock
 
 	public class PaneEventArgs : EventArgs
 	{
-		public PaneEventArgs(DockablePaneBase pane)
+		internal PaneEventArgs(DockablePaneBase pane)
 		{
 			Pane = pane;
 		}
@@ -46,7 +46,7 @@ namespace Infragistics.Win.UltraWinDock
 
 	public class PaneHiddenEventArgs : EventArgs
 	{
-		public PaneHiddenEventArgs(DockableControlPane pane)
+		internal PaneHiddenEventArgs(DockableControlPane pane)
 		{
 			Pane = pane;
 		}
@@ -56,7 +56,7 @@ namespace Infragistics.Win.UltraWinDock
 
 	public class PaneDisplayedEventArgs : EventArgs
 	{
-		public PaneDisplayedEventArgs(DockableControlPane pane)
+		internal PaneDisplayedEventArgs(DockableControlPane pane)
 		{
 			Pane = pane;
 		}
@@ -66,7 +66,7 @@ namespace Infragistics.Win.UltraWinDock
 
 	public class PaneButtonEventArgs : EventArgs
 	{
-		public PaneButtonEventArgs(DockablePaneBase pane, PaneButton button)
+		internal PaneButtonEventArgs(DockablePaneBase pane, PaneButton button)
 		{
 			Pane = pane;
 			Button = button;

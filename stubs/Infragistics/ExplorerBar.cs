@@ -11,7 +11,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 {
 	public class GroupEventArgs : EventArgs
 	{
-		public GroupEventArgs(UltraExplorerBarGroup group)
+		internal GroupEventArgs(UltraExplorerBarGroup group)
 		{
 			Group = group;
 		}
@@ -54,7 +54,7 @@ namespace Infragistics.Win.UltraWinExplorerBar
 		private UltraExplorerBarContainerControl container;
 		private bool expanded = true;
 
-		public UltraExplorerBarGroup(string key, string text)
+		internal UltraExplorerBarGroup(string key, string text)
 		{
 			Key = key;
 			settings.Group = this;

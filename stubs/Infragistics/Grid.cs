@@ -13,7 +13,7 @@ namespace Infragistics.Win.UltraWinGrid
 {
 	public class AfterColPosChangedEventArgs : EventArgs
 	{
-		public AfterColPosChangedEventArgs(PosChanged posChanged, ColumnHeader[] columnHeaders)
+		internal AfterColPosChangedEventArgs(PosChanged posChanged, ColumnHeader[] columnHeaders)
 		{
 			PosChanged = posChanged;
 			ColumnHeaders = columnHeaders;
@@ -26,7 +26,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class BandEventArgs : EventArgs
 	{
-		public BandEventArgs(UltraGridBand band)
+		internal BandEventArgs(UltraGridBand band)
 		{
 			Band = band;
 		}
@@ -40,7 +40,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class CancelablePrintEventArgs : CancelEventArgs
 	{
-		public CancelablePrintEventArgs(UltraGridLayout printLayout)
+		internal CancelablePrintEventArgs(UltraGridLayout printLayout)
 		{
 			PrintLayout = printLayout;
 		}
@@ -50,7 +50,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class BeforeRowFilterDropDownPopulateEventArgs : EventArgs
 	{
-		public BeforeRowFilterDropDownPopulateEventArgs(UltraGridColumn column, ValueList valueList)
+		internal BeforeRowFilterDropDownPopulateEventArgs(UltraGridColumn column, ValueList valueList)
 		{
 			Column = column;
 			ValueList = valueList;
@@ -63,7 +63,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class BeforeCustomRowFilterDialogEventArgs : EventArgs
 	{
-		public BeforeCustomRowFilterDialogEventArgs(Form dialog)
+		internal BeforeCustomRowFilterDialogEventArgs(Form dialog)
 		{
 			Dialog = dialog;
 		}
@@ -73,7 +73,7 @@ namespace Infragistics.Win.UltraWinGrid
 
 	public class AfterRowFilterChangedEventArgs : EventArgs
 	{
-		public AfterRowFilterChangedEventArgs(UltraGridColumn column, ColumnFilter newColumnFilter)
+		internal AfterRowFilterChangedEventArgs(UltraGridColumn column, ColumnFilter newColumnFilter)
 		{
 			Column = column;
 			NewColumnFilter = newColumnFilter;
@@ -353,12 +353,72 @@ namespace Infragistics.Win.UltraWinGrid
 				{
 					SyncViewColumn(column);
 				}
+				ApplyPositions();
 			}
 			finally
 			{
 				syncing--;
 			}
 			RefreshRows();
+		}
+
+		/// <summary>Puts a column at a place among the shown columns; the others shift.</summary>
+		internal void MoveColumn(UltraGridColumn column, int position)
+		{
+			if (column.ViewColumn == null || column.ViewColumn.DataGridView != this)
+			{
+				return;
+			}
+			List<DataGridViewColumn> order = DisplayOrder();
+			order.Remove(column.ViewColumn);
+			order.Insert(Math.Min(Math.Max(position, 0), order.Count), column.ViewColumn);
+			Reorder(order);
+		}
+
+		/// <summary>Orders the shown columns by their kept positions.</summary>
+		internal void ApplyPositions()
+		{
+			List<UltraGridColumn> ordered = layout.FirstBand().Columns.List.FindAll(c => c.ViewColumn != null && c.ViewColumn.DataGridView == this);
+			ordered.Sort((a, b) => a.Header.StoredPosition != b.Header.StoredPosition ? a.Header.StoredPosition.CompareTo(b.Header.StoredPosition) : a.Index.CompareTo(b.Index));
+			Reorder(ordered.ConvertAll(c => c.ViewColumn));
+		}
+
+		private List<DataGridViewColumn> DisplayOrder()
+		{
+			List<DataGridViewColumn> order = new List<DataGridViewColumn>();
+			foreach (DataGridViewColumn viewColumn in Columns)
+			{
+				order.Add(viewColumn);
+			}
+			order.Sort((a, b) => a.DisplayIndex.CompareTo(b.DisplayIndex));
+			return order;
+		}
+
+		/// <summary>Moves each column to the end in turn, which leaves them in the given order on .NET and on Mono
+		/// (Mono does not shift the other columns when a DisplayIndex is set, so it is given one past the end).</summary>
+		private void Reorder(List<DataGridViewColumn> order)
+		{
+			bool mono = Type.GetType("Mono.Runtime") != null;
+			syncing++;
+			try
+			{
+				foreach (DataGridViewColumn viewColumn in order)
+				{
+					viewColumn.DisplayIndex = mono ? Columns.Count : Columns.Count - 1;
+				}
+				foreach (UltraGridColumn column in layout.FirstBand().Columns.List)
+				{
+					if (column.ViewColumn != null && column.ViewColumn.DataGridView == this)
+					{
+						column.Header.StoredPosition = column.ViewColumn.DisplayIndex;
+					}
+				}
+			}
+			finally
+			{
+				syncing--;
+			}
+			Invalidate();
 		}
 
 		/// <summary>Puts a column's settings on its DataGridView column.</summary>
@@ -376,11 +436,6 @@ namespace Infragistics.Win.UltraWinGrid
 				viewColumn.ToolTipText = column.Header.ToolTipText ?? string.Empty;
 				viewColumn.Visible = !column.Hidden;
 				viewColumn.Width = Math.Max(viewColumn.MinimumWidth, column.StoredWidth);
-				int position = Math.Min(Math.Max(column.Header.StoredPosition, 0), Columns.Count - 1);
-				if (viewColumn.DisplayIndex != position)
-				{
-					viewColumn.DisplayIndex = position;
-				}
 				viewColumn.Frozen = column.Header.Fixed && layout.UseFixedHeaders;
 				Appearance cellAppearance = column.CellAppearanceIfAny;
 				if (cellAppearance != null)
@@ -491,24 +546,26 @@ namespace Infragistics.Win.UltraWinGrid
 			Invalidate();
 		}
 
+		/// <summary>Widens or narrows a column to its header and (for VisibleRows) the shown cells' text.</summary>
 		internal void AutoSizeColumn(UltraGridColumn column, PerformAutoSizeType autoSizeType, bool includeHeader)
 		{
 			if (column.ViewColumn == null || column.ViewColumn.DataGridView != this)
 			{
 				return;
 			}
-			DataGridViewAutoSizeColumnMode mode = autoSizeType == PerformAutoSizeType.VisibleRows
-				? (includeHeader ? DataGridViewAutoSizeColumnMode.DisplayedCells : DataGridViewAutoSizeColumnMode.DisplayedCellsExceptHeader)
-				: DataGridViewAutoSizeColumnMode.ColumnHeader;
-			syncing++;
-			try
+			Font font = DefaultCellStyle.Font ?? Font;
+			int width = includeHeader || autoSizeType == PerformAutoSizeType.None ? TextRenderer.MeasureText(column.Header.Caption, ColumnHeadersDefaultCellStyle.Font ?? Font).Width + 24 : 0;
+			if (autoSizeType == PerformAutoSizeType.VisibleRows)
 			{
-				AutoResizeColumn(column.ViewColumn.Index, mode);
+				int first = RowCount > 0 ? Math.Max(0, FirstDisplayedScrollingRowIndex) : 0;
+				int count = Math.Max(DisplayedRowCount(true), Math.Min(RowCount, 40));
+				for (int i = first; i < Math.Min(rows.Shown.Count, first + count); i++)
+				{
+					string text = column.FormatValue(rows.Shown[i].Cells.Of(column).Value);
+					width = Math.Max(width, TextRenderer.MeasureText(text, font).Width + 8);
+				}
 			}
-			finally
-			{
-				syncing--;
-			}
+			column.Width = Math.Max(column.ViewColumn.MinimumWidth, width);
 		}
 
 		/// <summary>Sorted by the band's sort columns, each with its comparer of cells or by value.</summary>
@@ -648,6 +705,13 @@ namespace Infragistics.Win.UltraWinGrid
 			UltraGridColumn column = ColumnAt(e.Column.Index);
 			if (syncing == 0 && column != null)
 			{
+				foreach (UltraGridColumn each in layout.FirstBand().Columns.List)
+				{
+					if (each.ViewColumn != null)
+					{
+						each.Header.StoredPosition = each.ViewColumn.DisplayIndex;
+					}
+				}
 				AfterColPosChanged?.Invoke(this, new AfterColPosChangedEventArgs(PosChanged.Moved, new ColumnHeader[] { column.Header }));
 			}
 		}
@@ -656,6 +720,10 @@ namespace Infragistics.Win.UltraWinGrid
 		{
 			base.OnColumnWidthChanged(e);
 			UltraGridColumn column = ColumnAt(e.Column.Index);
+			if (column != null)
+			{
+				column.StoredWidth = e.Column.Width;
+			}
 			if (syncing == 0 && column != null)
 			{
 				AfterColPosChanged?.Invoke(this, new AfterColPosChangedEventArgs(PosChanged.Sized, new ColumnHeader[] { column.Header }));

@@ -551,13 +551,19 @@ namespace Infragistics.Win.UltraWinGrid
 			set
 			{
 				visiblePosition = value;
-				Column.Changed();
+				UltraGrid grid = Column.Band != null ? Column.Band.Grid : null;
+				if (grid != null)
+				{
+					grid.MoveColumn(Column, value);
+				}
 			}
 		}
 
+		/// <summary>The position last set or taken from the view.</summary>
 		internal int StoredPosition
 		{
 			get { return visiblePosition; }
+			set { visiblePosition = value; }
 		}
 
 		public bool Fixed
@@ -651,6 +657,7 @@ namespace Infragistics.Win.UltraWinGrid
 		internal int StoredWidth
 		{
 			get { return width; }
+			set { width = value; }
 		}
 
 		public string Format

@@ -40,7 +40,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
 	public class MdiTabEventArgs : EventArgs
 	{
-		public MdiTabEventArgs(MdiTab tab)
+		internal MdiTabEventArgs(MdiTab tab)
 		{
 			Tab = tab;
 		}
@@ -50,7 +50,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
 	public class CancelableMdiTabEventArgs : CancelEventArgs
 	{
-		public CancelableMdiTabEventArgs(MdiTab tab)
+		internal CancelableMdiTabEventArgs(MdiTab tab)
 		{
 			Tab = tab;
 		}
@@ -60,7 +60,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
 	public class MdiTabDroppedEventArgs : MdiTabEventArgs
 	{
-		public MdiTabDroppedEventArgs(MdiTab tab)
+		internal MdiTabDroppedEventArgs(MdiTab tab)
 			: base(tab)
 		{
 		}
@@ -68,7 +68,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
 	public class MdiTabGroupEventArgs : EventArgs
 	{
-		public MdiTabGroupEventArgs(MdiTabGroup tabGroup)
+		internal MdiTabGroupEventArgs(MdiTabGroup tabGroup)
 		{
 			TabGroup = tabGroup;
 		}
@@ -78,7 +78,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
 	public class MdiTabGroupScrolledEventArgs : MdiTabGroupEventArgs
 	{
-		public MdiTabGroupScrolledEventArgs(MdiTabGroup tabGroup, ScrollType scrollType)
+		internal MdiTabGroupScrolledEventArgs(MdiTabGroup tabGroup, ScrollType scrollType)
 			: base(tabGroup)
 		{
 			ScrollType = scrollType;
@@ -89,7 +89,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
 	public class StoreTabEventArgs : MdiTabEventArgs
 	{
-		public StoreTabEventArgs(MdiTab tab)
+		internal StoreTabEventArgs(MdiTab tab)
 			: base(tab)
 		{
 		}
@@ -97,7 +97,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
 	public class RestoreTabEventArgs : MdiTabEventArgs
 	{
-		public RestoreTabEventArgs(MdiTab tab)
+		internal RestoreTabEventArgs(MdiTab tab)
 			: base(tab)
 		{
 		}
@@ -108,7 +108,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 
 	public class MdiTabContextMenuEventArgs : EventArgs
 	{
-		public MdiTabContextMenuEventArgs(MdiTab tab, MdiTabContextMenu contextMenuType, IGPopupMenu contextMenu)
+		internal MdiTabContextMenuEventArgs(MdiTab tab, MdiTabContextMenu contextMenuType, IGPopupMenu contextMenu)
 		{
 			Tab = tab;
 			ContextMenuType = contextMenuType;

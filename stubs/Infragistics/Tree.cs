@@ -29,7 +29,7 @@ namespace Infragistics.Win.UltraWinTree
 
 	public class NodeEventArgs : EventArgs
 	{
-		public NodeEventArgs(UltraTreeNode node)
+		internal NodeEventArgs(UltraTreeNode node)
 		{
 			TreeNode = node;
 		}
@@ -39,7 +39,7 @@ namespace Infragistics.Win.UltraWinTree
 
 	public class CancelableNodeEventArgs : CancelEventArgs
 	{
-		public CancelableNodeEventArgs(UltraTreeNode node)
+		internal CancelableNodeEventArgs(UltraTreeNode node)
 		{
 			TreeNode = node;
 		}
@@ -224,7 +224,7 @@ namespace Infragistics.Win.UltraWinTree
 		private TreeNodesCollection nodes;
 		private Override nodeOverride;
 
-		public UltraTreeNode(string key, string text)
+		internal UltraTreeNode(string key, string text)
 			: base(text)
 		{
 			Name = key;

@@ -80,7 +80,7 @@ namespace Steema.TeeChart.Drawing
 	{
 		private readonly Gradient gradient = new Gradient();
 
-		public ChartBrush()
+		internal ChartBrush()
 		{
 			Color = Color.White;
 			Solid = true;
