@@ -143,7 +143,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public void ScrollRowIntoView(UltraGridRow row)
 		{
 			int at = row == null ? -1 : grid.Rows.Shown.IndexOf(row);
-			if (at >= 0 && !grid.Rows_Displayed(at))
+			if (at >= 0 && !grid.IsRowOnScreen(at))
 			{
 				grid.FirstDisplayedScrollingRowIndex = at;
 			}
@@ -254,11 +254,12 @@ namespace Infragistics.Win.UltraWinGrid
 					return;
 				}
 				int at = rows.Shown.IndexOf(value);
-				DataGridViewColumn first = Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+				DataGridViewColumn first = DisplayOrder().Find(c => c.Visible);
 				if (at >= 0 && first != null)
 				{
 					CurrentCell = base.Rows[at].Cells[first.Index];
 				}
+				CheckActiveRow();
 			}
 		}
 
@@ -312,9 +313,10 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		internal bool Rows_Displayed(int at)
+		internal bool IsRowOnScreen(int at)
 		{
-			return at < RowCount && base.Rows[at].Displayed;
+			int first = FirstDisplayedScrollingRowIndex;
+			return first >= 0 && at >= first && at < first + DisplayedRowCount(false);
 		}
 
 		/// <summary>One grid column per data source column, in the data source's order.</summary>
@@ -679,11 +681,17 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnCurrentCellChanged(EventArgs e)
 		{
 			base.OnCurrentCellChanged(e);
+			CheckActiveRow();
+		}
+
+		/// <summary>Raises AfterRowActivate when the current row is another one than last time.</summary>
+		private void CheckActiveRow()
+		{
 			UltraGridRow active = ActiveRow;
 			if (active != lastActive)
 			{
 				lastActive = active;
-				if (syncing == 0)
+				if (syncing == 0 && active != null)
 				{
 					AfterRowActivate?.Invoke(this, EventArgs.Empty);
 				}
@@ -693,6 +701,7 @@ namespace Infragistics.Win.UltraWinGrid
 		protected override void OnSelectionChanged(EventArgs e)
 		{
 			base.OnSelectionChanged(e);
+			CheckActiveRow();
 			if (syncing == 0)
 			{
 				AfterSelectChange?.Invoke(this, new AfterSelectChangeEventArgs());

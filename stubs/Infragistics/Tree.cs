@@ -195,7 +195,7 @@ namespace Infragistics.Win.UltraWinTree
 			}
 			if (nodes.Count > 0)
 			{
-				tree.SelectQuietly(nodes[nodes.Count - 1]);
+				tree.MakeSelected(nodes[nodes.Count - 1]);
 			}
 		}
 
@@ -276,7 +276,7 @@ namespace Infragistics.Win.UltraWinTree
 				if (tree != null && value)
 				{
 					tree.SelectedNodes.SetOnly(this);
-					tree.SelectQuietly(this);
+					tree.MakeSelected(this);
 				}
 				else if (tree != null && tree.SelectedNodes.Contains(this))
 				{
@@ -430,7 +430,7 @@ namespace Infragistics.Win.UltraWinTree
 			return GetNodeAt(x, y) as UltraTreeNode;
 		}
 
-		internal void SelectQuietly(UltraTreeNode node)
+		internal void MakeSelected(UltraTreeNode node)
 		{
 			if (SelectedNode != node)
 			{
