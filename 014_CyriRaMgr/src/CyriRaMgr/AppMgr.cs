@@ -17,7 +17,6 @@ using VPAdo;
 using TelmeVo;
 using TelmeVo.PriviRio;
 using Shared;
-using LogLib;
 using DataModel;
 using Licensing;
 using System.Threading.Tasks;
@@ -908,7 +907,7 @@ namespace CyriRaMgr
 
             if (Task.WaitAll(tasks.ToArray(), 20000) == false)
             {
-                Trace.ReportWarning("Task for setting VPRat Intermarket Data didn't complete in 30 minutes");
+                Utility.Logging.Log.Warning("Task for setting VPRat Intermarket Data didn't complete in 30 minutes");
             }
 
             return intermarkets.OrderBy(x => x, new ViewIntermarketComparer()).ToList();
@@ -1056,7 +1055,7 @@ namespace CyriRaMgr
             }
             catch (System.Configuration.ConfigurationErrorsException ex)
             {
-                Trace.ReportError(ex, StringPool.ReadString(1001));
+                Utility.Logging.Log.Error(ex, StringPool.ReadString(1001));
 
                 // some recursion might be needed, but inner exception of type ConfigurationErrorsException is the best way to do it
                 while (ex.InnerException is System.Configuration.ConfigurationErrorsException)
@@ -1069,14 +1068,14 @@ namespace CyriRaMgr
                 }
                 catch (Exception ex2)
                 {
-                    Trace.ReportError(ex2, StringPool.ReadString(1129));
+                    Utility.Logging.Log.Error(ex2, StringPool.ReadString(1129));
                     throw new ApplicationException("User Profile file cannot be deleted. Contact AlroLin IT department");
                 }
                 throw new ApplicationException("Your user profile file is corrupt. It has been deleted. Please restart AlroLin");
             }
             catch (Exception ex)
             {
-                Trace.ReportError(ex, StringPool.ReadString(1445));
+                Utility.Logging.Log.Error(ex, StringPool.ReadString(1445));
             }
 
         }
@@ -1097,7 +1096,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                Trace.ReportError(ex, StringPool.ReadString(1587));
+                Utility.Logging.Log.Error(ex, StringPool.ReadString(1587));
             }
         }
         public static void UpgradeVP8Data()
@@ -1154,7 +1153,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                Trace.ReportException(ex, "Failed to upgrade vp8 values for key {0}", key);
+                Utility.Logging.Log.Error(ex, "Failed to upgrade vp8 values for key {0}", key);
             }
         }
 
@@ -1210,7 +1209,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                Trace.ReportError(ex, StringPool.ReadString(2295));
+                Utility.Logging.Log.Error(ex, StringPool.ReadString(2295));
             }
         }
         public class ProductUpdateInfo
@@ -1298,7 +1297,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                Trace.ReportException(ex, StringPool.ReadString(2721));
+                Utility.Logging.Log.Error(ex, StringPool.ReadString(2721));
                 return null;
             }
         }
@@ -1389,7 +1388,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                Trace.ReportException(ex, StringPool.ReadString(2910));
+                Utility.Logging.Log.Error(ex, StringPool.ReadString(2910));
             }
         }
 
@@ -1405,7 +1404,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                Trace.ReportError(ex, "Error while fetching data from {0} to local file {1}", downloadUrl, fileName);
+                Utility.Logging.Log.Error(ex, "Error while fetching data from {0} to local file {1}", downloadUrl, fileName);
                 throw new ApplicationException(string.Format("Error while fetching data from {0} to local file {1}", downloadUrl, fileName), ex);
             }
             finally

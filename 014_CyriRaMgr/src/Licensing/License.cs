@@ -5,7 +5,7 @@ using System.Threading;
 using VPAdo;
 using CyriRaMgr;
 using CyriRaMgr.SL.Slp;
-using VPcVALSAFEN.Properties;
+using CyriRaMgr.Properties;
 using VPModel;
 using VPUpdater;
 

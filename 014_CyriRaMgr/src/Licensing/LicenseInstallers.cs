@@ -34,7 +34,7 @@ namespace Licensing
             }
             catch (Exception e)
             {
-                ErrorReporter.HandleException(e, LicenseStrings.ErrUnableToActivateLicense, new object[0]);
+                Utility.Logging.Log.Error(e, LicenseStrings.ErrUnableToActivateLicense, new object[0]);
             }
         }
 
@@ -56,7 +56,7 @@ namespace Licensing
             }
             catch (Exception e)
             {
-                ErrorReporter.HandleException(e, LicenseStrings.ErrUnableToUninstallLicense, new object[0]);
+                Utility.Logging.Log.Error(e, LicenseStrings.ErrUnableToUninstallLicense, new object[0]);
             }
 
         }

@@ -336,5 +336,69 @@ namespace Licensing {
                 return ResourceManager.GetString("WindowTitleActivationWizard", resourceCulture);
             }
         }
+
+		internal static string ManualUpdateUrl
+		{
+			get
+			{
+				return ResourceManager.GetString("ManualUpdateUrl", resourceCulture);
+			}
+		}
+
+		internal static string MsgActivationRenewed
+		{
+			get
+			{
+				return ResourceManager.GetString("MsgActivationRenewed", resourceCulture);
+			}
+		}
+
+		internal static string MsgLicenseRegistrationDateOutdated
+		{
+			get
+			{
+				return ResourceManager.GetString("MsgLicenseRegistrationDateOutdated", resourceCulture);
+			}
+		}
+
+		internal static string TargetAppPermutation
+		{
+			get
+			{
+				return ResourceManager.GetString("TargetAppPermutation", resourceCulture);
+			}
+		}
+
+		internal static string TargetAppReleaseUpdateStatus
+		{
+			get
+			{
+				return ResourceManager.GetString("TargetAppReleaseUpdateStatus", resourceCulture);
+			}
+		}
+
+		internal static string TargetProductName
+		{
+			get
+			{
+				return ResourceManager.GetString("TargetProductName", resourceCulture);
+			}
+		}
+
+		internal static string TargetProductVersion
+		{
+			get
+			{
+				return ResourceManager.GetString("TargetProductVersion", resourceCulture);
+			}
+		}
+
+		internal static string TargetProductVersionRange
+		{
+			get
+			{
+				return ResourceManager.GetString("TargetProductVersionRange", resourceCulture);
+			}
+		}
     }
 }

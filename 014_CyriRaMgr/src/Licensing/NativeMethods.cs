@@ -1,9 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
-using Slps.Licensing.Runtime;
-using Slps.Licensing.Verification;
 using Microsoft.Licensing;
-using Microsoft.Licensing.SecurityTools;
 
 namespace Licensing
 {

@@ -1,0 +1,228 @@
+namespace CyriRaMgr.Properties
+{
+	/// <summary>
+	/// The manager's user settings (Settings.settings); ContractEndDate has no default, so it reads
+	/// null until set.
+	/// </summary>
+	public sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+	{
+		private static Settings defaultInstance = (Settings)global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings());
+
+		public static Settings Default
+		{
+			get
+			{
+				return defaultInstance;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("True")]
+		public bool UpgradeRequired
+		{
+			get
+			{
+				return ((bool)(this["UpgradeRequired"]));
+			}
+			set
+			{
+				this["UpgradeRequired"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("False")]
+		public bool VP8UpgradeRequired
+		{
+			get
+			{
+				return ((bool)(this["VP8UpgradeRequired"]));
+			}
+			set
+			{
+				this["VP8UpgradeRequired"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string DataBeginDate
+		{
+			get
+			{
+				return ((string)(this["DataBeginDate"]));
+			}
+			set
+			{
+				this["DataBeginDate"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string DataDisplayRange
+		{
+			get
+			{
+				return ((string)(this["DataDisplayRange"]));
+			}
+			set
+			{
+				this["DataDisplayRange"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string LinkContractToDataDate
+		{
+			get
+			{
+				return ((string)(this["LinkContractToDataDate"]));
+			}
+			set
+			{
+				this["LinkContractToDataDate"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string ContractBeginDate
+		{
+			get
+			{
+				return ((string)(this["ContractBeginDate"]));
+			}
+			set
+			{
+				this["ContractBeginDate"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		public string ContractEndDate
+		{
+			get
+			{
+				return ((string)(this["ContractEndDate"]));
+			}
+			set
+			{
+				this["ContractEndDate"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string ContractFileName
+		{
+			get
+			{
+				return ((string)(this["ContractFileName"]));
+			}
+			set
+			{
+				this["ContractFileName"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string DataPath
+		{
+			get
+			{
+				return ((string)(this["DataPath"]));
+			}
+			set
+			{
+				this["DataPath"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string TODownloadUtilitySettings
+		{
+			get
+			{
+				return ((string)(this["TODownloadUtilitySettings"]));
+			}
+			set
+			{
+				this["TODownloadUtilitySettings"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string UnregisteredExpirationDate
+		{
+			get
+			{
+				return ((string)(this["UnregisteredExpirationDate"]));
+			}
+			set
+			{
+				this["UnregisteredExpirationDate"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string LastActivationDate
+		{
+			get
+			{
+				return ((string)(this["LastActivationDate"]));
+			}
+			set
+			{
+				this["LastActivationDate"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("Print")]
+		public string PrintIdStr
+		{
+			get
+			{
+				return ((string)(this["PrintIdStr"]));
+			}
+			set
+			{
+				this["PrintIdStr"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("PrintEntire")]
+		public string PrintIdStrEntire
+		{
+			get
+			{
+				return ((string)(this["PrintIdStrEntire"]));
+			}
+			set
+			{
+				this["PrintIdStrEntire"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("PrintAlt")]
+		public string PrintIdStrEntireAlt
+		{
+			get
+			{
+				return ((string)(this["PrintIdStrEntireAlt"]));
+			}
+			set
+			{
+				this["PrintIdStrEntireAlt"] = value;
+			}
+		}
+	}
+}
