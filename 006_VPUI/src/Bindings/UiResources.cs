@@ -243,5 +243,37 @@ namespace Bindings {
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
+
+		internal static string AlertTitle
+		{
+			get
+			{
+				return ResourceManager.GetString("AlertTitle", resourceCulture);
+			}
+		}
+
+		internal static string Black
+		{
+			get
+			{
+				return ResourceManager.GetString("Black", resourceCulture);
+			}
+		}
+
+		internal static string MessageTitle
+		{
+			get
+			{
+				return ResourceManager.GetString("MessageTitle", resourceCulture);
+			}
+		}
+
+		internal static string ProductTitle
+		{
+			get
+			{
+				return ResourceManager.GetString("ProductTitle", resourceCulture);
+			}
+		}
     }
 }

@@ -54,7 +54,7 @@ namespace VPUI
             {
                 // 彈出顏色對話盒
                 if (colorDialog.ShowDialog(this) == DialogResult.OK)
-                    CenterColor = colorDialog.Color;
+                    CenterColor = colorDialog.UserColor;
             }
             finally
             {

@@ -318,7 +318,7 @@ namespace VPUI
             }
         }
 
-        private string _ProductTitle = Resources.ProductTitle;
+        private string _ProductTitle = UiResources.ProductTitle;
         public String ProductTitle
         {
             set { _ProductTitle = value; }

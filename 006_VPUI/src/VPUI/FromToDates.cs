@@ -7,7 +7,6 @@ using Bindings;
 using Infragistics.Win.UltraWinEditors;
 using VPModel;
 
-using Utility = GaldaZa.General;
 
 namespace VPUI
 {
@@ -117,8 +116,8 @@ namespace VPUI
         {
             if (IsDirty)
             {
-                int leftDays = Utility.DateDiff(view.StartDate, dtTo.DateTime);
-                int rightDays = Utility.DateDiff(view.StartDate, dtFrom.DateTime);
+                int leftDays = GaldaZa.General.DateDiff(view.StartDate, dtTo.DateTime);
+                int rightDays = GaldaZa.General.DateDiff(view.StartDate, dtFrom.DateTime);
 
                 if ((0 > leftDays) || (0 > rightDays) || (leftDays - rightDays < view.TimeSpan - 1))
                 {
@@ -143,8 +142,8 @@ namespace VPUI
         {
             if (IsDirty)
             {
-                int leftDays = Utility.DateDiff(view.StartDate, dtTo.DateTime);
-                int rightDays = Utility.DateDiff(view.StartDate, dtFrom.DateTime);
+                int leftDays = GaldaZa.General.DateDiff(view.StartDate, dtTo.DateTime);
+                int rightDays = GaldaZa.General.DateDiff(view.StartDate, dtFrom.DateTime);
 
                 if ((0 > leftDays) || (0 > rightDays) || (leftDays - rightDays < view.TimeSpan - 1))
                 {

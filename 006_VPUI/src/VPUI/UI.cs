@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms.VisualStyles;
 using Infragistics.Win.UltraWinEditors;
 using System.Drawing;
-using VPDTalk;
 using Bindings;
 
 namespace VPUI
@@ -54,7 +53,7 @@ IWin32Window owner, string text, string caption, MessageBoxButtons buttons, Mess
         /// <param name="ex">要显示的错误。</param>
         public static void ShowError(Form parent, Exception ex)
         {
-            UtilDebug.Warning(ex, "ex error");
+            Utility.Logging.Log.Warning(ex, "ex error");
 
             StringBuilder detailInfo = new StringBuilder();
             for (Exception e = ex; e != null; e = e.InnerException)
@@ -127,6 +126,34 @@ IWin32Window owner, string text, string caption, MessageBoxButtons buttons, Mess
                 }             
             }
         }
+
+		/// <summary>
+		/// Shows an error message through the error box of <see cref="ShowError(Form, Exception)"/>.
+		/// </summary>
+		public static void ShowError(Form parent, string message)
+		{
+			ShowError(parent, new Exception(message));
+		}
+
+		/// <summary>
+		/// Shows an error message with the given caption when there is no parent window.
+		/// </summary>
+		public static void ShowError(string caption, string message)
+		{
+			MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+
+		/// <summary>
+		/// Shows a message box owned by <paramref name="parent"/>, on its thread when called from another.
+		/// </summary>
+		public static DialogResult ShowMessage(Form parent, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+		{
+			if (parent != null && !parent.IsDisposed && parent.InvokeRequired)
+			{
+				return (DialogResult)parent.Invoke(messageBox, new object[] { parent, text, caption, buttons, icon, MessageBoxDefaultButton.Button1 });
+			}
+			return MessageBox.Show(parent, text, caption, buttons, icon);
+		}
 
         public static String AppendSlash(String path)
         {
