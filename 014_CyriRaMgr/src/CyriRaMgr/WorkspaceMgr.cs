@@ -516,7 +516,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveScan.LocaleFormat(), ex));
+                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveScan.FormatWith(), ex));
             }
         }
 
@@ -543,7 +543,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveScanIndicators.LocaleFormat(), ex));
+                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveScanIndicators.FormatWith(), ex));
             }
         }
         void SaveViews(BackgroundWorker backgroundWorker, Workspace workspace)
@@ -573,7 +573,7 @@ namespace CyriRaMgr
             {
                 // The only save step that rethrows, so a failure here aborts SaveWorkspaceData
                 // before Commit.
-                throw (new Exception(ManagerResources.WorkspaceMgrUnableToSaveViews.LocaleFormat(), ex));
+                throw (new Exception(ManagerResources.WorkspaceMgrUnableToSaveViews.FormatWith(), ex));
             }
         }
         void SaveCharts(BackgroundWorker backgroundWorker, Workspace workspace)
@@ -595,7 +595,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveCharts.LocaleFormat(), ex));
+                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveCharts.FormatWith(), ex));
             }
         }
         void SaveGrids(BackgroundWorker backgroundWorker, Workspace workspace)
@@ -617,7 +617,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveGrids.LocaleFormat(), ex));
+                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveGrids.FormatWith(), ex));
             }
         }
         void SaveReports(BackgroundWorker backgroundWorker, Workspace workspace)
@@ -640,7 +640,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError((new Exception(ManagerResources.WorkspaceMgrUnableToSaveReports.LocaleFormat(), ex)));
+                AppMgr.Instance.SafeFireError((new Exception(ManagerResources.WorkspaceMgrUnableToSaveReports.FormatWith(), ex)));
             }
         }
         void SaveIndicators(BackgroundWorker backgroundWorker, Workspace workspace)
@@ -691,7 +691,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError((new Exception(ManagerResources.WorkspaceMgrUnableToSaveIndicators.LocaleFormat(), ex)));
+                AppMgr.Instance.SafeFireError((new Exception(ManagerResources.WorkspaceMgrUnableToSaveIndicators.FormatWith(), ex)));
             }
         }
         void SaveCustomTrendlines(BackgroundWorker backgroundWorker, Workspace workspace)
@@ -715,7 +715,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError((new Exception(ManagerResources.WorkspaceMgrUnableToSaveCustomTrendlines.LocaleFormat(), ex)));
+                AppMgr.Instance.SafeFireError((new Exception(ManagerResources.WorkspaceMgrUnableToSaveCustomTrendlines.FormatWith(), ex)));
             }
         }
         private void SaveCustomBands(BackgroundWorker backgroundWorker, Workspace workspace)
@@ -740,7 +740,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError((new Exception(ManagerResources.WorkspaceMgrUnableToSaveCustomTrendlines.LocaleFormat(), ex)));
+                AppMgr.Instance.SafeFireError((new Exception(ManagerResources.WorkspaceMgrUnableToSaveCustomTrendlines.FormatWith(), ex)));
             }
         }
         #endregion
@@ -1178,7 +1178,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToInsertWorkspace.LocaleFormat(), ex));
+                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToInsertWorkspace.FormatWith(), ex));
             }
         }
         /// <summary>
@@ -1195,7 +1195,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveWorkspace.LocaleFormat(), ex));
+                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToSaveWorkspace.FormatWith(), ex));
             }
         }
         /// <summary>
@@ -1213,7 +1213,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToDeleteWorkspace.LocaleFormat(), ex));
+                AppMgr.Instance.SafeFireError(new Exception(ManagerResources.WorkspaceMgrUnableToDeleteWorkspace.FormatWith(), ex));
             }
         }
     }
