@@ -96,7 +96,7 @@ namespace CyriRaMgr
             {
                 // Hashtable.Add throws ArgumentException if two rows share a Guid, which aborts
                 // Startup before LoadDefaultISIndicators runs.
-                wishlistStartupWorkspaces.Add(workspace.Guid, workspace);
+                wishlistStartupWorkspaces.Add(workspace.Id, workspace);
             }
             // Hashtable enumeration order is unspecified, so if several rows carry IsStartup, the
             // startup reference ends up on whichever of them is enumerated last.
@@ -107,7 +107,7 @@ namespace CyriRaMgr
                 // Startup never clears m_Workspaces, so a second call without Cleanup in between
                 // throws on the first name already present.
                 m_Workspaces.Add(newWorkspace.Name, newWorkspace);
-                if (newWorkspace.IsStartup)
+                if (newWorkspace.Startup)
                 {
                     m_StartupWorkspace = newWorkspace;
                 }
@@ -139,7 +139,7 @@ namespace CyriRaMgr
             // saved and announced. This happens even when the argument is that same workspace.
             if (m_StartupWorkspace != null)
             {
-                m_StartupWorkspace.IsStartup = !m_StartupWorkspace.IsStartup;
+                m_StartupWorkspace.Startup = !m_StartupWorkspace.Startup;
                 SaveWorkspace(m_StartupWorkspace);
                 if (OnStartupChanged != null)
                     OnStartupChanged(this, new WorkspaceStartupChangedEventArgs(m_StartupWorkspace));
@@ -150,7 +150,7 @@ namespace CyriRaMgr
             // IsWorkspaceStartup reporting false for it.
             if (workspace != null && m_StartupWorkspace != null)
             {
-                if (m_StartupWorkspace.Guid == workspace.Guid)
+                if (m_StartupWorkspace.Id == workspace.Id)
                     return;
             }
             // Passing null ends here with no startup workspace, after the old one has already been
@@ -161,7 +161,7 @@ namespace CyriRaMgr
                 // The new startup flag is set to true outright rather than inverted. SaveWorkspace
                 // reports write failures instead of throwing, so the event below fires even if the
                 // save failed.
-                m_StartupWorkspace.IsStartup = true;
+                m_StartupWorkspace.Startup = true;
                 SaveWorkspace(m_StartupWorkspace);
                 if (OnStartupChanged != null)
                     OnStartupChanged(this, new WorkspaceStartupChangedEventArgs(m_StartupWorkspace));
@@ -226,7 +226,7 @@ namespace CyriRaMgr
         public bool IsWorkspaceStartup(string name)
         {
             if (m_StartupWorkspace != null)
-                return String.Compare(m_StartupWorkspace.Name, name, true) == 0 && m_StartupWorkspace.IsStartup;
+                return String.Compare(m_StartupWorkspace.Name, name, true) == 0 && m_StartupWorkspace.Startup;
             return false;
         }
         /// <summary>
@@ -276,7 +276,7 @@ namespace CyriRaMgr
             try
             {
                 // GUID search
-                Workspace loadedWorkspace = Ado.Instance.GetUserDataItem<Workspace>("WHERE Guid= @p0", new object[] { workspaceToLoad.Guid });
+                Workspace loadedWorkspace = Ado.Instance.GetUserDataItem<Workspace>("WHERE Id= @p0", new object[] { workspaceToLoad.Id });
                 if (loadedWorkspace != null)
                 {
                     // Views and their children are attached first, then the IntelliScan
@@ -287,7 +287,7 @@ namespace CyriRaMgr
 
                     // WorkspaceScan is null when no scan row exists; SaveScans creates an empty
                     // scan for such a workspace on the next save.
-                    loadedWorkspace.WorkspaceScan = Ado.Instance.GetUserDataItem<Scan>("WHERE WorkspaceGuid=@p0", loadedWorkspace.Guid);
+                    loadedWorkspace.Scan = Ado.Instance.GetUserDataItem<Scan>("WHERE WorkspaceId=@p0", loadedWorkspace.Id);
                 }
                 else
                 {
@@ -357,7 +357,7 @@ namespace CyriRaMgr
             // as a single row. There is one write per indicator, with no shared database scope.
             foreach (IntelliscanIndicator intelliscanIndicator in Ado.Instance.Cache.IntelliscanIndicators.Values)
             {
-                WorkspaceISIndicator ws = m_IntelliscanIndicators[intelliscanIndicator.Guid];
+                WorkspaceISIndicator ws = m_IntelliscanIndicators[intelliscanIndicator.Id];
                 SetDefaultWorkspaceISIndicatorSettings(ws);
                 Ado.Instance.WriteUserDataItem<WorkspaceISIndicator>(ws);
             }
@@ -376,21 +376,21 @@ namespace CyriRaMgr
             {
                 // Throws KeyNotFoundException if LoadDefaultISIndicators has not built a default
                 // for this cached indicator.
-                WorkspaceISIndicator intelliscanInidcatorDefault = m_IntelliscanIndicators[intelliscanIndicator.Guid];
+                WorkspaceISIndicator intelliscanInidcatorDefault = m_IntelliscanIndicators[intelliscanIndicator.Id];
 
                 // Create WS Indicator
 
                 WorkspaceISIndicator workspaceISIndicator = new WorkspaceISIndicator();
 
                 // Copy Default IS Indicator into WS Indicator
-                intelliscanInidcatorDefault.CopyTo(workspaceISIndicator);
+                WorkspaceISIndicator.Copy(intelliscanInidcatorDefault, workspaceISIndicator);
                 // A new Guid is given after the copy, so saving the workspace writes its own row
                 // instead of overwriting the default it came from.
-                workspaceISIndicator.Guid = Guid.NewGuid();
+                workspaceISIndicator.Id = Guid.NewGuid();
 
                 // Keyed by IntelliscanIndicatorGuid, the same key that LoadWorkspaceISIndicators
                 // and SetWorkspaceISAsDefaults use for workspace indicators.
-                workspaceISIndicators.Add(workspaceISIndicator.IntelliscanIndicatorGuid, workspaceISIndicator);
+                workspaceISIndicators.Add(workspaceISIndicator.IntelliscanIndicatorId, workspaceISIndicator);
             }
         }
 
@@ -405,12 +405,12 @@ namespace CyriRaMgr
                 // The workspace dictionary must hold an entry for every cached IntelliScan
                 // indicator, or this lookup throws KeyNotFoundException; LoadWorkspaceISIndicators
                 // and ResetISToDefaults both fill it completely.
-                WorkspaceISIndicator workspaceISIndicator = workspaceISIndicators[indicator.Guid];
-                WorkspaceISIndicator workspaceISIndicatorDefault = m_IntelliscanIndicators[indicator.Guid];
+                WorkspaceISIndicator workspaceISIndicator = workspaceISIndicators[indicator.Id];
+                WorkspaceISIndicator workspaceISIndicatorDefault = m_IntelliscanIndicators[indicator.Id];
 
                 // Copies in the reverse direction to ResetISToDefaults: the workspace's settings
                 // overwrite the stored default object.
-                workspaceISIndicator.CopyTo(workspaceISIndicatorDefault);
+                WorkspaceISIndicator.Copy(workspaceISIndicator, workspaceISIndicatorDefault);
 
                 // Each default is written as its own row as soon as it is updated, so a failure
                 // partway leaves the earlier defaults already saved.
@@ -432,7 +432,7 @@ namespace CyriRaMgr
                 newDefWSI.IntelliscanIndicator = indicator.IntelliscanIndicator;
                 // Keyed by the referenced indicator's Guid, which requires IntelliscanIndicator to
                 // be set on every source entry.
-                clnISIdcs.Add(indicator.IntelliscanIndicator.Guid, newDefWSI);
+                clnISIdcs.Add(indicator.IntelliscanIndicator.Id, newDefWSI);
             }
             return clnISIdcs;
         }
@@ -447,7 +447,7 @@ namespace CyriRaMgr
             // current workspace and assign it a new name. We will take all current
             // settings for the current workspace because its new and no user
             // settings are assigned yet.
-            Workspace newWorkspace = workspace.Clone(newName);
+            Workspace newWorkspace = new Workspace(workspace, newName);
 
             // Added to memory only, with no database insert here; a newName already in use makes
             // AddWorkspace throw.
@@ -502,16 +502,16 @@ namespace CyriRaMgr
         {
             try
             {
-                if (workspace.WorkspaceScan == null)
+                if (workspace.Scan == null)
                 {
                     // A workspace without a scan gets an empty one, so every saved workspace has a
                     // scan row linked by WorkspaceGuid for LoadWorkspace to find.
-                    workspace.WorkspaceScan = new Scan();
+                    workspace.Scan = new Scan();
                 }
-                workspace.WorkspaceScan.WorkspaceGuid = workspace.Guid;
+                workspace.Scan.WorkspaceId = workspace.Id;
                 // Uses Insert rather than WriteUserData for the scan row, and reports 10% once it
                 // succeeds.
-                Ado.Instance.Insert<Scan>(workspace.WorkspaceScan);
+                Ado.Instance.Insert<Scan>(workspace.Scan);
                 backgroundWorker.ReportProgress(10);
             }
             catch (Exception ex)
@@ -536,7 +536,7 @@ namespace CyriRaMgr
                     // Each indicator is stamped with its owning workspace Guid before the single
                     // batch write, since LoadWorkspaceISIndicators reads them back by
                     // WorkspaceGuid.
-                    indicator.WorkspaceGuid = workspace.Guid;
+                    indicator.WorkspaceId = workspace.Id;
                     usedISIndicators.Add(indicator);
                 }
                 Ado.Instance.WriteUserData<WorkspaceISIndicator>(usedISIndicators);
@@ -557,14 +557,14 @@ namespace CyriRaMgr
                 List<View> views = new List<View>(workspace.Views.Count);
                 foreach (View view in workspace.Views.Values)
                 {
-                    view.WorkspaceGuid = workspace.Guid;
+                    view.WorkspaceId = workspace.Id;
                     views.Add(view);
                     // Stamps the chart, grid and report with the view's Guid, which is the key the
                     // Load* methods use to match them to their view. A view lacking any of them
                     // throws here.
-                    view.Chart.ViewGuid = view.Guid;
-                    view.Grid.ViewGuid = view.Guid;
-                    view.Report.ViewGuid = view.Guid;
+                    view.Chart.ViewId = view.Id;
+                    view.Grid.ViewId = view.Id;
+                    view.Report.ViewId = view.Id;
                 }
                 Ado.Instance.WriteUserData<View>(views);
                 backgroundWorker.ReportProgress(20);
@@ -703,7 +703,7 @@ namespace CyriRaMgr
                 // adds nothing and the write is skipped.
                 foreach (View loopview in workspace.Views.Values)
                 {
-                    foreach (CustomTrendLine trendLine in loopview.Chart.ChartTrendLines.Values)
+                    foreach (CustomTrendLine trendLine in loopview.Chart.CustomTrendLines.Values)
                     {
                         chartTrendlines.Add(trendLine);
                     }
@@ -728,7 +728,7 @@ namespace CyriRaMgr
                 // when there is at least one.
                 foreach (View loopview in workspace.Views.Values)
                 {
-                    foreach (CustomBand band in loopview.Chart.ChartBands.Values)
+                    foreach (CustomBand band in loopview.Chart.CustomBands.Values)
                     {
                         chartBands.Add(band);
                     }
@@ -758,15 +758,15 @@ namespace CyriRaMgr
         {
             // All child rows for the workspace are read up front and then matched to each view in
             // memory by Guid, rather than queried once per view.
-            IEnumerable<View> views = Ado.Instance.GetUserData<View>("WHERE WorkspaceGuid=@p0", workspace.Guid);
-            IEnumerable<Chart> charts = Ado.Instance.ExecuteQuery<Chart>(@"WHERE WorkspaceGuid=@p0", workspace.Guid);
-            IEnumerable<ChartIndicator> wishlistChartIndicators = Ado.Instance.ExecuteQuery<ChartIndicator>("WHERE WorkspaceGuid=@p0", workspace.Guid);
-            IEnumerable<CustomTrendLine> chartTrendlines = Ado.Instance.ExecuteQuery<CustomTrendLine>(@"WHERE WorkspaceGuid=@p0", workspace.Guid);
-            IEnumerable<CustomBand> chartBands = Ado.Instance.ExecuteQuery<CustomBand>(@"WHERE WorkspaceGuid=@p0", workspace.Guid);
-            IEnumerable<Report> reports = Ado.Instance.ExecuteQuery<Report>(@"WHERE WorkspaceGuid=@p0", workspace.Guid);
-            IEnumerable<ReportIndicator> wishlistReportIndicators = Ado.Instance.ExecuteQuery<ReportIndicator>("WHERE WorkspaceGuid=@p0", workspace.Guid);
-            IEnumerable<Grid> grids = Ado.Instance.ExecuteQuery<Grid>(@"WHERE WorkspaceGuid=@p0", workspace.Guid);
-            IEnumerable<GridIndicator> wishListGridIndicators = Ado.Instance.ExecuteQuery<GridIndicator>(@"WHERE WorkspaceGuid=@p0", workspace.Guid);
+            IEnumerable<View> views = Ado.Instance.GetUserData<View>("WHERE WorkspaceId=@p0", workspace.Id);
+            IEnumerable<Chart> charts = Ado.Instance.ExecuteQuery<Chart>(@"WHERE WorkspaceId=@p0", workspace.Id);
+            IEnumerable<ChartIndicator> wishlistChartIndicators = Ado.Instance.ExecuteQuery<ChartIndicator>("WHERE WorkspaceId=@p0", workspace.Id);
+            IEnumerable<CustomTrendLine> chartTrendlines = Ado.Instance.ExecuteQuery<CustomTrendLine>(@"WHERE WorkspaceId=@p0", workspace.Id);
+            IEnumerable<CustomBand> chartBands = Ado.Instance.ExecuteQuery<CustomBand>(@"WHERE WorkspaceId=@p0", workspace.Id);
+            IEnumerable<Report> reports = Ado.Instance.ExecuteQuery<Report>(@"WHERE WorkspaceId=@p0", workspace.Id);
+            IEnumerable<ReportIndicator> wishlistReportIndicators = Ado.Instance.ExecuteQuery<ReportIndicator>("WHERE WorkspaceId=@p0", workspace.Id);
+            IEnumerable<Grid> grids = Ado.Instance.ExecuteQuery<Grid>(@"WHERE WorkspaceId=@p0", workspace.Id);
+            IEnumerable<GridIndicator> wishListGridIndicators = Ado.Instance.ExecuteQuery<GridIndicator>(@"WHERE WorkspaceId=@p0", workspace.Id);
 
             // The handler is copied to a local before the null check, so an unsubscribe between
             // check and call cannot cause a NullReferenceException.
@@ -784,7 +784,7 @@ namespace CyriRaMgr
                 LoadWorkspaceGridViews(view, grids, wishListGridIndicators);
                 // Keyed by ChartViewGuid, so two views sharing that value make Add throw
                 // ArgumentException.
-                workspace.Views.Add(view.ChartViewGuid, view);
+                workspace.Views.Add(view.Ordinal, view);
                 ProgressChangedEventHandler localProgressChangedEventHandler = OnLoadViewsProgress;
 
                 if (localProgressChangedEventHandler != null)
@@ -808,7 +808,7 @@ namespace CyriRaMgr
         void LoadWorkspaceChartViews(View view, IEnumerable<Chart> charts, IEnumerable<ChartIndicator> chartIndicators, IEnumerable<CustomTrendLine> chartTrendlines, IEnumerable<CustomBand> chartBands)
         {
             // The first chart whose ViewGuid matches this view is taken; any others are ignored.
-            Chart chart = charts.FirstOrDefault(c => c.ViewGuid == view.Guid);
+            Chart chart = charts.FirstOrDefault(c => c.ViewId == view.Id);
             if (chart == null)
             {
                 // A missing chart shows a message box and returns without setting view.Chart; the
@@ -818,9 +818,9 @@ namespace CyriRaMgr
             }
             // Chart indicators are matched by ChartGuid, while trendlines and bands are matched by
             // ChartIndicatorGuid against the chart's Guid.
-            LoadWorkspaceChartIndicators(chart, chartIndicators.Where(i => i.ChartGuid == chart.Guid).ToList());
-            LoadWorkspaceChartTrendlines(chart, chartTrendlines.Where(i => i.ChartIndicatorGuid == chart.Guid).ToList());
-            LoadWorkspaceChartBands(chart, chartBands.Where(i => i.ChartIndicatorGuid == chart.Guid).ToList());
+            LoadWorkspaceChartIndicators(chart, chartIndicators.Where(i => i.ChartId == chart.Id).ToList());
+            LoadWorkspaceChartTrendlines(chart, chartTrendlines.Where(i => i.ChartId == chart.Id).ToList());
+            LoadWorkspaceChartBands(chart, chartBands.Where(i => i.ChartId == chart.Id).ToList());
             // Links are set both ways, so the view and its chart can each reach the other.
             view.Chart = chart;
             chart.View = view;
@@ -830,19 +830,19 @@ namespace CyriRaMgr
             foreach (CustomTrendLine trendLine in chartTrendlines)
             {
                 // Artificial re-bake the indicator reference in the Grid and Chart Indicators
-                if (trendLine.IntelliscanIndicatorGuid != Guid.Empty)
+                if (trendLine.IndicatorIdFrom != Guid.Empty)
                 {
-                    trendLine.IntelliscanIndicator = Ado.Instance.Cache.GetIndicator(trendLine.IntelliscanIndicatorGuid);
+                    trendLine.IndicatorFrom = Ado.Instance.Cache.GetIndicator(trendLine.IndicatorIdFrom);
                 }
-                if (trendLine.SecondDataSeriesIndicatorGuid != Guid.Empty)
+                if (trendLine.IndicatorIdTo != Guid.Empty)
                 {
                     // Artificial re-bake the indicator reference in the Grid and Chart Indicators
-                    trendLine.SecondDataSeriesIndicator = Ado.Instance.Cache.GetIndicator(trendLine.SecondDataSeriesIndicatorGuid);
+                    trendLine.IndicatorTo = Ado.Instance.Cache.GetIndicator(trendLine.IndicatorIdTo);
                 }
                 trendLine.Chart = chart;
                 // Keyed by the trendline's Guid; a repeated Guid makes Add throw ArgumentException
                 // and stops loading this chart.
-                chart.ChartTrendLines.Add(trendLine.Guid, trendLine);
+                chart.CustomTrendLines.Add(trendLine.Id, trendLine);
             }
         }
         void LoadWorkspaceChartBands(Chart chart, List<CustomBand> chartBands)
@@ -852,7 +852,7 @@ namespace CyriRaMgr
                 // Bands only get their chart back-reference; they hold no indicator references to
                 // resolve.
                 band.Chart = chart;
-                chart.ChartBands.Add(band.Guid, band);
+                chart.CustomBands.Add(band.Id, band);
             }
         }
         /// <summary>
@@ -864,13 +864,13 @@ namespace CyriRaMgr
             foreach (ChartIndicator indicator in chartIndicators)
             {
                 // Artificial re-bake the indicator reference in the Grid and Chart Indicators
-                if (indicators.ContainsKey(indicator.IndicatorGuid))
+                if (indicators.ContainsKey(indicator.IndicatorId))
                 {
-                    indicator.Indicator = Ado.Instance.Cache.GetIndicator(indicator.IndicatorGuid);
+                    indicator.Indicator = Ado.Instance.Cache.GetIndicator(indicator.IndicatorId);
                     indicator.Chart = chart;
                     // Keyed by indicator type, so two stored rows of the same type make Add throw
                     // ArgumentException.
-                    chart.ChartIndicators.Add(indicator.Indicator.EIndicatorType, indicator);
+                    chart.ChartIndicators.Add(indicator.Indicator.IndicatorType, indicator);
                 }
             }
             // Comparing counts is a quick check. When they differ, each cached indicator type
@@ -881,15 +881,15 @@ namespace CyriRaMgr
             {
                 foreach (Indicator indicator in indicators.Values)
                 {
-                    if (!chart.ChartIndicators.ContainsKey(indicator.EIndicatorType))
+                    if (!chart.ChartIndicators.ContainsKey(indicator.IndicatorType))
                     {
                         ChartIndicator newGraphIndicator = new ChartIndicator();
-                        newGraphIndicator.ChartGuid = chart.Guid;
+                        newGraphIndicator.ChartId = chart.Id;
                         newGraphIndicator.Chart = chart;
-                        newGraphIndicator.IndicatorGuid = indicator.Guid;
+                        newGraphIndicator.IndicatorId = indicator.Id;
                         newGraphIndicator.Indicator = indicator;
-                        Ado.Instance.Cache.DefaultChartIndicators[newGraphIndicator.Indicator.EIndicatorType].CopyTo(newGraphIndicator);
-                        chart.ChartIndicators.Add(indicator.EIndicatorType, newGraphIndicator);
+                        ChartIndicator.Copy(Ado.Instance.Cache.DefaultChartIndicators[newGraphIndicator.Indicator.IndicatorType], newGraphIndicator);
+                        chart.ChartIndicators.Add(indicator.IndicatorType, newGraphIndicator);
                     }
                 }
             }
@@ -899,12 +899,12 @@ namespace CyriRaMgr
         /// </summary>
         void LoadWorkspaceReportView(View view, IEnumerable<Report> reports, IEnumerable<ReportIndicator> reportIndicators)
         {
-            Report report = reports.FirstOrDefault(r => r.ViewGuid == view.Guid);
+            Report report = reports.FirstOrDefault(r => r.ViewId == view.Id);
             if (report == null)
             {
                 return;
             }
-            LoadWorkspaceReportIndicators(report, reportIndicators.Where(rpi => rpi.ReportGuid == report.Guid).ToList());
+            LoadWorkspaceReportIndicators(report, reportIndicators.Where(rpi => rpi.ReportId == report.Id).ToList());
             view.Report = report;
             report.View = view;
         }
@@ -921,11 +921,11 @@ namespace CyriRaMgr
             foreach (ReportIndicator indicator in reportIndicators)
             {
                 // Artificial re-bake the indicator reference in the Grid and Chart Indicators
-                if (indicators.ContainsKey(indicator.Guid))
+                if (indicators.ContainsKey(indicator.Id))
                 {
-                    indicator.Indicator = Ado.Instance.Cache.GetIndicator(indicator.Guid);
+                    indicator.Indicator = Ado.Instance.Cache.GetIndicator(indicator.Id);
                     indicator.Report = report;
-                    report.ReportIndicators.Add(indicator.Indicator.EIndicatorType, indicator);
+                    report.ReportIndicators.Add(indicator.Indicator.IndicatorType, indicator);
                 }
             }
             // Fills in any cached indicator type the report lacks, using a copy of
@@ -934,15 +934,15 @@ namespace CyriRaMgr
             {
                 foreach (Indicator indicator in indicators.Values)
                 {
-                    if (!report.ReportIndicators.ContainsKey(indicator.EIndicatorType))
+                    if (!report.ReportIndicators.ContainsKey(indicator.IndicatorType))
                     {
                         ReportIndicator newReportIndicator = new ReportIndicator();
-                        newReportIndicator.ReportGuid = report.Guid;
+                        newReportIndicator.ReportId = report.Id;
                         newReportIndicator.Report = report;
-                        newReportIndicator.IndicatorGuid = indicator.Guid;
+                        newReportIndicator.IndicatorId = indicator.Id;
                         newReportIndicator.Indicator = indicator;
-                        Ado.Instance.Cache.DefaultReportIndicators[newReportIndicator.Indicator.EIndicatorType].CopyTo(newReportIndicator);
-                        report.ReportIndicators.Add(indicator.EIndicatorType, newReportIndicator);
+                        ReportIndicator.Copy(Ado.Instance.Cache.DefaultReportIndicators[newReportIndicator.Indicator.IndicatorType], newReportIndicator);
+                        report.ReportIndicators.Add(indicator.IndicatorType, newReportIndicator);
                     }
                 }
             }
@@ -953,12 +953,12 @@ namespace CyriRaMgr
 
         void LoadWorkspaceGridViews(View view, IEnumerable<Grid> grids, IEnumerable<GridIndicator> gridIndicators)
         {
-            Grid grid = grids.FirstOrDefault(g => g.ViewGuid == view.Guid);
+            Grid grid = grids.FirstOrDefault(g => g.ViewId == view.Id);
             if (grid == null)
             {
                 return;
             }
-            LoadWorkspaceGridIndicators(grid, gridIndicators.Where(gi => gi.GridGuid == grid.Guid).ToList());
+            LoadWorkspaceGridIndicators(grid, gridIndicators.Where(gi => gi.GridId == grid.Id).ToList());
             view.Grid = grid;
             grid.View = view;
         }
@@ -971,11 +971,11 @@ namespace CyriRaMgr
             foreach (GridIndicator indicator in gridIndicators)
             {
                 // Artificial re-bake the indicator reference in the Grid and Chart Indicators
-                if (indicators.ContainsKey(indicator.IndicatorGuid))
+                if (indicators.ContainsKey(indicator.IndicatorId))
                 {
-                    indicator.Indicator = Ado.Instance.Cache.GetIndicator(indicator.IndicatorGuid);
+                    indicator.Indicator = Ado.Instance.Cache.GetIndicator(indicator.IndicatorId);
                     indicator.Grid = grid;
-                    grid.GridIndicators.Add(indicator.Indicator.EIndicatorType, indicator);
+                    grid.GridIndicators.Add(indicator.Indicator.IndicatorType, indicator);
                 }
             }
             // Missing grid indicators are appended after the highest existing Order. For example,
@@ -986,32 +986,32 @@ namespace CyriRaMgr
                 int maxOrder = -1;
                 foreach (GridIndicator gi in grid.GridIndicators.Values)
                 {
-                    if (gi.Order > maxOrder)
+                    if (gi.Ordinal > maxOrder)
                     {
-                        maxOrder = gi.Order;
+                        maxOrder = gi.Ordinal;
                     }
                 }
                 SortedDictionary<int, Indicator> missingIndicators = new SortedDictionary<int, Indicator>();
                 foreach (Indicator indicator in indicators.Values)
                 {
-                    if (!grid.GridIndicators.ContainsKey(indicator.EIndicatorType))
+                    if (!grid.GridIndicators.ContainsKey(indicator.IndicatorType))
                     {
                         // Missing indicators are sorted by Indicator.Order so they receive new
                         // orders in that sequence; two missing indicators with the same Order make
                         // Add throw ArgumentException.
-                        missingIndicators.Add(indicator.Order, indicator);
+                        missingIndicators.Add(indicator.Ordinal, indicator);
                     }
                 }
                 foreach (Indicator indicator in missingIndicators.Values)
                 {
                     GridIndicator newGridIndicator = new GridIndicator();
-                    newGridIndicator.GridGuid = grid.Guid;
+                    newGridIndicator.GridId = grid.Id;
                     newGridIndicator.Grid = grid;
-                    newGridIndicator.IndicatorGuid = indicator.Guid;
+                    newGridIndicator.IndicatorId = indicator.Id;
                     newGridIndicator.Indicator = indicator;
-                    Ado.Instance.Cache.DefaultGridIndicators[newGridIndicator.Indicator.EIndicatorType].CopyTo(newGridIndicator);
-                    newGridIndicator.Order = ++maxOrder;
-                    grid.GridIndicators.Add(indicator.EIndicatorType, newGridIndicator);
+                    GridIndicator.Copy(Ado.Instance.Cache.DefaultGridIndicators[newGridIndicator.Indicator.IndicatorType], newGridIndicator);
+                    newGridIndicator.Ordinal = ++maxOrder;
+                    grid.GridIndicators.Add(indicator.IndicatorType, newGridIndicator);
                 }
             }
         }
@@ -1023,17 +1023,17 @@ namespace CyriRaMgr
         void LoadWorkspaceISIndicators(Workspace workspace)
         {
             IEnumerable<WorkspaceISIndicator> wishlistWorkspaceISIndicators
-                = Ado.Instance.GetUserData<WorkspaceISIndicator>("WHERE WorkspaceGuid=@p0", workspace.Guid);
+                = Ado.Instance.GetUserData<WorkspaceISIndicator>("WHERE WorkspaceId=@p0", workspace.Id);
             Dictionary<Guid, IntelliscanIndicator> intelliscanIndicators = Ado.Instance.Cache.IntelliscanIndicators;
             // Add the existing workspaceIndicators
             foreach (WorkspaceISIndicator wishlistWSIndicator in wishlistWorkspaceISIndicators)
             {
                 // Stored rows for IntelliScan indicators no longer in the cache are dropped; the
                 // kept ones get the live cached indicator object.
-                if (intelliscanIndicators.ContainsKey(wishlistWSIndicator.IntelliscanIndicatorGuid))
+                if (intelliscanIndicators.ContainsKey(wishlistWSIndicator.IntelliscanIndicatorId))
                 {
-                    wishlistWSIndicator.IntelliscanIndicator = Ado.Instance.Cache.GetIntelliscanIndicator(wishlistWSIndicator.IntelliscanIndicatorGuid);
-                    workspace.WorkspaceISIndicators.Add(wishlistWSIndicator.IntelliscanIndicatorGuid, wishlistWSIndicator);
+                    wishlistWSIndicator.IntelliscanIndicator = Ado.Instance.Cache.GetIntelliscanIndicator(wishlistWSIndicator.IntelliscanIndicatorId);
+                    workspace.WorkspaceISIndicators.Add(wishlistWSIndicator.IntelliscanIndicatorId, wishlistWSIndicator);
                 }
             }
 
@@ -1045,9 +1045,9 @@ namespace CyriRaMgr
                 int maxOrder = -1;
                 foreach (WorkspaceISIndicator wsi in workspace.WorkspaceISIndicators.Values)
                 {
-                    if (wsi.SortOrder > maxOrder)
+                    if (wsi.Ordinal > maxOrder)
                     {
-                        maxOrder = wsi.SortOrder;
+                        maxOrder = wsi.Ordinal;
                     }
                 }
                 SortedDictionary<int, IntelliscanIndicator> missingWSIndicators = new SortedDictionary<int, IntelliscanIndicator>();
@@ -1055,28 +1055,28 @@ namespace CyriRaMgr
                 {
                     // The cache key and the workspace dictionary key are both the
                     // IntelliscanIndicator guid, so this test finds the indicators added above.
-                    if (!workspace.WorkspaceISIndicators.ContainsKey(wsIndicator.Guid))
+                    if (!workspace.WorkspaceISIndicators.ContainsKey(wsIndicator.Id))
                     {
-                        missingWSIndicators.Add(wsIndicator.Order, wsIndicator);
+                        missingWSIndicators.Add(wsIndicator.Ordinal, wsIndicator);
                     }
                 }
                 foreach (IntelliscanIndicator indicator in missingWSIndicators.Values)
                 {
                     WorkspaceISIndicator newWorkspaceISIndicator = new WorkspaceISIndicator();
-                    newWorkspaceISIndicator.WorkspaceGuid = workspace.Guid;
-                    newWorkspaceISIndicator.IntelliscanIndicatorGuid = indicator.Guid;
+                    newWorkspaceISIndicator.WorkspaceId = workspace.Id;
+                    newWorkspaceISIndicator.IntelliscanIndicatorId = indicator.Id;
                     newWorkspaceISIndicator.IntelliscanIndicator = indicator;
-                    newWorkspaceISIndicator.SortOrder = ++maxOrder;
-                    newWorkspaceISIndicator.IsSelected = indicator.IsSelected;
+                    newWorkspaceISIndicator.Ordinal = ++maxOrder;
+                    newWorkspaceISIndicator.IsVisible = indicator.IsDefault;
                     newWorkspaceISIndicator.ListIndex = -1;
                     // SendToScan starts true only for the indicator whose Description equals
                     // Strings.IndicatorMAR_Curr.
-                    newWorkspaceISIndicator.SendToScan = (indicator.Description == Strings.IndicatorMAR_Curr);
-                    newWorkspaceISIndicator.Name = indicator.Description;
+                    newWorkspaceISIndicator.SendToScan = (indicator.Name == Strings.IndicatorMAR_Curr);
+                    newWorkspaceISIndicator.Name = indicator.Name;
                     // The new entry gets its own Guid and stays in memory until the workspace is
                     // next saved.
-                    newWorkspaceISIndicator.Guid = Guid.NewGuid();
-                    workspace.WorkspaceISIndicators.Add(newWorkspaceISIndicator.IntelliscanIndicatorGuid, newWorkspaceISIndicator);
+                    newWorkspaceISIndicator.Id = Guid.NewGuid();
+                    workspace.WorkspaceISIndicators.Add(newWorkspaceISIndicator.IntelliscanIndicatorId, newWorkspaceISIndicator);
                 }
             }
         }
@@ -1093,27 +1093,27 @@ namespace CyriRaMgr
             {
                 // Keyed by IntelliscanIndicatorGuid; two stored rows sharing it make Add throw
                 // ArgumentException during Startup.
-                m_IntelliscanIndicators.Add(storedIndicator.IntelliscanIndicatorGuid, storedIndicator);
+                m_IntelliscanIndicators.Add(storedIndicator.IntelliscanIndicatorId, storedIndicator);
             }
             // The list is reused from here on to collect only the defaults newly created below.
             defaultISIndicators.Clear();
             foreach (IntelliscanIndicator intelliscanIndicator in Ado.Instance.Cache.IntelliscanIndicators.Values)
             {
-                if (!m_IntelliscanIndicators.ContainsKey(intelliscanIndicator.Guid))
+                if (!m_IntelliscanIndicators.ContainsKey(intelliscanIndicator.Id))
                 {
                     WorkspaceISIndicator newDefault = new WorkspaceISIndicator();
-                    newDefault.Guid = Guid.NewGuid();
-                    newDefault.IntelliscanIndicatorGuid = intelliscanIndicator.Guid;
+                    newDefault.Id = Guid.NewGuid();
+                    newDefault.IntelliscanIndicatorId = intelliscanIndicator.Id;
                     newDefault.IntelliscanIndicator = intelliscanIndicator;
                     SetDefaultWorkspaceISIndicatorSettings(newDefault);
                     defaultISIndicators.Add(newDefault);
-                    m_IntelliscanIndicators.Add(intelliscanIndicator.Guid, newDefault);
+                    m_IntelliscanIndicators.Add(intelliscanIndicator.Id, newDefault);
                 }
                 else
                 {
                     // An existing stored default gets the live cached indicator object, which
                     // SetDefaultWorkspaceISIndicatorSettings reads later.
-                    m_IntelliscanIndicators[intelliscanIndicator.Guid].IntelliscanIndicator = intelliscanIndicator;
+                    m_IntelliscanIndicators[intelliscanIndicator.Id].IntelliscanIndicator = intelliscanIndicator;
                 }
             }
             // New defaults are written only when no defaults were stored. For example, 0 stored
@@ -1136,14 +1136,14 @@ namespace CyriRaMgr
             // The indicator's IntelliscanIndicator must already be set; every caller sets it
             // first.
             IntelliscanIndicator intelliscanIndicator = indicator.IntelliscanIndicator;
-            indicator.IsSelected = intelliscanIndicator.IsSelected;
+            indicator.IsVisible = intelliscanIndicator.IsDefault;
             // SortOrder is taken from the cached indicator's Order, while Order itself is reset to
             // 0 and ListIndex to -1.
-            indicator.SortOrder = intelliscanIndicator.Order;
+            indicator.Ordinal = intelliscanIndicator.Ordinal;
             indicator.SyncCompatibles = null;
             indicator.ListIndex = -1;
-            indicator.Order = 0;
-            indicator.SendToScan = (intelliscanIndicator.Description == Strings.IndicatorMAR_Curr);
+            indicator.Sorted = 0;
+            indicator.SendToScan = (intelliscanIndicator.Name == Strings.IndicatorMAR_Curr);
         }
         #endregion
 
@@ -1191,7 +1191,7 @@ namespace CyriRaMgr
             {
                 Ado.Instance.WriteUserDataItem<Workspace>(workspace);
                 // IsSaved is set only after the write returns without throwing.
-                workspace.IsSaved = true;
+                workspace.IsDirty = false;
             }
             catch (Exception ex)
             {
@@ -1208,7 +1208,7 @@ namespace CyriRaMgr
             {
                 // The workspace row is deleted by Guid and the boolean result is ignored;
                 // ClearTableCache runs only when the delete call did not throw.
-                bool workspaceUpdateSuccess = Ado.Instance.DeleteUserData<Workspace>(workspace.Guid);
+                bool workspaceUpdateSuccess = Ado.Instance.DeleteUserData<Workspace>(workspace.Id);
                 Ado.Instance.ClearTableCache();
             }
             catch (Exception ex)
