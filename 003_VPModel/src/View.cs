@@ -299,7 +299,7 @@ namespace VPModel
         }
 
         [IgnoreDataMember]
-        private int MaxDays
+        public int MaxDays
         {
             get
             {

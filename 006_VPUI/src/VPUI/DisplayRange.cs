@@ -50,17 +50,17 @@ namespace VPUI
             cb.BeginUpdate();
             cb.Items.Clear();
 
-            DateTime dtFrom = view.DtFrom;
+            DateTime dtFrom = view.DataFrom;
             int interval = 0; TimeSpan diff;
 
-            if (view.Source.HasEndDate)
+            if (view.Contract.IsExpired())
             {
-                diff = view.Source.EndDate - dtFrom;
+                diff = view.Contract.ExpireDate - dtFrom;
                 interval = diff.Days;
             }
             else
             {
-                diff = view.DtTo - view.DtFrom;
+                diff = view.DataTo - view.DataFrom;
                 interval = diff.Days;
             }
 
@@ -68,33 +68,33 @@ namespace VPUI
             cb.Items.Add(formatChunks[0]);
             cb.Items.Add(formatChunks[1]);
 
-            EDisplayRange rangeValue = EnumUtils.ParseEnum<EDisplayRange>(dataBegin, EDisplayRange.NINEMONTH);
+            EDisplayRange rangeValue = EnumUtils.ParseEnum<EDisplayRange>(dataBegin, EDisplayRange.Months9);
 
             if (interval > 1463)
-                rangeValue = EDisplayRange.FOURYEAR;
+                rangeValue = EDisplayRange.Months48;
             else if (interval > 1097)
-                rangeValue = EDisplayRange.THREEYEAR;
+                rangeValue = EDisplayRange.Months36;
             else if (interval > 732)
-                rangeValue = EDisplayRange.TWOYEAR;
+                rangeValue = EDisplayRange.Months24;
             else if (interval > 366)
-                rangeValue = EDisplayRange.TWELVEMONTH;
+                rangeValue = EDisplayRange.Months12;
             else if (interval > 273)
-                rangeValue = EDisplayRange.NINEMONTH;
+                rangeValue = EDisplayRange.Months9;
             else if (interval > 183)
-                rangeValue = EDisplayRange.SIXMONTH;
+                rangeValue = EDisplayRange.Months6;
             else if (interval > 93)
-                rangeValue = EDisplayRange.THREEMONTH;
+                rangeValue = EDisplayRange.Months3;
             else if (interval > 62)
-                rangeValue = EDisplayRange.TWOMONTH;
+                rangeValue = EDisplayRange.Months2;
             else if (interval > 28)
-                rangeValue = EDisplayRange.FOURWEEK;
+                rangeValue = EDisplayRange.Months1;
             else if (interval > 14)
-                rangeValue = EDisplayRange.TWOWEEK;
+                rangeValue = EDisplayRange.Days14;
             else if (interval > 8)
-                rangeValue = EDisplayRange.ONEWEEK;
+                rangeValue = EDisplayRange.Days14;
 
             // Populate it all up until base value
-            for (EDisplayRange i = EDisplayRange.ONEWEEK; i <= rangeValue; i++)
+            for (EDisplayRange i = EDisplayRange.Days14; i <= rangeValue; i++)
             {
                 cb.Items.Add(formatChunks[(int)i]);
             }
@@ -110,8 +110,8 @@ namespace VPUI
 
             c_FromToDates.InitializeControl(view);
 
-            m_HistoricalBegin = view.VPHistoricalBegin;
-            m_HistoricalEnd = view.VPHistoricalEnd;
+            m_HistoricalBegin = view.DataBegin;
+            m_HistoricalEnd = view.DataEnd;
 
             int dataBeginUpper = (int)view.DisplayRange;
 
@@ -123,25 +123,25 @@ namespace VPUI
 
             ConfigureOnDateRange();
 
-            int totalPeriods = GaldaZa.Utility.CountPeriods(view.VPHistoricalBegin, view.VPHistoricalEnd);
+            int totalPeriods = GaldaZa.Utility.CountPeriods(view.DataBegin, view.DataEnd);
 
             EDisplayRange displayRange = (EDisplayRange)cmbRanges.SelectedIndex;
 
             // The number of periods can only be edited when no fixed range is selected.
-            numNoOfPeriods.Enabled = (displayRange != EDisplayRange.NONE) ? false : true;
+            numNoOfPeriods.Enabled = (displayRange != EDisplayRange.Days) ? false : true;
 
-            numNoOfPeriods.Minimum = (decimal)view.MinNoOfPeriods;
+            numNoOfPeriods.Minimum = (decimal)view.MinDays;
 
-            numNoOfPeriods.Maximum = (decimal)view.Settings.MaxNoOfPeriods;
+            numNoOfPeriods.Maximum = (decimal)view.MaxDays;
 
             numNoOfPeriods.ValueChanged -= new EventHandler(numDateRange_ValueChanged);
 
             // Keep the number of periods within the allowed bounds
             int noOfPeriods;
-            if (view.NoOfPeriods <= view.Settings.MaxNoOfPeriods)
-                noOfPeriods = ((decimal)view.NoOfPeriods < numNoOfPeriods.Minimum) ? totalPeriods : view.NoOfPeriods;
+            if (view.Days <= view.MaxDays)
+                noOfPeriods = ((decimal)view.Days < numNoOfPeriods.Minimum) ? totalPeriods : view.Days;
             else
-                noOfPeriods = view.Settings.MaxNoOfPeriods;
+                noOfPeriods = view.MaxDays;
             numNoOfPeriods.Value = noOfPeriods;
 
             // Date range, validate the date value.
@@ -159,25 +159,25 @@ namespace VPUI
             DateTime dtTime = Convert.ToDateTime(e.NewDate);
             int totalPeriod = 0, totalPeriodEnd, totalPeriodStart;
 
-            totalPeriodEnd = GaldaZa.Utility.CountPeriods(dtTime, m_View.VPHistoricalEnd);
-            totalPeriodStart = GaldaZa.Utility.CountPeriods(m_View.VPHistoricalBegin, dtTime);
+            totalPeriodEnd = GaldaZa.Utility.CountPeriods(dtTime, m_View.DataEnd);
+            totalPeriodStart = GaldaZa.Utility.CountPeriods(m_View.DataBegin, dtTime);
 
             // Determined which date changed in the Custom Date Range
-            if (e.PropertyName == Resource.Captions.captionDateFrom && dtTime <= m_View.VPHistoricalEnd)
+            if (e.PropertyName == Resource.Captions.captionDateFrom && dtTime <= m_View.DataEnd)
             {
                 // From date was changed - boundary value testing
                 if (totalPeriodEnd >= numNoOfPeriods.Minimum && totalPeriodEnd <= numNoOfPeriods.Maximum)
-                    totalPeriod = GaldaZa.Utility.CountPeriods(dtTime, m_View.VPHistoricalEnd);
+                    totalPeriod = GaldaZa.Utility.CountPeriods(dtTime, m_View.DataEnd);
             }
             else
             {
                 // To date was changed - boundary value testing
                 if (totalPeriodStart >= numNoOfPeriods.Minimum && totalPeriodStart <= numNoOfPeriods.Maximum)
-                    totalPeriod = GaldaZa.Utility.CountPeriods(m_View.VPHistoricalBegin, dtTime);
+                    totalPeriod = GaldaZa.Utility.CountPeriods(m_View.DataBegin, dtTime);
             }
 
             // Adjust the value from the newly calculated date values 
-            if (totalPeriod >= m_View.MinNoOfPeriods)
+            if (totalPeriod >= m_View.MinDays)
                 numNoOfPeriods.Value = Convert.ToInt32(totalPeriod);
             else
                 ValidateChildren();
@@ -188,11 +188,11 @@ namespace VPUI
             EDisplayRange displayRange = m_View.DisplayRange;
             switch (displayRange)
             {
-                case EDisplayRange.CUSTOM: 
+                case EDisplayRange.Custom: 
                     c_FromToDates.Enabled = true;
                     numNoOfPeriods.Enabled = false;
                     break;
-                case EDisplayRange.NONE:
+                case EDisplayRange.Days:
                     c_FromToDates.Enabled = false;
                     numNoOfPeriods.Enabled = true;
                     break;
@@ -215,24 +215,24 @@ namespace VPUI
             EDisplayRange displayRange = m_View.DisplayRange;
             switch (displayRange)
             {
-                case EDisplayRange.CUSTOM:
+                case EDisplayRange.Custom:
                     c_FromToDates.Enabled = true;
                     numNoOfPeriods.Enabled = false;
-                    m_View.SetDateDefaults();
+                    m_View.ApplyDisplayRange();
                     break;
-                case EDisplayRange.NONE:
-                    m_View.NoOfPeriods = Convert.ToInt32(numNoOfPeriods.Value);
-                    m_View.SetDateDefaults();
+                case EDisplayRange.Days:
+                    m_View.Days = Convert.ToInt32(numNoOfPeriods.Value);
+                    m_View.ApplyDisplayRange();
                     c_FromToDates.Enabled = false;
                     numNoOfPeriods.Enabled = true;
-                    numNoOfPeriods.Value = Math.Min((decimal)m_View.NoOfPeriods, numNoOfPeriods.Maximum);
+                    numNoOfPeriods.Value = Math.Min((decimal)m_View.Days, numNoOfPeriods.Maximum);
                     c_FromToDates.Reset(false);
                     break;
                 default:
-                    m_View.SetDateDefaults();
+                    m_View.ApplyDisplayRange();
                     c_FromToDates.Enabled = false;
                     numNoOfPeriods.Enabled = false;
-                    numNoOfPeriods.Value = m_View.NoOfPeriods;
+                    numNoOfPeriods.Value = m_View.Days;
                     break;
             }
         }
@@ -244,7 +244,7 @@ namespace VPUI
             // Save setting ahead of changed criteria
             m_View.DisplayRange = (EDisplayRange)cmbRanges.SelectedIndex;
 
-            if (m_View.DisplayRange == EDisplayRange.CUSTOM)
+            if (m_View.DisplayRange == EDisplayRange.Custom)
             {
                 c_FromToDates.SetViewData();
 
@@ -270,11 +270,11 @@ namespace VPUI
             }
 
             // Apply date calculation only for the custom range or a number of periods.
-            if (m_View.DisplayRange == EDisplayRange.NONE || m_View.DisplayRange == EDisplayRange.CUSTOM)
+            if (m_View.DisplayRange == EDisplayRange.Days || m_View.DisplayRange == EDisplayRange.Custom)
             {
-                m_View.NoOfPeriods = Convert.ToInt32(numNoOfPeriods.Value);
-                m_View.SetDateDefaults();
-                numNoOfPeriods.Value = m_View.NoOfPeriods;
+                m_View.Days = Convert.ToInt32(numNoOfPeriods.Value);
+                m_View.ApplyDisplayRange();
+                numNoOfPeriods.Value = m_View.Days;
 
                 c_FromToDates.Reset(true);
             }
@@ -288,12 +288,12 @@ namespace VPUI
             {
                 if (ValidateChildren() == true)
                 {
-                    m_View.DisplayRange = EDisplayRange.NONE;
-                    m_View.NoOfPeriods = Convert.ToInt32(numNoOfPeriods.Value);
-                    m_View.SetDateDefaults();
+                    m_View.DisplayRange = EDisplayRange.Days;
+                    m_View.Days = Convert.ToInt32(numNoOfPeriods.Value);
+                    m_View.ApplyDisplayRange();
 
                     c_FromToDates.SetViewData();
-                    numNoOfPeriods.Value = m_View.NoOfPeriods;
+                    numNoOfPeriods.Value = m_View.Days;
                     c_FromToDates.Reset(true);
                 }
             }
@@ -301,13 +301,13 @@ namespace VPUI
 
         private void numDateRange_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (m_View.DisplayRange == EDisplayRange.NONE)
+            if (m_View.DisplayRange == EDisplayRange.Days)
             {
-                int numOfDays = (m_View.DtTo - m_View.DtFrom).Days;
+                int numOfDays = (m_View.DataTo - m_View.DataFrom).Days;
 
-                if (numNoOfPeriods.Value < m_View.MinNoOfPeriods || numNoOfPeriods.Value > numOfDays)
+                if (numNoOfPeriods.Value < m_View.MinDays || numNoOfPeriods.Value > numOfDays)
                 {
-                    string message = String.Format(UiResources.VPUIDaysBetween, m_View.MinNoOfPeriods, numOfDays);
+                    string message = String.Format(UiResources.VPUIDaysBetween, m_View.MinDays, numOfDays);
                     MessageBox.Show(this, message, String.Format(Resource.Label.lblWarning, ProductTitle, UiResources.VPUIWarningText), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     e.Cancel = true;
                     numNoOfPeriods.Focus();

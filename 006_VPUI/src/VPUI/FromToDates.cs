@@ -33,14 +33,14 @@ namespace VPUI
         {
             this.view = view;
 
-            originalDtFrom = view.CdsDisplayFrom;
-            originalDtTo = view.CdsDisplayTo;
+            originalDtFrom = view.DataFrom;
+            originalDtTo = view.DataTo;
 
-            this.dtFrom.MinDate = this.dtTo.MinDate = view.CdsFrom;
-            this.dtFrom.MaxDate = this.dtTo.MaxDate = view.CdsTo;
+            this.dtFrom.MinDate = this.dtTo.MinDate = view.DataBegin;
+            this.dtFrom.MaxDate = this.dtTo.MaxDate = view.DataEnd;
 
-            this.dtFrom.Value = view.CdsDisplayFrom < view.CdsFrom ? view.CdsFrom : view.CdsDisplayFrom;
-            this.dtTo.Value = view.CdsDisplayTo < view.CdsTo ? (view.CdsDisplayTo < view.CdsFrom ? view.CdsTo : view.CdsDisplayTo) : view.CdsTo;
+            this.dtFrom.Value = view.DataFrom < view.DataBegin ? view.DataBegin : view.DataFrom;
+            this.dtTo.Value = view.DataTo < view.DataEnd ? (view.DataTo < view.DataBegin ? view.DataEnd : view.DataTo) : view.DataEnd;
         }
         /// <summary>
         /// Enable or disable both date editors
@@ -72,8 +72,8 @@ namespace VPUI
         /// </summary>
         public void Reset(bool suppress)
         {
-            dtTo.Value = view.CdsDisplayTo > view.CdsTo ? view.CdsTo : view.CdsDisplayTo;
-            dtFrom.Value = view.CdsDisplayFrom < view.CdsFrom ? view.CdsFrom : view.CdsDisplayFrom;
+            dtTo.Value = view.DataTo > view.DataEnd ? view.DataEnd : view.DataTo;
+            dtFrom.Value = view.DataFrom < view.DataBegin ? view.DataBegin : view.DataFrom;
 
             this.ErrorProvider.SetError(dtFrom, string.Empty);
             this.ErrorProvider.SetError(dtTo, string.Empty);
@@ -89,9 +89,9 @@ namespace VPUI
                 {
                     if (this.IsDirty)
                     {
-                        view.CdsDisplayFrom = this.dtFrom.DateTime;
-                        view.CdsDisplayTo = this.dtTo.DateTime;
-                        view.IntervalBuild();
+                        view.DataFrom = this.dtFrom.DateTime;
+                        view.DataTo = this.dtTo.DateTime;
+                        view.ApplyDisplayRange();
                     }
                 }
             }
@@ -116,12 +116,12 @@ namespace VPUI
         {
             if (IsDirty)
             {
-                int leftDays = GaldaZa.General.DateDiff(view.StartDate, dtTo.DateTime);
-                int rightDays = GaldaZa.General.DateDiff(view.StartDate, dtFrom.DateTime);
+                int leftDays = GaldaZa.General.DateDiff(view.DataBegin, dtTo.DateTime);
+                int rightDays = GaldaZa.General.DateDiff(view.DataBegin, dtFrom.DateTime);
 
-                if ((0 > leftDays) || (0 > rightDays) || (leftDays - rightDays < view.TimeSpan - 1))
+                if ((0 > leftDays) || (0 > rightDays) || (leftDays - rightDays < view.MinDays - 1))
                 {
-                    this.ErrorProvider.SetError(this.dtFrom, string.Format(UiResources.VPUIFromDateOffset, view.TimeSpan - 1));
+                    this.ErrorProvider.SetError(this.dtFrom, string.Format(UiResources.VPUIFromDateOffset, view.MinDays - 1));
                     return;
                 }
 
@@ -130,11 +130,11 @@ namespace VPUI
 
                 if (this.Enabled)
                 {
-                    this.view.SelectedRange = EDisplayRange.eOneTimeRange;
+                    this.view.DisplayRange = EDisplayRange.Custom;
                 }
 
                 SetViewData();
-                this.view.IntervalBuild();
+                this.view.ApplyDisplayRange();
                 this.Reset(true);
             }
         }
@@ -142,12 +142,12 @@ namespace VPUI
         {
             if (IsDirty)
             {
-                int leftDays = GaldaZa.General.DateDiff(view.StartDate, dtTo.DateTime);
-                int rightDays = GaldaZa.General.DateDiff(view.StartDate, dtFrom.DateTime);
+                int leftDays = GaldaZa.General.DateDiff(view.DataBegin, dtTo.DateTime);
+                int rightDays = GaldaZa.General.DateDiff(view.DataBegin, dtFrom.DateTime);
 
-                if ((0 > leftDays) || (0 > rightDays) || (leftDays - rightDays < view.TimeSpan - 1))
+                if ((0 > leftDays) || (0 > rightDays) || (leftDays - rightDays < view.MinDays - 1))
                 {
-                    this.ErrorProvider.SetError(this.dtTo, string.Format(UiResources.VPUIToDateOffset, view.TimeSpan - 1));
+                    this.ErrorProvider.SetError(this.dtTo, string.Format(UiResources.VPUIToDateOffset, view.MinDays - 1));
                     return;
                 }
 
@@ -156,11 +156,11 @@ namespace VPUI
 
                 if (this.dtTo.Enabled)
                 {
-                    this.view.SelectedRange = EDisplayRange.eOneTimeRange;
+                    this.view.DisplayRange = EDisplayRange.Custom;
                 }
 
                 SetViewData();
-                this.view.IntervalBuild();
+                this.view.ApplyDisplayRange();
                 this.Reset(true);
             }
         }
@@ -170,7 +170,7 @@ namespace VPUI
             this.ErrorProvider.SetError(this.dtTo, string.Empty);
 
             UltraDateTimeEditor picker = sender as UltraDateTimeEditor;
-            if (this.view.CdsDisplayFrom != picker.DateTime)
+            if (this.view.DataFrom != picker.DateTime)
             {
                 if (this.PropertyChanged != null)
                 {
@@ -192,7 +192,7 @@ namespace VPUI
             this.ErrorProvider.SetError(this.dtTo, string.Empty);
 
             UltraDateTimeEditor picker = sender as UltraDateTimeEditor;
-            if (this.view.CdsDisplayTo != picker.DateTime)
+            if (this.view.DataTo != picker.DateTime)
             {
                 if (this.PropertyChanged != null)
                 {

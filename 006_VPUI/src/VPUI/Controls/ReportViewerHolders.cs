@@ -41,7 +41,7 @@ namespace VPUI.Controls
 	{
 		internal static void Invoke(ReportViewer viewer, bool value)
 		{
-			viewer.ShowProgress = value;
+			viewer.ShowPromptAreaButton = value;
 		}
 	}
 
@@ -49,7 +49,7 @@ namespace VPUI.Controls
 	{
 		internal static void Invoke(ReportViewer viewer, bool value)
 		{
-			viewer.ShowContextMenu = value;
+			viewer.ShowBackButton = value;
 		}
 	}
 }
