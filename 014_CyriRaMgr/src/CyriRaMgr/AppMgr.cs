@@ -1306,7 +1306,7 @@ namespace CyriRaMgr
         /// Checks if the data file was updated in the server and if it was, downloads it.
         /// </summary>
         /// <param name="downloadFeedback">Callback invoked when the download starts</param>
-        public void CheckForDatabaseUpdate(Action downloadFeedback)
+        public void CheckForDatabaseUpdate(System.Action downloadFeedback)
         {
             try
             {
