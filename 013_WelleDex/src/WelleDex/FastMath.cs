@@ -4,6 +4,7 @@ using System.Collections;
 using Forecasting.Resources;
 using VPModel;
 using GaldaZa;
+using Utility.Helpers;
 using VPData;
 using VPProperty;
 using VPQuery;
@@ -21,9 +22,9 @@ namespace WelleDex
             double t = 0;
             for (int i = offset - periods + 1; i <= offset; i++)
             {
-                double h = contract.Get(date, i, high);
-                double l = contract.Get(date, i, low);
-                double c_yesterday = contract.Get(date, i - 1, close);
+                double h = contract.GetValue(date, i, high);
+                double l = contract.GetValue(date, i, low);
+                double c_yesterday = contract.GetValue(date, i - 1, close);
                 if (!(double.MinValue == h || double.MinValue == l || double.MinValue == c_yesterday))
                 {
                     double tr = Calc.Max(Calc.Abs(h - l), Calc.Abs(h - c_yesterday));
@@ -48,7 +49,7 @@ namespace WelleDex
             out int pFinal)
         {
             int div = (int)(2.5 * (period + 1));
-            pInicial =  contract.GetOffset(dataInicial) + offset;
+            pInicial =  contract.ContractDatas.IndexOfKey(dataInicial) + offset;
             pFinal = pInicial - div;
 
             if (pFinal < 0) pFinal = 0;
@@ -65,12 +66,12 @@ namespace WelleDex
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 double val_mean = AverageTrueRangeInternal(high, low, close, offset, periods, date, contract);
 
-                contract.Set(date, propTo, double.MinValue == val_mean ? double.MinValue : val_mean);
+                contract.SetValue(date, propTo, double.MinValue == val_mean ? double.MinValue : val_mean);
             }
         }
 
@@ -80,45 +81,45 @@ namespace WelleDex
             int initial, final;
             StartOrFinalDate(dataBegin, offset, periods, contract, out initial, out final);
 
-            ContractData start = contract.GetByKey(final) as ContractData;
+            ContractData start = contract.ContractDatas.GetByIndex(final) as ContractData;
 
-            Ema(propFrom, offset, periods, ECDProp.Temp0, start.Date, dataEnd, contract);
-            Ema(ECDProp.Temp0, offset, periods, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            Ema(propFrom, offset, periods, ECDProp.Temp, start.DataDate, dataEnd, contract);
+            Ema(ECDProp.Temp, offset, periods, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double first = contract.Get(date, 0, ECDProp.Temp0);
-                double second = contract.Get(date, 0, ECDProp.Temp1);
+                double first = contract.GetValue(date, 0, ECDProp.Temp);
+                double second = contract.GetValue(date, 0, ECDProp.Temp6);
 
-                contract.Set(date, propTo, 2 * first - second);
+                contract.SetValue(date, propTo, 2 * first - second);
             }
         }
 
         public static void DetrendedPriceOscillator(ECDProp propFrom, int offset, int periods, int maType, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
-            if (propFrom == ECDProp.Temp0 || propTo == ECDProp.Temp0)
+            if (propFrom == ECDProp.Temp || propTo == ECDProp.Temp)
                 throw new InvalidArgumentException(ForecastStrings.FastMathDPO, "propFrom");
 
             int shift = periods / 2 + 1;
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                MovingAverage(maType, propFrom, offset - shift, periods, ECDProp.Temp0, date, date.AddDays(1), contract);
+                MovingAverage(maType, propFrom, offset - shift, periods, ECDProp.Temp, date, date.AddDays(1), contract);
 
                 double value = double.MinValue;
-                double average = contract.Get(date, offset, ECDProp.Temp0);
-                double price = contract.Get(date, offset, propFrom);
+                double average = contract.GetValue(date, offset, ECDProp.Temp);
+                double price = contract.GetValue(date, offset, propFrom);
 
                 if (double.MinValue != average && double.MinValue != price)
                 {
                     value = price - average;
-                    contract.Set(date, propTo, value);
+                    contract.SetValue(date, propTo, value);
                 }
             }
         }
@@ -126,70 +127,70 @@ namespace WelleDex
         public static void DirectionalMovementSystem(int offset, int periods, int output, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
             if (periods <= 0)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated("DMS", 1), "periods");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith("DMS", 1), "periods");
 
             if (output != 1 && output != 2 && output != 3 && output != 4 && output != 5)
                 throw new InvalidArgumentException(ForecastStrings.FastMathDMSOutput, "output");
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double h_n_1 = contract.Get(date, offset - 1, ECDProp.High);
-                double l_n_1 = contract.Get(date, offset - 1, ECDProp.Low);
-                double c_n_1 = contract.Get(date, offset - 1, ECDProp.Close);
-                double h_d = contract.Get(date, offset, ECDProp.High);
-                double l_d = contract.Get(date, offset, ECDProp.Low);
+                double h_n_1 = contract.GetValue(date, offset - 1, ECDProp.High);
+                double l_n_1 = contract.GetValue(date, offset - 1, ECDProp.Low);
+                double c_n_1 = contract.GetValue(date, offset - 1, ECDProp.Close);
+                double h_d = contract.GetValue(date, offset, ECDProp.High);
+                double l_d = contract.GetValue(date, offset, ECDProp.Low);
 
                 double n0 = h_d - l_d;
                 double n1 = Calc.Abs(h_d - c_n_1);
                 double n2 = Calc.Abs(c_n_1 - l_d);
                 double trueRange = Calc.Max(n0, Calc.Max(n1, n2));
 
-                contract.Set(date, ECDProp.Temp0, trueRange);
+                contract.SetValue(date, ECDProp.Temp, trueRange);
 
                 double upMove = h_d - h_n_1;
                 double downMove = l_n_1 - l_d;
 
                 if (upMove > 0 && upMove > downMove)
-                    contract.Set(date, ECDProp.Temp1, upMove);
+                    contract.SetValue(date, ECDProp.Temp6, upMove);
                 else
-                    contract.Set(date, ECDProp.Temp1, 0);
+                    contract.SetValue(date, ECDProp.Temp6, 0);
 
                 if (downMove > 0 && downMove > upMove)
-                    contract.Set(date, ECDProp.Temp2, downMove);
+                    contract.SetValue(date, ECDProp.Temp2, downMove);
                 else
-                    contract.Set(date, ECDProp.Temp2, 0);
+                    contract.SetValue(date, ECDProp.Temp2, 0);
             }
 
-            WellesWilderSmoothing(ECDProp.Temp0, 0, periods, ECDProp.Temp0, dataBegin, dataEnd, contract);
-            WellesWilderSmoothing(ECDProp.Temp1, 0, periods, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            WellesWilderSmoothing(ECDProp.Temp, 0, periods, ECDProp.Temp, dataBegin, dataEnd, contract);
+            WellesWilderSmoothing(ECDProp.Temp6, 0, periods, ECDProp.Temp6, dataBegin, dataEnd, contract);
             WellesWilderSmoothing(ECDProp.Temp2, 0, periods, ECDProp.Temp2, dataBegin, dataEnd, contract);
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double trueRange = contract.Get(date, 0, ECDProp.Temp0);
+                double trueRange = contract.GetValue(date, 0, ECDProp.Temp);
                 if (trueRange == 0)
                 {
-                    contract.Set(date, ECDProp.Temp1, 0);
-                    contract.Set(date, ECDProp.Temp2, 0);
+                    contract.SetValue(date, ECDProp.Temp6, 0);
+                    contract.SetValue(date, ECDProp.Temp2, 0);
                 }
                 else
                 {
-                    double plus = contract.Get(date, 0, ECDProp.Temp1);
-                    contract.Set(date, ECDProp.Temp1, 100 * plus / trueRange);
-                    double minus = contract.Get(date, 0, ECDProp.Temp2);
-                    contract.Set(date, ECDProp.Temp2, 100 * minus / trueRange);
+                    double plus = contract.GetValue(date, 0, ECDProp.Temp6);
+                    contract.SetValue(date, ECDProp.Temp6, 100 * plus / trueRange);
+                    double minus = contract.GetValue(date, 0, ECDProp.Temp2);
+                    contract.SetValue(date, ECDProp.Temp2, 100 * minus / trueRange);
                 }
             }
 
             if (output == 2)
             {
-                CopyValues(ECDProp.Temp1, propTo, dataBegin, dataEnd, contract);
+                CopyValues(ECDProp.Temp6, propTo, dataBegin, dataEnd, contract);
                 return;
             }
 
@@ -201,30 +202,30 @@ namespace WelleDex
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double plus = contract.Get(date, 0, ECDProp.Temp1);
-                double minus = contract.Get(date, 0, ECDProp.Temp2);
+                double plus = contract.GetValue(date, 0, ECDProp.Temp6);
+                double minus = contract.GetValue(date, 0, ECDProp.Temp2);
 
                 double dx = 0;
                 if (plus + minus != 0)
                     dx = 100 * Calc.Abs(plus - minus) / (plus + minus);
 
-                contract.Set(date, ECDProp.Temp0, dx);
+                contract.SetValue(date, ECDProp.Temp, dx);
             }
 
             if (output == 4)
             {
-                CopyValues(ECDProp.Temp0, propTo, dataBegin, dataEnd, contract);
+                CopyValues(ECDProp.Temp, propTo, dataBegin, dataEnd, contract);
                 return;
             }
 
-            MovingAverage(2, ECDProp.Temp0, 0, periods, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            MovingAverage(2, ECDProp.Temp, 0, periods, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             if (output == 1)
             {
-                CopyValues(ECDProp.Temp1, propTo, dataBegin, dataEnd, contract);
+                CopyValues(ECDProp.Temp6, propTo, dataBegin, dataEnd, contract);
                 return;
             }
 
@@ -234,14 +235,14 @@ namespace WelleDex
 
                 for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
                 {
-                    if (Utility.IsHoliday(date))
+                    if (GaldaZa.Utility.IsHoliday(date))
                         continue;
 
-                    double adx = contract.Get(date, 0, ECDProp.Temp1);
-                    double adxBefore = contract.Get(date, -half, ECDProp.Temp1);
+                    double adx = contract.GetValue(date, 0, ECDProp.Temp6);
+                    double adxBefore = contract.GetValue(date, -half, ECDProp.Temp6);
                     double adxr = Math.Round((adx + adxBefore) / 2, 2);
 
-                    contract.Set(date, ECDProp.Temp2, adxr);
+                    contract.SetValue(date, ECDProp.Temp2, adxr);
                 }
 
                 CopyValues(ECDProp.Temp2, propTo, dataBegin, dataEnd, contract);
@@ -256,21 +257,21 @@ namespace WelleDex
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 int initial, final;
                 StartOrFinalDate(date, offset, periods, contract, out initial, out final);
 
-                double prev = ((ContractData)contract.GetByKey(final)).Get(propFrom);
+                double prev = ((ContractData)contract.ContractDatas.GetByIndex(final)).GetProp(propFrom);
                 for (int i = final + 1; i <= initial; i++)
                 {
                     int offSetDataBase = i;
-                    double val = ((ContractData)contract.GetByKey(offSetDataBase)).Get(propFrom);
+                    double val = ((ContractData)contract.ContractDatas.GetByIndex(offSetDataBase)).GetProp(propFrom);
                     prev = Ema_Aux(periods, val, prev);
                 }
 
-                contract.Set(date, propTo, prev);
+                contract.SetValue(date, propTo, prev);
             }
         }
 
@@ -282,24 +283,24 @@ namespace WelleDex
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 int initial, final;
                 StartOrFinalDate(date, offset, periods, contract, out initial, out final);
 
-                double prev = ((ContractData) contract.GetByKey(final)).Get(propFrom);
+                double prev = ((ContractData) contract.ContractDatas.GetByIndex(final)).GetProp(propFrom);
                 for (int i = final + 1; i <= initial; i++)
                 {
                     int offSetDataBase = i;
-                    var dica = contract.GetByKey(offSetDataBase) as ContractData;
-                    if (dica.IsNull()) continue;
-                    double val = dica.Get(propFrom);
+                    var dica = contract.ContractDatas.GetByIndex(offSetDataBase) as ContractData;
+                    if (dica == null) continue;
+                    double val = dica.GetProp(propFrom);
 
                     prev = Ema_Aux(periods, val, prev);
                 }
 
-                contract.Set(date, propTo, prev);
+                contract.SetValue(date, propTo, prev);
             }
         }
 
@@ -315,18 +316,18 @@ namespace WelleDex
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                int currentOffset = contract.GetOffset(date) + offset;
-                if (!(contract.GetByKey(currentOffset) as ContractData).IsNull())
+                int currentOffset = contract.ContractDatas.IndexOfKey(date) + offset;
+                if ((contract.ContractDatas.GetByIndex(currentOffset) as ContractData) != null)
                 {
-                    double prev = contract.Get(date, 0, propTo);
-                    double val = contract.Get(date, offset, propFromPredicted);
+                    double prev = contract.GetValue(date, 0, propTo);
+                    double val = contract.GetValue(date, offset, propFromPredicted);
 
                     prev = Ema_Aux(periods, val, prev);
 
-                    contract.Set(date, propTo, prev);
+                    contract.SetValue(date, propTo, prev);
                 }
             }
         }
@@ -335,20 +336,20 @@ namespace WelleDex
                             ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
             if (periodsLong <= 2 || periodsShort <= 2)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated(TradingResources.FastMathMacd, 2), "periodsLong");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith(TradingResources.FastMathMacd, 2), "periodsLong");
 
-            Ema(propFrom, offset, periodsShort, ECDProp.Temp0, dataBegin, dataEnd, contract);
-            Ema(propFrom, offset, periodsLong, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            Ema(propFrom, offset, periodsShort, ECDProp.Temp, dataBegin, dataEnd, contract);
+            Ema(propFrom, offset, periodsLong, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double val_short = contract.Get(date, 0, ECDProp.Temp0);
-                double val_long = contract.Get(date, 0, ECDProp.Temp1);
+                double val_short = contract.GetValue(date, 0, ECDProp.Temp);
+                double val_long = contract.GetValue(date, 0, ECDProp.Temp6);
 
-                contract.Set(date, propTo, val_short - val_long);
+                contract.SetValue(date, propTo, val_short - val_long);
             }
         }
 
@@ -356,20 +357,20 @@ namespace WelleDex
                             ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
             if (periodsLong <= 2 || periodsShort <= 2)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated(TradingResources.FastMathMacd, 2), "periodsLong");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith(TradingResources.FastMathMacd, 2), "periodsLong");
 
-            EmaP(propFromActual, propFromPredicted, offset, periodsShort, ECDProp.Temp0, dataBegin, dataEnd, contract);
-            EmaP(propFromActual, propFromPredicted, offset, periodsLong, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            EmaP(propFromActual, propFromPredicted, offset, periodsShort, ECDProp.Temp, dataBegin, dataEnd, contract);
+            EmaP(propFromActual, propFromPredicted, offset, periodsLong, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double val_short = contract.Get(date, 0, ECDProp.Temp0);
-                double val_long = contract.Get(date, 0, ECDProp.Temp1);
+                double val_short = contract.GetValue(date, 0, ECDProp.Temp);
+                double val_long = contract.GetValue(date, 0, ECDProp.Temp6);
 
-                contract.Set(date, propTo, val_short - val_long);
+                contract.SetValue(date, propTo, val_short - val_long);
             }
         }
 
@@ -391,13 +392,13 @@ namespace WelleDex
         {
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
-                double dataAtualIndicador = contract.Get(dataAtual, offset, propFrom);
-                double dataAnteriorIndicador = contract.Get(dataAtual, offset - periods, propFrom);
+                double dataAtualIndicador = contract.GetValue(dataAtual, offset, propFrom);
+                double dataAnteriorIndicador = contract.GetValue(dataAtual, offset - periods, propFrom);
                 double indicador = 0;
                 indicador = (100*dataAtualIndicador/dataAnteriorIndicador) - 100;
-                contract.Set(dataAtual, propTo, indicador);
+                contract.SetValue(dataAtual, propTo, indicador);
             }
         }
 
@@ -409,16 +410,16 @@ namespace WelleDex
         {
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 double On_balance_volume = 0;
 
                 for (int i = offset - periods + 1; i <= offset; i++)
                 {
-                    double close = contract.Get(date, i, ECDProp.Close);
-                    double close_yesterday = contract.Get(date, i - 1, ECDProp.Close);
-                    double volume = contract.Get(date, i, ECDProp.Volume);
+                    double close = contract.GetValue(date, i, ECDProp.Close);
+                    double close_yesterday = contract.GetValue(date, i - 1, ECDProp.Close);
+                    double volume = contract.GetValue(date, i, ECDProp.Volume);
 
                     if (close > close_yesterday)
                     {
@@ -431,7 +432,7 @@ namespace WelleDex
                 }
 
 
-                contract.Set(date, propTo, On_balance_volume);
+                contract.SetValue(date, propTo, On_balance_volume);
             }
         }
 
@@ -446,43 +447,43 @@ namespace WelleDex
             if (longCycle < shortCycle)
                 throw new InvalidArgumentException(ForecastStrings.FastMathPOLongShortCycle, "longCycle");
 
-            MovingAverage(maType, propFrom, offset, shortCycle, ECDProp.Temp0, dataBegin, dataEnd, contract);
-            MovingAverage(maType, propFrom, offset, longCycle, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            MovingAverage(maType, propFrom, offset, shortCycle, ECDProp.Temp, dataBegin, dataEnd, contract);
+            MovingAverage(maType, propFrom, offset, longCycle, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             //PX day 1
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double px_day1 = contract.Get(date, 0, ECDProp.Temp0);
-                double px_day2 = contract.Get(date, 0, ECDProp.Temp1);
+                double px_day1 = contract.GetValue(date, 0, ECDProp.Temp);
+                double px_day2 = contract.GetValue(date, 0, ECDProp.Temp6);
 
                 double result = (px_day1 - px_day2) / (px_day2 != 0 ? px_day2 : px_day1 != 0 ? px_day1 : 1);
-                contract.Set(date, propTo, result);
+                contract.SetValue(date, propTo, result);
             }
         }
 
         public static void Rsi(ECDProp propFrom, int offset, int periods, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
             if (periods < 2)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated(TradingResources.FastMathRSI, 2), "periods");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith(TradingResources.FastMathRSI, 2), "periods");
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double d_n = contract.Get(date, offset - periods, propFrom);
-                double d_n_menos_1 = contract.Get(date, offset - periods - 1, propFrom);
+                double d_n = contract.GetValue(date, offset - periods, propFrom);
+                double d_n_menos_1 = contract.GetValue(date, offset - periods - 1, propFrom);
 
                 double a0 = d_n > d_n_menos_1 ? d_n - d_n_menos_1 : 0;
                 double b0 = d_n < d_n_menos_1 ? d_n_menos_1 - d_n : 0;
 
                 for (int i = 1; i < periods; i++)
                 {
-                    d_n = contract.Get(date, offset - periods + i, propFrom);
-                    d_n_menos_1 = contract.Get(date, offset - periods + i - 1, propFrom);
+                    d_n = contract.GetValue(date, offset - periods + i, propFrom);
+                    d_n_menos_1 = contract.GetValue(date, offset - periods + i - 1, propFrom);
 
                     double an = d_n > d_n_menos_1 ? d_n - d_n_menos_1 : 0;
                     double bn = d_n < d_n_menos_1 ? d_n_menos_1 - d_n : 0;
@@ -491,8 +492,8 @@ namespace WelleDex
                     b0 = Ema_Aux(periods, bn, b0);
                 }
 
-                d_n = contract.Get(date, offset, propFrom);
-                d_n_menos_1 = contract.Get(date, offset - 1, propFrom);
+                d_n = contract.GetValue(date, offset, propFrom);
+                d_n_menos_1 = contract.GetValue(date, offset - 1, propFrom);
 
                 double ad = d_n > d_n_menos_1 ? d_n - d_n_menos_1 : 0;
                 double bd = d_n < d_n_menos_1 ? d_n_menos_1 - d_n : 0;
@@ -504,7 +505,7 @@ namespace WelleDex
 
                 double rsi = 100 - 100 / (1 + rs);
 
-                contract.Set(date, propTo, rsi);
+                contract.SetValue(date, propTo, rsi);
             }
         }
 
@@ -519,24 +520,24 @@ namespace WelleDex
                                     Contract contract)
         {
             if (periods < 2)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated(TradingResources.FastMathRSI, 2), "periods");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith(TradingResources.FastMathRSI, 2), "periods");
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 int start, final;
                 StartOrFinalDate(date, offset, periods, contract, out start, out final);
 
-                var main_data_sample = contract.GetByKey(final) as ContractData;
-                var before_first_data_sample = contract.GetByKey(final > 0 ? final - 1 : 0) as ContractData;
+                var main_data_sample = contract.ContractDatas.GetByIndex(final) as ContractData;
+                var before_first_data_sample = contract.ContractDatas.GetByIndex(final > 0 ? final - 1 : 0) as ContractData;
                 double a_n = 0;
                 double b_n = 0;
 
 
-                double d_n = main_data_sample.Get(propFromActual);
-                double d_n_menos_1 = before_first_data_sample.Get(propFromActual);
+                double d_n = main_data_sample.GetProp(propFromActual);
+                double d_n_menos_1 = before_first_data_sample.GetProp(propFromActual);
                 a_n = d_n > d_n_menos_1 ? d_n - d_n_menos_1 : 0;
                 b_n = d_n < d_n_menos_1 ? d_n_menos_1 - d_n : 0;
                 d_n_menos_1 = d_n;
@@ -545,8 +546,8 @@ namespace WelleDex
                 {
                     int offSetDataBase = i;
 
-                    var data = contract.GetByKey(offSetDataBase) as ContractData;
-                    d_n = data.Get(propFromActual);
+                    var data = contract.ContractDatas.GetByIndex(offSetDataBase) as ContractData;
+                    d_n = data.GetProp(propFromActual);
 
                     double an = d_n > d_n_menos_1 ? d_n - d_n_menos_1 : 0;
                     double bn = d_n < d_n_menos_1 ? d_n_menos_1 - d_n : 0;
@@ -557,10 +558,10 @@ namespace WelleDex
                     d_n_menos_1 = d_n;
                 }
 
-                var predicted = contract.GetByKey(start) as ContractData;
-                if (!predicted.IsNull())
+                var predicted = contract.ContractDatas.GetByIndex(start) as ContractData;
+                if (predicted != null)
                 {
-                    d_n = predicted.Get(propFromPredicted);
+                    d_n = predicted.GetProp(propFromPredicted);
 
                     double an = d_n > d_n_menos_1 ? d_n - d_n_menos_1 : 0;
                     double bn = d_n < d_n_menos_1 ? d_n_menos_1 - d_n : 0;
@@ -573,7 +574,7 @@ namespace WelleDex
 
                 double rsi = 100 - 100 / (1 + rs);
 
-                contract.Set(date, propTo, rsi);
+                contract.SetValue(date, propTo, rsi);
             }
         }
 
@@ -583,10 +584,10 @@ namespace WelleDex
         {
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
-                double lowAtual = contract.Get(dataAtual, offset, ECDProp.Low);
-                double highAtual = contract.Get(dataAtual, offset, ECDProp.High);
+                double lowAtual = contract.GetValue(dataAtual, offset, ECDProp.Low);
+                double highAtual = contract.GetValue(dataAtual, offset, ECDProp.High);
                 double rwi = double.MinValue;
 
                 // O laço percorre de 2ª até n+1ª data anterior ao dia atual
@@ -595,9 +596,9 @@ namespace WelleDex
                     if (periodo != (periods + 1))
                     {
                         if (output == 1)
-                            lowAtual = contract.Get(dataAtual, offset - periodo, ECDProp.Low);
+                            lowAtual = contract.GetValue(dataAtual, offset - periodo, ECDProp.Low);
                         else
-                            highAtual = contract.Get(dataAtual, offset - periodo, ECDProp.High);
+                            highAtual = contract.GetValue(dataAtual, offset - periodo, ECDProp.High);
 
                         double medioAtual = AverageTrueRangeInternal(ECDProp.High, ECDProp.Low, ECDProp.Close, offset - 1,
                                                                      periodo, dataAtual, contract);
@@ -608,11 +609,11 @@ namespace WelleDex
                     else
                     {
                         if (output == 1)
-                            lowAtual = contract.Get(dataAtual, offset - periodo - 1, ECDProp.Low_Next);
+                            lowAtual = contract.GetValue(dataAtual, offset - periodo - 1, ECDProp.PLow);
                         else
-                            highAtual = contract.Get(dataAtual, offset - periodo - 1, ECDProp.High_Next);
+                            highAtual = contract.GetValue(dataAtual, offset - periodo - 1, ECDProp.PHigh);
 
-                        double medioAtual = AverageTrueRangeInternal(ECDProp.High_Next, ECDProp.Low_Next, ECDProp.Close_Next,
+                        double medioAtual = AverageTrueRangeInternal(ECDProp.PHigh, ECDProp.PLow, ECDProp.PClose,
                                                                      offset - 1, periodo - 1, dataAtual, contract);
 
                         if (medioAtual != 0)
@@ -622,7 +623,7 @@ namespace WelleDex
 
                 if (rwi == double.MinValue)
                     rwi = 0;
-                contract.Set(dataAtual, propTo, rwi);
+                contract.SetValue(dataAtual, propTo, rwi);
             }
         }
 
@@ -634,31 +635,31 @@ namespace WelleDex
             DateTime dataEnd, Contract contract)
         {
             if (periods < 1)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated(TradingResources.FastMathSMA, 1), "periods");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith(TradingResources.FastMathSMA, 1), "periods");
 
 
-            int start = contract.GetOffset(dataBegin) + offset;
+            int start = contract.ContractDatas.IndexOfKey(dataBegin) + offset;
             Queue queue = new Queue(periods);
             double sum = 0;
             for (int i = start - periods; i < start; i++)
             {
-                double val = ((ContractData)contract.GetByKey(i)).Get(propFrom);
+                double val = ((ContractData)contract.ContractDatas.GetByIndex(i)).GetProp(propFrom);
                 sum += val;
                 queue.Enqueue(val);
             }
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double newValue = contract.Get(date, offset, propFrom);
+                double newValue = contract.GetValue(date, offset, propFrom);
                 double removedValue = (double)queue.Dequeue();
 
                 queue.Enqueue(newValue);
 
                 sum = sum - removedValue + newValue;
-                contract.Set(date, propTo, sum / periods);
+                contract.SetValue(date, propTo, sum / periods);
             }
         }
 
@@ -666,37 +667,37 @@ namespace WelleDex
                                 DateTime dataEnd, Contract contract)
         {
             if (periods < 1)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated(TradingResources.FastMathSMA, 1), "periods");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith(TradingResources.FastMathSMA, 1), "periods");
 
 
-            int start = contract.GetOffset(dataBegin) + offset;
+            int start = contract.ContractDatas.IndexOfKey(dataBegin) + offset;
             Queue queue = new Queue(periods);
             double sum = 0;
             for (int i = start - periods; i < start; i++)
             {
-                double val = ((ContractData) contract.GetByKey(i)).Get(propFrom);
+                double val = ((ContractData) contract.ContractDatas.GetByIndex(i)).GetProp(propFrom);
                 sum += val;
                 queue.Enqueue(val);
             }
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                int currentOffset = contract.GetOffset(date) + offset;
-                var currentData = contract.GetByKey(currentOffset) as ContractData;
+                int currentOffset = contract.ContractDatas.IndexOfKey(date) + offset;
+                var currentData = contract.ContractDatas.GetByIndex(currentOffset) as ContractData;
 
-                if (currentData.IsNull())
+                if (currentData == null)
                     continue;
 
-                double newValue = currentData.Get(propFrom);
+                double newValue = currentData.GetProp(propFrom);
                 double removedValue = (double) queue.Dequeue();
 
                 queue.Enqueue(newValue);
 
                 sum = sum - removedValue + newValue;
-                contract.Set(date, propTo, sum / periods);
+                contract.SetValue(date, propTo, sum / periods);
             }   
         }
 
@@ -706,22 +707,22 @@ namespace WelleDex
                 throw new InvalidArgumentException(ForecastStrings.FastMathStochastic);
 
             DateTime dataInicial = dataBegin.AddDays(-Math.Max(kSlowingPeriods, dSlowingPeriods));
-            while (Utility.IsHoliday(dataInicial))
+            while (GaldaZa.Utility.IsHoliday(dataInicial))
                 dataInicial = dataInicial.AddDays(-1);
 
             for (DateTime dataAtual = dataInicial; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double currentClose = contract.Get(dataAtual, offset, ECDProp.Close_Next);
+                double currentClose = contract.GetValue(dataAtual, offset, ECDProp.PClose);
                 double minValue = double.MaxValue;
                 double maxValue = double.MinValue;
 
                 for (int i = 0; i < periods; i++)
                 {
-                    minValue = Calc.Min(minValue, contract.Get(dataAtual, offset - i, ECDProp.Low_Next));
-                    maxValue = Calc.Max(maxValue, contract.Get(dataAtual, offset - i, ECDProp.High_Next));
+                    minValue = Calc.Min(minValue, contract.GetValue(dataAtual, offset - i, ECDProp.PLow));
+                    maxValue = Calc.Max(maxValue, contract.GetValue(dataAtual, offset - i, ECDProp.PHigh));
                 }
 
                 double val = 0;
@@ -730,7 +731,7 @@ namespace WelleDex
                     val = (currentClose - minValue) / (maxValue - minValue) * 100;
                 }
 
-                contract.Set(dataAtual, propTo, val);
+                contract.SetValue(dataAtual, propTo, val);
             }
 
             //Faz a media móvel da mensagem
@@ -749,12 +750,12 @@ namespace WelleDex
             if (kSlowingPeriods < 0 || dSlowingPeriods < 0)
                 throw new InvalidArgumentException(ForecastStrings.FastMathStochastic);
 
-            for (DateTime dataAtual = Utility.DecreaseDate(dataBegin, kSlowingPeriods + dSlowingPeriods); dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
+            for (DateTime dataAtual = GaldaZa.Utility.DecreaseDate(dataBegin, kSlowingPeriods + dSlowingPeriods); dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double currentClose = contract.Get(dataAtual, offset, ECDProp.Close);
+                double currentClose = contract.GetValue(dataAtual, offset, ECDProp.Close);
 
                 double minValue = double.MaxValue;
                 double maxValue = double.MinValue;
@@ -763,13 +764,13 @@ namespace WelleDex
                 {
                     if (i != offset + 1)
                     {
-                        minValue = Calc.Min(minValue, contract.Get(dataAtual, i, ECDProp.Low));
-                        maxValue = Calc.Max(maxValue, contract.Get(dataAtual, i, ECDProp.High));
+                        minValue = Calc.Min(minValue, contract.GetValue(dataAtual, i, ECDProp.Low));
+                        maxValue = Calc.Max(maxValue, contract.GetValue(dataAtual, i, ECDProp.High));
                     }
                     else
                     {
-                        minValue = Calc.Min(minValue, contract.Get(dataAtual, i - 1, ECDProp.Low_Next));
-                        maxValue = Calc.Max(maxValue, contract.Get(dataAtual, i - 1, ECDProp.High_Next));
+                        minValue = Calc.Min(minValue, contract.GetValue(dataAtual, i - 1, ECDProp.PLow));
+                        maxValue = Calc.Max(maxValue, contract.GetValue(dataAtual, i - 1, ECDProp.PHigh));
                     }
                 }
 
@@ -779,54 +780,54 @@ namespace WelleDex
                     val = (currentClose - minValue) / (maxValue - minValue) * 100;
                 }
 
-                contract.Set(dataAtual, ECDProp.Temp0, val);
+                contract.SetValue(dataAtual, ECDProp.Temp, val);
             }
 
             //Faz a media móvel da mensagem
             if (output == 1)
             {
-                MovingAverage(1, ECDProp.Temp0, 0, kSlowingPeriods, propTo, dataBegin, dataEnd, contract);
+                MovingAverage(1, ECDProp.Temp, 0, kSlowingPeriods, propTo, dataBegin, dataEnd, contract);
                 return;
             }
 
             if (output == 2)
             {
-                DateTime dataSlow = Utility.DecreaseDate(dataBegin, dSlowingPeriods);
-                MovingAverage(1, ECDProp.Temp0, 0, kSlowingPeriods, ECDProp.Temp1, dataSlow, dataEnd, contract);
-                MovingAverage(1, ECDProp.Temp1, 0, dSlowingPeriods, propTo, dataBegin, dataEnd, contract);
+                DateTime dataSlow = GaldaZa.Utility.DecreaseDate(dataBegin, dSlowingPeriods);
+                MovingAverage(1, ECDProp.Temp, 0, kSlowingPeriods, ECDProp.Temp6, dataSlow, dataEnd, contract);
+                MovingAverage(1, ECDProp.Temp6, 0, dSlowingPeriods, propTo, dataBegin, dataEnd, contract);
             }
         }
 
         public static void TSI(ECDProp propFrom, int offset, int longPeriod, int shortPeriod, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
             if (shortPeriod < 2)
-                throw new InvalidArgumentException(ForecastStrings.FastMathTSIPeriodGT.Formated("shortPeriod", 2), "shortPeriod");
+                throw new InvalidArgumentException(ForecastStrings.FastMathTSIPeriodGT.FormatWith("shortPeriod", 2), "shortPeriod");
 
             if (longPeriod < 2)
-                throw new InvalidArgumentException(ForecastStrings.FastMathTSIPeriodGT.Formated("longPeriod", 2), "longPeriod");
+                throw new InvalidArgumentException(ForecastStrings.FastMathTSIPeriodGT.FormatWith("longPeriod", 2), "longPeriod");
 
-            DateTime new_dataBegin = Utility.IncreaseDate(Utility.DecreaseDate(dataBegin, Math.Max(longPeriod, shortPeriod) - 1), 1);
+            DateTime new_dataBegin = GaldaZa.Utility.IncreaseDate(GaldaZa.Utility.DecreaseDate(dataBegin, Math.Max(longPeriod, shortPeriod) - 1), 1);
 
             for (DateTime dataAtual = new_dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double value_0 = contract.Get(dataAtual, 0, propFrom);
-                double value_1 = contract.Get(dataAtual, -1, propFrom);
+                double value_0 = contract.GetValue(dataAtual, 0, propFrom);
+                double value_1 = contract.GetValue(dataAtual, -1, propFrom);
                 double temp0 = value_0 - value_1;
                 double temp1 = Math.Abs(temp0);
 
-                contract.Set(dataAtual, ECDProp.Temp0, temp0);
-                contract.Set(dataAtual, ECDProp.Temp1, temp1);
+                contract.SetValue(dataAtual, ECDProp.Temp, temp0);
+                contract.SetValue(dataAtual, ECDProp.Temp6, temp1);
             }
 
             // temp0 e temp1 com primeira e segunda media exponencial
-            Ema(ECDProp.Temp0, offset, longPeriod, ECDProp.Temp2, dataBegin, dataEnd, contract);
-            Ema(ECDProp.Temp2, offset, shortPeriod, ECDProp.Temp0, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp, offset, longPeriod, ECDProp.Temp2, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp2, offset, shortPeriod, ECDProp.Temp, dataBegin, dataEnd, contract);
 
-            Ema(ECDProp.Temp1, 0, longPeriod, ECDProp.Temp2, dataBegin, dataEnd, contract);
-            Ema(ECDProp.Temp2, 0, shortPeriod, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp6, 0, longPeriod, ECDProp.Temp2, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp2, 0, shortPeriod, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             //temp0 -> primeira, temp1 -> segunda
 
@@ -834,14 +835,14 @@ namespace WelleDex
             DateTime firstTsiDate = DateTime.MinValue;
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double first = contract.Get(date, 0, ECDProp.Temp0);
-                double second = contract.Get(date, 0, ECDProp.Temp1);
+                double first = contract.GetValue(date, 0, ECDProp.Temp);
+                double second = contract.GetValue(date, 0, ECDProp.Temp6);
 
                 double val = second != 0 ? 100*first/second : 0;
-                contract.Set(date, propTo, val);
+                contract.SetValue(date, propTo, val);
 
                 if ((firstTsi == 0) && val != 0)
                 {
@@ -859,10 +860,10 @@ namespace WelleDex
                        date < firstTsiDate;
                        date = date.AddDays(1))
                 {
-                    if (Utility.IsHoliday(date))
+                    if (GaldaZa.Utility.IsHoliday(date))
                         continue;
 
-                    contract.Set(date, propTo, firstTsi);
+                    contract.SetValue(date, propTo, firstTsi);
                 }
             }
         }
@@ -872,46 +873,46 @@ namespace WelleDex
                                 int offset, int longPeriod, int shortPeriod, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
             if (shortPeriod < 2)
-                throw new InvalidArgumentException(ForecastStrings.FastMathTSIPeriodGT.Formated("shortPeriod", 2), "shortPeriod");
+                throw new InvalidArgumentException(ForecastStrings.FastMathTSIPeriodGT.FormatWith("shortPeriod", 2), "shortPeriod");
 
             if (longPeriod < 2)
-                throw new InvalidArgumentException(ForecastStrings.FastMathTSIPeriodGT.Formated("longPeriod", 2), "longPeriod");
+                throw new InvalidArgumentException(ForecastStrings.FastMathTSIPeriodGT.FormatWith("longPeriod", 2), "longPeriod");
 
-            DateTime new_dataBegin = Utility.IncreaseDate(Utility.DecreaseDate(dataBegin, Math.Max(longPeriod, shortPeriod) - 1), 1);
+            DateTime new_dataBegin = GaldaZa.Utility.IncreaseDate(GaldaZa.Utility.DecreaseDate(dataBegin, Math.Max(longPeriod, shortPeriod) - 1), 1);
 
             for (DateTime dataAtual = new_dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double actual_0 = contract.Get(dataAtual, 0, propFromActual);
-                double actual_1 = contract.Get(dataAtual, -1, propFromActual);
+                double actual_0 = contract.GetValue(dataAtual, 0, propFromActual);
+                double actual_1 = contract.GetValue(dataAtual, -1, propFromActual);
                 double temp0 = actual_0 - actual_1;
                 double temp1 = Math.Abs(temp0);
 
-                contract.Set(dataAtual, ECDProp.Temp0, temp0);
-                contract.Set(dataAtual, ECDProp.Temp1, temp1);
+                contract.SetValue(dataAtual, ECDProp.Temp, temp0);
+                contract.SetValue(dataAtual, ECDProp.Temp6, temp1);
 
                 actual_1 = actual_0;
-                actual_0 = contract.Get(dataAtual, 0, propFromPredicted);
+                actual_0 = contract.GetValue(dataAtual, 0, propFromPredicted);
                 if (actual_0 != double.MinValue)
                 {
                     temp0 = actual_0 - actual_1;
                     temp1 = Math.Abs(temp0);
                 }
 
-                contract.Set(dataAtual, ECDProp.Temp2, temp0);
-                contract.Set(dataAtual, ECDProp.Temp3, temp1);
+                contract.SetValue(dataAtual, ECDProp.Temp2, temp0);
+                contract.SetValue(dataAtual, ECDProp.Temp3, temp1);
             }
 
             //Sempre usa o preditivo para fazer o calculo do último dia.
 
             // temp0 e temp1 com primeira e segunda media exponencial
-            EmaP(ECDProp.Temp0, ECDProp.Temp2, offset, longPeriod, ECDProp.Temp4, dataBegin, dataEnd, contract);
-            Ema(ECDProp.Temp4, offset, shortPeriod, ECDProp.Temp0, dataBegin, dataEnd, contract);
+            EmaP(ECDProp.Temp, ECDProp.Temp2, offset, longPeriod, ECDProp.Temp4, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp4, offset, shortPeriod, ECDProp.Temp, dataBegin, dataEnd, contract);
 
-            EmaP(ECDProp.Temp1, ECDProp.Temp3, offset, longPeriod, ECDProp.Temp4, dataBegin, dataEnd, contract);
-            Ema(ECDProp.Temp4, offset, shortPeriod, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            EmaP(ECDProp.Temp6, ECDProp.Temp3, offset, longPeriod, ECDProp.Temp4, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp4, offset, shortPeriod, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             //temp0 -> primeira, temp1 -> segunda
 
@@ -919,14 +920,14 @@ namespace WelleDex
             DateTime firstTsiDate = DateTime.MinValue;
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double first = contract.Get(date, 0, ECDProp.Temp0);
-                double second = contract.Get(date, 0, ECDProp.Temp1);
+                double first = contract.GetValue(date, 0, ECDProp.Temp);
+                double second = contract.GetValue(date, 0, ECDProp.Temp6);
 
                 double val = second != 0 ? 100 * first / second : 0;
-                contract.Set(date, propTo, val);
+                contract.SetValue(date, propTo, val);
 
                 if ((firstTsi == 0) && val != 0)
                 {
@@ -944,10 +945,10 @@ namespace WelleDex
                        date < firstTsiDate;
                        date = date.AddDays(1))
                 {
-                    if (Utility.IsHoliday(date))
+                    if (GaldaZa.Utility.IsHoliday(date))
                         continue;
 
-                    contract.Set(date, propTo, firstTsi);
+                    contract.SetValue(date, propTo, firstTsi);
                 }
             }
         }
@@ -957,19 +958,19 @@ namespace WelleDex
         public static void WellesWilderSmoothing(ECDProp propFrom, int offset, int periods, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
             if (periods < 1)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated(TradingResources.FastMathWWS, 1), "periods");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith(TradingResources.FastMathWWS, 1), "periods");
 
 
             double prev = 0;
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double val = contract.Get(dataAtual, offset, propFrom);
+                double val = contract.GetValue(dataAtual, offset, propFrom);
                 double newVal = prev + ((val - prev) / periods);
 
-                contract.Set(dataAtual, propTo, newVal);
+                contract.SetValue(dataAtual, propTo, newVal);
                 prev = newVal;
             }
         }
@@ -988,27 +989,27 @@ namespace WelleDex
         {
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 double adv = 0;
                 for (int i = offset - periods + 1; i <= offset; i++)
                 {
-                    double c = contract.Get(date, i, close);
-                    double c_y = contract.Get(date, i - 1, close);
+                    double c = contract.GetValue(date, i, close);
+                    double c_y = contract.GetValue(date, i - 1, close);
                     double val = 0;
                     if (c > c_y)
                     {
-                        double l = contract.Get(date, i, low);
+                        double l = contract.GetValue(date, i, low);
                         val = c - Calc.Min(l, c_y);
                     }
                     else if (c < c_y)
                     {
-                        double h = contract.Get(date, i, high);
+                        double h = contract.GetValue(date, i, high);
                         val = c - Calc.Max(h, c_y);
                     }
 
-                    double volume = contract.Get(date, i, ECDProp.Volume);
+                    double volume = contract.GetValue(date, i, ECDProp.Volume);
 
                     if (volume > 0)
                     {
@@ -1017,7 +1018,7 @@ namespace WelleDex
 
                     adv += val;
                 }
-                contract.Set(date, propTo, adv);
+                contract.SetValue(date, propTo, adv);
             }
         }
 
@@ -1031,7 +1032,7 @@ namespace WelleDex
         {
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 double adv = 0;
@@ -1041,17 +1042,17 @@ namespace WelleDex
 
                     if (i != offset + 1)
                     {
-                        c = contract.Get(date, i, ECDProp.Close);
-                        c_y = contract.Get(date, i - 1, ECDProp.Close);
-                        l = contract.Get(date, i, ECDProp.Low);
-                        h = contract.Get(date, i, ECDProp.High);
+                        c = contract.GetValue(date, i, ECDProp.Close);
+                        c_y = contract.GetValue(date, i - 1, ECDProp.Close);
+                        l = contract.GetValue(date, i, ECDProp.Low);
+                        h = contract.GetValue(date, i, ECDProp.High);
                     }
                     else
                     {
-                        c = contract.Get(date, i - 1, ECDProp.Close_Next);
-                        c_y = contract.Get(date, i - 1, ECDProp.Close);
-                        l = contract.Get(date, i - 1, ECDProp.Low_Next);
-                        h = contract.Get(date, i - 1, ECDProp.High_Next);
+                        c = contract.GetValue(date, i - 1, ECDProp.PClose);
+                        c_y = contract.GetValue(date, i - 1, ECDProp.Close);
+                        l = contract.GetValue(date, i - 1, ECDProp.PLow);
+                        h = contract.GetValue(date, i - 1, ECDProp.PHigh);
                     }
 
                     double val = 0;
@@ -1066,7 +1067,7 @@ namespace WelleDex
 
                     adv += val;
                 }
-                contract.Set(date, propTo, adv);
+                contract.SetValue(date, propTo, adv);
             }
         }
 
@@ -1080,21 +1081,21 @@ namespace WelleDex
         {
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 double maximum = double.MinValue;
                 double minimum = double.MaxValue;
                 for (int i = offset - periods + 1; i <= offset; i++)
                 {
-                    double h = contract.Get(date, i, high);
-                    double l = contract.Get(date, i, low);
+                    double h = contract.GetValue(date, i, high);
+                    double l = contract.GetValue(date, i, low);
 
                     maximum = Calc.Max(h, maximum);
                     minimum = Calc.Min(l, minimum);
                 }
 
-                double c = contract.Get(date, 0, close);
+                double c = contract.GetValue(date, 0, close);
 
                 double value = 50;
                 if (Calc.Abs(maximum - minimum) > 0.000001)
@@ -1105,7 +1106,7 @@ namespace WelleDex
                 value = Calc.Max(0, value);
                 value = Calc.Min(100, value);
 
-                contract.Set(date, propTo, value);
+                contract.SetValue(date, propTo, value);
             }
         }
 
@@ -1114,7 +1115,7 @@ namespace WelleDex
         {
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 double maximum = double.MinValue;
@@ -1126,20 +1127,20 @@ namespace WelleDex
 
                     if (i != offset + 1)
                     {
-                        h = contract.Get(date, i, ECDProp.High);
-                        l = contract.Get(date, i, ECDProp.Low);
+                        h = contract.GetValue(date, i, ECDProp.High);
+                        l = contract.GetValue(date, i, ECDProp.Low);
                     }
                     else
                     {
-                        h = contract.Get(date, i - 1, ECDProp.High_Next);
-                        l = contract.Get(date, i - 1, ECDProp.Low_Next);
+                        h = contract.GetValue(date, i - 1, ECDProp.PHigh);
+                        l = contract.GetValue(date, i - 1, ECDProp.PLow);
                     }
 
                     maximum = Calc.Max(h, maximum);
                     minimum = Calc.Min(l, minimum);
                 }
 
-                double c = contract.Get(date, offset, ECDProp.Close);
+                double c = contract.GetValue(date, offset, ECDProp.Close);
 
                 double value = 50;
                 if (maximum - minimum != 0)
@@ -1150,34 +1151,34 @@ namespace WelleDex
                 value = Calc.Max(0, value);
                 value = Calc.Min(100, value);
 
-                contract.Set(date, propTo, -1 * value);
+                contract.SetValue(date, propTo, -1 * value);
             }
         }
 
         public static void WilliamsProfessionalSentimentIndex(int offset, int shortPeriods, int longPeriods, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
-            int start = contract.GetOffset(dataBegin) + offset - shortPeriods;
+            int start = contract.ContractDatas.IndexOfKey(dataBegin) + offset - shortPeriods;
             if (start < 0)
                 start = 0;
 
-            DateTime firstDate = (DateTime) contract.GetKey(start);
+            DateTime firstDate = (DateTime) contract.ContractDatas.GetKey(start);
 
             for (DateTime date = firstDate; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double c_d = contract.Get(date, offset, ECDProp.Close);
-                double o_d = contract.Get(date, offset, ECDProp.Open);
+                double c_d = contract.GetValue(date, offset, ECDProp.Close);
+                double o_d = contract.GetValue(date, offset, ECDProp.Open);
 
-                contract.Set(date, ECDProp.Temp0, o_d - c_d);
+                contract.SetValue(date, ECDProp.Temp, o_d - c_d);
 
-                double h_n_1 = contract.Get(date, offset - 1, ECDProp.High);
-                double l_n_1 = contract.Get(date, offset - 1, ECDProp.Low);
-                double c_n_1 = contract.Get(date, offset - 1, ECDProp.Close);
+                double h_n_1 = contract.GetValue(date, offset - 1, ECDProp.High);
+                double l_n_1 = contract.GetValue(date, offset - 1, ECDProp.Low);
+                double c_n_1 = contract.GetValue(date, offset - 1, ECDProp.Close);
 
-                double h_d = contract.Get(date, offset, ECDProp.High);
-                double l_d = contract.Get(date, offset, ECDProp.Low);
+                double h_d = contract.GetValue(date, offset, ECDProp.High);
+                double l_d = contract.GetValue(date, offset, ECDProp.Low);
 
                 double n0 = h_d - l_d;
                 double n1 = Calc.Abs(h_d - c_n_1);
@@ -1188,34 +1189,34 @@ namespace WelleDex
                 if (n1 > max) max = n1;
                 if (n2 > max) max = n2;
 
-                contract.Set(date, ECDProp.Temp1, max);
+                contract.SetValue(date, ECDProp.Temp6, max);
             }
 
-            MovingAverage(1, ECDProp.Temp0, offset, shortPeriods, ECDProp.Temp2, dataBegin, dataEnd, contract);
-            MovingAverage(1, ECDProp.Temp1, offset, shortPeriods, ECDProp.Temp3, dataBegin, dataEnd, contract);
+            MovingAverage(1, ECDProp.Temp, offset, shortPeriods, ECDProp.Temp2, dataBegin, dataEnd, contract);
+            MovingAverage(1, ECDProp.Temp6, offset, shortPeriods, ECDProp.Temp3, dataBegin, dataEnd, contract);
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double newMA = contract.Get(date, 0, ECDProp.Temp2);
-                double newRS = contract.Get(date, 0, ECDProp.Temp3);
+                double newMA = contract.GetValue(date, 0, ECDProp.Temp2);
+                double newRS = contract.GetValue(date, 0, ECDProp.Temp3);
 
                 if (0 == newRS)
                     continue;
 
                 double Avg = newMA / newRS;
 
-                contract.Set(date, ECDProp.Temp4, Avg);
+                contract.SetValue(date, ECDProp.Temp4, Avg);
             }
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                int offSetDataBase = contract.GetOffset(date);
+                int offSetDataBase = contract.ContractDatas.IndexOfKey(date);
 
                 int before = 0;
                 if (offSetDataBase >= longPeriods)
@@ -1227,32 +1228,32 @@ namespace WelleDex
                 double min = double.MaxValue;
                 for (int i = before; i <= offSetDataBase; i++)
                 {
-                    ContractData data = ((ContractData)contract.GetByKey(i));
+                    ContractData data = ((ContractData)contract.ContractDatas.GetByIndex(i));
 
-                    if (data.Get(ECDProp.Temp4) > max)
-                        max = data.Get(ECDProp.Temp4);
+                    if (data.GetProp(ECDProp.Temp4) > max)
+                        max = data.GetProp(ECDProp.Temp4);
 
-                    if (data.Get(ECDProp.Temp4) < min)
-                        min = data.Get(ECDProp.Temp4);
+                    if (data.GetProp(ECDProp.Temp4) < min)
+                        min = data.GetProp(ECDProp.Temp4);
                 }
 
-                double value = contract.Get(date, 0, ECDProp.Temp4);
+                double value = contract.GetValue(date, 0, ECDProp.Temp4);
 
                 if (max - min != 0)
                 {
                     double val = 100 * (value - min) / (max - min);
 
-                    contract.Set(date, propTo, val);
+                    contract.SetValue(date, propTo, val);
                 }
             }
 
             // Inserindo campos vazios com Min Value no começo para gerar gráficos e stops bonitinhos.
-            for (int i = 0; i < contract.Count; i++)
+            for (int i = 0; i < contract.ContractDatas.Count; i++)
             {
-                ContractData data = ((ContractData)contract.GetByKey(i));
-                if (data.Get(propTo) != 0)
+                ContractData data = ((ContractData)contract.ContractDatas.GetByIndex(i));
+                if (data.GetProp(propTo) != 0)
                     break;
-                data.Set(propTo, double.MinValue);
+                data.SetProp(propTo, double.MinValue);
             }
         }
 
@@ -1266,45 +1267,45 @@ namespace WelleDex
         public static void WilliamsElectronicMarketAccumulationIndex(int offset, int periods, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
             if (periods < 1)
-                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.Formated(TradingResources.FastMathSMA, 1), "periods");
+                throw new InvalidArgumentException(ForecastStrings.FastMathGenericPeriodsGT.FormatWith(TradingResources.FastMathSMA, 1), "periods");
 
-            int start = contract.GetOffset(dataBegin) + offset;
+            int start = contract.ContractDatas.IndexOfKey(dataBegin) + offset;
             Queue queue = new Queue(periods);
             double sum = 0;
             for (int i = start - periods; i < start; i++)
             {
-                var cd = contract.GetByKey(i) as ContractData;
-                double val = cd.Close - cd.Open;
+                var cd = contract.ContractDatas.GetByIndex(i) as ContractData;
+                double val = cd.ClosePrice - cd.OpenPrice;
                 sum += val;
                 queue.Enqueue(val);
             }
 
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                int currentOffset = contract.GetOffset(date) + offset;
-                var currentData = contract.GetByKey(currentOffset) as ContractData;
+                int currentOffset = contract.ContractDatas.IndexOfKey(date) + offset;
+                var currentData = contract.ContractDatas.GetByIndex(currentOffset) as ContractData;
 
-                if (currentData.IsNull())
+                if (currentData == null)
                     continue;
 
-                double newValue = currentData.Close - currentData.Open;
+                double newValue = currentData.ClosePrice - currentData.OpenPrice;
                 double removedValue = (double)queue.Dequeue();
 
                 queue.Enqueue(newValue);
 
                 sum = sum - removedValue + newValue;
-                contract.Set(date, propTo, sum / periods);
+                contract.SetValue(date, propTo, sum / periods);
             }   
 
-            for (int i = 0; i < contract.Count; i++)
+            for (int i = 0; i < contract.ContractDatas.Count; i++)
             {
-                ContractData data = ((ContractData)contract.GetByKey(i));
-                if (data.Get(propTo) != 0)
+                ContractData data = ((ContractData)contract.ContractDatas.GetByIndex(i));
+                if (data.GetProp(propTo) != 0)
                     break;
-                data.Set(propTo, double.MinValue);
+                data.SetProp(propTo, double.MinValue);
             }
         }
 
@@ -1313,14 +1314,14 @@ namespace WelleDex
         {
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double h_n_1 = contract.Get(date, offset - 1, ECDProp.High);
-                double l_n_1 = contract.Get(date, offset - 1, ECDProp.Low);
-                double c_n_1 = contract.Get(date, offset - 1, ECDProp.Close);
-                double h_d = contract.Get(date, offset, ECDProp.High);
-                double l_d = contract.Get(date, offset, ECDProp.Low);
+                double h_n_1 = contract.GetValue(date, offset - 1, ECDProp.High);
+                double l_n_1 = contract.GetValue(date, offset - 1, ECDProp.Low);
+                double c_n_1 = contract.GetValue(date, offset - 1, ECDProp.Close);
+                double h_d = contract.GetValue(date, offset, ECDProp.High);
+                double l_d = contract.GetValue(date, offset, ECDProp.Low);
 
                 double n0 = h_d - l_d;
                 double n1 = Calc.Abs(h_d - c_n_1);
@@ -1331,14 +1332,14 @@ namespace WelleDex
                 if (n1 > val) val = n1;
                 if (n2 > val) val = n2;
 
-                double o_d = contract.Get(date, offset, ECDProp.Open);
-                double c_d = contract.Get(date, offset, ECDProp.Close);
+                double o_d = contract.GetValue(date, offset, ECDProp.Open);
+                double c_d = contract.GetValue(date, offset, ECDProp.Close);
 
                 if (val != 0)
                 {
                     double bullIndex = Calc.Abs(c_d - o_d) / val * 100;
 
-                    contract.Set(date, propTo, bullIndex);
+                    contract.SetValue(date, propTo, bullIndex);
                 }
             }
         }
@@ -1376,24 +1377,24 @@ namespace WelleDex
         {
             for (DateTime date = dataInicial; date < final; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
-                double result = contract.Get(date, 0, prop_from);
-                contract.Set(date, prop_to, result);
+                double result = contract.GetValue(date, 0, prop_from);
+                contract.SetValue(date, prop_to, result);
             }
         }
 
         public static void ClearTemps(Contract contract)
         {
-            foreach (ContractData data in contract.Values)
+            foreach (ContractData data in contract.ContractDatas.Values)
             {
-                data.Set(ECDProp.Temp0, 0);
-                data.Set(ECDProp.Temp1, 0);
-                data.Set(ECDProp.Temp2, 0);
-                data.Set(ECDProp.Temp3, 0);
-                data.Set(ECDProp.Temp4, 0);
-                data.Set(ECDProp.Temp5, 0);
+                data.SetProp(ECDProp.Temp, 0);
+                data.SetProp(ECDProp.Temp6, 0);
+                data.SetProp(ECDProp.Temp2, 0);
+                data.SetProp(ECDProp.Temp3, 0);
+                data.SetProp(ECDProp.Temp4, 0);
+                data.SetProp(ECDProp.Temp5, 0);
             }
         }
 
@@ -1411,16 +1412,16 @@ namespace WelleDex
         {
             for (DateTime date = dataBegin; date < dataEnd; date = date.AddDays(1))
             {
-                if (Utility.IsHoliday(date))
+                if (GaldaZa.Utility.IsHoliday(date))
                     continue;
 
                 double adv = 0;
                 for (int i = offset - range + 1; i <= offset; i++)
                 {
-                    double high = contract.Get(date, i, ECDProp.High);
-                    double low = contract.Get(date, i, ECDProp.Low);
-                    double close = contract.Get(date, i, ECDProp.Close);
-                    double volume = contract.Get(date, i, ECDProp.Volume);
+                    double high = contract.GetValue(date, i, ECDProp.High);
+                    double low = contract.GetValue(date, i, ECDProp.Low);
+                    double close = contract.GetValue(date, i, ECDProp.Close);
+                    double volume = contract.GetValue(date, i, ECDProp.Volume);
 
                     double advl = 0;
 
@@ -1433,45 +1434,45 @@ namespace WelleDex
                     adv += advl;
                 }
 
-                contract.Set(date, propTo, adv);
+                contract.SetValue(date, propTo, adv);
             }
         }
 
         public static void BollingerBands(int offset, int periods, int output, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
-            ECDProp propTemp = ECDProp.Temp8;
+            ECDProp propTemp = ECDProp.Close;
 
-            Ema(propTemp, offset, periods, ECDProp.Temp0, dataBegin, dataEnd, contract);
+            Ema(propTemp, offset, periods, ECDProp.Temp, dataBegin, dataEnd, contract);
 
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double exponentialAverage = contract.Get(dataAtual, offset, ECDProp.Temp0);
+                double exponentialAverage = contract.GetValue(dataAtual, offset, ECDProp.Temp);
 
                 if (1 == output) //média dos preços
                 {
-                    contract.Set(dataAtual, propTo, exponentialAverage);
+                    contract.SetValue(dataAtual, propTo, exponentialAverage);
                 }
                 else //as outras duas opções dependem do desvio padrão.
                 {
                     MarketFact range = new MarketFact();
                     for (int i = offset - periods + 1; i <= offset; i++)
                     {
-                        range.Data.Add(i, contract.Get(dataAtual, i, ECDProp.Temp8));
+                        range.ComputedValues.Add(i, contract.GetValue(dataAtual, i, ECDProp.Close));
                     }
                     Staff.Instance.ComputeStdDev(range);
-                    double std = range.StdDevPop;
+                    double std = range.StdDev;
 
                     const int multiple = 2;
                     if (2 == output) //upper band
                     {
-                        contract.Set(dataAtual, propTo, exponentialAverage + multiple * std);
+                        contract.SetValue(dataAtual, propTo, exponentialAverage + multiple * std);
                     }
                     else //3 == output, lower band
                     {
-                        contract.Set(dataAtual, propTo, exponentialAverage - multiple * std);
+                        contract.SetValue(dataAtual, propTo, exponentialAverage - multiple * std);
                     }
                 }
             }
@@ -1479,18 +1480,18 @@ namespace WelleDex
 
         public static void AroonOscilator(int offset, int periods, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
-            Aroon(offset, periods, 1, ECDProp.Temp0, dataBegin, dataEnd, contract);
-            Aroon(offset, periods, 2, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            Aroon(offset, periods, 1, ECDProp.Temp, dataBegin, dataEnd, contract);
+            Aroon(offset, periods, 2, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double aroonUp = contract.Get(dataAtual, offset, ECDProp.Temp0);
-                double aroonDown = contract.Get(dataAtual, offset, ECDProp.Temp1);
+                double aroonUp = contract.GetValue(dataAtual, offset, ECDProp.Temp);
+                double aroonDown = contract.GetValue(dataAtual, offset, ECDProp.Temp6);
 
-                contract.Set(dataAtual, propTo, aroonUp - aroonDown);
+                contract.SetValue(dataAtual, propTo, aroonUp - aroonDown);
             }
         }
 
@@ -1498,7 +1499,7 @@ namespace WelleDex
         {
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
                 double max = double.MinValue;
@@ -1513,13 +1514,13 @@ namespace WelleDex
                     double h, l;
                     if (i != offset + 1)
                     {
-                        h = contract.Get(dataAtual, i, ECDProp.High);
-                        l = contract.Get(dataAtual, i, ECDProp.Low);
+                        h = contract.GetValue(dataAtual, i, ECDProp.High);
+                        l = contract.GetValue(dataAtual, i, ECDProp.Low);
                     }
                     else
                     {
-                        h = contract.Get(dataAtual, i - 1, ECDProp.High_Next);
-                        l = contract.Get(dataAtual, i - 1, ECDProp.Low_Next);
+                        h = contract.GetValue(dataAtual, i - 1, ECDProp.PHigh);
+                        l = contract.GetValue(dataAtual, i - 1, ECDProp.PLow);
                     }
 
                     bool regra1 = h >= max;
@@ -1539,11 +1540,11 @@ namespace WelleDex
 
                 if (1 == output) // Aroon up
                 {
-                    contract.Set(dataAtual, propTo, (100 * (periods - (n - maxIndex))) / periods);
+                    contract.SetValue(dataAtual, propTo, (100 * (periods - (n - maxIndex))) / periods);
                 }
                 else // Aroon Down
                 {
-                    contract.Set(dataAtual, propTo, (100 * (periods - (n - minIndex))) / periods);
+                    contract.SetValue(dataAtual, propTo, (100 * (periods - (n - minIndex))) / periods);
                 }
             }
         }
@@ -1552,7 +1553,7 @@ namespace WelleDex
         {
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
                 MarketFact range = new MarketFact();
@@ -1561,19 +1562,19 @@ namespace WelleDex
                     double val = 0;
                     if (i != offset + 1)
                     {
-                        val = contract.Get(dataAtual, i, ECDProp.Temp8);
+                        val = contract.GetValue(dataAtual, i, ECDProp.Close);
                     }
                     else
                     {
-                        val = contract.Get(dataAtual, i - 1, ECDProp.Temp33);
+                        val = contract.GetValue(dataAtual, i - 1, ECDProp.PClose);
                     }
 
-                    range.Data.Add(i, val);
+                    range.ComputedValues.Add(i, val);
                 }
                 Staff.Instance.ComputeStdDev(range);
 
-                double answer = range.Mean != 0 ? range.StdDevPop / range.Mean : 0;
-                contract.Set(dataAtual, propTo, answer);
+                double answer = range.Mean != 0 ? range.StdDev / range.Mean : 0;
+                contract.SetValue(dataAtual, propTo, answer);
             }
         }
 
@@ -1581,40 +1582,40 @@ namespace WelleDex
         {
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
                 MarketFact range = new MarketFact();
                 for (int i = offset - periods + 1; i <= offset; i++)
                 {
-                    double val = contract.Get(dataAtual, i, high_low);
-                    range.Data.Add(i, val);
+                    double val = contract.GetValue(dataAtual, i, high_low);
+                    range.ComputedValues.Add(i, val);
                 }
                 Staff.Instance.ComputeStdDev(range);
-                double previos = contract.Get(dataAtual, offset - 1, high_low);
+                double previos = contract.GetValue(dataAtual, offset - 1, high_low);
 
-                if (contract.Get(dataAtual, offset, high_low) > previos)
-                    contract.Set(dataAtual, ECDProp.Temp0, range.StdDevPop);
+                if (contract.GetValue(dataAtual, offset, high_low) > previos)
+                    contract.SetValue(dataAtual, ECDProp.Temp, range.StdDev);
                 else
-                    contract.Set(dataAtual, ECDProp.Temp1, range.StdDevPop);
+                    contract.SetValue(dataAtual, ECDProp.Temp6, range.StdDev);
             }
 
-            Ema(ECDProp.Temp0, offset, periods, ECDProp.Temp2, dataBegin, dataEnd, contract);
-            CopyValues(ECDProp.Temp2, ECDProp.Temp0, dataBegin, dataEnd, contract);
-            Ema(ECDProp.Temp1, offset, periods, ECDProp.Temp2, dataBegin, dataEnd, contract);
-            CopyValues(ECDProp.Temp2, ECDProp.Temp1, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp, offset, periods, ECDProp.Temp2, dataBegin, dataEnd, contract);
+            CopyValues(ECDProp.Temp2, ECDProp.Temp, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp6, offset, periods, ECDProp.Temp2, dataBegin, dataEnd, contract);
+            CopyValues(ECDProp.Temp2, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double up = contract.Get(dataAtual, offset, ECDProp.Temp0);
-                double down = contract.Get(dataAtual, offset, ECDProp.Temp1);
+                double up = contract.GetValue(dataAtual, offset, ECDProp.Temp);
+                double down = contract.GetValue(dataAtual, offset, ECDProp.Temp6);
                 double total = up + down;
                 double rvi_result = total != 0 ? (100 * up) / total : 0;
 
-                contract.Set(dataAtual, result, rvi_result);
+                contract.SetValue(dataAtual, result, rvi_result);
             }
         }
 
@@ -1625,34 +1626,34 @@ namespace WelleDex
 
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double up = contract.Get(dataAtual, offset, ECDProp.Temp3);
-                double down = contract.Get(dataAtual, offset, ECDProp.Temp4);
+                double up = contract.GetValue(dataAtual, offset, ECDProp.Temp3);
+                double down = contract.GetValue(dataAtual, offset, ECDProp.Temp4);
 
-                contract.Set(dataAtual, propTo, (up + down) / 2);
+                contract.SetValue(dataAtual, propTo, (up + down) / 2);
             }
         }
 
         public static void ChaikinAD(int offset, int range, ECDProp propTo, DateTime dataBegin, DateTime dataEnd, Contract contract)
         {
-            DateTime dataTempInicial = Utility.DecreaseDate(dataBegin, 10);
+            DateTime dataTempInicial = GaldaZa.Utility.DecreaseDate(dataBegin, 10);
 
-            AccumulationDistribution(offset, range, ECDProp.Temp0, dataTempInicial, dataEnd, contract);
+            AccumulationDistribution(offset, range, ECDProp.Temp, dataTempInicial, dataEnd, contract);
 
-            Ema(ECDProp.Temp0, offset, 10, ECDProp.Temp1, dataBegin, dataEnd, contract);
-            Ema(ECDProp.Temp0, offset, 3, ECDProp.Temp2, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp, offset, 10, ECDProp.Temp6, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp, offset, 3, ECDProp.Temp2, dataBegin, dataEnd, contract);
 
             for (DateTime dataAtual = dataBegin; dataAtual < dataEnd; dataAtual = dataAtual.AddDays(1))
             {
-                if (Utility.IsHoliday(dataAtual))
+                if (GaldaZa.Utility.IsHoliday(dataAtual))
                     continue;
 
-                double t0 = contract.Get(dataAtual, offset, ECDProp.Temp2);
-                double t1 = contract.Get(dataAtual, offset, ECDProp.Temp1);
+                double t0 = contract.GetValue(dataAtual, offset, ECDProp.Temp2);
+                double t1 = contract.GetValue(dataAtual, offset, ECDProp.Temp6);
 
-                contract.Set(dataAtual, propTo, t0 - t1);
+                contract.SetValue(dataAtual, propTo, t0 - t1);
             }
         }
     }

@@ -4,6 +4,7 @@ using Forecasting.Resources;
 using WelleDex;
 using GaldaZa;
 using VPModel;
+using VPExceptions;
 
 namespace WelleDex
 {
@@ -20,13 +21,13 @@ namespace WelleDex
         {
             try
             {
-                string theFormula = mf.FormulaText;
+                string theFormula = mf.Formula;
                 int leftParen = theFormula.IndexOf('(');
                 int rightParen = theFormula.IndexOf(')', leftParen);
                 string first = theFormula.Substring(0, leftParen);
                 string second = theFormula.Substring(leftParen + 1, rightParen - (leftParen + 1));
 
-                ComputeChartFormula(first, second.Split(','), ECDProp.ProbColor1, mf, dataBegin, dataEnd, mfOut, market, primaryMarket);
+                ComputeChartFormula(first, second.Split(','), ECDProp.Term1, mf, dataBegin, dataEnd, mfOut, market, primaryMarket);
 
                 int leftParen2 = theFormula.IndexOf('(', rightParen);
                 string op = String.Empty;
@@ -36,42 +37,42 @@ namespace WelleDex
                     op = theFormula.Substring(rightParen + 1, 1);
                     string first2 = theFormula.Substring(rightParen + 2, leftParen2 - (rightParen + 2));
                     string second2 = theFormula.Substring(leftParen2 + 1, rightParen2 - (leftParen2 + 1));
-                    ComputeChartFormula(first2, second2.Split(','), ECDProp.ProbColor2, mf, dataBegin, dataEnd, mfOut, market, primaryMarket);
+                    ComputeChartFormula(first2, second2.Split(','), ECDProp.Term2, mf, dataBegin, dataEnd, mfOut, market, primaryMarket);
                 }
 
                 bool foundContracts = requiredPriorPeriods == 0;
                 for (DateTime dt = dataBegin; dt < dataEnd; dt = dt.AddDays(1.0))
                 {
-                    if (Utility.IsHoliday(dt))
+                    if (GaldaZa.Utility.IsHoliday(dt))
                     {
                         continue;
                     }
-                    int position = mf.Contracts.ContractData.IndexOfKey(dt);
-                    ContractData c = mf.Contracts.ContractData.GetByIndex(position) as ContractData;
+                    int position = mf.Contract.ContractDatas.IndexOfKey(dt);
+                    ContractData c = mf.Contract.ContractDatas.GetByIndex(position) as ContractData;
                     if (!foundContracts)
                     {
                         int priorPeriodCount = 0;
                         for (int j = position - 1; 0 <= j; --j)
                         {
-                            ContractData cp = mf.Contracts.ContractData.GetByIndex(j) as ContractData;
+                            ContractData cp = mf.Contract.ContractDatas.GetByIndex(j) as ContractData;
                             if (0 > requiredPriorPeriods)
                             {
-                                if (cp.Date < dataBegin)
+                                if (cp.DataDate < dataBegin)
                                 {
                                     break;
                                 }
                             }
-                            if (Utility.IsHoliday(cp.Date))
+                            if (GaldaZa.Utility.IsHoliday(cp.DataDate))
                             {
                                 continue;
                             }
-                            if (cp.IsEmpty)
+                            if (cp.IsSubstitute)
                             {
                                 continue;
                             }
                             if (0 > requiredPriorPeriods)
                             {
-                                if (!cp.HasContractData)
+                                if (cp.IsSubstitute)
                                 {
                                     continue;
                                 }
@@ -89,8 +90,8 @@ namespace WelleDex
                         }
                         else
                         {
-                            c.Value = Double.MinValue;
-                            mf.Data[dt] = c.Value;
+                            c.Term1 = Double.MinValue;
+                            mf.ComputedValues[dt] = c.Term1;
                             continue;
                         }
                     }
@@ -99,26 +100,26 @@ namespace WelleDex
                     {
                         if (string.Equals(op, LocalizedStrings.GetString(1318)))
                         {
-                            c.Value -= c.Value1;
+                            c.Term1 -= c.Term2;
                         }
                         else if (string.Equals(op, LocalizedStrings.GetString(1321)))
                         {
-                            if (0.0 != c.Value1)
+                            if (0.0 != c.Term2)
                             {
-                                c.Value /= c.Value1;
+                                c.Term1 /= c.Term2;
                             }
                             else
                             {
-                                c.Value = 0.0;
+                                c.Term1 = 0.0;
                             }
                         }
                         else if (string.Equals(op, LocalizedStrings.GetString(1324)))
                         {
-                            c.Value += c.Value1;
+                            c.Term1 += c.Term2;
                         }
                         else if (string.Equals(op, LocalizedStrings.GetString(1327)))
                         {
-                            c.Value *= c.Value1;
+                            c.Term1 *= c.Term2;
                         }
                         else
                         {
@@ -126,24 +127,24 @@ namespace WelleDex
                         }
                     }
 
-                    if (double.IsNaN(c.Value) || double.IsPositiveInfinity(c.Value) || double.IsNegativeInfinity(c.Value))
+                    if (double.IsNaN(c.Term1) || double.IsPositiveInfinity(c.Term1) || double.IsNegativeInfinity(c.Term1))
                     {
                         ContractData cr = c;
-                        c.Value = double.MinValue;
-                        cr.Value = double.MinValue;
+                        c.Term1 = double.MinValue;
+                        cr.Term1 = double.MinValue;
                     }
-                    mf.Data[dt] = c.Value;
+                    mf.ComputedValues[dt] = c.Term1;
                 }
 
-                foreach (ContractData c in mf.Contracts.ContractData.Values)
+                foreach (ContractData c in mf.Contract.ContractDatas.Values)
                 {
-                    mf.Contracts.SetValue(c.Date, ECDProp.ProbColor1, 0.0);
-                    mf.Contracts.SetValue(c.Date, ECDProp.ProbColor2, 0.0);
+                    mf.Contract.SetValue(c.DataDate, ECDProp.Term1, 0.0);
+                    mf.Contract.SetValue(c.DataDate, ECDProp.Term2, 0.0);
                 }
             }
             catch (System.Exception e)
             {
-                throw new VPException(string.Format(ForecastStrings.StaffUnableToComputer, market.ToString(), mf.Contracts.Symbol, mf.FormulaText), e); 
+                throw new VPException(string.Format(ForecastStrings.StaffUnableToComputer, market.ToString(), mf.Contract.SymbolName, mf.Formula), e); 
             }
         }
 
@@ -151,173 +152,173 @@ namespace WelleDex
         {
             int offset = 0;
 
-            if (Field.IsField(name))
+            if (ContractData.IsCDProp(name))
             {
-                ECDProp cd = Field.fromString(name);
-                computeSingle(int.Parse(args[0]) + offset, cd, to, mf.Contracts, begin, end);
+                ECDProp cd = ContractData.StringToProp(name);
+                computeSingle(int.Parse(args[0]) + offset, cd, to, mf.Contract, begin, end);
                 return;
             }
 
             string s = name.Trim(new char[] { ' ', '%' });
             if (string.Equals(s, LocalizedStrings.GetString(1330)))
             {
-                FastMath.AverageTrueRange(ECDProp.High, ECDProp.Low, ECDProp.Close, int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.AverageTrueRange(ECDProp.High, ECDProp.Low, ECDProp.Close, int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1337)))
             {
-                FastMath.AverageTrueRange(ECDProp.PriorHigh, ECDProp.PriorLow, ECDProp.PriorClose, int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.AverageTrueRange(ECDProp.PHigh, ECDProp.PLow, ECDProp.PClose, int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1348)))
             {
-                FastMath.DoubleExponentialMovingAverage(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.DoubleExponentialMovingAverage(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1357)))
             {
-                FastMath.DirectionalMovementSystem(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.DirectionalMovementSystem(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1364)))
             {
-                FastMath.DetrendedPriceOscillator(Field.fromString(args[0]), int.Parse(args[1]), int.Parse(args[2]), 2, to, begin, end, mf.Contracts);
+                FastMath.DetrendedPriceOscillator(ContractData.StringToProp(args[0]), int.Parse(args[1]), int.Parse(args[2]), 2, to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1371)))
             {
-                FastMath.Ema(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.Ema(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1380)))
             {
-                FastMath.EmaUI(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.EmaUI(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1144)))
             {
-                FastMath.Macd(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), int.Parse(args[3]), to, begin, end, mf.Contracts);
+                FastMath.Macd(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), int.Parse(args[3]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1391)))
             {
-                FastMath.MacdP(ECDProp.MacdShortCycle, ECDProp.MacdLongCycle, int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.MacdP(ECDProp.Close, ECDProp.PClose, int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1402)))
             {
-                FastMath.Momentum(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.Momentum(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1419)))
             {
-                FastMath.MovingAverage(int.Parse(args[2]), Field.fromString(args[0]), 0, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.MovingAverage(int.Parse(args[2]), ContractData.StringToProp(args[0]), 0, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1432)))
             {
-                FastMath.OnBalanceVolume(int.Parse(args[0]) + offset, int.Parse(args[1]), 0, to, begin, end, mf.Contracts);
+                FastMath.OnBalanceVolume(int.Parse(args[0]) + offset, int.Parse(args[1]), 0, to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1449)))
             {
-                FastMath.PriceOscillator(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), int.Parse(args[3]), 2, to, begin, end, mf.Contracts);
+                FastMath.PriceOscillator(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), int.Parse(args[3]), 2, to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1206)))
             {
-                FastMath.Rsi(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.Rsi(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1466)))
             {
-                FastMath.RsiP(ECDProp.MacdShortCycle, ECDProp.MacdLongCycle, int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.RsiP(ECDProp.Close, ECDProp.PClose, int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1475)) ||
                 string.Equals(s, LocalizedStrings.GetString(1490)))
             {
-                FastMath.Rwi(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.Rwi(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1503)))
             {
-                FastMath.Sma(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.Sma(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1512)))
             {
-                FastMath.SmaUI(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.SmaUI(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1523)))
             {
-                FastMath.StochasticP(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), int.Parse(args[3]), int.Parse(args[4]), to, begin, end, mf.Contracts);
+                FastMath.StochasticP(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), int.Parse(args[3]), int.Parse(args[4]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1544)))
             {
-                FastMath.TSI(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), int.Parse(args[3]), to, begin, end, mf.Contracts);
+                FastMath.TSI(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), int.Parse(args[3]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1551)))
             {
-                FastMath.TSIP(ECDProp.MacdShortCycle, ECDProp.MacdLongCycle, int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.TSIP(ECDProp.Close, ECDProp.PClose, int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1560)))
             {
-                FastMath.WellesWilderSmoothing(Field.fromString(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.WellesWilderSmoothing(ContractData.StringToProp(args[0]), int.Parse(args[1]) + offset, int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1591)))
             {
-                FastMath.WilliamsAccumulationDistributionP(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.WilliamsAccumulationDistributionP(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1616)))
             {
-                FastMath.WilliamsAccumulationDistribution(Field.fromString(LocalizedStrings.GetString(1969)), Field.fromString(LocalizedStrings.GetString(1978)), Field.fromString(LocalizedStrings.GetString(1985)), int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.WilliamsAccumulationDistribution(ContractData.StringToProp(LocalizedStrings.GetString(1969)), ContractData.StringToProp(LocalizedStrings.GetString(1978)), ContractData.StringToProp(LocalizedStrings.GetString(1985)), int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1637)))
             {
-                FastMath.WilliamsPctR(Field.fromString(LocalizedStrings.GetString(1969)), Field.fromString(LocalizedStrings.GetString(1978)), Field.fromString(LocalizedStrings.GetString(1985)), int.Parse(args[0]) + offset, int.Parse(args[1]), 1, to, begin, end, mf.Contracts);
+                FastMath.WilliamsPctR(ContractData.StringToProp(LocalizedStrings.GetString(1969)), ContractData.StringToProp(LocalizedStrings.GetString(1978)), ContractData.StringToProp(LocalizedStrings.GetString(1985)), int.Parse(args[0]) + offset, int.Parse(args[1]), 1, to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1662)))
             {
-                FastMath.WilliamsPctRUI(int.Parse(args[0]) + offset, int.Parse(args[1]), 1, to, begin, end, mf.Contracts);
+                FastMath.WilliamsPctRUI(int.Parse(args[0]) + offset, int.Parse(args[1]), 1, to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1691)))
             {
-                FastMath.WilliamsElectronicMarketAccumulationIndex(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.WilliamsElectronicMarketAccumulationIndex(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1716)))
             {
-                FastMath.WilliamsProfessionalSentimentIndex(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.WilliamsProfessionalSentimentIndex(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1739)))
             {
-                FastMath.WilliamsOpportunityIndex(int.Parse(args[0]) + offset, to, begin, end, mf.Contracts);
+                FastMath.WilliamsOpportunityIndex(int.Parse(args[0]) + offset, to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1760)))
             {
-                FastMath.AccumulationDistribution(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.AccumulationDistribution(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1775)) ||
                 string.Equals(s, LocalizedStrings.GetString(1804)) ||
                 string.Equals(s, LocalizedStrings.GetString(1843)))
             {
-                FastMath.BollingerBands(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.BollingerBands(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1882)))
             {
-                FastMath.AroonOscilator(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.AroonOscilator(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1911)))
             {
-                FastMath.Aroon(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contracts);
+                FastMath.Aroon(int.Parse(args[0]) + offset, int.Parse(args[1]), int.Parse(args[2]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1922)))
             {
-                FastMath.Volatility(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.Volatility(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1943)))
             {
-                FastMath.RelativeVolatilityIndex(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.RelativeVolatilityIndex(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else if (string.Equals(s, LocalizedStrings.GetString(1950)))
             {
-                FastMath.ChaikinAD(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contracts);
+                FastMath.ChaikinAD(int.Parse(args[0]) + offset, int.Parse(args[1]), to, begin, end, mf.Contract);
             }
             else
             {
                 throw new VPException(string.Format(ForecastStrings.StaffUnknownFunction, name), LocalizedStrings.GetString(1996));
             }
-            FastMath.ClearTemps(mf.Contracts);
+            FastMath.ClearTemps(mf.Contract);
         }
 
         private void computeSingle(int offset, ECDProp prop, ECDProp to, VPModel.Contract c, DateTime begin, DateTime end)
         {
             for (DateTime dt = begin; dt < end; dt = dt.AddDays(1.0))
             {
-                if (Utility.IsHoliday(dt))
+                if (GaldaZa.Utility.IsHoliday(dt))
                 {
                     continue;
                 }
@@ -329,11 +330,11 @@ namespace WelleDex
 
         public void ComputeStdDev(VPModel.MarketFact mf)
         {
-            if (0 == mf.Data.Count)
+            if (0 == mf.ComputedValues.Count)
             {
                 mf.Mean = 0.0;
-                mf.Max = 0.0;
-                mf.Min = 0.0;
+                mf.Maximum = 0.0;
+                mf.Minimum = 0.0;
                 mf.StdDev = 0.0;
                 return;
             }
@@ -341,7 +342,7 @@ namespace WelleDex
             mf.Mean = 0.0;
             bool first = true;
             int bad = 0;
-            foreach (double d in mf.Data.Values)
+            foreach (double d in mf.ComputedValues.Values)
             {
                 if ((!Double.IsNaN(d)) && !(double.MinValue == d) && !(double.MaxValue == d))
                 {
@@ -349,13 +350,13 @@ namespace WelleDex
                     if (first)
                     {
                         first = false;
-                        mf.Max = d;
-                        mf.Min = d;
+                        mf.Maximum = d;
+                        mf.Minimum = d;
                     }
                     else
                     {
-                        mf.Max = Math.Max(mf.Max, d);
-                        mf.Min = Math.Min(mf.Min, d);
+                        mf.Maximum = Math.Max(mf.Maximum, d);
+                        mf.Minimum = Math.Min(mf.Minimum, d);
                     }
                 }
                 else
@@ -364,14 +365,14 @@ namespace WelleDex
                     continue;
                 }
             }
-            int count = mf.Data.Count - bad;
+            int count = mf.ComputedValues.Count - bad;
             if (0 < count)
             {
                 mf.Mean /= (double)count;
             }
 
             mf.StdDev = 0.0;
-            foreach (double d in mf.Data.Values)
+            foreach (double d in mf.ComputedValues.Values)
             {
                 if ((!Double.IsNaN(d)) && !(double.MinValue == d) && !(double.MaxValue == d))
                 {
@@ -398,15 +399,15 @@ namespace WelleDex
 
         public void CDtoMF(VPModel.Contract contract, ECDProp propFrom, VPModel.MarketFact mf, DateTime begin, DateTime end)
         {
-            mf.Data.Clear();
+            mf.ComputedValues.Clear();
             for (DateTime dt = begin; dt < end; dt = dt.AddDays(1.0))
             {
-                if (Utility.IsHoliday(dt))
+                if (GaldaZa.Utility.IsHoliday(dt))
                 {
                     continue;
                 }
                 double val = contract.GetValue(dt, 0, propFrom);
-                mf.Data[dt] = val;
+                mf.ComputedValues[dt] = val;
             }
         }
 
@@ -414,11 +415,11 @@ namespace WelleDex
         {
             for (DateTime dt = begin; dt < end; dt = dt.AddDays(1.0))
             {
-                if (Utility.IsHoliday(dt))
+                if (GaldaZa.Utility.IsHoliday(dt))
                 {
                     continue;
                 }
-                double val = (double)mf.Data[dt];
+                double val = (double)mf.ComputedValues[dt];
                 contract.SetValue(dt, propTo, val);
             }
         }
@@ -427,21 +428,21 @@ namespace WelleDex
         {
             for (DateTime dt = begin; dt < end; dt = dt.AddDays(1.0))
             {
-                if (Utility.IsHoliday(dt))
+                if (GaldaZa.Utility.IsHoliday(dt))
                 {
                     continue;
                 }
-                ContractData c = contract.ContractData[dt] as ContractData;
+                ContractData c = contract.ContractDatas[dt] as ContractData;
                 double val = double.MinValue;
-                if (c.HasContractData)
+                if (!c.IsSubstitute)
                 {
-                    double first = (double)ci1.MF.Data[dt];
-                    double second = (double)ci2.MF.Data[dt];
-                    double front = contract.CommodityInfo.ConvertToFront(ci1.MarketFormulaId, first);
-                    double back = contract.CommodityInfo.ConvertToFront(ci2.MarketFormulaId, second);
+                    double first = (double)ci1.MarketFact.ComputedValues[dt];
+                    double second = (double)ci2.MarketFact.ComputedValues[dt];
+                    double front = contract.Market.GetDisplayValue(ci1.Indicator, first);
+                    double back = contract.Market.GetDisplayValue(ci2.Indicator, second);
                     val = (front - back);
                 }
-                ciDiff.MF.Data[dt] = val;
+                ciDiff.MarketFact.ComputedValues[dt] = val;
             }
         }
 
