@@ -59,6 +59,10 @@ namespace Holders
             thisNtt.HashString = GetDateTime(i++);
             thisNtt.ProjectGuidPlain = GetDateTime(i++);
         }
+        protected override void FillEntityFromRow(DataRow row, Entity ntt)
+        {
+            throw new NotSupportedException();
+        }
         protected override void OnNotImplemented()
         {
             // The table is built only once, so later calls keep the existing columns and rows.

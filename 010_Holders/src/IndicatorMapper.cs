@@ -8,7 +8,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using VPDAL;
 using VPModel;
 using GaldaZa;
 

@@ -1,0 +1,69 @@
+using System;
+
+namespace VPModel
+{
+	/// <summary>
+	/// The program's own error. It stands in namespace VPModel, the one namespace all its users
+	/// (010's mappers, 008, 013, 014) import.
+	/// </summary>
+	public class VPException : Exception
+	{
+		public VPException(string message)
+			: base(message)
+		{
+		}
+	}
+}
+
+namespace VPExceptions
+{
+	/// <summary>
+	/// A mapper was handed an entity of the wrong type.
+	/// </summary>
+	public class DataAccessException : VPModel.VPException
+	{
+		public DataAccessException(string message)
+			: base(message)
+		{
+		}
+	}
+
+	/// <summary>
+	/// An operation this mapper does not implement was called.
+	/// </summary>
+	public class VPImplementationError : NotSupportedException
+	{
+	}
+}
+
+namespace Holders
+{
+	/// <summary>
+	/// A mapper was handed an entity of the wrong type.
+	/// </summary>
+	public class DatabaseException : VPModel.VPException
+	{
+		public DatabaseException(string message)
+			: base(message)
+		{
+		}
+	}
+
+	/// <summary>
+	/// An operation this mapper does not implement was called.
+	/// </summary>
+	public class ADOException : NotSupportedException
+	{
+	}
+
+	/// <summary>
+	/// A database or service operation failed.
+	/// </summary>
+	public class ServiceOperationFailed : VPModel.VPException
+	{
+		public ServiceOperationFailed(string message)
+			: base(message)
+		{
+		}
+	}
+}
