@@ -630,7 +630,7 @@ namespace DataAccess
             return access;
         }
 
-        internal ConnectionAccess<TConnectionType> GetConnectionAccess()
+        protected internal ConnectionAccess<TConnectionType> GetConnectionAccess()
         {
             lock (connectionSync)
             {

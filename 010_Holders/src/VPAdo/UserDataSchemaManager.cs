@@ -16,6 +16,7 @@ using System.IO;
 using System.Linq;
 using Utility.Helpers;
 using VPModel;
+using Shared;
 using Type = System.Type;
 
 
@@ -40,12 +41,11 @@ namespace VPAdo
             // manager then uses.
             TryMigrateDBSchema();
 
-            dbFilePath = Model.UserDataFilePath;
+            DataSource = ThreadsafeSingleton<PathManager>.Instance.UserDataDatabasePath;
 
-            dataTypeFormat = System.Data.SQLite.SQLiteDateFormats.ISO8601;
-            failIfMissing = false;
-            synchronizationMode = System.Data.SQLite.SynchronizationModes.Normal;
-            journalMode = System.Data.SQLite.SQLiteJournalModeEnum.Default;
+            ConnectionPolicy.DateTimeFormat = System.Data.SQLite.SQLiteDateFormats.ISO8601;
+            ConnectionPolicy.SyncMode = System.Data.SQLite.SynchronizationModes.Normal;
+            ConnectionPolicy.JournalMode = System.Data.SQLite.SQLiteJournalModeEnum.Default;
         }
 
         private void TryMigrateDBSchema()
@@ -53,8 +53,8 @@ namespace VPAdo
             // see if there is any existing schema in use
             try
             {
-                var oldPath = Model.OldUserDataFilePath;
-                var newPath = Model.UserDataFilePath;
+                var oldPath = ThreadsafeSingleton<PathManager>.Instance.LegacyUserDataDatabasePath;
+                var newPath = ThreadsafeSingleton<PathManager>.Instance.UserDataDatabasePath;
 
                 // Moves only when no current file exists, so an existing current database is never
                 // overwritten; any failure is logged and swallowed so construction continues.
@@ -82,13 +82,21 @@ namespace VPAdo
             }
         }
 
+		/// <summary>
+		/// The calling thread's connection to the user database, held open until disposed.
+		/// </summary>
+		public ConnectionAccess<System.Data.SQLite.SQLiteConnection> UseDatabase()
+		{
+			return GetConnectionAccess();
+		}
+
         public void Startup()
         {
             // Only a missing file triggers the path-taking Startup overload; an existing file goes
             // straight to reading tables and checking the schema.
-            if (!File.Exists(DBFilePath))
+            if (!File.Exists(DataSource))
             {
-                Startup(dbFilePath);
+                CreateDatabase();
             }
 
             allTables = this.GetTableNames();
@@ -104,7 +112,7 @@ namespace VPAdo
 
             try
             {
-                Startup(dbFilePath);
+                base.CreateDatabase();
             }
             catch (Exception ex)
             {
@@ -135,7 +143,7 @@ namespace VPAdo
             note["CreateDate"] = DateTime.Now;
 
             table.Rows.Add(note);
-            SaveChanges(table);
+            UpdateTable(table);
         }
 
         private DataRow GetCurrentSchemaVersionRow()
@@ -152,7 +160,7 @@ namespace VPAdo
             {
                 // A missing Media table marks a first run, so the full creation script runs and
                 // the table list is reread to include the new tables.
-                ExecuteCommand(createSchemaQuery);
+                ExecuteNonQuery(createSchemaQuery);
                 allTables = GetTableNames();
             }
 
@@ -189,7 +197,7 @@ namespace VPAdo
 
         private void ApplyUpdate(SchemaUpdate r)
         {
-            int ret = ExecuteCommand(r.SplitStatements());
+            int ret = ExecuteNonQuery(r.SplitStatements());
         }
 
         private sealed class SchemaUpdate
@@ -209,7 +217,7 @@ namespace VPAdo
 
                 // Appends an insert of this update's version and the current time to the
                 // statements run for it.
-                sqls.Add(@"insert into Note (Version, CreateDate) values ({1}, '{0}');".format(DateTime.Now, Version));
+                sqls.Add(@"insert into Media (Version, CreateDate) values ({1}, '{0}');".FormatWith(DateTime.Now.ToString("s"), Version));
 
                 return sqls;
             }
