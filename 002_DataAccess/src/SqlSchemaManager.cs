@@ -361,7 +361,7 @@ namespace DataAccess
         /// <returns></returns>
         public DataTable GetTable(string name)
         {
-            if (cache.Tables[name] == null)
+            if (Cache.Tables[name] == null)
             {
                 DataTable table = new DataTable(name);
 
