@@ -38,7 +38,7 @@ namespace Holders
 
             parameters[StringTable.ReadString(1921)].Value = categoryType.Id;
             parameters[StringTable.ReadString(3533)].Value = categoryType.Name;
-            parameters[StringTable.ReadString(3575)].Value = categoryType.SortOrder;
+            parameters[StringTable.ReadString(3575)].Value = categoryType.Ordinal;
         }
 
         protected internal override void FillEntity(Entity entity)
@@ -54,7 +54,7 @@ namespace Holders
             int index = 0;
             categoryType.Id = GetLong(index++);
             categoryType.Name = GetString(index++);
-            categoryType.SortOrder = GetInt(index++);
+            categoryType.Ordinal = GetInt(index++);
         }
 
         protected override void FillEntityFromRow(DataRow row, Entity entity)

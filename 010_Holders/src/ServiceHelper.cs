@@ -61,7 +61,7 @@ namespace Holders
             }
             catch (Exception innerException)
             {
-                LogHelper.Error(innerException, StringTable.ReadString(8763), new object[] { svc });
+                Utility.Logging.Log.Error(innerException, StringTable.ReadString(8763), new object[] { svc });
             }
         }
 
