@@ -33,12 +33,12 @@ namespace Holders
 			if (contract == null)
 				throw new DataAccessException(LocalizedStrings.VPADOInvalidEntity);
 
-			cmdParameters["@" + VPADODatabase.ID].Value = contract.ID;
-			cmdParameters["@" + VPADODatabase.Title].Value = contract.Title;
-			cmdParameters["@" + VPADODatabase.ContractId].Value = contract.ContractId;
-			cmdParameters["@" + VPADODatabase.ChartUri].Value = contract.ChartUri;
-			cmdParameters["@" + VPADODatabase.Overlayable].Value = contract.Overlayable;
-			cmdParameters["@" + VPADODatabase.Zones].Value = contract.Zones;
+			cmdParameters["@" + VPADODatabase.ID].Value = contract.Id;
+			cmdParameters["@" + VPADODatabase.Title].Value = contract.MarketId;
+			cmdParameters["@" + VPADODatabase.ContractId].Value = contract.ProviderId;
+			cmdParameters["@" + VPADODatabase.ChartUri].Value = contract.DeliveryDate;
+			cmdParameters["@" + VPADODatabase.Overlayable].Value = contract.LastUpdated;
+			cmdParameters["@" + VPADODatabase.Zones].Value = contract.LastAccessed;
 		}
 
 		protected override internal void FillEntity(Entity entity)
@@ -51,12 +51,12 @@ namespace Holders
 			// ChartUri, Overlayable and Zones in that sequence.
 			int i = 0;
 
-			contract.ID = GetLong(i++);
-			contract.Title = GetLong(i++);
-			contract.ContractId = GetLong(i++);
-			contract.ChartUri = GetDateTime(i++);
-			contract.Overlayable = GetDateTime(i++);
-			contract.Zones = GetDateTime(i++);
+			contract.Id = GetLong(i++);
+			contract.MarketId = GetLong(i++);
+			contract.ProviderId = GetLong(i++);
+			contract.DeliveryDate = GetDateTime(i++);
+			contract.LastUpdated = GetDateTime(i++);
+			contract.LastAccessed = GetDateTime(i++);
 		}
 
 		protected override void FillEntityFromRow(DataRow row, Entity entity)

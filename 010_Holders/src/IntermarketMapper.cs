@@ -33,12 +33,12 @@ namespace Holders
             // Null or any non-Intermarket entity is rejected before parameters are touched.
             if (null == iObj) throw new VPException(LocalizedStrings.VPADOInvalidEntity);
 
-            comm[Params.VP003_UniqueKey].Value = iObj.UniqueKey;
-            comm[Params.VP003_Source_CO_ID].Value = iObj.SourceCO;
-            comm[Params.VP003_Target_CO_ID].Value = iObj.TargetCO;
-            comm[Params.VP003_Date].Value = iObj.Date;
-            comm[Params.VP003_Enabled].Value = iObj.Enabled;
-            comm[Params.VP003_Value].Value = iObj.Value;
+            comm[Params.VP003_UniqueKey].Value = iObj.Id;
+            comm[Params.VP003_Source_CO_ID].Value = iObj.MarketId;
+            comm[Params.VP003_Target_CO_ID].Value = iObj.ParentMarketId;
+            comm[Params.VP003_Date].Value = iObj.DeliveryDate;
+            comm[Params.VP003_Enabled].Value = iObj.IsChecked;
+            comm[Params.VP003_Value].Value = iObj.Correlation;
         }
 
         protected internal override void FillEntity(Entity entry)
@@ -49,12 +49,12 @@ namespace Holders
             // Column order must be key, source, target, date, enabled, value; i advances once per
             // read.
             int i = 0;
-            iObj.UniqueKey = GetLong(i++);
-            iObj.SourceCO = GetLong(i++);
-            iObj.TargetCO = GetLong(i++);
-            iObj.Date = GetDateTime(i++);
-            iObj.Enabled = GetBool(i++);
-            iObj.Value = GetDouble(i++);
+            iObj.Id = GetLong(i++);
+            iObj.MarketId = GetLong(i++);
+            iObj.ParentMarketId = GetLong(i++);
+            iObj.DeliveryDate = GetDateTime(i++);
+            iObj.IsChecked = GetBool(i++);
+            iObj.Correlation = GetDouble(i++);
         }
 
         protected override void FillEntityFromRow(DataRow row, Entity entry)
@@ -71,15 +71,15 @@ namespace Holders
             var enabled = row[StringTable.ReadString(6364)].ToString();
             var value = row[StringTable.ReadString(6802)].ToString();
 
-            iObj.UniqueKey = uk;
-            iObj.SourceCO = sCO;
-            iObj.TargetCO = tCO;
+            iObj.Id = uk;
+            iObj.MarketId = sCO;
+            iObj.ParentMarketId = tCO;
             // Date parsing uses the invariant culture. The flag must read "True" or "False" in any
             // case. The value is parsed with the current thread culture, since no provider is
             // passed.
-            iObj.Date = Convert.ToDateTime(date, CultureInfo.InvariantCulture);
-            iObj.Enabled = Convert.ToBoolean(enabled);
-            iObj.Value = Convert.ToDouble(value);
+            iObj.DeliveryDate = Convert.ToDateTime(date, CultureInfo.InvariantCulture);
+            iObj.IsChecked = Convert.ToBoolean(enabled);
+            iObj.Correlation = Convert.ToDouble(value);
         }
         
         #endregion

@@ -54,10 +54,10 @@ namespace Holders
             if(entity == null) throw new Exception(LocalizedStrings.VPADOInvalidEntity);
             // Parameters are looked up by name, so the collection must already contain each one,
             // or the indexer throws.
-            coll[StringTable.ReadString(1921)].Value = entity.Name;
-            coll[StringTable.ReadString(1928)].Value = entity.LastUpdateUser;
-            coll[StringTable.ReadString(5408)].Value = entity.SavedAsAccount;
-            coll[StringTable.ReadString(5425)].Value = entity.SavedAsFolder;
+            coll[StringTable.ReadString(1921)].Value = entity.Id;
+            coll[StringTable.ReadString(1928)].Value = entity.ChartId;
+            coll[StringTable.ReadString(5408)].Value = entity.Line1Id;
+            coll[StringTable.ReadString(5425)].Value = entity.Line2Id;
         }
 
         /// <summary>
@@ -77,10 +77,10 @@ namespace Holders
             int i = 0; 
             // The counter hands GetGuid the indexes 0, 1, 2 and 3 in field order, so reordering
             // these lines changes which index each field gets.
-            entity_CustomBand.Name = GetGuid(i++);
-            entity_CustomBand.LastUpdateUser = GetGuid(i++);
-            entity_CustomBand.SavedAsAccount = GetGuid(i++);
-            entity_CustomBand.SavedAsFolder = GetGuid(i++);
+            entity_CustomBand.Id = GetGuid(i++);
+            entity_CustomBand.ChartId = GetGuid(i++);
+            entity_CustomBand.Line1Id = GetGuid(i++);
+            entity_CustomBand.Line2Id = GetGuid(i++);
         }
 
 
@@ -131,10 +131,10 @@ namespace Holders
             foreach(CustomBand entity in objectList.Values)
             {
                 DataRow dRow = Table.NewRow();
-                dRow[StringTable.ReadString(2068)] = entity.Name;
-                dRow[StringTable.ReadString(2073)] = entity.LastUpdateUser;
-                dRow[StringTable.ReadString(5442)] = entity.SavedAsAccount;
-                dRow[StringTable.ReadString(5457)] = entity.SavedAsFolder;
+                dRow[StringTable.ReadString(2068)] = entity.Id;
+                dRow[StringTable.ReadString(2073)] = entity.ChartId;
+                dRow[StringTable.ReadString(5442)] = entity.Line1Id;
+                dRow[StringTable.ReadString(5457)] = entity.Line2Id;
                 Table.Rows.Add(dRow);
             }
         }
