@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using System.Linq;
+using Tests.Data;
+using VPAdo;
+using VPModel;
+using Xunit;
+
+namespace Tests.Holders
+{
+	[Collection("Work folder")]
+	public class UserDataTests
+	{
+		[Fact]
+		public void AWorkspaceWrittenThroughAdoIsReadBackAndReplaced()
+		{
+			using (var folder = new WorkFolder())
+			{
+				// The user database lives in the user's documents folder; the test moves it to its
+				// work folder and makes it there.
+				UserDataSchemaManager users = Ado.Instance.UserDataManager;
+				users.DataSource = Path.Combine(folder.Path, "UserData.s3db");
+				users.Startup();
+				var workspace = new Workspace { Id = Guid.NewGuid(), Name = "Metals", ChartLeft = 7 };
+
+				Ado.Instance.WriteUserDataItem<Workspace>(workspace);
+				Workspace read = Ado.Instance.GetUserDataItem<Workspace>("WHERE Id=@p0", workspace.Id);
+				workspace.Name = "Grains";
+				Ado.Instance.WriteUserDataItem<Workspace>(workspace);
+
+				Assert.Equal("Metals", read.Name);
+				Assert.Equal(7, read.ChartLeft);
+				Assert.Equal(new[] { "Grains" }, Ado.Instance.GetUserData<Workspace>(null).Select(w => w.Name).ToArray());
+				Assert.True(Ado.Instance.DeleteUserData<Workspace>(workspace.Id));
+				Ado.Instance.Cleanup();
+			}
+		}
+	}
+}
