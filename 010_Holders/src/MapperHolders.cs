@@ -324,4 +324,223 @@ namespace Holders
 			return Convert.ToInt64(reader.GetValue(ordinal));
 		}
 	}
+
+	/// <summary>
+	/// The entity's name.
+	/// </summary>
+	internal static class Sentinel65
+	{
+		internal static string Invoke(Entity entity)
+		{
+			return entity.Name;
+		}
+
+		internal static string InvokeInstance(Entity entity)
+		{
+			return entity.Name;
+		}
+	}
+
+	internal static class Holder018
+	{
+		internal static string Invoke(Market market)
+		{
+			return market.Symbol;
+		}
+	}
+
+	internal static class Holder130
+	{
+		internal static string Invoke(MarketVP8 market)
+		{
+			return market.Symbol;
+		}
+	}
+
+	internal static class Marker68
+	{
+		internal static ExchangeVP8 Invoke(MarketVP8 market)
+		{
+			return market.Exchange;
+		}
+	}
+
+	internal static class ValueHolder111
+	{
+		internal static void Invoke(MarketVP8 market, ExchangeVP8 exchange)
+		{
+			market.Exchange = exchange;
+		}
+	}
+
+	internal static class CoralArchive
+	{
+		internal static Exchange Invoke(Market market)
+		{
+			return market.Exchange;
+		}
+	}
+
+	internal static class ValueHolder080
+	{
+		internal static string Invoke(Exchange exchange)
+		{
+			return exchange.Name;
+		}
+	}
+
+	// The call sites compare two names or symbols; the plainest comparisons that fit: equality
+	// for ValueHolder091, InstanceHolder0622 and SingletonHolder047, and for Holder052 (called both
+	// ways round) that the first begins with the second.
+	internal static class ValueHolder091
+	{
+		internal static bool Call(string first, string second)
+		{
+			return string.Equals(first, second);
+		}
+	}
+
+	internal static class InstanceHolder0622
+	{
+		internal static bool Call(string first, string second)
+		{
+			return string.Equals(first, second);
+		}
+	}
+
+	internal static class SingletonHolder047
+	{
+		internal static bool Call(string first, string second)
+		{
+			return string.Equals(first, second);
+		}
+	}
+
+	internal static class Holder052
+	{
+		internal static bool Invoke(string first, string second)
+		{
+			return first.StartsWith(second);
+		}
+	}
+
+	internal static class ValueHolder094
+	{
+		internal static bool Invoke(Dictionary<string, string> aliases, string key)
+		{
+			return aliases.ContainsKey(key);
+		}
+	}
+
+	internal static class Sentinel46
+	{
+		internal static string Invoke(Dictionary<string, string> aliases, string key)
+		{
+			return aliases[key];
+		}
+	}
+
+	/// <summary>
+	/// Logs a diagnostic line; the call sites show only a format and its values.
+	/// </summary>
+	internal static class ValueHolder130
+	{
+		internal static void Call(string format, object[] args)
+		{
+			Utility.Logging.Log.Trace(format, args);
+		}
+	}
+
+	internal static class ValueHolder063
+	{
+		internal static string Invoke(string text, string oldValue, string newValue)
+		{
+			return text.Replace(oldValue, newValue);
+		}
+	}
+
+	internal static class Sentinel63
+	{
+		internal static string[] Invoke(string text, char[] separators)
+		{
+			return text.Split(separators);
+		}
+	}
+
+	internal static class Marker09
+	{
+		internal static string Invoke(string text, int start, int length)
+		{
+			return text.Substring(start, length);
+		}
+
+		internal static string InvokeInstance(string text, int start, int length)
+		{
+			return text.Substring(start, length);
+		}
+	}
+
+	internal static class InstanceHolder1242
+	{
+		internal static int InvokeInstance(string text, char value)
+		{
+			return text.IndexOf(value);
+		}
+	}
+
+	internal static class SlateRegistry
+	{
+		internal static System.Collections.ICollection Invoke(System.Collections.Hashtable table)
+		{
+			return table.Values;
+		}
+	}
+
+	internal static class ValueHolder017
+	{
+		internal static System.Collections.IEnumerator Invoke(System.Collections.IEnumerable items)
+		{
+			return items.GetEnumerator();
+		}
+	}
+
+	internal static class RedCache
+	{
+		internal static bool Invoke(System.Collections.IEnumerator enumerator)
+		{
+			return enumerator.MoveNext();
+		}
+	}
+
+	internal static class ValueHolder085
+	{
+		internal static object Invoke(System.Collections.IEnumerator enumerator)
+		{
+			return enumerator.Current;
+		}
+	}
+
+	internal static class Sentinel11
+	{
+		internal static void Invoke(IDisposable disposable)
+		{
+			disposable.Dispose();
+		}
+	}
+
+	internal static class GreenArchive
+	{
+		internal static int Call(string text)
+		{
+			return int.Parse(text);
+		}
+	}
+
+	internal static class Holder061
+	{
+		internal static bool Call(string text)
+		{
+			return bool.Parse(text);
+		}
+	}
 }
