@@ -32,14 +32,14 @@ namespace Holders
         {
             Annotation thisNtt = ntt as Annotation;
             if (thisNtt == null) { throw new DatabaseException(LocalizedStrings.VPADOInvalidEntity); }
-            commandParameters[StringTable.ReadString(1921)].Value = thisNtt.ID;
-            commandParameters[StringTable.ReadString(1928)].Value = thisNtt.ProjectGuid;
-            commandParameters[StringTable.ReadString(1945)].Value = thisNtt.RecordSource;
-            commandParameters[StringTable.ReadString(1962)].Value = thisNtt.FormattingCollective;
-            commandParameters[StringTable.ReadString(1987)].Value = thisNtt.ToBeSaved;
-            commandParameters[StringTable.ReadString(2000)].Value = thisNtt.IsTransient;
-            commandParameters[StringTable.ReadString(2013)].Value = thisNtt.HashString;
-            commandParameters[StringTable.ReadString(2030)].Value = thisNtt.ProjectGuidPlain;
+            commandParameters[StringTable.ReadString(1921)].Value = thisNtt.Id;
+            commandParameters[StringTable.ReadString(1928)].Value = thisNtt.ChartId;
+            commandParameters[StringTable.ReadString(1945)].Value = thisNtt.LinkedTo;
+            commandParameters[StringTable.ReadString(1962)].Value = thisNtt.Description;
+            commandParameters[StringTable.ReadString(1987)].Value = thisNtt.XAxis;
+            commandParameters[StringTable.ReadString(2000)].Value = thisNtt.YAxis;
+            commandParameters[StringTable.ReadString(2013)].Value = thisNtt.Created;
+            commandParameters[StringTable.ReadString(2030)].Value = thisNtt.Updated;
         }
         protected internal override void FillEntity(Entity ntt)
         {
@@ -48,16 +48,16 @@ namespace Holders
             // Values are read by position, so the result set must return these eight columns in
             // exactly this order. For example, ordinal 0 fills ID and ordinal 4 fills ToBeSaved.
             int i = 0;
-            thisNtt.ID = GetGuid(i++);
-            thisNtt.ProjectGuid = GetGuid(i++);
-            thisNtt.RecordSource = GetGuid(i++);
-            thisNtt.FormattingCollective = GetString(i++);
-            thisNtt.ToBeSaved = GetDateTime(i++);
+            thisNtt.Id = GetGuid(i++);
+            thisNtt.ChartId = GetGuid(i++);
+            thisNtt.LinkedTo = GetGuid(i++);
+            thisNtt.Description = GetString(i++);
+            thisNtt.XAxis = GetDateTime(i++);
             // The value is read as a double and narrowed to float, which matches the float column
             // type of the in-memory table and can drop precision.
-            thisNtt.IsTransient = (float)GetDouble(i++);
-            thisNtt.HashString = GetDateTime(i++);
-            thisNtt.ProjectGuidPlain = GetDateTime(i++);
+            thisNtt.YAxis = (float)GetDouble(i++);
+            thisNtt.Created = GetDateTime(i++);
+            thisNtt.Updated = GetDateTime(i++);
         }
         protected override void FillEntityFromRow(DataRow row, Entity ntt)
         {
@@ -94,14 +94,14 @@ namespace Holders
                     // in insertion order.
                     Annotation thisNtt = (Annotation)iter.Current;
                     DataRow dr = Table.NewRow();
-                    dr[StringTable.ReadString(2068)] = thisNtt.ID;
-                    dr[StringTable.ReadString(2073)] = thisNtt.ProjectGuid;
-                    dr[StringTable.ReadString(1945)] = thisNtt.RecordSource;
-                    dr[StringTable.ReadString(2088)] = thisNtt.FormattingCollective;
-                    dr[StringTable.ReadString(2111)] = thisNtt.ToBeSaved;
-                    dr[StringTable.ReadString(2163)] = thisNtt.IsTransient;
-                    dr[StringTable.ReadString(2133)] = thisNtt.HashString;
-                    dr[StringTable.ReadString(2148)] = thisNtt.ProjectGuidPlain;
+                    dr[StringTable.ReadString(2068)] = thisNtt.Id;
+                    dr[StringTable.ReadString(2073)] = thisNtt.ChartId;
+                    dr[StringTable.ReadString(1945)] = thisNtt.LinkedTo;
+                    dr[StringTable.ReadString(2088)] = thisNtt.Description;
+                    dr[StringTable.ReadString(2111)] = thisNtt.XAxis;
+                    dr[StringTable.ReadString(2163)] = thisNtt.YAxis;
+                    dr[StringTable.ReadString(2133)] = thisNtt.Created;
+                    dr[StringTable.ReadString(2148)] = thisNtt.Updated;
                     Table.Rows.Add(dr);
                 }
             }

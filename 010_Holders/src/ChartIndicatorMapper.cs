@@ -39,14 +39,14 @@ namespace Holders
 
 			// Each parameter name is "@" plus the column name, so the command must already hold a
 			// parameter of that name or the indexer throws.
-			cmdParameters["@" + VPADODatabase.ID].Value = companyIndicator.ID;
-			cmdParameters["@" + VPADODatabase.Symbol].Value = companyIndicator.Company;
-			cmdParameters["@" + VPADODatabase.Date].Value = companyIndicator.Date;
-			cmdParameters["@" + VPADODatabase.DataFileKey].Value = companyIndicator.DataFileKey;
-			cmdParameters["@" + VPADODatabase.PerSymbolDataIndex].Value = companyIndicator.PerSymbolDataIndex;
-			cmdParameters["@" + VPADODatabase.PerSymbolData].Value = companyIndicator.PerSymbolData;
-			cmdParameters["@" + VPADODatabase.HasAnyData].Value = companyIndicator.HasAnyData;
-			cmdParameters["@" + VPADODatabase.HasData].Value = companyIndicator.HasData;
+			cmdParameters["@" + VPADODatabase.ID].Value = companyIndicator.Id;
+			cmdParameters["@" + VPADODatabase.Symbol].Value = companyIndicator.ChartId;
+			cmdParameters["@" + VPADODatabase.Date].Value = companyIndicator.IndicatorId;
+			cmdParameters["@" + VPADODatabase.DataFileKey].Value = companyIndicator.Color;
+			cmdParameters["@" + VPADODatabase.PerSymbolDataIndex].Value = companyIndicator.LineWidth;
+			cmdParameters["@" + VPADODatabase.PerSymbolData].Value = companyIndicator.Threshold;
+			cmdParameters["@" + VPADODatabase.HasAnyData].Value = companyIndicator.IsVisible;
+			cmdParameters["@" + VPADODatabase.HasData].Value = companyIndicator.IsActive;
 		}
 
 		protected override internal void FillEntity(Entity entity)
@@ -60,16 +60,16 @@ namespace Holders
 			// PerSymbolData at 5, HasAnyData at 6 and HasData at 7.
 			int i = 0;
 
-			companyIndicator.ID = GetGuid(i++);
-			companyIndicator.Company = GetGuid(i++);
-			companyIndicator.Date = GetGuid(i++);
+			companyIndicator.Id = GetGuid(i++);
+			companyIndicator.ChartId = GetGuid(i++);
+			companyIndicator.IndicatorId = GetGuid(i++);
 
-			companyIndicator.DataFileKey = GetInt(i++);
-			companyIndicator.PerSymbolDataIndex = GetInt(i++);
+			companyIndicator.Color = GetInt(i++);
+			companyIndicator.LineWidth = GetInt(i++);
 
-			companyIndicator.PerSymbolData = GetDouble(i++);
-			companyIndicator.HasAnyData = GetBool(i++);
-			companyIndicator.HasData = GetBool(i++);
+			companyIndicator.Threshold = GetDouble(i++);
+			companyIndicator.IsVisible = GetBool(i++);
+			companyIndicator.IsActive = GetBool(i++);
 		}
 
 		protected override void FillEntityFromRow(DataRow row, Entity entity)
@@ -112,14 +112,14 @@ namespace Holders
 
 					DataRow row = Table.NewRow();
 
-					row[VPADODatabase.ID] = entity.ID;
-					row[VPADODatabase.Symbol] = entity.Company;
-					row[VPADODatabase.Date] = entity.Date;
-					row[VPADODatabase.DataFileKey] = entity.DataFileKey;
-					row[VPADODatabase.PerSymbolDataIndex] = entity.PerSymbolDataIndex;
-					row[VPADODatabase.PerSymbolData] = entity.PerSymbolData;
-					row[VPADODatabase.HasAnyData] = entity.HasAnyData;
-					row[VPADODatabase.HasData] = entity.HasData;
+					row[VPADODatabase.ID] = entity.Id;
+					row[VPADODatabase.Symbol] = entity.ChartId;
+					row[VPADODatabase.Date] = entity.IndicatorId;
+					row[VPADODatabase.DataFileKey] = entity.Color;
+					row[VPADODatabase.PerSymbolDataIndex] = entity.LineWidth;
+					row[VPADODatabase.PerSymbolData] = entity.Threshold;
+					row[VPADODatabase.HasAnyData] = entity.IsVisible;
+					row[VPADODatabase.HasData] = entity.IsActive;
 
 					Table.Rows.Add(row);
 				}

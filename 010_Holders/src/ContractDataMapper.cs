@@ -52,22 +52,22 @@ namespace Holders
 			// Parameters are looked up by name, so the command must already define every one of
 			// them. A name missing from the collection makes the indexer throw instead of adding
 			// the parameter.
-			p [StringTable.ReadString (1921)].Value = o.ContractId;
-			p [StringTable.ReadString (4856)].Value = o.ProviderId;
-			p [StringTable.ReadString (4879)].Value = o.DateEffective;
-			p [StringTable.ReadString (4898)].Value = o.SharesAmount;
-			p [StringTable.ReadString (4919)].Value = o.SharesAmountG;
-			p [StringTable.ReadString (4940)].Value = o.LifeAmount;
-			p [StringTable.ReadString (4959)].Value = o.LifeAmountG;
-			p [StringTable.ReadString (4982)].Value = o.VisionAmount;
-			p [StringTable.ReadString (4997)].Value = o.VisionAmountG;
-			p [StringTable.ReadString (5024)].Value = o.VisionFramesAmount;
-			p [StringTable.ReadString (5037)].Value = o.VisionFramesAmountG;
-			p [StringTable.ReadString (5048)].Value = o.ContactLensAmount;
-			p [StringTable.ReadString (5061)].Value = o.ContactLensAmountG;
-			p [StringTable.ReadString (5074)].Value = o.OtherAmount;
-			p [StringTable.ReadString (5095)].Value = o.IsUsingGroupProducts;
-			p [StringTable.ReadString (5122)].Value = o.IsUsingGroupAccessories;
+			p [StringTable.ReadString (1921)].Value = o.Id;
+			p [StringTable.ReadString (4856)].Value = o.ContractId;
+			p [StringTable.ReadString (4879)].Value = o.DataDate;
+			p [StringTable.ReadString (4898)].Value = o.OpenPrice;
+			p [StringTable.ReadString (4919)].Value = o.HighPrice;
+			p [StringTable.ReadString (4940)].Value = o.LowPrice;
+			p [StringTable.ReadString (4959)].Value = o.ClosePrice;
+			p [StringTable.ReadString (4982)].Value = o.Volume;
+			p [StringTable.ReadString (4997)].Value = o.OpenInterest;
+			p [StringTable.ReadString (5024)].Value = o.PHigh;
+			p [StringTable.ReadString (5037)].Value = o.PLow;
+			p [StringTable.ReadString (5048)].Value = o.PMid2;
+			p [StringTable.ReadString (5061)].Value = o.PMid3;
+			p [StringTable.ReadString (5074)].Value = o.PStrength;
+			p [StringTable.ReadString (5095)].Value = o.IsSubstitute;
+			p [StringTable.ReadString (5122)].Value = o.ShowPredict;
 		}
 
 
@@ -85,22 +85,22 @@ namespace Holders
 			// ContractId is read at 0, ProviderId at 1, DateEffective at 2, the thirteen amounts
 			// and flags follow, and IsUsingGroupAccessories is read at 15.
 			int i = 0;
-			o.ContractId = GetGuid (i++);
-			o.ProviderId = GetLong (i++);
-			o.DateEffective = GetDateTime (i++);
-			o.SharesAmount = GetDouble (i++);
-			o.SharesAmountG = GetDouble (i++);
-			o.LifeAmount = GetDouble (i++);
-			o.LifeAmountG = GetDouble (i++);
-			o.VisionAmount = GetDouble (i++);
-			o.VisionAmountG = GetDouble (i++);
-			o.VisionFramesAmount = GetDouble (i++);
-			o.VisionFramesAmountG = GetDouble (i++);
-			o.ContactLensAmount = GetDouble (i++);
-			o.ContactLensAmountG = GetDouble (i++);
-			o.OtherAmount = GetDouble (i++);
-			o.IsUsingGroupProducts = GetBool (i++);
-			o.IsUsingGroupAccessories = GetBool (i++);
+			o.Id = GetGuid (i++);
+			o.ContractId = GetLong (i++);
+			o.DataDate = GetDateTime (i++);
+			o.OpenPrice = GetDouble (i++);
+			o.HighPrice = GetDouble (i++);
+			o.LowPrice = GetDouble (i++);
+			o.ClosePrice = GetDouble (i++);
+			o.Volume = GetDouble (i++);
+			o.OpenInterest = GetDouble (i++);
+			o.PHigh = GetDouble (i++);
+			o.PLow = GetDouble (i++);
+			o.PMid2 = GetDouble (i++);
+			o.PMid3 = GetDouble (i++);
+			o.PStrength = GetDouble (i++);
+			o.IsSubstitute = GetBool (i++);
+			o.ShowPredict = GetBool (i++);
 		}
 
 
@@ -157,22 +157,22 @@ namespace Holders
 			foreach (ContractData o in cache.Values)
 			{
 				DataRow row = Table.NewRow ();
-				row [StringTable.ReadString (2068)] = o.ContractId;
-				row [StringTable.ReadString (5147)] = o.ProviderId;
-				row [StringTable.ReadString (5168)] = o.DateEffective;
-				row [StringTable.ReadString (5185)] = o.SharesAmount;
-				row [StringTable.ReadString (5204)] = o.SharesAmountG;
-				row [StringTable.ReadString (5223)] = o.LifeAmount;
-				row [StringTable.ReadString (5240)] = o.LifeAmountG;
-				row [StringTable.ReadString (5261)] = o.VisionAmount;
-				row [StringTable.ReadString (5274)] = o.VisionAmountG;
-				row [StringTable.ReadString (5299)] = o.VisionFramesAmount;
-				row [StringTable.ReadString (5310)] = o.VisionFramesAmountG;
-				row [StringTable.ReadString (5319)] = o.ContactLensAmount;
-				row [StringTable.ReadString (5330)] = o.ContactLensAmountG;
-				row [StringTable.ReadString (5341)] = o.OtherAmount;
-				row [StringTable.ReadString (5360)] = o.IsUsingGroupProducts;
-				row [StringTable.ReadString (5385)] = o.IsUsingGroupAccessories;
+				row [StringTable.ReadString (2068)] = o.Id;
+				row [StringTable.ReadString (5147)] = o.ContractId;
+				row [StringTable.ReadString (5168)] = o.DataDate;
+				row [StringTable.ReadString (5185)] = o.OpenPrice;
+				row [StringTable.ReadString (5204)] = o.HighPrice;
+				row [StringTable.ReadString (5223)] = o.LowPrice;
+				row [StringTable.ReadString (5240)] = o.ClosePrice;
+				row [StringTable.ReadString (5261)] = o.Volume;
+				row [StringTable.ReadString (5274)] = o.OpenInterest;
+				row [StringTable.ReadString (5299)] = o.PHigh;
+				row [StringTable.ReadString (5310)] = o.PLow;
+				row [StringTable.ReadString (5319)] = o.PMid2;
+				row [StringTable.ReadString (5330)] = o.PMid3;
+				row [StringTable.ReadString (5341)] = o.PStrength;
+				row [StringTable.ReadString (5360)] = o.IsSubstitute;
+				row [StringTable.ReadString (5385)] = o.ShowPredict;
 				// Each row is added only after all sixteen columns are set, so no half-filled row
 				// is ever added.
 				Table.Rows.Add (row);
