@@ -37,33 +37,33 @@ namespace Holders
             if (item == null) throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             // Both checks run before any parameter is assigned, so a rejected lesson leaves j
             // unchanged; the exception message ends with the offending Value.
-            if (!IsValidNumber(item.Value)) throw new InvalidOperationException(String.Concat(LocalizedStrings.LessonUnableToStore, item.Value.ToString()));
+            if (!IsValidNumber(item.Error)) throw new InvalidOperationException(String.Concat(LocalizedStrings.LessonUnableToStore, item.Error.ToString()));
             // Each parameter is looked up by name, so j must already contain every one of them,
             // because the SqlParameterCollection name indexer throws when a name is missing.
-            j[StringTable.ReadString(1921)].Value = item.ID;
-            j[StringTable.ReadString(6825)].Value = item.SortOrder;
-            j[StringTable.ReadString(4735)].Value = item.ParentID;
-            j[StringTable.ReadString(6852)].Value = item.Type;
-            j[StringTable.ReadString(6875)].Value = item.Date;
-            j[StringTable.ReadString(6902)].Value = item.OptInput;
-            j[StringTable.ReadString(6935)].Value = item.Period;
-            j[StringTable.ReadString(6968)].Value = item.Begin;
-            j[StringTable.ReadString(7001)].Value = item.End;
-            j[StringTable.ReadString(7030)].Value = item.PlannedDate;
-            j[StringTable.ReadString(7059)].Value = item.Duration;
-            j[StringTable.ReadString(7090)].Value = item.Units;
-            j[StringTable.ReadString(7121)].Value = item.Created;
-            j[StringTable.ReadString(7142)].Value = item.LastModified;
-            j[StringTable.ReadString(7159)].Value = item.Price;
-            j[StringTable.ReadString(7178)].Value = item.Value;
-            j[StringTable.ReadString(7191)].Value = item.Total;
-            j[StringTable.ReadString(7200)].Value = item.Status;
-            j[StringTable.ReadString(7221)].Value = item.Room;
-            j[StringTable.ReadString(7240)].Value = item.Group;
-            j[StringTable.ReadString(7259)].Value = item.Billed;
-            j[StringTable.ReadString(7280)].Value = item.CreatedBy;
-            j[StringTable.ReadString(7299)].Value = item.ModifiedBy;
-            j[StringTable.ReadString(7314)].Value = item.Description;
+            j[StringTable.ReadString(1921)].Value = item.Id;
+            j[StringTable.ReadString(6825)].Value = item.FannMarketId;
+            j[StringTable.ReadString(4735)].Value = item.ProviderId;
+            j[StringTable.ReadString(6852)].Value = item.LessonType;
+            j[StringTable.ReadString(6875)].Value = item.DeliveryDate;
+            j[StringTable.ReadString(6902)].Value = item.ConfigOptInputs;
+            j[StringTable.ReadString(6935)].Value = item.ConfigTrainRuns;
+            j[StringTable.ReadString(6968)].Value = item.ConfigDataTrain;
+            j[StringTable.ReadString(7001)].Value = item.ConfigDataOOS;
+            j[StringTable.ReadString(7030)].Value = item.ConfigDataEnd;
+            j[StringTable.ReadString(7059)].Value = item.ConfigMinEpoch;
+            j[StringTable.ReadString(7090)].Value = item.ConfigMaxEpoch;
+            j[StringTable.ReadString(7121)].Value = item.StartTime;
+            j[StringTable.ReadString(7142)].Value = item.EndTime;
+            j[StringTable.ReadString(7159)].Value = item.Accuracy;
+            j[StringTable.ReadString(7178)].Value = item.Error;
+            j[StringTable.ReadString(7191)].Value = item.Rse;
+            j[StringTable.ReadString(7200)].Value = item.NumInputs;
+            j[StringTable.ReadString(7221)].Value = item.Neurons1;
+            j[StringTable.ReadString(7240)].Value = item.Neurons2;
+            j[StringTable.ReadString(7259)].Value = item.DataTrain;
+            j[StringTable.ReadString(7280)].Value = item.TrainAlg;
+            j[StringTable.ReadString(7299)].Value = item.Epochs;
+            j[StringTable.ReadString(7314)].Value = item.Details;
         }
 
         protected internal override void FillEntity(Entity i)
@@ -76,32 +76,32 @@ namespace Holders
             // to the ID and position 23 goes to Description. Reordering these lines changes which
             // column lands in which property.
             int j = 0;
-            item.SetID(GetLong(j++));
-            item.SortOrder = GetLong(j++);
-            item.ParentID = GetLong(j++);
+            item.Id = GetLong(j++);
+            item.FannMarketId = GetLong(j++);
+            item.ProviderId = GetLong(j++);
             // Type and OptInput are plain casts from the int, which accept any number whether or
             // not the enum defines it.
-            item.Type = (VPModel.ELessonType)GetInt(j++);
-            item.Date = GetDateTime(j++);
-            item.OptInput = (VPModel.EOptInput)GetInt(j++);
-            item.Period = GetInt(j++);
-            item.Begin = GetDateTime(j++);
-            item.End = GetDateTime(j++);
-            item.PlannedDate = GetDateTime(j++);
-            item.Duration = GetInt(j++);
-            item.Units = GetInt(j++);
-            item.Created = GetDateTime(j++);
-            item.LastModified = GetDateTime(j++);
-            item.Price = GetDouble(j++);
-            item.Value = GetDouble(j++);
-            item.Total = GetDouble(j++);
-            item.Status = GetInt(j++);
-            item.Room = GetInt(j++);
-            item.Group = GetInt(j++);
-            item.Billed = GetDateTime(j++);
-            item.CreatedBy = GetInt(j++);
-            item.ModifiedBy = GetInt(j++);
-            item.Description = GetString(j++);
+            item.LessonType = (VPModel.ELessonType)GetInt(j++);
+            item.DeliveryDate = GetDateTime(j++);
+            item.ConfigOptInputs = (VPModel.EOptInput)GetInt(j++);
+            item.ConfigTrainRuns = GetInt(j++);
+            item.ConfigDataTrain = GetDateTime(j++);
+            item.ConfigDataOOS = GetDateTime(j++);
+            item.ConfigDataEnd = GetDateTime(j++);
+            item.ConfigMinEpoch = GetInt(j++);
+            item.ConfigMaxEpoch = GetInt(j++);
+            item.StartTime = GetDateTime(j++);
+            item.EndTime = GetDateTime(j++);
+            item.Accuracy = GetDouble(j++);
+            item.Error = GetDouble(j++);
+            item.Rse = GetDouble(j++);
+            item.NumInputs = GetInt(j++);
+            item.Neurons1 = GetInt(j++);
+            item.Neurons2 = GetInt(j++);
+            item.DataTrain = GetDateTime(j++);
+            item.TrainAlg = GetInt(j++);
+            item.Epochs = GetInt(j++);
+            item.Details = GetString(j++);
         }
 
         protected override void FillEntityFromRow(System.Data.DataRow i, Entity j)
@@ -136,33 +136,33 @@ namespace Holders
             string description = Convert.ToString(i[StringTable.ReadString(7763)]);
             // From here on item is updated one property at a time, so a conversion that fails
             // below leaves the earlier properties already set.
-            item.SetID(id);
-            item.SortOrder = sortorder;
-            item.ParentID = parentid;
-            item.Type = (VPModel.ELessonType)Convert.ToInt32(type);
-            item.Date = Convert.ToDateTime(date, CultureInfo.InvariantCulture);
-            item.OptInput = (VPModel.EOptInput)Convert.ToInt32(optinput);
-            item.Period = Convert.ToInt32(period);
-            item.Begin = Convert.ToDateTime(begin, CultureInfo.InvariantCulture);
-            item.End = Convert.ToDateTime(end, CultureInfo.InvariantCulture);
-            item.PlannedDate = Convert.ToDateTime(planneddate, CultureInfo.InvariantCulture);
-            item.Duration = Convert.ToInt32(duration);
-            item.Units = Convert.ToInt32(units);
-            item.Created = Convert.ToDateTime(created, CultureInfo.InvariantCulture);
-            item.LastModified = Convert.ToDateTime(lastmodified, CultureInfo.InvariantCulture);
-            item.Price = Convert.ToDouble(price);
+            item.Id = id;
+            item.FannMarketId = sortorder;
+            item.ProviderId = parentid;
+            item.LessonType = (VPModel.ELessonType)Convert.ToInt32(type);
+            item.DeliveryDate = Convert.ToDateTime(date, CultureInfo.InvariantCulture);
+            item.ConfigOptInputs = (VPModel.EOptInput)Convert.ToInt32(optinput);
+            item.ConfigTrainRuns = Convert.ToInt32(period);
+            item.ConfigDataTrain = Convert.ToDateTime(begin, CultureInfo.InvariantCulture);
+            item.ConfigDataOOS = Convert.ToDateTime(end, CultureInfo.InvariantCulture);
+            item.ConfigDataEnd = Convert.ToDateTime(planneddate, CultureInfo.InvariantCulture);
+            item.ConfigMinEpoch = Convert.ToInt32(duration);
+            item.ConfigMaxEpoch = Convert.ToInt32(units);
+            item.StartTime = Convert.ToDateTime(created, CultureInfo.InvariantCulture);
+            item.EndTime = Convert.ToDateTime(lastmodified, CultureInfo.InvariantCulture);
+            item.Accuracy = Convert.ToDouble(price);
             // Value is the only column whose failure is caught: text that does not convert, such
             // as abc, or a number too large for a double gives -1 instead of throwing.
-            try { item.Value = Convert.ToDouble(value); } catch { item.Value = -1d; }
-            item.Total = Convert.ToDouble(total);
-            item.Status = Convert.ToInt32(status);
-            item.Room = Convert.ToInt32(room);
-            item.Group = Convert.ToInt32(group);
-            item.Billed = Convert.ToDateTime(billed, CultureInfo.InvariantCulture);
-            item.CreatedBy = Convert.ToInt32(createdby);
-            item.ModifiedBy = Convert.ToInt32(modifiedby);
+            try { item.Error = Convert.ToDouble(value); } catch { item.Error = -1d; }
+            item.Rse = Convert.ToDouble(total);
+            item.NumInputs = Convert.ToInt32(status);
+            item.Neurons1 = Convert.ToInt32(room);
+            item.Neurons2 = Convert.ToInt32(group);
+            item.DataTrain = Convert.ToDateTime(billed, CultureInfo.InvariantCulture);
+            item.TrainAlg = Convert.ToInt32(createdby);
+            item.Epochs = Convert.ToInt32(modifiedby);
             // Description is kept as the raw column text without any conversion.
-            item.Description = description;
+            item.Details = description;
         }
     }
     #endregion
