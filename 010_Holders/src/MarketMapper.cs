@@ -109,7 +109,7 @@ namespace Holders
             MarketFactory.Set_UseCustomUnitConfiguration(obj, GetString(i++));
             // This runs only after all 25 reads succeed; if any getter throws, the entity is left
             // partly filled and is not marked loaded.
-            obj.SetLoaded(true);
+            obj.IsDirty = false;
         }
 
         /// <summary>

@@ -74,7 +74,7 @@ namespace Holders
             MarketVP8Factory.Set_LOCtoMultiDimensionAccrual(obj, (ContractUnit)GetInt(i++));
             MarketVP8Factory.Set_LOCIDtoMultiDimensionAccrual(obj, GetDouble(i++));
             MarketVP8Factory.Set_LOCtoCashAndInKind(obj, GetString(i++));
-            obj.SetLoaded(true);
+            obj.IsDirty = false;
         }
 
         protected override void FillEntityFromRow(DataRow row, Entity entity)
