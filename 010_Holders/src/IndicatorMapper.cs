@@ -37,22 +37,22 @@ namespace Holders
 
             // Parameters are found by name, so their order here is free, but the collection must
             // already contain every one of these names.
-            comm[Params.UniqueKey].Value = iObj.UniqueKey;
-            comm[Params.GroupKey].Value = iObj.GroupKey;
+            comm[Params.UniqueKey].Value = iObj.Id;
+            comm[Params.GroupKey].Value = iObj.ParentIndicatorId;
             comm[Params.Name].Value = iObj.Name;
-            comm[Params.Symbol].Value = iObj.Symbol;
-            comm[Params.Description].Value = iObj.Description;
-            comm[Params.BAI].Value = iObj.BasicAdverseIndicator;
-            comm[Params.DAI].Value = iObj.DerivedAdverseIndicator;
-            comm[Params.Display].Value = iObj.Display;
-            comm[Params.Multiplier].Value = iObj.Multiplier;
+            comm[Params.Symbol].Value = iObj.Abbreviation;
+            comm[Params.Description].Value = iObj.Formula;
+            comm[Params.BAI].Value = iObj.Color;
+            comm[Params.DAI].Value = iObj.LineWidth;
+            comm[Params.Display].Value = iObj.ColumnWidth;
+            comm[Params.Multiplier].Value = iObj.Threshold;
             comm[Params.Type].Value = iObj.IndicatorType;
-            comm[Params.Unit].Value = iObj.Unit;
-            comm[Params.GroupIndex].Value = iObj.GroupIndex;
+            comm[Params.Unit].Value = iObj.IndicatorUnit;
+            comm[Params.GroupIndex].Value = iObj.Ordinal;
             comm[Params.GroupType].Value = iObj.GroupType;
-            comm[Params.Function].Value = iObj.Function;
+            comm[Params.Function].Value = iObj.Heading;
             comm[Params.LineType].Value = iObj.LineType;
-            comm[Params.Checksum].Value = iObj.Checksum;
+            comm[Params.Checksum].Value = iObj.Hash;
         }
 
         protected internal override void FillEntity(Entity entry)
@@ -64,27 +64,27 @@ namespace Holders
             // inserting a read shifts every later field. The key at column 0 goes through Init
             // rather than a setter.
             int i = 0;
-            iObj.Init(GetGuid(i++));
+            iObj.Id = GetGuid(i++);
 
             iObj.IndicatorType = (EIndicatorType)GetInt(i++);
             iObj.Name = GetString(i++);
-            iObj.Symbol = GetString(i++);
-            iObj.Description = GetString(i++);
-            iObj.BasicAdverseIndicator = GetInt(i++);
-            iObj.DerivedAdverseIndicator = GetInt(i++);
-            iObj.Display = GetInt(i++);
-            iObj.Multiplier = GetDouble(i++);
-            iObj.GroupIndex = GetInt(i++);
+            iObj.Abbreviation = GetString(i++);
+            iObj.Formula = GetString(i++);
+            iObj.Color = GetInt(i++);
+            iObj.LineWidth = GetInt(i++);
+            iObj.ColumnWidth = GetInt(i++);
+            iObj.Threshold = GetDouble(i++);
+            iObj.Ordinal = GetInt(i++);
             iObj.GroupType = (EIndicatorGroupType)GetInt(i++);
-            iObj.GroupKey = GetGuid(i++);
-            iObj.Unit = (EIndicatorUnit)GetInt(i++);
-            iObj.Function = GetString(i++);
+            iObj.ParentIndicatorId = GetGuid(i++);
+            iObj.IndicatorUnit = (EIndicatorUnit)GetInt(i++);
+            iObj.Heading = GetString(i++);
             iObj.LineType = (LineType)GetInt(i++);
-            iObj.Checksum = GetULong(i++);
-            var chkSum = iObj.Checksum;
+            iObj.Hash = GetULong(i++);
+            var chkSum = iObj.Hash;
             // The type is appended as its integer value, while the unit is appended by its enum
             // ToString form, so renaming a unit member changes the hashed text.
-            var code = iObj.UniqueKey.ToString() + ((int)iObj.IndicatorType).ToString() + iObj.Unit.ToString();
+            var code = iObj.Id.ToString() + ((int)iObj.IndicatorType).ToString() + iObj.IndicatorUnit.ToString();
             // A mismatch throws nothing: the entity is fully loaded but flagged invalid for
             // callers to check.
             iObj.IsValid = chkSum == Crypt.Hash(code);
