@@ -178,7 +178,7 @@ namespace Holders
         {
             // The runtime type name is used, so a subclass of UserDataEntity passes its own name,
             // followed by Data.
-            object[] param = new object[] { ude.GetType().Name, ude.Data };
+            object[] param = new object[] { ude.GetType().Name, DataOf(ude) };
             try
             {
                 SqlCommand command2 = VPAdo.Ado.Instance.CreateCommand(connection, transaction, StringTable.ReadString(8938), param);
