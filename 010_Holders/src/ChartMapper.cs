@@ -54,15 +54,15 @@ namespace Holders
                 throw new Exception(LocalizedStrings.VPADOInvalidEntity);
             }
 
-            param[Text.ALConfigurationIDDBName].Value = chart.RefALConfigurationID;
-            param[Text.ChartIDDBName].Value = chart.ChartID;
+            param[Text.ALConfigurationIDDBName].Value = chart.Id;
+            param[Text.ChartIDDBName].Value = chart.ViewId;
             // The font is stored as the raw bytes of its binary serialisation; FillEntity reverses
             // this with FontBinder.
-            if (chart.SerialisedFont != null)
+            if (chart.Font != null)
             {
                 using (MemoryStream memStream = new MemoryStream())
                 {
-                    new BinaryFormatter().Serialize(memStream, chart.SerialisedFont);
+                    new BinaryFormatter().Serialize(memStream, chart.Font);
                     param[Text.SerialisedFontDBName].Value = memStream.ToArray();
                 }
             }
@@ -73,23 +73,23 @@ namespace Holders
                 param[Text.SerialisedFontDBName].Value = DBNull.Value;
             }
             param[Text.BackColorDBName].Value = chart.BackColor;
-            param[Text.ForeColorDBName].Value = chart.ForeColor;
-            param[Text.CreatedDateDBName].Value = chart.CreatedDate;
-            param[Text.ModifiedDateDBName].Value = chart.ModifiedDate;
+            param[Text.ForeColorDBName].Value = chart.FontColor;
+            param[Text.CreatedDateDBName].Value = chart.DataFrom;
+            param[Text.ModifiedDateDBName].Value = chart.DataTo;
             param[Text.DisplayRangeDBName].Value = chart.DisplayRange;
-            param[Text.CutOffLineValueDBName].Value = chart.CutOffLineValue;
-            param[Text.ShowPaperXAxisCutOffLineDBName].Value = chart.ShowPaperXAxisCutOffLine;
-            param[Text.ShowScreenXAxisCutOffLineDBName].Value = chart.ShowScreenXAxisCutOffLine;
+            param[Text.CutOffLineValueDBName].Value = chart.Days;
+            param[Text.ShowPaperXAxisCutOffLineDBName].Value = chart.ShowTitle;
+            param[Text.ShowScreenXAxisCutOffLineDBName].Value = chart.ShowLeftGridlines;
             param[Text.ShowLegendDBName].Value = chart.ShowLegend;
-            param[Text.ShowXAxisLabelsDBName].Value = chart.ShowXAxisLabels;
-            param[Text.ShowStatisticsDBName].Value = chart.ShowStatistics;
+            param[Text.ShowXAxisLabelsDBName].Value = chart.ShowRightGridlines;
+            param[Text.ShowStatisticsDBName].Value = chart.LegendCheckboxes;
             param[Text.BarStyleDBName].Value = chart.BarStyle;
-            param[Text.ShowValuesOfZeroOrLess].Value = chart.ShowValuesOfZeroOrLess;
-            param[Text.AllowStaggeredLabelsDBName].Value = chart.AllowStaggeredLabels;
-            param[Text.ShowLineAtZeroDBName].Value = chart.ShowLineAtZero;
-            param[Text.ShowLineAtZeroPaperDBName].Value = chart.ShowLineAtZeroPaper;
-            param[Text.IsVisibleDBName].Value = chart.IsVisible;
-            param[Text.BarWithDBName].Value = chart.BarWidth;
+            param[Text.ShowValuesOfZeroOrLess].Value = chart.CursorVertical;
+            param[Text.AllowStaggeredLabelsDBName].Value = chart.CursorHorizontal;
+            param[Text.ShowLineAtZeroDBName].Value = chart.CursorSnap;
+            param[Text.ShowLineAtZeroPaperDBName].Value = chart.CursorFollow;
+            param[Text.IsVisibleDBName].Value = chart.ShowDeltas;
+            param[Text.BarWithDBName].Value = chart.Zoom;
         }
 
         /// <summary>
@@ -106,8 +106,8 @@ namespace Holders
             // j is incremented after each read: RefALConfigurationID comes from column 0, ChartID
             // from 1, the font from 2, and so on, until BarWidth comes from 20.
             int j = 0;
-            chart.RefALConfigurationID = GetGuid(j++);
-            chart.ChartID = GetGuid(j++);
+            chart.Id = GetGuid(j++);
+            chart.ViewId = GetGuid(j++);
             byte[] fontBytes = GetBytes(j++);
             // When the font column is null or empty, SerialisedFont is left as it was on the
             // entity rather than set to null.
@@ -121,29 +121,29 @@ namespace Holders
                     // graph needs; any other type name in the bytes stops the read with an
                     // exception.
                     formatter.Binder = new FontBinder();
-                    chart.SerialisedFont = formatter.Deserialize(memStream) as Font;
+                    chart.Font = formatter.Deserialize(memStream) as Font;
                 }
             }
             chart.BackColor = GetInt(j++);
-            chart.ForeColor = GetInt(j++);
-            chart.CreatedDate = GetDateTime(j++);
-            chart.ModifiedDate = GetDateTime(j++);
+            chart.FontColor = GetInt(j++);
+            chart.DataFrom = GetDateTime(j++);
+            chart.DataTo = GetDateTime(j++);
             // The stored integer is cast to the enum without a range check, so a value the enum
             // does not define still loads.
             chart.DisplayRange = (EDisplayRange)GetInt(j++);
-            chart.CutOffLineValue = GetInt(j++);
-            chart.ShowPaperXAxisCutOffLine = GetBool(j++);
-            chart.ShowScreenXAxisCutOffLine = GetBool(j++);
+            chart.Days = GetInt(j++);
+            chart.ShowTitle = GetBool(j++);
+            chart.ShowLeftGridlines = GetBool(j++);
             chart.ShowLegend = GetBool(j++);
-            chart.ShowXAxisLabels = GetBool(j++);
-            chart.ShowStatistics = GetBool(j++);
+            chart.ShowRightGridlines = GetBool(j++);
+            chart.LegendCheckboxes = GetBool(j++);
             chart.BarStyle = (EBarStyle)GetInt(j++);
-            chart.ShowValuesOfZeroOrLess = GetBool(j++);
-            chart.AllowStaggeredLabels = GetBool(j++);
-            chart.ShowLineAtZero = GetBool(j++);
-            chart.ShowLineAtZeroPaper = GetBool(j++);
-            chart.IsVisible = GetBool(j++);
-            chart.BarWidth = GetInt(j++);
+            chart.CursorVertical = GetBool(j++);
+            chart.CursorHorizontal = GetBool(j++);
+            chart.CursorSnap = GetBool(j++);
+            chart.CursorFollow = GetBool(j++);
+            chart.ShowDeltas = GetBool(j++);
+            chart.Zoom = GetInt(j++);
         }
 
         /// <summary>
@@ -208,16 +208,16 @@ namespace Holders
             foreach (Chart entity in theEntities.Values)
             {
                 DataRow row = this.Table.NewRow();
-                row[Text.ALConfigurationIDDBName] = entity.RefALConfigurationID;
-                row[Text.ChartIDDBName] = entity.ChartID;
+                row[Text.ALConfigurationIDDBName] = entity.Id;
+                row[Text.ChartIDDBName] = entity.ViewId;
                 // Same encoding as AddParameters: the serialised font bytes, or DBNull when there
                 // is no font.
-                if (entity.SerialisedFont != null)
+                if (entity.Font != null)
                 {
                     using (MemoryStream memStream = new MemoryStream())
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
-                        formatter.Serialize(memStream, entity.SerialisedFont);
+                        formatter.Serialize(memStream, entity.Font);
                         row[Text.SerialisedFontDBName] = memStream.ToArray();
                     }
 
@@ -227,24 +227,24 @@ namespace Holders
                     row[Text.SerialisedFontDBName] = DBNull.Value;
                 }
                 row[Text.BackColorDBName] = entity.BackColor;
-                row[Text.ForeColorDBName] = entity.ForeColor;
-                row[Text.CreatedDateDBName] = entity.CreatedDate;
-                row[Text.ModifiedDateDBName] = entity.ModifiedDate;
+                row[Text.ForeColorDBName] = entity.FontColor;
+                row[Text.CreatedDateDBName] = entity.DataFrom;
+                row[Text.ModifiedDateDBName] = entity.DataTo;
                 // DisplayRange and BarStyle are enums assigned to Int32 columns.
                 row[Text.DisplayRangeDBName] = entity.DisplayRange;
-                row[Text.CutOffLineValueDBName] = entity.CutOffLineValue;
-                row[Text.ShowPaperXAxisCutOffLineDBName] = entity.ShowPaperXAxisCutOffLine;
-                row[Text.ShowScreenXAxisCutOffLineDBName] = entity.ShowScreenXAxisCutOffLine;
+                row[Text.CutOffLineValueDBName] = entity.Days;
+                row[Text.ShowPaperXAxisCutOffLineDBName] = entity.ShowTitle;
+                row[Text.ShowScreenXAxisCutOffLineDBName] = entity.ShowLeftGridlines;
                 row[Text.ShowLegendDBName] = entity.ShowLegend;
-                row[Text.ShowXAxisLabelsDBName] = entity.ShowXAxisLabels;
-                row[Text.ShowStatisticsDBName] = entity.ShowStatistics;
+                row[Text.ShowXAxisLabelsDBName] = entity.ShowRightGridlines;
+                row[Text.ShowStatisticsDBName] = entity.LegendCheckboxes;
                 row[Text.BarStyleDBName] = entity.BarStyle;
-                row[Text.ShowValuesOfZeroOrLess] = entity.ShowValuesOfZeroOrLess;
-                row[Text.AllowStaggeredLabelsDBName] = entity.AllowStaggeredLabels;
-                row[Text.ShowLineAtZeroDBName] = entity.ShowLineAtZero;
-                row[Text.ShowLineAtZeroPaperDBName] = entity.ShowLineAtZeroPaper;
-                row[Text.IsVisibleDBName] = entity.IsVisible;
-                row[Text.BarWithDBName] = entity.BarWidth;
+                row[Text.ShowValuesOfZeroOrLess] = entity.CursorVertical;
+                row[Text.AllowStaggeredLabelsDBName] = entity.CursorHorizontal;
+                row[Text.ShowLineAtZeroDBName] = entity.CursorSnap;
+                row[Text.ShowLineAtZeroPaperDBName] = entity.CursorFollow;
+                row[Text.IsVisibleDBName] = entity.ShowDeltas;
+                row[Text.BarWithDBName] = entity.Zoom;
 
                 // The row has no effect on the table until it is added here; NewRow only builds it
                 // with the table's schema.
