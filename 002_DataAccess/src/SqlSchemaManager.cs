@@ -361,7 +361,7 @@ namespace DataAccess
         /// <returns></returns>
         public DataTable GetTable(string name)
         {
-            if (cache.Tables[name] == null)
+            if (Cache.Tables[name] == null)
             {
                 DataTable table = new DataTable(name);
 
@@ -630,7 +630,7 @@ namespace DataAccess
             return access;
         }
 
-        internal ConnectionAccess<TConnectionType> GetConnectionAccess()
+        protected internal ConnectionAccess<TConnectionType> GetConnectionAccess()
         {
             lock (connectionSync)
             {

@@ -1,11 +1,12 @@
 /*
  * The program's own exception: a message, optionally the exception behind it or a code that
  * says more (a string id, a file name). Holders (010), WelleDex (013), VPHelper (008) and the
- * program throw it, so it lives here, below all of them, in the namespace they name.
+ * program throw it, so it lives here, below all of them, in the namespace they all import (VPModel;
+ * some also import VPExceptions, which holds the mappers' exceptions).
  */
 using System;
 
-namespace VPExceptions
+namespace VPModel
 {
 	[Serializable]
 	public class VPException : Exception

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using VPData;
 using VPModel;
-using VPExceptions;
 using WelleDex;
 using Xunit;
 

@@ -4,7 +4,6 @@ using Forecasting.Resources;
 using WelleDex;
 using GaldaZa;
 using VPModel;
-using VPExceptions;
 
 namespace WelleDex
 {
