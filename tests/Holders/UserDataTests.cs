@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Shared;
 using Tests.Data;
 using VPAdo;
 using VPModel;
@@ -17,8 +18,14 @@ namespace Tests.Holders
 			using (var folder = new WorkFolder())
 			{
 				// The user database lives in the user's documents folder; the test moves it to its
-				// work folder and makes it there.
+				// work folder and makes it there, and removes the one made at the first use if it made it.
+				string usersDefault = ThreadsafeSingleton<PathManager>.Instance.UserDataDatabasePath.Replace('\\', Path.DirectorySeparatorChar);
+				bool existed = File.Exists(usersDefault);
 				UserDataSchemaManager users = Ado.Instance.UserDataManager;
+				if (!existed)
+				{
+					File.Delete(usersDefault);
+				}
 				users.DataSource = Path.Combine(folder.Path, "UserData.s3db");
 				users.Startup();
 				var workspace = new Workspace { Id = Guid.NewGuid(), Name = "Metals", ChartLeft = 7 };
