@@ -1,0 +1,23 @@
+using System;
+using System.IO;
+
+namespace CyriRa.Properties
+{
+	internal sealed partial class Settings
+	{
+		/// <summary>
+		/// The bars database's path defaults to the program's folder under the user's data folder,
+		/// which a settings file cannot name.
+		/// </summary>
+		public Settings()
+		{
+			SettingsLoaded += (sender, e) =>
+			{
+				if (string.IsNullOrEmpty(BarsDatabasePath))
+				{
+					BarsDatabasePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CyriRa", "Bars.s3db");
+				}
+			};
+		}
+	}
+}
