@@ -8,15 +8,6 @@ using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinExplorerBar;
 
-using VP.Common.Deduction;
-using VP.Common.PayPeriod;
-using VP.Common.Employee;
-using VP.Common.Provider;
-using VP.Common.Shift;
-using VP.Common.Common;
-using VP.Common.Utilities;
-using VP.Common.GraphSupport;
-using VP.Common.Timesheet;
 
 namespace CyriRa
 {

@@ -11,7 +11,6 @@ using Infragistics.Win.UltraWinTabControl;
 using VPHelper;
 using VPModel;
 using VPProv;
-using VPTasks;
 using TelmeVo;
 
 namespace CyriRa

@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using VPModel;
+using View = VPModel.View;
 using Infragistics.Win;
 using VPHelper;
 using System.Linq;

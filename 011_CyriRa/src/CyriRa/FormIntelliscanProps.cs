@@ -6,7 +6,6 @@ using VPHelper;
 using VPModel;
 using VPUI;
 using GaldaZa;
-using VPTasks;
 using Infragistics.Win.Misc;
 using Utility;
 using Singletons;

@@ -26,7 +26,6 @@ using Common;
 using Utility;
 using VPProv;
 using VPUI;
-using VPD;
 using VPModel;
 
 
@@ -90,12 +89,12 @@ namespace CyriRa
 
 	      string regText = string.Empty;
 	      if (!CyriRaMgr.AppMgr.Instance.IsLicensed) {
-		      regText = CyriRaMgr.SL.Slp.LicenseMgr.LicenseManager.IsCommercial ? TP.WindowTitleReactivationRequired : TP.WindowTitleRegistrationPeriodEnded;
+		      regText = CyriRaMgr.SL.Slp.LicenseMgr.Current.IsCommercial ? TP.WindowTitleReactivationRequired : TP.WindowTitleRegistrationPeriodEnded;
 	      } else {
-		      if (!CyriRaMgr.SL.Slp.LicenseMgr.LicenseManager.IsCommercial) {
-				      if (!CyriRaMgr.SL.Slp.LicenseMgr.LicenseManager.ReminderPeriodActive(
+		      if (!CyriRaMgr.SL.Slp.LicenseMgr.Current.IsCommercial) {
+				      if (!CyriRaMgr.SL.Slp.LicenseMgr.Current.ReminderPeriodActive(
                       CyriRa.Properties.Settings.Default.ActivationReminderDays)) {
-					   regText = string.Format(TP.WindowTitleRegistrationPeriodEnds,CyriRaMgr.SL.Slp.LicenseMgr.LicenseManager.ExpirationDate.ToShortDateString());
+					   regText = string.Format(TP.WindowTitleRegistrationPeriodEnds,CyriRaMgr.SL.Slp.LicenseMgr.Current.ExpirationDate.ToShortDateString());
 				   }
 		      }
 	      }

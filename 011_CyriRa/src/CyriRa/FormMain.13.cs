@@ -92,7 +92,7 @@ namespace CyriRa
         {
             try
             {
-                LicenseMgr.ActivationStatus actResult = LicenseMgr.LicenseManager.ShowActivationDialog(false, Instance);
+                LicenseMgr.ActivationStatus actResult = LicenseMgr.Current.ShowActivationDialog(false, Instance);
 
                 if (actResult != LicenseMgr.ActivationStatus.None)
                 {
@@ -118,14 +118,14 @@ namespace CyriRa
                 {
                     SetSplashStatus("Checking license...");
                     Trace.WriteLine("Renewing license");
-                    LicenseMgr.LicenseManager.RenewCurrentLicense(Instance);
+                    LicenseMgr.Current.RenewCurrentLicense(Instance);
                     SetSplashStatus("Loading...");
                 }
                 else
                 {
                     try
                     {
-                        LicenseMgr.LicenseManager.VerifyLicense();
+                        LicenseMgr.Current.VerifyLicense();
                     }
                     catch
                     {
@@ -158,9 +158,9 @@ namespace CyriRa
             {
                 try
                 {
-                    if (LicenseMgr.LicenseManager.AutoRenewEnabled)
+                    if (LicenseMgr.Current.AutoRenewEnabled)
                     {
-                        LicenseMgr.LicenseManager.RenewCurrentLicense(Instance);
+                        LicenseMgr.Current.RenewCurrentLicense(Instance);
                     }
                 }
                 catch (Exception e)
@@ -188,17 +188,17 @@ namespace CyriRa
                 {
                     bool ret = false;
 
-                    if (!LicenseMgr.LicenseManager.IsExpired)
+                    if (!LicenseMgr.Current.IsExpired)
                     {
                         ret = false;
                     }
-                    else if (LicenseMgr.LicenseManager.IsValidated && Settings.Default.ActivationReminderDisabled)
+                    else if (LicenseMgr.Current.IsValidated && Settings.Default.ActivationReminderDisabled)
                     {
                         ret = true;
                     }
                     else
                     {
-                        ret = !LicenseMgr.LicenseManager.MatchesProductVersion();
+                        ret = !LicenseMgr.Current.MatchesProductVersion();
                     }
 
                     return ret;
@@ -218,7 +218,7 @@ namespace CyriRa
                 if (!CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
                 {
                     Application.DoEvents();
-                    LicenseMgr.ActivationStatus actResult = LicenseMgr.LicenseManager.ShowActivationDialog(register, owner);
+                    LicenseMgr.ActivationStatus actResult = LicenseMgr.Current.ShowActivationDialog(register, owner);
 
                     if (actResult == LicenseMgr.ActivationStatus.None)
                     {
@@ -249,7 +249,7 @@ namespace CyriRa
         {
             registerMenuItem.Enabled = IsRenderingComplete && (activeDocument.ActiveOperation == null) && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy;
 			
-			bool isProfessional = LicenseMgr.LicenseManager.IsCommercial && LicenseMgr.LicenseManager.IsProfessional;
+			bool isProfessional = LicenseMgr.Current.IsCommercial && LicenseMgr.Current.IsProfessional;
 
 			backgroundTasksMenuItem.Enabled = IsRenderingComplete && (activeDocument.ActiveOperation == null) && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy;
 			backgroundTasksMenuItem.Visible = isProfessional;
@@ -268,7 +268,7 @@ namespace CyriRa
         {
             renewMenuItem.Enabled = IsRenderingComplete && (activeDocument.ActiveOperation == null) && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy;
 			
-			bool isProfessional = LicenseMgr.LicenseManager.IsCommercial && LicenseMgr.LicenseManager.IsProfessional;
+			bool isProfessional = LicenseMgr.Current.IsCommercial && LicenseMgr.Current.IsProfessional;
 			featureMenuItem.Visible = isProfessional;
 
 			featureMenuItem.Enabled = isProfessional && (activeDocument.ActiveOperation == null) && IsRenderingComplete && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy;
@@ -292,12 +292,12 @@ namespace CyriRa
                 string message = null;
                 LicenseDisplayState displayState = LicenseDisplayState.Error;
                 string productDescription = GetProductDescription();
-                if (LicenseMgr.LicenseManager.IsExpired)
+                if (LicenseMgr.Current.IsExpired)
                 {
                     message = string.Format(UiResources.FmtContactCustomerSupport, string.Format(UiResources.MsgLicenseExpired, productDescription), UiResources.MsgPleaseContactCustomerSupport);
                     displayState = LicenseDisplayState.Finished;
                 }
-                else if (LicenseMgr.LicenseManager.IsInvalid)
+                else if (LicenseMgr.Current.IsInvalid)
                 {
                     message = string.Format(UiResources.FmtContactCustomerSupport, string.Format(UiResources.MsgNoValidLicense, productDescription), UiResources.MsgPleaseContactCustomerSupport);
                 }
@@ -333,11 +333,11 @@ namespace CyriRa
                 {
                     LayoutSuspender.Resume();
                     RedrawController.SetRedraw(false);
-                    if (LicenseMgr.LicenseManager.IsInvalid)
+                    if (LicenseMgr.Current.IsInvalid)
                     {
                         UpdateLicenseStatus(LicenseDisplayState.Error);
                     }
-                    else if (LicenseMgr.LicenseManager.IsExpired)
+                    else if (LicenseMgr.Current.IsExpired)
                     {                        
                         UpdateLicenseStatus(LicenseDisplayState.Finished);
                     }

@@ -12,13 +12,9 @@ using Infragistics.Win.UltraWinListBar;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinTabbedMdi;
 using Microsoft.Win32;
-using CyriRa.Common;
-using CyriRa.Utility;
-using CyriRa.DataConstants;
-using Helper;
 using VPHelper;
 using Singletons;
-using CyriRaMgr.SL.Slp.LicenseMgr;
+using CyriRaMgr.SL.Slp;
 
 namespace CyriRa
 {
@@ -85,13 +81,13 @@ namespace CyriRa
                 {
                     case LicenseDisplayState.Idle:
                     case LicenseDisplayState.Active:
-                        if (status == LicenseDisplayState.Idle || (Properties.Settings.Default.ActivationReminderDisabled && LicenseManager.IsActivated))
+                        if (status == LicenseDisplayState.Idle || (Properties.Settings.Default.ActivationReminderDisabled && LicenseMgr.Current.IsActivated))
                         {
                             symbol = UiResources.Symbol_Check;
                             statusLicense = UiResources.StatusLicenseActivated;
                             captionLicenseInformation = UiResources.ReminderCaptionApplicationLicenseInfo;
-                            textLicenseInformation = LicenseManager.IsCommercial ? UiResources.ReminderTextApplicationMaintainLicense
-                                                                                 : string.Format(UiResources.ReminderTextInRegistrationPeriod, LicenseManager.RemainingDays);
+                            textLicenseInformation = LicenseMgr.Current.IsCommercial ? UiResources.ReminderTextApplicationMaintainLicense
+                                                                                 : string.Format(UiResources.ReminderTextInRegistrationPeriod, LicenseMgr.Current.RemainingDays);
                             licenseInfoImage = Infragistics.Win.ToolTipImage.Info;
                             enableReminderIcon = false;
                             this.licenseMenuItem.Enabled = true;
@@ -99,18 +95,18 @@ namespace CyriRa
                         else
                         {
                             symbol = UiResources.Symbol_Warning;
-                            statusLicense = 0 < LicenseManager.RemainingDays ? string.Format(LicenseManager.IsCommercial ? UiResources.StatusActivationExpires
+                            statusLicense = 0 < LicenseMgr.Current.RemainingDays ? string.Format(LicenseMgr.Current.IsCommercial ? UiResources.StatusActivationExpires
                                                                                                                          : UiResources.StatusRegistrationExpires,
-                                                                                             LicenseManager.RemainingDays)
-                                                                             : LicenseManager.IsCommercial ? UiResources.StatusActivationExpiresNow
+                                                                                             LicenseMgr.Current.RemainingDays)
+                                                                             : LicenseMgr.Current.IsCommercial ? UiResources.StatusActivationExpiresNow
                                                                                                            : UiResources.StatusRegistrationExpiresNow;
-                            captionLicenseInformation = 0 < LicenseManager.RemainingDays ? string.Format(LicenseManager.IsCommercial ? UiResources.ReminderCaptionActivationExpiresSoon
+                            captionLicenseInformation = 0 < LicenseMgr.Current.RemainingDays ? string.Format(LicenseMgr.Current.IsCommercial ? UiResources.ReminderCaptionActivationExpiresSoon
                                                                                                                                      : UiResources.ReminderCaptionRegistrationExpiresSoon,
                                                                                                          CyriRaMgr.Product.TargetProductName,
-                                                                                                         LicenseManager.RemainingDays)
-                                                                                         : LicenseManager.IsCommercial ? UiResources.StatusActivationExpiresNow
+                                                                                                         LicenseMgr.Current.RemainingDays)
+                                                                                         : LicenseMgr.Current.IsCommercial ? UiResources.StatusActivationExpiresNow
                                                                                                                        : UiResources.StatusRegistrationExpiresNow;
-                            textLicenseInformation = LicenseManager.IsCommercial ? LicenseManager.IsActivated ? string.Format(UiResources.ReminderTextActivateSoon, CyriRaMgr.Product.TargetProductName)
+                            textLicenseInformation = LicenseMgr.Current.IsCommercial ? LicenseMgr.Current.IsActivated ? string.Format(UiResources.ReminderTextActivateSoon, CyriRaMgr.Product.TargetProductName)
                                                                                                               : UiResources.MsgPleaseContactCustomerSupport
                                                                                  : UiResources.MsgPleaseContactSupportToRegister;
                             licenseInfoImage = Infragistics.Win.ToolTipImage.Warning;
@@ -119,12 +115,12 @@ namespace CyriRa
                     case LicenseDisplayState.Finished:
                         this.ShowLicenseMenu();
                         symbol = UiResources.Symbol_Restricted;
-                        statusLicense = LicenseManager.IsCommercial ? UiResources.StatusLicenseExpired
+                        statusLicense = LicenseMgr.Current.IsCommercial ? UiResources.StatusLicenseExpired
                                                                     : UiResources.StatusRegistrationExpired;
-                        captionLicenseInformation = string.Format(LicenseManager.IsCommercial ? UiResources.ReminderCaptionActivationExpired
+                        captionLicenseInformation = string.Format(LicenseMgr.Current.IsCommercial ? UiResources.ReminderCaptionActivationExpired
                                                                                               : UiResources.ReminderCaptionRegistrationExpired,
                                                                   CyriRaMgr.Product.TargetProductName);
-                        textLicenseInformation = string.Format(LicenseManager.IsCommercial ? UiResources.ReminderTextApplicationLicenseExpired
+                        textLicenseInformation = string.Format(LicenseMgr.Current.IsCommercial ? UiResources.ReminderTextApplicationLicenseExpired
                                                                                            : UiResources.MsgPleaseContactSupportToRegister,
                                                                CyriRaMgr.Product.TargetProductName);
                         licenseInfoImage = Infragistics.Win.ToolTipImage.Error;

@@ -1,4 +1,3 @@
-using MDIDocument;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -8,18 +7,8 @@ using System.Security.Principal;
 using System.Text;
 using System.Windows.Forms;
 using Singletons;
-using VIZPROVUtility;
-using CyriRa.Util;
-using VPDGlobalVariable;
 using VPHelper;
 using VPModel;
-using VPProduct;
-using VPProduct.Versioning;
-using VPProvClientMap;
-using VPProvEvent;
-using VPProvUtil;
-using VPProvUtility;
-using VPSQLITETableAdapters;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinExplorerBar;
 using Infragistics.Win.UltraWinTabControl;
@@ -47,7 +36,7 @@ namespace CyriRa
         [Serializable]
         private sealed class HandlerCache
         {
-            public static Action OnRefresh;
+            public static System.Action OnRefresh;
             public static Action<FormProductUpdate> OnUpdateAvailable;
             public static readonly HandlerCache Instance2 = new HandlerCache();
 
@@ -84,7 +73,7 @@ namespace CyriRa
 
         private sealed class TabViewFinder
         {
-            public View TargetView;
+            public VPModel.View TargetView;
 
             internal bool IsViewOf(Form form)
             {

@@ -33,7 +33,7 @@ using TelmeVo;
 
 using CyriRaMgr;
 using CyriRaMgr.SL.Slp;
-using CyriRaMgr.SL.Slp.LicenseMgr;
+using CyriRaMgr.SL.Slp;
 using VPHelper;
 using VPModel;
 
@@ -482,9 +482,9 @@ namespace CyriRa
                         // When EditionIsTimedLicense returns false, a non-commercial licence also
                         // gets a reminder to contact support, and the status shows Active.
                         // Otherwise the status shows Idle and no reminder appears.
-                        if (LicenseManager.EditionIsTimedLicense(Properties.Settings.Default.ActivationReminderDays) == false)
+                        if (LicenseMgr.Current.EditionIsTimedLicense(Properties.Settings.Default.ActivationReminderDays) == false)
                         {
-                            if (LicenseManager.IsCommercial == false)
+                            if (LicenseMgr.Current.IsCommercial == false)
                             {
                                 DialogResult r = UI.ShowMessageBox(this,
                                     String.Format(UiResources.FmtContactCustomerSupport,

@@ -1,7 +1,6 @@
 #define DEBUG 
 
 using Infragistics.Win.UltraWinGrid.ExcelExport;
-using VPDLibrary;
 
 namespace CyriRa {
     using System;
@@ -14,7 +13,6 @@ namespace CyriRa {
     using System.Windows.Forms;
     using Microsoft.Win32;
 
-    using VTComm;
 
     using Infragistics.Win;
     using Infragistics.Win.UltraWinTabbedMdi;
@@ -23,7 +21,6 @@ namespace CyriRa {
     using Infragistics.Win.UltraWinExplorerBar;
     using Infragistics.Win.UltraWinListBar;
 
-    using VPBase;
     using VPUI;
     using CyriRaMgr;
     using VPModel;

@@ -10,7 +10,6 @@ using System.Data.SQLite;
 using System.Reflection;
 
 using VPModel;
-using VPDB;
 using VPUI;
 using GaldaZa;
 using VPHelper;

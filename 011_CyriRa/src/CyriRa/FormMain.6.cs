@@ -14,7 +14,6 @@
  using CyriRa;
 
  using VPProv;
- using VPProv.Service;
  using VPModel;
 
  using Singletons;

@@ -20,7 +20,6 @@ using VPModel;
 using VPProv;
 using VPUI;
 using GaldaZa;
-using VPTasks;
 
 namespace CyriRa
 {

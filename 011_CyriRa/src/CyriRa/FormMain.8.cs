@@ -9,32 +9,18 @@ using Infragistics.Win.UltraWinListBar;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Shared;
-using TeeChart.Tools;
-using TeeChart;
-using TeeChart.ToolBar;
 using VPModel;
 using GaldaZa;
-using GaldaZa.Inpatient;
-using VPModel.View;
 using VPUI;
-using Adapter;
-using Adapter.Etm.EtmLayer;
 using DataAccess;
 using Common;
-using CompareRecord;
 using System.IO.IsolatedStorage;
-using VPMgr;
 using CyriRaMgr;
-using VPModel.MeasureCalc;
 using Singletons;
 
 #if !EXPR_RELEASE
-using TODSDLCodeVerify;
 using TelmeVo;
 using System.ServiceModel;
-using WcfServices.Wcf.Phx;
-using WcfServices.Wcf.Phx.cs;
-using VPCommonFunCtl;
 #endif
 
 namespace CyriRa

@@ -1,4 +1,3 @@
-using LogFormatter;
 using System;
 
 using System.Collections;
@@ -25,14 +24,10 @@ using Singletons;
 using TelmeVo;
 using Utility;
 using Utility.Logging;
-using VPD;
 using VPHelper;
 using VPModel;
-using VPTasks;
-using VPTasks.Properties;
 using VPUI;
 using GaldaZa;
-using Settings = Utility.Settings;
 
 namespace CyriRa
 {

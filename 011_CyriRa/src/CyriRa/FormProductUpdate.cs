@@ -3,7 +3,6 @@ using Microsoft.VisualBasic;
 using System.Windows.Forms;
 using VPHelper;
 using GaldaZa;
-using VPTasks;
 using CyriRaMgr;
 using VPProv;
 using System.Net;

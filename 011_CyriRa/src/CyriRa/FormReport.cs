@@ -15,10 +15,8 @@ using Singletons;
 using VPModel;
 using GaldaZa;
 using CyriRaMgr;
-using VPM;
 using VPUI;
 using VPUI.Controls;
-using VPMessage;
 
 namespace CyriRa
 {

@@ -53,7 +53,7 @@ namespace CyriRa
         private static bool isMaximized = false;
 
         // Viewable data changed handler for the view object
-        protected View.ViewableDataChangedHandler viewableDataChangedHandler = null;
+        protected VPModel.View.ViewableDataChangedHandler viewableDataChangedHandler = null;
 
         // Delegate function for queueing up ApplyProperties events
         protected ApplyProperties applyPropertiesDelegate = null;
@@ -110,7 +110,7 @@ namespace CyriRa
 
             InitializeComponent();
 
-            viewableDataChangedHandler = new View.ViewableDataChangedHandler(ViewableDataChanged);
+            viewableDataChangedHandler = new VPModel.View.ViewableDataChangedHandler(ViewableDataChanged);
             applyPropertiesDelegate = new ApplyProperties(RunApplyProperties);
             IsPrinting = false;
 
@@ -827,7 +827,7 @@ namespace CyriRa
                 for (int i = viewableDataChangedHandler.GetInvocationList().Length - 1; i >= 0; i--)
                 {
                     Delegate del = viewableDataChangedHandler.GetInvocationList()[i];
-                    viewableDataChangedHandler -= (VPModel.View.ViewableDataChangedHandler)del;
+                    viewableDataChangedHandler -= (VPModel.VPModel.View.ViewableDataChangedHandler)del;
                 }
             }
 

@@ -7,8 +7,6 @@ using Steema.TeeChart;
 using Steema.TeeChart.Drawing;
 using CyriRa;
 using VPModel;
-using VPLib;
-using VPLib.Utility;
 using VPHelper;
 using GaldaZa;
 

@@ -15,7 +15,6 @@ using TelmeVo;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinListBar;
 using Common;
-using CyriRa.taskscreens;
 using System.ServiceModel;
 using GaldaZa;
 using Infragistics.Win;

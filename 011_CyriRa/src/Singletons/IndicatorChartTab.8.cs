@@ -6,8 +6,6 @@ using CyriRa;
 using CyriRaMgr;
 using VPHelper;
 using VPModel;
-using TODSDownload;
-using VPTasks;
 using VPProv;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;

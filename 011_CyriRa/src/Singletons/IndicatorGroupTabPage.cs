@@ -1,14 +1,10 @@
-using VPUI.Validator;
 using System;
 using System.Windows.Forms;
 using VPUI;
 using VPModel;
-using VPUI.Common;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using TD.TeeChart.Drawing;
-using TD.TeeChart.Styles;
 using CyriRaMgr;
 
 namespace Singletons

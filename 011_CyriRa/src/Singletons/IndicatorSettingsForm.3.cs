@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using VPUI;
 using VPHelper;
 using VPModel;
-using VPControl;
-using VPControl.Charts;
 using System.Data.SQLite;
 using System.Xml.Serialization;
 using System.Xml.Schema;
@@ -14,7 +12,6 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTabbedMdi;
 using CyriRaMgr;
 using Utility;
-using VPView;
 
 namespace Singletons
 {

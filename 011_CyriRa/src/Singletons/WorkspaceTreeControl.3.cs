@@ -9,10 +9,7 @@ using System.Xml;
 using CyriRaMgr;
 using VPHelper;
 using VPModel;
-using VPD;
 using Infragistics.Win.UltraWinTree;
-using Renlalor.Shared;
-using Renlalor.Base;
 
 namespace Singletons
 {

@@ -5,7 +5,6 @@ using System.Collections.Concurrent;
 using System.IO;
 using CyriRa;
 using CyriRaMgr;
-using VPMenu;
 using VPModel;
 using VPUI;
 using System.ComponentModel;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Shared;
 
-using VP_ERS;
 using VPUI;
 using GaldaZa;
 using VPModel;
