@@ -84,8 +84,8 @@ namespace CyriRa
       /// </summary>
       public void SetTitle()
       {
-         string workspaceText = (this.activeDocument.Workspace == null) ? string.Empty : 
-            string.Format(TP.WindowTitleWorkspaceNameFormat, this.activeDocument.Workspace.GetName());
+         string workspaceText = (this.activeDocument.CurrentWorkspace == null) ? string.Empty : 
+            string.Format(TP.WindowTitleWorkspaceNameFormat, this.activeDocument.CurrentWorkspace.Name);
 
 	      string regText = string.Empty;
 	      if (!CyriRaMgr.AppMgr.Instance.IsLicensed) {
@@ -135,17 +135,17 @@ namespace CyriRa
          if (e.Pane != this.dockManager.ControlPanes["xbMainIntelliscan"])
              return;
 
-         if (this.CurrentWorkspace.Workspace.IntelliscanSettings == null)
+         if (this.activeDocument.CurrentWorkspace.Scan == null)
              return;
          
          if (e.Pane is DockableControlPane) {
              if (e.Button == PaneButton.Pin) {
-                 CurrentWorkspace.HasBlockedViews = true;
+                 activeDocument.HasBlockedViews = true;
              }
              DockableControlPane pc = e.Pane as DockableControlPane;
-             if (this.CurrentWorkspace.Workspace.IntelliscanSettings.Pinned != pc.Pinned) {
-                 this.CurrentWorkspace.Workspace.IntelliscanSettings.Pinned = pc.Pinned;
-                 CurrentWorkspace.HasBlockedViews = true;
+             if (this.activeDocument.CurrentWorkspace.Scan.IsPinned != pc.Pinned) {
+                 this.activeDocument.CurrentWorkspace.Scan.IsPinned = pc.Pinned;
+                 activeDocument.HasBlockedViews = true;
              }
          }
       }
@@ -153,9 +153,9 @@ namespace CyriRa
       private void ApplyPaneVisibility(DockableControlPane pane) {
           if (pane == this.dockManager.ControlPanes["xbMainIntelliscan"]) {
               if (pane.Closed && !this.isClosing) {
-                  if (!this.CurrentWorkspace.IsWorkspaceDirty) {
-                      if (this.CurrentWorkspace.Workspace.IntelliscanSettings != null) {
-                          this.CurrentWorkspace.Workspace.IntelliscanSettings.Visible = false;
+                  if (!this.activeDocument.HasBlockedViews) {
+                      if (this.activeDocument.CurrentWorkspace.Scan != null) {
+                          this.activeDocument.CurrentWorkspace.Scan.IsVisible = false;
                       }
                   }
               }
@@ -221,9 +221,11 @@ namespace CyriRa
          if (this.dockManager.ControlPanes["xbMainIntelliscan"] != null) {
             this.dockPane = (DockableControlPane)this.dockManager.ControlPanes["xbMainIntelliscan"];
             
+#if INTELLISCAN
             if (this.dockPane.Control == null) {
-               this.dockPane.Control = this.CurrentWorkspace.IntelliscanPanel;
+               this.dockPane.Control = this.activeDocument.Intelliscan;
             }
+#endif
             this.dockPane.Show();
             Infragistics.Win.UltraWinDock.DockAreaPane dockedArea = this.dockPane.Reposition(DockedSide.Bottom);
             return;
@@ -232,7 +234,9 @@ namespace CyriRa
          this.dockPane = new Infragistics.Win.UltraWinDock.DockableControlPane("xbMainIntelliscan");
          this.dockPane.TextTab = TP.CyriRaIntelliscan;
          this.dockPane.Text = TP.CyriRaIntelliscan;
-         this.dockPane.Control = this.CurrentWorkspace.IntelliscanPanel;
+#if INTELLISCAN
+         this.dockPane.Control = this.activeDocument.Intelliscan;
+#endif
          this.dockPane.Settings.AllowClose = DefaultableBoolean.False;
          this.dockPane.Settings.AllowFloating = DefaultableBoolean.False;
          this.dockPane.Settings.AllowDockAsTab = DefaultableBoolean.False;
@@ -246,20 +250,20 @@ namespace CyriRa
 
          int w;
          w = (int)(this.Bounds.Height * .25);
-         if (this.CurrentWorkspace.Workspace.IntelliscanSettings != null) {
-             if (this.CurrentWorkspace.Workspace.IntelliscanSettings.Height > 0) {
-                 w = this.CurrentWorkspace.Workspace.IntelliscanSettings.Height;
+         if (this.activeDocument.CurrentWorkspace.Scan != null) {
+             if (this.activeDocument.CurrentWorkspace.Scan.Height > 0) {
+                 w = this.activeDocument.CurrentWorkspace.Scan.Height;
              }
          }
          Infragistics.Win.UltraWinDock.DockAreaPane topPane = dp;
          topPane.Size = new Size(this.Bounds.Width, w);
          this.dockManager.DockAreas.AddRange(new Infragistics.Win.UltraWinDock.DockAreaPane[] { dp });
 
-         if (this.CurrentWorkspace.Workspace.IntelliscanSettings == null) {
+         if (this.activeDocument.CurrentWorkspace.Scan == null) {
             this.dockPane.Pinned = true;
             return;
          }
-         this.dockPane.Pinned = this.CurrentWorkspace.Workspace.IntelliscanSettings.Pinned;
+         this.dockPane.Pinned = this.activeDocument.CurrentWorkspace.Scan.IsPinned;
       }
 
       /// <summary>

@@ -23,6 +23,7 @@ namespace CyriRa
 {
 	public partial class FormMain : Form
 	{
+#if INTELLISCAN
 		public void SaveIntelliscanPane()
 		{
 			DockableControlPane paneIntelliScan = (DockableControlPane)Instance.dockManager.PaneFromKey(Durations.GetString(35788));
@@ -88,6 +89,7 @@ namespace CyriRa
 			}
 		}
 
+#endif
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			if (msg.Msg == 0x100 || msg.Msg == 0x104)

@@ -311,7 +311,7 @@ namespace CyriRa
         {
             // Only the time of day is compared, so the licence is re-initialised on any tick that
             // falls later in the day than the time part of the stored value.
-            if (DateTime.Now.TimeOfDay > ce6a0de46fa6261650ca2af1df2b0e4a8.TimeOfDay)
+            if (DateTime.Now.TimeOfDay > lastActivityTime.TimeOfDay)
             {
                 InitializeLicense();
             }
@@ -319,12 +319,12 @@ namespace CyriRa
 
         private void InitializeTimer()
         {
-            cb67dc0a96bce3509189cfbd364d185f1 = new System.Windows.Forms.Timer();
-            cb67dc0a96bce3509189cfbd364d185f1.Tick += new EventHandler(PeriodicCheck_Tick);
+            refreshTimer = new System.Windows.Forms.Timer();
+            refreshTimer.Tick += new EventHandler(PeriodicCheck_Tick);
             // One day is 86,400,000 milliseconds, which fits in the int Interval. The first tick
             // therefore comes a full day after Start, not at once.
-            cb67dc0a96bce3509189cfbd364d185f1.Interval = (int) TimeSpan.FromDays(1).TotalMilliseconds;
-            cb67dc0a96bce3509189cfbd364d185f1.Start();
+            refreshTimer.Interval = (int) TimeSpan.FromDays(1).TotalMilliseconds;
+            refreshTimer.Start();
         }
 
         /// <summary>
@@ -447,12 +447,12 @@ namespace CyriRa
                 CloseSplash();
                 // The splash reference is disposed and cleared after CloseSplash, so later code
                 // cannot reuse a disposed splash.
-                SplashForm splash = c221e47203caf1e9d8dc4b44c8921626e;
+                SplashForm splash = sessionHandle;
                 if (splash != null)
                 {
                     splash.Dispose();
                 }
-                c221e47203caf1e9d8dc4b44c8921626e = null;
+                sessionHandle = null;
 
                 UI.MoveToCenterOfScreen(this, true);
                 UI.FadeIn(this, 100d);
@@ -474,8 +474,8 @@ namespace CyriRa
                 if (e.Result == null)
                 {
                     ApplyDisplayRangeFromSettings();
-                    c550c146f58e4906956f84e0bc26609cc.Startup();
-                    cb232c78fa9d655edb5f8f59b178d767e.Subscribe();
+                    marketControl.Startup();
+                    activeDocument.Subscribe();
 
                     if (ValidateLicenseStatus())
                     {
@@ -503,7 +503,7 @@ namespace CyriRa
 
                         // The startup workspace is loaded and the groups resized only when
                         // ValidateLicenseStatus passes.
-                        cb232c78fa9d655edb5f8f59b178d767e.LoadStartupWorkspace();
+                        activeDocument.LoadStartupWorkspace();
                         ResizeGroups();
                     }
                 }

@@ -232,6 +232,7 @@ namespace CyriRa {
                 return;
             }
 
+#if INTELLISCAN
             if ((Intelliscan.AdvancedForm != null && Intelliscan.AdvancedForm.Visible) ||
                 (Intelliscan.StandardForm.ParentForm != null && Intelliscan.StandardForm.ParentForm.ContainsFocus)) {
                 Intelliscan.AddTabToIntelliscan(activeView);
@@ -245,6 +246,7 @@ namespace CyriRa {
                     Intelliscan.AddTabToIntelliscan(activeView);
                 }
             }
+#endif
         }
 
 

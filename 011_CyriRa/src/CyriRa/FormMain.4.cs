@@ -274,8 +274,10 @@ namespace CyriRa
       TabView childForm = (e.Tab.Form as TabView);
       e.Tab.Settings.TabAppearance.BackColor = SystemColors.Control;
       e.Tab.Settings.TabAppearance.ForeColor = SystemColors.ControlText;
-      if (this.WorkspaceTree.Intelliscan != null)
-        this.WorkspaceTree.Intelliscan.ActivateView(childForm);
+#if INTELLISCAN
+      if (this.activeDocument.Intelliscan != null)
+        this.activeDocument.Intelliscan.ActivateView(childForm);
+#endif
       if (this.actualDisplayIndex < this.expectedDisplayIndex)
         return;
       this.UpdateToolbarButtons();
@@ -297,15 +299,17 @@ namespace CyriRa
             group.Tabs[e.Tab.Index + 1].Activate();
         }
       }
-      if (this.WorkspaceTree.Intelliscan != null)
+#if INTELLISCAN
+      if (this.activeDocument.Intelliscan != null)
       {
         foreach (TabView tabView2 in this.MdiChildren)
         {
           if (tabView2.View.Name != tabView1.View.Name && tabView2.View.Contract.Id == tabView1.View.Contract.Id)
             return;
         }
-        this.WorkspaceTree.RemoveTabFromIntelliscan(tabView1);
+        this.activeDocument.RemoveTabFromIntelliscan(tabView1);
       }
+#endif
     }
 
     private void OnTabClosed(object sender, MdiTabEventArgs e)
@@ -314,7 +318,7 @@ namespace CyriRa
         return;
       if (this.ActiveMdiChild == null)
         this.ClearPanels();
-      this.WorkspaceTree.HasBlockedViews = true;
+      this.activeDocument.HasBlockedViews = true;
       if (this.MdiChildren.Length != 0)
         return;
       this.CloseIntelliscanPane(false);

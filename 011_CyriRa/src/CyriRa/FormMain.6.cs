@@ -105,12 +105,15 @@
         }
         private void OnGlobalSettingsClick(object c, EventArgs e) { try { ResetMarketTree = ResetDisplayRange = false;
                 FormGlobalSettings ep = new FormGlobalSettings(); try { DialogResult ep1 = InstanceHolder0363.Invoke(ep);} finally { if (ep != null) { SingletonHolder0826.Invoke(ep); } };
-                if (ResetMarketTree) { MarketTree.Reset(); } if (ResetDisplayRange) { ApplyDisplayRangeFromSettings(); } // Reset tree when market changes.
+                if (ResetMarketTree) { marketControl.Reset(); } if (ResetDisplayRange) { ApplyDisplayRangeFromSettings(); } // Reset tree when market changes.
             } catch (Exception ex) { VPUI.UI.ShowError(this, ex); } }
         private void OnPropertiesClick(object c, System.EventArgs e) {
-            try { DockablePaneBase ep = SingletonHolder1042.Invoke(dockManager, Durations.GetString(35788));
+            try {
+#if INTELLISCAN
+                DockablePaneBase ep = SingletonHolder1042.Invoke(dockManager, Durations.GetString(35788));
                 if (SingletonHolder1042.Invoke(dockManager, Durations.GetString(35788)) != null) { dockPane = (DockableControlPane)(SingletonHolder1042.Invoke(dockManager, Durations.GetString(35788)));
                     if (SentinelEighteen.Invoke(dockPane)) { if (SingletonHolder1366.Invoke(dockPane) != null) { (SingletonHolder1366.Invoke(dockPane) as IntelliscanControl).ShowProperties(); return ; } } }
+#endif
                 TabView ep2 = SentinelFiftyOne.Call(this) as TabView;
                 this.ShowProperties(ep2);
             } catch (Exception ex) { VPUI.UI.ShowError(this, ex); }

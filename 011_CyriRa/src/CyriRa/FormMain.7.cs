@@ -408,6 +408,7 @@ namespace CyriRa
                 explorerBar.Visible = Properties.Settings.Default.XbMainVisible;
                 intelliscanButton.Checked = explorerBar.Visible;
 
+#if INTELLISCAN
                 if (dockManager.PaneFromKey(desktopAlert.DefaultGroup) != null)
                 {
                     if (IntelliscanPane.Content.Visible)
@@ -415,6 +416,7 @@ namespace CyriRa
                         DisplayIntelliscanPane();
                     }
                 }
+#endif
 
                 ToggleNavigationPane();
 

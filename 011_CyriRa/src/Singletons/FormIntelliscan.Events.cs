@@ -69,12 +69,14 @@ namespace Singletons
                     {
                         if (ws == CurrentWorkspace.Name)
                         {
+#if INTELLISCAN
                             if (IntelliscanPanel != null)
                             {
                                 IntelliscanPanel.Cleanup();
                                 IntelliscanPanel = null;
                                 CyriRa.FormMain.Instance.CloseIntelliscanPane(true);
                             }
+#endif
 
                             // remove tabs from active workspace
                             CyriRa.FormMain.Instance.CloseAllTabs();

@@ -89,12 +89,14 @@ namespace Singletons
 			try
 			{
 				// Close the intelliscan pane if it is open.
+#if INTELLISCAN
 				if (this.ActiveIntelliscanControl != null)
 				{
 					this.ActiveIntelliscanControl.Cleanup();
 					this.ActiveIntelliscanControl = null;
 					CyriRa.FormMain.Instance.CloseIntelliscanPane(true);
 				}
+#endif
 
 				//close all the tabs
 				CyriRa.FormMain.Instance.CloseAllTabs();
@@ -426,6 +428,7 @@ namespace Singletons
 					return;
 				}
 
+#if INTELLISCAN
 				bool created = this.intelliscanControl == null;
 				this.AddTabToIntelliscan(null);
 				if (created)
@@ -433,6 +436,7 @@ namespace Singletons
 					this.isSyncingViews = true;
 					CyriRa.FormMain.Instance.SaveIntelliscanPane();
 				}
+#endif
 			}
 			catch (System.Exception ex)
 			{

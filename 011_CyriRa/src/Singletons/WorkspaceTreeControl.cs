@@ -25,7 +25,9 @@ namespace Singletons
         private bool isClosing = false;
         private bool isClosingWorkspace = false;
         private ConcurrentDictionary<Guid, string> viewNamesById = new ConcurrentDictionary<Guid, string>();
+#if INTELLISCAN
         private CyriRa.IntelliscanControl intelliscanControl;
+#endif
         private bool cancelContextMenu;
         private bool initialized;
 
@@ -115,6 +117,7 @@ namespace Singletons
             get { return this.currentWorkspace; }
         }
 
+#if INTELLISCAN
         public CyriRa.IntelliscanControl Intelliscan
         {
             get { return this.intelliscanControl; }
@@ -128,6 +131,7 @@ namespace Singletons
                 this.intelliscanControl = value; 
             }
         }
+#endif
 
         public bool CancelContextMenu
         {
@@ -220,10 +224,12 @@ namespace Singletons
         {
             WorkSpaceMgr.Instance.OnStartupChanged -= new EventHandler(OnWorkspaceStartupChanged);
 
+#if INTELLISCAN
             if (this.Intelliscan != null)
             {
                 this.Intelliscan.Cleanup();
             }
+#endif
 
             this.workspaceTree.Nodes.Clear();
             openViews.Clear();
@@ -422,6 +428,7 @@ namespace Singletons
             }
         }
 
+#if INTELLISCAN
         public void AddTabToIntelliscan(CyriRa.TabView c)
         {
             if (intelliscanControl == null)
@@ -475,6 +482,7 @@ namespace Singletons
 
             intelliscanControl.RemoveView(c);
         }
+#endif
 
         public void RefreshWorkspace()
         {
