@@ -159,13 +159,19 @@ namespace CyriRa
         switch (view.Type)
         {
           case EViewType.gridded_data:
+#if CHART
             tabView = (TabView) new IndicatorChartTab();
+#endif
             break;
           case EViewType.report:
+#if REPORT
             tabView = (TabView) new FormReport();
+#endif
             break;
           case EViewType.grid:
+#if GRID
             tabView = (TabView) new FormGrid();
+#endif
             break;
         }
         tabView.MdiParent = this;

@@ -141,13 +141,21 @@ namespace CyriRa
                     zoomInButton.Enabled = DisplayProps.CanZoom(tab.View.ZoomInLevel, tab.View.ZoomInLimit);
                     zoomOutButton.Enabled = DisplayProps.CanZoom(tab.View.ZoomOutLevel, tab.View.ZoomOutLimit);
 
+#if CHART
                     fitWidthButton.Enabled = !tab.View.IsFitWidth && (
                         !(tab is IndicatorChartTab) || (tab.View.DataDisplayRange != EDisplayRange.StudyPeriod
                         && tab.View.DataDisplayRange != EDisplayRange.All));
+#else
+                    fitWidthButton.Enabled = !tab.View.IsFitWidth;
+#endif
 
+#if CHART
                     fitHeightButton.Enabled = !tab.View.IsFitHeight && (
                         !(tab is IndicatorChartTab) || (tab.View.DataDisplayRange != EDisplayRange.StudyPeriod
                         && tab.View.DataDisplayRange != EDisplayRange.All));
+#else
+                    fitHeightButton.Enabled = !tab.View.IsFitHeight;
+#endif
 
                     // keep combo box synchronized with tab view
                     if (displayRangeBox.SelectedIndex != (int)tab.View.DataDisplayRange)

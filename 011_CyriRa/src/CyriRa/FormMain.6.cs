@@ -66,12 +66,18 @@
                 }
                 InstanceHolder92.Invoke(this.openMenuItem, activeDocument.CurrentTask == null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
                 InstanceHolder92.Invoke(this.optionsMenuItem, !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
+#if GRID
                 InstanceHolder92.Invoke(this._miViewESTHistoryMap,
                     SentinelFiftyOne.Call(this) != null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && SentinelFiftyOne.Call(this) is FormGrid);
+#endif
+#if GRID
                 InstanceHolder92.Invoke(this._miViewRelativePerformance,
                     SentinelFiftyOne.Call(this) != null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && SentinelFiftyOne.Call(this) is FormGrid);
+#endif
+#if CHART
                 InstanceHolder92.Invoke(this._miViewPerformancePlot,
                     SentinelFiftyOne.Call(this) != null && SentinelFiftyOne.Call(this) is IndicatorChartTab && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
+#endif
             }
             catch (Exception ex) { VPUI.UI.ShowError(this, ex); }
         }
@@ -81,8 +87,16 @@
         private void OnPageSetupClick(object c, System.EventArgs e) {
             try { if (SentinelFiftyOne.Call(this) is TabView) { TabView ep = (TabView)(SentinelFiftyOne.Call(this)); if (ep != null) {
                     PageSetupDialog ep1 = Holder71.Call();
+#if REPORT
                     try { Sentinel028.Invoke(ep1, new EventHandler(OnPageSetupHelpRequest)); Sentinel003.Invoke(ep1, true); SentinelHolder118.Invoke(ep1, ep.PrintDocument); if (InstanceHolder0102.Call(InstanceHolder0575.Call(typeof(FormReport).TypeHandle), InstanceHolder0923.Invoke(ep))) { SingletonHolder0902.Invoke(ep1, false ); }
+#else
+                    try { Sentinel028.Invoke(ep1, new EventHandler(OnPageSetupHelpRequest)); Sentinel003.Invoke(ep1, true); SentinelHolder118.Invoke(ep1, ep.PrintDocument);
+#endif
+#if REPORT
                         if (InstanceHolder0403.Invoke(ep1) == DialogResult.OK) { if (Sentinel038.Invoke(SingletonHolder017.Invoke(SingletonHolder038.Invoke(ep1))) >= 75) { if (InstanceHolder0102.Call(InstanceHolder0575.Call(typeof(FormReport).TypeHandle), InstanceHolder0923.Invoke(ep))) {
+#else
+                        if (InstanceHolder0403.Invoke(ep1) == DialogResult.OK) { if (Sentinel038.Invoke(SingletonHolder017.Invoke(SingletonHolder038.Invoke(ep1))) >= 75) { if (false) {
+#endif
                                         if (SingletonHolder0446.Call(Durations.GetString(35934), Durations.GetString(36188), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                                             SingletonHolder0672.Invoke(SingletonHolder017.Invoke(SingletonHolder038.Invoke(ep1)), 50); } }
                                 ep.ApplyPageSettings(); activeDocument.PageSettingsChanged = true; } } // Apply page settings, if OK'd.
@@ -135,8 +149,16 @@
             InstanceHolder92.Invoke(_miCorrectionsMode, false); InstanceHolder92.Invoke(_miShowMeasurementHighlights, false); InstanceHolder92.Invoke(_miShowTabularTimings, false); InstanceHolder92.Invoke(miViewBlankingEvents, false); InstanceHolder92.Invoke(miViewCommercialDistinct, false); InstanceHolder92.Invoke(pageViewMenuItem, false); InstanceHolder92.Invoke(facingPagesMenuItem, false); InstanceHolder92.Invoke(stackedViewMenuItem, false);
             if (ep) { TabView ep2 = SentinelFiftyOne.Call(this) as TabView; if (ep2 != null) { InstanceHolder92.Invoke(_miShowMeasurementHighlights, SingletonHolder1273.Call(InstanceHolder0252.Invoke(ep2.View), SentinelSeventyEight.Invoke(ep2.View)));
                 InstanceHolder92.Invoke(_miShowTabularTimings, SingletonHolder1273.Call(SingletonHolder25.Invoke(ep2.View), SingletonHolder0635.Invoke(ep2.View)));
+#if CHART
                 InstanceHolder92.Invoke(miViewBlankingEvents, !SingletonHolder0582.Invoke(ep2.View) && (!(ep2 is IndicatorChartTab) || InstanceHolder1405.Invoke(ep2.View) != EDisplayRange.eDR_5_Day && InstanceHolder1405.Invoke(ep2.View) != EDisplayRange.eDR_Week));
+#else
+                InstanceHolder92.Invoke(miViewBlankingEvents, !SingletonHolder0582.Invoke(ep2.View));
+#endif
+#if CHART
                 InstanceHolder92.Invoke(miViewCommercialDistinct, !InstanceHolder87.Invoke(ep2.View) && (!(ep2 is IndicatorChartTab) || InstanceHolder1405.Invoke(ep2.View) != EDisplayRange.eDR_5_Day && InstanceHolder1405.Invoke(ep2.View) != EDisplayRange.eDR_Week));
+#else
+                InstanceHolder92.Invoke(miViewCommercialDistinct, !InstanceHolder87.Invoke(ep2.View));
+#endif
                 InstanceHolder92.Invoke(_miCorrectionsMode, true);
                 this.UpdatePageNavigation();
             } }

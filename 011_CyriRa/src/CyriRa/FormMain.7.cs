@@ -367,10 +367,12 @@ namespace CyriRa
                 tabView.View.DisplayRange = range;
                 tabView.View.UpdateDates();
 
+#if CHART
                 if (tabView is IndicatorChartTab)
                 {
                     tabView.View.Indicators.Reset();
                 }
+#endif
 
                 tabView.DisplayRange();
                 UpdateToolbarButtons();

@@ -39,10 +39,12 @@ namespace CyriRa
                     {
                         if (tab.View != null)
                         {
+#if CHART
                             if (tab is IndicatorChartTab)
                             {
                                 (tab.View as PolysomnogramView).ControlPugAnalysisFlag();
                             }
+#endif
                             tab.ApplyZoom(applyZoomType.ZOOM_IN);
                             UpdateToolbarButtons();
                         }
@@ -66,10 +68,12 @@ namespace CyriRa
                     {
                         if (tab.View != null)
                         {
+#if CHART
                             if (tab is IndicatorChartTab)
                             {
                                 (tab.View as PolysomnogramView).ControlPugAnalysisFlag();
                             }
+#endif
                             tab.ApplyZoom(applyZoomType.ZOOM_OUT);
                             UpdateToolbarButtons();
                         }

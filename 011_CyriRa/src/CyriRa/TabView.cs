@@ -452,6 +452,7 @@ namespace CyriRa
                 printDlg.HelpRequest += new EventHandler(printDlg_HelpRequested);
                 printDlg.Document = this.PrintDocument;
 
+#if REPORT
                 if (typeof(FormReport) == this.GetType())
                 {
                     if (printDlg.PrinterSettings.DefaultPageSettings.Margins.Top >= 75)
@@ -459,6 +460,7 @@ namespace CyriRa
                         this.PrintDocument.DefaultPageSettings.Margins.Top = 25;
                     }
                 }
+#endif
 
                 // Preset the page range
                 if (0 < this.TotalPages)

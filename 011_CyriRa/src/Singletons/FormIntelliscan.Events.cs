@@ -10,7 +10,7 @@ namespace Singletons
 
         private void OnOpenWorkspaceClick(object c, EventArgs e)
         {
-            if (IsDeleting || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -38,7 +38,7 @@ namespace Singletons
 
         private void OnDeleteWorkspaceClick(object c, EventArgs e)
         {
-            if (IsDeleting || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -70,10 +70,10 @@ namespace Singletons
                         if (ws == CurrentWorkspace.Name)
                         {
 #if INTELLISCAN
-                            if (IntelliscanPanel != null)
+                            if (Intelliscan != null)
                             {
-                                IntelliscanPanel.Cleanup();
-                                IntelliscanPanel = null;
+                                Intelliscan.Cleanup();
+                                Intelliscan = null;
                                 CyriRa.FormMain.Instance.CloseIntelliscanPane(true);
                             }
 #endif
@@ -109,7 +109,7 @@ namespace Singletons
 
         private void OnSetStartupClick(object c, EventArgs e)
         {
-            if (IsDeleting || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -135,7 +135,7 @@ namespace Singletons
         {
             try
             {
-                if (IsDeleting || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+                if (IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
                 {
                     e.Cancel = true;
                     cancelContextMenu = false;
@@ -308,7 +308,7 @@ namespace Singletons
                     menuSaveAsItem.Visible = CyriRaMgr.AppMgr.Instance.IsFutureAvailable();
 
                     // If we're in "delete" mode, disable the context menu items.
-                    if (CyriRaMgr.BackgroundTaskList.Instance.IsBusy || IsDeleting)
+                    if (CyriRaMgr.BackgroundTaskList.Instance.IsBusy || IsBusy)
                     {
                         return;
                     }
@@ -329,7 +329,7 @@ namespace Singletons
 
                         UpdateStartupMenuItem(currentNode, contextRefreshItem);
 
-                        contextRefreshItem.Checked = ws.IsStartup;
+                        contextRefreshItem.Checked = ws.Startup;
                     }
                     else
                     {
@@ -361,12 +361,14 @@ namespace Singletons
                         foreach (CyriRa.TabView f in CyriRa.FormMain.Instance.MdiChildren)
                         {
                             // check if type is CyriRa.FormGrid
+#if GRID
                             if (f is CyriRa.FormGrid)
                             {
                                 menuAboutItem.Enabled = true;
                                 menuRedoItem.Enabled = true;
                                 break;
                             }
+#endif
                         }
                     }
                 }
@@ -385,7 +387,7 @@ namespace Singletons
 
                 if (null != currentNode)
                 {
-                    if (IsDeleting || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+                    if (IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
                     {
                         return;
                     }

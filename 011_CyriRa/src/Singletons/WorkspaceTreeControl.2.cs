@@ -35,7 +35,7 @@ namespace Singletons
 		/// </summary>
 		public void OnBackgroundLoadCompleted(bool cancelled, CyriRaMgr.BackgroundResult e)
 		{
-			this.currentWorkspace.LoadCancelled = cancelled;
+			this.currentWorkspace.LoadedSuccessfully = !cancelled;
 			this.ApplyNodeIcon(this.currentWorkspace);
 
 			if (cancelled || e.ViewsNotLoaded.Count == 0)
@@ -43,11 +43,11 @@ namespace Singletons
 				return;
 			}
 
-			foreach (TabView tab in CyriRa.FormMain.Instance)
+			foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 			{
 				if(e.ViewsNotLoaded.Contains(tab.View))
 				{
-					if(CyriRaMgr.AppMgr.Instance.GetMarket(tab.View.MarketKey) == null)
+					if(CyriRaMgr.AppMgr.Instance.GetMarket(tab.View.MarketId) == null)
 					{
 						// Market Unavailable
 						tab.UpdateMsgLabel(UiResources.CyriRaUnableToGetMarket);
@@ -75,7 +75,7 @@ namespace Singletons
 				return true;
 			}
 
-			if (this.LoadingOrSaving)
+			if (this.IsBusy)
 			{
 				return false;
 			}
@@ -90,10 +90,10 @@ namespace Singletons
 			{
 				// Close the intelliscan pane if it is open.
 #if INTELLISCAN
-				if (this.ActiveIntelliscanControl != null)
+				if (this.Intelliscan != null)
 				{
-					this.ActiveIntelliscanControl.Cleanup();
-					this.ActiveIntelliscanControl = null;
+					this.Intelliscan.Cleanup();
+					this.Intelliscan = null;
 					CyriRa.FormMain.Instance.CloseIntelliscanPane(true);
 				}
 #endif
@@ -136,7 +136,7 @@ namespace Singletons
 			if (tabView != null)
 			{
 				e.Tab.PersistedInfo = string.Format(Durations.GetString(1166),
-					tabView.View.Key.ToString());
+					tabView.View.Id.ToString());
 			}
 		}
 
@@ -147,10 +147,10 @@ namespace Singletons
 			Infragistics.Win.UltraWinTabbedMdi.RestoreTabEventArgs e)
 		{
 			string persistedInfo = e.Tab.PersistedInfo as string;
-			foreach (TabView tab in CyriRa.FormMain.Instance)
+			foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 			{
 				if (persistedInfo == string.Format(Durations.GetString(1166),
-					tab.View.Key.ToString()))
+					tab.View.Id.ToString()))
 				{
 					e.Form = tab;
 				}
@@ -163,7 +163,7 @@ namespace Singletons
 		void RolloverContracts_Click(object sender, System.EventArgs e)
 		{
 			if (this.currentWorkspace == null ||
-				this.LoadingOrSaving ||
+				this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -178,7 +178,7 @@ namespace Singletons
 				List<VPModel.Contract> rolloverContracts =
 					new List<VPModel.Contract>();
 
-				foreach (TabView tab in CyriRa.FormMain.Instance)
+				foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 				{
 					VPModel.Contract rolloverContract = CyriRaMgr.ViewMgr.
 						Instance.RolloverContract(tab.View.Contract);
@@ -192,7 +192,7 @@ namespace Singletons
 				if (rolloverContracts.Count == 0)
 				{
 					DialogResult result = MessageBox.Show(CyriRa.FormMain.Instance,
-						UiResources.AllContractsAreUpToDate, UI.GetCaption(this),
+						UiResources.AllContractsAreUpToDate, UI.ProductTitle,
 						MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 				else
@@ -202,7 +202,7 @@ namespace Singletons
 						rolloverContracts.Count);
 
 					DialogResult result = MessageBox.Show(CyriRa.FormMain.Instance,
-						message, UI.GetCaption(this),
+						message, UI.ProductTitle,
 						MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation);
 
 					if (result == DialogResult.Yes)
@@ -242,7 +242,7 @@ namespace Singletons
 		void ExportXml_Click(object sender, System.EventArgs e)
 		{
 			if (this.currentWorkspace == null ||
-				this.LoadingOrSaving ||
+				this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -264,11 +264,12 @@ namespace Singletons
 
 				folderDlg.InitialDirectory = initialDir ?? Environment.GetFolderPath(
 					Environment.SpecialFolder.Personal);
-				folderDlg.Title = UiResources.CyriRaBrowseForSaveFolder;
+				folderDlg.Name = UiResources.CyriRaBrowseForSaveFolder;
 
 				if (folderDlg.ShowDialog(IntPtr.Zero) == true)
 				{
-					foreach (TabView tab in CyriRa.FormMain.Instance)
+#if GRID
+					foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 					{
 						FormGrid grid = tab as FormGrid;
 						if (grid != null)
@@ -306,6 +307,7 @@ namespace Singletons
 							}
 						}
 					}
+#endif
 
 					DialogResult result = MessageBox.Show(string.Format(
 						UiResources.CyriRaExportSuccess, successCount, numberOfTabs),
@@ -328,7 +330,7 @@ namespace Singletons
 			EventArgs e)
 		{
 			if (this.currentWorkspace == null ||
-				this.LoadingOrSaving ||
+				this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -342,7 +344,7 @@ namespace Singletons
 				CyriRa.FolderSelect.FolderSelectDialog folderDlg = new
 					CyriRa.FolderSelect.FolderSelectDialog();
 
-				folderDlg.Title = UiResources.CyriRaSelectExportFolder;
+				folderDlg.Name = UiResources.CyriRaSelectExportFolder;
 
 				string initialDir = CyriRa.FormMain.Instance.ExcelPath;
 				if (Directory.Exists(initialDir) == false)
@@ -355,7 +357,8 @@ namespace Singletons
 
 				if (folderDlg.ShowDialog(IntPtr.Zero) == true)
 				{
-					foreach (TabView tab in CyriRa.FormMain.Instance)
+#if GRID
+					foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 					{
 						FormGrid grid = tab as FormGrid;
 						if (grid != null)
@@ -393,6 +396,7 @@ namespace Singletons
 							}
 						}
 					}
+#endif
 
 					DialogResult result = MessageBox.Show(string.Format(
 						UiResources.CyriRaExportSuccess, successCount, numberOfTabs),
@@ -413,7 +417,7 @@ namespace Singletons
 		/// </summary>
 		private void ToggleIntelliscanPane_Click(object sender, EventArgs e)
 		{
-			if (this.currentWorkspace == null || this.LoadingOrSaving ||
+			if (this.currentWorkspace == null || this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -451,7 +455,7 @@ namespace Singletons
 		private void OnTreeKeyDown(object sender,
 			KeyEventArgs e)
 		{
-			if (this.LoadingOrSaving ||
+			if (this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -521,7 +525,7 @@ namespace Singletons
 		/// <param name="workspaceName"></param>
 		private void OpenWorkspace(VPModel.Workspace currentWorkspace, string workspaceName)
 		{
-			if ((currentWorkspace == null) || this.LoadingOrSaving)
+			if ((currentWorkspace == null) || this.IsBusy)
 			{
 				return;
 			}
@@ -532,7 +536,7 @@ namespace Singletons
 				VPModel.Workspace clone =
 					CyriRaMgr.WorkSpaceMgr.Instance.LoadWorkspace(
 					currentWorkspace, false);
-				clone.Modified = false;
+				clone.IsDirty = false;
 
 				CyriRa.FormMain.Instance.OnStatus(Durations.GetString(56454));
 				List<VPModel.Workspace> serializedWorkspaces = new
@@ -555,7 +559,7 @@ namespace Singletons
 		/// </summary>
 		private void LoadAllWorkspaces(string filepath)
 		{
-			if (this.LoadingOrSaving)
+			if (this.IsBusy)
 			{
 				return;
 			}
@@ -567,12 +571,12 @@ namespace Singletons
 					List<VPModel.Workspace>();
 
 				foreach (VPModel.Workspace ratioPoint in
-					CyriRaMgr.WorkSpaceMgr.Instance.Workspaces)
+					CyriRaMgr.WorkSpaceMgr.Instance.Workspaces.Values)
 				{
 					VPModel.Workspace clone =
 						CyriRaMgr.WorkSpaceMgr.Instance.LoadWorkspace(
 						ratioPoint, false);
-					clone.Modified = false;
+					clone.IsDirty = false;
 					workspaces.Add(clone);
 				}
 

@@ -36,7 +36,7 @@ namespace Singletons
             {
                 if (!VPDecryption.IsValidEncryptedFile(fileToRead))
                 {
-                    throw new VPException(SR.CyriRaUnableToDecrypt, fileToRead);
+                    throw new VPException(UiResources.CyriRaUnableToDecrypt, fileToRead);
                 }
 
                 DataContractSerializer serializer =
@@ -67,125 +67,116 @@ namespace Singletons
 
                 foreach (VPModel.Workspace workspace in wkSpaces)
                 {
-                    String name = workspace.Title;
+                    String name = workspace.Name;
 
                     // Ensure there are no workspaces with duplicate titles shown in Resource browser
                     // If the title already exists, a number is appended to it
                     int duplicitySuffix = 0;
-                    while (CyriRaMgr.WorkSpaceMgr.Instance.Workspaces.Any(workspace1 => workspace1.Title == workspace.Title))
+                    while (CyriRaMgr.WorkSpaceMgr.Instance.Workspaces.Values.Any(workspace1 => workspace1.Name == workspace.Name))
                     {
                         duplicitySuffix++;
-                        workspace.Title = String.Format(CultureInfo.InvariantCulture, "{0} [{1}]", name, duplicitySuffix);
+                        workspace.Name = String.Format(CultureInfo.InvariantCulture, "{0} [{1}]", name, duplicitySuffix);
                     }
 
-                    workspace.ID = Guid.NewGuid();
+                    workspace.Id = Guid.NewGuid();
 
-                    if (workspace.ChartIndicators != null)
-                    {
-                        workspace.ChartIndicators.ID = Guid.NewGuid();
-
-                        workspace.ChartIndicators.WorkspaceID = workspace.ID;
-                    }
-
-                    if (workspace.ISIndicators != null)
+                    if (workspace.WorkspaceISIndicators != null)
                     {
                         // give the indicators of this workspace new IDs
-                        foreach (KeyValuePair<Guid, WorkspaceISIndicator> entry in workspace.ISIndicators)
+                        foreach (KeyValuePair<Guid, WorkspaceISIndicator> entry in workspace.WorkspaceISIndicators)
                         {
-                            entry.Value.ID = Guid.NewGuid();
+                            entry.Value.Id = Guid.NewGuid();
 
-                            entry.Value.WorkspaceID = workspace.ID;
+                            entry.Value.WorkspaceId = workspace.Id;
                         }
                     }
 
-                    if (workspace.Sheets != null)
+                    if (workspace.Views != null)
                     {
                         List<VPModel.View> views = new List<VPModel.View>();
 
-                        foreach (VPModel.View sheet in workspace.Sheets.Sheets)
+                        foreach (VPModel.View sheet in workspace.Views.Values)
                         {
-                            sheet.ID = Guid.NewGuid();
-                            sheet.WorkspaceID = workspace.ID;
+                            sheet.Id = Guid.NewGuid();
+                            sheet.WorkspaceId = workspace.Id;
 
                             if (sheet.Chart != null)
                             {
-                                sheet.Chart.ID = Guid.NewGuid();
+                                sheet.Chart.Id = Guid.NewGuid();
 
-                                sheet.Chart.ViewID = sheet.ID;
+                                sheet.Chart.ViewId = sheet.Id;
 
                                 foreach (KeyValuePair<EIndicatorType, ChartIndicator> indicator in
-                                    sheet.Chart.Indicators)
+                                    sheet.Chart.ChartIndicators)
                                 {
-                                    indicator.Value.ID = Guid.NewGuid();
+                                    indicator.Value.Id = Guid.NewGuid();
 
-                                    indicator.Value.ChartID = sheet.Chart.ID;
+                                    indicator.Value.ChartId = sheet.Chart.Id;
                                 }
 
                                 foreach (KeyValuePair<Guid, Annotation> anotation in
                                     sheet.Chart.Annotations)
                                 {
-                                    anotation.Value.ID = Guid.NewGuid();
+                                    anotation.Value.Id = Guid.NewGuid();
 
-                                    anotation.Value.ChartID = sheet.Chart.ID;
+                                    anotation.Value.ChartId = sheet.Chart.Id;
                                 }
 
                                 foreach (KeyValuePair<Guid, CustomBand> band in
                                     sheet.Chart.CustomBands)
                                 {
-                                    band.Value.ID = Guid.NewGuid();
+                                    band.Value.Id = Guid.NewGuid();
 
-                                    band.Value.ChartID = sheet.Chart.ID;
+                                    band.Value.ChartId = sheet.Chart.Id;
                                 }
 
                                 foreach (KeyValuePair<Guid, CustomTrendLine> trendline in
                                     sheet.Chart.CustomTrendLines)
                                 {
-                                    trendline.Value.ID = Guid.NewGuid();
+                                    trendline.Value.Id = Guid.NewGuid();
 
-                                    trendline.Value.ChartID = sheet.Chart.ID;
+                                    trendline.Value.ChartId = sheet.Chart.Id;
                                 }
                             }
 
                             if (sheet.Report != null)
                             {
-                                sheet.Report.ID = Guid.NewGuid();
+                                sheet.Report.Id = Guid.NewGuid();
 
-                                sheet.Report.ViewID = sheet.ID;
+                                sheet.Report.ViewId = sheet.Id;
 
                                 foreach (KeyValuePair<EIndicatorType, ReportIndicator> indicator in
-                                    sheet.Report.Indicators)
+                                    sheet.Report.ReportIndicators)
                                 {
-                                    indicator.Value.ID = Guid.NewGuid();
+                                    indicator.Value.Id = Guid.NewGuid();
 
-                                    indicator.Value.ReportID = sheet.Report.ID;
+                                    indicator.Value.ReportId = sheet.Report.Id;
                                 }
                             }
 
-                            if (sheet.IndicatorGrid != null)
+                            if (sheet.Grid != null)
                             {
-                                sheet.IndicatorGrid.ID = Guid.NewGuid();
+                                sheet.Grid.Id = Guid.NewGuid();
 
-                                sheet.IndicatorGrid.ViewID = sheet.ID;
+                                sheet.Grid.ViewId = sheet.Id;
 
                                 foreach (KeyValuePair<EIndicatorType, GridIndicator> indicator in
-                                    sheet.IndicatorGrid.Indicators)
+                                    sheet.Grid.GridIndicators)
                                 {
-                                    indicator.Value.ID = Guid.NewGuid();
+                                    indicator.Value.Id = Guid.NewGuid();
 
-                                    indicator.Value.GridID = sheet.IndicatorGrid.ID;
+                                    indicator.Value.GridId = sheet.Grid.Id;
                                 }
                             }
 
                             views.Add(sheet);
                         }
 
-                        workspace.Sheets.Map();
-
                         int idx = 0;
 
                         foreach (VPModel.View view in views)
                         {
-                            workspace.Sheets.ReplaceViewAt(idx, view);
+                            workspace.Views[workspace.Views.Keys[idx]] = view;
 
                             idx++;
                         }
@@ -198,7 +189,7 @@ namespace Singletons
 
                 foreach (VPModel.Workspace workspace in wkSpaces)
                 {
-                    bool added = viewNamesById.TryAdd(workspace.ID, workspace.Title);
+                    bool added = viewNamesById.TryAdd(workspace.Id, workspace.Name);
 
                     SaveWorkspaceInBackground(workspace);
 
@@ -212,17 +203,17 @@ namespace Singletons
         /// </summary>
         private void RestoreTabLayout()
         {
-            if (this.UserData == null)
+            if (this.currentWorkspace == null)
             {
                 return;
             }
 
-            if (this.UserData.TabLayout == null)
+            if (this.currentWorkspace.Layout == null)
             {
                 return;
             }
 
-            using (MemoryStream layout = new MemoryStream(this.UserData.TabLayout))
+            using (MemoryStream layout = new MemoryStream(this.currentWorkspace.Layout))
             {
                 long seek = layout.Seek(0, System.IO.SeekOrigin.Begin);
 
@@ -237,13 +228,13 @@ namespace Singletons
         {
             UltraTreeNode node;
 
-            if (!this.workspaceTree.Nodes.Exists(c.Title))
+            if (!this.workspaceTree.Nodes.Exists(c.Name))
             {
-                node = this.workspaceTree.Nodes.Add(c.Title, c.Title);
+                node = this.workspaceTree.Nodes.Add(c.Name, c.Name);
             }
             else
             {
-                node = this.workspaceTree.Nodes[c.Title];
+                node = this.workspaceTree.Nodes[c.Name];
             }
 
             ApplyNodeIcon(c);
@@ -255,17 +246,17 @@ namespace Singletons
         {
             if (c != null)
             {
-                if (this.workspaceTree.Nodes.Exists(c.Title))
+                if (this.workspaceTree.Nodes.Exists(c.Name))
                 {
-                    UltraTreeNode node = this.workspaceTree.Nodes[c.Title];
+                    UltraTreeNode node = this.workspaceTree.Nodes[c.Name];
 
                     if (node != null)
                     {
                         if (this.currentWorkspace != null)
                         {
-                            if (this.currentWorkspace.ID == c.ID)
+                            if (this.currentWorkspace.Id == c.Id)
                             {
-                                if (this.currentWorkspace.IsDataBound)
+                                if (this.currentWorkspace.LoadedSuccessfully)
                                 {
                                     if (c.IsDirty)
                                     {

@@ -33,12 +33,12 @@ namespace Singletons
         /// <param name="deleteCurrentPortfolio">toolstrip menu</param>
         private void UpdateStartupMenuItem(UltraTreeNode node, ToolStripMenuItem deleteCurrentPortfolio)
         {
-            if ( WorkSpaceMgr.Instance.IsWorkspaceStartup(node.GetWorkspaceGuid()))
+            if ( WorkSpaceMgr.Instance.IsWorkspaceStartup(node.Key))
             {
-                deleteCurrentPortfolio.Text = ResourceUtil.GetString("CyriRaClearDefaultPortfolio");
+                deleteCurrentPortfolio.Text = UiResources.ResourceManager.GetString("CyriRaClearDefaultPortfolio");
                 return;
             }
-            deleteCurrentPortfolio.Text = ResourceUtil.GetString("CyriRaDeletePortfolioMenu");
+            deleteCurrentPortfolio.Text = UiResources.ResourceManager.GetString("CyriRaDeletePortfolioMenu");
         }
 
         /// <summary>
@@ -58,10 +58,9 @@ namespace Singletons
             if (ask)
             {
                 Form parentForm = FormMain.Instance.ParentForm;
-                UI.PositionForm(parentForm, true);
-                dialogResult = UI.ShowDialog(
+                dialogResult = UI.ShowMessage(
                     parentForm,
-                    string.Format(UiResources.CyriRaSavePortfolio, ActiveWorkspace.Name),
+                    string.Format(UiResources.CyriRaSavePortfolio, CurrentWorkspace.Name),
                     AppMgr.Instance.GetProductTitle(),
                     MessageBoxButtons.YesNoCancel,
                     MessageBoxIcon.Warning);
@@ -78,16 +77,16 @@ namespace Singletons
             // save the layout
             if (dialogResult == DialogResult.Yes)
             {
-                Settings.ClearDiagramTypes(currentWorkspace.DatabaseName);
+                Settings.ClearDiagramTypes(currentWorkspace.Name);
                 int diagramCount = 0;
 
-                foreach (TabView diagramViewTabView in FormMain.Instance.TabViews)
+                foreach (TabView diagramViewTabView in FormMain.Instance.GetOpenTabViews())
                 {
                     if (diagramViewTabView != null)
                     {
                         ++diagramCount;
                         Settings.SaveTabLocation(diagramViewTabView.View, diagramCount);
-                        Settings.SaveDiagramType(currentWorkspace.DatabaseName, diagramCount, diagramViewTabView.View);
+                        Settings.SaveDiagramType(currentWorkspace.Name, diagramCount, diagramViewTabView.View);
                     }
                 }
 
@@ -110,7 +109,7 @@ namespace Singletons
             {
                 layoutStream.Seek(0L, SeekOrigin.Begin);
                 FormMain.Instance.UltraTabbedMdiManager.SaveAsXml(layoutStream);
-                ActiveWorkspace.LayoutData = layoutStream.ToArray();
+                CurrentWorkspace.Layout = layoutStream.ToArray();
                 layoutStream.Close();
             }
 
@@ -121,7 +120,7 @@ namespace Singletons
             }
 
             FindForm().TopLevelControl.Cursor = Cursors.WaitCursor;
-            workspace = ActiveWorkspace;
+            workspace = CurrentWorkspace;
             SaveWorkspaceInBackground(workspace);
         }
 
@@ -157,10 +156,10 @@ namespace Singletons
                     VPModel.Workspace workspaceSaved = e.Result as VPModel.Workspace;
                     if (workspaceSaved != null && workspaceSaved != currentWorkspace)
                     {
-                        Settings.ClearDiagramTypes(workspaceSaved.DatabaseName);
+                        Settings.ClearDiagramTypes(workspaceSaved.Name);
                     }
 
-                    bool removed = viewNamesById.TryRemove(workspaceSaved.WorkspaceGuid, out removedName);
+                    bool removed = viewNamesById.TryRemove(workspaceSaved.Id, out removedName);
 
                     // restart the manager if there are no workspaces waiting to save
                     if (initialized)
@@ -198,7 +197,7 @@ namespace Singletons
         /// <param name="workspace">workspace</param>
         private void SaveAsWorkspace(VPModel.Workspace workspace)
         {
-            workspace.LayoutData = null;
+            workspace.Layout = null;
             SaveWorkspaceAs(workspace);
         }
 
@@ -218,7 +217,7 @@ namespace Singletons
             {
                 layoutStream.Seek(0L, SeekOrigin.Begin);
                 FormMain.Instance.UltraTabbedMdiManager.SaveAsXml(layoutStream);
-                workspace.LayoutData = layoutStream.ToArray();
+                workspace.Layout = layoutStream.ToArray();
                 layoutStream.Close();
             }
 
@@ -272,11 +271,11 @@ namespace Singletons
 
                 if (sender == deleteMenuItem)
                 {
-                    workspace = WorkSpaceMgr.Instance.GetWorkspace(workspaceTree.ActiveNode.GetWorkspaceGuid());
+                    workspace = WorkSpaceMgr.Instance.GetWorkspace(workspaceTree.ActiveNode.Key);
                 }
                 else
                 {
-                    workspace = WorkSpaceMgr.Instance.GetWorkspace(currentNode.GetWorkspaceGuid());
+                    workspace = WorkSpaceMgr.Instance.GetWorkspace(currentNode.Key);
                 }
 
                 if (workspace == null)
@@ -286,7 +285,7 @@ namespace Singletons
 
                 if (currentWorkspace != null)
                 {
-                    if (currentWorkspace.WorkspaceGuid == workspace.WorkspaceGuid)
+                    if (currentWorkspace.Id == workspace.Id)
                     {
                         return;
                     }
@@ -314,7 +313,7 @@ namespace Singletons
         /// <param name="e">not used</param>
         private void OnNewWorkspaceClick(object sender, EventArgs e)
         {
-            if (IsViewerMode || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -345,7 +344,7 @@ namespace Singletons
         /// <param name="e">not used</param>
         private void OnOpenWorkspaceClick2(object sender, EventArgs e)
         {
-            if (IsViewerMode || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -368,7 +367,7 @@ namespace Singletons
         /// <param name="e">not used</param>
         private void OnClosePortfolioClick(object sender, EventArgs e)
         {
-            if (currentWorkspace == null || IsViewerMode || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (currentWorkspace == null || IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -395,7 +394,7 @@ namespace Singletons
         /// <param name="e">not used</param>
         private void OnActivateWorkspaceClick(object sender, EventArgs e)
         {
-            if (IsViewerMode || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -406,11 +405,11 @@ namespace Singletons
 
                 if (sender == deleteMenuItem)
                 {
-                    workspace = WorkSpaceMgr.Instance.GetWorkspace(workspaceTree.ActiveNode.GetWorkspaceGuid());
+                    workspace = WorkSpaceMgr.Instance.GetWorkspace(workspaceTree.ActiveNode.Key);
                 }
                 else
                 {
-                    workspace = WorkSpaceMgr.Instance.GetWorkspace(currentNode.GetWorkspaceGuid());
+                    workspace = WorkSpaceMgr.Instance.GetWorkspace(currentNode.Key);
                 }
 
                 if (workspace == null)
@@ -420,7 +419,7 @@ namespace Singletons
 
                 if (currentWorkspace != null)
                 {
-                    if (currentWorkspace.WorkspaceGuid == workspace.WorkspaceGuid)
+                    if (currentWorkspace.Id == workspace.Id)
                     {
                         if (HasBlockedViews)
                         {
@@ -447,7 +446,7 @@ namespace Singletons
         /// <param name="e">not used</param>
         private void OnSaveClick(object sender, EventArgs e)
         {
-            if (currentWorkspace == null || IsViewerMode || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (currentWorkspace == null || IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -470,7 +469,7 @@ namespace Singletons
         /// <param name="e">not used</param>
         private void OnRenameWorkspaceClick(object sender, EventArgs e)
         {
-            if (currentWorkspace == null || IsViewerMode || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
+            if (currentWorkspace == null || IsBusy || CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
                 return;
             }
@@ -528,16 +527,16 @@ namespace Singletons
                             WorkSpaceMgr.Instance.RemoveWorkspace(renameView.NewName);
                         }
                     }
-                    Settings.ClearDiagramTypes(currentWorkspace.DatabaseName);
+                    Settings.ClearDiagramTypes(currentWorkspace.Name);
                     int diagramCount = 0;
 
-                    foreach (TabView diagramViewTabView in FormMain.Instance.TabViews)
+                    foreach (TabView diagramViewTabView in FormMain.Instance.GetOpenTabViews())
                     {
                         if (diagramViewTabView != null)
                         {
                             ++diagramCount;
                             Settings.SaveTabLocation(diagramViewTabView.View, diagramCount);
-                            Settings.SaveDiagramType(currentWorkspace.DatabaseName, diagramCount, diagramViewTabView.View);
+                            Settings.SaveDiagramType(currentWorkspace.Name, diagramCount, diagramViewTabView.View);
                         }
                     }
 

@@ -47,7 +47,7 @@ namespace Singletons
 				gridSettingsMenuItem.Enabled = false;
 				exportMenuItem.Visible = !this.cancelContextMenu;
 				menuCloseItem.Visible = CyriRaMgr.AppMgr.Instance.IsFutureAvailable();
-				if (CyriRaMgr.BackgroundTaskList.Instance.IsBusy || this.IsLocked)
+				if (CyriRaMgr.BackgroundTaskList.Instance.IsBusy || this.IsBusy)
 				{
 					return;
 				}
@@ -66,13 +66,13 @@ namespace Singletons
 				currentWorkspace = CyriRaMgr.WorkSpaceMgr.Instance.GetWorkspace(wsNode.Key);
 
 				UpdateStartupMenuItem(wsNode, this.menuHelpItem);
-				this.menuHelpItem.Checked = currentWorkspace.IsFutureAvailable();
+				this.menuHelpItem.Checked = currentWorkspace.Startup;
 				this.menuEditItem.Enabled = !this.cancelContextMenu;
 				this.cutMenuItem.Enabled = !this.cancelContextMenu;
 				this.copyMenuItem.Enabled = !this.cancelContextMenu;
 				this.menuHelpItem.Enabled = !this.cancelContextMenu;
 
-				if (this.ActiveWorkspace != null && this.ActiveWorkspace == currentWorkspace)
+				if (this.CurrentWorkspace != null && this.CurrentWorkspace == currentWorkspace)
 				{
 					this.menuExportItem.Enabled = !this.cancelContextMenu;
 					this.menuPasteItem.Enabled = !this.cancelContextMenu;
@@ -87,16 +87,17 @@ namespace Singletons
 				this.menuCloseItem.Visible = CyriRaMgr.AppMgr.Instance.IsFutureAvailable();
 
 				this.menuCloseItem.Enabled = !this.cancelContextMenu &&
-					(this.menuToolsItem.Enabled && CyriRa.FormMain.Instance.GetTabFormList().Length != 0);
+					(this.menuToolsItem.Enabled && CyriRa.FormMain.Instance.GetOpenTabViews().Count != 0);
 
 				this.exportMenuItem.Enabled =
-					this.menuToolsItem.Enabled && CyriRa.FormMain.Instance.GetTabFormList().Length != 0;
+					this.menuToolsItem.Enabled && CyriRa.FormMain.Instance.GetOpenTabViews().Count != 0;
 
 				// Display menu if this workspace is editable and any opened views are for grid editing
 				if (this.menuToolsItem.Enabled)
 				{
-					foreach (System.Windows.Forms.Form form in CyriRa.FormMain.Instance.GetTabFormList())
+					foreach (System.Windows.Forms.Form form in CyriRa.FormMain.Instance.GetOpenTabViews())
 					{
+#if GRID
 						if (form as CyriRa.FormGrid != null)
 						{
 							this.gridViewMenuItem.Enabled = !this.cancelContextMenu;
@@ -104,6 +105,7 @@ namespace Singletons
 
 							break;
 						}
+#endif
 					}
 				}
 			}
@@ -116,10 +118,9 @@ namespace Singletons
 		private void RefreshOpenViews()
 		{
 			this.openViews.Clear();
-			foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.GetTabFormList())
+			foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.GetOpenTabViews())
 			{
 				this.openViews.Add(tabView.View);
-				tabView.View.Suspended = false;
 			}
 			this.isSyncingViews = false;
 		}
@@ -133,7 +134,7 @@ namespace Singletons
 			this.workspaceTree.ClearAll();
 			this.workspaceTree.Nodes.Clear();
 
-			foreach (VPModel.Workspace workspace in CyriRaMgr.WorkSpaceMgr.Instance.Workspaces)
+			foreach (VPModel.Workspace workspace in CyriRaMgr.WorkSpaceMgr.Instance.Workspaces.Values)
 			{
 				UltraTreeNode node = AddWorkspaceNode(workspace);
 			}
@@ -148,7 +149,7 @@ namespace Singletons
 				System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(
 					UiResources.CyriRaUnableToListPorts + (char)10 + (char)13 +
 					"(" + UiResources.CyriRaErrorCode + ":65)",
-					CyriRaMgr.AppMgr.Instance.GetProductTitle() + " " + UiResources.CyriRaWarning,
+					CyriRaMgr.AppMgr.Instance.GetProductTitle() + " " + UiResources.CyriRaWarningText,
 					MessageBoxButtons.OK,
 					MessageBoxIcon.Error);
 			}
@@ -176,7 +177,7 @@ namespace Singletons
 					VPModel.Workspace workspace = e.Result as VPModel.Workspace;
 					if (workspace != null && workspace != this.currentWorkspace)
 					{
-						workspace.Content.Refresh();
+						this.ApplyNodeIcon(workspace);
 					}
 				}
 				else
@@ -200,7 +201,7 @@ namespace Singletons
 
 		public string BuildDisplayPath(string prefix, VPModel.Workspace workspace)
 		{
-			string name = workspace.Port.Replace('/', ' ');
+			string name = workspace.Name.Replace('/', ' ');
 			return JoinPath(prefix, name);
 		}
 

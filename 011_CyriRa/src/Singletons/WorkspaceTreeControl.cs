@@ -208,7 +208,7 @@ namespace Singletons
             {
                 if (this.currentWorkspace != null)
                 {
-                    return this.currentWorkspace.Title;
+                    return this.currentWorkspace.Name;
                 }
                 return "";
             }
@@ -279,14 +279,14 @@ namespace Singletons
                     foreach (View view in this.currentWorkspace.Views.Values)
                     {
 
-                        var market = AppMgr.Instance.GetMarket(view.MarketID);
+                        var market = AppMgr.Instance.GetMarket(view.MarketId);
                         if (market != null)
                         {
-                            if (!market.IsDelisted && !market.IsExpired && market.IsAvailable)
+                            if (!market.IsCancelled && market.IsValid)
                             {
                                 if (view.Contract == null)
                                 {
-                                    view.Contract = market.GetContract(view.ContractID);
+                                    view.Contract = market.GetContract(view.DeliveryDate);
                                 }
                                 if (view.Contract != null)
                                 {
@@ -302,7 +302,7 @@ namespace Singletons
                                 {
                                     Provider provider = AppMgr.Instance.GetActiveProvider();
                                     UI.ShowError(CyriRa.FormMain.Instance, new Exception(String.Format(UiResources.CyriRaUnableToLoadNoContract,
-                                        market.Title, provider.Name, view.ContractID)));
+                                        market.Description, provider.Name, view.DeliveryDate)));
 
                                     this.isSyncingViews = true;
                                     continue;
@@ -310,7 +310,7 @@ namespace Singletons
                             }
 
                             DialogResult responce = MessageBox.Show(String.Format(UiResources.CyriRaUnableToLoadDelisted,
-                                    market.Title), AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                    market.Description), AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
 
                             this.isSyncingViews = true;
@@ -318,11 +318,17 @@ namespace Singletons
                     }
 
 
+#if CHART
                     IndicatorChartTab.InitializePrintDocument();
+#endif
+#if GRID
                     CyriRa.FormGrid.ResetPrintDocument();
+#endif
+#if REPORT
                     CyriRa.FormReport.ResetPrintDocument();
+#endif
 
-                    this.currentWorkspace.IsValid = !this.isSyncingViews;
+                    this.currentWorkspace.LoadedSuccessfully = !this.isSyncingViews;
 
                     this.ApplyNodeIcon(this.CurrentWorkspace);
 
@@ -355,11 +361,11 @@ namespace Singletons
                 string mydocs = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 this.saveFileDialog.InitialDirectory = mydocs;
                 this.saveFileDialog.RestoreDirectory = true;
-                this.saveFileDialog.Title = "Export Page";
+                this.saveFileDialog.Name = "Export Page";
                 string filter = "Page Files (*.pg)|*.pg|All Files (*.*)|*.*";
                 this.saveFileDialog.Filter = filter;
                 this.saveFileDialog.CheckPathExists = true;
-                this.saveFileDialog.FileName = c.Title.Replace("/", " ");
+                this.saveFileDialog.FileName = c.Name.Replace("/", " ");
                 if (this.saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     this.OpenWorkspace(c, this.saveFileDialog.FileName);
@@ -380,7 +386,7 @@ namespace Singletons
                 string mydocs = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 this.saveFileDialog.InitialDirectory = mydocs;
                 this.saveFileDialog.RestoreDirectory = true;
-                this.saveFileDialog.Title = "Export Workspace";
+                this.saveFileDialog.Name = "Export Workspace";
                 string filter = "Profile Files (*.pr)|*.pr|All Files (*.*)|*.*";
                 this.saveFileDialog.Filter = filter;
                 this.saveFileDialog.CheckPathExists = true;
@@ -413,7 +419,7 @@ namespace Singletons
                 this.openFileDialog.InitialDirectory = mydocs;
 
                 this.openFileDialog.CheckFileExists = true;
-                this.openFileDialog.Title = "Import Page";
+                this.openFileDialog.Name = "Import Page";
                 string filter = "Page Files (*.pg)|*.pg|All Files (*.*)|*.*";
                 this.openFileDialog.Filter = filter;
                 this.openFileDialog.FileName = "";
@@ -434,7 +440,7 @@ namespace Singletons
             if (intelliscanControl == null)
             {
                 List<View> views = new List<View>();
-                foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.TabViews)
+                foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.GetOpenTabViews())
                 {
                     views.Add(tabView.View);
                 }
@@ -446,13 +452,13 @@ namespace Singletons
 
                 // Workspace ISIndicators should have already been created if Intelliscan has been opened at least once.
                 // However, the following code will create ISIndicators (for Open menu item or whenever file is loaded).
-                if (this.currentWorkspace.ISIndicators.Count == 0)
+                if (this.currentWorkspace.WorkspaceISIndicators.Count == 0)
                 {
                     WorkSpaceMgr.Instance.CreateISIndicators(this.currentWorkspace);
                 }
 
                 // ISIndicators do not exist if creation failed.
-                if (this.currentWorkspace.ISIndicators.Count == 0)
+                if (this.currentWorkspace.WorkspaceISIndicators.Count == 0)
                 {
                     return;
                 }
@@ -464,7 +470,7 @@ namespace Singletons
             else
             {
                 intelliscanControl.Views.Clear();
-                foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.TabViews)
+                foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.GetOpenTabViews())
                 {
                     intelliscanControl.Views.Add(tabView.View);
                 }

@@ -1,0 +1,27 @@
+using System;
+using System.IO;
+
+namespace Singletons
+{
+	/// <summary>
+	/// Checks a workspace file before it is read.
+	/// </summary>
+	internal static class VPDecryption
+	{
+		internal static bool IsValidEncryptedFile(string fileName)
+		{
+			return File.Exists(fileName) && new FileInfo(fileName).Length > 0;
+		}
+	}
+
+	/// <summary>
+	/// A file the program cannot read.
+	/// </summary>
+	internal sealed class VPException : Exception
+	{
+		public VPException(string message, string fileName)
+			: base(string.Format(message, fileName))
+		{
+		}
+	}
+}

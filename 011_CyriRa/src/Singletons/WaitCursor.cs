@@ -1,0 +1,24 @@
+using System;
+using System.Windows.Forms;
+
+namespace Singletons
+{
+	/// <summary>
+	/// Shows the wait cursor while it lives.
+	/// </summary>
+	internal sealed class WaitCursor : IDisposable
+	{
+		private readonly Cursor previous;
+
+		public WaitCursor()
+		{
+			previous = Cursor.Current;
+			Cursor.Current = Cursors.WaitCursor;
+		}
+
+		public void Dispose()
+		{
+			Cursor.Current = previous;
+		}
+	}
+}
