@@ -31,7 +31,7 @@ namespace Tests.Data
 			}
 		}
 
-		static void MakeStartDatabase()
+		internal static void MakeStartDatabase()
 		{
 			// Where the reader opens it: with Windows separators made this system's.
 			var path = PathManager.Instance.TradeSharkDatabasePath.Replace('\\', Path.DirectorySeparatorChar);

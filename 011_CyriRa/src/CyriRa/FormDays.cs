@@ -26,19 +26,19 @@ namespace CyriRa
             this.ToolTip.Active = false;
             this.helpProvider.HelpNamespace = CyriRa.FormMain.HelpFileName;
             this.Days.CausesValidation = true;
-            this.Days.Minimum = view.MinimumDays;
-            this.Days.Maximum = SeasonUtility.Duration(view.Season);
-            if (view.OutputSelectedDays < this.Days.Minimum)
+            this.Days.Minimum = view.MinDays;
+            this.Days.Maximum = view.MaxDays;
+            if (view.Days < this.Days.Minimum)
             {
                 this.Days.Value = this.Days.Minimum;
             }
-            else if (view.OutputSelectedDays > this.Days.Maximum)
+            else if (view.Days > this.Days.Maximum)
             {
                 this.Days.Value = this.Days.Maximum;
             }
             else
             {
-                this.Days.Value = Math.Min(view.OutputSelectedDays, this.Days.Maximum);
+                this.Days.Value = Math.Min(view.Days, this.Days.Maximum);
             }
 
             this.Days.Select(0, this.Days.Value.ToString().Length);
@@ -66,17 +66,17 @@ namespace CyriRa
         private void okButton_Click(object sender, EventArgs e)
         {
             this.ValidateChildren();
-            _view.OutputSelectedDays = Decimal.ToInt32(this.Days.Value);
+            _view.Days = Decimal.ToInt32(this.Days.Value);
         }
 
         private void Days_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (this.Days.Value < _view.MinimumDays || this.Days.Value > SeasonUtility.Duration(_view.Season))
+            if (this.Days.Value < _view.MinDays || this.Days.Value > _view.MaxDays)
             {
                 e.Cancel = true;
                 string str = UiResources.CyriRaDaysBetween;
-                object obj = _view.MinimumDays;
-                TimeSpan timeSpan = _view.SeasonEnd - _view.SeasonBeginning;
+                object obj = _view.MinDays;
+                TimeSpan timeSpan = TimeSpan.FromDays(_view.MaxDays);
                 string text = string.Format(str, obj, (object)timeSpan.TotalDays);
                 MessageBox.Show((IWin32Window)this, text, string.Format(Durations.Get(15200), AppMgr.Instance.GetProductTitle(), UiResources.CyriRaWarningText), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 this.Days.Focus();

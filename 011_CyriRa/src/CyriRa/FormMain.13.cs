@@ -26,6 +26,7 @@ using CyriRaMgr;
 using Infragistics.Win.UltraWinTabbedMdi;
 using CyriRaMgr.SL.Slp;
 using Singletons;
+using Settings = CyriRa.Properties.Settings;
 
 namespace CyriRa
 {

@@ -149,7 +149,8 @@ namespace CyriRa
 
         private void RefreshLicenseButton()
         {
-            bool showUpdateInfo = VPBase.Utilities.IsVersionNewer(CyriRaMgr.CheckForUpdate.CurrentVersionToDownload, CyriRaMgr.Product.Version, CyriRaMgr.CheckForUpdate.IgnoreRevision);
+            CyriRaMgr.AppMgr.ProductUpdateInfo updateInfo = CyriRaMgr.AppMgr.Instance.CheckForUpdate();
+            bool showUpdateInfo = updateInfo != null && new Version(updateInfo.UpgradeVersion) > new Version(Application.ProductVersion);
             this.supportButton.Visible = showUpdateInfo;
             this.isDirty = showUpdateInfo;
             if (showUpdateInfo)

@@ -448,7 +448,7 @@ namespace CyriRa
 		private static void OnThreadException(object sender, ThreadExceptionEventArgs e)
 		{
 			string message = string.Format(UiResources.MsgUnrecoverableError, UiResources.MsgPleaseContactCustomerSupport, e.Exception.Message, e.Exception.ToString());
-			Log.Write(e.Exception, Durations.Get(31745), new object[0]);
+			Utility.Logging.Log.Error(e.Exception, Durations.Get(31745), new object[0]);
 			CloseSplash();
 			DialogResult result = MessageBox.Show(message, CyriRaMgr.AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			Environment.Exit(-1);

@@ -582,10 +582,12 @@ namespace CyriRa
                             }
                         }
                     }
+#if PROPERTIES
                     using (FormMarketProperties formMarket = new FormMarketProperties(oMarket, oCurrentContract))
                     {
                         formMarket.ShowDialog(this);
                     }
+#endif
                 }
 
                 Contract oContract = tvwModelTree.SelectedNodes[0].Tag as Contract;
@@ -593,10 +595,12 @@ namespace CyriRa
                 {
                     Contract oContractCopy = oContract.Copy();
                     CyriRaMgr.AppMgr.Instance.LoadMarketContracts(oContractCopy);
+#if PROPERTIES
                     using (FormContractProperties formContract = new FormContractProperties(oContractCopy))
                     {
                         formContract.ShowDialog();
                     }
+#endif
                 }
             }
             catch (Exception exc)
@@ -1069,7 +1073,7 @@ namespace CyriRa
             // 
             // imglstImages
             // 
-            imglstImages.ImageStream = (ImageListStreamer)resources.GetObject("imglstImages.ImageStream");
+            imglstImages.Images.AddStrip((Image)resources.GetObject("imglstImages.Strip"));
             imglstImages.TransparentColor = Color.Transparent;
             imglstImages.Images.SetKeyName(0, "");
             imglstImages.Images.SetKeyName(1, "");

@@ -1533,5 +1533,59 @@ namespace Singletons {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+            
+        internal static string WarningDialogTitle {
+            get {
+                return ResourceManager.GetString("WarningDialogTitle", resourceCulture);
+            }
+        }
+        
+        internal static string VarianceInfinity {
+            get {
+                return ResourceManager.GetString("VarianceInfinity", resourceCulture);
+            }
+        }
+        
+        internal static string VarianceInfinityCaption {
+            get {
+                return ResourceManager.GetString("VarianceInfinityCaption", resourceCulture);
+            }
+        }
+        
+        internal static string VarianceInfinityWarning {
+            get {
+                return ResourceManager.GetString("VarianceInfinityWarning", resourceCulture);
+            }
+        }
+        
+        internal static string SubKeyName {
+            get {
+                return ResourceManager.GetString("SubKeyName", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaUnableToDecrypt {
+            get {
+                return ResourceManager.GetString("CyriRaUnableToDecrypt", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaErrorCode {
+            get {
+                return ResourceManager.GetString("CyriRaErrorCode", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaClearDefaultPortfolio {
+            get {
+                return ResourceManager.GetString("CyriRaClearDefaultPortfolio", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaDeletePortfolioMenu {
+            get {
+                return ResourceManager.GetString("CyriRaDeletePortfolioMenu", resourceCulture);
+            }
+        }
     }
 }

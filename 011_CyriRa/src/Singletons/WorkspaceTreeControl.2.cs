@@ -264,7 +264,7 @@ namespace Singletons
 
 				folderDlg.InitialDirectory = initialDir ?? Environment.GetFolderPath(
 					Environment.SpecialFolder.Personal);
-				folderDlg.Name = UiResources.CyriRaBrowseForSaveFolder;
+				folderDlg.Title = UiResources.CyriRaBrowseForSaveFolder;
 
 				if (folderDlg.ShowDialog(IntPtr.Zero) == true)
 				{
@@ -344,7 +344,7 @@ namespace Singletons
 				CyriRa.FolderSelect.FolderSelectDialog folderDlg = new
 					CyriRa.FolderSelect.FolderSelectDialog();
 
-				folderDlg.Name = UiResources.CyriRaSelectExportFolder;
+				folderDlg.Title = UiResources.CyriRaSelectExportFolder;
 
 				string initialDir = CyriRa.FormMain.Instance.ExcelPath;
 				if (Directory.Exists(initialDir) == false)

@@ -361,7 +361,7 @@ namespace Singletons
                 string mydocs = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 this.saveFileDialog.InitialDirectory = mydocs;
                 this.saveFileDialog.RestoreDirectory = true;
-                this.saveFileDialog.Name = "Export Page";
+                this.saveFileDialog.Title = "Export Page";
                 string filter = "Page Files (*.pg)|*.pg|All Files (*.*)|*.*";
                 this.saveFileDialog.Filter = filter;
                 this.saveFileDialog.CheckPathExists = true;
@@ -386,7 +386,7 @@ namespace Singletons
                 string mydocs = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 this.saveFileDialog.InitialDirectory = mydocs;
                 this.saveFileDialog.RestoreDirectory = true;
-                this.saveFileDialog.Name = "Export Workspace";
+                this.saveFileDialog.Title = "Export Workspace";
                 string filter = "Profile Files (*.pr)|*.pr|All Files (*.*)|*.*";
                 this.saveFileDialog.Filter = filter;
                 this.saveFileDialog.CheckPathExists = true;
@@ -419,7 +419,7 @@ namespace Singletons
                 this.openFileDialog.InitialDirectory = mydocs;
 
                 this.openFileDialog.CheckFileExists = true;
-                this.openFileDialog.Name = "Import Page";
+                this.openFileDialog.Title = "Import Page";
                 string filter = "Page Files (*.pg)|*.pg|All Files (*.*)|*.*";
                 this.openFileDialog.Filter = filter;
                 this.openFileDialog.FileName = "";
