@@ -30,6 +30,7 @@ using Infragistics.Win.UltraWinTree;
 using Singletons;
 
 using TelmeVo;
+using Microsoft.Licensing;
 
 using CyriRaMgr;
 using CyriRaMgr.SL.Slp;
@@ -124,7 +125,7 @@ namespace CyriRa
         [Conditional("DEBUG")]
         private static void CheckForConfigFile()
         {
-            bool test = Utility.GetCommandLine("-CheckConfig") != null;
+            bool test = Utility.CommandLine.GetParam("CheckConfig") != null;
         }
 
         /// <summary>
@@ -135,6 +136,7 @@ namespace CyriRa
         [Conditional("DEBUG")]
         private static void BackupJsonFile()
         {
+#if DOWNLOAD
             try
             {
                 string sJSONFile = TODHelper.GetTODownloadUtilitySettingFileName();
@@ -199,6 +201,7 @@ namespace CyriRa
                                     "Failed to retore Json file from Backup Json file- OK to contine", MessageBoxButtons.OK,
                                     MessageBoxIcon.Error);
             }
+#endif
         }
 
         /// <summary>
@@ -209,7 +212,7 @@ namespace CyriRa
         {
             // If a change was made that requires the application to exit, we will do that immediatly when this function is invoked.
             // No subsequent actions can be performed.
-            if (Utility.GetCommandLine("-Install", "-i") != null)
+            if ((Utility.CommandLine.GetParam("Install") ?? Utility.CommandLine.GetParam("i")) != null)
             {
                 // Install creates the data folder, help, registry entry and folder access. It runs
                 // the VP8 update only when -VP8Update is also given, and then moves the stored
@@ -219,7 +222,7 @@ namespace CyriRa
                 ProductDataDriverHelp.InstallHelp();
                 CreateRegistryEntry();
                 GrantDirectoryAccess();
-                if (Utility.GetCommandLine("-VP8Update") != null)
+                if (Utility.CommandLine.GetParam("VP8Update") != null)
                 {
                     PerformVP8Update();
                 }
@@ -227,13 +230,13 @@ namespace CyriRa
                 return true;
             }
 
-            if (Utility.GetCommandLine("-VP8Update", "-u") != null)
+            if ((Utility.CommandLine.GetParam("VP8Update") ?? Utility.CommandLine.GetParam("u")) != null)
             {
                 PerformVP8Update();
                 return true;
             }
 
-            if (Utility.GetCommandLine("-ProductDataDriverReset", "-r") != null)
+            if ((Utility.CommandLine.GetParam("ProductDataDriverReset") ?? Utility.CommandLine.GetParam("r")) != null)
             {
                 // Reset removes all application settings and product licences as well as resetting
                 // help; -RemoveLicense below does only the licence part.
@@ -243,16 +246,16 @@ namespace CyriRa
                 return true;
             }
 
-            if (Utility.GetCommandLine("-RemoveLicense") != null)
+            if (Utility.CommandLine.GetParam("RemoveLicense") != null)
             {
                 LicenseHelper.RemoveProductLicenses();
                 return true;
             }
 
-            if (Utility.GetCommandLine("-LicenseInfo", "-l") != null)
+            if ((Utility.CommandLine.GetParam("LicenseInfo") ?? Utility.CommandLine.GetParam("l")) != null)
             {
                 var result = MessageBox.Show(
-                    LicenseHelper.GetLicenseInformation(), @"License Information");
+                    Convert.ToString(LicenseHelper.CurrentLicense), @"License Information");
                 return true;
             }
 
@@ -264,6 +267,7 @@ namespace CyriRa
         /// </summary>
         private static void UpdateTODownloadUtilityConfigProperties()
         {
+#if DOWNLOAD
             try
             {
                 // When no download-utility settings are stored there is nothing to adjust, so the
@@ -299,6 +303,7 @@ namespace CyriRa
                 ExceptionHandler.HandleException(e, Localizer.GetString(
                     "ExceptionHandlerReportEncounterException", null, null));
             }
+#endif
         }
 
         private static void PerformVP8Update()
@@ -356,6 +361,7 @@ namespace CyriRa
 
         public static void UpdateTODownloadUtility()
         {
+#if DOWNLOAD
             try
             {
                 // Importing happens only when no download-utility settings are stored yet, so
@@ -406,6 +412,7 @@ namespace CyriRa
                 string msg = "Failed to update File Path and download settings for TO.";
                 ExceptionHandler.HandleException(e, msg);
             }
+#endif
         }
 
         /// <summary> Handles the RunWorkerCompleted event of the MainFormBackgroundWorker control. </summary>
@@ -454,8 +461,8 @@ namespace CyriRa
                 }
                 sessionHandle = null;
 
-                UI.MoveToCenterOfScreen(this, true);
-                UI.FadeIn(this, 100d);
+                this.CenterToScreen();
+                this.Opacity = 1d;
                 // DoEvents lets the fade-in and repaint be processed before any message box below
                 // blocks the UI.
                 Application.DoEvents();
@@ -465,7 +472,7 @@ namespace CyriRa
                 if (e.Cancelled)
                 {
                     UI.ShowError(this, String.Format(
-                        UiResources.CyriRaUnableToStart, LanguageMgr.CurrentLanguages));
+                        UiResources.CyriRaUnableToStart, System.Globalization.CultureInfo.CurrentUICulture.Name));
                     return;
                 }
 
@@ -486,7 +493,7 @@ namespace CyriRa
                         {
                             if (LicenseMgr.Current.IsCommercial == false)
                             {
-                                DialogResult r = UI.ShowMessageBox(this,
+                                DialogResult r = UI.ShowMessage(this,
                                     String.Format(UiResources.FmtContactCustomerSupport,
                                                   UiResources.MsgRegistrationWillSoonExpire,
                                                   UiResources.MsgPleaseContactSupportToRegister),

@@ -13,15 +13,4 @@ namespace Singletons
 			return File.Exists(fileName) && new FileInfo(fileName).Length > 0;
 		}
 	}
-
-	/// <summary>
-	/// A file the program cannot read.
-	/// </summary>
-	internal sealed class VPException : Exception
-	{
-		public VPException(string message, string fileName)
-			: base(string.Format(message, fileName))
-		{
-		}
-	}
 }

@@ -9,6 +9,7 @@ using System.Xml;
 using CyriRaMgr;
 using VPHelper;
 using VPModel;
+using VPExceptions;
 using Infragistics.Win.UltraWinTree;
 
 namespace Singletons
