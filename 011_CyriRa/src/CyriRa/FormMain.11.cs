@@ -345,7 +345,7 @@ namespace CyriRa
 					}
 				}
 			}
-			SetDisplayRange(VPModel.EDisplayRange.CustomRange);
+			SetDisplayRange(VPModel.EDisplayRange.Custom);
 		}
 
 		private void RunPendingRefresh(object sender, EventArgs e)

@@ -100,8 +100,8 @@ namespace CyriRa {
 
                     //close the views we were going to load
                     for (int i = viewsIndex; i < views.Count; i++) {
-                        views[i].LoadCancelled = true;
-                        views[i].Close();
+                        Str.SetCancelled(views[i], true);
+                        Str.RemoveView(views[i]);
                     }
 
                     Interlocked.Exchange(ref this.expectedDisplayIndex, this.actualDisplayIndex);
@@ -129,7 +129,7 @@ namespace CyriRa {
                 //if we threw an OS error, let the user know. We do not show any other errors because we do not want
                 //to flood the screen.
                 if (loadViewsException != null) {
-                    CyriRaMgr.AppMgr.Instance.SafeFireWarning(Utilities.GetBaseException(loadViewsException));
+                    CyriRaMgr.AppMgr.Instance.SafeFireWarning(loadViewsException.GetBaseException().Message);
                 }
 
                 LoadInProgress = false;
@@ -163,13 +163,13 @@ namespace CyriRa {
                         //view is held.
                         completedViewCount++;
 
-                        if (v.LoadIntelliScanDelays.Count > 0) {
+                        if (!v.FailedToLoad) {
                             pendingQueue.Enqueue(v);
                         } else {
                             TabView holderView = GetTabView(v);
 
                             if (holderView != null) {
-                                v.LoadCancelled = true;
+                                Str.SetCancelled(v, true);
 
                                 holderView.Close();
                             }

@@ -110,8 +110,8 @@ namespace CyriRa
 
     private void CancelPendingViews()
     {
-      List<VPModel.View> backgroundTasks = VPUI.UI.GetBackgroundTasks();
-      BackgroundTaskList.Instance.CancelWork(backgroundTasks);
+      List<VPModel.View> backgroundTasks = new List<VPModel.View>(System.Linq.Enumerable.Cast<VPModel.View>(this.pendingQueue));
+      BackgroundTaskList.Instance.CancelWork();
       int num1 = Interlocked.Exchange(ref this.maxRetries, this.completedViewCount);
       int num2 = Interlocked.Exchange(ref this.expectedDisplayIndex, this.actualDisplayIndex);
       string msg = string.Format(UiResources.OutOfResourcesDuringProcessingError, UiResources.Memory);
@@ -156,19 +156,19 @@ namespace CyriRa
       TabView tabView = (TabView) null;
       if (!this.isShuttingDown)
       {
-        switch (view.Type)
+        switch (view.CurrentViewType)
         {
-          case EViewType.gridded_data:
+          case EViewType.Chart:
 #if CHART
             tabView = (TabView) new IndicatorChartTab();
 #endif
             break;
-          case EViewType.report:
+          case EViewType.Report:
 #if REPORT
             tabView = (TabView) new FormReport();
 #endif
             break;
-          case EViewType.grid:
+          case EViewType.Grid:
 #if GRID
             tabView = (TabView) new FormGrid();
 #endif
@@ -360,7 +360,7 @@ namespace CyriRa
 
     private void OnTabsReordered(object sender, MdiTabEventArgs e)
     {
-      this.ApplyToVisible(this.tabbedMdiManager.ActiveTab);
+      this.ApplyToVisible();
       this.activeDocument.HasBlockedViews = true;
     }
 

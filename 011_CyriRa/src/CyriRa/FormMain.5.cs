@@ -78,11 +78,11 @@ namespace CyriRa
             TabView tab = ActiveMdiChild as TabView;
             if (enabled && tab != null)
             {
-                this.pageViewButton.Enabled = tab.View.ViewType != EViewType.Basic;
+                this.pageViewButton.Enabled = tab.View.CurrentViewType != EViewType.Chart;
                 this.pageViewMenuItem.Enabled = this.pageViewButton.Enabled;
-                this.facingPagesButton.Enabled = tab.View.ViewType != EViewType.Network;
+                this.facingPagesButton.Enabled = tab.View.CurrentViewType != EViewType.Report;
                 this.facingPagesMenuItem.Enabled = this.facingPagesButton.Enabled;
-                this.stackedViewButton.Enabled = tab.View.ViewType != EViewType.History;
+                this.stackedViewButton.Enabled = tab.View.CurrentViewType != EViewType.Grid;
                 this.stackedViewMenuItem.Enabled = this.stackedViewButton.Enabled;
             }
             else
@@ -143,41 +143,41 @@ namespace CyriRa
 
 #if CHART
                     fitWidthButton.Enabled = !tab.View.IsFitWidth && (
-                        !(tab is IndicatorChartTab) || (tab.View.DataDisplayRange != EDisplayRange.StudyPeriod
-                        && tab.View.DataDisplayRange != EDisplayRange.All));
+                        !(tab is IndicatorChartTab) || (tab.View.DisplayRange != EDisplayRange.Custom
+                        && tab.View.DisplayRange != EDisplayRange.All));
 #else
                     fitWidthButton.Enabled = !tab.View.IsFitWidth;
 #endif
 
 #if CHART
                     fitHeightButton.Enabled = !tab.View.IsFitHeight && (
-                        !(tab is IndicatorChartTab) || (tab.View.DataDisplayRange != EDisplayRange.StudyPeriod
-                        && tab.View.DataDisplayRange != EDisplayRange.All));
+                        !(tab is IndicatorChartTab) || (tab.View.DisplayRange != EDisplayRange.Custom
+                        && tab.View.DisplayRange != EDisplayRange.All));
 #else
                     fitHeightButton.Enabled = !tab.View.IsFitHeight;
 #endif
 
                     // keep combo box synchronized with tab view
-                    if (displayRangeBox.SelectedIndex != (int)tab.View.DataDisplayRange)
+                    if (displayRangeBox.SelectedIndex != (int)tab.View.DisplayRange)
                     {
-                        if ((int)tab.View.DataDisplayRange > displayRangeBox.Items.Count - 1)
+                        if ((int)tab.View.DisplayRange > displayRangeBox.Items.Count - 1)
                         {
                             // clamp to the last available option
-                            tab.View.DataDisplayRange = (EDisplayRange)Enum.Parse(typeof(EDisplayRange),
+                            tab.View.DisplayRange = (EDisplayRange)Enum.Parse(typeof(EDisplayRange),
                                 Enum.GetName(typeof(EDisplayRange), displayRangeBox.Items.Count - 1));
                         }
 
                         // update combo box
                         displayRangeBox.BeginUpdate();
-                        displayRangeBox.SelectedIndex = (int)tab.View.DataDisplayRange;
+                        displayRangeBox.SelectedIndex = (int)tab.View.DisplayRange;
                         displayRangeBox.EndUpdate();
                     }
 
-                    pageViewButton.Enabled = tab.View.ViewType != EViewType.Basic;
+                    pageViewButton.Enabled = tab.View.CurrentViewType != EViewType.Chart;
                     pageViewMenuItem.Enabled = pageViewButton.Enabled;
-                    facingPagesButton.Enabled = tab.View.ViewType != EViewType.Network;
+                    facingPagesButton.Enabled = tab.View.CurrentViewType != EViewType.Report;
                     facingPagesMenuItem.Enabled = facingPagesButton.Enabled;
-                    stackedViewButton.Enabled = tab.View.ViewType != EViewType.History;
+                    stackedViewButton.Enabled = tab.View.CurrentViewType != EViewType.Grid;
                     stackedViewMenuItem.Enabled = stackedViewButton.Enabled;
                 }
 
@@ -255,18 +255,18 @@ namespace CyriRa
             TimeSpan ts = dtDataEnd - dtDataBegin;
 
             // adjust if extended to today's date maximize range
-            if (strDataRange == EDisplayRange.StudyPeriod.ToString())
+            if (strDataRange == EDisplayRange.Custom.ToString())
             {
                 if (ts.TotalDays > 1460)
-                    eDataRange = EDisplayRange.Decade40Plus;
+                    eDataRange = EDisplayRange.Months60;
                 else if (ts.TotalDays > 1095)
-                    eDataRange = EDisplayRange.Decade30;
+                    eDataRange = EDisplayRange.Months48;
                 else if (ts.TotalDays > 730)
-                    eDataRange = EDisplayRange.Decade20;
+                    eDataRange = EDisplayRange.Months36;
                 else if (ts.TotalDays > 365)
-                    eDataRange = EDisplayRange.Decade10;
+                    eDataRange = EDisplayRange.Months24;
                 else if (ts.TotalDays > 270)
-                    eDataRange = EDisplayRange.Year;
+                    eDataRange = EDisplayRange.Months12;
                 else if (ts.TotalDays > 180)
                     eDataRange = EDisplayRange.Months9;
                 else if (ts.TotalDays > 90)
@@ -275,7 +275,7 @@ namespace CyriRa
                     eDataRange = EDisplayRange.Months3;
             }
 
-            for (EDisplayRange eRange = EDisplayRange.Week; eRange <= eDataRange; eRange++)
+            for (EDisplayRange eRange = EDisplayRange.Days14; eRange <= eDataRange; eRange++)
             {
                 // add the option for this range
                 int idxChart = displayRangeBox.Items.Add(objChartsStudyPeriod[(int)eRange]);

@@ -167,9 +167,9 @@
             InstanceHolder92.Invoke(pageViewMenuItem, false); InstanceHolder92.Invoke(facingPagesMenuItem, false); InstanceHolder92.Invoke(stackedViewMenuItem, false);
             if (SentinelFiftyOne.Call(this) != null) { TabView ep = SentinelFiftyOne.Call(this) as TabView;
                 if (ep != null) { if (ep.ControlVisible) {
-                        InstanceHolder92.Invoke(pageViewMenuItem, SingletonHolder0832.Invoke(ep.View) != EViewType.eVT_Refresh);
-                        InstanceHolder92.Invoke(facingPagesMenuItem, SingletonHolder0832.Invoke(ep.View) != EViewType.eVT_Blanking);
-                        InstanceHolder92.Invoke(stackedViewMenuItem, SingletonHolder0832.Invoke(ep.View) != EViewType.eVT_Occurrence);
+                        InstanceHolder92.Invoke(pageViewMenuItem, SingletonHolder0832.Invoke(ep.View) != EViewType.Chart);
+                        InstanceHolder92.Invoke(facingPagesMenuItem, SingletonHolder0832.Invoke(ep.View) != EViewType.Report);
+                        InstanceHolder92.Invoke(stackedViewMenuItem, SingletonHolder0832.Invoke(ep.View) != EViewType.Grid);
                     }
                 }
             }

@@ -87,11 +87,11 @@ namespace CyriRa
 
             if (activeTabView != null)
             {
-                displayDate = activeTabView.View.DisplayDate;
+                displayDate = activeTabView.View.DataFrom;
 
-                if (activeTabView.View.TodayDate.HasValue)
+                if (activeTabView.View.DataEnd != DateTime.MinValue)
                 {
-                    TimeSpan diff = ControlUtility.GetDateDiff(activeTabView.View.TodayDate.Value, displayDate);
+                    TimeSpan diff = ControlUtility.GetDateDiff(activeTabView.View.DataEnd, displayDate);
 
                     dayDiff = diff.Days;
                 }
@@ -103,7 +103,7 @@ namespace CyriRa
                 }
             }
 
-            if ((EDisplayRange)Enum.ToObject(typeof(EDisplayRange), AppMgr.VPProperties.DataDisplayRange) == EDisplayRange.Daily)
+            if ((EDisplayRange)Enum.ToObject(typeof(EDisplayRange), AppMgr.VPProperties.DataDisplayRange) == EDisplayRange.Days)
             {
                 viewOneWeekToolStripMenuItem.Enabled = medMenu.Enabled && dayDiff >= 8;
                 viewTwoWeeksToolStripMenuItem.Enabled = medMenu.Enabled && dayDiff >= 14;
@@ -150,37 +150,37 @@ namespace CyriRa
             {
                 switch (activeTabView.View.DisplayRange)
                 {
-                    case EDisplayRange.OneWeek:
+                    case EDisplayRange.Days:
                         viewOneWeekToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.TwoWeeks:
+                    case EDisplayRange.Days14:
                         viewTwoWeeksToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.FourWeeks:
+                    case EDisplayRange.Months1:
                         viewFourWeeksToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.TwoMonths:
+                    case EDisplayRange.Months2:
                         viewTwoMonthsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.ThreeMonths:
+                    case EDisplayRange.Months3:
                         viewThreeMonthsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.SixMonths:
+                    case EDisplayRange.Months6:
                         viewSixMonthsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.NineMonths:
+                    case EDisplayRange.Months9:
                         viewNineMonthsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.OneYear:
+                    case EDisplayRange.Months12:
                         viewOneYearToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.TwoYears:
+                    case EDisplayRange.Months24:
                         viewTwoYearsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.ThreeYears:
+                    case EDisplayRange.Months36:
                         viewThreeYearsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.FourYears:
+                    case EDisplayRange.Months48:
                         viewFourYearsToolStripMenuItem.Checked = true;
                         break;
                 }
@@ -194,7 +194,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange2Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.OneWeek);
+            SetDisplayRange(EDisplayRange.Days);
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange3Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.TwoWeeks);
+            SetDisplayRange(EDisplayRange.Days14);
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange4Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.FourWeeks);
+            SetDisplayRange(EDisplayRange.Months1);
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange5Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.TwoMonths);
+            SetDisplayRange(EDisplayRange.Months2);
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange6Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.ThreeMonths);
+            SetDisplayRange(EDisplayRange.Months3);
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange7Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.SixMonths);
+            SetDisplayRange(EDisplayRange.Months6);
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange8Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.NineMonths);
+            SetDisplayRange(EDisplayRange.Months9);
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange9Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.OneYear);
+            SetDisplayRange(EDisplayRange.Months12);
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange10Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.TwoYears);
+            SetDisplayRange(EDisplayRange.Months24);
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange11Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.ThreeYears);
+            SetDisplayRange(EDisplayRange.Months36);
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange12Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.FourYears);
+            SetDisplayRange(EDisplayRange.Months48);
         }
 
         /// <summary>
@@ -310,7 +310,7 @@ namespace CyriRa
 
                 if (activeTabView != null)
                 {
-                    FormFromToDates dlg = new FormFromToDates(activeTabView.View.Copy());
+                    FormFromToDates dlg = new FormFromToDates(activeTabView.View.Clone());
 
                     using (dlg)
                     {
@@ -319,7 +319,7 @@ namespace CyriRa
                             return;
                         }
 
-                        dlg.View.CopyTo(activeTabView.View);
+                        VPModel.View.Copy(dlg.View, activeTabView.View);
                     }
                 }
             }
@@ -330,7 +330,7 @@ namespace CyriRa
 
                 if (tabView != null)
                 {
-                    FormDays formDays = new FormDays(tabView.View.Copy());
+                    FormDays formDays = new FormDays(tabView.View.Clone());
 
                     using (formDays)
                     {
@@ -339,7 +339,7 @@ namespace CyriRa
                             return;
                         }
 
-                        formDays.View.CopyTo(tabView.View);
+                        VPModel.View.Copy(formDays.View, tabView.View);
                     }
                 }
             }
@@ -358,14 +358,14 @@ namespace CyriRa
             if (tabView != null)
             {
                 if (tabView.View.DisplayRange == range
-                    && tabView.View.DisplayRange != EDisplayRange.Daily
+                    && tabView.View.DisplayRange != EDisplayRange.Days
                     && tabView.View.DisplayRange != EDisplayRange.Days)
                 {
                     return;
                 }
 
                 tabView.View.DisplayRange = range;
-                tabView.View.UpdateDates();
+                tabView.View.ApplyDisplayRange();
 
 #if CHART
                 if (tabView is IndicatorChartTab)
@@ -503,9 +503,11 @@ namespace CyriRa
                 }
                 else
                 {
+#if DOWNLOAD
                     FormBraleDexDownload form = new FormBraleDexDownload();
 
                     DialogResult dialogResult = form.ShowDialog(this);
+#endif
                 }
             }
             catch (Exception exc)

@@ -45,7 +45,7 @@ namespace CyriRa
                                 (tab.View as PolysomnogramView).ControlPugAnalysisFlag();
                             }
 #endif
-                            tab.ApplyZoom(applyZoomType.ZOOM_IN);
+                            tab.ApplyZoom(VPModel.View.applyZoomType.In);
                             UpdateToolbarButtons();
                         }
                     }
@@ -74,7 +74,7 @@ namespace CyriRa
                                 (tab.View as PolysomnogramView).ControlPugAnalysisFlag();
                             }
 #endif
-                            tab.ApplyZoom(applyZoomType.ZOOM_OUT);
+                            tab.ApplyZoom(VPModel.View.applyZoomType.Out);
                             UpdateToolbarButtons();
                         }
                     }
@@ -127,21 +127,21 @@ namespace CyriRa
         {
             pageViewMenuItem.Checked = false;
             pageViewButton.Checked = false;
-            SwitchView(EViewType.PolysomnogramViewType);
+            SwitchView(EViewType.Chart);
         }
 
         private void OnSideBySideViewClick(object sender, System.EventArgs e)
         {
             facingPagesMenuItem.Checked = false;
             facingPagesButton.Checked = false;
-            SwitchView(EViewType.RespiratoryViewType);
+            SwitchView(EViewType.Report);
         }
 
         private void OnStackedViewClick(object sender, System.EventArgs e)
         {
             stackedViewMenuItem.Checked = false;
             stackedViewButton.Checked = false;
-            SwitchView(EViewType.ManualBgViewType);
+            SwitchView(EViewType.Grid);
         }
 
         #endregion
@@ -159,14 +159,14 @@ namespace CyriRa
             {
                 if (TabView.IsMaximized)
                 {
-                    DialogResult dr = MessageBox.Show(UiResources.CyriRaUnableToAddTab, MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.VPC_NAME), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    DialogResult dr = MessageBox.Show(UiResources.CyriRaUnableToAddTab, AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 // Check the size of each window
                 Size dockablePaneSize = this.tabbedMdiManager.ActiveTab.Form.Size;
                 if (dockablePaneSize.Height < 100)
                 {
-                    DialogResult dr = MessageBox.Show(UiResources.CyriRaTabSpace + "  " + MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.CyriRaUnableToAddTab), MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.VPC_NAME), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    DialogResult dr = MessageBox.Show(UiResources.CyriRaTabSpace + "  " + UiResources.CyriRaUnableToAddTab, AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 MdiTabGroup tabGroup = this.tabbedMdiManager.CreateNewTabGroup(this.tabbedMdiManager.ActiveTab, MdiTabGroupPosition.Next, Orientation.Horizontal);
@@ -183,14 +183,14 @@ namespace CyriRa
             {
                 if (TabView.IsMaximized)
                 {
-                    DialogResult dr = MessageBox.Show(UiResources.CyriRaUnableToAddTab, MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.VPC_NAME), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    DialogResult dr = MessageBox.Show(UiResources.CyriRaUnableToAddTab, AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 // Check the size of each window
                 Size dockablePaneSize = this.tabbedMdiManager.ActiveTab.Form.Size;
                 if (dockablePaneSize.Width < 100)
                 {
-                    DialogResult dr = MessageBox.Show(UiResources.CyriRaTabSpace + "  " + MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.CyriRaUnableToAddTab), MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.VPC_NAME), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    DialogResult dr = MessageBox.Show(UiResources.CyriRaTabSpace + "  " + UiResources.CyriRaUnableToAddTab, AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 MdiTabGroup tabGroup = this.tabbedMdiManager.CreateNewTabGroup(this.tabbedMdiManager.ActiveTab, MdiTabGroupPosition.Next, Orientation.Vertical);
