@@ -160,11 +160,11 @@ namespace CyriRa
 			{
 				if (tab.View.GetType() == view.GetType())
 				{
-					tab.View.CopyFrom(view);
+					VPModel.View.Copy(view, tab.View);
 					tab.IsDirty = true;
-					if (tab.View.Source == view.Source)
+					if (tab.View.MarketId == view.MarketId)
 					{
-						tab.View.IsStale = true;
+						tab.View.IsDirty = true;
 						if (tab.IsActive)
 						{
 							tab.Reset();

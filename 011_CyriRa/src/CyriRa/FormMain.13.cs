@@ -50,8 +50,8 @@ namespace CyriRa
                     TabView jView = tabs[j].Form as TabView;
                     while (
                         (i <= j) && string.Compare(
-                            tabs[i].Text + Microsoft.VisualBasic.Strings.Format(iView.View.CreationDate, "SortFormat"),
-                            pivot.Text + Microsoft.VisualBasic.Strings.Format(pivotView.View.CreationDate, "SortFormat")) <= 0
+                            tabs[i].Text + iView.View.Ordinal.ToString("D6"),
+                            pivot.Text + pivotView.View.Ordinal.ToString("D6")) <= 0
                     )
                     {
                         i++;
@@ -60,8 +60,8 @@ namespace CyriRa
                     }
                     while (
                         (i <= j) && string.Compare(
-                            tabs[j].Text + Microsoft.VisualBasic.Strings.Format(jView.View.CreationDate, "SortFormat"),
-                            pivot.Text + Microsoft.VisualBasic.Strings.Format(pivotView.View.CreationDate, "SortFormat")) > 0
+                            tabs[j].Text + jView.View.Ordinal.ToString("D6"),
+                            pivot.Text + pivotView.View.Ordinal.ToString("D6")) > 0
                     )
                     {
                         j--;

@@ -61,7 +61,7 @@ namespace CyriRa
         {
             MdiTab tab = tabbedMdiManager.ActiveTab;
             if (tab != null)
-                (tab.Form as TabView).View.ClearData();
+                (tab.Form as TabView).View.ResetData();
         }
 
         public void EnableUI(bool enabled)
@@ -138,23 +138,23 @@ namespace CyriRa
             {
                 if (tab.ControlVisible)
                 {
-                    zoomInButton.Enabled = DisplayProps.CanZoom(tab.View.ZoomInLevel, tab.View.ZoomInLimit);
-                    zoomOutButton.Enabled = DisplayProps.CanZoom(tab.View.ZoomOutLevel, tab.View.ZoomOutLimit);
+                    zoomInButton.Enabled = !tab.View.IsZoomedInMax();
+                    zoomOutButton.Enabled = !tab.View.IsZoomedOutMax();
 
 #if CHART
-                    fitWidthButton.Enabled = !tab.View.IsFitWidth && (
+                    fitWidthButton.Enabled = !tab.View.IsZoomedInMax() && (
                         !(tab is IndicatorChartTab) || (tab.View.DisplayRange != EDisplayRange.Custom
                         && tab.View.DisplayRange != EDisplayRange.All));
 #else
-                    fitWidthButton.Enabled = !tab.View.IsFitWidth;
+                    fitWidthButton.Enabled = !tab.View.IsZoomedInMax();
 #endif
 
 #if CHART
-                    fitHeightButton.Enabled = !tab.View.IsFitHeight && (
+                    fitHeightButton.Enabled = !tab.View.IsZoomedOutMax() && (
                         !(tab is IndicatorChartTab) || (tab.View.DisplayRange != EDisplayRange.Custom
                         && tab.View.DisplayRange != EDisplayRange.All));
 #else
-                    fitHeightButton.Enabled = !tab.View.IsFitHeight;
+                    fitHeightButton.Enabled = !tab.View.IsZoomedOutMax();
 #endif
 
                     // keep combo box synchronized with tab view

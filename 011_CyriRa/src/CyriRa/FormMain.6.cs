@@ -64,7 +64,7 @@
                 else {
                     InstanceHolder92.Invoke(this.miPageSetup, false); InstanceHolder92.Invoke(this.miPrintPreview, false); InstanceHolder92.Invoke(this.miPrint, false); InstanceHolder92.Invoke(this.exportMenuItem, false);
                 }
-                InstanceHolder92.Invoke(this.openMenuItem, activeDocument.CurrentTask == null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
+                InstanceHolder92.Invoke(this.openMenuItem, activeDocument.ActiveOperation == null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
                 InstanceHolder92.Invoke(this.optionsMenuItem, !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
 #if GRID
                 InstanceHolder92.Invoke(this._miViewESTHistoryMap,
@@ -83,7 +83,7 @@
         }
         private void OnVisualHintsChanged(object c, System.EventArgs e) { SetVisualHintsPropertiesVisibility(); }
         private void SetVisualHintsPropertiesVisibility() { return ; }
-        public void RestartApp() { activeDocument.SaveSettings(); marketControl.Cleanup(); CyriRaMgr.AppMgr.Instance.Cleanup(); LaunchNewInstance(); return ; }
+        public void RestartApp() { activeDocument.CloseWorkspace(); marketControl.Cleanup(); CyriRaMgr.AppMgr.Instance.Cleanup(); LaunchNewInstance(); return ; }
         private void OnPageSetupClick(object c, System.EventArgs e) {
             try { if (SentinelFiftyOne.Call(this) is TabView) { TabView ep = (TabView)(SentinelFiftyOne.Call(this)); if (ep != null) {
                     PageSetupDialog ep1 = Holder71.Call();
@@ -99,7 +99,7 @@
 #endif
                                         if (SingletonHolder0446.Call(Durations.GetString(35934), Durations.GetString(36188), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                                             SingletonHolder0672.Invoke(SingletonHolder017.Invoke(SingletonHolder038.Invoke(ep1)), 50); } }
-                                ep.ApplyPageSettings(); activeDocument.PageSettingsChanged = true; } } // Apply page settings, if OK'd.
+                                ep.ApplyPageSettings(); activeDocument.HasBlockedViews = true; } } // Apply page settings, if OK'd.
                     finally { if (ep1 != null) { SingletonHolder0826.Invoke(ep1); } };
                 } } } catch (Exception ex) { VPUI.UI.ShowError(this, ex); }
             return ;

@@ -145,7 +145,7 @@ namespace CyriRa
 
 		private void UpdateBackgroundTasksMenu(object sender, System.EventArgs e)
 		{
-			bool bIsRenderingComplete = (this.activeDocument.RenderTask == null);
+			bool bIsRenderingComplete = (this.activeDocument.ActiveOperation == null);
 
 			this.backgroundTasksMenuItem.Enabled = !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && bIsRenderingComplete;
 		}
@@ -309,7 +309,7 @@ namespace CyriRa
 					}
 					else
 					{
-						int color = (view != null) ? view.TextColor : 0;
+						int color = (view != null) ? view.FontColor : 0;
 						if (color != 0)
 							text.ForeColor = Color.FromArgb(color);
 						else

@@ -441,7 +441,7 @@ namespace CyriRa
             }
             else
             {
-                if (FormMain.Instance.Preferences.SelectedTheme == null)
+                if (FormMain.Instance.ActiveDocument.CurrentWorkspace == null)
                 {
                     fileNewToolStripMenuItem.Enabled = false;
                 }
@@ -646,7 +646,7 @@ namespace CyriRa
             {
                 return;
             }
-            if (FormMain.Instance.Preferences.SelectedTheme != null)
+            if (FormMain.Instance.ActiveDocument.CurrentWorkspace != null)
             {
                 if (tvwModelTree.SelectedNodes[0].Tag is Contract)
                 {
@@ -890,7 +890,7 @@ namespace CyriRa
 
         void OpenViews(List<Contract> aContracts, EViewType viewType)
         {
-            if (FormMain.Instance.Preferences.SelectedTheme != null)
+            if (FormMain.Instance.ActiveDocument.CurrentWorkspace != null)
             {
                 if (aContracts.Count > 0)
                 {

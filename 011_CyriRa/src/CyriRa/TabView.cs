@@ -232,7 +232,7 @@ namespace CyriRa
             set
             {
                 isDirty = value;
-                FormMain.Instance.ToolBarManager.IsDirty = value;
+                FormMain.Instance.UpdateToolbarButtons();
             }
         }
 

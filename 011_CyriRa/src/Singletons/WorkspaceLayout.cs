@@ -80,3 +80,20 @@ namespace Singletons
 		}
 	}
 }
+
+namespace Singletons
+{
+	internal sealed partial class WorkspaceTreeControl
+	{
+		/// <summary>
+		/// The background task that loads or saves this tree's workspace while it runs, else null.
+		/// </summary>
+		internal CyriRaMgr.BackgroundTask ActiveOperation
+		{
+			get
+			{
+				return CyriRaMgr.BackgroundTaskList.Instance.IsBusy ? CyriRaMgr.BackgroundTaskList.Instance.FirstBackgroudTask : null;
+			}
+		}
+	}
+}
