@@ -23,6 +23,7 @@ namespace CyriRa
 {
 	public partial class FormMain : Form
 	{
+#if INTELLISCAN
 		public void SaveIntelliscanPane()
 		{
 			DockableControlPane paneIntelliScan = (DockableControlPane)Instance.dockManager.PaneFromKey(Durations.GetString(35788));
@@ -88,6 +89,7 @@ namespace CyriRa
 			}
 		}
 
+#endif
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			if (msg.Msg == 0x100 || msg.Msg == 0x104)
@@ -158,11 +160,11 @@ namespace CyriRa
 			{
 				if (tab.View.GetType() == view.GetType())
 				{
-					tab.View.CopyFrom(view);
+					VPModel.View.Copy(view, tab.View);
 					tab.IsDirty = true;
-					if (tab.View.Source == view.Source)
+					if (tab.View.MarketId == view.MarketId)
 					{
-						tab.View.IsStale = true;
+						tab.View.IsDirty = true;
 						if (tab.IsActive)
 						{
 							tab.Reset();
@@ -181,26 +183,32 @@ namespace CyriRa
 
 		private void RelayToGridPrimary(object sender, EventArgs e)
 		{
+#if GRID
 			if (ActiveMdiChild is FormGrid)
 			{
 				((FormGrid)ActiveMdiChild).OnExportExcelClick(sender, e);
 			}
+#endif
 		}
 
 		private void RelayToGridSecondary(object sender, EventArgs e)
 		{
+#if GRID
 			if (ActiveMdiChild is FormGrid)
 			{
 				((FormGrid)ActiveMdiChild).OnExportXmlClick(sender, e);
 			}
+#endif
 		}
 
 		private void RelayToTabOwner(object sender, EventArgs e)
 		{
+#if CHART
 			if (ActiveMdiChild is IndicatorChartTab)
 			{
 				((IndicatorChartTab)ActiveMdiChild).CopyChartToClipboard();
 			}
+#endif
 		}
 
 		private void ReorderTabsSequentially(object sender, EventArgs e)
@@ -337,7 +345,7 @@ namespace CyriRa
 					}
 				}
 			}
-			SetDisplayRange(VPModel.EDisplayRange.CustomRange);
+			SetDisplayRange(VPModel.EDisplayRange.Custom);
 		}
 
 		private void RunPendingRefresh(object sender, EventArgs e)

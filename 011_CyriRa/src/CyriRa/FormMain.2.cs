@@ -30,10 +30,11 @@ using Infragistics.Win.UltraWinTree;
 using Singletons;
 
 using TelmeVo;
+using Microsoft.Licensing;
 
 using CyriRaMgr;
 using CyriRaMgr.SL.Slp;
-using CyriRaMgr.SL.Slp.LicenseMgr;
+using CyriRaMgr.SL.Slp;
 using VPHelper;
 using VPModel;
 
@@ -124,7 +125,7 @@ namespace CyriRa
         [Conditional("DEBUG")]
         private static void CheckForConfigFile()
         {
-            bool test = Utility.GetCommandLine("-CheckConfig") != null;
+            bool test = Utility.CommandLine.GetParam("CheckConfig") != null;
         }
 
         /// <summary>
@@ -135,6 +136,7 @@ namespace CyriRa
         [Conditional("DEBUG")]
         private static void BackupJsonFile()
         {
+#if DOWNLOAD
             try
             {
                 string sJSONFile = TODHelper.GetTODownloadUtilitySettingFileName();
@@ -199,6 +201,7 @@ namespace CyriRa
                                     "Failed to retore Json file from Backup Json file- OK to contine", MessageBoxButtons.OK,
                                     MessageBoxIcon.Error);
             }
+#endif
         }
 
         /// <summary>
@@ -209,7 +212,7 @@ namespace CyriRa
         {
             // If a change was made that requires the application to exit, we will do that immediatly when this function is invoked.
             // No subsequent actions can be performed.
-            if (Utility.GetCommandLine("-Install", "-i") != null)
+            if ((Utility.CommandLine.GetParam("Install") ?? Utility.CommandLine.GetParam("i")) != null)
             {
                 // Install creates the data folder, help, registry entry and folder access. It runs
                 // the VP8 update only when -VP8Update is also given, and then moves the stored
@@ -219,7 +222,7 @@ namespace CyriRa
                 ProductDataDriverHelp.InstallHelp();
                 CreateRegistryEntry();
                 GrantDirectoryAccess();
-                if (Utility.GetCommandLine("-VP8Update") != null)
+                if (Utility.CommandLine.GetParam("VP8Update") != null)
                 {
                     PerformVP8Update();
                 }
@@ -227,13 +230,13 @@ namespace CyriRa
                 return true;
             }
 
-            if (Utility.GetCommandLine("-VP8Update", "-u") != null)
+            if ((Utility.CommandLine.GetParam("VP8Update") ?? Utility.CommandLine.GetParam("u")) != null)
             {
                 PerformVP8Update();
                 return true;
             }
 
-            if (Utility.GetCommandLine("-ProductDataDriverReset", "-r") != null)
+            if ((Utility.CommandLine.GetParam("ProductDataDriverReset") ?? Utility.CommandLine.GetParam("r")) != null)
             {
                 // Reset removes all application settings and product licences as well as resetting
                 // help; -RemoveLicense below does only the licence part.
@@ -243,16 +246,16 @@ namespace CyriRa
                 return true;
             }
 
-            if (Utility.GetCommandLine("-RemoveLicense") != null)
+            if (Utility.CommandLine.GetParam("RemoveLicense") != null)
             {
                 LicenseHelper.RemoveProductLicenses();
                 return true;
             }
 
-            if (Utility.GetCommandLine("-LicenseInfo", "-l") != null)
+            if ((Utility.CommandLine.GetParam("LicenseInfo") ?? Utility.CommandLine.GetParam("l")) != null)
             {
                 var result = MessageBox.Show(
-                    LicenseHelper.GetLicenseInformation(), @"License Information");
+                    Convert.ToString(LicenseHelper.CurrentLicense), @"License Information");
                 return true;
             }
 
@@ -264,6 +267,7 @@ namespace CyriRa
         /// </summary>
         private static void UpdateTODownloadUtilityConfigProperties()
         {
+#if DOWNLOAD
             try
             {
                 // When no download-utility settings are stored there is nothing to adjust, so the
@@ -299,6 +303,7 @@ namespace CyriRa
                 ExceptionHandler.HandleException(e, Localizer.GetString(
                     "ExceptionHandlerReportEncounterException", null, null));
             }
+#endif
         }
 
         private static void PerformVP8Update()
@@ -311,7 +316,7 @@ namespace CyriRa
         {
             // Only the time of day is compared, so the licence is re-initialised on any tick that
             // falls later in the day than the time part of the stored value.
-            if (DateTime.Now.TimeOfDay > ce6a0de46fa6261650ca2af1df2b0e4a8.TimeOfDay)
+            if (DateTime.Now.TimeOfDay > lastActivityTime.TimeOfDay)
             {
                 InitializeLicense();
             }
@@ -319,12 +324,12 @@ namespace CyriRa
 
         private void InitializeTimer()
         {
-            cb67dc0a96bce3509189cfbd364d185f1 = new System.Windows.Forms.Timer();
-            cb67dc0a96bce3509189cfbd364d185f1.Tick += new EventHandler(PeriodicCheck_Tick);
+            refreshTimer = new System.Windows.Forms.Timer();
+            refreshTimer.Tick += new EventHandler(PeriodicCheck_Tick);
             // One day is 86,400,000 milliseconds, which fits in the int Interval. The first tick
             // therefore comes a full day after Start, not at once.
-            cb67dc0a96bce3509189cfbd364d185f1.Interval = (int) TimeSpan.FromDays(1).TotalMilliseconds;
-            cb67dc0a96bce3509189cfbd364d185f1.Start();
+            refreshTimer.Interval = (int) TimeSpan.FromDays(1).TotalMilliseconds;
+            refreshTimer.Start();
         }
 
         /// <summary>
@@ -356,6 +361,7 @@ namespace CyriRa
 
         public static void UpdateTODownloadUtility()
         {
+#if DOWNLOAD
             try
             {
                 // Importing happens only when no download-utility settings are stored yet, so
@@ -406,6 +412,7 @@ namespace CyriRa
                 string msg = "Failed to update File Path and download settings for TO.";
                 ExceptionHandler.HandleException(e, msg);
             }
+#endif
         }
 
         /// <summary> Handles the RunWorkerCompleted event of the MainFormBackgroundWorker control. </summary>
@@ -447,15 +454,15 @@ namespace CyriRa
                 CloseSplash();
                 // The splash reference is disposed and cleared after CloseSplash, so later code
                 // cannot reuse a disposed splash.
-                SplashForm splash = c221e47203caf1e9d8dc4b44c8921626e;
+                SplashForm splash = sessionHandle;
                 if (splash != null)
                 {
                     splash.Dispose();
                 }
-                c221e47203caf1e9d8dc4b44c8921626e = null;
+                sessionHandle = null;
 
-                UI.MoveToCenterOfScreen(this, true);
-                UI.FadeIn(this, 100d);
+                this.CenterToScreen();
+                this.Opacity = 1d;
                 // DoEvents lets the fade-in and repaint be processed before any message box below
                 // blocks the UI.
                 Application.DoEvents();
@@ -465,7 +472,7 @@ namespace CyriRa
                 if (e.Cancelled)
                 {
                     UI.ShowError(this, String.Format(
-                        UiResources.CyriRaUnableToStart, LanguageMgr.CurrentLanguages));
+                        UiResources.CyriRaUnableToStart, System.Globalization.CultureInfo.CurrentUICulture.Name));
                     return;
                 }
 
@@ -474,19 +481,19 @@ namespace CyriRa
                 if (e.Result == null)
                 {
                     ApplyDisplayRangeFromSettings();
-                    c550c146f58e4906956f84e0bc26609cc.Startup();
-                    cb232c78fa9d655edb5f8f59b178d767e.Subscribe();
+                    marketControl.Startup();
+                    activeDocument.Subscribe();
 
                     if (ValidateLicenseStatus())
                     {
                         // When EditionIsTimedLicense returns false, a non-commercial licence also
                         // gets a reminder to contact support, and the status shows Active.
                         // Otherwise the status shows Idle and no reminder appears.
-                        if (LicenseManager.EditionIsTimedLicense(Properties.Settings.Default.ActivationReminderDays) == false)
+                        if (LicenseMgr.Current.EditionIsTimedLicense(Properties.Settings.Default.ActivationReminderDays) == false)
                         {
-                            if (LicenseManager.IsCommercial == false)
+                            if (LicenseMgr.Current.IsCommercial == false)
                             {
-                                DialogResult r = UI.ShowMessageBox(this,
+                                DialogResult r = UI.ShowMessage(this,
                                     String.Format(UiResources.FmtContactCustomerSupport,
                                                   UiResources.MsgRegistrationWillSoonExpire,
                                                   UiResources.MsgPleaseContactSupportToRegister),
@@ -503,7 +510,7 @@ namespace CyriRa
 
                         // The startup workspace is loaded and the groups resized only when
                         // ValidateLicenseStatus passes.
-                        cb232c78fa9d655edb5f8f59b178d767e.LoadStartupWorkspace();
+                        activeDocument.LoadStartupWorkspace();
                         ResizeGroups();
                     }
                 }

@@ -1,7 +1,6 @@
 #define DEBUG 
 
 using Infragistics.Win.UltraWinGrid.ExcelExport;
-using VPDLibrary;
 
 namespace CyriRa {
     using System;
@@ -14,7 +13,6 @@ namespace CyriRa {
     using System.Windows.Forms;
     using Microsoft.Win32;
 
-    using VTComm;
 
     using Infragistics.Win;
     using Infragistics.Win.UltraWinTabbedMdi;
@@ -23,7 +21,6 @@ namespace CyriRa {
     using Infragistics.Win.UltraWinExplorerBar;
     using Infragistics.Win.UltraWinListBar;
 
-    using VPBase;
     using VPUI;
     using CyriRaMgr;
     using VPModel;
@@ -103,8 +100,8 @@ namespace CyriRa {
 
                     //close the views we were going to load
                     for (int i = viewsIndex; i < views.Count; i++) {
-                        views[i].LoadCancelled = true;
-                        views[i].Close();
+                        Str.SetCancelled(views[i], true);
+                        Str.RemoveView(views[i]);
                     }
 
                     Interlocked.Exchange(ref this.expectedDisplayIndex, this.actualDisplayIndex);
@@ -132,7 +129,7 @@ namespace CyriRa {
                 //if we threw an OS error, let the user know. We do not show any other errors because we do not want
                 //to flood the screen.
                 if (loadViewsException != null) {
-                    CyriRaMgr.AppMgr.Instance.SafeFireWarning(Utilities.GetBaseException(loadViewsException));
+                    CyriRaMgr.AppMgr.Instance.SafeFireWarning(loadViewsException.GetBaseException().Message);
                 }
 
                 LoadInProgress = false;
@@ -166,13 +163,13 @@ namespace CyriRa {
                         //view is held.
                         completedViewCount++;
 
-                        if (v.LoadIntelliScanDelays.Count > 0) {
+                        if (!v.FailedToLoad) {
                             pendingQueue.Enqueue(v);
                         } else {
                             TabView holderView = GetTabView(v);
 
                             if (holderView != null) {
-                                v.LoadCancelled = true;
+                                Str.SetCancelled(v, true);
 
                                 holderView.Close();
                             }
@@ -235,6 +232,7 @@ namespace CyriRa {
                 return;
             }
 
+#if INTELLISCAN
             if ((Intelliscan.AdvancedForm != null && Intelliscan.AdvancedForm.Visible) ||
                 (Intelliscan.StandardForm.ParentForm != null && Intelliscan.StandardForm.ParentForm.ContainsFocus)) {
                 Intelliscan.AddTabToIntelliscan(activeView);
@@ -248,6 +246,7 @@ namespace CyriRa {
                     Intelliscan.AddTabToIntelliscan(activeView);
                 }
             }
+#endif
         }
 
 
@@ -384,7 +383,9 @@ namespace CyriRa {
                         CyriRaMgr.AppMgr.Instance.FireWarning -= this.warningHandler;
                         this.SaveWindowSettings();
                         //Save user preference about showing trend line 
+#if CHART
                         Properties.Settings.Default.DisableTrendLineDrawing = IndicatorChartTab.DisableLineDrawing;
+#endif
                         Properties.Settings.Default.Save();
                     } else {
                         bValue = false;

@@ -110,8 +110,8 @@ namespace CyriRa
 
     private void CancelPendingViews()
     {
-      List<VPModel.View> backgroundTasks = VPUI.UI.GetBackgroundTasks();
-      BackgroundTaskList.Instance.CancelWork(backgroundTasks);
+      List<VPModel.View> backgroundTasks = new List<VPModel.View>(System.Linq.Enumerable.Cast<VPModel.View>(this.pendingQueue));
+      BackgroundTaskList.Instance.CancelWork();
       int num1 = Interlocked.Exchange(ref this.maxRetries, this.completedViewCount);
       int num2 = Interlocked.Exchange(ref this.expectedDisplayIndex, this.actualDisplayIndex);
       string msg = string.Format(UiResources.OutOfResourcesDuringProcessingError, UiResources.Memory);
@@ -156,16 +156,22 @@ namespace CyriRa
       TabView tabView = (TabView) null;
       if (!this.isShuttingDown)
       {
-        switch (view.Type)
+        switch (view.CurrentViewType)
         {
-          case EViewType.gridded_data:
+          case EViewType.Chart:
+#if CHART
             tabView = (TabView) new IndicatorChartTab();
+#endif
             break;
-          case EViewType.report:
+          case EViewType.Report:
+#if REPORT
             tabView = (TabView) new FormReport();
+#endif
             break;
-          case EViewType.grid:
+          case EViewType.Grid:
+#if GRID
             tabView = (TabView) new FormGrid();
+#endif
             break;
         }
         tabView.MdiParent = this;
@@ -274,8 +280,10 @@ namespace CyriRa
       TabView childForm = (e.Tab.Form as TabView);
       e.Tab.Settings.TabAppearance.BackColor = SystemColors.Control;
       e.Tab.Settings.TabAppearance.ForeColor = SystemColors.ControlText;
-      if (this.WorkspaceTree.Intelliscan != null)
-        this.WorkspaceTree.Intelliscan.ActivateView(childForm);
+#if INTELLISCAN
+      if (this.activeDocument.Intelliscan != null)
+        this.activeDocument.Intelliscan.ActivateView(childForm);
+#endif
       if (this.actualDisplayIndex < this.expectedDisplayIndex)
         return;
       this.UpdateToolbarButtons();
@@ -297,15 +305,17 @@ namespace CyriRa
             group.Tabs[e.Tab.Index + 1].Activate();
         }
       }
-      if (this.WorkspaceTree.Intelliscan != null)
+#if INTELLISCAN
+      if (this.activeDocument.Intelliscan != null)
       {
         foreach (TabView tabView2 in this.MdiChildren)
         {
           if (tabView2.View.Name != tabView1.View.Name && tabView2.View.Contract.Id == tabView1.View.Contract.Id)
             return;
         }
-        this.WorkspaceTree.RemoveTabFromIntelliscan(tabView1);
+        this.activeDocument.RemoveTabFromIntelliscan(tabView1);
       }
+#endif
     }
 
     private void OnTabClosed(object sender, MdiTabEventArgs e)
@@ -314,7 +324,7 @@ namespace CyriRa
         return;
       if (this.ActiveMdiChild == null)
         this.ClearPanels();
-      this.WorkspaceTree.HasBlockedViews = true;
+      this.activeDocument.HasBlockedViews = true;
       if (this.MdiChildren.Length != 0)
         return;
       this.CloseIntelliscanPane(false);
@@ -350,7 +360,7 @@ namespace CyriRa
 
     private void OnTabsReordered(object sender, MdiTabEventArgs e)
     {
-      this.ApplyToVisible(this.tabbedMdiManager.ActiveTab);
+      this.ApplyToVisible();
       this.activeDocument.HasBlockedViews = true;
     }
 

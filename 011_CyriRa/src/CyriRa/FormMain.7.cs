@@ -20,7 +20,6 @@ using VPModel;
 using VPProv;
 using VPUI;
 using GaldaZa;
-using VPTasks;
 
 namespace CyriRa
 {
@@ -88,11 +87,11 @@ namespace CyriRa
 
             if (activeTabView != null)
             {
-                displayDate = activeTabView.View.DisplayDate;
+                displayDate = activeTabView.View.DataFrom;
 
-                if (activeTabView.View.TodayDate.HasValue)
+                if (activeTabView.View.DataEnd != DateTime.MinValue)
                 {
-                    TimeSpan diff = ControlUtility.GetDateDiff(activeTabView.View.TodayDate.Value, displayDate);
+                    TimeSpan diff = ControlUtility.GetDateDiff(activeTabView.View.DataEnd, displayDate);
 
                     dayDiff = diff.Days;
                 }
@@ -104,7 +103,7 @@ namespace CyriRa
                 }
             }
 
-            if ((EDisplayRange)Enum.ToObject(typeof(EDisplayRange), AppMgr.VPProperties.DataDisplayRange) == EDisplayRange.Daily)
+            if ((EDisplayRange)Enum.ToObject(typeof(EDisplayRange), AppMgr.VPProperties.DataDisplayRange) == EDisplayRange.Days)
             {
                 viewOneWeekToolStripMenuItem.Enabled = medMenu.Enabled && dayDiff >= 8;
                 viewTwoWeeksToolStripMenuItem.Enabled = medMenu.Enabled && dayDiff >= 14;
@@ -151,37 +150,37 @@ namespace CyriRa
             {
                 switch (activeTabView.View.DisplayRange)
                 {
-                    case EDisplayRange.OneWeek:
+                    case EDisplayRange.Days:
                         viewOneWeekToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.TwoWeeks:
+                    case EDisplayRange.Days14:
                         viewTwoWeeksToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.FourWeeks:
+                    case EDisplayRange.Months1:
                         viewFourWeeksToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.TwoMonths:
+                    case EDisplayRange.Months2:
                         viewTwoMonthsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.ThreeMonths:
+                    case EDisplayRange.Months3:
                         viewThreeMonthsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.SixMonths:
+                    case EDisplayRange.Months6:
                         viewSixMonthsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.NineMonths:
+                    case EDisplayRange.Months9:
                         viewNineMonthsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.OneYear:
+                    case EDisplayRange.Months12:
                         viewOneYearToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.TwoYears:
+                    case EDisplayRange.Months24:
                         viewTwoYearsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.ThreeYears:
+                    case EDisplayRange.Months36:
                         viewThreeYearsToolStripMenuItem.Checked = true;
                         break;
-                    case EDisplayRange.FourYears:
+                    case EDisplayRange.Months48:
                         viewFourYearsToolStripMenuItem.Checked = true;
                         break;
                 }
@@ -195,7 +194,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange2Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.OneWeek);
+            SetDisplayRange(EDisplayRange.Days);
         }
 
         /// <summary>
@@ -205,7 +204,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange3Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.TwoWeeks);
+            SetDisplayRange(EDisplayRange.Days14);
         }
 
         /// <summary>
@@ -215,7 +214,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange4Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.FourWeeks);
+            SetDisplayRange(EDisplayRange.Months1);
         }
 
         /// <summary>
@@ -225,7 +224,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange5Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.TwoMonths);
+            SetDisplayRange(EDisplayRange.Months2);
         }
 
         /// <summary>
@@ -235,7 +234,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange6Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.ThreeMonths);
+            SetDisplayRange(EDisplayRange.Months3);
         }
 
         /// <summary>
@@ -245,7 +244,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange7Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.SixMonths);
+            SetDisplayRange(EDisplayRange.Months6);
         }
 
         /// <summary>
@@ -255,7 +254,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange8Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.NineMonths);
+            SetDisplayRange(EDisplayRange.Months9);
         }
 
         /// <summary>
@@ -265,7 +264,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange9Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.OneYear);
+            SetDisplayRange(EDisplayRange.Months12);
         }
 
         /// <summary>
@@ -275,7 +274,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange10Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.TwoYears);
+            SetDisplayRange(EDisplayRange.Months24);
         }
 
         /// <summary>
@@ -285,7 +284,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange11Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.ThreeYears);
+            SetDisplayRange(EDisplayRange.Months36);
         }
 
         /// <summary>
@@ -295,7 +294,7 @@ namespace CyriRa
         /// <param name="e">Event arguments.</param>
         private void OnDisplayRange12Click(object sender, EventArgs e)
         {
-            SetDisplayRange(EDisplayRange.FourYears);
+            SetDisplayRange(EDisplayRange.Months48);
         }
 
         /// <summary>
@@ -311,7 +310,7 @@ namespace CyriRa
 
                 if (activeTabView != null)
                 {
-                    FormFromToDates dlg = new FormFromToDates(activeTabView.View.Copy());
+                    FormFromToDates dlg = new FormFromToDates(activeTabView.View.Clone());
 
                     using (dlg)
                     {
@@ -320,7 +319,7 @@ namespace CyriRa
                             return;
                         }
 
-                        dlg.View.CopyTo(activeTabView.View);
+                        VPModel.View.Copy(dlg.View, activeTabView.View);
                     }
                 }
             }
@@ -331,7 +330,7 @@ namespace CyriRa
 
                 if (tabView != null)
                 {
-                    FormDays formDays = new FormDays(tabView.View.Copy());
+                    FormDays formDays = new FormDays(tabView.View.Clone());
 
                     using (formDays)
                     {
@@ -340,7 +339,7 @@ namespace CyriRa
                             return;
                         }
 
-                        formDays.View.CopyTo(tabView.View);
+                        VPModel.View.Copy(formDays.View, tabView.View);
                     }
                 }
             }
@@ -359,19 +358,21 @@ namespace CyriRa
             if (tabView != null)
             {
                 if (tabView.View.DisplayRange == range
-                    && tabView.View.DisplayRange != EDisplayRange.Daily
+                    && tabView.View.DisplayRange != EDisplayRange.Days
                     && tabView.View.DisplayRange != EDisplayRange.Days)
                 {
                     return;
                 }
 
                 tabView.View.DisplayRange = range;
-                tabView.View.UpdateDates();
+                tabView.View.ApplyDisplayRange();
 
+#if CHART
                 if (tabView is IndicatorChartTab)
                 {
                     tabView.View.Indicators.Reset();
                 }
+#endif
 
                 tabView.DisplayRange();
                 UpdateToolbarButtons();
@@ -409,6 +410,7 @@ namespace CyriRa
                 explorerBar.Visible = Properties.Settings.Default.XbMainVisible;
                 intelliscanButton.Checked = explorerBar.Visible;
 
+#if INTELLISCAN
                 if (dockManager.PaneFromKey(desktopAlert.DefaultGroup) != null)
                 {
                     if (IntelliscanPane.Content.Visible)
@@ -416,6 +418,7 @@ namespace CyriRa
                         DisplayIntelliscanPane();
                     }
                 }
+#endif
 
                 ToggleNavigationPane();
 
@@ -500,9 +503,11 @@ namespace CyriRa
                 }
                 else
                 {
+#if DOWNLOAD
                     FormBraleDexDownload form = new FormBraleDexDownload();
 
                     DialogResult dialogResult = form.ShowDialog(this);
+#endif
                 }
             }
             catch (Exception exc)

@@ -9,32 +9,18 @@ using Infragistics.Win.UltraWinListBar;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Shared;
-using TeeChart.Tools;
-using TeeChart;
-using TeeChart.ToolBar;
 using VPModel;
 using GaldaZa;
-using GaldaZa.Inpatient;
-using VPModel.View;
 using VPUI;
-using Adapter;
-using Adapter.Etm.EtmLayer;
 using DataAccess;
 using Common;
-using CompareRecord;
 using System.IO.IsolatedStorage;
-using VPMgr;
 using CyriRaMgr;
-using VPModel.MeasureCalc;
 using Singletons;
 
 #if !EXPR_RELEASE
-using TODSDLCodeVerify;
 using TelmeVo;
 using System.ServiceModel;
-using WcfServices.Wcf.Phx;
-using WcfServices.Wcf.Phx.cs;
-using VPCommonFunCtl;
 #endif
 
 namespace CyriRa
@@ -53,11 +39,13 @@ namespace CyriRa
                     {
                         if (tab.View != null)
                         {
+#if CHART
                             if (tab is IndicatorChartTab)
                             {
                                 (tab.View as PolysomnogramView).ControlPugAnalysisFlag();
                             }
-                            tab.ApplyZoom(applyZoomType.ZOOM_IN);
+#endif
+                            tab.ApplyZoom(VPModel.View.applyZoomType.In);
                             UpdateToolbarButtons();
                         }
                     }
@@ -80,11 +68,13 @@ namespace CyriRa
                     {
                         if (tab.View != null)
                         {
+#if CHART
                             if (tab is IndicatorChartTab)
                             {
                                 (tab.View as PolysomnogramView).ControlPugAnalysisFlag();
                             }
-                            tab.ApplyZoom(applyZoomType.ZOOM_OUT);
+#endif
+                            tab.ApplyZoom(VPModel.View.applyZoomType.Out);
                             UpdateToolbarButtons();
                         }
                     }
@@ -137,21 +127,21 @@ namespace CyriRa
         {
             pageViewMenuItem.Checked = false;
             pageViewButton.Checked = false;
-            SwitchView(EViewType.PolysomnogramViewType);
+            SwitchView(EViewType.Chart);
         }
 
         private void OnSideBySideViewClick(object sender, System.EventArgs e)
         {
             facingPagesMenuItem.Checked = false;
             facingPagesButton.Checked = false;
-            SwitchView(EViewType.RespiratoryViewType);
+            SwitchView(EViewType.Report);
         }
 
         private void OnStackedViewClick(object sender, System.EventArgs e)
         {
             stackedViewMenuItem.Checked = false;
             stackedViewButton.Checked = false;
-            SwitchView(EViewType.ManualBgViewType);
+            SwitchView(EViewType.Grid);
         }
 
         #endregion
@@ -169,14 +159,14 @@ namespace CyriRa
             {
                 if (TabView.IsMaximized)
                 {
-                    DialogResult dr = MessageBox.Show(UiResources.CyriRaUnableToAddTab, MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.VPC_NAME), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    DialogResult dr = MessageBox.Show(UiResources.CyriRaUnableToAddTab, AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 // Check the size of each window
                 Size dockablePaneSize = this.tabbedMdiManager.ActiveTab.Form.Size;
                 if (dockablePaneSize.Height < 100)
                 {
-                    DialogResult dr = MessageBox.Show(UiResources.CyriRaTabSpace + "  " + MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.CyriRaUnableToAddTab), MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.VPC_NAME), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    DialogResult dr = MessageBox.Show(UiResources.CyriRaTabSpace + "  " + UiResources.CyriRaUnableToAddTab, AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 MdiTabGroup tabGroup = this.tabbedMdiManager.CreateNewTabGroup(this.tabbedMdiManager.ActiveTab, MdiTabGroupPosition.Next, Orientation.Horizontal);
@@ -193,14 +183,14 @@ namespace CyriRa
             {
                 if (TabView.IsMaximized)
                 {
-                    DialogResult dr = MessageBox.Show(UiResources.CyriRaUnableToAddTab, MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.VPC_NAME), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    DialogResult dr = MessageBox.Show(UiResources.CyriRaUnableToAddTab, AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 // Check the size of each window
                 Size dockablePaneSize = this.tabbedMdiManager.ActiveTab.Form.Size;
                 if (dockablePaneSize.Width < 100)
                 {
-                    DialogResult dr = MessageBox.Show(UiResources.CyriRaTabSpace + "  " + MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.CyriRaUnableToAddTab), MultilingualServer.TranslateResource(MultilingualResourceProvider.Keys.VPC_NAME), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    DialogResult dr = MessageBox.Show(UiResources.CyriRaTabSpace + "  " + UiResources.CyriRaUnableToAddTab, AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 MdiTabGroup tabGroup = this.tabbedMdiManager.CreateNewTabGroup(this.tabbedMdiManager.ActiveTab, MdiTabGroupPosition.Next, Orientation.Vertical);

@@ -441,7 +441,7 @@ namespace CyriRa
             }
             else
             {
-                if (FormMain.Instance.Preferences.SelectedTheme == null)
+                if (FormMain.Instance.ActiveDocument.CurrentWorkspace == null)
                 {
                     fileNewToolStripMenuItem.Enabled = false;
                 }
@@ -582,10 +582,12 @@ namespace CyriRa
                             }
                         }
                     }
+#if PROPERTIES
                     using (FormMarketProperties formMarket = new FormMarketProperties(oMarket, oCurrentContract))
                     {
                         formMarket.ShowDialog(this);
                     }
+#endif
                 }
 
                 Contract oContract = tvwModelTree.SelectedNodes[0].Tag as Contract;
@@ -593,10 +595,12 @@ namespace CyriRa
                 {
                     Contract oContractCopy = oContract.Copy();
                     CyriRaMgr.AppMgr.Instance.LoadMarketContracts(oContractCopy);
+#if PROPERTIES
                     using (FormContractProperties formContract = new FormContractProperties(oContractCopy))
                     {
                         formContract.ShowDialog();
                     }
+#endif
                 }
             }
             catch (Exception exc)
@@ -642,7 +646,7 @@ namespace CyriRa
             {
                 return;
             }
-            if (FormMain.Instance.Preferences.SelectedTheme != null)
+            if (FormMain.Instance.ActiveDocument.CurrentWorkspace != null)
             {
                 if (tvwModelTree.SelectedNodes[0].Tag is Contract)
                 {
@@ -886,7 +890,7 @@ namespace CyriRa
 
         void OpenViews(List<Contract> aContracts, EViewType viewType)
         {
-            if (FormMain.Instance.Preferences.SelectedTheme != null)
+            if (FormMain.Instance.ActiveDocument.CurrentWorkspace != null)
             {
                 if (aContracts.Count > 0)
                 {
@@ -1069,7 +1073,7 @@ namespace CyriRa
             // 
             // imglstImages
             // 
-            imglstImages.ImageStream = (ImageListStreamer)resources.GetObject("imglstImages.ImageStream");
+            imglstImages.Images.AddStrip((Image)resources.GetObject("imglstImages.Strip"));
             imglstImages.TransparentColor = Color.Transparent;
             imglstImages.Images.SetKeyName(0, "");
             imglstImages.Images.SetKeyName(1, "");

@@ -53,7 +53,7 @@ namespace CyriRa
         private static bool isMaximized = false;
 
         // Viewable data changed handler for the view object
-        protected View.ViewableDataChangedHandler viewableDataChangedHandler = null;
+        protected VPModel.View.ViewableDataChangedHandler viewableDataChangedHandler = null;
 
         // Delegate function for queueing up ApplyProperties events
         protected ApplyProperties applyPropertiesDelegate = null;
@@ -110,7 +110,7 @@ namespace CyriRa
 
             InitializeComponent();
 
-            viewableDataChangedHandler = new View.ViewableDataChangedHandler(ViewableDataChanged);
+            viewableDataChangedHandler = new VPModel.View.ViewableDataChangedHandler(ViewableDataChanged);
             applyPropertiesDelegate = new ApplyProperties(RunApplyProperties);
             IsPrinting = false;
 
@@ -232,7 +232,7 @@ namespace CyriRa
             set
             {
                 isDirty = value;
-                FormMain.Instance.ToolBarManager.IsDirty = value;
+                FormMain.Instance.UpdateToolbarButtons();
             }
         }
 
@@ -452,6 +452,7 @@ namespace CyriRa
                 printDlg.HelpRequest += new EventHandler(printDlg_HelpRequested);
                 printDlg.Document = this.PrintDocument;
 
+#if REPORT
                 if (typeof(FormReport) == this.GetType())
                 {
                     if (printDlg.PrinterSettings.DefaultPageSettings.Margins.Top >= 75)
@@ -459,6 +460,7 @@ namespace CyriRa
                         this.PrintDocument.DefaultPageSettings.Margins.Top = 25;
                     }
                 }
+#endif
 
                 // Preset the page range
                 if (0 < this.TotalPages)
@@ -827,7 +829,7 @@ namespace CyriRa
                 for (int i = viewableDataChangedHandler.GetInvocationList().Length - 1; i >= 0; i--)
                 {
                     Delegate del = viewableDataChangedHandler.GetInvocationList()[i];
-                    viewableDataChangedHandler -= (VPModel.View.ViewableDataChangedHandler)del;
+                    viewableDataChangedHandler -= (VPModel.VPModel.View.ViewableDataChangedHandler)del;
                 }
             }
 

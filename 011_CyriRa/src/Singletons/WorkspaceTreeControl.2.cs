@@ -35,7 +35,7 @@ namespace Singletons
 		/// </summary>
 		public void OnBackgroundLoadCompleted(bool cancelled, CyriRaMgr.BackgroundResult e)
 		{
-			this.currentWorkspace.LoadCancelled = cancelled;
+			this.currentWorkspace.LoadedSuccessfully = !cancelled;
 			this.ApplyNodeIcon(this.currentWorkspace);
 
 			if (cancelled || e.ViewsNotLoaded.Count == 0)
@@ -43,11 +43,11 @@ namespace Singletons
 				return;
 			}
 
-			foreach (TabView tab in CyriRa.FormMain.Instance)
+			foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 			{
 				if(e.ViewsNotLoaded.Contains(tab.View))
 				{
-					if(CyriRaMgr.AppMgr.Instance.GetMarket(tab.View.MarketKey) == null)
+					if(CyriRaMgr.AppMgr.Instance.GetMarket(tab.View.MarketId) == null)
 					{
 						// Market Unavailable
 						tab.UpdateMsgLabel(UiResources.CyriRaUnableToGetMarket);
@@ -75,7 +75,7 @@ namespace Singletons
 				return true;
 			}
 
-			if (this.LoadingOrSaving)
+			if (this.IsBusy)
 			{
 				return false;
 			}
@@ -89,12 +89,14 @@ namespace Singletons
 			try
 			{
 				// Close the intelliscan pane if it is open.
-				if (this.ActiveIntelliscanControl != null)
+#if INTELLISCAN
+				if (this.Intelliscan != null)
 				{
-					this.ActiveIntelliscanControl.Cleanup();
-					this.ActiveIntelliscanControl = null;
+					this.Intelliscan.Cleanup();
+					this.Intelliscan = null;
 					CyriRa.FormMain.Instance.CloseIntelliscanPane(true);
 				}
+#endif
 
 				//close all the tabs
 				CyriRa.FormMain.Instance.CloseAllTabs();
@@ -134,7 +136,7 @@ namespace Singletons
 			if (tabView != null)
 			{
 				e.Tab.PersistedInfo = string.Format(Durations.GetString(1166),
-					tabView.View.Key.ToString());
+					tabView.View.Id.ToString());
 			}
 		}
 
@@ -145,10 +147,10 @@ namespace Singletons
 			Infragistics.Win.UltraWinTabbedMdi.RestoreTabEventArgs e)
 		{
 			string persistedInfo = e.Tab.PersistedInfo as string;
-			foreach (TabView tab in CyriRa.FormMain.Instance)
+			foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 			{
 				if (persistedInfo == string.Format(Durations.GetString(1166),
-					tab.View.Key.ToString()))
+					tab.View.Id.ToString()))
 				{
 					e.Form = tab;
 				}
@@ -161,7 +163,7 @@ namespace Singletons
 		void RolloverContracts_Click(object sender, System.EventArgs e)
 		{
 			if (this.currentWorkspace == null ||
-				this.LoadingOrSaving ||
+				this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -176,7 +178,7 @@ namespace Singletons
 				List<VPModel.Contract> rolloverContracts =
 					new List<VPModel.Contract>();
 
-				foreach (TabView tab in CyriRa.FormMain.Instance)
+				foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 				{
 					VPModel.Contract rolloverContract = CyriRaMgr.ViewMgr.
 						Instance.RolloverContract(tab.View.Contract);
@@ -190,7 +192,7 @@ namespace Singletons
 				if (rolloverContracts.Count == 0)
 				{
 					DialogResult result = MessageBox.Show(CyriRa.FormMain.Instance,
-						UiResources.AllContractsAreUpToDate, UI.GetCaption(this),
+						UiResources.AllContractsAreUpToDate, UI.ProductTitle,
 						MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 				else
@@ -200,7 +202,7 @@ namespace Singletons
 						rolloverContracts.Count);
 
 					DialogResult result = MessageBox.Show(CyriRa.FormMain.Instance,
-						message, UI.GetCaption(this),
+						message, UI.ProductTitle,
 						MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation);
 
 					if (result == DialogResult.Yes)
@@ -240,7 +242,7 @@ namespace Singletons
 		void ExportXml_Click(object sender, System.EventArgs e)
 		{
 			if (this.currentWorkspace == null ||
-				this.LoadingOrSaving ||
+				this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -266,7 +268,8 @@ namespace Singletons
 
 				if (folderDlg.ShowDialog(IntPtr.Zero) == true)
 				{
-					foreach (TabView tab in CyriRa.FormMain.Instance)
+#if GRID
+					foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 					{
 						FormGrid grid = tab as FormGrid;
 						if (grid != null)
@@ -304,6 +307,7 @@ namespace Singletons
 							}
 						}
 					}
+#endif
 
 					DialogResult result = MessageBox.Show(string.Format(
 						UiResources.CyriRaExportSuccess, successCount, numberOfTabs),
@@ -326,7 +330,7 @@ namespace Singletons
 			EventArgs e)
 		{
 			if (this.currentWorkspace == null ||
-				this.LoadingOrSaving ||
+				this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -353,7 +357,8 @@ namespace Singletons
 
 				if (folderDlg.ShowDialog(IntPtr.Zero) == true)
 				{
-					foreach (TabView tab in CyriRa.FormMain.Instance)
+#if GRID
+					foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 					{
 						FormGrid grid = tab as FormGrid;
 						if (grid != null)
@@ -391,6 +396,7 @@ namespace Singletons
 							}
 						}
 					}
+#endif
 
 					DialogResult result = MessageBox.Show(string.Format(
 						UiResources.CyriRaExportSuccess, successCount, numberOfTabs),
@@ -411,7 +417,7 @@ namespace Singletons
 		/// </summary>
 		private void ToggleIntelliscanPane_Click(object sender, EventArgs e)
 		{
-			if (this.currentWorkspace == null || this.LoadingOrSaving ||
+			if (this.currentWorkspace == null || this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -426,6 +432,7 @@ namespace Singletons
 					return;
 				}
 
+#if INTELLISCAN
 				bool created = this.intelliscanControl == null;
 				this.AddTabToIntelliscan(null);
 				if (created)
@@ -433,6 +440,7 @@ namespace Singletons
 					this.isSyncingViews = true;
 					CyriRa.FormMain.Instance.SaveIntelliscanPane();
 				}
+#endif
 			}
 			catch (System.Exception ex)
 			{
@@ -447,7 +455,7 @@ namespace Singletons
 		private void OnTreeKeyDown(object sender,
 			KeyEventArgs e)
 		{
-			if (this.LoadingOrSaving ||
+			if (this.IsBusy ||
 				(CyriRaMgr.BackgroundTaskList.Instance.IsBusy))
 			{
 				return;
@@ -517,7 +525,7 @@ namespace Singletons
 		/// <param name="workspaceName"></param>
 		private void OpenWorkspace(VPModel.Workspace currentWorkspace, string workspaceName)
 		{
-			if ((currentWorkspace == null) || this.LoadingOrSaving)
+			if ((currentWorkspace == null) || this.IsBusy)
 			{
 				return;
 			}
@@ -528,7 +536,7 @@ namespace Singletons
 				VPModel.Workspace clone =
 					CyriRaMgr.WorkSpaceMgr.Instance.LoadWorkspace(
 					currentWorkspace, false);
-				clone.Modified = false;
+				clone.IsDirty = false;
 
 				CyriRa.FormMain.Instance.OnStatus(Durations.GetString(56454));
 				List<VPModel.Workspace> serializedWorkspaces = new
@@ -551,7 +559,7 @@ namespace Singletons
 		/// </summary>
 		private void LoadAllWorkspaces(string filepath)
 		{
-			if (this.LoadingOrSaving)
+			if (this.IsBusy)
 			{
 				return;
 			}
@@ -563,12 +571,12 @@ namespace Singletons
 					List<VPModel.Workspace>();
 
 				foreach (VPModel.Workspace ratioPoint in
-					CyriRaMgr.WorkSpaceMgr.Instance.Workspaces)
+					CyriRaMgr.WorkSpaceMgr.Instance.Workspaces.Values)
 				{
 					VPModel.Workspace clone =
 						CyriRaMgr.WorkSpaceMgr.Instance.LoadWorkspace(
 						ratioPoint, false);
-					clone.Modified = false;
+					clone.IsDirty = false;
 					workspaces.Add(clone);
 				}
 

@@ -25,7 +25,9 @@ namespace Singletons
         private bool isClosing = false;
         private bool isClosingWorkspace = false;
         private ConcurrentDictionary<Guid, string> viewNamesById = new ConcurrentDictionary<Guid, string>();
+#if INTELLISCAN
         private CyriRa.IntelliscanControl intelliscanControl;
+#endif
         private bool cancelContextMenu;
         private bool initialized;
 
@@ -115,6 +117,7 @@ namespace Singletons
             get { return this.currentWorkspace; }
         }
 
+#if INTELLISCAN
         public CyriRa.IntelliscanControl Intelliscan
         {
             get { return this.intelliscanControl; }
@@ -128,6 +131,7 @@ namespace Singletons
                 this.intelliscanControl = value; 
             }
         }
+#endif
 
         public bool CancelContextMenu
         {
@@ -204,7 +208,7 @@ namespace Singletons
             {
                 if (this.currentWorkspace != null)
                 {
-                    return this.currentWorkspace.Title;
+                    return this.currentWorkspace.Name;
                 }
                 return "";
             }
@@ -220,10 +224,12 @@ namespace Singletons
         {
             WorkSpaceMgr.Instance.OnStartupChanged -= new EventHandler(OnWorkspaceStartupChanged);
 
+#if INTELLISCAN
             if (this.Intelliscan != null)
             {
                 this.Intelliscan.Cleanup();
             }
+#endif
 
             this.workspaceTree.Nodes.Clear();
             openViews.Clear();
@@ -273,14 +279,14 @@ namespace Singletons
                     foreach (View view in this.currentWorkspace.Views.Values)
                     {
 
-                        var market = AppMgr.Instance.GetMarket(view.MarketID);
+                        var market = AppMgr.Instance.GetMarket(view.MarketId);
                         if (market != null)
                         {
-                            if (!market.IsDelisted && !market.IsExpired && market.IsAvailable)
+                            if (!market.IsCancelled && market.IsValid)
                             {
                                 if (view.Contract == null)
                                 {
-                                    view.Contract = market.GetContract(view.ContractID);
+                                    view.Contract = market.GetContract(view.DeliveryDate);
                                 }
                                 if (view.Contract != null)
                                 {
@@ -296,7 +302,7 @@ namespace Singletons
                                 {
                                     Provider provider = AppMgr.Instance.GetActiveProvider();
                                     UI.ShowError(CyriRa.FormMain.Instance, new Exception(String.Format(UiResources.CyriRaUnableToLoadNoContract,
-                                        market.Title, provider.Name, view.ContractID)));
+                                        market.Description, provider.Name, view.DeliveryDate)));
 
                                     this.isSyncingViews = true;
                                     continue;
@@ -304,7 +310,7 @@ namespace Singletons
                             }
 
                             DialogResult responce = MessageBox.Show(String.Format(UiResources.CyriRaUnableToLoadDelisted,
-                                    market.Title), AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                    market.Description), AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
 
                             this.isSyncingViews = true;
@@ -312,11 +318,17 @@ namespace Singletons
                     }
 
 
+#if CHART
                     IndicatorChartTab.InitializePrintDocument();
+#endif
+#if GRID
                     CyriRa.FormGrid.ResetPrintDocument();
+#endif
+#if REPORT
                     CyriRa.FormReport.ResetPrintDocument();
+#endif
 
-                    this.currentWorkspace.IsValid = !this.isSyncingViews;
+                    this.currentWorkspace.LoadedSuccessfully = !this.isSyncingViews;
 
                     this.ApplyNodeIcon(this.CurrentWorkspace);
 
@@ -353,7 +365,7 @@ namespace Singletons
                 string filter = "Page Files (*.pg)|*.pg|All Files (*.*)|*.*";
                 this.saveFileDialog.Filter = filter;
                 this.saveFileDialog.CheckPathExists = true;
-                this.saveFileDialog.FileName = c.Title.Replace("/", " ");
+                this.saveFileDialog.FileName = c.Name.Replace("/", " ");
                 if (this.saveFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     this.OpenWorkspace(c, this.saveFileDialog.FileName);
@@ -422,12 +434,13 @@ namespace Singletons
             }
         }
 
+#if INTELLISCAN
         public void AddTabToIntelliscan(CyriRa.TabView c)
         {
             if (intelliscanControl == null)
             {
                 List<View> views = new List<View>();
-                foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.TabViews)
+                foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.GetOpenTabViews())
                 {
                     views.Add(tabView.View);
                 }
@@ -439,13 +452,13 @@ namespace Singletons
 
                 // Workspace ISIndicators should have already been created if Intelliscan has been opened at least once.
                 // However, the following code will create ISIndicators (for Open menu item or whenever file is loaded).
-                if (this.currentWorkspace.ISIndicators.Count == 0)
+                if (this.currentWorkspace.WorkspaceISIndicators.Count == 0)
                 {
                     WorkSpaceMgr.Instance.CreateISIndicators(this.currentWorkspace);
                 }
 
                 // ISIndicators do not exist if creation failed.
-                if (this.currentWorkspace.ISIndicators.Count == 0)
+                if (this.currentWorkspace.WorkspaceISIndicators.Count == 0)
                 {
                     return;
                 }
@@ -457,7 +470,7 @@ namespace Singletons
             else
             {
                 intelliscanControl.Views.Clear();
-                foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.TabViews)
+                foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.GetOpenTabViews())
                 {
                     intelliscanControl.Views.Add(tabView.View);
                 }
@@ -475,6 +488,7 @@ namespace Singletons
 
             intelliscanControl.RemoveView(c);
         }
+#endif
 
         public void RefreshWorkspace()
         {
