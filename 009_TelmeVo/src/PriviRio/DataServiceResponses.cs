@@ -114,6 +114,9 @@ namespace TelmeVo.PriviRio
 	[System.ServiceModel.MessageContractAttribute(WrapperName="GetExchangeSchedulesResponse", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
 	public class GetExchangeSchedulesResponse : DataServiceClient.ResponseWithHeaders
 	{
+		[System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://tempuri.org/", Order=0)]
+		public System.Collections.Generic.List<ExchangeScheduleDTO> GetExchangeSchedulesResult;
+
 		public GetExchangeSchedulesResponse()
 		{
 		}

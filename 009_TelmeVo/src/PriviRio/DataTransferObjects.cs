@@ -20,6 +20,12 @@ namespace TelmeVo.PriviRio
 		public string Name { get; set; }
 	}
 
+	// An exchange's schedule as the service sends it (AppMgr.GetExchangeSchedules); no caller reads its members yet.
+	[DataContract(Name="ExchangeScheduleDTO", Namespace="http://schemas.datacontract.org/2004/07/BraleDex.DataService.Common.Interfaces")]
+	public class ExchangeScheduleDTO
+	{
+	}
+
 	[DataContract(Name="TaskDTO", Namespace="http://schemas.datacontract.org/2004/07/BraleDex.DataService.Common.Interfaces")]
 	[KnownType(typeof(TaskSymbolSplitDTO))]
 	[KnownType(typeof(TaskDeleteBarDataDTO))]
