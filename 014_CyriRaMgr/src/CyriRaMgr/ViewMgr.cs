@@ -39,41 +39,41 @@ namespace CyriRaMgr
         }
         internal void LoadView(View view ,BackgroundWorker worker)
         {
-            Contract contract = view.CombContract;
+            Contract contract = view.Contract;
             lock (contract)
             {
                 // ------------------------------------
                 // Update worker: Now initializing view
                 // ------------------------------------
-                worker.ReportProgress(-2, String.Format(ManagerResources.ViewMgrLoading, view.CombContract.Commodity.Name));
+                worker.ReportProgress(-2, String.Format(ManagerResources.ViewMgrLoading, view.Contract.Commodity.Name));
                 
                 DateTime begin;
                 DateTime end;
                 DateTime dataBegin;
                 DateTime dataEnd;
-                if (!GetBeginAndEnd(view.CombContract, out begin, out end, out dataBegin, out dataEnd))
+                if (!GetBeginAndEnd(view.Contract, out begin, out end, out dataBegin, out dataEnd))
                 {
                     view.LoadIndicators (true);
                     Exception inner = new VPException(String.Format(ManagerResources.ViewMgrLoadView));
-                    throw VPException.GenericException(String.Format(ManagerResources.ViewMgrLoadView2, view.CombContract.Commodity.Name, view.CombContract.Display), inner);
+                    throw VPException.GenericException(String.Format(ManagerResources.ViewMgrLoadView2, view.Contract.Commodity.Name, view.Contract.Display), inner);
                 }
 
                 DateTime calcBegin = DateTime.Parse(AppMgr.VPProperties.DataBeginDate, CultureInfo.InvariantCulture);
-                view.Begin = calcBegin > dataBegin ? calcBegin : dataBegin;
-                view.End = dataEnd;
-                if (view.CombContract.Id == 0L)
+                view.DataFrom = calcBegin > dataBegin ? calcBegin : dataBegin;
+                view.DataTo = dataEnd;
+                if (view.Contract.Id == 0L)
                 {
                     throw new VPException(AppMgr.GetText(TextTag.ContractNoneDefined));
                 }
 
-                view.CommodityId = view.CombContract.Commodity.Id;
-                view.Currency = view.CombContract.Currency;
-                if (view.CombContract.Data.Count == 0)
+                view.CommodityId = view.Contract.Commodity.Id;
+                view.Currency = view.Contract.Currency;
+                if (view.Contract.Data.Count == 0)
                 {
                     throw new VPException(AppMgr.GetText(TextTag.ContractUnitSizeInValid));
                 }
 
-                DateTime dt = Utility.DecreaseDate(view.Begin, 2);
+                DateTime dt = Utility.DecreaseDate(view.DataFrom, 2);
                 ContractData prevData = null;
                 for (; dt > begin; dt = dt - TimeSpan.FromDays(1.0))
                 {
@@ -81,7 +81,7 @@ namespace CyriRaMgr
                     {
                         continue;
                     }
-                    ContractData data = view.CombContract.Data[dt] as ContractData;
+                    ContractData data = view.Contract.Data[dt] as ContractData;
                     if (prevData != null)
                     {
                         data.Settle = prevData.SettleNotAdjusted;
@@ -94,18 +94,18 @@ namespace CyriRaMgr
                 }
 
                 Instance.CreateIndicatorsNSetToDefault(view);
-                foreach (ChartIndicator chartIndicator in view.QuickChart.Indicators.Values)
+                foreach (ChartIndicator chartIndicator in view.Chart.Indicators.Values)
                 {
                     if (chartIndicator.Indicator.Formula.Length != 0)
                     {
                         if (AppMgr.IsIndicatorGroupLicensed(chartIndicator.Indicator.GroupType, false))
                         {
-                            chartIndicator.MarketFact = VPHelper.Helper.ComputeMarketFact (view.Begin, view.End, view.CombContract, chartIndicator.Indicator.Formula, chartIndicator.Indicator.Federal);
+                            chartIndicator.MarketFact = VPHelper.Helper.ComputeMarketFact (view.DataFrom, view.DataTo, view.Contract, chartIndicator.Indicator.Formula, chartIndicator.Indicator.Federal);
                             ShareMarketFact(view, chartIndicator);
                         }
                     }
                 }
-                foreach (ChartIndicator chartIndicator in view.QuickChart.Indicators.Values)
+                foreach (ChartIndicator chartIndicator in view.Chart.Indicators.Values)
                 {
                     if (AppMgr.IsIndicatorGroupLicensed(chartIndicator.Indicator.GroupType, false))
                     {
@@ -135,44 +135,44 @@ namespace CyriRaMgr
                 CommitChartIndicatorData(view);
 
                 // Fill in
-                SortedList<DateTime, ContractData> content = view.ChartContent;
+                SortedList<DateTime, ContractData> content = view.ViewableData;
                 lock (content)
                 {
-                    view.ChartContent.Clear();
+                    view.ViewableData.Clear();
 
-                    dt = view.Begin; // Start from begin.
-                    for (; dt <= view.End; dt = dt + TimeSpan.FromDays(1.0))
+                    dt = view.DataFrom; // Start from begin.
+                    for (; dt <= view.DataTo; dt = dt + TimeSpan.FromDays(1.0))
                     {
-                        ContractData data = view.CombContract.Data[dt] as ContractData;
+                        ContractData data = view.Contract.Data[dt] as ContractData;
                         if (data != null)
                         {
                             if (!data.IsEmpty)
                             {
-                                view.ChartContent.Add(dt, data);
+                                view.ViewableData.Add(dt, data);
                             }
                         }
                     }
                 }
 
-                if (view.ChartContent.Count <= 0)
+                if (view.ViewableData.Count <= 0)
                 {
-                    throw new VPException(String.Format(ManagerResources.ViewMgrLoadViewNoDataToDisp, view.CombContract.Commodity.Name, view.CombContract.Display));
+                    throw new VPException(String.Format(ManagerResources.ViewMgrLoadViewNoDataToDisp, view.Contract.Commodity.Name, view.Contract.Display));
                 }
-                view.Begin = view.ChartContent.Keys[0];
-                view.End = view.ChartContent.Keys[view.ChartContent.Count - 1];
-                SmartAutoFit(view.QuickChart, view.Begin, view.End);
-                SmartAutoFit(view.QuickReport, view.Begin, view.End);
-                SmartAutoFit(view.QuickGrid, view.Begin, view.End);
-                view.QuickChart.Refresh();
-                FitVisibleDays(view.QuickChart);
-                FitVisibleDays(view.QuickReport);
-                FitVisibleDays(view.QuickGrid);
+                view.DataFrom = view.ViewableData.Keys[0];
+                view.DataTo = view.ViewableData.Keys[view.ViewableData.Count - 1];
+                SmartAutoFit(view.Chart, view.DataFrom, view.DataTo);
+                SmartAutoFit(view.Report, view.DataFrom, view.DataTo);
+                SmartAutoFit(view.Grid, view.DataFrom, view.DataTo);
+                view.Chart.Refresh();
+                FitVisibleDays(view.Chart);
+                FitVisibleDays(view.Report);
+                FitVisibleDays(view.Grid);
                 view.NeedToRecal = false;
             }
         }
         public void CreateIndicatorsNSetToDefault(View view)
         {
-            if (view.QuickChart.Indicators.Count == 0)
+            if (view.Chart.Indicators.Count == 0)
             {
                 PopulateIndicators(view, true);
                 if (!CreateViewFromPreferences(view))
@@ -211,20 +211,20 @@ namespace CyriRaMgr
                     System.Threading.Monitor.Enter(LockParam, ref lockTaken);
                     view.NeedToRecal = true;
 
-                    if (view.ChartContent.Count > 0)
+                    if (view.ViewableData.Count > 0)
                     {
-                        view.CurrentDate = view.ChartContent.Keys[view.ChartContent.Count - 1];
+                        view.CurrentDate = view.ViewableData.Keys[view.ViewableData.Count - 1];
                     }
                     switch(view.ViewType)
                     {
                         case VPModel.EViewType.Chart:
-                            view.QuickChart.ResetToFactory();
+                            view.Chart.ResetToFactory();
                             break;
                         case VPModel.EViewType.Report:
-                            view.QuickReport.ResetToFactory();
+                            view.Report.ResetToFactory();
                             break;
                         case VPModel.EViewType.Grid:
-                            view.QuickGrid.ResetToFactory();
+                            view.Grid.ResetToFactory();
                             break;
                     }
                     UpdateChartRelevantProperties (view);
@@ -250,11 +250,11 @@ namespace CyriRaMgr
         {
             lock (view)
             {
-                foreach(ChartIndicator chartIndicator in view.QuickChart.Indicators.Values)
+                foreach(ChartIndicator chartIndicator in view.Chart.Indicators.Values)
                     InitializeChartIndicatorValues(chartIndicator);
-                foreach(ReportIndicator reportIndicator in view.QuickReport.Indicators.Values)
+                foreach(ReportIndicator reportIndicator in view.Report.Indicators.Values)
                     InitializeReportIndicatorValues(reportIndicator);
-                foreach(GridIndicator gridIndicator in view.QuickGrid.Indicators.Values)
+                foreach(GridIndicator gridIndicator in view.Grid.Indicators.Values)
                     InitializeGridIndicatorValues(gridIndicator);
             }
         }
@@ -362,15 +362,15 @@ namespace CyriRaMgr
         }
         private void SetMovingAverage(View view, ChartIndicator chartIndicator, EIndicatorType sourceType, int period)
         {
-            ChartIndicator MA_Spot = view.QuickChart.Indicators[sourceType];
+            ChartIndicator MA_Spot = view.Chart.Indicators[sourceType];
             chartIndicator.MarketFact = AddMA (view, MA_Spot.MarketFact, period, EMAType.EMA);
             ShareMarketFact(view, chartIndicator);
         }
         private void ShareMarketFact(View view, ChartIndicator chartIndicator)
         {
             EIndicatorType indicatorType = chartIndicator.Indicator.IndicatorType;
-            view.QuickGrid.Indicators[indicatorType].MarketFact = chartIndicator.MarketFact;
-            view.QuickReport.Indicators[indicatorType].MarketFact = chartIndicator.MarketFact;
+            view.Grid.Indicators[indicatorType].MarketFact = chartIndicator.MarketFact;
+            view.Report.Indicators[indicatorType].MarketFact = chartIndicator.MarketFact;
         }
         private void FitVisibleDays(ViewBase viewBase)
         {
@@ -390,26 +390,26 @@ namespace CyriRaMgr
         }
         private void ComputeDifference(View view, EIndicatorType predictedType, EIndicatorType actualType, EIndicatorType differenceType)
         {
-            if (!view.QuickChart.Indicators.ContainsKey(differenceType))
+            if (!view.Chart.Indicators.ContainsKey(differenceType))
             {
                 return;
             }
-            ChartIndicator predicted = view.QuickChart.Indicators[predictedType];
-            ChartIndicator actual = view.QuickChart.Indicators[actualType];
-            ChartIndicator difference = view.QuickChart.Indicators[differenceType];
+            ChartIndicator predicted = view.Chart.Indicators[predictedType];
+            ChartIndicator actual = view.Chart.Indicators[actualType];
+            ChartIndicator difference = view.Chart.Indicators[differenceType];
             difference.MarketFact = VPModel.MarketFact.GetTemplateNotNull();
-            WelleDex.Staff.Instance.ComputeDifference(view.CombContract, actual, predicted, difference, view.Begin, view.End);
-            view.QuickGrid.Indicators[differenceType].MarketFact = difference.MarketFact;
-            view.QuickReport.Indicators[differenceType].MarketFact = difference.MarketFact;
+            WelleDex.Staff.Instance.ComputeDifference(view.Contract, actual, predicted, difference, view.DataFrom, view.DataTo);
+            view.Grid.Indicators[differenceType].MarketFact = difference.MarketFact;
+            view.Report.Indicators[differenceType].MarketFact = difference.MarketFact;
         }
         private void SmartAutoFit(ViewBase viewBase, DateTime begin, DateTime end)
         {
             View view = viewBase.ParentView;
             if (view.ScrollMode != EScrollMode.Fixed)
             {
-                if (view.CombContract != null)
+                if (view.Contract != null)
                 {
-                    view.CurrentDate = (DateTime.MinValue == view.CombContract.Expiration) ? view.End : view.CombContract.Expiration;
+                    view.CurrentDate = (DateTime.MinValue == view.Contract.Expiration) ? view.DataTo : view.Contract.Expiration;
                 }
             }
             viewBase.AutoFit();
@@ -421,15 +421,15 @@ namespace CyriRaMgr
                 switch (view.ViewType)
                 {
                     case VPModel.EViewType.Chart:
-                        foreach (ChartIndicator chartIndicator in view.QuickChart.Indicators.Values)
+                        foreach (ChartIndicator chartIndicator in view.Chart.Indicators.Values)
                             InitializeChartIndicatorValues(chartIndicator);
                         break;
                     case VPModel.EViewType.Report:
-                        foreach (ReportIndicator reportIndicator in view.QuickReport.Indicators.Values)
+                        foreach (ReportIndicator reportIndicator in view.Report.Indicators.Values)
                             InitializeReportIndicatorValues(reportIndicator);
                         break;
                     case VPModel.EViewType.Grid:
-                        foreach (GridIndicator gridIndicator in view.QuickGrid.Indicators.Values)
+                        foreach (GridIndicator gridIndicator in view.Grid.Indicators.Values)
                             InitializeGridIndicatorValues(gridIndicator);
                         break;
                 }
@@ -448,13 +448,13 @@ namespace CyriRaMgr
                     switch (view.ViewType)
                     {
                         case VPModel.EViewType.Chart:
-                            view.QuickChart.CopyProps(Ado.Instance.Cache.DefaultChart);
+                            view.Chart.CopyProps(Ado.Instance.Cache.DefaultChart);
                             break;
                         case VPModel.EViewType.Report:
-                            view.QuickReport.CopyProps(Ado.Instance.Cache.DefaultReport);
+                            view.Report.CopyProps(Ado.Instance.Cache.DefaultReport);
                             break;
                         case VPModel.EViewType.Grid:
-                            view.QuickGrid.CopyProps(Ado.Instance.Cache.DefaultGrid);
+                            view.Grid.CopyProps(Ado.Instance.Cache.DefaultGrid);
                             break;
                     }
                     ApplyDefaultIndicators(view);
@@ -579,7 +579,7 @@ namespace CyriRaMgr
             lock (view)
             {
                 Chart defaultChart = Ado.Instance.Cache.DefaultChart;
-                foreach (ChartIndicator chartIndicator in view.QuickChart.Indicators.Values)
+                foreach (ChartIndicator chartIndicator in view.Chart.Indicators.Values)
                 {
                     EIndicatorType indicatorType = chartIndicator.Indicator.IndicatorType;
                     if (defaultChart.Indicators.ContainsKey(indicatorType))
@@ -590,11 +590,11 @@ namespace CyriRaMgr
                         ChartIndicator.CopyDefaults(chartIndicatorBase, chartIndicator);
                         if (indicatorType == EIndicatorType.Chart)
                         {
-                            enabledAux = !view.CombContract.IsIntradayView;
+                            enabledAux = !view.Contract.IsIntradayView;
                         }
                         else if (indicatorType == EIndicatorType.Volume)
                         {
-                            enabledAux = !view.CombContract.HasInvalidIndicator;
+                            enabledAux = !view.Contract.HasInvalidIndicator;
                         }
                         if (enabledAux)
                         {
@@ -609,7 +609,7 @@ namespace CyriRaMgr
             lock (view)
             {
                 Report defaultReport = Ado.Instance.Cache.DefaultReport;
-                foreach (ReportIndicator reportIndicator in view.QuickReport.Indicators.Values)
+                foreach (ReportIndicator reportIndicator in view.Report.Indicators.Values)
                 {
                     EIndicatorType indicatorType = reportIndicator.Indicator.IndicatorType;
                     if (defaultReport.Indicators.ContainsKey(indicatorType))
@@ -624,7 +624,7 @@ namespace CyriRaMgr
             lock (view)
             {
                 Grid defaultGrid = Ado.Instance.Cache.DefaultGrid;
-                foreach (GridIndicator gridIndicator in view.QuickGrid.Indicators.Values)
+                foreach (GridIndicator gridIndicator in view.Grid.Indicators.Values)
                 {
                     EIndicatorType indicatorType = gridIndicator.Indicator.IndicatorType;
                     if (defaultGrid.Indicators.ContainsKey(indicatorType))
@@ -635,11 +635,11 @@ namespace CyriRaMgr
                         GridIndicator.CopyDefaults(gridIndicatorBase, gridIndicator);
                         if (indicatorType == EIndicatorType.Chart)
                         {
-                            enabledAux = !view.CombContract.IsIntradayView;
+                            enabledAux = !view.Contract.IsIntradayView;
                         }
                         else if (indicatorType == EIndicatorType.Volume)
                         {
-                            enabledAux = !view.CombContract.HasInvalidIndicator;
+                            enabledAux = !view.Contract.HasInvalidIndicator;
                         }
                         if (enabledAux)
                         {
@@ -651,14 +651,14 @@ namespace CyriRaMgr
         }
         private MarketFact AddMA (View view, MarketFact input, int period, EMAType MAType)
         {
-            WelleDex.Staff.Instance.MFtoCD (input, view.CombContract, ECDProp.AdjNC, view.Begin, view.End);
+            WelleDex.Staff.Instance.MFtoCD (input, view.Contract, ECDProp.AdjNC, view.DataFrom, view.DataTo);
             switch (MAType)
             {
                 case EMAType.SMA:
-                    WelleDex.FastMath.Sma(ECDProp.AdjNC, 0, period, ECDProp.IndEma1, view.Begin, view.End, view.CombContract);
+                    WelleDex.FastMath.Sma(ECDProp.AdjNC, 0, period, ECDProp.IndEma1, view.DataFrom, view.DataTo, view.Contract);
                     break;
                 case EMAType.EMA:
-                    WelleDex.FastMath.Ema(ECDProp.AdjNC, 0, period, ECDProp.IndEma1, view.Begin, view.End, view.CombContract);
+                    WelleDex.FastMath.Ema(ECDProp.AdjNC, 0, period, ECDProp.IndEma1, view.DataFrom, view.DataTo, view.Contract);
                     break;
                 case EMAType.None:
                     break;
@@ -666,7 +666,7 @@ namespace CyriRaMgr
                     throw new VPException(string.Format(ManagerResources.ViewMgrUnknownMAType, MAType.ToString()), VPException.CODE());
             }
             MarketFact marketFact = VPModel.MarketFact.GetTemplateNotNull();
-            WelleDex.Staff.Instance.CDtoMF(view.CombContract, ECDProp.IndEma1, marketFact, view.Begin, view.End);
+            WelleDex.Staff.Instance.CDtoMF(view.Contract, ECDProp.IndEma1, marketFact, view.DataFrom, view.DataTo);
             return marketFact;
         }
 
@@ -682,7 +682,7 @@ namespace CyriRaMgr
             }
 
             int Id = -1;
-            foreach (GridIndicator gridIndicator in view.QuickGrid.Indicators.Values)
+            foreach (GridIndicator gridIndicator in view.Grid.Indicators.Values)
             {
                 if (gridIndicator.RowIndex > Id)
                     Id = gridIndicator.RowIndex;
@@ -691,48 +691,48 @@ namespace CyriRaMgr
             {
                 if (DSIndicator.Enabled)
                 {
-                    if (!view.QuickChart.Indicators.ContainsKey(DSIndicator.IndicatorType))
+                    if (!view.Chart.Indicators.ContainsKey(DSIndicator.IndicatorType))
                     {
                         ChartIndicator chartIndicator = new ChartIndicator();
                         if (SetEnable)
                         {
-                            chartIndicator.ChartId = view.QuickChart.Id;
+                            chartIndicator.ChartId = view.Chart.Id;
                         }
-                        chartIndicator.Chart = view.QuickChart;
+                        chartIndicator.Chart = view.Chart;
                         chartIndicator.IndicatorId = DSIndicator.Id;
                         chartIndicator.Indicator = DSIndicator;
                         InitializeChartIndicatorValues(chartIndicator);
 
-                        view.QuickChart.Indicators.Add(DSIndicator.IndicatorType, chartIndicator);
+                        view.Chart.Indicators.Add(DSIndicator.IndicatorType, chartIndicator);
                     }
-                    if (!view.QuickReport.Indicators.ContainsKey(DSIndicator.IndicatorType))
+                    if (!view.Report.Indicators.ContainsKey(DSIndicator.IndicatorType))
                     {
                         ReportIndicator reportIndicator = new ReportIndicator();
                         if (SetEnable)
                         {
-                            reportIndicator.ReportId = view.QuickReport.Id;
+                            reportIndicator.ReportId = view.Report.Id;
                         }
-                        reportIndicator.Report = view.QuickReport;
+                        reportIndicator.Report = view.Report;
                         reportIndicator.IndicatorId = DSIndicator.Id;
                         reportIndicator.Indicator = DSIndicator;
                         InitializeReportIndicatorValues(reportIndicator);
 
-                        view.QuickReport.Indicators.Add(DSIndicator.IndicatorType, reportIndicator);
+                        view.Report.Indicators.Add(DSIndicator.IndicatorType, reportIndicator);
                     }
-                    if (!view.QuickGrid.Indicators.ContainsKey(DSIndicator.IndicatorType))
+                    if (!view.Grid.Indicators.ContainsKey(DSIndicator.IndicatorType))
                     {
                         GridIndicator gridIndicator = new GridIndicator();
                         if (SetEnable)
                         {
-                            gridIndicator.GridId = view.QuickGrid.Id;
+                            gridIndicator.GridId = view.Grid.Id;
                         }
-                        gridIndicator.Grid = view.QuickGrid;
+                        gridIndicator.Grid = view.Grid;
                         gridIndicator.IndicatorId = DSIndicator.Id;
                         gridIndicator.Indicator = DSIndicator;
                         InitializeGridIndicatorValues(gridIndicator);
                         gridIndicator.RowIndex = ++Id;
 
-                        view.QuickGrid.Indicators.Add(DSIndicator.IndicatorType, gridIndicator);
+                        view.Grid.Indicators.Add(DSIndicator.IndicatorType, gridIndicator);
                     }
                 }
             }
@@ -742,14 +742,14 @@ namespace CyriRaMgr
             View defaultView = Ado.Instance.Cache.DefaultView;
             lock (defaultView)
             {
-                Ado.Instance.Cache.DefaultChart.CopyProps(view.QuickChart);
+                Ado.Instance.Cache.DefaultChart.CopyProps(view.Chart);
                 Ado.Instance.Cache.DefaultChart.Id = Guid.Empty;
                 foreach (ChartIndicator chartIndicatorBase in Ado.Instance.Cache.DefaultChartIndicators.Values)
                 {
                     Guid indicatorId = chartIndicatorBase.Id;
                     bool enabled = chartIndicatorBase.Enabled;
                     bool enabledAux = false;
-                    ChartIndicator chartIndicator = view.QuickChart.Indicators[chartIndicatorBase.Indicator.IndicatorType];
+                    ChartIndicator chartIndicator = view.Chart.Indicators[chartIndicatorBase.Indicator.IndicatorType];
                     ChartIndicator.CopyProps(chartIndicator, chartIndicatorBase);
                     chartIndicatorBase.Id = indicatorId;
                     chartIndicatorBase.ChartId = Guid.Empty;
@@ -775,12 +775,12 @@ namespace CyriRaMgr
             View defaultView = Ado.Instance.Cache.DefaultView;
             lock (defaultView)
             {
-                Ado.Instance.Cache.DefaultReport.CopyProps(view.QuickReport);
+                Ado.Instance.Cache.DefaultReport.CopyProps(view.Report);
                 Ado.Instance.Cache.DefaultReport.Id = Guid.Empty;
                 foreach (ReportIndicator ReportIndicatorBase in Ado.Instance.Cache.DefaultReportIndicators.Values)
                 {
                     Guid indicatorId = ReportIndicatorBase.Id;
-                    ReportIndicator.CopyProps(view.QuickReport.Indicators[ReportIndicatorBase.Indicator.IndicatorType], ReportIndicatorBase);
+                    ReportIndicator.CopyProps(view.Report.Indicators[ReportIndicatorBase.Indicator.IndicatorType], ReportIndicatorBase);
                     ReportIndicatorBase.Id = indicatorId;
                     ReportIndicatorBase.ReportId = Guid.Empty;
                     ReportIndicatorBase.Report = null;
@@ -793,14 +793,14 @@ namespace CyriRaMgr
             View defaultView = Ado.Instance.Cache.DefaultView;
             lock (defaultView)
             {
-                Ado.Instance.Cache.DefaultGrid.CopyProps(view.QuickGrid);
+                Ado.Instance.Cache.DefaultGrid.CopyProps(view.Grid);
                 Ado.Instance.Cache.DefaultGrid.Id = Guid.Empty;
                 foreach (GridIndicator gridIndicatorBase in Ado.Instance.Cache.DefaultGridIndicators.Values)
                 {
                     Guid indicatorId = gridIndicatorBase.Id;
                     bool enabled = gridIndicatorBase.Enabled;
                     bool enabledAux = false;
-                    GridIndicator gridIndicator = view.QuickGrid.Indicators[gridIndicatorBase.Indicator.IndicatorType];
+                    GridIndicator gridIndicator = view.Grid.Indicators[gridIndicatorBase.Indicator.IndicatorType];
                     GridIndicator.CopyProps(gridIndicator, gridIndicatorBase);
                     gridIndicatorBase.Id = indicatorId;
                     gridIndicatorBase.GridId = Guid.Empty;
