@@ -193,7 +193,7 @@ namespace VPModel {
     public delegate void Warning(string text);
     #endregion
     public enum OrderType { byNone, byGuid, byToString }
-    public enum SearchBy { StartsWith, Contains, WholeWord }
+    public enum SearchBy { StartsWith, Contains, WholeWord, EndsWith }
     public enum SearchFor { Market, Symbol }
     #endregion
     #region Utility

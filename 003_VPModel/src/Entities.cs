@@ -155,6 +155,8 @@ namespace VPModel
 
     public Market Market {get; set;}
 
+    public SortedList MA { get; set; }
+
     /// <summary>
     /// Calculate the Name of the contract based on the Delivery Date value. Not to be confused with
     /// the UI Name object which is an inherited Entity field.
@@ -569,6 +571,8 @@ namespace VPModel
       get { return showPredict; }
       set { showPredict = value; }
     }
+
+    public bool Charted { get; set; }
 
     public ContractData Clone() 
     {

@@ -347,6 +347,12 @@ namespace VPModel
 
         public bool HasPredictions { get; set; }
 
+        public bool IsContinuous { get; set; }
+
+        public bool IsCFE { get; set; }
+
+        public bool IsEurex { get; set; }
+
         private double quotationFactor;
 		public double QuotationFactor
 		{

@@ -5,12 +5,14 @@ using System.Linq;
 using System.Resources;
 using Shared;
 
-using DataModel;
 using GaldaZa;
 using VPProv;
 using VPAdo;
 using WelleDex;
 using VPModel;
+using VPExceptions;
+using Provider = VPProv.Provider;
+using ServiceRegistry = App.Metadata;
 
 namespace VPHelper
 {
@@ -25,8 +27,8 @@ namespace VPHelper
                     contract.MA = new SortedList();
 
                     DataAccess.BarsSchemaManager barsSchemaManager = Ado.Instance.BarManager;
-                    string wfl = String.Format("{0}=? and {1}=? order by {2} desc", BarField.FullName, BarField.BarType, BarField.BarNumber);
-                    List<Shared.IBar> bars = barsSchemaManager.GetBarList(wfl, contract.ToString(), 7);
+                    string wfl = String.Format("SymbolId={0} and Duration={1} order by StartTime desc", contract.Id, 7);
+                    List<Shared.IBar> bars = barsSchemaManager.LoadPBars(wfl);
 
                     Contract loaded = new Contract();
 
@@ -34,28 +36,28 @@ namespace VPHelper
                     {
                         ContractData data = new ContractData();
 
-                        data.DateTime = bar.StartDate;
+                        data.DataDate = bar.StartTime;
 
-                        data.Open = bar.OpenValue;
-                        data.High = bar.Maximum;
-                        data.Low = bar.Minimum;
-                        data.Close = bar.Value;
+                        data.OpenPrice = bar.Open;
+                        data.HighPrice = bar.High;
+                        data.LowPrice = bar.Low;
+                        data.ClosePrice = bar.Close;
 
-                        data.Vol = (int)bar.TotalValue;
-                        data.OI = (int)bar.TotalTrade;
+                        data.Volume = (int)bar.Volume;
+                        data.OpenInterest = (int)bar.OpenInterest;
 
-                        data.Bid = bar.GetValue(BarField.BidValue);
-                        data.Ask = bar.GetValue(BarField.AskValue);
+                        data.PHigh = bar[BarField.PHigh];
+                        data.PLow = bar[BarField.PLow];
 
-                        data.Morning = 3f * bar.GetValue(BarField.OpenAuction) - data.Bid - data.Ask;
+                        data.PMid2 = 3f * bar[BarField.PTypical] - data.PHigh - data.PLow;
 
-                        data.Bidd = bar.GetValue(BarField.AskTrade);
-                        data.Aski = bar.GetValue(BarField.BidTrade);
+                        data.PStrength = bar[BarField.PStrength];
+                        data.PMid3 = bar[BarField.PTypical2];
 
-                        loaded.Data.Add(data.DateTime, data);
+                        loaded.ContractDatas.Add(data.DataDate, data);
                     }
 
-                    contract.Data = loaded.Data;
+                    contract.ContractDatas = loaded.ContractDatas;
                     CleanContract(contract);
                 }
             }
@@ -64,113 +66,113 @@ namespace VPHelper
                 throw;
             }
 
-            if (contract.FirstDayCharted < dataStart)
+            if (contract.OldestData < dataStart)
             {
-                contract.FirstDayCharted = dataStart;
+                contract.OldestData = dataStart;
             }
 
-            dataStart = contract.FirstDayCharted;
-            dataStop = contract.LastDayCharted;
+            dataStart = contract.OldestData;
+            dataStop = contract.NewestData;
 
-            if (contract.Data.Count == 0) return;
-            foreach (Intermarket intermarket in contract.market.Intermarkets.Values)
+            if (contract.ContractDatas.Count == 0) return;
+            foreach (Intermarket intermarket in contract.Market.Intermarkets.Values)
             {
                 Market market = Ado.Instance.Cache.GetMarket(intermarket.Symbol);
-                intermarket.Contract = ComputeContract(market, intermarket.Expiry);
+                intermarket.Contract = ComputeContract(market, intermarket.DeliveryDate);
 
-                if (intermarket.Contract.Data.Count == 0)
+                if (intermarket.Contract.ContractDatas.Count == 0)
                 {
-                    if (Provider.Instance.IsContractSupported(market, intermarket.Contract.Expiry))
+                    if (Provider.Instance.IsContractSupported(market, intermarket.Contract.DeliveryDate))
                     {
                         Provider.Instance.LoadContract(intermarket.Contract, dataStart);
                     }
-                    if (intermarket.Contract.Data.Count == 0)
+                    if (intermarket.Contract.ContractDatas.Count == 0)
                     {
                         intermarket.Contract.MA = new SortedList();
 
                         ContractData data = new ContractData();
-                        data.DateTime = contract.FirstDayCharted;
-                        data.Open = intermarket.Contract.market.DefaultPrice;
-                        data.High = intermarket.Contract.market.DefaultPrice;
-                        data.Low = intermarket.Contract.market.DefaultPrice;
-                        data.Close = intermarket.Contract.market.DefaultPrice;
-                        data.Vol = data.OI = 1d;
-                        data.Changed = true;
+                        data.DataDate = contract.OldestData;
+                        data.OpenPrice = intermarket.Contract.Market.Mean;
+                        data.HighPrice = intermarket.Contract.Market.Mean;
+                        data.LowPrice = intermarket.Contract.Market.Mean;
+                        data.ClosePrice = intermarket.Contract.Market.Mean;
+                        data.Volume = data.OpenInterest = 1d;
+                        data.IsSubstitute = true;
 
-                        intermarket.Contract.Data.Add(contract.FirstDayCharted, data);
-                        intermarket.Contract.FirstDayCharted = contract.FirstDayCharted;
-                        intermarket.Contract.LastDayCharted = contract.LastDayCharted;
+                        intermarket.Contract.ContractDatas.Add(contract.OldestData, data);
+                        intermarket.Contract.OldestData = contract.OldestData;
+                        intermarket.Contract.NewestData = contract.NewestData;
                     }
                 }
             }
 
-            foreach (Intermarket intermarket in contract.market.Intermarkets.Values)
+            foreach (Intermarket intermarket in contract.Market.Intermarkets.Values)
             {
                 Market market = Ado.Instance.Cache.GetMarket(intermarket.Symbol);
 
                 Provider.Instance.PadContract(dataStart, dataStop, market, intermarket.Contract);
             }
 
-            for (DateTime day = contract.FirstDayCharted; day <= contract.LastDayCharted; day = day + TimeSpan.FromDays(1))
+            for (DateTime day = contract.OldestData; day <= contract.NewestData; day = day + TimeSpan.FromDays(1))
             {
-                if (!Utility.IsHoliday(day))
-                    (contract.Data[day] as ContractData).Charted = true;
+                if (!GaldaZa.Utility.IsHoliday(day))
+                    (contract.ContractDatas[day] as ContractData).Charted = true;
             }
         }
 
         public static void CleanContract(Contract contract)
         {
-            if(contract.Data.Count == 0) { return; }
+            if(contract.ContractDatas.Count == 0) { return; }
 
-            contract.FirstDayCharted = (DateTime)contract.Data.GetKey(0);
-            contract.LastDayCharted = (DateTime)contract.Data.GetKey(contract.Data.Count - 1);
-            ContractData dataLast = contract.Data.GetByIndex(0) as ContractData;
+            contract.OldestData = (DateTime)contract.ContractDatas.GetKey(0);
+            contract.NewestData = (DateTime)contract.ContractDatas.GetKey(contract.ContractDatas.Count - 1);
+            ContractData dataLast = contract.ContractDatas.GetByIndex(0) as ContractData;
 
-            contract.ValueMax = 0;
-            contract.OpenActiveDays = 0;
-            contract.MissingOI = 0;
+            contract.AvgClose = 0;
+            contract.TotalIncomplete = 0;
+            contract.TotalMissing = 0;
 
             int dayCount = 0;
-            for (DateTime day = contract.FirstDayCharted; day <= contract.LastDayCharted; day = day + TimeSpan.FromDays(1))
+            for (DateTime day = contract.OldestData; day <= contract.NewestData; day = day + TimeSpan.FromDays(1))
             {
-                if (Utility.IsHoliday(day))
+                if (GaldaZa.Utility.IsHoliday(day))
                     continue;
 
-                if (contract.Data.ContainsKey(day))
+                if (contract.ContractDatas.ContainsKey(day))
                 {
-                    dataLast = contract.Data[day] as ContractData;
+                    dataLast = contract.ContractDatas[day] as ContractData;
 
-                    if (dataLast.Open == dataLast.Close)
+                    if (dataLast.OpenPrice == dataLast.ClosePrice)
                     {
-                        contract.OpenActiveDays++;
+                        contract.TotalIncomplete++;
                     }
 
-                    contract.ValueMax += dataLast.Range;
+                    contract.AvgClose += dataLast.HighPrice - dataLast.LowPrice;
                     dayCount++;
                 }
                 else
                 {
                     ContractData data = dataLast.Clone();
-                    data.Changed = true;
-                    data.DateTime = day;
-                    contract.Data.Add(day, data);
-                    contract.MissingOI++;
+                    data.IsSubstitute = true;
+                    data.DataDate = day;
+                    contract.ContractDatas.Add(day, data);
+                    contract.TotalMissing++;
                 }
             }
-            contract.ValueMax = contract.ValueMax / dayCount;
+            contract.AvgClose = contract.AvgClose / dayCount;
 
-            contract.High = 0;
+            contract.StdDevClose = 0;
             int dataCount = 0;
-            for (DateTime day = contract.FirstDayCharted; day <= contract.LastDayCharted; day = day + TimeSpan.FromDays(1))
+            for (DateTime day = contract.OldestData; day <= contract.NewestData; day = day + TimeSpan.FromDays(1))
             {
-                if (Utility.IsHoliday(day))
+                if (GaldaZa.Utility.IsHoliday(day))
                     continue;
 
-                ContractData data1 = contract.Data[day] as ContractData;
-                contract.High += Math.Pow(data1.Range - contract.ValueMax, 2d);
+                ContractData data1 = contract.ContractDatas[day] as ContractData;
+                contract.StdDevClose += Math.Pow(data1.HighPrice - data1.LowPrice - contract.AvgClose, 2d);
                 dataCount++;
             }
-            contract.High = Math.Round(contract.High / dataCount);
+            contract.StdDevClose = Math.Round(contract.StdDevClose / dataCount);
         }
 
         private static int CountNullOnMultipleMarkets(DateTime date, Market market)
@@ -182,11 +184,11 @@ namespace VPHelper
                 int shift = 0;
                 if ((market.IsForex && !other.IsForex) || (market.IsCFE && !other.IsCFE) || (market.IsEurex && !other.IsEurex))
                     shift = 1;
-                DateTime day = Utility.DecreaseDate(date, shift);
-                ContractData data = intermarket.Contract.Data[day] as ContractData;
+                DateTime day = GaldaZa.Utility.DecreaseDate(date, shift);
+                ContractData data = intermarket.Contract.ContractDatas[day] as ContractData;
                 if (data != null)
                 {
-                    if (!data.Changed)
+                    if (!data.IsSubstitute)
                     {
                         count++;
                     }
@@ -202,21 +204,21 @@ namespace VPHelper
             if (contract == null)
             {
                 contract = new Contract();
-                contract.Symbol = market.ToString();
-                contract.Expiry = expiry;
+                contract.SymbolName = market.ToString();
+                contract.DeliveryDate = expiry;
                 contract.Provider = Ado.Instance.Cache.ActiveProvider.ToString();
 
-                contract.market = market;
+                contract.Market = market;
             }
             return contract;
         }
 
         public static int AdjustDates(DateTime dataStart, DateTime dataStop, int leftMargin, int rightMargin, out DateTime dataBegin, out DateTime dataEnd)
         {
-            dataBegin = Utility.IncreaseDate(dataStart, Math.Abs(leftMargin));
-            dataEnd = Utility.DecreaseDate(dataStop, Math.Abs(rightMargin));
+            dataBegin = GaldaZa.Utility.IncreaseDate(dataStart, Math.Abs(leftMargin));
+            dataEnd = GaldaZa.Utility.DecreaseDate(dataStop, Math.Abs(rightMargin));
 
-            return Utility.CountPeriods(dataBegin, dataEnd);
+            return GaldaZa.Utility.CountPeriods(dataBegin, dataEnd);
         }
 
         private static int GetOutputOffset(string formula)
@@ -247,8 +249,7 @@ namespace VPHelper
         {
             Market market = Ado.Instance.Cache.GetMarket(marketFact.Symbol);
 
-            log.Append(String.Format("{0:00}/{1}/{2:yy}\t{3}", index, market.Name, marketFact.Contract.Day, "", marketFact.Prior,
-                marketFact.Forward, marketFact.Profit, userState));
+            log.Append(String.Format("{0:00}/{1}/{2:yy}\t{3}", index, market.Name, marketFact.Contract.DeliveryDate, ""));
         }
 
         public static MarketFact ComputeMarketFact(DateTime begin, DateTime end, Contract contract, string formula)
@@ -260,7 +261,7 @@ namespace VPHelper
         {
             MarketFact marketFact = new MarketFact();
             marketFact.Contract = contract;
-            marketFact.Symbol = contract.Symbol;
+            marketFact.MarketId = contract.MarketId;
             marketFact.Formula = formula;
 
             Market market = Ado.Instance.Cache.GetMarket(contract.Symbol);
@@ -286,7 +287,7 @@ namespace VPHelper
                     foreach (DateTime expiry in Provider.Instance.GetProviderContracts(market))
                     {
                         Contract contract = ComputeContract(market, expiry);
-                        contract.market = market;
+                        contract.Market = market;
 
                         if (market.Contracts.ContainsKey(contract.Name) == true)
                         {
@@ -297,7 +298,7 @@ namespace VPHelper
                 }
                 catch (Exception ex)
                 {
-                    Log.WriteError(ex);
+                    Utility.Logging.Log.Error(ex);
                 }
             }
         }

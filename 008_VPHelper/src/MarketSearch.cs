@@ -32,7 +32,7 @@ namespace VPHelper
                         MessageBox.Show(string.Format(CoreVPCnstMsg.SYMREC_NOT_FOUND, _searchBy, _searchString), Strings.VPDefault);
                     break;
 
-                case SearchFor.Description:
+                case SearchFor.Market:
                     _market = _searchDescription(_searchString, _searchBy, _searchFor, _searchComparison);
                     if (_market == null)
                         MessageBox.Show(string.Format(CoreVPCnstMsg.SYMREC_NOT_FOUND, _searchBy, _searchString), Strings.VPDefault);
@@ -130,18 +130,18 @@ namespace VPHelper
                 case SearchBy.Contains:
                     foreach (Market tmp in Ado.Instance.Cache.Markets.Values)
                     {
-                        if (tmp.Symbol.Contains(searchString, sc))
-                            if (tmp.Transactions.Count() > 0)
+                        if (tmp.Symbol.IndexOf(searchString, sc) >= 0)
+                            if (tmp.Contracts.Count > 0)
                                 _markets.Add(tmp.Symbol, tmp);
                     } break;
 
-                case SearchBy.Starts:
+                case SearchBy.StartsWith:
                     if (sc == StringComparison.CurrentCultureIgnoreCase)
                     {
                         foreach (Market tmp in Ado.Instance.Cache.Markets.Values)
                         {
                             if (tmp.Symbol.ToUpper().StartsWith(_search))
-                                if (tmp.Transactions.Count() > 0)
+                                if (tmp.Contracts.Count > 0)
                                     _markets.Add(tmp.Symbol, tmp);
                         }
                     }
@@ -150,7 +150,7 @@ namespace VPHelper
                         foreach (Market tmp in Ado.Instance.Cache.Markets.Values)
                         {
                             if (tmp.Symbol.StartsWith(searchString))
-                                if (tmp.Transactions.Count() > 0)
+                                if (tmp.Contracts.Count > 0)
                                     _markets.Add(tmp.Symbol, tmp); 
                         }
                     } break;
@@ -158,7 +158,7 @@ namespace VPHelper
                     foreach (Market tmp in Ado.Instance.Cache.Markets.Values)
                     {
                         if (tmp.Symbol.EndsWith(searchString, sc))
-                            if (tmp.Transactions.Count() > 0)
+                            if (tmp.Contracts.Count > 0)
                                 _markets.Add(tmp.Symbol, tmp);
                     } break;
             }
@@ -180,22 +180,22 @@ namespace VPHelper
                 case SearchBy.Contains:
                     foreach (Market tmp in Ado.Instance.Cache.Markets.Values)
                     {
-                        if (tmp.Description.Contains(searchString, sc))
-                            if (tmp.Transactions.Count() > 0)
+                        if (tmp.Description.IndexOf(searchString, sc) >= 0)
+                            if (tmp.Contracts.Count > 0)
                                 _markets.Add(tmp.Symbol, tmp);
                     } break;
-                case SearchBy.Starts:
+                case SearchBy.StartsWith:
                     foreach (Market tmp in Ado.Instance.Cache.Markets.Values)
                     {
                         if (tmp.Description.StartsWith(searchString, sc))
-                            if (tmp.Transactions.Count() > 0)
+                            if (tmp.Contracts.Count > 0)
                                 _markets.Add(tmp.Symbol, tmp);
                     } break;
                 case SearchBy.EndsWith:
                     foreach (Market tmp in Ado.Instance.Cache.Markets.Values)
                     {
                         if (tmp.Description.EndsWith(searchString, sc))
-                            if (tmp.Transactions.Count() > 0)
+                            if (tmp.Contracts.Count > 0)
                                 _markets.Add(tmp.Symbol, tmp);
                     } break;
             }
@@ -208,7 +208,7 @@ namespace VPHelper
             if (_markets.Count() == 0) return null;
            
             int i = -1;
-            foreach (Market tmp in _markets.Values.Where(mkt => mkt.Transactions.Count > 0))
+            foreach (Market tmp in _markets.Values.Where(mkt => mkt.Contracts.Count > 0))
             {
                 i++;
                 if (i == _index)

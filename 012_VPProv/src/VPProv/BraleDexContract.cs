@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Shared;
 using VPModel;
 using ProviderContracts;
-using EODDataDownloader;
 
 namespace VPProv
 {
@@ -31,8 +30,8 @@ namespace VPProv
         {
             VPModel.Contract vpContract = new VPModel.Contract();
 
-            vpContract.MARKET_ID = market.VpMarket.Id;
-            vpContract.DELIVERY_DATE = deliveryDate;
+            vpContract.MarketId = market.VpMarket.Id;
+            vpContract.DeliveryDate = deliveryDate;
 
             DateTime adjustedStart = dataStart;
 
@@ -40,10 +39,10 @@ namespace VPProv
             {
                 try
                 {
-                    List<Shared.IBar> barList = VPBraleDexProvider.EODDataLayer.GetBars(contractSymbolId, adjustedStart, DateTime.Now, BarDuration.BARDURATION_DAILY);
+                    List<Shared.IBar> barList = DataMgr.Instance.GetBars(contractSymbolId, adjustedStart, DateTime.Now, BarDuration.Day);
                     foreach (Shared.IBar eodBar in barList)
                     {
-                        DateTime eodDate = eodBar.TQDate;
+                        DateTime eodDate = eodBar.StartTime;
                         if (eodDate >= adjustedStart && ! GaldaZa.Utility.IsHoliday(eodDate))
                         {
                             //Skip Null bars.
@@ -59,15 +58,15 @@ namespace VPProv
 
                             VPModel.ContractData vpContractData = new VPModel.ContractData();
 
-                            vpContractData.DATE = eodDate;
-                            vpContractData.OPEN = eodBar.Open * market.ScaleFactor;
-                            vpContractData.HIGH = eodBar.High * market.ScaleFactor;
-                            vpContractData.LOW = eodBar.Low * market.ScaleFactor;
-                            vpContractData.CLOSE = eodBar.Close * market.ScaleFactor;
-                            vpContractData.VOLUME = (int) eodBar.Volume;
-                            vpContractData.OPEN_INTEREST = (int) eodBar.OpenInterest;
+                            vpContractData.DataDate = eodDate;
+                            vpContractData.OpenPrice = eodBar.Open * market.ScaleFactor;
+                            vpContractData.HighPrice = eodBar.High * market.ScaleFactor;
+                            vpContractData.LowPrice = eodBar.Low * market.ScaleFactor;
+                            vpContractData.ClosePrice = eodBar.Close * market.ScaleFactor;
+                            vpContractData.Volume = (int) eodBar.Volume;
+                            vpContractData.OpenInterest = (int) eodBar.OpenInterest;
 
-                            vpContract.Data.Add((object) vpContractData.Key, (Object)vpContractData);
+                            vpContract.ContractDatas.Add((object) vpContractData.DataDate, (Object)vpContractData);
                         }
                     }
 

@@ -116,14 +116,14 @@ namespace VPProv
         #region Methods
 		internal void AddContracts(Dictionary<long, Contract> contracts)
 		{
-			if (market.IsCONTINUOUS ||
-				market.IsDeleted ||
-				!market.IsActive)
+			if (market.IsContinuous ||
+				market.IsCancelled ||
+				!market.IsValid)
 				return;
 
-			foreach (Contract contract in contracts.Values.Cast<Contract>().Where(c => c.MARKET_ID == VpMarket.Id))
+			foreach (Contract contract in contracts.Values.Cast<Contract>().Where(c => c.MarketId == VpMarket.Id))
 			{
-				BraleDexContract newContract = new BraleDexContract(this, contract.Id, contract.DELIVERY_DATE);
+				BraleDexContract newContract = new BraleDexContract(this, contract.Id, contract.DeliveryDate);
 				if (this.contracts.ContainsKey(newContract.DeliveryDate))
 					return;
 

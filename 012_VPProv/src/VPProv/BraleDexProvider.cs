@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 
 
-using EODDataDownloader;
 using Shared;
 using VPModel;
 using ProviderContracts;
@@ -43,12 +42,12 @@ namespace VPProv
 
                 foreach (Market market in vpMarkets.Values)
                 {
-                    if (market.IsCONTINUOUS == true)
+                    if (market.IsContinuous == true)
                         continue;
 
-                    BraleDexMarket newMarket = new BraleDexMarket(market.SYMBOL, market, market.ProviderConversionFactor);
-                    if (! this.markets.ContainsKey(market.ProviderSymbol))
-                        this.markets.Add(market.ProviderSymbol, newMarket);
+                    BraleDexMarket newMarket = new BraleDexMarket(market.Symbol, market, market.QuotationFactor);
+                    if (! this.markets.ContainsKey(market.Symbol))
+                        this.markets.Add(market.Symbol, newMarket);
                 }
                 lock (this.markets.SyncRoot)
                 {
@@ -103,9 +102,9 @@ namespace VPProv
 
         private void SetSymbolTable()
         {
-            foreach (DataModel.Symbol symbol in VPBraleDexProvider.EODDataLayer.LoadAllSymbols())
+            foreach (DataModel.Symbol symbol in DataMgr.Instance.LoadAllSymbols())
             {
-                string key = string.Format(GaldaZa.Properties.Resources.ProviderSymbolKeyFormat, symbol.SYMBOL, (object)symbol.market);
+                string key = string.Format(GaldaZa.Properties.Resources.ProviderSymbolKeyFormat, symbol.Name, (object)symbol.MarketId);
                 if (!symbols.Contains(key))
                     symbols.Add(key);
             }

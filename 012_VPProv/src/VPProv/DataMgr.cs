@@ -5,6 +5,7 @@ using DataAccess;
 using DataModel;
 using Shared;
 using VPAdo;
+using Utility.Logging;
 // ReSharper disable InconsistentNaming
 
 namespace VPProv
@@ -20,7 +21,7 @@ namespace VPProv
     /// <summary>
     /// Occurs when [error].
     /// </summary>
-    public event Error Error;
+    public event VPModel.Error Error;
 
     /// <summary>
     /// Errors the specified .
@@ -59,7 +60,7 @@ namespace VPProv
     /// </summary>
     private DataMgr()
     {
-      Log.Write("DataMgr()");
+      Log.Info("DataMgr()");
     }
 
     /// <summary>
@@ -67,7 +68,7 @@ namespace VPProv
     /// </summary>
     public void Startup()
     {
-      Log.Write("DataMgr.Startup() ", Thread.Current);
+      Log.Info("DataMgr.Startup() ", System.Threading.Thread.CurrentThread);
     }
 
     /// <summary>
@@ -75,7 +76,7 @@ namespace VPProv
     /// </summary>
     public void Reset()
     {
-      Log.Write("DataMgr.Reset() ", Thread.Current);
+      Log.Info("DataMgr.Reset() ", System.Threading.Thread.CurrentThread);
 
       lock (syncRoot)
       {
@@ -110,7 +111,7 @@ namespace VPProv
       {
         var markets = new List<long>();
         markets.Add(marketId);
-        return DataModel.Symbol.LoadByPrimaryExchangeId(Ado.Instance.NonVolatileData, markets);
+        return Ado.Instance.NonVolatileData.LoadSymbolsByMarket(markets);
       } // lock
     }
 
@@ -122,7 +123,7 @@ namespace VPProv
     {
       lock (syncRoot)
       {
-        return DataModel.Symbol.Load(Ado.Instance.NonVolatileData);
+        return Ado.Instance.NonVolatileData.LoadSymbols();
       } // lock
     }
 
@@ -139,7 +140,7 @@ namespace VPProv
       lock (syncRoot)
       {
         var query = String.Format(DmlConstantsVolatileData.BarsBySymbolId, symbolId, (int)duration, start.Ticks, end.Ticks);
-        return BarsSchemaManager.LoadBars(this.BarManager, query);
+        return this.BarManager.LoadPBars(query);
       } // lock
     }
 
@@ -199,7 +200,7 @@ namespace VPProv
       lock (syncRoot)
       {
         var query = String.Format(DmlConstantsNonVolatileData.HolidayByExchangeId, exchangeId);
-        return Holiday.Load(Ado.Instance.NonVolatileData, query);
+        return Ado.Instance.NonVolatileData.LoadHolidays(query);
       } // lock
 
     } // function
@@ -214,7 +215,7 @@ namespace VPProv
       lock (syncRoot)
       {
         var query = String.Format(DmlConstantsNonVolatileData.HolidayByExchangeId, exchangeId);
-        return Exchange.Load(Ado.Instance.NonVolatileData, query).First();
+        return Ado.Instance.NonVolatileData.LoadExchanges(query).First();
       }
     }
 

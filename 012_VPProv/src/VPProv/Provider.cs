@@ -54,7 +54,7 @@ namespace VPProv
 
         public string GetProviderSymbol(global::VPModel.Market market)
         {
-            return market.ProviderSymbol;
+            return market.Symbol;
         }
 
         public IProvMarket GetMarket(string symbol)
@@ -134,11 +134,11 @@ namespace VPProv
             {
                 lock (contract)
                 {
-                    contract.DataStart = DateTime.Now;
+                    contract.DateLoaded = DateTime.Now;
 
-                    global::VPModel.Contract provContract = activeProvider.GetMarket(contract.Market.Symbol).GetContract(contract.Symbol).GetData(dataStart);
+                    global::VPModel.Contract provContract = activeProvider.GetMarket(contract.Market.Symbol).GetContract(contract.DeliveryDate).GetData(dataStart);
 
-                    contract.Data = provContract.Data;
+                    contract.ContractDatas = provContract.ContractDatas;
 
                     CalculateContractAverages(contract);
                 }
@@ -153,7 +153,7 @@ namespace VPProv
 		{
 			lock(contract)
 			{
-				if(contract.Data.Count == 0)
+				if(contract.ContractDatas.Count == 0)
 				{
 					throw new Exception(string.Format(ProviderMessages.ProviderNoContractDataFound,
 						market.ToString(),
@@ -161,43 +161,43 @@ namespace VPProv
 						contract.ToString()));
 				}
 
-				DateTime firstDate = (DateTime)contract.Data.GetKey(0);
+				DateTime firstDate = (DateTime)contract.ContractDatas.GetKey(0);
 
-				ContractData pad = contract.Data[firstDate] as ContractData;
+				ContractData pad = contract.ContractDatas[firstDate] as ContractData;
 
 				for(DateTime padDate = firstDate.AddDays(-1); padDate >= dataStart; padDate = padDate.AddDays(-1))
 				{
 					if(!GaldaZa.Utility.IsHoliday(padDate))
 					{
-						if(!contract.Data.ContainsKey(padDate))
+						if(!contract.ContractDatas.ContainsKey(padDate))
 						{
 							ContractData padData = (ContractData)pad.Clone();
 							
-							padData.IsFilledGap = true;
-							padData.Date = padDate;
+							padData.IsSubstitute = true;
+							padData.DataDate = padDate;
 
-							contract.Data[padDate] = padData;
+							contract.ContractDatas[padDate] = padData;
 						}
 					}
 				}
 
 
-				DateTime lastDate = (DateTime)contract.Data.GetKey(contract.Data.Count - 1);
+				DateTime lastDate = (DateTime)contract.ContractDatas.GetKey(contract.ContractDatas.Count - 1);
 				
-				pad = contract.Data[lastDate] as ContractData;
+				pad = contract.ContractDatas[lastDate] as ContractData;
 
 				for(DateTime padDate = lastDate.AddDays(+1); padDate <= dataStop; padDate = padDate.AddDays(+1))
 				{
 					if(!GaldaZa.Utility.IsHoliday(padDate))
 					{
-						if(!contract.Data.ContainsKey(padDate))
+						if(!contract.ContractDatas.ContainsKey(padDate))
 						{
 							ContractData padData = (ContractData)pad.Clone();
 
-							padData.IsFilledGap = true;
-							padData.Date = padDate;
+							padData.IsSubstitute = true;
+							padData.DataDate = padDate;
 
-							contract.Data[padDate] = padData;
+							contract.ContractDatas[padDate] = padData;
 						}
 					}
 				}
@@ -208,71 +208,71 @@ namespace VPProv
         {
             lock (this)
             {
-                if (contract.Data.Count == 0)
+                if (contract.ContractDatas.Count == 0)
                 {
                     return;
                 }
 
-                contract.Low = (DateTime)contract.Data.GetKey(0);
+                contract.OldestData = (DateTime)contract.ContractDatas.GetKey(0);
 
-                contract.High = (DateTime)contract.Data.GetKey(contract.Data.Count - 1);
+                contract.NewestData = (DateTime)contract.ContractDatas.GetKey(contract.ContractDatas.Count - 1);
 
-                ContractData pad = contract.Data.GetByIndex(0) as ContractData;
+                ContractData pad = contract.ContractDatas.GetByIndex(0) as ContractData;
 
-                contract.CompleteCount = 0;
-                contract.CompleteIndex = 0;
-                contract.HolidayCount = 0;
+                contract.AvgClose = 0;
+                contract.TotalIncomplete = 0;
+                contract.TotalMissing = 0;
 
                 int count = 0;
 
-                for (DateTime padDate = contract.Low; padDate <= contract.High; padDate = padDate.AddDays(+1))
+                for (DateTime padDate = contract.OldestData; padDate <= contract.NewestData; padDate = padDate.AddDays(+1))
                 {
                     if (!GaldaZa.Utility.IsHoliday(padDate))
                     {
-                        if (contract.Data.ContainsKey(padDate))
+                        if (contract.ContractDatas.ContainsKey(padDate))
                         {
-                            pad = contract.Data[padDate] as ContractData;
+                            pad = contract.ContractDatas[padDate] as ContractData;
 
-                            if (pad.High == pad.Low)
+                            if (pad.HighPrice == pad.LowPrice)
                             {
-                                contract.CompleteIndex = contract.CompleteIndex + 1;
+                                contract.TotalIncomplete = contract.TotalIncomplete + 1;
                             }
 
-                            contract.CompleteCount += pad.Volume;
+                            contract.AvgClose += pad.Volume;
                             count++;
                         }
                         else
                         {
                             ContractData padData = (ContractData)pad.Clone();
 
-                            padData.IsFilledGap = true;
-                            padData.Date = padDate;
+                            padData.IsSubstitute = true;
+                            padData.DataDate = padDate;
 
-                            contract.Data[padDate] = padData;
-                            contract.HolidayCount++;
+                            contract.ContractDatas[padDate] = padData;
+                            contract.TotalMissing++;
                         }
                     }
                 }
 
-                contract.CompleteCount = contract.CompleteCount / count;
+                contract.AvgClose = contract.AvgClose / count;
 
-                contract.VolSum = 0;
+                contract.StdDevClose = 0;
 
                 count = 0;
 
-                for (DateTime padDate = contract.Low; padDate <= contract.High; padDate = padDate.AddDays(+1))
+                for (DateTime padDate = contract.OldestData; padDate <= contract.NewestData; padDate = padDate.AddDays(+1))
                 {
                     if (!GaldaZa.Utility.IsHoliday(padDate))
                     {
-                        pad = contract.Data[padDate] as ContractData;
+                        pad = contract.ContractDatas[padDate] as ContractData;
                         
-                        contract.VolSum += Math.Pow(pad.Volume - contract.CompleteCount, 2);
+                        contract.StdDevClose += Math.Pow(pad.Volume - contract.AvgClose, 2);
                         
                         count++;
                     }
                 }
 
-                contract.VolSum = System.Math.Sqrt(contract.VolSum / count);
+                contract.StdDevClose = System.Math.Sqrt(contract.StdDevClose / count);
             }
         }
 
@@ -280,7 +280,7 @@ namespace VPProv
         {
             List<string> symbols = new List<string>();
 
-            GetNearestMatch(text, EnsureTrailingSlash(providerModel.DataLocation), symbols);
+            GetNearestMatch(text, EnsureTrailingSlash(providerModel.DataPath), symbols);
 
             return symbols;
         }
