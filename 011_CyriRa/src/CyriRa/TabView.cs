@@ -176,7 +176,7 @@ namespace CyriRa
             set
             {
                 view = value;
-                view.ViewableDataChanged += viewableDataChangedHandler;
+                view.OnViewableDataChanged += viewableDataChangedHandler;
             }
         }
 
@@ -249,6 +249,7 @@ namespace CyriRa
         }
         #endregion
 
+#if QUICKPRINT
         #region Quick Print Properties
         public Contract QTPContract
         {
@@ -315,6 +316,7 @@ namespace CyriRa
             get { return (double)QTPChartIndicator.Data.Values[QTPIndexChartIndicatorValue]; }
         }
         #endregion
+#endif
 
         #region Public Methods
         /// <summary>
@@ -357,31 +359,30 @@ namespace CyriRa
                 replaceInProgress = true;
                 FormMain.Instance.EnableUI(false);
 
-                DateTime origStart = View.RangeStart;
-                DateTime origEnd = View.RangeEnd;
-                Int32 origQty = View.HistoryQty;
+                DateTime origStart = View.DataFrom;
+                DateTime origEnd = View.DataTo;
+                Int32 origQty = View.Days;
                 EDisplayRange origDisplayRange = View.DisplayRange;
-                View.ClearHistory();
+                View.ResetData();
 
-                View.SelectedExpiration.Viewables.Clear();
+                View.ViewableData.Clear();
 
-                View.ToolBarVisible = true;
 
                 IsDirty = true;
 
                 if ((null != view) && (null != contract))
                 {
-                    view.SelectedContract = contract;
-                    view.RangeStart = origStart;
-                    view.RangeEnd = origEnd;
+                    view.Contract = contract;
+                    view.DataFrom = origStart;
+                    view.DataTo = origEnd;
                     view.DisplayRange = origDisplayRange;
-                    view.HistoryQty = origQty;
+                    view.Days = origQty;
 
-                    List<VPModel.View> replaceViews = new List<View>();
+                    List<VPModel.View> replaceViews = new List<VPModel.View>();
                     replaceViews.Add(view);
                     FormMain.Instance.AddViews(replaceViews);
 
-                    view.MarkAllViewablesDirty();
+                    view.IsDirty = true;
                 }
 
                 FormMain.Instance.ClearPanels();
@@ -396,7 +397,7 @@ namespace CyriRa
         public virtual void FinishReplaceContract()
         {
             // Show the new contract in the title
-            this.Text = View.SelectedContracts.Market.Name + " - " + View.SelectedContracts.Name;
+            this.Text = View.Contract.Market.Name + " - " + View.Contract.Name;
             this.Cursor = Cursors.Default;
 
             FormMain.Instance.ViewRendered(this);
@@ -420,14 +421,14 @@ namespace CyriRa
 
         public virtual void PrevPage()
         {
-            this.View.PrevTablePage();
+            this.View.PrevPage();
             IsDirty = true;
             this.Reset();
         }
 
         public virtual void NextPage()
         {
-            this.View.NextTablePage();
+            this.View.NextPage();
             IsDirty = true;
             this.Reset();
         }
@@ -556,10 +557,10 @@ namespace CyriRa
 
         public string GetExportFileName(string path)
         {
-            string market = View.SelectedContracts.Market.ToString();
-            string contract = View.SelectedContracts.ToString();
-            string qty = View.RangeStart.ToShortDateString();
-            string expiry = View.RangeEnd.ToShortDateString();
+            string market = View.Contract.Market.ToString();
+            string contract = View.Contract.ToString();
+            string qty = View.DataFrom.ToShortDateString();
+            string expiry = View.DataTo.ToShortDateString();
 
             string fileName = String.Format("{0}_{1}({2}-{3})", market, contract, qty, expiry).Replace(Path.AltDirectorySeparatorChar, ' ');
             foreach (char c in Path.GetInvalidFileNameChars())
@@ -577,7 +578,7 @@ namespace CyriRa
 
         public void SwitchView(VPModel.EViewType viewType)
         {
-            if ((viewType != View.ViewType) && !isSwitching && !replaceInProgress)
+            if ((viewType != View.CurrentViewType) && !isSwitching && !replaceInProgress)
             {
                 FormMain.Instance.UltraTabbedMdiManager.BeginUpdate();
                 isSwitching = true;
@@ -591,7 +592,7 @@ namespace CyriRa
 
                         Application.DoEvents();
 
-                        View.ChangeViewType(viewType);
+                        View.CurrentViewType = viewType;
                         TabView tabView = FormMain.Instance.ShowView(View, false) as TabView;
                         this.Close();
                         RestoreCachedTabSetup();
@@ -604,7 +605,6 @@ namespace CyriRa
                     {
                         isSwitching = false;
                         ActivateNextTab = true;
-                        View.ToolBarVisible = true;
                         FormMain.Instance.UpdatingTabs = false;
                         FormMain.Instance.UltraTabbedMdiManager.EndUpdate(false);
                     }
@@ -672,7 +672,7 @@ namespace CyriRa
             {
                 if (replaceInProgress)
                 {
-                    if (!view.HasViewableData)
+                    if (view.ViewableData.Count == 0)
                     {
                         e.Cancel = true;
                         AppMgr.Instance.SafeFireWarning(UiResources.CantCloseTabWhileReplacingContract);
@@ -812,7 +812,7 @@ namespace CyriRa
                 return;
             }
 
-            this.view.SetDirty(true);
+            this.view.IsDirty = true;
             this.EndInvoke(this.BeginInvoke(new System.Action(this.Reset)));
         }
 
@@ -822,33 +822,33 @@ namespace CyriRa
             // generic View window
             if (view != null)
             {
-                view.ViewableDataChanged -= viewableDataChangedHandler;
+                view.OnViewableDataChanged -= viewableDataChangedHandler;
             }
             if (viewableDataChangedHandler != null)
             {
                 for (int i = viewableDataChangedHandler.GetInvocationList().Length - 1; i >= 0; i--)
                 {
                     Delegate del = viewableDataChangedHandler.GetInvocationList()[i];
-                    viewableDataChangedHandler -= (VPModel.VPModel.View.ViewableDataChangedHandler)del;
+                    viewableDataChangedHandler -= (VPModel.View.ViewableDataChangedHandler)del;
                 }
             }
 
             if ((view != null) && !isSwitching)
             {
-                view.Delete();
+                view.RaiseRemove();
             }
         }
 
         protected void SetTitle()
         {
-            Market market = AppMgr.Instance.GetMarket(View.Market);
+            Market market = AppMgr.Instance.GetMarket(View.MarketId);
             string title = String.Empty;
             if (null != market)
             {
-                title = AppMgr.Instance.GetMarket(View.Market).Name;
-                if (null != View.SelectedContracts)
+                title = AppMgr.Instance.GetMarket(View.MarketId).Name;
+                if (null != View.Contract)
                 {
-                    title = title + " - " + View.SelectedContracts.Name;
+                    title = title + " - " + View.Contract.Name;
                 }
             }
 

@@ -112,3 +112,14 @@ namespace CyriRa
 		}
 	}
 }
+
+namespace CyriRa
+{
+	/// <summary>
+	/// The text a contract dragged onto a document tab carries.
+	/// </summary>
+	internal static class QTP
+	{
+		internal const string MSG_TYPE = "CyriRa.Contract";
+	}
+}
