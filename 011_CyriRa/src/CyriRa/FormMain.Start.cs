@@ -44,6 +44,7 @@ namespace CyriRa
 			{
 				return false;
 			}
+#if UPDATE
 			bool started = false;
 			using (FormProductUpdate form = new FormProductUpdate(updateInfo))
 			{
@@ -54,6 +55,9 @@ namespace CyriRa
 				HandlerCache.Instance2.ApplyUpdate(form);
 			}
 			return started;
+#else
+			return false;
+#endif
 		}
 
 		private void CheckDatabaseUpdate()

@@ -372,10 +372,12 @@ namespace CyriRa
 			form.Refresh();
 		}
 
+#if UPDATE
 		internal static DialogResult Invoke(FormProductUpdate form)
 		{
 			return form.ShowDialog();
 		}
+#endif
 	}
 
 	internal static class SingletonHolder1394
