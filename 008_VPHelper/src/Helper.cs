@@ -77,7 +77,7 @@ namespace VPHelper
             if (contract.ContractDatas.Count == 0) return;
             foreach (Intermarket intermarket in contract.Market.Intermarkets.Values)
             {
-                Market market = Ado.Instance.Cache.GetMarket(intermarket.Symbol);
+                Market market = Ado.Instance.Cache.GetMarket(intermarket.MarketId);
                 intermarket.Contract = ComputeContract(market, intermarket.DeliveryDate);
 
                 if (intermarket.Contract.ContractDatas.Count == 0)
@@ -108,7 +108,7 @@ namespace VPHelper
 
             foreach (Intermarket intermarket in contract.Market.Intermarkets.Values)
             {
-                Market market = Ado.Instance.Cache.GetMarket(intermarket.Symbol);
+                Market market = Ado.Instance.Cache.GetMarket(intermarket.MarketId);
 
                 Provider.Instance.PadContract(dataStart, dataStop, market, intermarket.Contract);
             }
@@ -180,7 +180,7 @@ namespace VPHelper
             int count = 0;
             foreach (Intermarket intermarket in market.Intermarkets.Values)
             {
-                Market other = Ado.Instance.Cache.GetMarket(intermarket.Symbol);
+                Market other = Ado.Instance.Cache.GetMarket(intermarket.MarketId);
                 int shift = 0;
                 if ((market.IsForex && !other.IsForex) || (market.IsCFE && !other.IsCFE) || (market.IsEurex && !other.IsEurex))
                     shift = 1;
@@ -206,7 +206,7 @@ namespace VPHelper
                 contract = new Contract();
                 contract.SymbolName = market.ToString();
                 contract.DeliveryDate = expiry;
-                contract.Provider = Ado.Instance.Cache.ActiveProvider.ToString();
+                contract.ProviderId = Ado.Instance.Cache.ActiveProvider.Id;
 
                 contract.Market = market;
             }
@@ -247,7 +247,7 @@ namespace VPHelper
 
         private static void WriteMarketFactCallback(MarketFact marketFact, int index, Log log, short userState)
         {
-            Market market = Ado.Instance.Cache.GetMarket(marketFact.Symbol);
+            Market market = Ado.Instance.Cache.GetMarket(marketFact.MarketId);
 
             log.Append(String.Format("{0:00}/{1}/{2:yy}\t{3}", index, market.Name, marketFact.Contract.DeliveryDate, ""));
         }
@@ -264,7 +264,7 @@ namespace VPHelper
             marketFact.MarketId = contract.MarketId;
             marketFact.Formula = formula;
 
-            Market market = Ado.Instance.Cache.GetMarket(contract.Symbol);
+            Market market = Ado.Instance.Cache.GetMarket(contract.MarketId);
 
             Staff.Instance.ComputeMarketFact(
                 marketFact,
