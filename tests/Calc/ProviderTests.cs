@@ -18,14 +18,15 @@ namespace Tests.Calc
 		public void LoadContractReadsTheContractsBarsFromTheBarsDatabase()
 		{
 			using (var folder = new WorkFolder())
-			using (var bars = new BarsSchemaManager())
 			{
+				// The program's bars cache, made anew in the work folder as its reset does.
+				BarsSchemaManager bars = Ado.Instance.BarManager;
+				bars.Reset();
 				var monday = new DateTime(2024, 5, 6);
 				Func<DateTime, float, PBar> bar = (day, close) => new PBar { SymbolId = 42, Duration = BarDuration.Day, StartTime = day, Open = close - 1, High = close + 2, Low = close - 2, Close = close, Volume = 100, OpenInterest = 7 };
 				// Friday 10th and Monday 13th; the week-end between them is no gap.
 				bars.FastBarSymbolInsert(new[] { bar(monday, 10), bar(monday.AddDays(1), 11), bar(monday.AddDays(4), 14), bar(monday.AddDays(7), 17) });
 				bars.FastBarSymbolInsertClose();
-				Ado.Instance.BarManager = bars;
 
 				var market = new VPModel.Market { Id = 3, Symbol = "ZC", QuotationFactor = 0.5, IsValid = true };
 				var contract = new Contract { Id = 42, MarketId = 3, DeliveryDate = new DateTime(2024, 12, 14), Market = market };
