@@ -12,6 +12,7 @@ namespace Shared {
 		FutFin = 6,
 		FutCom = 7,
 		INDEX = 8,
-		CONTINUOUS_PITBULL = 9
+		CONTINUOUS_PITBULL = 9,
+		Spot = 10
     }
 }

@@ -201,5 +201,31 @@ namespace VPModel
             
             return this.Parent.IsChild(entity);
         }
+
+        /// <summary>
+        /// Licence code of the category when it is a sector.
+        /// </summary>
+        public string SectorCode { get; set; }
+
+        /// <summary>
+        /// Licence code of the category when it is a group.
+        /// </summary>
+        public string GroupCode { get; set; }
+
+        /// <summary>
+        /// Licence code of the category otherwise.
+        /// </summary>
+        public string CategoryCode { get; set; }
+
+        /// <summary>
+        /// Set by the licence manager: the category is licensed by a commercial licence.
+        /// </summary>
+        public bool IsCommercialLicense { get; set; }
+
+        public bool IsRegistered { get; set; }
+
+        public bool IsNextGen { get; set; }
+
+        public bool IsIntelliscanGroup { get; set; }
     }
 }

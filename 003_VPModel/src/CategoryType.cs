@@ -128,5 +128,15 @@ namespace VPModel
             dest.categories = source.categories;
         }
         #endregion
+
+        /// <summary>
+        /// Set by the licence manager: the type is licensed and the licence has not expired.
+        /// </summary>
+        public bool IsLicensed { get; set; }
+
+        /// <summary>
+        /// Set when the cache starts: the type's feature is allowed.
+        /// </summary>
+        public bool IsAvailable { get; set; }
     }
 }

@@ -96,10 +96,10 @@ namespace VPModel {
     public enum ECDProp { Open, High, Low, Close, Volume, OpenInterest, MidPoint, CenterPoint, Typical, General, PHigh, PLow, PMid2, PMid3, PMid1, PIndex, PStrength, PClose, POpen, PTS, PTM, PTL, DifPTrendS, DifPTrendM, DifPTrendL, Term1, Term2, Temp, Temp2, Temp3, Temp4, Temp5, Temp6, PTypical }
 
     public enum EDisplayRange {
-        Days, Custom, Days14, Months1, Months2, Months3, Months6, Months9, Months12, Months24, Months36, Months48, Months60
+        Days, Custom, Days14, Months1, Months2, Months3, Months6, Months9, Months12, Months24, Months36, Months48, Months60, Months15, Months18
     }
 
-    public enum EIndicatorGroupType { Basic, MovingAverage, Momentum, Direction, Volatility, Strength, Premium }
+    public enum EIndicatorGroupType { Basic, MovingAverage, Momentum, Direction, Volatility, Strength, Premium, IndexCorrelation, Velocity, CompanySentiment, IntermarketCorrelation, Fundamental, EconomicCalendar, BreakOut }
 
     public enum EIndicatorStyle { MACD, RSI, Stochastic, TSI, None }
 
@@ -184,6 +184,18 @@ namespace VPModel {
         /// Type: Stock, Country: UK
         /// </summary>
         UKStock,
+        /// <summary>
+        /// Type: Stock, Exchange: Eurex
+        /// </summary>
+        Eurex,
+        /// <summary>
+        /// Type: Stock, Exchange: Hong Kong
+        /// </summary>
+        HKG,
+        /// <summary>
+        /// Type: Stock, Exchange: ICE
+        /// </summary>
+        ICE,
     }
     #endregion
     #region Status

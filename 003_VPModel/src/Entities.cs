@@ -379,6 +379,11 @@ namespace VPModel
     public bool IsExpired() {
       return ExpireDate < DateTime.Today;
     }
+
+    /// <summary>
+    /// A contract for the physical commodity, preferred over the cash contract as a market's current contract.
+    /// </summary>
+    public bool IsPhysical { get; set; }
   }
 
   /// <summary>

@@ -949,5 +949,35 @@ namespace VPModel
 			}
 			return Math.Round(value, decimalPlaces, MidpointRounding.AwayFromZero);
 		}
+
+		/// <summary>
+		/// A research market open to unregistered users.
+		/// </summary>
+		public bool IsUnregistered_RandD { get; set; }
+
+		/// <summary>
+		/// A market of the default set, licensed by its own code.
+		/// </summary>
+		public bool IsDefault { get; set; }
+
+		/// <summary>
+		/// A default market that comes with the program and needs no licence.
+		/// </summary>
+		public bool IsApp { get; set; }
+
+		/// <summary>
+		/// A market licensed as a pad entry.
+		/// </summary>
+		public bool IsPad { get; set; }
+
+		/// <summary>
+		/// A market licensed as a print entry.
+		/// </summary>
+		public bool IsPprint { get; set; }
+
+		/// <summary>
+		/// Set by the licence manager from the current licence.
+		/// </summary>
+		public bool IsLicensed { get; set; }
 	}
 }

@@ -9,7 +9,7 @@ namespace GaldaZa {
     /// <summary>
     /// Summary description for Utility.
     /// </summary>
-	public class Utility {
+	public partial class Utility {
         // Set of holidays that should be removed
         // on business calculations
         static Hashtable _holidays = GetHolidays();
