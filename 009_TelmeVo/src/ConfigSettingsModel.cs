@@ -5,6 +5,9 @@
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Json;
+using System.Text;
 
 namespace TelmeVo
 {
@@ -23,5 +26,17 @@ namespace TelmeVo
 		public DateTime? LastSuccessfulDataUpdate { get; set; }
 
 		public List<ExchangeItem> Exchanges { get; set; } = new List<ExchangeItem>();
+
+		/// <summary>
+		/// The settings kept as JSON text (the program's download settings).
+		/// </summary>
+		public static ConfigSettingsModel FromJson(string json)
+		{
+			DataContractJsonSerializer serializer = new DataContractJsonSerializer(typeof(ConfigSettingsModel));
+			using (MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(json)))
+			{
+				return (ConfigSettingsModel)serializer.ReadObject(stream);
+			}
+		}
 	}
 }

@@ -68,6 +68,9 @@ namespace TelmeVo.PriviRio
 	[System.ServiceModel.MessageContractAttribute(WrapperName="GetEdgeTimeResponse", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
 	public class GetEdgeTimeResponse : DataServiceClient.ResponseWithHeaders
 	{
+		[System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://tempuri.org/", Order=0)]
+		public EdgeTimeDTO GetEdgeTimeResult;
+
 		public GetEdgeTimeResponse()
 		{
 		}

@@ -29,6 +29,7 @@ namespace TelmeVo.PriviRio
 	[DataContract(Name="TaskDTO", Namespace="http://schemas.datacontract.org/2004/07/BraleDex.DataService.Common.Interfaces")]
 	[KnownType(typeof(TaskSymbolSplitDTO))]
 	[KnownType(typeof(TaskDeleteBarDataDTO))]
+	[KnownType(typeof(TaskArtifactUpdateDTO))]
 	public class TaskDTO
 	{
 		[DataMember]
@@ -56,6 +57,31 @@ namespace TelmeVo.PriviRio
 
 		[DataMember]
 		public List<int> SymbolIds { get; set; }
+	}
+
+	// The artifact-update task: a data file the service has published in an artifact store.
+	[DataContract(Name="TaskArtifactUpdateDTO", Namespace="http://schemas.datacontract.org/2004/07/BraleDex.DataService.Common.Interfaces")]
+	public class TaskArtifactUpdateDTO : TaskDTO
+	{
+		[DataMember]
+		public string ArtifactStoreName { get; set; }
+
+		[DataMember]
+		public string ArtifactStoreUrl { get; set; }
+
+		[DataMember]
+		public DateTime EndTime { get; set; }
+	}
+
+	// The times between which a symbol's bars can be fetched (GetEdgeTime).
+	[DataContract(Name="EdgeTimeDTO", Namespace="http://schemas.datacontract.org/2004/07/BraleDex.DataService.Common.Interfaces")]
+	public class EdgeTimeDTO
+	{
+		[DataMember]
+		public DateTime? EarliestTimeToFetchData { get; set; }
+
+		[DataMember]
+		public DateTime? LatestTimeToFetchData { get; set; }
 	}
 
 	[DataContract(Name="ContinuousContractTransitionDatesDTO", Namespace="http://schemas.datacontract.org/2004/07/BraleDex.DataService.Common.Interfaces")]

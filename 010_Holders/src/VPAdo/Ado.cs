@@ -15,7 +15,7 @@ namespace VPAdo
 	/// (NonVolatileData), the user data (UserDataManager and the user-data reads and writes), the
 	/// model's lists (Cache) and the commands of the entity mappers.
 	/// </summary>
-	public sealed class Ado
+	public sealed partial class Ado
 	{
 		private static readonly Ado instance = new Ado();
 		private readonly object syncRoot = new object();

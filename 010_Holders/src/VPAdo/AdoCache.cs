@@ -10,7 +10,7 @@ namespace VPAdo
 	/// types by Id, the active provider, and the legacy (VP8) markets and exchanges read from the
 	/// user data.
 	/// </summary>
-	public class AdoCache
+	public partial class AdoCache
 	{
 		private Dictionary<Guid, MarketVP8> marketVP8s;
 		private Dictionary<Guid, ExchangeVP8> exchangeVP8s;

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DataAccess;
+using VPModel;
+
+namespace VPAdo.Cache
+{
+	/// <summary>
+	/// The parts of the program the current licence allows; the application manager sets them
+	/// before the cache starts.
+	/// </summary>
+	[Flags]
+	public enum ActiveFeatures
+	{
+		Futures = 1,
+		Forex = 1 << 1,
+		US = 1 << 2,
+		Canada = 1 << 3,
+		WebData = 1 << 4,
+		O_Options = 1 << 5,
+		NextGenWeb = 1 << 6,
+		NextGenIndia = 1 << 7,
+		NextGenUk = 1 << 8,
+		NextGenAsx = 1 << 9,
+		IntelliscanGroupCanada = 1 << 10,
+		IntelliscanGroupSentiment = 1 << 11,
+		IntelliscanGroupEconomic = 1 << 12,
+		IntelliscanGroupMR = 1 << 13,
+		IntelliscanGroupUS = 1 << 14,
+		IntelliscanGroupBreakout = 1 << 15
+	}
+}
+
+namespace VPAdo
+{
+	/// <summary>
+	/// What the application manager asks of the cache: the allowed features, the start, the
+	/// indicators and the default view, the rollovers and the VP8 properties.
+	/// </summary>
+	public partial class AdoCache
+	{
+		public Cache.ActiveFeatures AllowedFeatures { get; set; }
+
+		public Dictionary<Guid, Indicator> Indicators { get; private set; } = new Dictionary<Guid, Indicator>();
+
+		public Dictionary<Guid, IntelliscanIndicator> IntelliscanIndicators { get; private set; } = new Dictionary<Guid, IntelliscanIndicator>();
+
+		/// <summary>
+		/// The view whose settings new views start from.
+		/// </summary>
+		public View DefaultView { get; set; } = new View();
+
+		/// <summary>
+		/// Marks each category type available when the allowed features hold its feature.
+		/// </summary>
+		public void StartupApp()
+		{
+			foreach (CategoryType categoryType in CategoryTypes.Values)
+			{
+				categoryType.IsAvailable = IsAllowed(FeatureOf(categoryType.Type));
+			}
+		}
+
+		/// <summary>
+		/// Disallows the indicators of the Intelliscan groups whose feature is not allowed.
+		/// </summary>
+		public void ProcessAllowedIndicators()
+		{
+			foreach (Indicator indicator in Indicators.Values)
+			{
+				Cache.ActiveFeatures? feature = FeatureOf(indicator.GroupType);
+				if (feature.HasValue && !IsAllowed(feature))
+				{
+					indicator.IsAllowed = false;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Stores the default view in the user data; with saveViews, also its chart, grid and report.
+		/// </summary>
+		public void SaveDefaultView(bool saveViews)
+		{
+			Ado.Instance.WriteUserDataItem(DefaultView);
+			if (saveViews)
+			{
+				Ado.Instance.WriteUserDataItem(DefaultView.Chart);
+				Ado.Instance.WriteUserDataItem(DefaultView.Grid);
+				Ado.Instance.WriteUserDataItem(DefaultView.Report);
+			}
+		}
+
+		/// <summary>
+		/// Reads each market's rollovers again from the transition dates of its symbols in the start data.
+		/// </summary>
+		public void ReloadRollovers()
+		{
+			TradeSharkSchemaReader reader = Ado.Instance.NonVolatileData;
+			foreach (Market market in Markets.Values)
+			{
+				SortedDictionary<string, Rollover> rollovers = new SortedDictionary<string, Rollover>();
+				foreach (DataModel.Symbol symbol in reader.LoadSymbolsByMarket(market.Id))
+				{
+					foreach (DataModel.ContinuousContractTransitionDateData transition in symbol.TransitionDatesData)
+					{
+						Rollover rollover = new Rollover();
+						rollover.MarketId = market.Id;
+						rollover.Market = market;
+						rollover.Contract = transition.SymbolName;
+						rollover.TransitionDate = transition.Date;
+						rollovers[rollover.Contract] = rollover;
+					}
+				}
+				market.Rollovers = rollovers;
+			}
+		}
+
+		/// <summary>
+		/// The value of the VP8 property with that name, read by the VP8 upgrade; null when there is none.
+		/// </summary>
+		public string GetPropertyVP8Value(string key)
+		{
+			return Ado.Instance.GetVP8PropertyText(key);
+		}
+
+		private bool IsAllowed(Cache.ActiveFeatures? feature)
+		{
+			return feature.HasValue && (AllowedFeatures & feature.Value) != 0;
+		}
+
+		private static Cache.ActiveFeatures? FeatureOf(ECategoryType type)
+		{
+			switch (type)
+			{
+				case ECategoryType.Future:
+					return Cache.ActiveFeatures.Futures;
+				case ECategoryType.Forex:
+					return Cache.ActiveFeatures.Forex;
+				case ECategoryType.Stock:
+				case ECategoryType.ETF:
+					return Cache.ActiveFeatures.US;
+				case ECategoryType.CanadaStock:
+				case ECategoryType.CanadaFund:
+					return Cache.ActiveFeatures.Canada;
+				case ECategoryType.AustraliaStock:
+					return Cache.ActiveFeatures.NextGenAsx;
+				case ECategoryType.UKStock:
+					return Cache.ActiveFeatures.NextGenUk;
+				case ECategoryType.IndiaStock:
+					return Cache.ActiveFeatures.NextGenIndia;
+				default:
+					return null;
+			}
+		}
+
+		private static Cache.ActiveFeatures? FeatureOf(EIndicatorGroupType groupType)
+		{
+			switch (groupType)
+			{
+				case EIndicatorGroupType.CompanySentiment:
+					return Cache.ActiveFeatures.IntelliscanGroupSentiment;
+				case EIndicatorGroupType.EconomicCalendar:
+					return Cache.ActiveFeatures.IntelliscanGroupEconomic;
+				case EIndicatorGroupType.IntermarketCorrelation:
+					return Cache.ActiveFeatures.IntelliscanGroupMR;
+				case EIndicatorGroupType.Fundamental:
+					return Cache.ActiveFeatures.IntelliscanGroupUS;
+				case EIndicatorGroupType.BreakOut:
+					return Cache.ActiveFeatures.IntelliscanGroupBreakout;
+				default:
+					return null;
+			}
+		}
+	}
+}
