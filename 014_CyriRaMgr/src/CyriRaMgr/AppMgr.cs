@@ -319,8 +319,8 @@ namespace CyriRaMgr
         private static void ApplyDefaultViewDates()
         {
             string dataBeginDate = VPProperties.DataBeginDate;
-            VPAdo.Ado.Instance.Cache.DefaultView.StartDate = GaldaZa.Utility.GetDate(dataBeginDate, GaldaZa.Utility.GetDateFormat());
-            VPAdo.Ado.Instance.Cache.DefaultView.EndDate = WelleDex.Utility.AdjustedToday;
+            VPAdo.Ado.Instance.Cache.DefaultView.DataBegin = GaldaZa.Utility.GetDate(dataBeginDate, GaldaZa.Utility.GetDateFormat());
+            VPAdo.Ado.Instance.Cache.DefaultView.DataEnd = WelleDex.Utility.AdjustedToday;
         }
 
         /// <summary>
@@ -513,11 +513,11 @@ namespace CyriRaMgr
                 DateTime lDt = DateTime.MinValue;
 
                 startFrom = (startFrom < WelleDex.Utility.AdjustedToday) ? startFrom : WelleDex.Utility.AdjustedToday;
-                IEnumerable<VPModel.Contract> cts = market.GetCacheParent().Contracts.Cast<VPModel.Contract>().Where(x => x.EndDate >= startFrom).OrderBy(y => y.EndDate);
+                IEnumerable<VPModel.Contract> cts = VPAdo.Ado.Instance.Cache.GetMarket(market.Id).Contracts.Values.Cast<VPModel.Contract>().Where(x => x.DeliveryDate >= startFrom).OrderBy(y => y.DeliveryDate);
                 DateTime dt = DateTime.MaxValue;
                 foreach (VPModel.Contract ct in cts)
                 {
-                    if (ct.IsCash)
+                    if (ct.IsCash())
                     {
                         a = ct;
                     }
@@ -532,9 +532,9 @@ namespace CyriRaMgr
                             f = ct;
                         }
                         DateTime priorDate = lDt;
-                        if (market.Rollovers.ContainsKey(ct.ContractMonth))
+                        if (market.Rollovers.ContainsKey(ct.SymbolName))
                         {
-                            priorDate = market.Rollovers[ct.ContractMonth].Date;
+                            priorDate = market.Rollovers[ct.SymbolName].TransitionDate;
                         }
                         if (priorDate > WelleDex.Utility.AdjustedToday)
                         {
@@ -544,7 +544,7 @@ namespace CyriRaMgr
                                 dt = priorDate;
                             }
                         }
-                        lDt = ct.LastTradeDate;
+                        lDt = ct.ExpireDate;
                     }
                 }
 
@@ -586,7 +586,7 @@ namespace CyriRaMgr
             try
             {
                 DateTime expiry = VPProv.Provider.Instance.GetDefaultContract(market, isCashDefault);
-                return market.GetContractByEndDate(expiry);
+                return market.GetContract(expiry);
             }
             catch (Exception ex)
             {
@@ -628,7 +628,7 @@ namespace CyriRaMgr
                 {
                     lock (contract)
                     {
-                        contract.ClearContractData();
+                        contract.ClearData();
                     }
                 }
                 GC.Collect(GC.MaxGeneration, GCCollectionMode.Forced);
@@ -698,7 +698,7 @@ namespace CyriRaMgr
 
         public bool IsMarketRegistered(VPModel.Market market)
         {
-            if (market.ParentCategory.CategoryType.IsAvailable == false)
+            if (market.Category.CategoryType.IsAvailable == false)
             {
                 return false;
             }
@@ -711,14 +711,14 @@ namespace CyriRaMgr
                 }
                 else
                 {
-                    return market.IsActive;
+                    return market.IsValid;
                 }
             }
             else
             {
-                if (market.IsActive == true)
+                if (market.IsValid == true)
                 {
-                    return IsCategoryAvailable(market.ParentCategory);
+                    return IsCategoryAvailable(market.Category);
                 }
             }
 
@@ -735,7 +735,7 @@ namespace CyriRaMgr
         }
         public bool IsStockAvailable()
         {
-            if (IsCategoryTypeAvailable(ECategoryType.ASX))
+            if (IsCategoryTypeAvailable(ECategoryType.AustraliaStock))
             {
                 return true;
             }
@@ -751,11 +751,11 @@ namespace CyriRaMgr
             {
                 return true;
             }
-            else if (IsCategoryTypeAvailable(ECategoryType.LSE))
+            else if (IsCategoryTypeAvailable(ECategoryType.UKStock))
             {
                 return true;
             }
-            else if (IsCategoryTypeAvailable(ECategoryType.NSE))
+            else if (IsCategoryTypeAvailable(ECategoryType.IndiaStock))
             {
                 return true;
             }
@@ -770,7 +770,7 @@ namespace CyriRaMgr
         {
             foreach (VPModel.CategoryType ct in GetCategoryTypes().Values)
             {
-                if (ct.TypeId == type)
+                if (ct.Type == type)
                 {
                     return ct.IsAvailable;
                 }
@@ -854,7 +854,7 @@ namespace CyriRaMgr
                 clientId = ClientID,
                 password = Password,
                 marketId = marketIDRequested,
-                duration = BarDuration.MINUTE_30
+                duration = BarDuration.Minute30
             };
 
             GetIntermarketsResponse response = DataServiceClient.Invoke((DataServiceClient x) => x.GetIntermarkets(request), "Error retrieving intermarket data.");
@@ -870,31 +870,31 @@ namespace CyriRaMgr
                 throw new ApplicationException("Error retrieving intermarket data.  Intermarket response data from server was null.");
             }
 
-            List<long> marketIds = intermarketsResult.Select(x => x.intermarketID).ToList();
+            List<long> marketIds = intermarketsResult.Select(x => (long)x.MarketCategoryId).ToList();
             List<DataModel.MarketCategory> marketCategories = this.GetMarketCategoriesFromCache(marketIds);
 
-            List<long> categoryIds = marketCategories.Select(x => x.marketID).ToList();
-            Dictionary<long, DataModel.Market> marketLookup = this.GetMarketsFromCache(categoryIds).ToDictionary(x => x.marketID, x => x);
-            Dictionary<long, DataModel.MarketCategory> mctLookup = marketCategories.ToDictionary(x => x.marketID, x => x);
+            List<long> categoryIds = marketCategories.Select(x => x.MarketId).ToList();
+            Dictionary<long, DataModel.Market> marketLookup = this.GetMarketsFromCache(categoryIds).ToDictionary(x => x.ID, x => x);
+            Dictionary<long, DataModel.MarketCategory> mctLookup = marketCategories.ToDictionary(x => x.MarketId, x => x);
 
             List<ViewIntermarket> intermarkets = new List<ViewIntermarket>();
             List<Task> tasks = new List<Task>();
             foreach (var marketId in categoryIds)
             {
                 var market = marketLookup[marketId];
-                var mctId = market.marketID;
-                long catId = mctLookup[mctId].categoryID;
-                MarketFlags flags = mctLookup[mctId].marketFlags;
+                var mctId = market.ID;
+                long catId = mctLookup[mctId].CategoryId;
+                MarketFlags flags = mctLookup[mctId].CategoryMarketFlags;
 
                 DataModel.Category sector = GeCategories(catId).FirstOrDefault();
-                DataModel.Group category = GetGroups(sector.groupID).FirstOrDefault();
+                DataModel.Group category = GetGroups(sector.GroupId).FirstOrDefault();
 
                 ViewIntermarket im = new ViewIntermarket();
                 im.intermarketID = market.ID;
-                im.Category = category.groupName;
-                im.Sector = sector.descriptionCodeName;
-                im.MarketName = market.companyName;
-                im.MarketSymbol = market.symbol;
+                im.Category = category.Name;
+                im.Sector = sector.Name;
+                im.MarketName = market.Name;
+                im.MarketSymbol = market.ExchangeSymbol;
 
                 Task t = im.GetEdgeTimeAsync(ClientID, Password);
                 if (t != null)
@@ -954,36 +954,36 @@ namespace CyriRaMgr
             if (string.Equals(dataDisplayRange, StringPool.ReadString(890)))
             {
                 dataBeginDate = WelleDex.Utility.AdjustedToday;
-                switch (Utility.Helpers.EnumUtils.ParseEnum<EDisplayRange>(dataDisplayRange, EDisplayRange.Six_Month))
+                switch (Utility.Helpers.EnumUtils.ParseEnum<EDisplayRange>(dataDisplayRange, EDisplayRange.Months6))
                 {
-                    case EDisplayRange.Year_Plus_Quarter:
+                    case EDisplayRange.Months15:
                         dataBeginDate = GaldaZa.Utility.IncreaseDateByMonth(ref dataBeginDate, -3);
                         break;
 
-                    case EDisplayRange.Year_Plus_Two_Quarter:
+                    case EDisplayRange.Months18:
                         dataBeginDate = GaldaZa.Utility.IncreaseDateByMonth(ref dataBeginDate, -6);
                         break;
 
-                    case EDisplayRange.Three_Month:
+                    case EDisplayRange.Months3:
                         dataBeginDate = GaldaZa.Utility.IncreaseDateByMonth(ref dataBeginDate, -9);
                         break;
 
-                    case EDisplayRange.Six_Month:
+                    case EDisplayRange.Months6:
                         dataBeginDate = GaldaZa.Utility.IncreaseDateByMonth(ref dataBeginDate, -12);
                         break;
-                    case EDisplayRange.One_Year:
+                    case EDisplayRange.Months12:
                         dataBeginDate = GaldaZa.Utility.IncreaseDateByMonth(ref dataBeginDate, -24);
                         break;
 
-                    case EDisplayRange.Two_Years:
+                    case EDisplayRange.Months24:
                         dataBeginDate = GaldaZa.Utility.IncreaseDateByMonth(ref dataBeginDate, -36);
                         break;
 
-                    case EDisplayRange.Three_Years:
+                    case EDisplayRange.Months36:
                         dataBeginDate = GaldaZa.Utility.IncreaseDateByMonth(ref dataBeginDate, -48);
                         break;
 
-                    case EDisplayRange.Five_Years:
+                    case EDisplayRange.Months60:
                         dataBeginDate = GaldaZa.Utility.IncreaseDateByMonth(ref dataBeginDate, -60);
                         break;
                 }
@@ -1159,14 +1159,14 @@ namespace CyriRaMgr
 
         List<DataModel.MarketCategory> GetMarketCategoriesFromCache(List<long> marketCategoryIds)
         {
-            string filterExpression = VPAdo.Ado.Instance.NonVolatileData.CreateQuery(StringPool.ReadString(2177), marketCategoryIds, -1L);
-            return VPAdo.Ado.Instance.NonVolatileData.Select<DataModel.MarketCategory, DataModel.Cache.MarketCategoryDynamicCache>(filterExpression);
+            string filterExpression = VPAdo.Ado.Instance.NonVolatileData.BuildFieldCondition(StringPool.ReadString(2177), marketCategoryIds, -1L);
+            return VPAdo.Ado.Instance.NonVolatileData.LoadMarketCategories(filterExpression);
         }
 
         List<DataModel.Market> GetMarketsFromCache(List<long> marketIds)
         {
-            string filterExpression = VPAdo.Ado.Instance.NonVolatileData.CreateQuery(StringPool.ReadString(2177), marketIds, -1L);
-            return VPAdo.Ado.Instance.NonVolatileData.Select<DataModel.Market, DataModel.Cache.MarketDynamicCache>(filterExpression);
+            string filterExpression = VPAdo.Ado.Instance.NonVolatileData.BuildFieldCondition(StringPool.ReadString(2177), marketIds, -1L);
+            return VPAdo.Ado.Instance.NonVolatileData.LoadMarkets(filterExpression);
         }
 
         IEnumerable<DataModel.Category> GeCategories(long groupId)
@@ -1182,7 +1182,7 @@ namespace CyriRaMgr
                 filterExpression = string.Format(StringPool.ReadString(2211), groupId);
             }
 
-            return VPAdo.Ado.Instance.NonVolatileData.Select<DataModel.Category, DataModel.Cache.CategoryDynamicCache>(filterExpression);
+            return VPAdo.Ado.Instance.NonVolatileData.LoadCategories(filterExpression);
         }
 
         IEnumerable<DataModel.Group> GetGroups(long groupId)
@@ -1198,7 +1198,7 @@ namespace CyriRaMgr
                 filterExpression = string.Format(StringPool.ReadString(2211), groupId);
             }
 
-            return VPAdo.Ado.Instance.NonVolatileData.Select<DataModel.Group, DataModel.Cache.GroupDynamicCache>(filterExpression);
+            return VPAdo.Ado.Instance.NonVolatileData.LoadGroups(filterExpression);
         }
 
         public void PerformVP8Update()
@@ -1258,14 +1258,14 @@ namespace CyriRaMgr
                 }
 
                 WelleDex.Utility.DebugMessage("Deserializing settings");
-                var tSett = ConfigSettingsModel.Deserialize(tod);
+                var tSett = ConfigSettingsModel.FromJson(tod);
 
-                if (string.IsNullOrWhiteSpace(tSett.User) || string.IsNullOrWhiteSpace(tSett.Password))
+                if (string.IsNullOrWhiteSpace(tSett.ClientID) || string.IsNullOrWhiteSpace(tSett.Password))
                 {
                     return null;
                 }
 
-                var request = new CheckProductVersionRequest() { clientId = tSett.User, password = tSett.Password, productName = Constants.SystemId, productVersion = Application.ProductVersion, stage = GaldaZa.Utility.GetCommandLineArgument(StringPool.ReadString(2455)) ?? StringPool.ReadString(2466) };
+                var request = new CheckProductVersionRequest() { clientId = tSett.ClientID, password = tSett.Password, productName = GaldaZa.Constants.SystemId, productVersion = Application.ProductVersion, stage = Utility.CommandLine.GetParam(StringPool.ReadString(2455)) ?? StringPool.ReadString(2466) };
                 WelleDex.Utility.DebugMessage("About to Check product version");
                 CheckProductVersionResponse cpv = DataServiceClient.Invoke((x) => x.CheckProductVersion(request), "Error Checking for application update.");
 
@@ -1281,17 +1281,17 @@ namespace CyriRaMgr
                     return null;
                 }
 
-                string installerName = !string.IsNullOrEmpty(pvResponse.Installer) ?
-                    string.Format(StringPool.ReadString(2539), pvResponse.Installer, tSett.User, tSett.Password) :
+                string installerName = !string.IsNullOrEmpty(pvResponse.InstallerName) ?
+                    string.Format(StringPool.ReadString(2539), pvResponse.InstallerName, tSett.ClientID, tSett.Password) :
                     string.Empty;
 
-                GaldaZa.Utility.DebugMessage("ForceUpgrade={0},UpgradeVersion={1},UpgradeMessage={2},installerName={3}", pvResponse.IsMandatory, pvResponse.ProductVersion, pvResponse.Notes, pvResponse.Installer);
+                GaldaZa.Utility.DebugMessage("ForceUpgrade={0},UpgradeVersion={1},UpgradeMessage={2},installerName={3}", pvResponse.ForceUpdate, pvResponse.ProductVersion, pvResponse.UpdateMessage, pvResponse.InstallerName);
 
                 return new ProductUpdateInfo()
                 {
-                    ForceUpdate = pvResponse.IsMandatory,
+                    ForceUpdate = pvResponse.ForceUpdate,
                     UpgradeVersion = pvResponse.ProductVersion,
-                    UpgradeMessage = pvResponse.Notes,
+                    UpgradeMessage = pvResponse.UpdateMessage,
                     InstallerName = installerName
                 };
             }
@@ -1319,23 +1319,23 @@ namespace CyriRaMgr
                 }
 
                 WelleDex.Utility.DebugMessage("Deserializing settings");
-                var tSett = ConfigSettingsModel.Deserialize(settings);
+                var tSett = ConfigSettingsModel.FromJson(settings);
 
-                if (GaldaZa.Utility.IsNullOrWhitespace(tSett.User) || GaldaZa.Utility.IsNullOrWhitespace(tSett.Password))
+                if (GaldaZa.Utility.IsNullOrWhitespace(tSett.ClientID) || GaldaZa.Utility.IsNullOrWhitespace(tSett.Password))
                 {
                     throw new ApplicationException(StringPool.ReadString(2790));
                 }
 
                 var request = new GetPendingTasksRequest()
                 {
-                    clientId = tSett.User,
+                    clientId = tSett.ClientID,
                     password = tSett.Password,
                     lastRanTask = new TaskArtifactUpdateDTO()
                     {
                         EndTime = new DateTime(2013, 1, 1),
-                        TaskType = TaskTypes.DataFileUpdate
+                        TaskTypeId = TaskTypes.ArtifactUpdate
                     },
-                    taskTypeId = TaskTypes.DataFileUpdate
+                    taskTypeId = TaskTypes.ArtifactUpdate
                 };
                 WelleDex.Utility.DebugMessage("About to Check product version");
                 var gptResp = DataServiceClient.Invoke((x) => x.GetPendingTasks(request), "Error checking for available data artifact update.");
@@ -1371,7 +1371,7 @@ namespace CyriRaMgr
                     {
                         downloadFeedback();
                     }
-                    var temporaryDir = Utils.GetTemporaryFolder();
+                    var temporaryDir = TelmeVo.Utils.GetTemporaryFolder();
                     var storeFolder = Path.GetFileName(Path.GetDirectoryName(taskArtifactUpdateDTO.ArtifactStoreUrl));
                     var downloadUrl = taskArtifactUpdateDTO.ArtifactStoreUrl.Replace(storeFolder, temporaryDir);
 

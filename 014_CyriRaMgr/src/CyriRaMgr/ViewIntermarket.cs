@@ -23,21 +23,21 @@ namespace CyriRaMgr
         {
             if ( intermarketID > 0 )
             {
-                var symbols = AdoHelper.GetInterMarketSymbols( Ado.Instance.NonVolatileData, intermarketID );
+                var symbols = Ado.Instance.NonVolatileData.LoadSymbolsByMarket( intermarketID );
 
                 if ( symbols == null )
                     return null;
 
                 return Task.Factory.StartNew( () =>
                 {
-                    var es = symbols.Count > 1 ? symbols.Where( s => s.GetContractType() == ContractType.Spot ).FirstOrDefault() ?? symbols.Where( s => s.GetContractType() == ContractType.Cash ).FirstOrDefault() : symbols.Single();
+                    var es = symbols.Count > 1 ? symbols.Where( s => s.ContractType == ContractType.Spot ).FirstOrDefault() ?? symbols.Where( s => s.ContractType == ContractType.Cash ).FirstOrDefault() : symbols.Single();
 
                     var request = new TelmeVo.PriviRio.GetEdgeTimeRequest()
                     {
                         clientId = username,
                         password = password,
-                        symbolId = (int)es.SymbolId,
-                        duration = Shared.BarDuration.Minutes15
+                        symbolId = (int)es.ID,
+                        duration = Shared.BarDuration.Minute15
                     };
 
                     var response = TelmeVo.PriviRio.DataServiceClient.Invoke( proxy => proxy.GetEdgeTime( request ), TelmeVo.PriviRio.ApiMethod.GetEdgeTime.ToString() );

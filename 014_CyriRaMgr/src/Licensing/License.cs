@@ -180,17 +180,17 @@ namespace Licensing
                             }
                             else
                             {
-                                m.IsLicensed = LicenseMgr.Current.IsFeatureLicensed(m.MarketCode);
+                                m.IsLicensed = LicenseMgr.Current.IsFeatureLicensed(m.LicenseCode);
                             }
                         }
                         else if (market.IsPad)
                         {
-                            string entry = String.Format(LicenseStrings.MarketLookupFormat, market.MarketCode.ToString(), market);
+                            string entry = String.Format(LicenseStrings.MarketLookupFormat, market.LicenseCode.ToString(), market);
                             m.IsLicensed = LicenseMgr.Current.IsFeatureLicensed(entry) && !LicenseMgr.Current.IsFeatureExpired(entry);
                         }
                         else if (market.IsPprint)
                         {
-                            string entry = String.Format(LicenseStrings.MarketLookupFormat, market.MarketCode.ToString(), market);
+                            string entry = String.Format(LicenseStrings.MarketLookupFormat, market.LicenseCode.ToString(), market);
                             entry = entry.Replace(Settings.Default.PrintIdStr, Settings.Default.PrintIdStrEntire);
                             entry = entry.Replace(Settings.Default.PrintIdStrEntireAlt, Settings.Default.PrintIdStrEntire);
                             m.IsLicensed = LicenseMgr.Current.IsFeatureLicensed(entry) && !LicenseMgr.Current.IsFeatureExpired(entry);
@@ -277,6 +277,46 @@ namespace Licensing
         {
             get { return cachedFeatureSetBits[5]; }
         }
+
+        /// <summary>
+        /// Returns true if the company sentiment indicator group is licensed
+        /// </summary>
+        public static bool IsSentimentLicensed
+        {
+            get { return HasActiveGroupLicense(EIndicatorGroupType.CompanySentiment); }
+        }
+
+        /// <summary>
+        /// Returns true if the economic calendar indicator group is licensed
+        /// </summary>
+        public static bool IsEconomicCalendarLicensed
+        {
+            get { return HasActiveGroupLicense(EIndicatorGroupType.EconomicCalendar); }
+        }
+
+        /// <summary>
+        /// Returns true if the intermarket correlation indicator group is licensed
+        /// </summary>
+        public static bool IsIntermarketLicensed
+        {
+            get { return HasActiveGroupLicense(EIndicatorGroupType.IntermarketCorrelation); }
+        }
+
+        /// <summary>
+        /// Returns true if the fundamental indicator group is licensed
+        /// </summary>
+        public static bool IsFundamentalLicensed
+        {
+            get { return HasActiveGroupLicense(EIndicatorGroupType.Fundamental); }
+        }
+
+        /// <summary>
+        /// Returns true if the breakout indicator group is licensed
+        /// </summary>
+        public static bool IsBreakoutLicensed
+        {
+            get { return HasActiveGroupLicense(EIndicatorGroupType.BreakOut); }
+        }
         #endregion
         #region Methods (1)
 
@@ -307,6 +347,20 @@ namespace Licensing
             string target = Product.GetFeatureName(context);
 
             if (LicenseMgr.Current.IsFeatureLicensed(target))
+            {
+                return AppMgr.Instance.IsRegistrationPeriod || (LicenseMgr.Current.IsCommercial && !LicenseMgr.Current.IsFeatureExpired(target));
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Returns true if the indicator group is licensed for use, as HasActiveLicense does for a feature set
+        /// </summary>
+        private static bool HasActiveGroupLicense(EIndicatorGroupType group)
+        {
+            string target = String.Format(LicenseStrings.GroupLookupFormat, group.ToString());
+
+            if (LicenseMgr.Current.IsInTrialPeriod && LicenseMgr.Current.IsFeatureLicensed(target))
             {
                 return AppMgr.Instance.IsRegistrationPeriod || (LicenseMgr.Current.IsCommercial && !LicenseMgr.Current.IsFeatureExpired(target));
             }
