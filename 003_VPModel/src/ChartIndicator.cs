@@ -14,6 +14,8 @@ namespace VPModel
 
         private Guid chartId = Guid.Empty;
         private bool isActive = true;
+        private LineType lineType;
+        private bool showInLegend = true;
 
         public ChartIndicator()
         {
@@ -114,6 +116,34 @@ namespace VPModel
                 this.isActive = value;
             }
         }
+
+        [DataMember]
+        public LineType LineType
+        {
+            get
+            {
+                return this.lineType;
+            }
+
+            set
+            {
+                this.lineType = value;
+            }
+        }
+
+        [DataMember]
+        public bool ShowInLegend
+        {
+            get
+            {
+                return this.showInLegend;
+            }
+
+            set
+            {
+                this.showInLegend = value;
+            }
+        }
         #endregion
 
         public ChartIndicator Clone()
@@ -137,6 +167,8 @@ namespace VPModel
             dest.threshold = source.threshold;
             dest.isVisible = source.isVisible;
             dest.isActive = source.isActive;
+            dest.lineType = source.lineType;
+            dest.showInLegend = source.showInLegend;
         }
 
         // Copy constructor except the new object is always considered a valid new insert

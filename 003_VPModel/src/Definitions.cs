@@ -3,7 +3,7 @@ namespace VPModel {
         #region Algos
         #region Shared
 
-        public enum EMAType { SMA, EMA, WMA }
+        public enum EMAType { SMA, EMA, WMA, None }
 
         public enum ENormalization { None, Linear, ZScore, Sigmoidal }
 
@@ -129,7 +129,11 @@ namespace VPModel {
         NegativeVolumeIndexTrigger, PositiveVolumeIndex, PositiveVolumeIndexTrigger, PriceVolumeTrend, TradeVolumeIndex, ChaikinAD, ChaikinADZeroLine,
         MarketFacilitationIndex, MarketFacilitationIndexZeroLine, PeriodEMA4, PeriodEMA9, PeriodEMA18, PredictedLongEMA, PredictedLongSMA, PredictedMediumEMA,
         PredictedMediumSMA, PredictedShortEMA, PredictedShortSMA, DifSpringS, SpringS, PStrZeroLine, SpringM, MassIndexLowerLevel, PTSDiffZeroLine, PTMDiffZeroLine,
-        PTLDiffZeroLine, PHighDiffZeroLine, PLowDiffZeroLine, WilliamsEMAI, WilliamsPSI, WilliamsPSIUpper, WilliamsPSILower, WilliamsOI
+        PTLDiffZeroLine, PHighDiffZeroLine, PLowDiffZeroLine, WilliamsEMAI, WilliamsPSI, WilliamsPSIUpper, WilliamsPSILower, WilliamsOI,
+
+        // View manager: price chart, crossover and trend index, fast and slow moving averages, stochastics and their moving averages
+        Chart, Crossover, TrendIndex, PredictedFastMA, FastMA, FastMADifference, PredictedSlowMA, SlowMA, SlowMADifference, StochD,
+        FtseMibStix, FtseMibStixEma, ToDStochK_EMA, ToD_k, RSStochK_EMA, RS_k, DStochK_EMA, D_k, SPStochD_SMA, SP_d, SPStochSD_SMA, SP_sd
     }
 
     public enum EIndicatorUnit { TrendPrice, Price, PredictedNeuralIndex, PredictedDifference, MomentumVolume, Volume, TrendIndex, Trend, MomentumIndex, MomentumOscillator, VolatilityIndex, Volatility, StrengthIndex, Strength }

@@ -16,6 +16,11 @@ namespace VPModel
   [Serializable]
   public class Contract : SystemEntity 
   {
+    /// <summary>
+    /// True when the contract is shown from intraday bars; this program loads daily bars only.
+    /// </summary>
+    public bool IsIntradayView { get; set; }
+
 #region "Object Lifecycle"
 
     public override Entity New() { return new Contract(); }
@@ -391,6 +396,46 @@ namespace VPModel
   /// </summary>
   public class ContractData : UserDataEntity 
   {
+    /// <summary>
+    /// Settle (close) before the continuous contract's back-adjustment
+    /// </summary>
+    private double settleNotAdjusted = 0.0;
+    public double SettleNotAdjusted
+    {
+      get { return settleNotAdjusted; }
+      set { settleNotAdjusted = value; }
+    }
+
+    /// <summary>
+    /// Expiration of the contract the data comes from
+    /// </summary>
+    private DateTime expire = DateTime.MinValue;
+    public DateTime Expire
+    {
+      get { return expire; }
+      set { expire = value; }
+    }
+
+    /// <summary>
+    /// True on the day a continuous contract rolls over to the next contract
+    /// </summary>
+    private bool rollover = false;
+    public bool Rollover
+    {
+      get { return rollover; }
+      set { rollover = value; }
+    }
+
+    /// <summary>
+    /// Id of the contract that follows the one the data comes from
+    /// </summary>
+    private long follower = 0;
+    public long Follower
+    {
+      get { return follower; }
+      set { follower = value; }
+    }
+
     /// <summary>
     /// min number of intermarket categories.
     /// </summary>

@@ -28,5 +28,13 @@ namespace VPModel
 		}
 
 		public string Code { get; }
+
+		/// <summary>
+		/// A code that names where the exception was raised: the calling member.
+		/// </summary>
+		public static string CODE([System.Runtime.CompilerServices.CallerMemberName] string caller = "")
+		{
+			return caller;
+		}
 	}
 }

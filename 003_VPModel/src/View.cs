@@ -437,6 +437,24 @@ namespace VPModel
             set { contract = value; }
         }
 
+        /*currency of the contract's market, set when the view is loaded*/
+        private string currency;
+        [DataMember(Order = 2)]
+        public string Currency
+        {
+            get { return currency; }
+            set { currency = value; }
+        }
+
+        /*date the view is positioned on (the cursor date)*/
+        private DateTime currentDate = DateTime.Today;
+        [DataMember(Order = 2)]
+        public DateTime CurrentDate
+        {
+            get { return currentDate; }
+            set { currentDate = value; }
+        }
+
         #region Public Operations
         [DataMember(Order = 2)]
         public EViewAction ViewAction

@@ -30,6 +30,16 @@ namespace VPModel
         /// when displayed in an Intelliscan View.
         /// </summary>
         private int columnWidth;
+
+        /// <summary>
+        /// Position of the indicator in the scan's list; -1 when it is not listed.
+        /// </summary>
+        private int listIndex = -1;
+
+        /// <summary>
+        /// True when the indicator's values are sent to the scan.
+        /// </summary>
+        private bool sendToScan;
         #endregion
 
         #region Construction
@@ -112,6 +122,20 @@ namespace VPModel
             get { return this.columnWidth; }
             set { this.columnWidth = value; }
         }
+
+        [DataMember]
+        public int ListIndex
+        {
+            get { return this.listIndex; }
+            set { this.listIndex = value; }
+        }
+
+        [DataMember]
+        public bool SendToScan
+        {
+            get { return this.sendToScan; }
+            set { this.sendToScan = value; }
+        }
         #endregion
         #region Clone
         /// <summary>
@@ -171,6 +195,8 @@ namespace VPModel
             dest.sorted = source.sorted;
             dest.pinned = source.pinned;
             dest.columnWidth = source.columnWidth;
+            dest.listIndex = source.listIndex;
+            dest.sendToScan = source.sendToScan;
         }
 
         /// <summary>

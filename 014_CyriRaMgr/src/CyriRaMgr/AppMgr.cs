@@ -23,7 +23,7 @@ using System.Threading.Tasks;
 
 namespace CyriRaMgr
 {
-    public class AppMgr
+    public partial class AppMgr
     {        
         #region Singleton
         // static object call initializes instance

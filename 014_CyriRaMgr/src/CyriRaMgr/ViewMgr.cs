@@ -45,7 +45,7 @@ namespace CyriRaMgr
                 // ------------------------------------
                 // Update worker: Now initializing view
                 // ------------------------------------
-                worker.ReportProgress(-2, String.Format(ManagerResources.ViewMgrLoading, view.Contract.Commodity.Name));
+                worker.ReportProgress(-2, String.Format(ManagerResources.ViewMgrLoading, view.Contract.Market.Name));
                 
                 DateTime begin;
                 DateTime end;
@@ -53,9 +53,9 @@ namespace CyriRaMgr
                 DateTime dataEnd;
                 if (!GetBeginAndEnd(view.Contract, out begin, out end, out dataBegin, out dataEnd))
                 {
-                    view.LoadIndicators (true);
+                    Instance.PopulateIndicators(view, true);
                     Exception inner = new VPException(String.Format(ManagerResources.ViewMgrLoadView));
-                    throw VPException.GenericException(String.Format(ManagerResources.ViewMgrLoadView2, view.Contract.Commodity.Name, view.Contract.Display), inner);
+                    throw new VPException(String.Format(ManagerResources.ViewMgrLoadView2, view.Contract.Market.Name, view.Contract.Name), inner);
                 }
 
                 DateTime calcBegin = DateTime.Parse(AppMgr.VPProperties.DataBeginDate, CultureInfo.InvariantCulture);
@@ -66,9 +66,9 @@ namespace CyriRaMgr
                     throw new VPException(AppMgr.GetText(TextTag.ContractNoneDefined));
                 }
 
-                view.CommodityId = view.Contract.Commodity.Id;
-                view.Currency = view.Contract.Currency;
-                if (view.Contract.Data.Count == 0)
+                view.MarketId = view.Contract.MarketId;
+                view.Currency = view.Contract.Market.ContractCurrency;
+                if (view.Contract.ContractDatas.Count == 0)
                 {
                     throw new VPException(AppMgr.GetText(TextTag.ContractUnitSizeInValid));
                 }
@@ -81,10 +81,10 @@ namespace CyriRaMgr
                     {
                         continue;
                     }
-                    ContractData data = view.Contract.Data[dt] as ContractData;
+                    ContractData data = view.Contract.ContractDatas[dt] as ContractData;
                     if (prevData != null)
                     {
-                        data.Settle = prevData.SettleNotAdjusted;
+                        data.ClosePrice = prevData.SettleNotAdjusted;
                         data.SettleNotAdjusted = prevData.SettleNotAdjusted;
                         data.Expire = prevData.Expire;
                         data.Rollover = prevData.Rollover;
@@ -94,18 +94,18 @@ namespace CyriRaMgr
                 }
 
                 Instance.CreateIndicatorsNSetToDefault(view);
-                foreach (ChartIndicator chartIndicator in view.Chart.Indicators.Values)
+                foreach (ChartIndicator chartIndicator in view.Chart.ChartIndicators.Values)
                 {
                     if (chartIndicator.Indicator.Formula.Length != 0)
                     {
                         if (AppMgr.IsIndicatorGroupLicensed(chartIndicator.Indicator.GroupType, false))
                         {
-                            chartIndicator.MarketFact = VPHelper.Helper.ComputeMarketFact (view.DataFrom, view.DataTo, view.Contract, chartIndicator.Indicator.Formula, chartIndicator.Indicator.Federal);
+                            chartIndicator.MarketFact = VPHelper.Helper.ComputeMarketFact (view.DataFrom, view.DataTo, view.Contract, chartIndicator.Indicator.Formula, chartIndicator.Indicator.ViewablePriorPeriodsRequired());
                             ShareMarketFact(view, chartIndicator);
                         }
                     }
                 }
-                foreach (ChartIndicator chartIndicator in view.Chart.Indicators.Values)
+                foreach (ChartIndicator chartIndicator in view.Chart.ChartIndicators.Values)
                 {
                     if (AppMgr.IsIndicatorGroupLicensed(chartIndicator.Indicator.GroupType, false))
                     {
@@ -143,10 +143,10 @@ namespace CyriRaMgr
                     dt = view.DataFrom; // Start from begin.
                     for (; dt <= view.DataTo; dt = dt + TimeSpan.FromDays(1.0))
                     {
-                        ContractData data = view.Contract.Data[dt] as ContractData;
+                        ContractData data = view.Contract.ContractDatas[dt] as ContractData;
                         if (data != null)
                         {
-                            if (!data.IsEmpty)
+                            if (!data.IsSubstitute)
                             {
                                 view.ViewableData.Add(dt, data);
                             }
@@ -156,23 +156,23 @@ namespace CyriRaMgr
 
                 if (view.ViewableData.Count <= 0)
                 {
-                    throw new VPException(String.Format(ManagerResources.ViewMgrLoadViewNoDataToDisp, view.Contract.Commodity.Name, view.Contract.Display));
+                    throw new VPException(String.Format(ManagerResources.ViewMgrLoadViewNoDataToDisp, view.Contract.Market.Name, view.Contract.Name));
                 }
                 view.DataFrom = view.ViewableData.Keys[0];
                 view.DataTo = view.ViewableData.Keys[view.ViewableData.Count - 1];
                 SmartAutoFit(view.Chart, view.DataFrom, view.DataTo);
                 SmartAutoFit(view.Report, view.DataFrom, view.DataTo);
                 SmartAutoFit(view.Grid, view.DataFrom, view.DataTo);
-                view.Chart.Refresh();
+                view.Chart.SetZoomForDisplayRange();
                 FitVisibleDays(view.Chart);
                 FitVisibleDays(view.Report);
                 FitVisibleDays(view.Grid);
-                view.NeedToRecal = false;
+                view.IsDirty = false;
             }
         }
         public void CreateIndicatorsNSetToDefault(View view)
         {
-            if (view.Chart.Indicators.Count == 0)
+            if (view.Chart.ChartIndicators.Count == 0)
             {
                 PopulateIndicators(view, true);
                 if (!CreateViewFromPreferences(view))
@@ -196,7 +196,7 @@ namespace CyriRaMgr
         }
         public void ResetDefault(EViewType currentViewType)
         {
-            Ado.Instance.Cache.DefaultView.ViewType = currentViewType;
+            Ado.Instance.Cache.DefaultView.CurrentViewType = currentViewType;
             SetViewToFactory(Ado.Instance.Cache.DefaultView);
         }
         public bool SetViewToFactory(View view)
@@ -209,22 +209,22 @@ namespace CyriRaMgr
                 try
                 {
                     System.Threading.Monitor.Enter(LockParam, ref lockTaken);
-                    view.NeedToRecal = true;
+                    view.IsDirty = true;
 
                     if (view.ViewableData.Count > 0)
                     {
                         view.CurrentDate = view.ViewableData.Keys[view.ViewableData.Count - 1];
                     }
-                    switch(view.ViewType)
+                    switch(view.CurrentViewType)
                     {
                         case VPModel.EViewType.Chart:
-                            view.Chart.ResetToFactory();
+                            view.Chart.SetToFactory();
                             break;
                         case VPModel.EViewType.Report:
-                            view.Report.ResetToFactory();
+                            view.Report.SetToFactory();
                             break;
                         case VPModel.EViewType.Grid:
-                            view.Grid.ResetToFactory();
+                            view.Grid.SetToFactory();
                             break;
                     }
                     UpdateChartRelevantProperties (view);
@@ -240,7 +240,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(VPException.GenericException(ManagerResources.ViewMgrResetDefaults , ex));
+                AppMgr.Instance.SafeFireError(new VPException(ManagerResources.ViewMgrResetDefaults , ex));
                 set = false;
             }
             return set;
@@ -250,11 +250,11 @@ namespace CyriRaMgr
         {
             lock (view)
             {
-                foreach(ChartIndicator chartIndicator in view.Chart.Indicators.Values)
+                foreach(ChartIndicator chartIndicator in view.Chart.ChartIndicators.Values)
                     InitializeChartIndicatorValues(chartIndicator);
-                foreach(ReportIndicator reportIndicator in view.Report.Indicators.Values)
+                foreach(ReportIndicator reportIndicator in view.Report.ReportIndicators.Values)
                     InitializeReportIndicatorValues(reportIndicator);
-                foreach(GridIndicator gridIndicator in view.Grid.Indicators.Values)
+                foreach(GridIndicator gridIndicator in view.Grid.GridIndicators.Values)
                     InitializeGridIndicatorValues(gridIndicator);
             }
         }
@@ -274,7 +274,7 @@ namespace CyriRaMgr
             {
                 System.Threading.Monitor.Enter(LockView, ref lockTaken1);
                 created = CreateFactoryDefaultView(view);
-                view.IsModified = true;
+                view.IsDirty = true;
             }
             finally
             {
@@ -293,8 +293,8 @@ namespace CyriRaMgr
             try
             {
                 System.Threading.Monitor.Enter(LockDefaultView, ref lockTaken);
-                defaultView.NeedToRecal = true;
-                switch (view.ViewType)
+                defaultView.IsDirty = true;
+                switch (view.CurrentViewType)
                 {
                     case EViewType.Chart:
                         SetChartDefault(view);
@@ -318,15 +318,15 @@ namespace CyriRaMgr
         public Contract RolloverContract(Contract contract)
         {
             Contract rollovered = null;
-            if (!contract.IsContCurr && !contract.IsCont && contract.IsFuture)
+            if (!contract.IsCash() && !contract.IsContinuous() && contract.Market.IsFuture)
             {
-                rollovered = AppMgr.Instance.GetCurrentContract(contract.Commodity, contract.Begin);
+                rollovered = AppMgr.Instance.GetCurrentContract(contract.Market, contract.OldestData);
             }
             if (rollovered == null)
             {
                 return null;
             }
-            if (rollovered.Begin <= contract.Begin)
+            if (rollovered.OldestData <= contract.OldestData)
             {
                 return null;
             }
@@ -348,7 +348,7 @@ namespace CyriRaMgr
                 Helper.LoadContracts(contract, ref begin, out end);
                 if (begin != DateTime.MaxValue)
                 {
-                    enoughPeriods = Helper.AdjustDates (begin, end, VPModel.Constants.Periods * 2, 0, out beginDataDate, out dataEnd) > RequiredPeriods;
+                    enoughPeriods = Helper.AdjustDates (begin, end, GaldaZa.Constants.ChainCountOne * 2, 0, out beginDataDate, out dataEnd) > RequiredPeriods;
                 }
             }
             finally
@@ -362,74 +362,74 @@ namespace CyriRaMgr
         }
         private void SetMovingAverage(View view, ChartIndicator chartIndicator, EIndicatorType sourceType, int period)
         {
-            ChartIndicator MA_Spot = view.Chart.Indicators[sourceType];
+            ChartIndicator MA_Spot = view.Chart.ChartIndicators[sourceType];
             chartIndicator.MarketFact = AddMA (view, MA_Spot.MarketFact, period, EMAType.EMA);
             ShareMarketFact(view, chartIndicator);
         }
         private void ShareMarketFact(View view, ChartIndicator chartIndicator)
         {
             EIndicatorType indicatorType = chartIndicator.Indicator.IndicatorType;
-            view.Grid.Indicators[indicatorType].MarketFact = chartIndicator.MarketFact;
-            view.Report.Indicators[indicatorType].MarketFact = chartIndicator.MarketFact;
+            view.Grid.GridIndicators[indicatorType].MarketFact = chartIndicator.MarketFact;
+            view.Report.ReportIndicators[indicatorType].MarketFact = chartIndicator.MarketFact;
         }
         private void FitVisibleDays(ViewBase viewBase)
         {
-            if (viewBase.VisibleDays == 0)
+            if (viewBase.Days == 0)
             {
-                TimeSpan ts = viewBase.LastDate - viewBase.FirstDate;
-                viewBase.VisibleDays = Math.Abs(ts.Days) + 1;
+                TimeSpan ts = viewBase.DataTo - viewBase.DataFrom;
+                viewBase.Days = Math.Abs(ts.Days) + 1;
             }
         }
         private void CommitChartIndicatorData(View view)
         {
             ComputeDifference(view, EIndicatorType.PredictedFastMA, EIndicatorType.FastMA, EIndicatorType.FastMADifference);
             ComputeDifference(view, EIndicatorType.PredictedSlowMA, EIndicatorType.SlowMA, EIndicatorType.SlowMADifference);
-            ComputeDifference(view, EIndicatorType.PredictedLongMA, EIndicatorType.LongMA, EIndicatorType.LongMADifference);
-            ComputeDifference(view, EIndicatorType.PredictedShortMA, EIndicatorType.ShortMA, EIndicatorType.ShortMADifference);
-            ComputeDifference(view, EIndicatorType.PredictedMediumMA, EIndicatorType.MediumMA, EIndicatorType.MediumMADifference);
+            ComputeDifference(view, EIndicatorType.PTrendL, EIndicatorType.TrendL, EIndicatorType.DifPTrendL);
+            ComputeDifference(view, EIndicatorType.PTrendS, EIndicatorType.TrendS, EIndicatorType.DifPTrendS);
+            ComputeDifference(view, EIndicatorType.PTrendM, EIndicatorType.TrendM, EIndicatorType.DifPTrendM);
         }
         private void ComputeDifference(View view, EIndicatorType predictedType, EIndicatorType actualType, EIndicatorType differenceType)
         {
-            if (!view.Chart.Indicators.ContainsKey(differenceType))
+            if (!view.Chart.ChartIndicators.ContainsKey(differenceType))
             {
                 return;
             }
-            ChartIndicator predicted = view.Chart.Indicators[predictedType];
-            ChartIndicator actual = view.Chart.Indicators[actualType];
-            ChartIndicator difference = view.Chart.Indicators[differenceType];
-            difference.MarketFact = VPModel.MarketFact.GetTemplateNotNull();
+            ChartIndicator predicted = view.Chart.ChartIndicators[predictedType];
+            ChartIndicator actual = view.Chart.ChartIndicators[actualType];
+            ChartIndicator difference = view.Chart.ChartIndicators[differenceType];
+            difference.MarketFact = new VPModel.MarketFact();
             WelleDex.Staff.Instance.ComputeDifference(view.Contract, actual, predicted, difference, view.DataFrom, view.DataTo);
-            view.Grid.Indicators[differenceType].MarketFact = difference.MarketFact;
-            view.Report.Indicators[differenceType].MarketFact = difference.MarketFact;
+            view.Grid.GridIndicators[differenceType].MarketFact = difference.MarketFact;
+            view.Report.ReportIndicators[differenceType].MarketFact = difference.MarketFact;
         }
         private void SmartAutoFit(ViewBase viewBase, DateTime begin, DateTime end)
         {
-            View view = viewBase.ParentView;
-            if (view.ScrollMode != EScrollMode.Fixed)
+            View view = viewBase.View;
+            if (view.DisplayRange != EDisplayRange.Custom)
             {
                 if (view.Contract != null)
                 {
-                    view.CurrentDate = (DateTime.MinValue == view.Contract.Expiration) ? view.DataTo : view.Contract.Expiration;
+                    view.CurrentDate = (DateTime.MinValue == view.Contract.ExpireDate) ? view.DataTo : view.Contract.ExpireDate;
                 }
             }
-            viewBase.AutoFit();
+            viewBase.ApplyDisplayRange();
         }
         private void UpdateChartRelevantProperties(View view)
         {
             lock (view)
             {
-                switch (view.ViewType)
+                switch (view.CurrentViewType)
                 {
                     case VPModel.EViewType.Chart:
-                        foreach (ChartIndicator chartIndicator in view.Chart.Indicators.Values)
+                        foreach (ChartIndicator chartIndicator in view.Chart.ChartIndicators.Values)
                             InitializeChartIndicatorValues(chartIndicator);
                         break;
                     case VPModel.EViewType.Report:
-                        foreach (ReportIndicator reportIndicator in view.Report.Indicators.Values)
+                        foreach (ReportIndicator reportIndicator in view.Report.ReportIndicators.Values)
                             InitializeReportIndicatorValues(reportIndicator);
                         break;
                     case VPModel.EViewType.Grid:
-                        foreach (GridIndicator gridIndicator in view.Grid.Indicators.Values)
+                        foreach (GridIndicator gridIndicator in view.Grid.GridIndicators.Values)
                             InitializeGridIndicatorValues(gridIndicator);
                         break;
                 }
@@ -445,16 +445,16 @@ namespace CyriRaMgr
                 try
                 {
                     System.Threading.Monitor.Enter(LockParam, ref lockTaken);
-                    switch (view.ViewType)
+                    switch (view.CurrentViewType)
                     {
                         case VPModel.EViewType.Chart:
-                            view.Chart.CopyProps(Ado.Instance.Cache.DefaultChart);
+                            view.Chart.SetChart(Ado.Instance.Cache.DefaultChart);
                             break;
                         case VPModel.EViewType.Report:
-                            view.Report.CopyProps(Ado.Instance.Cache.DefaultReport);
+                            view.Report.SetReport(Ado.Instance.Cache.DefaultReport);
                             break;
                         case VPModel.EViewType.Grid:
-                            view.Grid.CopyProps(Ado.Instance.Cache.DefaultGrid);
+                            view.Grid.SetGrid(Ado.Instance.Cache.DefaultGrid);
                             break;
                     }
                     ApplyDefaultIndicators(view);
@@ -470,7 +470,7 @@ namespace CyriRaMgr
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(VPException.GenericException(ManagerResources.ViewMgrResetDefaults, ex));
+                AppMgr.Instance.SafeFireError(new VPException(ManagerResources.ViewMgrResetDefaults, ex));
                 created = false;
             }
             return created;
@@ -481,14 +481,14 @@ namespace CyriRaMgr
             {
                 lock (view)
                 {
-                    view.CopyProps(Ado.Instance.Cache.DefaultView);
+                    view.SetView(Ado.Instance.Cache.DefaultView);
                     ApplyAllDefaultIndicators(view);
                     return true;
                 }
             }
             catch (Exception ex)
             {
-                AppMgr.Instance.SafeFireError(VPException.GenericException(ManagerResources.ViewMgrResetDefaults, ex));
+                AppMgr.Instance.SafeFireError(new VPException(ManagerResources.ViewMgrResetDefaults, ex));
                 return false;
             }
         }
@@ -496,10 +496,10 @@ namespace CyriRaMgr
         {
             lock (chartIndicator)
             {
-                chartIndicator.Color = chartIndicator.Indicator.DefaultColor;
-                chartIndicator.LineStyle = chartIndicator.Indicator.DefaultLineStyle;
-                chartIndicator.LineWidth = chartIndicator.Indicator.DefaultLineWidth;
-                chartIndicator.Enabled = false;
+                chartIndicator.Color = chartIndicator.Indicator.Color;
+                chartIndicator.LineType = chartIndicator.Indicator.LineType;
+                chartIndicator.LineWidth = chartIndicator.Indicator.LineWidth;
+                chartIndicator.IsVisible = false;
                 chartIndicator.ShowInLegend = true;
                 switch (chartIndicator.Indicator.IndicatorType)
                 {
@@ -507,7 +507,7 @@ namespace CyriRaMgr
                     case EIndicatorType.TrendIndex:
                     case EIndicatorType.PredictedSlowMA:
                     case EIndicatorType.SlowMA:
-                        chartIndicator.Enabled = true;
+                        chartIndicator.IsVisible = true;
                         break;
                 }
             }
@@ -519,30 +519,30 @@ namespace CyriRaMgr
         {
             lock (gridIndicator)
             {
-                gridIndicator.Caption = gridIndicator.Indicator.Name;
-                gridIndicator.RowIndex = gridIndicator.Indicator.DisplayOrder;
-                gridIndicator.Enabled = false;
-                gridIndicator.Width = 0;
+                gridIndicator.Name = gridIndicator.Indicator.Name;
+                gridIndicator.Ordinal = gridIndicator.Indicator.Ordinal;
+                gridIndicator.IsVisible = false;
+                gridIndicator.ColumnWidth = 0;
                 switch (gridIndicator.Indicator.IndicatorType)
                 {
-                    case EIndicatorType.PredictedHigh:
-                    case EIndicatorType.PredictedLow:
-                    case EIndicatorType.PredictedShortMA:
-                    case EIndicatorType.PredictedMediumMA:
-                    case EIndicatorType.NeuralIndex:
-                    case EIndicatorType.ShortMA:
-                    case EIndicatorType.MediumMA:
+                    case EIndicatorType.PHigh:
+                    case EIndicatorType.PLow:
+                    case EIndicatorType.PTrendS:
+                    case EIndicatorType.PTrendM:
+                    case EIndicatorType.PIndex:
+                    case EIndicatorType.TrendS:
+                    case EIndicatorType.TrendM:
                     case EIndicatorType.TrendIndex:
                     case EIndicatorType.PredictedFastMA:
                     case EIndicatorType.PredictedSlowMA:
-                    case EIndicatorType.PredictedLongMA:
+                    case EIndicatorType.PTrendL:
                     case EIndicatorType.FastMA:
                     case EIndicatorType.SlowMA:
-                    case EIndicatorType.LongMA:
-                    case EIndicatorType.StochK:
+                    case EIndicatorType.TrendL:
+                    case EIndicatorType.StochasticOscillator:
                     case EIndicatorType.StochD:
-                    case EIndicatorType.StochSD:
-                        gridIndicator.Enabled = true;
+                    case EIndicatorType.StochasticOscillatorSDS:
+                        gridIndicator.IsVisible = true;
                         break;
                 }
             }
@@ -551,7 +551,7 @@ namespace CyriRaMgr
         {
             lock (view)
             {
-                switch (view.ViewType)
+                switch (view.CurrentViewType)
                 {
                     case EViewType.Chart:
                         ApplyChartDefault(view);
@@ -579,26 +579,26 @@ namespace CyriRaMgr
             lock (view)
             {
                 Chart defaultChart = Ado.Instance.Cache.DefaultChart;
-                foreach (ChartIndicator chartIndicator in view.Chart.Indicators.Values)
+                foreach (ChartIndicator chartIndicator in view.Chart.ChartIndicators.Values)
                 {
                     EIndicatorType indicatorType = chartIndicator.Indicator.IndicatorType;
-                    if (defaultChart.Indicators.ContainsKey(indicatorType))
+                    if (defaultChart.ChartIndicators.ContainsKey(indicatorType))
                     {
-                        ChartIndicator chartIndicatorBase = defaultChart.Indicators[indicatorType];
-                        bool enabled = chartIndicator.Enabled;
+                        ChartIndicator chartIndicatorBase = defaultChart.ChartIndicators[indicatorType];
+                        bool enabled = chartIndicator.IsVisible;
                         bool enabledAux = false;
-                        ChartIndicator.CopyDefaults(chartIndicatorBase, chartIndicator);
+                        ChartIndicator.Apply(chartIndicatorBase, chartIndicator);
                         if (indicatorType == EIndicatorType.Chart)
                         {
                             enabledAux = !view.Contract.IsIntradayView;
                         }
                         else if (indicatorType == EIndicatorType.Volume)
                         {
-                            enabledAux = !view.Contract.HasInvalidIndicator;
+                            enabledAux = view.Contract.HasVolume;
                         }
                         if (enabledAux)
                         {
-                            chartIndicator.Enabled = enabled;
+                            chartIndicator.IsVisible = enabled;
                         }
                     }
                 }
@@ -609,12 +609,12 @@ namespace CyriRaMgr
             lock (view)
             {
                 Report defaultReport = Ado.Instance.Cache.DefaultReport;
-                foreach (ReportIndicator reportIndicator in view.Report.Indicators.Values)
+                foreach (ReportIndicator reportIndicator in view.Report.ReportIndicators.Values)
                 {
                     EIndicatorType indicatorType = reportIndicator.Indicator.IndicatorType;
-                    if (defaultReport.Indicators.ContainsKey(indicatorType))
+                    if (defaultReport.ReportIndicators.ContainsKey(indicatorType))
                     {
-                        ReportIndicator.CopyDefaults(defaultReport.Indicators[indicatorType], reportIndicator);
+                        ReportIndicator.Apply(defaultReport.ReportIndicators[indicatorType], reportIndicator);
                     }
                 }
             }
@@ -624,26 +624,26 @@ namespace CyriRaMgr
             lock (view)
             {
                 Grid defaultGrid = Ado.Instance.Cache.DefaultGrid;
-                foreach (GridIndicator gridIndicator in view.Grid.Indicators.Values)
+                foreach (GridIndicator gridIndicator in view.Grid.GridIndicators.Values)
                 {
                     EIndicatorType indicatorType = gridIndicator.Indicator.IndicatorType;
-                    if (defaultGrid.Indicators.ContainsKey(indicatorType))
+                    if (defaultGrid.GridIndicators.ContainsKey(indicatorType))
                     {
-                        GridIndicator gridIndicatorBase = defaultGrid.Indicators[indicatorType];
-                        bool enabled = gridIndicator.Enabled;
+                        GridIndicator gridIndicatorBase = defaultGrid.GridIndicators[indicatorType];
+                        bool enabled = gridIndicator.IsVisible;
                         bool enabledAux = false;
-                        GridIndicator.CopyDefaults(gridIndicatorBase, gridIndicator);
+                        GridIndicator.Apply(gridIndicatorBase, gridIndicator);
                         if (indicatorType == EIndicatorType.Chart)
                         {
                             enabledAux = !view.Contract.IsIntradayView;
                         }
                         else if (indicatorType == EIndicatorType.Volume)
                         {
-                            enabledAux = !view.Contract.HasInvalidIndicator;
+                            enabledAux = view.Contract.HasVolume;
                         }
                         if (enabledAux)
                         {
-                            gridIndicator.Enabled = enabled;
+                            gridIndicator.IsVisible = enabled;
                         }
                     }
                 }
@@ -651,22 +651,22 @@ namespace CyriRaMgr
         }
         private MarketFact AddMA (View view, MarketFact input, int period, EMAType MAType)
         {
-            WelleDex.Staff.Instance.MFtoCD (input, view.Contract, ECDProp.AdjNC, view.DataFrom, view.DataTo);
+            WelleDex.Staff.Instance.MFtoCD (input, view.Contract, ECDProp.Temp4, view.DataFrom, view.DataTo);
             switch (MAType)
             {
                 case EMAType.SMA:
-                    WelleDex.FastMath.Sma(ECDProp.AdjNC, 0, period, ECDProp.IndEma1, view.DataFrom, view.DataTo, view.Contract);
+                    WelleDex.FastMath.Sma(ECDProp.Temp4, 0, period, ECDProp.Temp5, view.DataFrom, view.DataTo, view.Contract);
                     break;
                 case EMAType.EMA:
-                    WelleDex.FastMath.Ema(ECDProp.AdjNC, 0, period, ECDProp.IndEma1, view.DataFrom, view.DataTo, view.Contract);
+                    WelleDex.FastMath.Ema(ECDProp.Temp4, 0, period, ECDProp.Temp5, view.DataFrom, view.DataTo, view.Contract);
                     break;
                 case EMAType.None:
                     break;
                 default:
                     throw new VPException(string.Format(ManagerResources.ViewMgrUnknownMAType, MAType.ToString()), VPException.CODE());
             }
-            MarketFact marketFact = VPModel.MarketFact.GetTemplateNotNull();
-            WelleDex.Staff.Instance.CDtoMF(view.Contract, ECDProp.IndEma1, marketFact, view.DataFrom, view.DataTo);
+            MarketFact marketFact = new VPModel.MarketFact();
+            WelleDex.Staff.Instance.CDtoMF(view.Contract, ECDProp.Temp5, marketFact, view.DataFrom, view.DataTo);
             return marketFact;
         }
 
@@ -675,23 +675,23 @@ namespace CyriRaMgr
             SortedList<int, VPModel.Indicator> indicators = new SortedList<int,VPModel.Indicator>();
             foreach (VPModel.Indicator indicator in Ado.Instance.Cache.Indicators.Values)
             {
-                if (indicator.Enabled)
+                if (indicator.IsAllowed)
                 {
-                    indicators.Add(indicator.DisplayOrder, indicator);
+                    indicators.Add(indicator.Ordinal, indicator);
                 }
             }
 
             int Id = -1;
-            foreach (GridIndicator gridIndicator in view.Grid.Indicators.Values)
+            foreach (GridIndicator gridIndicator in view.Grid.GridIndicators.Values)
             {
-                if (gridIndicator.RowIndex > Id)
-                    Id = gridIndicator.RowIndex;
+                if (gridIndicator.Ordinal > Id)
+                    Id = gridIndicator.Ordinal;
             }
             foreach (VPModel.Indicator DSIndicator in indicators.Values)
             {
-                if (DSIndicator.Enabled)
+                if (DSIndicator.IsAllowed)
                 {
-                    if (!view.Chart.Indicators.ContainsKey(DSIndicator.IndicatorType))
+                    if (!view.Chart.ChartIndicators.ContainsKey(DSIndicator.IndicatorType))
                     {
                         ChartIndicator chartIndicator = new ChartIndicator();
                         if (SetEnable)
@@ -703,9 +703,9 @@ namespace CyriRaMgr
                         chartIndicator.Indicator = DSIndicator;
                         InitializeChartIndicatorValues(chartIndicator);
 
-                        view.Chart.Indicators.Add(DSIndicator.IndicatorType, chartIndicator);
+                        view.Chart.ChartIndicators.Add(DSIndicator.IndicatorType, chartIndicator);
                     }
-                    if (!view.Report.Indicators.ContainsKey(DSIndicator.IndicatorType))
+                    if (!view.Report.ReportIndicators.ContainsKey(DSIndicator.IndicatorType))
                     {
                         ReportIndicator reportIndicator = new ReportIndicator();
                         if (SetEnable)
@@ -717,9 +717,9 @@ namespace CyriRaMgr
                         reportIndicator.Indicator = DSIndicator;
                         InitializeReportIndicatorValues(reportIndicator);
 
-                        view.Report.Indicators.Add(DSIndicator.IndicatorType, reportIndicator);
+                        view.Report.ReportIndicators.Add(DSIndicator.IndicatorType, reportIndicator);
                     }
-                    if (!view.Grid.Indicators.ContainsKey(DSIndicator.IndicatorType))
+                    if (!view.Grid.GridIndicators.ContainsKey(DSIndicator.IndicatorType))
                     {
                         GridIndicator gridIndicator = new GridIndicator();
                         if (SetEnable)
@@ -730,9 +730,9 @@ namespace CyriRaMgr
                         gridIndicator.IndicatorId = DSIndicator.Id;
                         gridIndicator.Indicator = DSIndicator;
                         InitializeGridIndicatorValues(gridIndicator);
-                        gridIndicator.RowIndex = ++Id;
+                        gridIndicator.Ordinal = ++Id;
 
-                        view.Grid.Indicators.Add(DSIndicator.IndicatorType, gridIndicator);
+                        view.Grid.GridIndicators.Add(DSIndicator.IndicatorType, gridIndicator);
                     }
                 }
             }
@@ -742,30 +742,30 @@ namespace CyriRaMgr
             View defaultView = Ado.Instance.Cache.DefaultView;
             lock (defaultView)
             {
-                Ado.Instance.Cache.DefaultChart.CopyProps(view.Chart);
+                Ado.Instance.Cache.DefaultChart.SetChart(view.Chart);
                 Ado.Instance.Cache.DefaultChart.Id = Guid.Empty;
                 foreach (ChartIndicator chartIndicatorBase in Ado.Instance.Cache.DefaultChartIndicators.Values)
                 {
                     Guid indicatorId = chartIndicatorBase.Id;
-                    bool enabled = chartIndicatorBase.Enabled;
+                    bool enabled = chartIndicatorBase.IsVisible;
                     bool enabledAux = false;
-                    ChartIndicator chartIndicator = view.Chart.Indicators[chartIndicatorBase.Indicator.IndicatorType];
-                    ChartIndicator.CopyProps(chartIndicator, chartIndicatorBase);
+                    ChartIndicator chartIndicator = view.Chart.ChartIndicators[chartIndicatorBase.Indicator.IndicatorType];
+                    ChartIndicator.Copy(chartIndicator, chartIndicatorBase);
                     chartIndicatorBase.Id = indicatorId;
                     chartIndicatorBase.ChartId = Guid.Empty;
                     chartIndicatorBase.Chart = null;
-                    chartIndicatorBase.MarketFactAux = null;
+                    chartIndicatorBase.MarketFact = null;
                     if (chartIndicatorBase.Indicator.IndicatorType == EIndicatorType.Chart)
                     {
                         enabledAux = !chartIndicator.MarketFact.Contract.IsIntradayView;
                     }
                     else if (chartIndicatorBase.Indicator.IndicatorType == EIndicatorType.Volume)
                     {
-                        enabledAux = !chartIndicator.MarketFact.Contract.HasInvalidIndicator;
+                        enabledAux = chartIndicator.MarketFact.Contract.HasVolume;
                     }
                     if (enabledAux)
                     {
-                        chartIndicatorBase.Enabled = enabled;
+                        chartIndicatorBase.IsVisible = enabled;
                     }
                 }
             }
@@ -775,16 +775,16 @@ namespace CyriRaMgr
             View defaultView = Ado.Instance.Cache.DefaultView;
             lock (defaultView)
             {
-                Ado.Instance.Cache.DefaultReport.CopyProps(view.Report);
+                Ado.Instance.Cache.DefaultReport.SetReport(view.Report);
                 Ado.Instance.Cache.DefaultReport.Id = Guid.Empty;
                 foreach (ReportIndicator ReportIndicatorBase in Ado.Instance.Cache.DefaultReportIndicators.Values)
                 {
                     Guid indicatorId = ReportIndicatorBase.Id;
-                    ReportIndicator.CopyProps(view.Report.Indicators[ReportIndicatorBase.Indicator.IndicatorType], ReportIndicatorBase);
+                    ReportIndicator.Copy(view.Report.ReportIndicators[ReportIndicatorBase.Indicator.IndicatorType], ReportIndicatorBase);
                     ReportIndicatorBase.Id = indicatorId;
                     ReportIndicatorBase.ReportId = Guid.Empty;
                     ReportIndicatorBase.Report = null;
-                    ReportIndicatorBase.MarketFactAux = null;
+                    ReportIndicatorBase.MarketFact = null;
                 }
             }
         }
@@ -793,30 +793,30 @@ namespace CyriRaMgr
             View defaultView = Ado.Instance.Cache.DefaultView;
             lock (defaultView)
             {
-                Ado.Instance.Cache.DefaultGrid.CopyProps(view.Grid);
+                Ado.Instance.Cache.DefaultGrid.SetGrid(view.Grid);
                 Ado.Instance.Cache.DefaultGrid.Id = Guid.Empty;
                 foreach (GridIndicator gridIndicatorBase in Ado.Instance.Cache.DefaultGridIndicators.Values)
                 {
                     Guid indicatorId = gridIndicatorBase.Id;
-                    bool enabled = gridIndicatorBase.Enabled;
+                    bool enabled = gridIndicatorBase.IsVisible;
                     bool enabledAux = false;
-                    GridIndicator gridIndicator = view.Grid.Indicators[gridIndicatorBase.Indicator.IndicatorType];
-                    GridIndicator.CopyProps(gridIndicator, gridIndicatorBase);
+                    GridIndicator gridIndicator = view.Grid.GridIndicators[gridIndicatorBase.Indicator.IndicatorType];
+                    GridIndicator.Copy(gridIndicator, gridIndicatorBase);
                     gridIndicatorBase.Id = indicatorId;
                     gridIndicatorBase.GridId = Guid.Empty;
                     gridIndicatorBase.Grid = null;
-                    gridIndicatorBase.MarketFactAux = null;
+                    gridIndicatorBase.MarketFact = null;
                     if (gridIndicatorBase.Indicator.IndicatorType == EIndicatorType.Chart)
                     {
                         enabledAux = !gridIndicator.MarketFact.Contract.IsIntradayView;
                     }
                     else if (gridIndicatorBase.Indicator.IndicatorType == EIndicatorType.Volume)
                     {
-                        enabledAux = !gridIndicator.MarketFact.Contract.HasInvalidIndicator;
+                        enabledAux = gridIndicator.MarketFact.Contract.HasVolume;
                     }
                     if (enabledAux)
                     {
-                        gridIndicatorBase.Enabled = enabled;
+                        gridIndicatorBase.IsVisible = enabled;
                     }
                 }
             }

@@ -1140,7 +1140,7 @@ namespace CyriRaMgr
             // SortOrder is taken from the cached indicator's Order, while Order itself is reset to
             // 0 and ListIndex to -1.
             indicator.Ordinal = intelliscanIndicator.Ordinal;
-            indicator.SyncCompatibles = null;
+            indicator.Filter = null;
             indicator.ListIndex = -1;
             indicator.Sorted = 0;
             indicator.SendToScan = (intelliscanIndicator.Name == Strings.IndicatorMAR_Curr);

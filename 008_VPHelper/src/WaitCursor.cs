@@ -1,12 +1,12 @@
 using System;
 using System.Windows.Forms;
 
-namespace Singletons
+namespace VPHelper
 {
 	/// <summary>
 	/// Shows the wait cursor while it lives.
 	/// </summary>
-	internal sealed class WaitCursor : IDisposable
+	public sealed class WaitCursor : IDisposable
 	{
 		private readonly Cursor previous;
 
