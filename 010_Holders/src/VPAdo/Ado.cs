@@ -147,9 +147,25 @@ namespace VPAdo
 			return GetUserData<T>(condition, values).FirstOrDefault();
 		}
 
+		/// <summary>
+		/// As GetUserData; a WorkspaceId in the condition also finds the rows of a table that has
+		/// none (charts, grids, reports and what hangs from them) through the view they belong to.
+		/// </summary>
 		public IEnumerable<T> ExecuteQuery<T>(string condition, params object[] values) where T : UserDataEntity, new()
 		{
-			return GetUserData<T>(condition, values);
+			Dictionary<string, Type> parents = new Dictionary<string, Type> { { "ViewId", typeof(View) }, { "ChartId", typeof(Chart) }, { "GridId", typeof(Grid) }, { "ReportId", typeof(Report) } };
+			Type type = typeof(T);
+			string path = string.Empty;
+			string close = string.Empty;
+			DataColumnCollection columns;
+			while (!(columns = ReadTable(type, "WHERE 1=2").Columns).Contains("WorkspaceId"))
+			{
+				string parent = parents.Keys.First(columns.Contains);
+				type = parents[parent];
+				path += string.Format("{0} IN (SELECT Id FROM [{1}] WHERE ", parent, UserDataManager.TableNameFromType(type));
+				close += ")";
+			}
+			return GetUserData<T>(path.Length == 0 ? condition : condition.Replace("WHERE ", "WHERE " + path) + close, values);
 		}
 
 		/// <summary>
@@ -174,13 +190,18 @@ namespace VPAdo
 
 		public void Insert<T>(T entity) where T : UserDataEntity
 		{
+			// A new row gets its Id here when its entity has none yet (a new Scan).
+			if (entity.Id == Guid.Empty)
+			{
+				entity.Id = Guid.NewGuid();
+			}
 			WriteUserDataItem<T>(entity);
 		}
 
 		public bool DeleteUserData<T>(Guid id) where T : UserDataEntity
 		{
 			string sql = string.Format("DELETE FROM [{0}] WHERE Id=@p0", UserDataManager.TableNameFromType(typeof(T)));
-			using (var access = UserDataManager.UseDatabase())
+			using (var access = UserDataManager.UseConnection())
 			using (SQLiteCommand command = UserDataManager.NewCommand(sql, access.Connection))
 			{
 				command.Parameters.AddWithValue("@p0", id);
@@ -240,7 +261,7 @@ namespace VPAdo
 			string tableName = UserDataManager.TableNameFromType(type);
 			string sql = string.Format("SELECT * FROM [{0}] {1}", tableName, condition ?? string.Empty);
 			DataTable table = new DataTable(tableName);
-			using (var access = UserDataManager.UseDatabase())
+			using (var access = UserDataManager.UseConnection())
 			using (SQLiteCommand command = UserDataManager.NewCommand(sql, access.Connection))
 			{
 				for (int i = 0; i < values.Length; i++)

@@ -85,9 +85,18 @@ namespace VPAdo
 		/// <summary>
 		/// The calling thread's connection to the user database, held open until disposed.
 		/// </summary>
-		public ConnectionAccess<System.Data.SQLite.SQLiteConnection> UseDatabase()
+		public ConnectionAccess<System.Data.SQLite.SQLiteConnection> UseConnection()
 		{
 			return GetConnectionAccess();
+		}
+
+		/// <summary>
+		/// The calling thread's connection in a transaction that the caller commits; the reads and
+		/// writes made on the thread until then join it.
+		/// </summary>
+		public ConnectionAccess<System.Data.SQLite.SQLiteConnection> UseDatabase()
+		{
+			return BeginTransaction();
 		}
 
         public void Startup()
