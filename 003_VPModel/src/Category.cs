@@ -227,5 +227,10 @@ namespace VPModel
         public bool IsNextGen { get; set; }
 
         public bool IsIntelliscanGroup { get; set; }
+
+        /// <summary>
+        /// Shown in the market tree.
+        /// </summary>
+        public bool Visible { get; set; } = true;
     }
 }

@@ -138,5 +138,20 @@ namespace VPModel
         /// Set when the cache starts: the type's feature is allowed.
         /// </summary>
         public bool IsAvailable { get; set; }
+
+        /// <summary>
+        /// Shown in the market tree.
+        /// </summary>
+        public bool Visible { get; set; } = true;
+
+        /// <summary>
+        /// Open to every user: its markets open without registration.
+        /// </summary>
+        public bool IsPublic { get; set; }
+
+        /// <summary>
+        /// Shared with every user: its markets open without registration.
+        /// </summary>
+        public bool IsShared { get; set; }
     }
 }

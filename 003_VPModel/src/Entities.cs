@@ -389,6 +389,24 @@ namespace VPModel
     /// A contract for the physical commodity, preferred over the cash contract as a market's current contract.
     /// </summary>
     public bool IsPhysical { get; set; }
+
+    /// <summary>
+    /// A contract the user made; the market tree lists it whatever its date.
+    /// </summary>
+    public bool IsUserCreated { get; set; }
+
+    /// <summary>
+    /// A test contract; the market tree lists it whatever its date.
+    /// </summary>
+    public bool IsTest { get; set; }
+
+    /// <summary>
+    /// The market's name followed by the contract's name.
+    /// </summary>
+    public string FullName
+    {
+      get { return Market == null ? Name : Market.Name + " " + Name; }
+    }
   }
 
   /// <summary>

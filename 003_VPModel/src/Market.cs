@@ -979,5 +979,15 @@ namespace VPModel
 		/// Set by the licence manager from the current licence.
 		/// </summary>
 		public bool IsLicensed { get; set; }
+
+		/// <summary>
+		/// A market the market tree leaves out.
+		/// </summary>
+		public bool IsEpiInsight { get; set; }
+
+		/// <summary>
+		/// The period a new view of the market applies to.
+		/// </summary>
+		public DateTime PeriodDateTime { get; set; }
 	}
 }

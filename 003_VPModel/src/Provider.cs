@@ -123,5 +123,10 @@ namespace VPModel
         {
             get { return providerMarkets; }
         }
+
+        /// <summary>
+        /// The provider's data has been loaded.
+        /// </summary>
+        public bool HasData { get; set; }
     }
 }

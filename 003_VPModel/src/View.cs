@@ -455,6 +455,15 @@ namespace VPModel
             set { currentDate = value; }
         }
 
+        /*period the view applies to, the market's period when the view is made*/
+        private DateTime applicationPeriod;
+        [DataMember(Order = 2)]
+        public DateTime ApplicationPeriod
+        {
+            get { return applicationPeriod; }
+            set { applicationPeriod = value; }
+        }
+
         #region Public Operations
         [DataMember(Order = 2)]
         public EViewAction ViewAction
