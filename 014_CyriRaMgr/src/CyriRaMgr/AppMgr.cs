@@ -66,6 +66,11 @@ namespace CyriRaMgr
         }
 
         /// <summary>
+        /// False while all tabs are closed and the contract data cleared, true again after.
+        /// </summary>
+        public bool IsSiteContent { get; set; }
+
+        /// <summary>
         /// True if current date is within valid registration period else false.
         /// </summary>
         public bool IsRegistrationPeriod

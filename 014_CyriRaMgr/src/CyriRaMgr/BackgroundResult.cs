@@ -14,5 +14,12 @@ namespace CyriRaMgr
 		{
 			get { return viewsNotLoaded; }
 		}
+
+		private readonly List<View> succesfullyLoadedViews = new List<View>();
+
+		public List<View> SuccesfullyLoadedViews
+		{
+			get { return succesfullyLoadedViews; }
+		}
 	}
 }

@@ -143,6 +143,20 @@ namespace CyriRaMgr.Properties
 
 		[global::System.Configuration.UserScopedSettingAttribute()]
 		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string DefaultContract
+		{
+			get
+			{
+				return ((string)(this["DefaultContract"]));
+			}
+			set
+			{
+				this["DefaultContract"] = value;
+			}
+		}
+
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
 		public string TODownloadUtilitySettings
 		{
 			get

@@ -278,6 +278,32 @@ namespace CyriRaMgr.SL.Slp {
         }
     }
 
+    /// <summary>
+    /// Reveal whether the current product license is the professional edition: an installed commercial license.
+    /// </summary>
+    public bool IsProfessional
+    {
+        get { return HasLicense; }
+    }
+
+    /// <summary>
+    /// Reveal whether the license is renewed without prompting: only an installed commercial license is.
+    /// </summary>
+    public bool AutoRenewEnabled
+    {
+        get { return HasLicense; }
+    }
+
+    /// <summary>
+    /// Reveal whether a license is installed that does not expire within the specified number of days.
+    /// </summary>
+    /// <param name="days"> number of days from now</param>
+    /// <returns></returns>
+    public bool EditionIsTimedLicense(int days)
+    {
+        return LicenseHelper.CurrentLicense != null && !IsExpiringWithin(days);
+    }
+
     [Protect]
     public ActivationStatus ShowActivationDialog(bool renew, IWin32Window parent)
     {
