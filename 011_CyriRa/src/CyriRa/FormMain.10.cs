@@ -92,7 +92,7 @@ namespace CyriRa
 		      regText = CyriRaMgr.SL.Slp.LicenseMgr.Current.IsCommercial ? TP.WindowTitleReactivationRequired : TP.WindowTitleRegistrationPeriodEnded;
 	      } else {
 		      if (!CyriRaMgr.SL.Slp.LicenseMgr.Current.IsCommercial) {
-				      if (!CyriRaMgr.SL.Slp.LicenseMgr.Current.ReminderPeriodActive(
+				      if (!CyriRaMgr.SL.Slp.LicenseMgr.Current.IsInRegistrationPeriod(
                       CyriRa.Properties.Settings.Default.ActivationReminderDays)) {
 					   regText = string.Format(TP.WindowTitleRegistrationPeriodEnds,CyriRaMgr.SL.Slp.LicenseMgr.Current.ExpirationDate.ToShortDateString());
 				   }

@@ -95,9 +95,9 @@ namespace CyriRa
             {
                 LicenseMgr.ActivationStatus actResult = LicenseMgr.Current.ShowActivationDialog(false, Instance);
 
-                if (actResult != LicenseMgr.ActivationStatus.None)
+                if (actResult != LicenseMgr.ActivationStatus.Valid)
                 {
-                    if (actResult == LicenseMgr.ActivationStatus.Failed)
+                    if (actResult == LicenseMgr.ActivationStatus.Invalid)
                     {
                         MessageBox.Show(string.Format(UiResources.FmtContactCustomerSupport, string.Format(UiResources.MsgInvalidLicense, GaldaZa.Utility.ProductName), UiResources.MsgPleaseContactCustomerSupport), GaldaZa.Utility.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
@@ -189,11 +189,11 @@ namespace CyriRa
                 {
                     bool ret = false;
 
-                    if (!LicenseMgr.Current.IsExpired)
+                    if (!LicenseMgr.Current.IsLicenseExpired)
                     {
                         ret = false;
                     }
-                    else if (LicenseMgr.Current.IsValidated && Settings.Default.ActivationReminderDisabled)
+                    else if (LicenseMgr.Current.IsActivated && Settings.Default.ActivationReminderDisabled)
                     {
                         ret = true;
                     }
@@ -221,14 +221,14 @@ namespace CyriRa
                     Application.DoEvents();
                     LicenseMgr.ActivationStatus actResult = LicenseMgr.Current.ShowActivationDialog(register, owner);
 
-                    if (actResult == LicenseMgr.ActivationStatus.None)
+                    if (actResult == LicenseMgr.ActivationStatus.Valid)
                     {
                         (owner as Control).Refresh();
                         GaldaZa.Utility.ProductName = CyriRaMgr.AppMgr.Instance.GetProductTitle();
                         RefreshLicenseState();
                         RestartApp();
                     }
-                    else if (actResult == LicenseMgr.ActivationStatus.Failed)
+                    else if (actResult == LicenseMgr.ActivationStatus.Invalid)
                     {
                         CloseSplash();
                         DialogResult result = MessageBox.Show(string.Format(UiResources.FmtContactCustomerSupport, string.Format(UiResources.MsgInvalidLicense, GaldaZa.Utility.ProductName), UiResources.MsgPleaseContactCustomerSupport), GaldaZa.Utility.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -293,12 +293,12 @@ namespace CyriRa
                 string message = null;
                 LicenseDisplayState displayState = LicenseDisplayState.Error;
                 string productDescription = GetProductDescription();
-                if (LicenseMgr.Current.IsExpired)
+                if (LicenseMgr.Current.IsLicenseExpired)
                 {
                     message = string.Format(UiResources.FmtContactCustomerSupport, string.Format(UiResources.MsgLicenseExpired, productDescription), UiResources.MsgPleaseContactCustomerSupport);
                     displayState = LicenseDisplayState.Finished;
                 }
-                else if (LicenseMgr.Current.IsInvalid)
+                else if (LicenseMgr.Current.IsLicenseInvalid)
                 {
                     message = string.Format(UiResources.FmtContactCustomerSupport, string.Format(UiResources.MsgNoValidLicense, productDescription), UiResources.MsgPleaseContactCustomerSupport);
                 }
@@ -334,11 +334,11 @@ namespace CyriRa
                 {
                     LayoutSuspender.Resume();
                     RedrawController.SetRedraw(false);
-                    if (LicenseMgr.Current.IsInvalid)
+                    if (LicenseMgr.Current.IsLicenseInvalid)
                     {
                         UpdateLicenseStatus(LicenseDisplayState.Error);
                     }
-                    else if (LicenseMgr.Current.IsExpired)
+                    else if (LicenseMgr.Current.IsLicenseExpired)
                     {                        
                         UpdateLicenseStatus(LicenseDisplayState.Finished);
                     }

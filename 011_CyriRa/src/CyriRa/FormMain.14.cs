@@ -87,7 +87,7 @@ namespace CyriRa
                             statusLicense = UiResources.StatusLicenseActivated;
                             captionLicenseInformation = UiResources.ReminderCaptionApplicationLicenseInfo;
                             textLicenseInformation = LicenseMgr.Current.IsCommercial ? UiResources.ReminderTextApplicationMaintainLicense
-                                                                                 : string.Format(UiResources.ReminderTextInRegistrationPeriod, LicenseMgr.Current.RemainingDays);
+                                                                                 : string.Format(UiResources.ReminderTextInRegistrationPeriod, LicenseMgr.Current.DaysUntilTrialExpiration);
                             licenseInfoImage = Infragistics.Win.ToolTipImage.Info;
                             enableReminderIcon = false;
                             this.licenseMenuItem.Enabled = true;
@@ -95,15 +95,15 @@ namespace CyriRa
                         else
                         {
                             symbol = UiResources.Symbol_Warning;
-                            statusLicense = 0 < LicenseMgr.Current.RemainingDays ? string.Format(LicenseMgr.Current.IsCommercial ? UiResources.StatusActivationExpires
+                            statusLicense = 0 < LicenseMgr.Current.DaysUntilTrialExpiration ? string.Format(LicenseMgr.Current.IsCommercial ? UiResources.StatusActivationExpires
                                                                                                                          : UiResources.StatusRegistrationExpires,
-                                                                                             LicenseMgr.Current.RemainingDays)
+                                                                                             LicenseMgr.Current.DaysUntilTrialExpiration)
                                                                              : LicenseMgr.Current.IsCommercial ? UiResources.StatusActivationExpiresNow
                                                                                                            : UiResources.StatusRegistrationExpiresNow;
-                            captionLicenseInformation = 0 < LicenseMgr.Current.RemainingDays ? string.Format(LicenseMgr.Current.IsCommercial ? UiResources.ReminderCaptionActivationExpiresSoon
+                            captionLicenseInformation = 0 < LicenseMgr.Current.DaysUntilTrialExpiration ? string.Format(LicenseMgr.Current.IsCommercial ? UiResources.ReminderCaptionActivationExpiresSoon
                                                                                                                                      : UiResources.ReminderCaptionRegistrationExpiresSoon,
                                                                                                          CyriRaMgr.Product.TargetProductName,
-                                                                                                         LicenseMgr.Current.RemainingDays)
+                                                                                                         LicenseMgr.Current.DaysUntilTrialExpiration)
                                                                                          : LicenseMgr.Current.IsCommercial ? UiResources.StatusActivationExpiresNow
                                                                                                                        : UiResources.StatusRegistrationExpiresNow;
                             textLicenseInformation = LicenseMgr.Current.IsCommercial ? LicenseMgr.Current.IsActivated ? string.Format(UiResources.ReminderTextActivateSoon, CyriRaMgr.Product.TargetProductName)

@@ -218,7 +218,7 @@ namespace CyriRa
                 // the VP8 update only when -VP8Update is also given, and then moves the stored
                 // download time forward. Because this branch returns, a combined -Install
                 // -VP8Update never reaches the separate update branch below.
-                Directory.CreateDirectory(AppMgr.GetDataFolder());
+                Directory.CreateDirectory(Shared.PathManager.Instance.TradeSharkCommonDocumentsDirectory);
                 ProductDataDriverHelp.InstallHelp();
                 CreateRegistryEntry();
                 GrantDirectoryAccess();

@@ -85,7 +85,7 @@ namespace CyriRa
 
 		private static void GrantDirectoryAccess()
 		{
-			DirectoryInfo folder = new DirectoryInfo(CyriRaMgr.AppMgr.GetDataFolder());
+			DirectoryInfo folder = new DirectoryInfo(Shared.PathManager.Instance.TradeSharkCommonDocumentsDirectory);
 			DirectorySecurity security = folder.GetAccessControl();
 			security.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.FullControl,
 				InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.None, AccessControlType.Allow));

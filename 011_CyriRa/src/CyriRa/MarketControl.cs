@@ -14,6 +14,7 @@ using VPModel;
 using CyriRaMgr;
 using VPProv;
 using VPUI;
+using Utility.Helpers;
 
 namespace CyriRa
 {
@@ -115,14 +116,14 @@ namespace CyriRa
                 DateTime dtContractDate;
                 DateTime dtContractStartDate = DateTime.MinValue;
                 string startDate = CyriRaMgr.AppMgr.VPProperties.ContractBeginDate;
-                if (UI.IsFilled(startDate))
+                if (startDate.HasValue())
                 {
                     dtContractStartDate = Convert.ToDateTime(startDate, DateTimeFormatInfo.InvariantInfo);
                 }
 
                 DateTime dtContractEndDate = DateTime.MaxValue;
                 string endDate = CyriRaMgr.AppMgr.VPProperties.ContractEndDate;
-                if (UI.IsFilled(endDate))
+                if (endDate.HasValue())
                 {
                     dtContractEndDate = Convert.ToDateTime(endDate, DateTimeFormatInfo.InvariantInfo);
                 }
@@ -161,36 +162,36 @@ namespace CyriRa
 
                                 foreach (Market oMarket in category.Markets.Values)
                                 {
-                                    if (!oMarket.IsDeleted)
+                                    if (!oMarket.IsCancelled)
                                     {
                                         if (!oMarket.IsEpiInsight)
                                         {
-                                            if (oMarket.IsExecutionQ)
+                                            if (oMarket.IsValid)
                                             {
                                                 if (CyriRaMgr.AppMgr.Instance.IsMarketRegistered(oMarket))
                                                 {
                                                     UltraTreeNode trMarket = trCategory.Nodes.Add(category.Name + oMarket.Name, oMarket.Name);
-                                                    trMarket.Override.NodeAppearance.Image = oMarket.IsSoftware ? 4 : 8;
+                                                    trMarket.Override.NodeAppearance.Image = oMarket.IsRegistered ? 4 : 8;
                                                     trMarket.Tag = oMarket;
 
-                                                    if (oMarket.IsVoting)
+                                                    if (oMarket.HasRealData())
                                                     {
                                                         foreach (Contract oContract in oMarket.Contracts.Values)
                                                         {
                                                             // contract names of the form YYYY-MM give the contract month
                                                             string strName = oContract.Name;
                                                             if (strName.Length == 7
-                                                                && UI.Contains(strName.Substring(4, 1), "-")
-                                                                && UI.ToInt(strName.Substring(0, 4)) >= 2000
-                                                                && UI.ToInt(strName.Substring(0, 4)) <= 2026
-                                                                && UI.ToInt(strName.Substring(5, 2)) >= 1
-                                                                && UI.ToInt(strName.Substring(5, 2)) <= 12)
+                                                                && strName.Substring(4, 1).Contains("-")
+                                                                && strName.Substring(0, 4).ToInt() >= 2000
+                                                                && strName.Substring(0, 4).ToInt() <= 2026
+                                                                && strName.Substring(5, 2).ToInt() >= 1
+                                                                && strName.Substring(5, 2).ToInt() <= 12)
                                                             {
-                                                                dtContractDate = new DateTime(UI.ToInt(strName.Substring(0, 4)), UI.ToInt(strName.Substring(5, 2)), 1);
+                                                                dtContractDate = new DateTime(strName.Substring(0, 4).ToInt(), strName.Substring(5, 2).ToInt(), 1);
                                                             }
                                                             else
                                                             {
-                                                                dtContractDate = oContract.ActualBeginDate;
+                                                                dtContractDate = oContract.OldestData;
                                                             }
 
                                                             if (oContract.IsUserCreated || oContract.IsTest
@@ -215,7 +216,7 @@ namespace CyriRa
                                 }
                                 else if (!category.IsLicensed)
                                 {
-                                    MessageBox.Show(this, string.Format(UiResources.CyriRaUnableToGetRegistration, category.CategoryTypeName, category.Name), CyriRaMgr.AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                                    MessageBox.Show(this, string.Format(UiResources.CyriRaUnableToGetRegistration, category.CategoryType.Name, category.Name), CyriRaMgr.AppMgr.Instance.GetProductTitle(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 }
                             }
                         }
@@ -394,12 +395,12 @@ namespace CyriRa
                     {
                         if (textToFind.StartsWith("\""))
                         {
-                            if (node.Tag is Market && UI.Contains(((Market)node.Tag).Description.ToLower(), textToFindTemp))
+                            if (node.Tag is Market && ((Market)node.Tag).Description.ToLower().Contains(textToFindTemp))
                             {
                                 return node;
                             }
                         }
-                        else if (UI.Contains(node.Text, textToFind))
+                        else if (node.Text.Contains(textToFind))
                         {
                             return node;
                         }
@@ -523,7 +524,7 @@ namespace CyriRa
         {
             try
             {
-                OpenViews(GetSelectedContracts(), EViewType.PriceView);
+                OpenViews(GetSelectedContracts(), EViewType.Chart);
             }
             catch (Exception exc)
             {
@@ -535,7 +536,7 @@ namespace CyriRa
         {
             try
             {
-                OpenViews(GetSelectedContracts(), EViewType.SettlementView);
+                OpenViews(GetSelectedContracts(), EViewType.Report);
             }
             catch (Exception exc)
             {
@@ -547,7 +548,7 @@ namespace CyriRa
         {
             try
             {
-                OpenViews(GetSelectedContracts(), EViewType.LongTermView);
+                OpenViews(GetSelectedContracts(), EViewType.Grid);
             }
             catch (Exception exc)
             {
@@ -562,7 +563,7 @@ namespace CyriRa
                 Market oMarket = tvwModelTree.SelectedNodes[0].Tag as Market;
                 if (oMarket != null)
                 {
-                    Contract oCurrentContract = CyriRaMgr.AppMgr.Instance.GetCurrentContract(oMarket, CyriRaMgr.AppMgr.Instance.IsEpiOffice);
+                    Contract oCurrentContract = CyriRaMgr.AppMgr.Instance.GetCurrentContract(oMarket, WelleDex.Utility.AdjustedToday);
                     if (oCurrentContract != null)
                     {
                         try
@@ -593,7 +594,7 @@ namespace CyriRa
                 Contract oContract = tvwModelTree.SelectedNodes[0].Tag as Contract;
                 if (oContract != null)
                 {
-                    Contract oContractCopy = oContract.Copy();
+                    Contract oContractCopy = oContract.Clone();
                     CyriRaMgr.AppMgr.Instance.LoadMarketContracts(oContractCopy);
 #if PROPERTIES
                     using (FormContractProperties formContract = new FormContractProperties(oContractCopy))
@@ -655,10 +656,10 @@ namespace CyriRa
                         Contract oContract = tvwModelTree.SelectedNodes[0].Tag as Contract;
                         if (CyriRaMgr.AppMgr.Instance.IsMarketRegistered(oContract.Market))
                         {
-                            OpenViews(GetSelectedContracts(), EViewType.PriceView);
+                            OpenViews(GetSelectedContracts(), EViewType.Chart);
                             return;
                         }
-                        MessageBox.Show(this, string.Format(UiResources.MsgCantOpenContractCategoryNotRegistered, oContract.Name.Trim(), oContract.Market.Name, oContract.Market.Category.CategoryTypeName, oContract.Market.Category.Name), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(this, string.Format(UiResources.MsgCantOpenContractCategoryNotRegistered, oContract.Name.Trim(), oContract.Market.Name, oContract.Market.Category.CategoryType.Name, oContract.Market.Category.Name), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
             }
@@ -833,16 +834,16 @@ namespace CyriRa
         {
             foreach (Market oMarket in oCategory.Markets.Values)
             {
-                if (!oMarket.IsDeleted)
+                if (!oMarket.IsCancelled)
                 {
                     if (oMarket.IsEpiInsight)
                         continue;
 
-                    if (oMarket.IsExecutionQ)
+                    if (oMarket.IsValid)
                     {
-                        if (oMarket.IsSoftware || oCategory.CategoryType.IsPublic || oCategory.CategoryType.IsShared)
+                        if (oMarket.IsRegistered || oCategory.CategoryType.IsPublic || oCategory.CategoryType.IsShared)
                         {
-                            if (!oMarket.IsVoting)
+                            if (!oMarket.HasRealData())
                             {
                                 aRegExpired.Add(oMarket.Name);
                             }
@@ -863,17 +864,17 @@ namespace CyriRa
         private void loadContract(Market oMarket, List<Contract> aContracts)
         {
             string strDefaultContract = CyriRaMgr.AppMgr.VPProperties.DefaultContract;
-            if (UI.EqualsNoCase(strDefaultContract, Resources.Text.CyriRaDefault))
+            if (strDefaultContract.IsSame(Resources.Text.CyriRaDefault))
             {
                 addOpenedContract(CyriRaMgr.AppMgr.Instance.GetDefaultContract(oMarket, true), aContracts);
             }
-            else if (UI.EqualsNoCase(strDefaultContract, Resources.Text.CyriRaLatest))
+            else if (strDefaultContract.IsSame(Resources.Text.CyriRaLatest))
             {
                 addOpenedContract(CyriRaMgr.AppMgr.Instance.GetDefaultContract(oMarket, false), aContracts);
             }
             else
             {
-                addOpenedContract(CyriRaMgr.AppMgr.Instance.GetCurrentContract(oMarket, CyriRaMgr.AppMgr.Instance.IsEpiOffice), aContracts);
+                addOpenedContract(CyriRaMgr.AppMgr.Instance.GetCurrentContract(oMarket, WelleDex.Utility.AdjustedToday), aContracts);
             }
         }
 
@@ -904,9 +905,9 @@ namespace CyriRa
                             {
                                 if (viewType == EViewType.All)
                                 {
-                                    aViews.Add(createView(EViewType.PriceView, contract));
-                                    aViews.Add(createView(EViewType.SettlementView, contract));
-                                    aViews.Add(createView(EViewType.LongTermView, contract));
+                                    aViews.Add(createView(EViewType.Chart, contract));
+                                    aViews.Add(createView(EViewType.Report, contract));
+                                    aViews.Add(createView(EViewType.Grid, contract));
                                 }
                                 else
                                 {
@@ -928,7 +929,7 @@ namespace CyriRa
         private VPModel.View createView(EViewType viewType, Contract oContract)
         {
             VPModel.View oView = new VPModel.View();
-            oView.ViewType = viewType;
+            oView.CurrentViewType = viewType;
             oView.Contract = oContract;
             oView.ApplicationPeriod = oContract.Market.PeriodDateTime;
             return oView;
@@ -1148,15 +1149,15 @@ namespace CyriRa
                     CategoryType ctX = tnX.Tag as CategoryType;
                     CategoryType ctY = tnY.Tag as CategoryType;
 
-                    if (ctX.ID < ctY.ID)
+                    if (ctX.Id < ctY.Id)
                         return -1;
-                    if (ctX.ID == ctY.ID)
+                    if (ctX.Id == ctY.Id)
                         return 0;
 
                     return 1;
                 }
 
-                return UI.CompareString(tnX.Text, tnY.Text);
+                return string.Compare(tnX.Text, tnY.Text);
             }
         }
     }

@@ -300,7 +300,7 @@ namespace Singletons
                                 }
                                 else
                                 {
-                                    Provider provider = AppMgr.Instance.GetActiveProvider();
+                                    VPModel.Provider provider = AppMgr.Instance.GetActiveProvider();
                                     UI.ShowError(CyriRa.FormMain.Instance, new Exception(String.Format(UiResources.CyriRaUnableToLoadNoContract,
                                         market.Description, provider.Name, view.DeliveryDate)));
 
