@@ -3,6 +3,7 @@ namespace TelmeVo
     public enum DownloadType
     {
         Initialize,
-        Update
+        Update,
+        ThisMonthOnly
     }
 }

@@ -22,5 +22,17 @@ namespace TelmeVo
 				}
 			}
 		}
+
+		/// <summary>
+		/// Marks the exchanges licensed when the settings' licence covers a region (the items name none).
+		/// </summary>
+		public static void UpdateLicensed(this List<ExchangeItem> exchanges, ConfigSettingsModel config)
+		{
+			bool licensed = config.isUSLicense || config.isUKLicense || config.isIndiaLicense || config.isCanadaLicense;
+			foreach (var exchange in exchanges)
+			{
+				exchange.Licensed = licensed;
+			}
+		}
 	}
 }

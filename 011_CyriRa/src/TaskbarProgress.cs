@@ -115,7 +115,7 @@ public static partial class TaskbarProgress
             IsPlatformSupported = false;
 
             // Log any errors, but do not fail in case TaskbarAPI is not available
-            Logger.LogError(ex, "Error occurred while setting taskbar progress indicator state.");
+            Utility.Logging.Log.Error(ex, "Error occurred while setting taskbar progress indicator state.");
         }
     }
 
@@ -138,7 +138,7 @@ public static partial class TaskbarProgress
             IsPlatformSupported = false;
 
             // Log any errors, but do not fail in case TaskbarAPI is not available
-            Logger.LogError(ex, "Error occurred while setting taskbar progress indicator value.");
+            Utility.Logging.Log.Error(ex, "Error occurred while setting taskbar progress indicator value.");
         }
     }
     #endregion //public interface

@@ -27,31 +27,31 @@ namespace CyriRa
                var _task_completed = downloadTask.Wait(4000);
             }
          }
-         TelmeVo.ConfigSettingsModel.ConfigSettingsSave += new TelmeVo.ConfigSettingsModel.ConfigSettingsSaved(SaveUtilitySettings);
-         var _refresh_task = System.Threading.Tasks.Task.Factory.StartNew(new Action(RefreshRolloverCache), System.Threading.CancellationToken.None, System.Threading.Tasks.TaskCreationOptions.None, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
+         TelmeVo.ConfigSettingsModel.ConfigSettingsSave -= new TelmeVo.ConfigSettingsModel.ConfigSettingsSaved(SaveUtilitySettings);
+         var _refresh_task = System.Threading.Tasks.Task.Factory.StartNew(new Action(CyriRaMgr.AppMgr.Instance.ReloadCacheRollovers), System.Threading.CancellationToken.None, System.Threading.Tasks.TaskCreationOptions.None, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
       }
 
       private void SaveUtilitySettings(string config)
       {
          CyriRaMgr.AppMgr.VPProperties.TODownloadUtilitySettings = config;
-         CyriRaMgr.AppMgr.SaveSettings(CyriRaMgr.AppMgr.VPProperties);
+         CyriRaMgr.AppMgr.VPProperties.Save();
       }
 
       private void HandleDownloadCompleted(IEnumerable<ExchangeItem> importedData)
       {
          //Import has completed
          TransferInProgress = false;
-         if (localWebServiceWrapper.completedType == DownloadCompletedType.AllComplete)
+         if (localWebServiceWrapper.completedType == DownloadCompletedType.Success)
          {
             //if all completed succesfully, set next report dates
-            localConfigSettings.SetLastReportDownloadRunToNowUtc(DateTime.UtcNow);
-            localConfigSettings.SetBackRunsCount(DownloadType.ReportDownload);
+            localConfigSettings.LastSuccessfulDataUpdate = DateTime.UtcNow;
+            localConfigSettings.SetBackRunsCount(DownloadType.Update);
 
-            foreach (var _exchange in localConfigSettings.ExchangeItems)
+            foreach (var _exchange in localConfigSettings.Exchanges)
             {
-               if (importedData.Any(e => e.MicCode == _exchange.MicCode))
+               if (importedData.Any(e => e.ExchangeID == _exchange.ExchangeID))
                {
-                  _exchange.SetReportsEndDate(localConfigSettings.GetLastReportDownloadRunToNowUtc().Value);
+                  _exchange.LastDownloadDateTime = localConfigSettings.LastSuccessfulDataUpdate.Value;
                }
             }
             //Save Config Settings
@@ -68,7 +68,7 @@ namespace CyriRa
 
          TaskbarProgress.SetState(this.Handle, TaskbarProgress.TaskbarStates.Normal);
          TaskbarProgress.SetValue(this.Handle, PrecentageCompleted, 100);
-         var _status = labelStatus.Text;
+         var _status = statusLabel.Text;
          var _percentage = (_status == Lib.Language.Message.DOWNLOADINGSTART) ? "0%" :
             (_status == Lib.Language.Message.EXTRACTED_REPORTS_COMPLETED) ? "51%" :
             (_status == Lib.Language.Message.COMPLETED) ? string.Empty : _status;

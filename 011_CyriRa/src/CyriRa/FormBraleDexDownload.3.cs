@@ -17,7 +17,7 @@ namespace CyriRa
         {
             switch (c)
             {
-                case Update.ClearAll:
+                case "ClearAll":
                     Helper.SetPropertyThreadSafe<string>(warningLabel, () => warningLabel.Text, "");
                     Helper.SetPropertyThreadSafe<string>(progressLabel, () => progressLabel.Text, "");
                     Helper.SetPropertyThreadSafe<string>(remainingLabel, () => remainingLabel.Text, "");
@@ -29,37 +29,37 @@ namespace CyriRa
                     Helper.SetPropertyThreadSafe<string>(hintLabel, () => hintLabel.Text, "");
                     Helper.SetPropertyThreadSafe<string>(captionLabel, () => captionLabel.Text, "");
                     break;
-                case Update.ProgressText:
+                case "ProgressText":
                     Helper.SetPropertyThreadSafe<string>(warningLabel, () => warningLabel.Text, ProgressText);
                     break;
-                case Update.TotalExchanges:
+                case "TotalExchanges":
                     Helper.SetPropertyThreadSafe<string>(progressLabel, () => progressLabel.Text, TotalExchanges.ToString());
                     break;
-                case Update.TotalSymbols:
+                case "TotalSymbols":
                     Helper.SetPropertyThreadSafe<string>(remainingLabel, () => remainingLabel.Text, TotalSymbols.ToString());
                     break;
-                case Update.CurrentSymbolProcessingCount:
+                case "CurrentSymbolProcessingCount":
                     Helper.SetPropertyThreadSafe<string>(fileNameLabel, () => fileNameLabel.Text, CurrentSymbolProcessingCount.ToString());
                     break;
-                case Update.ErrorCount:
+                case "ErrorCount":
                     Helper.SetPropertyThreadSafe<string>(detailLabel, () => detailLabel.Text, ErrorCount.ToString());
                     break;
-                case Update.CurrentSymbolName:
+                case "CurrentSymbolName":
                     Helper.SetPropertyThreadSafe<string>(noticeLabel, () => noticeLabel.Text, CurrentSymbolName);
                     break;
-                case Update.PrecentageCompleted:
+                case "PrecentageCompleted":
                     Helper.SetPropertyThreadSafe<int>(downloadProgressBar, () => downloadProgressBar.Value, PrecentageCompleted);
                     break;
-                case Update.TextPrecentageCompleted:
+                case "TextPrecentageCompleted":
                     Helper.SetPropertyThreadSafe<string>(footerLabel, () => footerLabel.Text, TextPrecentageCompleted.ToString());
                     break;
-                case Update.TextTimeSpanOfProgress:
+                case "TextTimeSpanOfProgress":
                     Helper.SetPropertyThreadSafe<string>(hintLabel, () => hintLabel.Text, TextTimeSpanOfProgress.ToString());
                     break;
-                case Update.EstimatedTimeOfCompletion:
+                case "EstimatedTimeOfCompletion":
                     Helper.SetPropertyThreadSafe<string>(captionLabel, () => captionLabel.Text, EstimatedTimeOfCompletion.ToString());
                     break;
-                case Update.CancelButtonEnabled:
+                case "CancelButtonEnabled":
                     if (!CancelButtonEnabled)
                     {
                         // Signal to cancel any pending web service requests

@@ -108,7 +108,7 @@ namespace CyriRa
         {
             get
             {
-                return TimeSpanTillMachineShutdown(localWebServiceWrapper);
+                return localWebServiceWrapper.TimeSpanOfProgress;
             }
         }
         public TimeSpan TimeSpanOfSymbolProcessingProgress
@@ -149,16 +149,16 @@ namespace CyriRa
                 {
                     switch (localWebServiceWrapper.completedType)
                     {
-                        case DownloadCompletedType.Canceled:
+                        case DownloadCompletedType.UserAbort:
                             return "Canceled";
-                        case DownloadCompletedType.Completed:
+                        case DownloadCompletedType.Success:
                             return "Completed";
-                        case DownloadCompletedType.CompletedUnhandledErrorShutdown:
+                        case DownloadCompletedType.GeneralError:
                             MessageDlg.Show("An unexpected error occurred while transferring the data." +
                                 Environment.NewLine + Environment.NewLine +
                                 "The machine will shutdown to protect itself from damage. Please open a support ticket and call tech support to correctly setup the machine and then restart it");
                             return "Error - Machine Shutdown";
-                        case DownloadCompletedType.CompletedHandledErrorsKeepAlive:
+                        case DownloadCompletedType.InvalidClientLicense:
                             MessageDlg.Show($"An expected error occurred while transferring the data." + Environment.NewLine + Environment.NewLine + Environment.NewLine +
                                 $"Please open a support ticket and call tech support for more information regarding the provider {LinqHelper.Join<string>(exchangeNames, ", ")}");
                             return "Error - Machine Kept Alive";
@@ -303,7 +303,7 @@ namespace CyriRa
 
         private void OnStartDownloadClicked(object sender, EventArgs e)
         {
-            localConfigSettings.CurrentDownloadType = DownloadType.TOData;
+            localConfigSettings.CurrentDownloadType = DownloadType.Initialize;
             StartDownload(true);
             SelectTabPage(progressPage);
         }
@@ -338,12 +338,12 @@ namespace CyriRa
 
                     if (results.IsLicenseValidResult)
                     {
-                        localConfigSettings.UserName = clientIdEditor.Text;
+                        localConfigSettings.ClientID = clientIdEditor.Text;
                         localConfigSettings.Password = endDateEditor.Text;
-                        localConfigSettings.DataExpirationDate = DateTime.Now.AddYears(-2);
+                        localConfigSettings.DateToPullDataFrom = DateTime.Now.AddYears(-2);
                         UpdateExchanges(localConfigSettings);
 
-                        CyriRaMgr.AppMgr.VPProperties.TODownloadUtilitySettings = localConfigSettings.Clone();
+                        CyriRaMgr.AppMgr.VPProperties.TODownloadUtilitySettings = localConfigSettings.ToJson();
 
                         SelectTabPage(completedTabPage);
                     }
@@ -356,7 +356,7 @@ namespace CyriRa
             }
             catch (Exception ex)
             {
-                VPDialogs.HandleError.ShowError(ex, "Either the user name or password are incorrect. Please contact Cyneza to get this information.", null);
+                VPUI.UI.ShowError(this, ex);
                 MessageDlg.Show("Either the user name or password are incorrect. Please contact Cyneza to get this information.");
             }
 

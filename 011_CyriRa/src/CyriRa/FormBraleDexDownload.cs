@@ -19,7 +19,7 @@ namespace CyriRa
     {
         // Download submit Web services wrapper and settings
 
-        private TODSDataDownload dataDownloader;
+        private SYRANIADataDownload dataDownloader;
         private ConfigSettingsModel settingsModel;
 
         private int progressStep;
@@ -83,8 +83,6 @@ namespace CyriRa
         private Label infoLabel;
         private UltraButton downloadButton;
 
-        public bool TransferInProgress { get; set; }
-
         private string currentSymbolNameValue = "";
         private bool autoDownloadEnabled = true;
 
@@ -95,8 +93,10 @@ namespace CyriRa
         {
             InitializeComponent();
 
+#if PBARLEVEL
             isWebServiceUnavailable = !CyriRaMgr.AppMgr.pbTIsActive(CyriRaMgr.AppMgr.Instance.PBar.TransactionLevelValueAdd);
-            CyriRaMgr.AppMgr.SettingsChanged += new ConfigSettingsModel.ConfigSettingsSaved(SaveUtilitySettings);
+#endif
+            ConfigSettingsModel.ConfigSettingsSave += new ConfigSettingsModel.ConfigSettingsSaved(SaveUtilitySettings);
 
             UpdateProgressDisplay("Getting {0} BraleDex file list from XXX");
 
@@ -104,27 +104,27 @@ namespace CyriRa
 
             bool bChooseExchange = false;
 
-            if (jsonSetting == null)
+            localWebServiceWrapper = new SYRANIADataDownload();
+
+            if (string.IsNullOrEmpty(jsonSetting))
                 localConfigSettings = new ConfigSettingsModel();
             else
             {
                 localConfigSettings = ConfigSettingsModel.FromJson(jsonSetting);
 
-                localWebServiceWrapper = new TODSDataDownload();
-
-                if (!string.IsNullOrEmpty(localConfigSettings.Username))
+                if (!string.IsNullOrEmpty(localConfigSettings.ClientID))
                     if (!string.IsNullOrEmpty(localConfigSettings.Password))
                         if (localConfigSettings.Exchanges.Count > 0)
                             bChooseExchange = true;
 
             }
 
-            enabledCheckBox.Checked = localConfigSettings.Debug;
+            enabledCheckBox.Checked = localConfigSettings.AllowDataTransferOnStartUp;
 
             if (bChooseExchange == true)
             {
                 UpdateExchanges(localConfigSettings);
-                if (TODUtilities.AnyPBars() == false)
+                if (DataMgr.Instance.AnyPBars() == false)
                     SelectTabPage(completedTabPage);
 
                 else
@@ -137,7 +137,7 @@ namespace CyriRa
             }
             else
             {
-                clientIdEditor.Text = localConfigSettings.Username;
+                clientIdEditor.Text = localConfigSettings.ClientID;
                 endDateEditor.Text = localConfigSettings.Password;
 
                 SelectTabPage(initialPage);
@@ -150,7 +150,7 @@ namespace CyriRa
         private static bool isWebServiceUnavailable = false;
         private static string lastErrorMessage = "";
 
-        private TODSDataDownload localWebServiceWrapper
+        private SYRANIADataDownload localWebServiceWrapper
         {
             get { return dataDownloader; }
             set { dataDownloader = value; }
@@ -164,17 +164,17 @@ namespace CyriRa
 
         public static void UpdateExchanges(ConfigSettingsModel settings)
         {
-            if (string.IsNullOrEmpty(settings.Username) || string.IsNullOrEmpty(settings.Password)) return;
+            if (string.IsNullOrEmpty(settings.ClientID) || string.IsNullOrEmpty(settings.Password)) return;
 
             foreach (var item in CyriRaMgr.AppMgr.Instance.GetCategoryTypes().Values)
             {
-                bool bLicensed = item.Items.OfType<Category>().Any(m => m.LicenseCheck());
-                switch (item.Description)
+                bool bLicensed = item.Categories.Values.OfType<Category>().Any(m => m.IsLicensed);
+                switch (item.Name)
                 {
-                    case "United States"    : settings.isUSLicense        = (bLicensed || CyriRaMgr.AppMgr.Instance.IsAustraliaLicensed) ? item.IncludeReport : false;    break;
-                    case "United Kingdom"   : settings.isUKLicense        = (bLicensed || CyriRaMgr.AppMgr.Instance.IsUKLicensed       ) ? item.IncludeReport : false;    break;
-                    case "India"            : settings.isIndiaLicense     = (bLicensed || CyriRaMgr.AppMgr.Instance.IsIndiaLicensed    ) ? item.IncludeReport : false;    break;
-                    case "Canada"           : settings.isCanadaLicense    = (bLicensed || CyriRaMgr.AppMgr.Instance.IsCanadaLicensed   ) ? item.IncludeReport : false;    break;
+                    case "United States"    : settings.isUSLicense        = (bLicensed || CyriRaMgr.AppMgr.Instance.IsAustraliaLicensed) ? item.IsAvailable : false;    break;
+                    case "United Kingdom"   : settings.isUKLicense        = (bLicensed || CyriRaMgr.AppMgr.Instance.IsUKLicensed       ) ? item.IsAvailable : false;    break;
+                    case "India"            : settings.isIndiaLicense     = (bLicensed || CyriRaMgr.AppMgr.Instance.IsIndiaLicensed    ) ? item.IsAvailable : false;    break;
+                    case "Canada"           : settings.isCanadaLicense    = (bLicensed || CyriRaMgr.AppMgr.Instance.IsCanadaLicensed   ) ? item.IsAvailable : false;    break;
                 }
             }
 
@@ -195,7 +195,7 @@ namespace CyriRa
                     {
                         List<ExchangeItem> licensedExchanges = new List<ExchangeItem>();
 
-                        if (localConfigSettings.DownloadType == DownloadType.ThisMonthOnly)
+                        if (localConfigSettings.CurrentDownloadType == DownloadType.ThisMonthOnly)
                             licensedExchanges = localConfigSettings.Exchanges.Where(m => m.isLicensed() && m.IsFullReport).ToList();
                         else
                             licensedExchanges = localConfigSettings.Exchanges.Where(m => m.isLicensed()).ToList();
@@ -218,13 +218,13 @@ namespace CyriRa
                     }
                     catch (Exception ex)
                     {
-                        Log.Exception(ex, "at checkWebServices()");
+                        Utility.Logging.Log.Error(ex, "at checkWebServices()");
                         downloadButton.Visible = false;
                         errorLabel.Visible = true;
                         summaryLabel.Visible = false;
                         if (ex is System.ServiceModel.FaultException)
                         {
-                            lastErrorMessage = R._("{0}\r\nPlease check your settings for any additional information.", ex.Message);
+                            lastErrorMessage = string.Format("{0}\r\nPlease check your settings for any additional information.", ex.Message);
                         }
                         else
                         {
@@ -256,7 +256,7 @@ namespace CyriRa
             if (exchangeCount > 0)
             {
                 downloadButton.Text = "Download";
-                summaryLabel.Text = R._("{0} {1} BraleDex file{2} will be downloaded{3}",
+                summaryLabel.Text = string.Format("{0} {1} BraleDex file{2} will be downloaded{3}",
                               exchangeCount == 1 ? "a" : "",
                               exchangeCount,
                               exchangeCount == 1 ? "" : "s",
@@ -269,8 +269,8 @@ namespace CyriRa
 
             // Download the pick list from the web service
 
-            localWebServiceWrapper.ProgressHook = new TODSDataDownload.WebServiceWrapperProgress(AccumulateProgress);
-            localWebServiceWrapper.Completed    = new TODSDataDownload.WebServiceCompleted(HandleDownloadCompleted);
+            localWebServiceWrapper.ProgressUpdate += new SYRANIADataDownload.WebServiceWrapperProgress(AccumulateProgress);
+            localWebServiceWrapper.Completed    += new SYRANIADataDownload.WebServiceCompleted(HandleDownloadCompleted);
 
             List<ExchangeItem> exchanges = localConfigSettings.Exchanges;
 
@@ -278,7 +278,7 @@ namespace CyriRa
                 ? null
                 : exchanges.Where(m => m.Success && m.isLicensed()).ToList();
 
-            downloadTask = localWebServiceWrapper.DownloadAvailableFiles(TODUtilities.BarManager, localConfigSettings, CyriRaMgr.AppMgr.Instance.GetBarsFile(CyriRaMgr.AppMgr.VPProperties.TODSDownloadFolderName), licensedExchanges, c);
+            downloadTask = localWebServiceWrapper.DownloadDataAsync(DataMgr.Instance.BarManager, localConfigSettings.CurrentDownloadType, localConfigSettings, CyriRaMgr.AppMgr.Instance.GetBarsFile(CyriRaMgr.AppMgr.VPProperties.TODSDownloadFolderName), licensedExchanges);
 
             TransferInProgress = true;
 

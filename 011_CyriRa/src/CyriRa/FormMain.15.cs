@@ -37,9 +37,7 @@ namespace CyriRa
         private sealed class HandlerCache
         {
             public static System.Action OnRefresh;
-#if UPDATE
             public static Action<FormProductUpdate> OnUpdateAvailable;
-#endif
             public static readonly HandlerCache Instance2 = new HandlerCache();
 
             internal void ScheduleRestart()
@@ -47,12 +45,10 @@ namespace CyriRa
                 SetSplashStatus(Durations.GetString(69678));
             }
 
-#if UPDATE
             internal void ApplyUpdate(FormProductUpdate form)
             {
                 SingletonHolder1174.Invoke(form);
             }
-#endif
         }
 
         private sealed class AccessRuleMatcher

@@ -136,7 +136,7 @@ namespace CyriRa
         [Conditional("DEBUG")]
         private static void BackupJsonFile()
         {
-#if DOWNLOAD
+#if DOWNLOADSETTINGS
             try
             {
                 string sJSONFile = TODHelper.GetTODownloadUtilitySettingFileName();
@@ -267,7 +267,6 @@ namespace CyriRa
         /// </summary>
         private static void UpdateTODownloadUtilityConfigProperties()
         {
-#if DOWNLOAD
             try
             {
                 // When no download-utility settings are stored there is nothing to adjust, so the
@@ -281,7 +280,7 @@ namespace CyriRa
                     ConfigSettingsModel.FromJson(
                         tODownloadUtilitySetting);
 
-                var lasttime = setting.DownloadTime;
+                var lasttime = setting.DateToPullDataFrom;
                 // Only a download time earlier than one month before today is changed. A stored
                 // time three months back becomes exactly one month back, while one two weeks back
                 // is left as it is. AddMonths clamps to the last day of a shorter month.
@@ -289,7 +288,7 @@ namespace CyriRa
                     return;
 
                 ConfigSettingsModel cf = setting;
-                cf.DownloadTime = DateTime.Today.AddMonths(-1);
+                cf.DateToPullDataFrom = DateTime.Today.AddMonths(-1);
 
                 AppMgr.VPProperties.TODownloadUtilitySettings = cf.ToJson();
                 // Unlike UpdateTODownloadUtility, this method saves VPProperties itself, because
@@ -303,7 +302,6 @@ namespace CyriRa
                 ExceptionHandler.HandleException(e, Localizer.GetString(
                     "ExceptionHandlerReportEncounterException", null, null));
             }
-#endif
         }
 
         private static void PerformVP8Update()
@@ -361,7 +359,7 @@ namespace CyriRa
 
         public static void UpdateTODownloadUtility()
         {
-#if DOWNLOAD
+#if DOWNLOADSETTINGS
             try
             {
                 // Importing happens only when no download-utility settings are stored yet, so

@@ -503,11 +503,9 @@ namespace CyriRa
                 }
                 else
                 {
-#if DOWNLOAD
                     FormBraleDexDownload form = new FormBraleDexDownload();
 
                     DialogResult dialogResult = form.ShowDialog(this);
-#endif
                 }
             }
             catch (Exception exc)

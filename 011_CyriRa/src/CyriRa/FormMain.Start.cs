@@ -44,7 +44,6 @@ namespace CyriRa
 			{
 				return false;
 			}
-#if UPDATE
 			bool started = false;
 			using (FormProductUpdate form = new FormProductUpdate(updateInfo))
 			{
@@ -55,9 +54,6 @@ namespace CyriRa
 				HandlerCache.Instance2.ApplyUpdate(form);
 			}
 			return started;
-#else
-			return false;
-#endif
 		}
 
 		private void CheckDatabaseUpdate()

@@ -372,12 +372,10 @@ namespace CyriRa
 			form.Refresh();
 		}
 
-#if UPDATE
 		internal static DialogResult Invoke(FormProductUpdate form)
 		{
 			return form.ShowDialog();
 		}
-#endif
 	}
 
 	internal static class SingletonHolder1394

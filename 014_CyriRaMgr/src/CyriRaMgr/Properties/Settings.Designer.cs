@@ -155,6 +155,23 @@ namespace CyriRaMgr.Properties
 			}
 		}
 
+		/// <summary>
+		/// The download's transition dates file, beside the bars database (AppMgr.GetBarsFile).
+		/// </summary>
+		[global::System.Configuration.UserScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("TransitionDates.xml")]
+		public string TODSDownloadFolderName
+		{
+			get
+			{
+				return ((string)(this["TODSDownloadFolderName"]));
+			}
+			set
+			{
+				this["TODSDownloadFolderName"] = value;
+			}
+		}
+
 		[global::System.Configuration.UserScopedSettingAttribute()]
 		[global::System.Configuration.DefaultSettingValueAttribute("")]
 		public string TODownloadUtilitySettings
