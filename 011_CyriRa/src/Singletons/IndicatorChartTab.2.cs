@@ -315,7 +315,7 @@ namespace Singletons
 
         private void OnClosing2(object sender, CancelEventArgs e)
         {
-            this.EndInvoke(this.BeginInvoke(new Action<CancelEventArgs>(CleanUp), e));
+            this.EndInvoke(this.BeginInvoke(new System.Action<CancelEventArgs>(ctxmnuViewport_Opening), e));
         }
 
         #endregion 

@@ -1,7 +1,7 @@
 /*
  * Handles the chart tab's events: it prepares the right-click menu, tracks the bar under the
  * cursor, turns indicators on from function keys, and keeps the chart in step with tab activation,
- * layout and size. The chart control ce2cdf71bc61a774780dd0af259094985 is enabled on activation
+ * layout and size. The chart control chart is enabled on activation
  * only when the view has data and disabled on deactivation. Its Enabled flag then decides whether
  * the context menu opens at all. Indicator key presses change View.Settings and then refresh and
  * reset the view. Cursor moves store the current and previous bars in two fields for other code to
@@ -30,19 +30,19 @@ namespace Singletons
         {
             try
             {
-                // ce480a431a52c7e45468b84fe4825ad73 follows the chart's Enabled state, and this
+                // propertiesMenuItem follows the chart's Enabled state, and this
                 // runs before the cancel check so it is set even when the menu does not open.
-                this.ce480a431a52c7e45468b84fe4825ad73.Enabled = this.ce2cdf71bc61a774780dd0af259094985.Enabled;
+                this.propertiesMenuItem.Enabled = this.chart.Enabled;
 
                 // TabOrientation is cast to int and compared with 6; only that value counts as
                 // tiled, and it decides which of the two layout items below is shown.
                 bool tabsTiled = 6 == (int)FormMain.Instance.UltraTabbedMdiManager.TabGroupSettings.TabOrientation;
-                this.cf1bd9530159ee687659b9ea566480528.Visible = !tabsTiled;
-                this.c38bc46bf27fc6ccd202e777554fcd79a.Visible = tabsTiled;
+                this.maximizeMenuItem.Visible = !tabsTiled;
+                this.restoreMenuItem.Visible = tabsTiled;
 
                 // A chart without data, or one left disabled by deactivation, cancels the menu
                 // entirely.
-                if (!this.ce2cdf71bc61a774780dd0af259094985.Enabled)
+                if (!this.chart.Enabled)
                 {
                     e.Cancel = true; // cancel if viewport is not active
                     return;
@@ -50,28 +50,28 @@ namespace Singletons
 
                 // Deleting needs a selected trend line, and the same flag is the first condition
                 // for enabling the link item below.
-                bool bDelete = this.ccf84d3e50bb0f94fdb3ccaa185340a3f.HasSelectedLine;
-                this.c7494f6f000bddf1db00c36edbfb02227.Enabled = bDelete;
+                bool bDelete = this.chartSettings.HasSelectedLine;
+                this.removeTrendLineMenuItem.Enabled = bDelete;
 
-                this.c32303cf6d55fac24a309ef9429759ce8.Checked = DisableLineDrawing;
-                this.c78e599f13abc5323707b5bb09f58cf22.Checked = this.ccf84d3e50bb0f94fdb3ccaa185340a3f.IsSelectedLineOpportunityActive;
+                this.drawLineMenuItem.Checked = DisableLineDrawing;
+                this.opportunityCalculatorMenuItem.Checked = this.chartSettings.IsSelectedLineOpportunityActive;
 
                 // The link item is enabled only when a line is selected and can be linked, and
                 // either the tool is within bounds or the item was already enabled before this
                 // line ran.
-                this.c78e599f13abc5323707b5bb09f58cf22.Enabled = bDelete && (this.ccf84d3e50bb0f94fdb3ccaa185340a3f.CanLinkSelectedLine() && (!this.ccf84d3e50bb0f94fdb3ccaa185340a3f.IsToolOutOfBounds() || this.c78e599f13abc5323707b5bb09f58cf22.Enabled));
+                this.opportunityCalculatorMenuItem.Enabled = bDelete && (this.chartSettings.CanLinkSelectedLine() && (!this.chartSettings.IsToolOutOfBounds() || this.opportunityCalculatorMenuItem.Enabled));
 
                 // The same helper is applied to four link items, each paired with its indicator
                 // type.
-                this.UpdateLinkMenuItem(this.c35863d921ed793062e9bba0d28e1f517, EIndicatorType.BD_Indicator);
-                this.UpdateLinkMenuItem(this.c53f36539a097b885f86d61197215cb13, EIndicatorType.Ask_Volume);
-                this.UpdateLinkMenuItem(this.c1b3a544293500b1e5b400b131f5a183f, EIndicatorType.CD_Indicator);
-                this.UpdateLinkMenuItem(this.ca6e301ff6d86668d041118ca5da209b1, EIndicatorType.Bid_Volume);
+                this.UpdateLinkMenuItem(this.flatMenuItem, EIndicatorType.BD_Indicator);
+                this.UpdateLinkMenuItem(this.rayMenuItem, EIndicatorType.Ask_Volume);
+                this.UpdateLinkMenuItem(this.extendedMenuItem, EIndicatorType.CD_Indicator);
+                this.UpdateLinkMenuItem(this.verticalMenuItem, EIndicatorType.Bid_Volume);
 
                 // These two items are hidden every time the menu opens, whatever they were set to
                 // elsewhere.
-                this.c9fd6a6543dd195119591c7fe9b7dbf09.Visible = false;
-                this.c7369d1aeb1d0fe1e37d9467c5ea6105c.Visible = false;
+                this.placeholderMenuItem1.Visible = false;
+                this.placeholderMenuItem2.Visible = false;
             }
             catch (Exception ex)
             {
@@ -81,9 +81,9 @@ namespace Singletons
         
         private void OnCursorChanged(object sender, CursorChangeEventArgs e)
         {           
-            // With no series bound to c5ccbb7d0aff8d040b9b306ec180157fd there is nothing to
+            // With no series bound to cursorTool there is nothing to
             // hit-test, so neither bar field is updated.
-            if (this.c5ccbb7d0aff8d040b9b306ec180157fd.Series == null) {
+            if (this.cursorTool.Series == null) {
                 return;
             }
 
@@ -92,11 +92,11 @@ namespace Singletons
             // If the cursor's y lies outside the primary series' axis, every enabled, visible
             // indicator whose axis contains y is passed to SelectSeries; the loop does not stop at
             // the first match.
-            if (!this.IsValueInAxisRange(this.c5ccbb7d0aff8d040b9b306ec180157fd.Series, e.y))
+            if (!this.IsValueInAxisRange(this.cursorTool.Series, e.y))
             {
-              foreach (var unit in this.c741a39ef991c638cab4501aa2a761676.Keys)
+              foreach (var unit in this.indicatorsByUnit.Keys)
               {
-                foreach (var cind in this.c741a39ef991c638cab4501aa2a761676[unit].Keys)
+                foreach (var cind in this.indicatorsByUnit[unit].Keys)
                 {
                   if (!cind.Enabled)
                   {
@@ -120,12 +120,12 @@ namespace Singletons
 
           // XValue is converted to an integer and used as a position in View.Data, with the
           // previous bar assumed to sit at the position before it.
-          int xPix = Convert.ToInt32(this.c5ccbb7d0aff8d040b9b306ec180157fd.XValue);
+          int xPix = Convert.ToInt32(this.cursorTool.XValue);
           int prevIndex = xPix - 1;
 
           // The current bar is cleared first, so an out-of-range position leaves it null rather
           // than stale.
-          this.c6e09e7ed5f95dcd590e4f84749b63f13 = null;
+          this.contractData = null;
 
           if (xPix >= 0 && xPix < this.View.Data.Count)
           {
@@ -137,25 +137,25 @@ namespace Singletons
             {
               if (this.View.Data.ContainsKey(this.View.CurrentDate))
               {
-                this.c6e09e7ed5f95dcd590e4f84749b63f13 = this.View.Data[this.View.CurrentDate];
-                DateTime prevKey = this.c6e09e7ed5f95dcd590e4f84749b63f13.Time;
+                this.contractData = this.View.Data[this.View.CurrentDate];
+                DateTime prevKey = this.contractData.Time;
                 prevIndex = this.View.Data.IndexOfKey(prevKey.AddDays(-1d));
               }
             }
             else
             {
-              this.c6e09e7ed5f95dcd590e4f84749b63f13 = this.View.Data.Values[xPix];
+              this.contractData = this.View.Data.Values[xPix];
             }
           }
 
           // The previous bar is also cleared. A negative IndexOfKey result, or xPix 0 giving -1,
           // fails the range check below and leaves it null. When xPix equals Data.Count, the
           // current bar is null but the previous bar is the last entry.
-          this.c21691fd02df2b9b6614d8abacee339a8 = null;
+          this.previousContract = null;
 
           if (prevIndex >= 0 && prevIndex < this.View.Data.Count)
           {
-            this.c21691fd02df2b9b6614d8abacee339a8 = this.View.Data.Values[prevIndex];
+            this.previousContract = this.View.Data.Values[prevIndex];
           }
         }
 
@@ -188,16 +188,16 @@ namespace Singletons
                 // The view is reset before HasData is read, so the enabled state reflects the
                 // reset view.
                 this.View.Reset();
-                this.ce2cdf71bc61a774780dd0af259094985.Enabled = this.View.HasData;
-                this.ce7170e22b02f33f731cc22677ef9b281.Enabled = this.View.HasData;
+                this.chart.Enabled = this.View.HasData;
+                this.horizontalScrollBar.Enabled = this.View.HasData;
                 // The main window's UI is enabled or disabled to match this chart.
-                FormMain.Instance.EnableUI(this.ce2cdf71bc61a774780dd0af259094985.Enabled);
+                FormMain.Instance.EnableUI(this.chart.Enabled);
 
-                if (this.ccf84d3e50bb0f94fdb3ccaa185340a3f != null)
+                if (this.chartSettings != null)
                 {
                     // Line drawing is re-applied on each activation from DisableLineDrawing, which
                     // may have been toggled while the tab was inactive.
-                    this.ccf84d3e50bb0f94fdb3ccaa185340a3f.EnableDrawing(!DisableLineDrawing);
+                    this.chartSettings.EnableDrawing(!DisableLineDrawing);
                 }
 
                 this.Refresh();
@@ -205,7 +205,7 @@ namespace Singletons
                 // Axes are laid out after Refresh, so layout works on the refreshed control.
                 this.LayoutAxes();
 
-                if (this.ce2cdf71bc61a774780dd0af259094985.Enabled) {
+                if (this.chart.Enabled) {
                   this.SetStatusPanels();
                 } else {
                   FormMain.Instance.ClearPanels();
@@ -228,8 +228,8 @@ namespace Singletons
             // available.
             if (tab == null || tab.Visible == false || tab != FormMain.Instance.UltraTabbedMdiManager.ActiveTab)
             {
-                this.ce2cdf71bc61a774780dd0af259094985.Enabled = false;
-                this.ce7170e22b02f33f731cc22677ef9b281.Enabled = false;
+                this.chart.Enabled = false;
+                this.horizontalScrollBar.Enabled = false;
             }
         }
 
@@ -238,7 +238,7 @@ namespace Singletons
             try
             {
                 // All drawn lines are removed before the contract is replaced.
-                this.ccf84d3e50bb0f94fdb3ccaa185340a3f.RemoveAllLines();
+                this.chartSettings.RemoveAllLines();
                 // The dropped object is read with as, so data that is not a Contract is passed on
                 // as null.
                 Contract c = e.Data.GetData(DataFormats.Serializable) as Contract;
@@ -258,7 +258,7 @@ namespace Singletons
                 switch (e.KeyCode)
                 {
                     case Keys.Delete:
-                        this.ccf84d3e50bb0f94fdb3ccaa185340a3f.RemoveSelectedTrendLine();
+                        this.chartSettings.RemoveSelectedTrendLine();
                         return;
 
                     // shortcuts for turning indicators on and off
@@ -371,9 +371,9 @@ namespace Singletons
                     }
                 }
                 // The paint handler is attached each time Load runs.
-                this.ce2cdf71bc61a774780dd0af259094985.AfterDraw += new PaintChartEventHandler(this.OnChartPaint);
-                this.c7494f6f000bddf1db00c36edbfb02227.Visible = true;
-                this.c78e599f13abc5323707b5bb09f58cf22.Visible = true;
+                this.chart.AfterDraw += new PaintChartEventHandler(this.OnChartPaint);
+                this.removeTrendLineMenuItem.Visible = true;
+                this.opportunityCalculatorMenuItem.Visible = true;
 
                 this.SetTitle();
             }

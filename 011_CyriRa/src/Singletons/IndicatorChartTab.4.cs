@@ -166,141 +166,141 @@ namespace Singletons
 
         private void OnToggleLineDrawing(object sender, EventArgs e)
         {
-            chartSettings.EnableDrawing(lineDrawingMenuItem.Checked);
-            lineDrawingMenuItem.Checked = !lineDrawingMenuItem.Checked;
-            DisableLineDrawing = lineDrawingMenuItem.Checked;
+            chartSettings.EnableDrawing(drawLineMenuItem.Checked);
+            drawLineMenuItem.Checked = !drawLineMenuItem.Checked;
+            DisableLineDrawing = drawLineMenuItem.Checked;
         }
 
         private void OnAddFirstIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(firstDepMenuItem, EIndicatorType.Dep, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(firstObligationsMenuItem, EIndicatorType.Dep, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(firstOpenMenuItem, EIndicatorType.Dep, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(firstFMenuItem, EIndicatorType.Dep, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(firstIndicatorOneMenuItem, EIndicatorType.Dep, EIndicatorType.Dep);
+            UpdateLinkMenuItemForPair(firstIndicatorTwoMenuItem, EIndicatorType.Dep, EIndicatorType.Obligations);
+            UpdateLinkMenuItemForPair(firstIndicatorThreeMenuItem, EIndicatorType.Dep, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(firstIndicatorFourMenuItem, EIndicatorType.Dep, EIndicatorType.F);
         }
 
         private void OnAddFirstIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(flatMenuItem, firstDepMenuItem, EIndicatorType.Dep);
+            SelectTrendType(flatMenuItem, firstIndicatorOneMenuItem, EIndicatorType.Dep);
         }
 
         private void OnSetFirstIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstDepMenuItem, EIndicatorType.Dep, EIndicatorType.Dep);
+            SelectTrendPair(flatMenuItem, firstIndicatorOneMenuItem, EIndicatorType.Dep, EIndicatorType.Dep);
         }
 
         private void OnSetFirstIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstObligationsMenuItem, EIndicatorType.Dep, EIndicatorType.Obligations);
+            SelectTrendPair(flatMenuItem, firstIndicatorTwoMenuItem, EIndicatorType.Dep, EIndicatorType.Obligations);
         }
 
         private void OnSetFirstIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstOpenMenuItem, EIndicatorType.Dep, EIndicatorType.Open);
+            SelectTrendPair(flatMenuItem, firstIndicatorThreeMenuItem, EIndicatorType.Dep, EIndicatorType.Open);
         }
 
         private void OnSetFirstIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstFMenuItem, EIndicatorType.Dep, EIndicatorType.F);
+            SelectTrendPair(flatMenuItem, firstIndicatorFourMenuItem, EIndicatorType.Dep, EIndicatorType.F);
         }
 
         private void OnAddSecondIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(secondObligationsMenuItem, EIndicatorType.Obligations, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(secondOpenMenuItem, EIndicatorType.Obligations, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(secondDepMenuItem, EIndicatorType.Obligations, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(secondFMenuItem, EIndicatorType.Obligations, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(secondIndicatorOneMenuItem, EIndicatorType.Obligations, EIndicatorType.Obligations);
+            UpdateLinkMenuItemForPair(secondIndicatorThreeMenuItem, EIndicatorType.Obligations, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(secondIndicatorTwoMenuItem, EIndicatorType.Obligations, EIndicatorType.Dep);
+            UpdateLinkMenuItemForPair(secondIndicatorFourMenuItem, EIndicatorType.Obligations, EIndicatorType.F);
         }
 
         private void OnAddSecondIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(rayMenuItem, secondObligationsMenuItem, EIndicatorType.Obligations);
+            SelectTrendType(rayMenuItem, secondIndicatorOneMenuItem, EIndicatorType.Obligations);
         }
 
         private void OnSetSecondIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondObligationsMenuItem, EIndicatorType.Obligations, EIndicatorType.Obligations);
+            SelectTrendPair(rayMenuItem, secondIndicatorOneMenuItem, EIndicatorType.Obligations, EIndicatorType.Obligations);
         }
 
         private void OnSetSecondIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondDepMenuItem, EIndicatorType.Obligations, EIndicatorType.Dep);
+            SelectTrendPair(rayMenuItem, secondIndicatorTwoMenuItem, EIndicatorType.Obligations, EIndicatorType.Dep);
         }
 
         private void OnSetSecondIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondOpenMenuItem, EIndicatorType.Obligations, EIndicatorType.Open);
+            SelectTrendPair(rayMenuItem, secondIndicatorThreeMenuItem, EIndicatorType.Obligations, EIndicatorType.Open);
         }
 
         private void OnSetSecondIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondFMenuItem, EIndicatorType.Obligations, EIndicatorType.F);
+            SelectTrendPair(rayMenuItem, secondIndicatorFourMenuItem, EIndicatorType.Obligations, EIndicatorType.F);
         }
 
         private void OnAddThirdIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(thirdOpenMenuItem, EIndicatorType.Open, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(thirdObligationsMenuItem, EIndicatorType.Open, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(thirdDepMenuItem, EIndicatorType.Open, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(thirdFMenuItem, EIndicatorType.Open, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(thirdIndicatorOneMenuItem, EIndicatorType.Open, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(thirdIndicatorTwoMenuItem, EIndicatorType.Open, EIndicatorType.Obligations);
+            UpdateLinkMenuItemForPair(thirdIndicatorThreeMenuItem, EIndicatorType.Open, EIndicatorType.Dep);
+            UpdateLinkMenuItemForPair(thirdIndicatorFourMenuItem, EIndicatorType.Open, EIndicatorType.F);
         }
 
         private void OnAddThirdIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(extendedMenuItem, thirdOpenMenuItem, EIndicatorType.Open);
+            SelectTrendType(extendedMenuItem, thirdIndicatorOneMenuItem, EIndicatorType.Open);
         }
 
         private void OnSetThirdIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdOpenMenuItem, EIndicatorType.Open, EIndicatorType.Open);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorOneMenuItem, EIndicatorType.Open, EIndicatorType.Open);
         }
 
         private void OnSetThirdIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdObligationsMenuItem, EIndicatorType.Open, EIndicatorType.Obligations);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorTwoMenuItem, EIndicatorType.Open, EIndicatorType.Obligations);
         }
 
         private void OnSetThirdIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdDepMenuItem, EIndicatorType.Open, EIndicatorType.Dep);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorThreeMenuItem, EIndicatorType.Open, EIndicatorType.Dep);
         }
 
         private void OnSetThirdIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdFMenuItem, EIndicatorType.Open, EIndicatorType.F);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorFourMenuItem, EIndicatorType.Open, EIndicatorType.F);
         }
 
         private void OnAddFourthIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(fourthFMenuItem, EIndicatorType.F, EIndicatorType.F);
-            UpdateLinkMenuItemForPair(fourthObligationsMenuItem, EIndicatorType.F, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(fourthDepMenuItem, EIndicatorType.F, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(fourthOpenMenuItem, EIndicatorType.F, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(fourthIndicatorOneMenuItem, EIndicatorType.F, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(fourthIndicatorTwoMenuItem, EIndicatorType.F, EIndicatorType.Obligations);
+            UpdateLinkMenuItemForPair(fourthIndicatorFourMenuItem, EIndicatorType.F, EIndicatorType.Dep);
+            UpdateLinkMenuItemForPair(fourthIndicatorThreeMenuItem, EIndicatorType.F, EIndicatorType.Open);
         }
 
         private void OnAddFourthIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(verticalMenuItem, fourthFMenuItem, EIndicatorType.F);
+            SelectTrendType(verticalMenuItem, fourthIndicatorOneMenuItem, EIndicatorType.F);
         }
 
         private void OnSetFourthIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthFMenuItem, EIndicatorType.F, EIndicatorType.F);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorOneMenuItem, EIndicatorType.F, EIndicatorType.F);
         }
 
         private void OnSetFourthIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthObligationsMenuItem, EIndicatorType.F, EIndicatorType.Obligations);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorTwoMenuItem, EIndicatorType.F, EIndicatorType.Obligations);
         }
 
         private void OnSetFourthIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthOpenMenuItem, EIndicatorType.F, EIndicatorType.Open);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorThreeMenuItem, EIndicatorType.F, EIndicatorType.Open);
         }
 
         private void OnSetFourthIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthDepMenuItem, EIndicatorType.F, EIndicatorType.Dep);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorFourMenuItem, EIndicatorType.F, EIndicatorType.Dep);
         }
 
         private void OnShowProperties(object sender, EventArgs e)

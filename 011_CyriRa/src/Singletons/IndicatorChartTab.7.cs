@@ -11,7 +11,6 @@ using Infragistics.Win.UltraWinListBar;
 using CyriRa;
 using VPModel;
 using GaldaZa;
-using EventArgs = Steema.TeeChart.EventArgs;
 using Series = Steema.TeeChart.Styles.Series;
 
 namespace Singletons
