@@ -29,7 +29,7 @@ IndicatorChartTab
                 {
                     if (0 < indicator.Indicator.Values.Count)
                     {
-                        if (indicator.Indicator.Values.ContainsKey(data.Date))
+                        if (indicator.Indicator.Values.ContainsKey(data.DataDate))
                         {
                             var value = double.MinValue;
 
@@ -37,7 +37,7 @@ IndicatorChartTab
                             {
                                 if (data.IsValid)
                                 {
-                                    value = indicator.Indicator.Values[data.Date].Value;
+                                    value = indicator.Indicator.Values[data.DataDate].Value;
                                 }
                             }
 
@@ -51,20 +51,20 @@ IndicatorChartTab
         private void
         RegisterIndicatorAxis(VPModel.ChartIndicator indicator, Axis axis)
         {
-            if (false == indicatorsByUnit.ContainsKey(indicator.Info.Unit))
+            if (false == indicatorsByUnit.ContainsKey(indicator.Indicator.IndicatorUnit))
             {
-                indicatorsByUnit.Add(indicator.Info.Unit, new SortedList<VPModel.ChartIndicator, AxisSubLineGroup>(new ChartIndicatorTypeComparer()));
+                indicatorsByUnit.Add(indicator.Indicator.IndicatorUnit, new SortedList<VPModel.ChartIndicator, AxisSubLineGroup>(new ChartIndicatorTypeComparer()));
             }
 
-            indicatorsByUnit[ indicator.Info.Unit ].Add(indicator, new AxisSubLineGroup(axis));
+            indicatorsByUnit[ indicator.Indicator.IndicatorUnit ].Add(indicator, new AxisSubLineGroup(axis));
         }
 
         private void
         MarkSeriesValue(VPModel.ChartIndicator indicator, int index, double value)
         {
-            if (indicator.IsEnabled)
+            if (indicator.IsVisible)
             {
-                Series series = indicator.ChartElement as Series;
+                Series series = indicator.Tag as Series;
 
                 if ((double.MinValue >= value) || Double.IsNaN(value) || (double.MaxValue <= value))
                 {
@@ -75,9 +75,9 @@ IndicatorChartTab
                 {
                     if (0 < series.Count)
                     {
-                        if ((index < (this.View.DataSet.Count - 1))
-                            || ((VPM.EIndicatorType.RP == indicator.Info.Type)
-                                || (VPM.EIndicatorType.PP == indicator.Info.Type)))
+                        if ((index < (this.View.ViewableData.Count - 1))
+                            || ((VPM.EIndicatorType.RP == indicator.Indicator.IndicatorType)
+                                || (VPM.EIndicatorType.PP == indicator.Indicator.IndicatorType)))
                         {
                             value = series[series.Count - 1].Y;
                         }
@@ -98,11 +98,11 @@ IndicatorChartTab
         private void
         ExpandValueRange(VPModel.ChartIndicator indicator, DateTime date, ref double min, ref double max)
         {
-            if (indicator.IsEnabled)
+            if (indicator.IsVisible)
             {
-                if (indicator.ChartElement is ColorLine)
+                if (indicator.Tag is ColorLine)
                 {
-                    double lineValue = (indicator.ChartElement as ColorLine).Value;
+                    double lineValue = (indicator.Tag as ColorLine).Value;
 
                     if (false == double.IsNaN(lineValue))
                     {
@@ -137,27 +137,27 @@ IndicatorChartTab
         private void
         ApplyAxisRange(List<VPModel.ChartIndicator> indicators, Axis axis, bool keepCurrent)
         {
-            if (indicators[0].IsEnabled)
+            if (indicators[0].IsVisible)
             {
                 double min = Double.MaxValue;
                 double max = Double.MinValue;
 
-                int first = this.View.DataSet.ClampIndex(this.View.FirstVisibleIndex);
+                int first = this.View.ViewableData.ClampIndex(this.View.FirstVisibleIndex);
 
-                for (int last = this.View.DataSet.ClampIndex(this.View.LastVisibleIndex), index = first; index <= last; index++)
+                for (int last = this.View.ViewableData.ClampIndex(this.View.LastVisibleIndex), index = first; index <= last; index++)
                 {
                     if (0 <= index)
                     {
                         foreach(VPModel.ChartIndicator indicator in indicators)
                         {
-                            ExpandValueRange(indicator, this.View.DataSet.Items[index].Date, ref min, ref max);
+                            ExpandValueRange(indicator, this.View.ViewableData.Values[index].DataDate, ref min, ref max);
                         }
                     }
                 }
 
                 ExpandRange(ref min, ref max);
 
-                if (VPM.EIndicatorType.HIchart == indicators[0].Info.Type)
+                if (VPM.EIndicatorType.HIchart == indicators[0].Indicator.IndicatorType)
                 {
                     axis.Minimum = (keepCurrent
                         ? Math.Min(axis.Minimum, min) : min);
@@ -182,20 +182,20 @@ IndicatorChartTab
         {
             if (null != candleIndicator)
             {
-                if (candleIndicator.ChartElement is Candle)
+                if (candleIndicator.Tag is Candle)
                 {
                     Candle
-                    candle = candleIndicator.ChartElement as Candle;
+                    candle = candleIndicator.Tag as Candle;
 
                     candle.Clear();
-                    candle.CandleWidth = Convert.ToInt32(candleIndicator.Width);
-                    candle.OpenCloseWidth = Convert.ToInt32(this.View.Settings.Indicators[VPM.EIndicatorType.BarHL].Width);
+                    candle.CandleWidth = Convert.ToInt32(candleIndicator.LineWidth);
+                    candle.OpenCloseWidth = Convert.ToInt32(this.View.Chart.ChartIndicators[VPM.EIndicatorType.BarHL].Width);
                     candle.UpCloseColor = candle.Color;
                     candle.HighLowPen.Width = 1;
                     candle.Pen.Width = 1;
                     candle.LineWidth = 1;
 
-                    switch (this.View.Settings.BarStyle)
+                    switch (this.View.Chart.BarStyle)
                     {
                         case VPModel.EBarStyle.Close:
 
@@ -221,7 +221,7 @@ IndicatorChartTab
 
                         case VPModel.EBarStyle.Candle:
 
-                            if(true == candleIndicator.IsEnabled)
+                            if(true == candleIndicator.IsVisible)
                             {
                                 candle.Style = CandleStyles.CandleBar;
                                 candle.HighLowPen.Width =
@@ -241,20 +241,20 @@ IndicatorChartTab
 
             foreach (VPM.EIndicatorType type in Enum.GetValues(typeof(VPM.EIndicatorType)))
             {
-                if (this.View.Settings.Indicators.ContainsKey(type))
+                if (this.View.Chart.ChartIndicators.ContainsKey(type))
                 {
                     VPModel.ChartIndicator
-                    indicator = this.View.Settings.Indicators[type];
+                    indicator = this.View.Chart.ChartIndicators[type];
 
                     if (false == IsIndicatorVisible(indicator))
                     {
-                        indicator.Visible = false;
+                        indicator.IsVisible = false;
                     }
 
                     try
                     {
                         VPM.EIndicatorUnit
-                        unit = indicator.Info.Unit;
+                        unit = indicator.Indicator.IndicatorUnit;
 
                         if (VPM.EIndicatorUnit.PriceRange == unit)
                         {
@@ -262,7 +262,7 @@ IndicatorChartTab
                         }
                         else if (VPM.EIndicatorType.Zero_Span != type)
                         {
-                            if (Guid.Empty != indicator.Info.GroupId)
+                            if (Guid.Empty != indicator.Indicator.GroupId)
                             {
                                 if ((VPM.EIndicatorType.BarOC != type) && (VPM.EIndicatorType.BarHL != type))
                                 {
@@ -273,7 +273,7 @@ IndicatorChartTab
                             {
                                 ApplyFastLineStyle(indicator);
                             }
-                            else if (indicator.ChartElement is ColorLine)
+                            else if (indicator.Tag is ColorLine)
                             {
                                 ApplyColorLineStyle(indicator);
                             }
@@ -304,11 +304,11 @@ IndicatorChartTab
 
             if (null != axis)
             {
-                if (this.View.Settings.CenterCursor && null != cursorTool && null != selectedIndicator)
+                if (this.View.Chart.CenterCursor && null != cursorTool && null != selectedIndicator)
                 {
-                    if (null != selectedIndicator.Info)
+                    if (null != selectedIndicator.Indicator)
                     {
-                        if (VPM.EIndicatorUnit.Volume != selectedIndicator.Info.Unit)
+                        if (VPM.EIndicatorUnit.Volume != selectedIndicator.Indicator.IndicatorUnit)
                         {
                             this.cursorTool.YValue = (0 > axis.Minimum
                             ? ((axis.Maximum - Math.Abs(axis.Minimum)) / 2.0) : axis.Minimum +

@@ -25,11 +25,11 @@ namespace Singletons
             {
                 foreach (VPModel.ChartIndicator indicator in this.indicatorsByUnit[unit].Keys)
                 {
-                    if (indicator.Enabled)
+                    if (indicator.IsVisible)
                     {
                         if (this.IsIndicatorVisible(indicator))
                         {
-                            if (VPUI.VPTeeChart.ShowOverlappingSeries(indicator.Definition))
+                            if (VPUI.VPTeeChart.ShowOverlappingSeries(indicator.Indicator))
                             {
                                 Steema.TeeChart.Styles.Series series = VPUI.VPTeeChart.ChartSeries(indicator) as Steema.TeeChart.Styles.Series;
                                 if (series != null)
@@ -50,26 +50,26 @@ namespace Singletons
                 }
             }
 
-            int lastIndex = this.View.Contracts.Count - 1;
-            while (lastIndex > 0 && !this.View.Contracts.Items[lastIndex].IsValid)
+            int lastIndex = this.View.ViewableData.Count - 1;
+            while (lastIndex > 0 && !this.View.ViewableData.Values[lastIndex].IsValid)
             {
                 lastIndex--;
             }
 
-            for (int index = 0; index < this.View.Contracts.Count; index++)
+            for (int index = 0; index < this.View.ViewableData.Count; index++)
             {
-                VPModel.ContractData contractData = this.View.Contracts.Items[index];
-                if (this.candleIndicator.Enabled)
+                VPModel.ContractData contractData = this.View.ViewableData.Values[index];
+                if (this.candleIndicator.IsVisible)
                 {
                     Steema.TeeChart.Styles.Candle candle = VPUI.VPTeeChart.ChartSeries(this.candleIndicator) as Steema.TeeChart.Styles.Candle;
-                    candle.AddCandle(index, contractData.Open, contractData.High, contractData.Low, contractData.Close);
+                    candle.AddCandle(index, contractData.OpenPrice, contractData.HighPrice, contractData.LowPrice, contractData.ClosePrice);
                 }
                 foreach (VPModel.EIndicatorType eIndicatorType in Enum.GetValues(typeof(VPModel.EIndicatorType)))
                 {
-                    if (this.View.ChartSettings.Indicators.ContainsKey(eIndicatorType))
+                    if (this.View.Chart.ChartIndicators.ContainsKey(eIndicatorType))
                     {
-                        VPModel.ChartIndicator chartIndicator = this.View.ChartSettings.Indicators[eIndicatorType];
-                        switch (VPUI.VPChartIndicator.IndicatorType(chartIndicator.Definition))
+                        VPModel.ChartIndicator chartIndicator = this.View.Chart.ChartIndicators[eIndicatorType];
+                        switch (VPUI.VPChartIndicator.IndicatorType(chartIndicator.Indicator))
                         {
                         case VPModel.EIndicatorType.NoIndicator:
                         case VPModel.EIndicatorType.RAW_CLOSE:
@@ -89,10 +89,10 @@ namespace Singletons
                                 case VPModel.EIndicatorType.RAW_OPEN:
                                     break;
                                 case VPModel.EIndicatorType.RAW_HIGH:
-                                    this.MarkSeriesValue(chartIndicator, index, contractData.High);
+                                    this.MarkSeriesValue(chartIndicator, index, contractData.HighPrice);
                                     break;
                                 case VPModel.EIndicatorType.RAW_LOW:
-                                    this.MarkSeriesValue(chartIndicator, index, contractData.Low);
+                                    this.MarkSeriesValue(chartIndicator, index, contractData.LowPrice);
                                     break;
                                 case VPModel.EIndicatorType.TYPICAL_PRICE:
                                     this.MarkSeriesValue(chartIndicator, index, contractData.TypicalPrice);
@@ -103,15 +103,15 @@ namespace Singletons
                                 case VPModel.EIndicatorType.VOLUME:
                                 case VPModel.EIndicatorType.TOTALBOUGHT:
                                 case VPModel.EIndicatorType.TOTALSOLD:
-                                    pValue = Convert.ToDouble(chartIndicator.Source.ValuesByTime[contractData.Time]);
+                                    pValue = Convert.ToDouble(chartIndicator.Source.ValuesByTime[contractData.DataDate]);
                                     this.MarkSeriesValue(chartIndicator, index, pValue);
                                     break;
                                 case VPModel.EIndicatorType.MarketStrength:
                                     if (index <= lastIndex)
                                     {
-                                        if (0 < index && this.View.Contracts.Items[index - 1].IsValid)
+                                        if (0 < index && this.View.ViewableData.Values[index - 1].IsValid)
                                         {
-                                            this.MarkSeriesValue(chartIndicator, index, this.View.Contracts.Items[index - 1].MarketStrength);
+                                            this.MarkSeriesValue(chartIndicator, index, this.View.ViewableData.Values[index - 1].MarketStrength);
                                         }
                                         else
                                         {
@@ -122,9 +122,9 @@ namespace Singletons
                                 case VPModel.EIndicatorType.BuyerSellerStrength:
                                     if (index <= lastIndex)
                                     {
-                                        if (0 < index && this.View.Contracts.Items[index - 1].IsValid)
+                                        if (0 < index && this.View.ViewableData.Values[index - 1].IsValid)
                                         {
-                                            this.MarkSeriesValue(chartIndicator, index, this.View.Contracts.Items[index - 1].BuyerSellerStrength);
+                                            this.MarkSeriesValue(chartIndicator, index, this.View.ViewableData.Values[index - 1].BuyerSellerStrength);
                                         }
                                         else
                                         {
@@ -152,28 +152,28 @@ namespace Singletons
                             }
                             catch (System.Exception t)
                             {
-                                VPUI.UI.ShowError(this, new System.Exception(string.Concat(chartIndicator.Definition.Title, "ERROR_SETTING_FOR_CHARTINDICATOR_VALUE", eIndicatorType.ToString()), t));
+                                VPUI.UI.ShowError(this, new System.Exception(string.Concat(chartIndicator.Indicator.Title, "ERROR_SETTING_FOR_CHARTINDICATOR_VALUE", eIndicatorType.ToString()), t));
                             }
                             break;
                         }
                         }
                     }
                 }
-                this.cursorTool.Series.Labels.Add(contractData.Time.ToShortDateString());
+                this.cursorTool.Series.Labels.Add(contractData.DataDate.ToShortDateString());
             }
 
-            VPModel.ContractData lastContract = this.View.Contracts.Items[lastIndex];
-            this.cursorTool.Series.Labels.Add(lastContract.Time.AddDays(1.0).ToShortDateString());
+            VPModel.ContractData lastContract = this.View.ViewableData.Values[lastIndex];
+            this.cursorTool.Series.Labels.Add(lastContract.DataDate.AddDays(1.0).ToShortDateString());
             if (lastContract.IsValid)
             {
-                this.MarkSeriesValue(this.View.ChartSettings.Indicators[VPModel.EIndicatorType.MarketStrength], lastIndex + 1, lastContract.MarketStrength);
-                this.MarkSeriesValue(this.View.ChartSettings.Indicators[VPModel.EIndicatorType.BuyerSellerStrength], lastIndex + 1, lastContract.BuyerSellerStrength);
+                this.MarkSeriesValue(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength], lastIndex + 1, lastContract.MarketStrength);
+                this.MarkSeriesValue(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength], lastIndex + 1, lastContract.BuyerSellerStrength);
             }
-            if (this.View.ChartSettings.Indicators[VPModel.EIndicatorType.MarketStrength].Enabled
-                && this.View.ChartSettings.Indicators[VPModel.EIndicatorType.BuyerSellerStrength].Enabled)
+            if (this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength].Enabled
+                && this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength].Enabled)
             {
-                Steema.TeeChart.Styles.FastLine fastLine = VPUI.VPTeeChart.ChartSeries(this.View.ChartSettings.Indicators[VPModel.EIndicatorType.MarketStrength]) as Steema.TeeChart.Styles.FastLine;
-                Steema.TeeChart.Styles.FastLine fastLine2 = VPUI.VPTeeChart.ChartSeries(this.View.ChartSettings.Indicators[VPModel.EIndicatorType.BuyerSellerStrength]) as Steema.TeeChart.Styles.FastLine;
+                Steema.TeeChart.Styles.FastLine fastLine = VPUI.VPTeeChart.ChartSeries(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength]) as Steema.TeeChart.Styles.FastLine;
+                Steema.TeeChart.Styles.FastLine fastLine2 = VPUI.VPTeeChart.ChartSeries(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength]) as Steema.TeeChart.Styles.FastLine;
                 this.bandTool.Active = true;
                 this.bandTool.Brush.Color = fastLine.LinePen.Color;
                 this.bandTool.Brush.Transparency = 97;
@@ -190,7 +190,7 @@ namespace Singletons
             {
                 foreach (VPModel.ChartIndicator indicator in this.indicatorsByUnit[unit].Keys)
                 {
-                    if (indicator.Enabled)
+                    if (indicator.IsVisible)
                     {
                         if (this.IsIndicatorVisible(indicator))
                         {

@@ -100,20 +100,20 @@ namespace Singletons
 			double dMax = double.MinValue;
 
 			int i;
-			int endI = View.App_FX.GetIndex(View.EndDate);
-			for (i = View.App_FX.GetIndex(View.StartDate); i <= endI; i++)
+			int endI = View.ViewableData.IndexOfKey(View.DataTo);
+			for (i = View.ViewableData.IndexOfKey(View.DataFrom); i <= endI; i++)
 			{
 				if (i < 0)
 				{
 					continue;
 				}
-				System.DateTime tt = View.App_FX.Dates.GetValue(i);
+				System.DateTime tt = View.ViewableData.Keys.GetValue(i);
 
-				foreach (VPModel.ChartIndicator indicator in View.Chart.App_Indicator.Values)
+				foreach (VPModel.ChartIndicator indicator in View.Chart.ChartIndicators.Values)
 				{
-					if (indicator.Setting.IndicatorUnit == VPModel.EIndicatorUnit.Left) //EIndicatorUnit=0
+					if (indicator.Indicator.IndicatorUnit == VPModel.EIndicatorUnit.Left) //EIndicatorUnit=0
 					{
-						if (indicator.IsOn)
+						if (indicator.IsVisible)
 						{
 							ExpandValueRange(indicator, tt, ref dMin, ref dMax);
 						}
@@ -140,8 +140,8 @@ namespace Singletons
 			double dMax = double.MinValue;
 
 			int i;
-			int endI = View.App_FX.GetIndex(View.EndDate);
-			for (i = View.App_FX.GetIndex(View.StartDate); i <= endI; i++)
+			int endI = View.ViewableData.IndexOfKey(View.DataTo);
+			for (i = View.ViewableData.IndexOfKey(View.DataFrom); i <= endI; i++)
 			{
 				if (i < 0)
 				{
@@ -149,11 +149,11 @@ namespace Singletons
 				}
 
 				// get bid/ask data from contractdata class
-				VPModel.ContractData ctrData = View.App_FX.ContractCollection.Item(i);
+				VPModel.ContractData ctrData = View.ViewableData.Values.Item(i);
 
 				if (!(candleIndicator == null))
 				{
-					if (candleIndicator.IsOn)
+					if (candleIndicator.IsVisible)
 					{
 						dMin = Math.Min(dMin, ctrData.Bid);
 						if (ctrData.Bid_Open != 0)
@@ -169,15 +169,15 @@ namespace Singletons
 					}
 				}
 
-				foreach (VPModel.ChartIndicator indicator in View.Chart.App_Indicator.Values)
+				foreach (VPModel.ChartIndicator indicator in View.Chart.ChartIndicators.Values)
 				{
-					if (indicator.Setting.IndicatorUnit == VPModel.EIndicatorUnit.Right) //EIndicatorUnit=1
+					if (indicator.Indicator.IndicatorUnit == VPModel.EIndicatorUnit.Right) //EIndicatorUnit=1
 					{
 						try
 						{
-							if (indicator.IsOn)
+							if (indicator.IsVisible)
 							{
-								if (indicator.Setting.IndicatorType == VPModel.EIndicatorType.PastPeakTroughBounds)
+								if (indicator.Indicator.IndicatorType == VPModel.EIndicatorType.PastPeakTroughBounds)
 								{
 									System.Collections.Generic.List<VPModel.ChartIndicator> srs = new System.Collections.Generic.List<VPModel.ChartIndicator>(indicatorsByUnit[VPModel.EIndicatorUnit.Right][indicator].SubLines);
 									srs.Insert(0, indicator);
@@ -185,7 +185,7 @@ namespace Singletons
 								}
 								else
 								{
-									ExpandValueRange(indicator, ctrData.Time, ref dMin, ref dMax);
+									ExpandValueRange(indicator, ctrData.DataDate, ref dMin, ref dMax);
 								}
 							}
 						}
@@ -215,8 +215,8 @@ namespace Singletons
 			double dMin = double.MaxValue;
 
 			int i;
-			int endI = View.App_FX.GetIndex(View.EndDate);
-			for (i = View.App_FX.GetIndex(View.StartDate); i <= endI; i++)
+			int endI = View.ViewableData.IndexOfKey(View.DataTo);
+			for (i = View.ViewableData.IndexOfKey(View.DataFrom); i <= endI; i++)
 			{
 
 				if (i < 0)
@@ -224,13 +224,13 @@ namespace Singletons
 					continue;
 				}
 
-				System.DateTime tt = View.App_FX.Dates.GetValue(i);
+				System.DateTime tt = View.ViewableData.Keys.GetValue(i);
 
 				if (firstBandIndicator != null)
 				{
-					if (firstBandIndicator.IsOn && secondBandIndicator != null)
+					if (firstBandIndicator.IsVisible && secondBandIndicator != null)
 					{
-						if (secondBandIndicator.IsOn)
+						if (secondBandIndicator.IsVisible)
 						{
 							if (View.App_ScannerOpt.IsUseCurrency)
 							{
@@ -260,7 +260,7 @@ namespace Singletons
 
 				if (firstBandIndicator != null)
 				{
-					if (firstBandIndicator.IsOn)
+					if (firstBandIndicator.IsVisible)
 					{
 						if (View.App_ScannerOpt.IsUseCurrency)
 						{
@@ -272,7 +272,7 @@ namespace Singletons
 
 				if (secondBandIndicator != null)
 				{
-					if (secondBandIndicator.IsOn)
+					if (secondBandIndicator.IsVisible)
 					{
 						if (View.App_ScannerOpt.IsUsePercent)
 						{
@@ -301,8 +301,8 @@ namespace Singletons
 			double dMax = double.MinValue;
 
 			int i;
-			int endI = View.App_FX.GetIndex(View.EndDate);
-			for (i = View.App_FX.GetIndex(View.StartDate); i <= endI; i++)
+			int endI = View.ViewableData.IndexOfKey(View.DataTo);
+			for (i = View.ViewableData.IndexOfKey(View.DataFrom); i <= endI; i++)
 			{
 
 				if (i < 0)
@@ -310,16 +310,16 @@ namespace Singletons
 					continue;
 				}
 
-				System.DateTime tt = View.App_FX.Dates.GetValue(i);
+				System.DateTime tt = View.ViewableData.Keys.GetValue(i);
 
 				foreach (VPModel.EIndicatorType indicatorType in Enum.GetValues(typeof(VPModel.EIndicatorType)))
 				{
-					if (View.Chart.App_Indicator.ContainsKey(indicatorType))
+					if (View.Chart.ChartIndicators.ContainsKey(indicatorType))
 					{
-						VPModel.ChartIndicator indicator = View.Chart.App_Indicator[indicatorType];
+						VPModel.ChartIndicator indicator = View.Chart.ChartIndicators[indicatorType];
 						try
 						{
-							VPModel.EIndicatorUnit unit = indicator.Setting.IndicatorUnit;
+							VPModel.EIndicatorUnit unit = indicator.Indicator.IndicatorUnit;
 							if (unit == VPModel.EIndicatorUnit.Percent) //EIndicatorUnit=3
 							{
 								ExpandValueRange(indicator, tt, ref dMin, ref dMax);

@@ -197,7 +197,7 @@ namespace Singletons
 				return;
 			}
 
-			cursorTool.Series = selectedIndicator.Series as Steema.TeeChart.Styles.Series;
+			cursorTool.Series = selectedIndicator.Tag as Steema.TeeChart.Styles.Series;
 			cursorTool.Series.Chart.Invalidate();
 
 			//position it where we have the selected indicator
@@ -218,7 +218,7 @@ namespace Singletons
 					}
 
 					System.DateTime cursor = View.Header.studyBeginDate[ index ];
-					double position = Convert.ToDouble( selectedIndicator.DataPointSeries.DataPoints[ ( object )cursor ] );
+					double position = Convert.ToDouble( selectedIndicator.Tag.DataPoints[ ( object )cursor ] );
 
 					if ( Double.MinValue != position )
 					{
@@ -325,7 +325,7 @@ namespace Singletons
 
 					x = x + g.TextWidth( t );
 
-					if ( null == indicator || ( null != indicator && View.Settings.showLetters ) )
+					if ( null == indicator || ( null != indicator && View.Chart.showLetters ) )
 					{
 						g.TextOut( stringFont, ( int )x, leftMargin, n );
 

@@ -58,15 +58,15 @@ namespace Singletons
                 foreach (ChartIndicator indicator in indicatorsByUnit[unit].Keys)
                 {
                     #region Draw Basic Indicators' TitleWord and Set AxisLabel
-                    if (indicator.IsShowSerie || IsOverlayType(indicator.Indicator.Type))
+                    if (indicator.IsVisible || IsOverlayType(indicator.Indicator.IndicatorType))
                     {
                         if (IsIndicatorVisible(indicator))
                         {
-                            if (indicator.Indicator.Type != EIndicatorType.Exchangerate)
+                            if (indicator.Indicator.IndicatorType != EIndicatorType.Exchangerate)
                             {
-                                if (indicator.Indicator.Type != EIndicatorType.FreeExchangerate)
+                                if (indicator.Indicator.IndicatorType != EIndicatorType.FreeExchangerate)
                                 {
-                                    if (indicator.Indicator.Type != EIndicatorType.PriceLine || View.PriceScale.ShowPriceLine)
+                                    if (indicator.Indicator.IndicatorType != EIndicatorType.PriceLine || View.PriceScale.ShowPriceLine)
                                     {
                                         if (indicatorsByUnit[unit][indicator].Axis.Visible)
                                         {
@@ -76,7 +76,7 @@ namespace Singletons
                                                 DrawAnnotationBox(g, baseAxis);
                                                 if (View.Options.ShowCursorValue && selectedIndicator != null)
                                                 {
-                                                    if (selectedIndicator.Indicator != null && indicator != null && (selectedIndicator.Indicator.Unit == EIndicatorUnit.Trend && indicator.Indicator.Type == EIndicatorType.CustomTrend) || indicatorsByUnit[selectedIndicator.Indicator.Unit].Values[0].Axis == baseAxis)
+                                                    if (selectedIndicator.Indicator != null && indicator != null && (selectedIndicator.Indicator.IndicatorUnit == EIndicatorUnit.Trend && indicator.Indicator.IndicatorType == EIndicatorType.CustomTrend) || indicatorsByUnit[selectedIndicator.Indicator.IndicatorUnit].Values[0].Axis == baseAxis)
                                                     {
                                                         if (cursorTool.Series.GetVertAxis.Maximum > cursorTool.YValue && cursorTool.Series.GetVertAxis.Minimum < cursorTool.YValue)
                                                         {
@@ -88,7 +88,7 @@ namespace Singletons
                                                 DrawIndicatorLabel(g, null, lf, ref twoWordOffset);
                                             }
 
-                                            if (IsOverlayType(indicator.Indicator.Type) || (indicator.Indicator.Type == EIndicatorType.QualExchangeRate || indicator.Indicator.Type == EIndicatorType.QualExchangeRateAverage))
+                                            if (IsOverlayType(indicator.Indicator.IndicatorType) || (indicator.Indicator.IndicatorType == EIndicatorType.QualExchangeRate || indicator.Indicator.IndicatorType == EIndicatorType.QualExchangeRateAverage))
                                             {
                                                 DrawIndicatorLabel(g, indicator, lf, ref twoWordOffset);
                                             }
@@ -142,16 +142,16 @@ namespace Singletons
         private void ApplyBarStyle(ChartIndicator indicator)
         {
             bool IsConfirm = IsIndicatorVisible(indicator);
-            Steema.TeeChart.Styles.Bar BarSerie = indicator.TeeChartSeries as Steema.TeeChart.Styles.Bar;
+            Steema.TeeChart.Styles.Bar BarSerie = indicator.Tag as Steema.TeeChart.Styles.Bar;
             if (BarSerie != null)//柱形图
             {
                 LinkBars(BarSerie);
-                BarSerie.ShowInLegend = indicator.IsShowSerie && IsConfirm;
+                BarSerie.ShowInLegend = indicator.IsVisible && IsConfirm;
                 if (BarSerie.Marks != null) BarSerie.Marks.Visible = false;
                 BarSerie.Color = PanNetColor.GetChartColor(indicator.Color);
                 BarSerie.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
                 LinkSerie(BarSerie, indicator.Title);
-                if (indicator.IsShowSerie && IsConfirm)
+                if (indicator.IsVisible && IsConfirm)
                 {
                 	chart.Chart.Series.Add(BarSerie);
                 }
@@ -159,41 +159,41 @@ namespace Singletons
         }
         private void ApplyColorLineStyle(ChartIndicator indicator) //划线笔
         {
-            Steema.TeeChart.Tools.ColorLine LinePen = indicator.TeeChartSeries as Steema.TeeChart.Tools.ColorLine;
+            Steema.TeeChart.Tools.ColorLine LinePen = indicator.Tag as Steema.TeeChart.Tools.ColorLine;
             LinkSerie(LinePen.Pen, indicator.Title);
             LinePen.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
             LinePen.Value = indicator.Value;
-            LinePen.Active = indicator.IsShowSerie;
+            LinePen.Active = indicator.IsVisible;
         }
         private void ApplyFastLineStyle(ChartIndicator indicator) //划线
         {
-            Steema.TeeChart.Styles.FastLine tempLine = indicator.TeeChartSeries as Steema.TeeChart.Styles.FastLine;
+            Steema.TeeChart.Styles.FastLine tempLine = indicator.Tag as Steema.TeeChart.Styles.FastLine;
             LinkBars(tempLine);
-            tempLine.ShowInLegend = indicator.IsShowSerie;
+            tempLine.ShowInLegend = indicator.IsVisible;
             LinkSerie(tempLine.Pointer, indicator.Title);
             tempLine.Pointer.Color = PanNetColor.GetChartColor(indicator.Color);
             tempLine.Pointer.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
 
             bool IsConfirm = IsIndicatorVisible(indicator);
 
-            if (indicator.IsShowSerie && IsConfirm)
+            if (indicator.IsVisible && IsConfirm)
             {
                 chart.Chart.Series.Add(tempLine);
             }
 
             if (indicator.Indicator.Content == Guid.Empty) return;
 
-            foreach (ChartIndicator temp in indicatorsByUnit[indicator.Indicator.Unit][indicator].SubLines)
+            foreach (ChartIndicator temp in indicatorsByUnit[indicator.Indicator.IndicatorUnit][indicator].SubLines)
             {
-                if (temp.TeeChartSeries is Steema.TeeChart.Styles.FastLine)
+                if (temp.Tag is Steema.TeeChart.Styles.FastLine)
                 {
                     ApplyFastLineStyle(temp);
-                    temp.IsShowSerie = indicator.IsShowSerie;
+                    temp.IsVisible = indicator.IsVisible;
                 }
                 else
                 {
-                   temp.IsShowSerie = indicator.IsShowSerie;
-                   if (temp.TeeChartSeries is Steema.TeeChart.Tools.ColorLine)
+                   temp.IsVisible = indicator.IsVisible;
+                   if (temp.Tag is Steema.TeeChart.Tools.ColorLine)
                    {
                        ApplyColorLineStyle(temp);
                    }
@@ -208,7 +208,7 @@ namespace Singletons
             if (cmdTrend.Checked)
             {
                 chartSettings.LinkCustomTrendToTrend(null, indicatorType, indicatorType);
-                View.Modified = true;
+                View.IsDirty = true;
                 ClearCheckedItems(cmdTrend);
                 cmdChangeTo.Checked = true;
             }
@@ -257,7 +257,7 @@ namespace Singletons
             if (cmdChangeTo.Checked)
             {
                 chartSettings.LinkCustomTrendToTrend(null, startIndicatorType, endIndicatorType);
-                View.Modified = true;
+                View.IsDirty = true;
                 cmdCustom.Checked = true;
                 ClearCheckedItems(cmdCustom);
                 cmdChangeTo.Checked = true;

@@ -34,7 +34,7 @@ namespace Singletons
                     return;
                 }
 
-                if ((this.View.CurrentChart == null) || (this.View.GetChartableDataRows().Count == 0))
+                if ((this.View.Chart == null) || (this.View.GetChartableDataRows().Count == 0))
                 {
                     chart.Hide();
                     CyriRa.FormMain.Instance.EnableChildClose(this, false);
@@ -128,8 +128,8 @@ namespace Singletons
                 {
                 }
 
-                int finishIndex = View.GetChartableDataRows().IndexOf(View.Finish);
-                int startIndex = View.GetChartableDataRows().IndexOf(View.Start);
+                int finishIndex = View.GetChartableDataRows().IndexOf(View.DataTo);
+                int startIndex = View.GetChartableDataRows().IndexOf(View.DataFrom);
 
                 if (finishIndex - startIndex + 1 >= View.MinimumRecordsPerChart)
                 {
@@ -147,14 +147,14 @@ namespace Singletons
                 chart.AutoRepaint = false;
                 View.ResetDefaults();
 
-                DateTime startDate = View.Start;
+                DateTime startDate = View.DataFrom;
                 string strStart = startDate.ToString("d", CultureInfo.CurrentCulture);
-                startDate = View.Finish;
+                startDate = View.DataTo;
                 string strFinish = startDate.ToString("d", CultureInfo.CurrentCulture);
 
                 string strMsg = string.Format(CultureInfo.CurrentCulture,
                 UiResources.ChartInvalidDataRange, strStart, strFinish,
-                string.Concat(View.CurrentChart.Contract.ToString(), ConstantCatalog.GetString(961), View.CurrentChart.ToString()));
+                string.Concat(View.Chart.Contract.ToString(), ConstantCatalog.GetString(961), View.Chart.ToString()));
 
                 MessageBox.Show(strMsg, CyriRa.FormMain.Instance.GetProductDescription(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 

@@ -98,13 +98,13 @@ namespace Singletons
               {
                 foreach (var cind in this.indicatorsByUnit[unit].Keys)
                 {
-                  if (!cind.Enabled)
+                  if (!cind.IsVisible)
                   {
                     continue;
                   }
                   if (this.IsIndicatorVisible(cind))
                   {
-                    var series = cind.Series as Series;
+                    var series = cind.Tag as Series;
                     if (null != series)
                     {
                       if (this.IsValueInAxisRange(series, e.y))
@@ -127,24 +127,24 @@ namespace Singletons
           // than stale.
           this.contractData = null;
 
-          if (xPix >= 0 && xPix < this.View.Data.Count)
+          if (xPix >= 0 && xPix < this.View.ViewableData.Count)
           {
             // Example: with xPix 10, if CurrentDate is earlier than the key at position 10 and is
             // itself in Data, the current bar is Data[CurrentDate]. The previous bar is then
             // looked up by its Time minus one day instead of at position 9. If CurrentDate is not
             // in Data, the current bar stays null.
-            if (this.View.CurrentDate < this.View.Data.Keys[xPix])
+            if (this.View.CurrentDate < this.View.ViewableData.Keys[xPix])
             {
-              if (this.View.Data.ContainsKey(this.View.CurrentDate))
+              if (this.View.ViewableData.ContainsKey(this.View.CurrentDate))
               {
-                this.contractData = this.View.Data[this.View.CurrentDate];
-                DateTime prevKey = this.contractData.Time;
-                prevIndex = this.View.Data.IndexOfKey(prevKey.AddDays(-1d));
+                this.contractData = this.View.ViewableData[this.View.CurrentDate];
+                DateTime prevKey = this.contractData.DataDate;
+                prevIndex = this.View.ViewableData.IndexOfKey(prevKey.AddDays(-1d));
               }
             }
             else
             {
-              this.contractData = this.View.Data.Values[xPix];
+              this.contractData = this.View.ViewableData.Values[xPix];
             }
           }
 
@@ -153,9 +153,9 @@ namespace Singletons
           // current bar is null but the previous bar is the last entry.
           this.previousContract = null;
 
-          if (prevIndex >= 0 && prevIndex < this.View.Data.Count)
+          if (prevIndex >= 0 && prevIndex < this.View.ViewableData.Count)
           {
-            this.previousContract = this.View.Data.Values[prevIndex];
+            this.previousContract = this.View.ViewableData.Values[prevIndex];
           }
         }
 
@@ -267,51 +267,51 @@ namespace Singletons
                         // Plain F2 still breaks and triggers the refresh.
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Settings.Indicators[EIndicatorType.Cumulative_Delta].Enabled = !this.View.Settings.Indicators[EIndicatorType.Cumulative_Delta].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Cumulative_Delta].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Cumulative_Delta].Enabled;
                         }
                         break;
                     case Keys.F3:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Settings.Indicators[EIndicatorType.Net_Volume].Enabled = !this.View.Settings.Indicators[EIndicatorType.Net_Volume].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Net_Volume].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Net_Volume].Enabled;
                         }
                         break;
                     case Keys.F4:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Settings.Indicators[EIndicatorType.Spread].Enabled = !this.View.Settings.Indicators[EIndicatorType.Spread].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Spread].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Spread].Enabled;
                         }
                         break;
                     case Keys.F5:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Settings.Indicators[EIndicatorType.Percent_Change].Enabled = !this.View.Settings.Indicators[EIndicatorType.Percent_Change].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Percent_Change].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Percent_Change].Enabled;
                         }
                         else
                         {
                             // ConfigureIndicatorSeries runs before the pair is enabled; F6 to F9
                             // follow the same order.
                             this.ConfigureIndicatorSeries();
-                            this.View.Settings.Indicators[EIndicatorType.ORD_VOL].Enabled = true;
-                            this.View.Settings.Indicators[EIndicatorType.ORD_VOL_Average].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.ORD_VOL].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.ORD_VOL_Average].Enabled = true;
                         }
                         break;
                     case Keys.F6:
                         // F6 ignores modifiers, so Shift+F6 behaves like F6.
                         this.ConfigureIndicatorSeries();
-                        this.View.Settings.Indicators[EIndicatorType.Volume_Fast].Enabled = true;
-                        this.View.Settings.Indicators[EIndicatorType.Trades_Fast].Enabled = true;
+                        this.View.Chart.ChartIndicators[EIndicatorType.Volume_Fast].Enabled = true;
+                        this.View.Chart.ChartIndicators[EIndicatorType.Trades_Fast].Enabled = true;
                         break;
                     case Keys.F7:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Settings.Indicators[EIndicatorType.Open_Interest].Enabled = !this.View.Settings.Indicators[EIndicatorType.Open_Interest].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Open_Interest].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Open_Interest].Enabled;
                         }
                         else
                         {
                             this.ConfigureIndicatorSeries();
-                            this.View.Settings.Indicators[EIndicatorType.Volume_Medium].Enabled = true;
-                            this.View.Settings.Indicators[EIndicatorType.Trades_Medium].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Volume_Medium].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Trades_Medium].Enabled = true;
                         }
                         break;
                     case Keys.F8:
@@ -320,8 +320,8 @@ namespace Singletons
                         if (Keys.Shift != e.Modifiers)
                         {
                             this.ConfigureIndicatorSeries();
-                            this.View.Settings.Indicators[EIndicatorType.Volume_Slow].Enabled = true;
-                            this.View.Settings.Indicators[EIndicatorType.Trades_Slow].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Volume_Slow].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Trades_Slow].Enabled = true;
                         }
                         break;
                     case Keys.F9:
@@ -334,16 +334,16 @@ namespace Singletons
                         else
                         {
                             this.ConfigureIndicatorSeries();
-                            this.View.Settings.Indicators[EIndicatorType.Range_Fast].Enabled = true;
-                            this.View.Settings.Indicators[EIndicatorType.Range_Medium].Enabled = true;
-                            this.View.Settings.Indicators[EIndicatorType.Range_Slow].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Fast].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Medium].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Slow].Enabled = true;
                         }
                         break;
                     case Keys.OemPipe:
                         // "|"
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Settings.ShowHighLow = !this.View.Settings.ShowHighLow;
+                            this.View.Chart.ShowHighLow = !this.View.Chart.ShowHighLow;
                         }
                         break;
                     default:
@@ -363,7 +363,7 @@ namespace Singletons
             {
                 // Only non-daily views with anchor data move CurrentDate. An anchor date of
                 // DateTime.MinValue falls back to View.LastDate.
-                if (this.View.Type != ViewType.Daily)
+                if (this.View.CurrentViewType != ViewType.Daily)
                 {
                     if (null != this.View.AnchorData)
                     {

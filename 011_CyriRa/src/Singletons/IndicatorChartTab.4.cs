@@ -32,8 +32,8 @@ namespace Singletons
                     if (mouseDragged)
                         SetTabCursor(e.Type == ScrollEventType.LargeDecrement);
 
-                var toPosition = View.Timeline.IndexOf(View.From);
-                var fromPosition = View.Timeline.IndexOf(View.To);
+                var toPosition = View.ViewableData.IndexOf(View.DataFrom);
+                var fromPosition = View.ViewableData.IndexOf(View.DataTo);
 
                 #region handle end of year
                 if (sender != null)
@@ -52,9 +52,9 @@ namespace Singletons
                         fromPosition = e.NewValue + horizontalScrollBar.LargeChange;
                     }
                 }
-                else if (toPosition == 0 || (toPosition != 0 && View.Timeline.Count > fromPosition))
+                else if (toPosition == 0 || (toPosition != 0 && View.ViewableData.Count > fromPosition))
                 {
-                    fromPosition = View.Timeline.IndexOf(View.To);
+                    fromPosition = View.ViewableData.IndexOf(View.DataTo);
                 }
                 #endregion
 
@@ -67,23 +67,23 @@ namespace Singletons
                     bottomAxis.Maximum = bottomAxis.Minimum + 2;
                 }
 
-                if (View.Timeline.Count > 0)
+                if (View.ViewableData.Count > 0)
                 {
                     if (sender != null && !mouseDragged)
                     {
-                        View.From = View.Timeline.Dates[toPosition];
+                        View.DataFrom = View.ViewableData.Keys[toPosition];
                         RequestRedraw();
                     }
-                    if (View.Timeline.Count <= fromPosition)
+                    if (View.ViewableData.Count <= fromPosition)
                     {
-                        fromPosition = View.Timeline.Count - 1;
+                        fromPosition = View.ViewableData.Count - 1;
                         chart.Axes.Bottom.Maximum = fromPosition + 2;
                         chart.Axes.Bottom.Minimum = toPosition;
                         horizontalScrollBar.Maximum = fromPosition;
                     }
                     if (sender != null && !mouseDragged)
                     {
-                        View.To = View.Timeline.Dates[fromPosition];
+                        View.DataTo = View.ViewableData.Keys[fromPosition];
                         RequestRedraw();
                     }
 
@@ -98,9 +98,9 @@ namespace Singletons
                     Durations.GetString(975),
                     View.Plan.Name,
                     Durations.GetString(982),
-                    View.From.ToShortDateString(),
+                    View.DataFrom.ToShortDateString(),
                     Durations.GetString(975),
-                    View.To.ToShortDateString(),
+                    View.DataTo.ToShortDateString(),
                     Durations.GetString(995)
                 });
                 #endregion
@@ -395,7 +395,7 @@ namespace Singletons
                 if (indicatorsByKey.ContainsKey(colorLine))
                 {
                     indicatorsByKey[colorLine].Value = colorLine.Value;
-                    View.Modified = true;
+                    View.IsDirty = true;
                 }
             }
         }

@@ -11,7 +11,7 @@ namespace Singletons
         {
             if (!isInitialized ||
                 View.Stock == null ||
-                View.Bars.Count == 0 ||
+                View.ViewableData.Count == 0 ||
                 !IsChartReady(chart))
             {
                 return;
@@ -49,8 +49,8 @@ namespace Singletons
                         bool isDisplayed = false;
                         Axis axis = indicatorsByUnit[unit][ci].Axis;
 
-                        if ((unit != EIndicatorUnit.Price || (ci.Indicator.Type != EIndicatorType.PriceBar && ci.Indicator.Type != EIndicatorType.CandleStick)) &&
-                            ci.Visible)
+                        if ((unit != EIndicatorUnit.Price || (ci.Indicator.IndicatorType != EIndicatorType.PriceBar && ci.Indicator.IndicatorType != EIndicatorType.CandleStick)) &&
+                            ci.IsVisible)
                         {
                             isDisplayed = true;
                             if (!hasPrevious)
@@ -76,7 +76,7 @@ namespace Singletons
                         if (!axis.Visible && isDisplayed)
                         {
                             axis.Visible = isDisplayed;
-                            axis.AxisPen.Color = axis.OtherSide ? View.Settings.RightAxisColor : View.Settings.LeftAxisColor;
+                            axis.AxisPen.Color = axis.OtherSide ? View.Chart.RightAxisColor : View.Chart.LeftAxisColor;
                         }
                     }
                 }
@@ -87,7 +87,7 @@ namespace Singletons
                 double space = 99;
                 lastAxis = -1;
                 int chartWidth = chart.Width;
-                chartWidth -= View.Settings.ShowLegend ? (int)(chart.Graphics3D.TextWidth(chart.Legend.Font, Durations.GetString(1037)) + 1f) : 0;
+                chartWidth -= View.Chart.ShowLegend ? (int)(chart.Graphics3D.TextWidth(chart.Legend.Font, Durations.GetString(1037)) + 1f) : 0;
                 bandWidth = Math.Round((chart.Graphics3D.TextWidth(chart.Header.Font, Durations.GetString(1037)) + 6f) / chartWidth * 99d, 2);
 
                 if (axisCount != 0)
@@ -155,15 +155,15 @@ namespace Singletons
         {
             cursorTool.Active = true;
 
-            if (View.Settings.ShowVerticalCursor && !View.Settings.ShowHorizontalCursor)
+            if (View.Chart.ShowVerticalCursor && !View.Chart.ShowHorizontalCursor)
             {
                 cursorTool.Style = CursorToolStyles.Vertical;
             }
-            else if (View.Settings.ShowHorizontalCursor && !View.Settings.ShowVerticalCursor)
+            else if (View.Chart.ShowHorizontalCursor && !View.Chart.ShowVerticalCursor)
             {
                 cursorTool.Style = CursorToolStyles.Horizontal;
             }
-            else if (View.Settings.ShowVerticalCursor && View.Settings.ShowHorizontalCursor)
+            else if (View.Chart.ShowVerticalCursor && View.Chart.ShowHorizontalCursor)
             {
                 cursorTool.Style = CursorToolStyles.Both;
             }
@@ -172,21 +172,21 @@ namespace Singletons
                 cursorTool.Active = false;
             }
 
-            cursorTool.Visible = View.Settings.ShowCrossHair;
-            cursorTool.FollowMouse = View.Settings.CrossHairFollowsMouse;
+            cursorTool.Visible = View.Chart.ShowCrossHair;
+            cursorTool.FollowMouse = View.Chart.CrossHairFollowsMouse;
         }
 
         private void UpdateScrollBar()
         {
             if (horizontalScrollBar != null)
             {
-                int lastVisibleIndex = View.Bars.IndexOf(View.EndDate);
-                int firstVisibleIndex = View.Bars.IndexOf(View.StartDate);
+                int lastVisibleIndex = View.ViewableData.IndexOf(View.DataTo);
+                int firstVisibleIndex = View.ViewableData.IndexOf(View.DataFrom);
 
                 int visibleCount = lastVisibleIndex - firstVisibleIndex + 1;
                 horizontalScrollBar.Visible = true;
                 horizontalScrollBar.Minimum = 0;
-                horizontalScrollBar.Maximum = View.Bars.Count - 2;
+                horizontalScrollBar.Maximum = View.ViewableData.Count - 2;
                 horizontalScrollBar.LargeChange = visibleCount;
                 horizontalScrollBar.Value = firstVisibleIndex >= 0 ? Math.Min(horizontalScrollBar.Maximum, firstVisibleIndex) : 0;
             }

@@ -20,7 +20,7 @@ namespace Singletons
         private void DrawIndicatorLabel(Graphics3D c, ChartIndicator s, ChartFont font, ref float tickLength)
         {
             ContractData contractData = null;
-            if (s == null || (s.Study.IndicatorType != EIndicatorType.HeikinAshi && s.Study.IndicatorType != EIndicatorType.HeikinAshiC))
+            if (s == null || (s.Indicator.IndicatorType != EIndicatorType.HeikinAshi && s.Indicator.IndicatorType != EIndicatorType.HeikinAshiC))
             {
                 if (this.contractData != null)
                 {
@@ -29,7 +29,7 @@ namespace Singletons
             }
             if (s != null)
             {
-                if (s.Study.IndicatorType == EIndicatorType.HeikinAshi || s.Study.IndicatorType == EIndicatorType.HeikinAshiC)
+                if (s.Indicator.IndicatorType == EIndicatorType.HeikinAshi || s.Indicator.IndicatorType == EIndicatorType.HeikinAshiC)
                 {
                     if (previousContract != null)
                     {
@@ -44,18 +44,18 @@ namespace Singletons
             {
                 if (!dateLabelsDrawn)
                 {
-                    if ((View.ChartSettings.YearlyHighLowLines))
+                    if ((View.Chart.YearlyHighLowLines))
                     {
                         DateTime dt;
                         if (contractData != null)
                         {
-                            dt = contractData.Date;
+                            dt = contractData.DataDate;
                             categoryLabel = dt.ToShortDateString();
                             DrawIndicatorLabel(c, null, font, ref tickLength, categoryLabel);
                         }
                         else if (previousContract != null)
                         {
-                            dt = Utility.IncreaseDate(previousContract.Date, 1);
+                            dt = Utility.IncreaseDate(previousContract.DataDate, 1);
                             categoryLabel = dt.ToShortDateString();
                             DrawIndicatorLabel(c, null, font, ref tickLength, categoryLabel);
                         }
@@ -72,65 +72,65 @@ namespace Singletons
 
             if (!contractData.IsValid && ReferenceEquals(contractData, previousContract))
             {
-                if ((View.ChartSettings.YearlyHighLowLines))
+                if ((View.Chart.YearlyHighLowLines))
                 {
-                    categoryLabel = s.Study.ShortName.Length > 0 ? s.Study.ShortName + Environment.NewLine : "";
+                    categoryLabel = s.Indicator.ShortName.Length > 0 ? s.Indicator.ShortName + Environment.NewLine : "";
                     categoryLabel += "Close";
-                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Study);
+                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Indicator);
                     DrawIndicatorLabel(c, s, font, ref tickLength, categoryLabel);
                     return;
                 }
             }
 
             // process study
-            switch (s.Study.IndicatorType)
+            switch (s.Indicator.IndicatorType)
             {
                 case EIndicatorType.HistogramLine:
-                    if (View.ChartSettings.Indicators[EIndicatorType.Candlestick].Visible)
+                    if (View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible)
                     {
-                        if (View.ChartSettings.ChartStyle == EBarStyle.Candlestick || View.ChartSettings.ChartStyle == EBarStyle.HeikinAshi)
+                        if (View.Chart.ChartStyle == EBarStyle.Candlestick || View.Chart.ChartStyle == EBarStyle.HeikinAshi)
                         {
-                            categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Line1);
+                            categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line1);
                         }
                     }
                     break;
                 case EIndicatorType.HistogramLine2:
-                    if ((View.ChartSettings.Indicators[EIndicatorType.Candlestick].Visible && (View.ChartSettings.ChartStyle == EBarStyle.Candlestick || View.ChartSettings.ChartStyle == EBarStyle.HeikinAshi))
-                        || View.ChartSettings.Indicators[EIndicatorType.HistogramLine2].Visible)
+                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.ChartStyle == EBarStyle.Candlestick || View.Chart.ChartStyle == EBarStyle.HeikinAshi))
+                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine2].Visible)
                     {
-                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Line2);
+                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line2);
                     }
                     break;
                 case EIndicatorType.HistogramLine3:
-                    if ((View.ChartSettings.Indicators[EIndicatorType.Candlestick].Visible && (View.ChartSettings.ChartStyle == EBarStyle.Candlestick || View.ChartSettings.ChartStyle == EBarStyle.HeikinAshi))
-                        || View.ChartSettings.Indicators[EIndicatorType.HistogramLine3].Visible)
+                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.ChartStyle == EBarStyle.Candlestick || View.Chart.ChartStyle == EBarStyle.HeikinAshi))
+                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine3].Visible)
                     {
-                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Line3);
+                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line3);
                     }
                     break;
                 case EIndicatorType.HistogramLine4:
-                    if ((View.ChartSettings.Indicators[EIndicatorType.Candlestick].Visible && (View.ChartSettings.ChartStyle == EBarStyle.Candlestick || View.ChartSettings.ChartStyle == EBarStyle.HeikinAshi))
-                        || View.ChartSettings.Indicators[EIndicatorType.HistogramLine4].Visible)
+                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.ChartStyle == EBarStyle.Candlestick || View.Chart.ChartStyle == EBarStyle.HeikinAshi))
+                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine4].Visible)
                     {
-                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Line4);
+                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line4);
                     }
                     break;
                 case EIndicatorType.Histogram1:
-                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Histogram1);
+                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Histogram1);
                     break;
                 case EIndicatorType.Histogram2:
-                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Histogram2);
+                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Histogram2);
                     break;
                 case EIndicatorType.HeikinAshi:
-                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.High);
-                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Study);
+                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.HighPrice);
+                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Indicator);
                     break;
                 case EIndicatorType.HeikinAshiC:
-                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Study, contractData.Low);
-                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Study);
+                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.LowPrice);
+                    categoryLabel = FormatSeriesTitle(categoryLabel, s.Indicator);
                     break;
             }
-            if ((View.ChartSettings.YearlyHighLowLines))
+            if ((View.Chart.YearlyHighLowLines))
             {
                 DrawIndicatorLabel(c, s, font, ref tickLength, categoryLabel);
             }
@@ -141,22 +141,22 @@ namespace Singletons
             Bar bigBar = new Bar(chart.Chart);
             bigBar.CustomVertAxis = bottomAxis;
             bigBar.Marks.Visible = false;
-            bigBar.Color = s.Study.Color;
+            bigBar.Color = s.Indicator.Color;
             bigBar.MultiBar = (MultiBars.Side);
             s.AddSeries(bigBar);
         }
 
         private void UpdateBarSeries()
         {
-            if (View.ChartSettings.ChartStyle != EBarStyle.Line)
+            if (View.Chart.ChartStyle != EBarStyle.Line)
             {
-            if (candleIndicator.Visible)
+            if (candleIndicator.IsVisible)
             {
-                int lastBarBeforeTick = View.Contracts.Count - 1;
-                if ((lastBarBeforeTick >= 0) && View.Contracts.Items[lastBarBeforeTick].IsValid)
+                int lastBarBeforeTick = View.ViewableData.Count - 1;
+                if ((lastBarBeforeTick >= 0) && View.ViewableData.Values[lastBarBeforeTick].IsValid)
                 {
-                    double height = View.Contracts.Items[lastBarBeforeTick].High;
-                    double baseYValue = View.Contracts.Items[lastBarBeforeTick].Low;
+                    double height = View.ViewableData.Values[lastBarBeforeTick].HighPrice;
+                    double baseYValue = View.ViewableData.Values[lastBarBeforeTick].LowPrice;
                     if ((double.MinValue != height) && (double.MinValue != baseYValue))
                     {
                         Bar newBar = new Bar(chart.Chart);
@@ -177,10 +177,10 @@ namespace Singletons
 
                         newBar.VertAxis = VerticalAxis.Right;
                         newBar.Pen.Visible = false;
-                        newBar.Add(View.Contracts.Count, baseYValue);
-                        newBar.Add(View.Contracts.Count, height);
+                        newBar.Add(View.ViewableData.Count, baseYValue);
+                        newBar.Add(View.ViewableData.Count, height);
                         chart.Series.Add(newBar);
-                        cursorTool.XValue = View.Contracts.Count;
+                        cursorTool.XValue = View.ViewableData.Count;
                     }
                 }
             }
@@ -190,7 +190,7 @@ namespace Singletons
         private void AddFastLine(ChartIndicator s, VerticalAxis axis)
         {
             FastLine newLine = new FastLine(chart.Chart);
-            newLine.Color = s.Study.Color;
+            newLine.Color = s.Indicator.Color;
             newLine.VertAxis = (axis);
             newLine.TreatNulls = (TreatNullsStyle.DoNotPaint);
             s.AddSeries(newLine);
@@ -199,7 +199,7 @@ namespace Singletons
         private void AddFastLine(ChartIndicator s, Axis axis)
         {
             FastLine newLine = new FastLine(chart.Chart);
-            newLine.Color = s.Study.Color;
+            newLine.Color = s.Indicator.Color;
             newLine.VertAxis = (VerticalAxis.Custom);
             newLine.CustomVertAxis = (axis);
             newLine.TreatNulls = (TreatNullsStyle.DoNotPaint);
@@ -238,22 +238,22 @@ namespace Singletons
 
             bandToolIds.Clear();
 
-            foreach (CustomBand band in View.ChartSettings.CustomBands.Values)
+            foreach (CustomBand band in View.Chart.CustomBands.Values)
             {
-                if (trendLinesById.ContainsKey(band.FirstLineID))
+                if (trendLinesById.ContainsKey(band.Line1Id))
                 {
-                    if (trendLinesById.ContainsKey(band.SecondLineID))
+                    if (trendLinesById.ContainsKey(band.Line2Id))
                     {
-                        AddLineBand(trendLinesById[band.FirstLineID].Line, trendLinesById[band.SecondLineID].Line, band.ID);
+                        AddLineBand(trendLinesById[band.Line1Id].Line, trendLinesById[band.Line2Id].Line, band.Id);
                         continue;
                     }
                 }
-                idToAnchorBand.Add(band.ID);
+                idToAnchorBand.Add(band.Id);
             }
 
             foreach (Guid id in idToAnchorBand)
             {
-                View.ChartSettings.CustomBands.Remove(id);
+                View.Chart.CustomBands.Remove(id);
             }
         }
     }

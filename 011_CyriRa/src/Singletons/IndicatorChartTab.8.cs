@@ -51,12 +51,12 @@ namespace Singletons
 
         private void DrawIndicatorLabels(Graphics3D g, ref float x1, int y1, Steema.TeeChart.Drawing.ChartFont f)
         {
-            if (View.Settings.CursorMode != ECursorMode.Off) {
+            if (View.Chart.CursorMode != ECursorMode.Off) {
                 int ser_ndx = Convert.ToInt32(cursorTool.XValue);
-                if (View.Quotes.Count == ser_ndx) {
-                    if (View.Quotes.Contracts[View.Quotes.Count - 1].IsOpenEnded) {
-                        DrawIndicatorLabel(g, ref x1, y1, f, View.Settings.Indicators[EIndicatorType.irLow], ser_ndx);
-                        DrawIndicatorLabel(g, ref x1, y1, f, View.Settings.Indicators[EIndicatorType.irHigh], ser_ndx);
+                if (View.ViewableData.Count == ser_ndx) {
+                    if (View.ViewableData.Values[View.ViewableData.Count - 1].IsOpenEnded) {
+                        DrawIndicatorLabel(g, ref x1, y1, f, View.Chart.ChartIndicators[EIndicatorType.irLow], ser_ndx);
+                        DrawIndicatorLabel(g, ref x1, y1, f, View.Chart.ChartIndicators[EIndicatorType.irHigh], ser_ndx);
                     }
                 }
             }
@@ -64,11 +64,11 @@ namespace Singletons
 
         private void DrawIndicatorLabel(Graphics3D g, ref float x1, int y1, Steema.TeeChart.Drawing.ChartFont f, ChartIndicator ind, int SeriesIndex) {
             if (!ind.IsEmptyRow) {
-                if (View.Settings.ShowAnnotations) {
+                if (View.Chart.ShowAnnotations) {
                     string annoText = View.Profile.Formatter.FormatValue(ind.Indicator, 0d);
                     string head, tail;
                     if (ind.Markers != null) {
-                        DateTime endDt = View.Quotes.Dates[View.Quotes.Dates.Count - 1];
+                        DateTime endDt = View.ViewableData.Keys[View.ViewableData.Keys.Count - 1];
                         if (ind.Markers.Values.Contains(endDt)) {
                             double val = Convert.ToDouble(ind.Markers.Values[endDt]);
                             annoText = View.Profile.Formatter.FormatValue(ind.Indicator, val);
@@ -112,7 +112,7 @@ namespace Singletons
                     bool SetYToMin = true;
                     if (!contractData.IsOpenEnded)
                     {
-                        switch (ind.Indicator.Type)
+                        switch (ind.Indicator.IndicatorType)
                         {
                             case EIndicatorType.irDGallon:
                             case EIndicatorType.irDMille:
@@ -148,7 +148,7 @@ namespace Singletons
                 annoText = String.Format(String.Concat(ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1096), String.Format(ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1107), decs)), ind.Indicator.Name, ind.LastValue);
                 annoText = FormatSeriesTitle(annoText, ind.Indicator);
             }
-            if (View.Settings.ShowAnnotations)
+            if (View.Chart.ShowAnnotations)
             {
                 DrawIndicatorLabel(g, ind, f, ref y1, annoText);
             }
@@ -213,9 +213,9 @@ namespace Singletons
         private VPModel.ChartIndicator FindMatchingIndicator(VPModel.ChartIndicator ind)
         {
             VPModel.ChartIndicator matchingIndicator = null;
-            foreach (VPModel.ChartIndicator cInd in View.Settings.Indicators.Values)
+            foreach (VPModel.ChartIndicator cInd in View.Chart.ChartIndicators.Values)
             {
-                if (cInd.Indicator.Id == ind.Indicator.ParentId)
+                if (cInd.Indicator.Id == ind.Indicator.ParentIndicatorId)
                 {
                     matchingIndicator = cInd;
                     break;

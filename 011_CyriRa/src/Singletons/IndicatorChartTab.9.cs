@@ -22,7 +22,7 @@ namespace Singletons
 							if (c == indicatorSeriesMap.Axis)
 							{
 								e = this.indicatorsByUnit[eindicatorUnit].Keys[num].Indicator;
-								if (this.View.Settings.Indicators.GetChartIndicator(e.Type).IsCustom)
+								if (this.View.Chart.ChartIndicators.GetChartIndicator(e.IndicatorType).IsCustom)
 								{
 									return true;
 								}
@@ -67,14 +67,14 @@ namespace Singletons
 			{
 				foreach (ChartIndicator chartIndicator in this.indicatorsByUnit[eindicatorUnit].Keys)
 				{
-					if (chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_VENT_PC)
+					if (chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_VENT_PC)
 					{
-						if (chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_BAND_PC && chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_BAND && chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_QUANTI && chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_QUANTI_PERSO && chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_HEURE_DEPART_P_CENT && chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_MER && chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_VENT_MER && chartIndicator.Indicator.Type != EIndicatorType.EIND_LINE_INTERPOLE)
+						if (chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_BAND_PC && chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_BAND && chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_QUANTI && chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_QUANTI_PERSO && chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_HEURE_DEPART_P_CENT && chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_MER && chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_VENT_MER && chartIndicator.Indicator.IndicatorType != EIndicatorType.EIND_LINE_INTERPOLE)
 						{
 							continue;
 						}
 					}
-					Series series = chartIndicator.Series as Series;
+					Series series = chartIndicator.Tag as Series;
 					if (c == series)
 					{
 						return false;

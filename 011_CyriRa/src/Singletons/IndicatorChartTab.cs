@@ -237,9 +237,9 @@ namespace Singletons {
     /// This function moves the view to the previous page and updates its zoom.
     /// </summary>
     private void ResetViewState() {
-      this.View.PreviousPage();
+      this.View.PrevPage();
       this.View.UpdateZoom();
-      this.View.ChartZoom.Reset();
+      this.View.Zoom.Reset();
     }
 
     /// <summary>
@@ -259,7 +259,7 @@ namespace Singletons {
     private void RefreshViewState() {
       this.View.NextPage();
       this.View.UpdateZoom();
-      this.View.ChartZoom.Reset();
+      this.View.Zoom.Reset();
     }
 
     /// <summary>
@@ -282,11 +282,11 @@ namespace Singletons {
       System.Guid trendLineId = this.chartSettings.SelectedTrendLineId;
       IndicatorSettingsForm dialog = new IndicatorSettingsForm(this.View.Contract, trendLineId);
       try {
-        dialog.ApplyProperties += this.applyPropertiesDelegate;
+        dialog.ApplyPropertiesChanged += this.applyPropertiesDelegate;
         if (dialog.ShowDialog() == DialogResult.OK) {
-          this.RunApplyProperties(dialog.Annotation, false);
+          this.RunApplyProperties(dialog.View, false);
         }
-        dialog.ApplyProperties -= this.applyPropertiesDelegate;
+        dialog.ApplyPropertiesChanged -= this.applyPropertiesDelegate;
       } finally {
         if (dialog != null) dialog.Dispose();
       }

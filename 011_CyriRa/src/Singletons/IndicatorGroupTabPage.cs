@@ -336,7 +336,7 @@ namespace Singletons
             int lockedCount = 0;
             SortedList<string, ChartIndicator> indicators = new SortedList<string, ChartIndicator>();
 
-            foreach (ChartIndicator indic in mView.Chart.Indicators.Values)
+            foreach (ChartIndicator indic in mView.Chart.ChartIndicators.Values)
             {
                 if (!indic.Indicator.IsVisible || indic.Indicator.Parent != null)
                     continue;
@@ -344,7 +344,7 @@ namespace Singletons
                 if (indic.Indicator.GroupType != mType || !indic.Indicator.IsConfigurable)
                     continue;
 
-                switch (indic.Indicator.Type)
+                switch (indic.Indicator.IndicatorType)
                 {
                     case EIndicatorType.None:
                     case EIndicatorType.Price:
@@ -355,15 +355,15 @@ namespace Singletons
                         continue;
                 }
 
-                if (indic.Indicator.Type == EIndicatorType.Volume
+                if (indic.Indicator.IndicatorType == EIndicatorType.Volume
                     && !AppMgr.Instance.IsFutureAvailable() && !AppMgr.Instance.IsStockAvailable() && !AppMgr.Instance.IsForexAvailable())
                     continue;
 
-                if (indic.Indicator.Type == EIndicatorType.OpenInterest && !AppMgr.Instance.IsFutureAvailable())
+                if (indic.Indicator.IndicatorType == EIndicatorType.OpenInterest && !AppMgr.Instance.IsFutureAvailable())
                     continue;
 
                 string name;
-                switch (indic.Indicator.Type)
+                switch (indic.Indicator.IndicatorType)
                 {
                     case EIndicatorType.PredictedHigh:
                         name = UiResources.PredictedHigh;
@@ -375,7 +375,7 @@ namespace Singletons
                         name = UiResources.CandleBarDisplayName;
                         break;
                     default:
-                        name = indic.Indicator.DisplayName.Replace('\n', ' ');
+                        name = indic.Indicator.Name.Replace('\n', ' ');
                         break;
                 }
 
@@ -395,7 +395,7 @@ namespace Singletons
                     lockedCount++;
                 }
 
-                if (pair.Value.Indicator.Type == EIndicatorType.OpenInterest)
+                if (pair.Value.Indicator.IndicatorType == EIndicatorType.OpenInterest)
                 {
                     if (mView.Symbol.Details.IsRestricted)
                     {
@@ -463,11 +463,11 @@ namespace Singletons
         // Sub-indicator of the selected indicator, by position
         private ChartIndicator GetSubIndicator(int index)
         {
-            foreach (Indicator sub in GetMasterChartIndicator().Indicator.SubIndicators.Values)
+            foreach (Indicator sub in GetMasterChartIndicator().Indicator.ChildIndicators.Values)
             {
                 if (index == 0)
                 {
-                    return mView.Chart.Indicators[sub.Type];
+                    return mView.Chart.ChartIndicators[sub.IndicatorType];
                 }
 
                 index--;
@@ -511,9 +511,9 @@ namespace Singletons
 
             string colorText = UI.GetColorName(DrawingUtility.GetColorFromColorName(indic.GetColor()));
 
-            if (indic.Indicator.Type == EIndicatorType.CandleBar)
+            if (indic.Indicator.IndicatorType == EIndicatorType.CandleBar)
             {
-                ChartIndicator candle = mView.Chart.Indicators[EIndicatorType.CandleBarDown];
+                ChartIndicator candle = mView.Chart.ChartIndicators[EIndicatorType.CandleBarDown];
                 candle.SetSize(indic.GetSize());
 
                 string candleColorText = UI.GetColorName(DrawingUtility.GetColorFromColorName(candle.GetColor()));
@@ -574,12 +574,12 @@ namespace Singletons
                     label_Input1.Visible = true;
                     colorButton_Input1.Visible = true;
 
-                    string caption = indic.Indicator.Caption;
-                    if (indic.Indicator.Caption == Durations.GetString(54182))
+                    string caption = indic.Indicator.Name;
+                    if (indic.Indicator.Name == Durations.GetString(54182))
                     {
                         caption = Durations.GetString(54195);
                     }
-                    if (indic.Indicator.Caption == Durations.GetString(54206))
+                    if (indic.Indicator.Name == Durations.GetString(54206))
                     {
                         caption = Durations.GetString(54217);
                     }
@@ -594,13 +594,13 @@ namespace Singletons
 
                     ChartIndicator master = GetMasterChartIndicator();
 
-                    if (indic.Indicator.Type == EIndicatorType.CandleBar || master.Indicator.SubIndicators.Count == 0)
+                    if (indic.Indicator.IndicatorType == EIndicatorType.CandleBar || master.Indicator.ChildIndicators.Count == 0)
                     {
-                        if (indic.Indicator.Type == EIndicatorType.CandleBar)
+                        if (indic.Indicator.IndicatorType == EIndicatorType.CandleBar)
                         {
-                            ChartIndicator candle = mView.Chart.Indicators[EIndicatorType.CandleBarDown];
+                            ChartIndicator candle = mView.Chart.ChartIndicators[EIndicatorType.CandleBarDown];
 
-                            label_Input2.Text = candle.Indicator.Caption;
+                            label_Input2.Text = candle.Indicator.Name;
                             colorButton_Input2.CenterColor = DrawingUtility.GetColorFromColorName(candle.GetColor());
                             FitTextToLabel(label_Input2);
 
@@ -617,17 +617,17 @@ namespace Singletons
                     {
                         int input = 1;
 
-                        foreach (Indicator sub in master.Indicator.SubIndicators.Values)
+                        foreach (Indicator sub in master.Indicator.ChildIndicators.Values)
                         {
-                            ChartIndicator subIndic = mView.Chart.Indicators[sub.Type];
+                            ChartIndicator subIndic = mView.Chart.ChartIndicators[sub.IndicatorType];
 
-                            if (subIndic.Indicator.Type == EIndicatorType.Spacer)
+                            if (subIndic.Indicator.IndicatorType == EIndicatorType.Spacer)
                                 continue;
 
                             string name = subIndic.Indicator.Name.Replace(subIndic.Indicator.Parent.Name, subIndic.Indicator.Parent.Caption);
-                            if (sub.Type == EIndicatorType.SignalLine || sub.Type == EIndicatorType.Histogram)
+                            if (sub.IndicatorType == EIndicatorType.SignalLine || sub.IndicatorType == EIndicatorType.Histogram)
                             {
-                                name = subIndic.Indicator.Caption;
+                                name = subIndic.Indicator.Name;
                             }
 
                             input++;
@@ -703,7 +703,7 @@ namespace Singletons
 
                 indic.IsActive = e.Item.Checked;
 
-                if (EIndicatorType.CandleBar == indic.Indicator.Type)
+                if (EIndicatorType.CandleBar == indic.Indicator.IndicatorType)
                 {
                     if (mView.Chart.BarStyle == EBarStyle.Candle)
                     {
@@ -961,9 +961,9 @@ namespace Singletons
             try
             {
                 ChartIndicator indic = GetMasterChartIndicator();
-                if (EIndicatorType.CandleBar == indic.Indicator.Type)
+                if (EIndicatorType.CandleBar == indic.Indicator.IndicatorType)
                 {
-                    indic = mView.Chart.Indicators[EIndicatorType.CandleBarDown];
+                    indic = mView.Chart.ChartIndicators[EIndicatorType.CandleBarDown];
                 }
                 else
                 {

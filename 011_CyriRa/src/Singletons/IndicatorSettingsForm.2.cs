@@ -120,17 +120,17 @@ namespace Singletons
 
 		private void ShowStartPoint(object c, EventArgs e)
 		{
-			this.SelectPointCombo(this.startLineThicknessCombo, true);
+			this.SetComboState(this.startLineThicknessCombo, true);
 			CustomTrendLine customTrendLine = this.GetSelectedTrendLine();
 			if (customTrendLine != null)
 			{
-				Sentinel125.Invoke(this.endValueBox, InstanceHolder107.Invoke(SentinelOneHundredTen.Invoke(InstanceHolder1355.Invoke(this.CurrentView)), null, InstanceHolder1062.Invoke(customTrendLine)));
+				Sentinel125.Invoke(this.endValueBox, InstanceHolder107.Invoke(SentinelOneHundredTen.Invoke(InstanceHolder1355.Invoke(this.View)), null, InstanceHolder1062.Invoke(customTrendLine)));
 			}
 		}
 
 		private void ShowEndPoint(object c, EventArgs e)
 		{
-			this.SelectPointCombo(this.endLineThicknessCombo, false);
+			this.SetComboState(this.endLineThicknessCombo, false);
 			CustomTrendLine customTrendLine = this.GetSelectedTrendLine();
 			if (customTrendLine != null)
 			{

@@ -94,15 +94,15 @@ namespace Singletons
 
                 foreach (CustomTrendLine item in ActiveView.ChartGroup.TrendLines.Values)
                 {
-                    int index = Array.IndexOf(ActiveView.Dates, item.StartTime);
+                    int index = Array.IndexOf(ActiveView.Dates, item.StartX);
 
-                    if (-1 < index || item.StartTime > DateTime.MinValue || item.EndTime > DateTime.MinValue)
+                    if (-1 < index || item.StartX > DateTime.MinValue || item.EndX > DateTime.MinValue)
                     {
                         ListViewItem lvi = trendLineList.Items.Add(item.Name);
                         lvi.SubItems.Add(string.Empty);
                         lvi.SubItems.Add(string.Empty);
                         lvi.Tag = item;
-                        if (item.Key == selectedTrendLineId) 
+                        if (item.Id == selectedTrendLineId) 
                         {
                             lvi.Selected = true;
                             chartTabs.SelectedIndex = chartTabs.TabPages.IndexOf(trendLinesTab);

@@ -44,23 +44,23 @@ namespace Singletons {
         if (trendLine == null) {
           return;
         }
-        this.SelectThickness(this.startLineThicknessCombo, trendLine.BarValue);
-        this.SelectThickness(this.endLineThicknessCombo, trendLine.DeadBandValue);
+        this.SelectIndicatorInCombo(this.startLineThicknessCombo, trendLine.IndicatorFrom);
+        this.SelectIndicatorInCombo(this.endLineThicknessCombo, trendLine.IndicatorTo);
         Color color = ViewHelper.ColorFromRGBString(trendLine.Color);
         string ocString;
         DateTime datetime;
-        if (!DateTime.MinValue.Equals(trendLine.DataEndHit)) {
-          datetime = trendLine.DataEndHit;
+        if (!DateTime.MinValue.Equals(trendLine.EndX)) {
+          datetime = trendLine.EndX;
           ocString = DateTimeHelper.DateTimeToCalendarStringMs(ref datetime);
         }
         else {
           ocString = UiResources.OCValueNA;
         }
         string endTimeString = ocString;
-        string endValueString = DateTime.MinValue.Equals(trendLine.DataEndHit) ? UiResources.OCValueNA : this.view.ValueAxis.Converter.ConvertToString(null, trendLine.EndValue);
+        string endValueString = DateTime.MinValue.Equals(trendLine.EndX) ? UiResources.OCValueNA : this.view.ValueAxis.Converter.ConvertToString(null, trendLine.EndY);
         string beginTimeString;
-        if (!DateTime.MinValue.Equals(trendLine.DataBeginHit)) {
-          datetime = trendLine.DataBeginHit;
+        if (!DateTime.MinValue.Equals(trendLine.StartX)) {
+          datetime = trendLine.StartX;
           beginTimeString = DateTimeHelper.DateTimeToCalendarStringMs(ref datetime);
         }
         else {
@@ -68,11 +68,11 @@ namespace Singletons {
         }
         this.minimumTextBox.Text = beginTimeString;
         this.startValueBox.Text = endTimeString;
-        this.endValueBox.Text = DateTime.MinValue.Equals(trendLine.DataBeginHit) ? UiResources.OCValueNA : this.View.ValueAxis.Converter.ConvertToString(null, trendLine.BeginValue);
+        this.endValueBox.Text = DateTime.MinValue.Equals(trendLine.StartX) ? UiResources.OCValueNA : this.View.ValueAxis.Converter.ConvertToString(null, trendLine.StartY);
         this.endDateTextBox.Text = endValueString;
         this.trendLineColorButton.CenterColor = color;
         this.trendLineColorButton.Invalidate();
-        this.trendLineThicknessCombo.FillItems(color, trendLine.Thickness - 1);
+        this.trendLineThicknessCombo.FillItems(color, trendLine.Width - 1);
       }
       catch (Exception ex) {
         UI.ShowError((Form)this, ex);
@@ -101,7 +101,7 @@ namespace Singletons {
               return;
             }
           }
-          trendLine.DataName = e.Label;
+          trendLine.Name = e.Label;
         }
       }
       catch (Exception ex) {
@@ -121,24 +121,24 @@ namespace Singletons {
     private void OnBarStyleOneChecked(object sender, EventArgs e) {
       if (axisBothRadio.Checked) {
         this.view.Style.BarStyle = EBarStyle.Rectangle;
-        this.indicatorOfType25.Active = (true);
-        this.primaryIndicator.Active = (true);
+        this.indicatorOfType25.IsActive = (true);
+        this.primaryIndicator.IsActive = (true);
       }
     }
 
     private void OnBarStyleTwoChecked(object sender, EventArgs e) {
       if (axisRightRadio.Checked) {
         this.view.Style.BarStyle = EBarStyle.Cylinder;
-        this.indicatorOfType25.Active = (true);
-        this.primaryIndicator.Active = (true);
+        this.indicatorOfType25.IsActive = (true);
+        this.primaryIndicator.IsActive = (true);
       }
     }
 
     private void OnBarStyleThreeChecked(object sender, EventArgs e) {
       if (axisLeftRadio.Checked) {
         this.view.Style.BarStyle = EBarStyle.Pyramid;
-        this.indicatorOfType25.Active = false;
-        this.primaryIndicator.Active = false;
+        this.indicatorOfType25.IsActive = false;
+        this.primaryIndicator.IsActive = false;
       }
     }
 
@@ -216,7 +216,7 @@ namespace Singletons {
                                                  CyriRaMgr.AppMgr.Instance.GetProductTitle(),
                                                  System.Windows.Forms.MessageBoxButtons.YesNoCancel,
                                                  MessageBoxIcon.Question)) {
-            this.UpdateCurrentStyle();
+            this.SaveSettings();
             CyriRaMgr.ViewMgr.Instance.SetViewAsDefaults(this.view);
           }
         }
@@ -239,7 +239,7 @@ namespace Singletons {
                                                         CyriRaMgr.AppMgr.Instance.GetProductTitle(),
                                                         System.Windows.Forms.MessageBoxButtons.YesNoCancel,
                                                         MessageBoxIcon.Question)) {
-            CyriRaMgr.ViewMgr.Instance.ResetDefault(view.ViewId);
+            CyriRaMgr.ViewMgr.Instance.ResetDefault(view.Id);
             bool flag = CyriRaMgr.ViewMgr.Instance.ResetViewToDefaults(this.view);
             this.LoadView();
             this.RefreshTabs();

@@ -22,14 +22,14 @@ namespace Singletons
         /// </summary>
         private void SyncIndicatorChecks()
         {
-            showAxisCheckBox.Checked = this.indicator04.Visible;
-            futureCheckBox.Checked = this.indicator05.Visible;
-            trendLineLabelCheckBox.Checked = this.indicator01.Visible;
-            trendLineExtendCheckBox.Checked = this.indicator02.Visible;
-            showTicksCheckBox.Checked = this.indicator03.Visible;
-            if (this.primaryIndicator.Visible)
+            showAxisCheckBox.Checked = this.indicator04.IsVisible;
+            futureCheckBox.Checked = this.indicator05.IsVisible;
+            trendLineLabelCheckBox.Checked = this.indicator01.IsVisible;
+            trendLineExtendCheckBox.Checked = this.indicator02.IsVisible;
+            showTicksCheckBox.Checked = this.indicator03.IsVisible;
+            if (this.primaryIndicator.IsVisible)
             {
-                switch (this.view.Properties.BarStyle)
+                switch (this.view.Chart.BarStyle)
                 {
                     case EBarStyle.Point:
                         {
@@ -56,18 +56,18 @@ namespace Singletons
             {
                 this.axisLeftRadio.Checked = true;
             }
-            this.ClearChartIndicators();
-            titleUnderlineCheckBox.Checked = this.indicator06.Visible;
-            titleItalicCheckBox.Checked = this.indicator08.Visible;
-            titleBoldCheckBox.Checked = this.indicator07.Visible;
-            titleWrapCheckBox.Checked = this.indicator09.Visible;
-            titleShadowCheckBox.Checked = this.indicator11.Visible;
-            gridDashedCheckBox.Checked = this.indicator13.Visible;
-            gridVerticalCheckBox.Checked = this.indicator14.Visible;
-            logScaleCheckBox.Checked = this.indicator15.Visible;
-            includeZeroCheckBox.Checked = this.indicator16.Visible;
-            autoScaleCheckBox.Checked = this.indicator17.Visible;
-            gridHorizontalCheckBox.Checked = this.indicator12.Visible;
+            this.UpdatePairRadios();
+            titleUnderlineCheckBox.Checked = this.indicator06.IsVisible;
+            titleItalicCheckBox.Checked = this.indicator08.IsVisible;
+            titleBoldCheckBox.Checked = this.indicator07.IsVisible;
+            titleWrapCheckBox.Checked = this.indicator09.IsVisible;
+            titleShadowCheckBox.Checked = this.indicator11.IsVisible;
+            gridDashedCheckBox.Checked = this.indicator13.IsVisible;
+            gridVerticalCheckBox.Checked = this.indicator14.IsVisible;
+            logScaleCheckBox.Checked = this.indicator15.IsVisible;
+            includeZeroCheckBox.Checked = this.indicator16.IsVisible;
+            autoScaleCheckBox.Checked = this.indicator17.IsVisible;
+            gridHorizontalCheckBox.Checked = this.indicator12.IsVisible;
         }
         /// <summary>
         /// Loads the view's settings into the controls and fills the indicator list.
@@ -83,19 +83,19 @@ namespace Singletons
                 this.centerColorButton.CenterColor = System.Drawing.Color.Black;
             }
             this.displayRange.InitializeControl(this.view, CyriRaMgr.AppMgr.VPProperties.DataDisplayRange);
-            showNamesCheckBox.Checked = this.view.Properties.ShowNames;
-            showValuesCheckBox.Checked = this.view.Properties.ShowValues;
-            showTitleCheckBox.Checked = this.view.Properties.ShowTitle;
-            showLabelsCheckBox.Checked = this.view.Properties.ShowLabels;
-            showLegendCheckBox.Checked = this.view.Properties.ShowLegend;
-            positionCenterRadio.Checked = this.view.Properties.PositionHorizontal && !this.view.Properties.PositionVertical;
-            positionBottomRadio.Checked = !this.view.Properties.PositionHorizontal && this.view.Properties.PositionVertical;
-            positionTopRadio.Checked = this.view.Properties.PositionHorizontal && this.view.Properties.PositionVertical;
-            titleCenterRadio.Checked = !this.view.Properties.PositionHorizontal && !this.view.Properties.PositionVertical;
-            trendLineVisibleCheckBox.Checked = this.view.Properties.ShowTrendLines;
+            showNamesCheckBox.Checked = this.view.Chart.ShowNames;
+            showValuesCheckBox.Checked = this.view.Chart.ShowValues;
+            showTitleCheckBox.Checked = this.view.Chart.ShowTitle;
+            showLabelsCheckBox.Checked = this.view.Chart.ShowLabels;
+            showLegendCheckBox.Checked = this.view.Chart.ShowLegend;
+            positionCenterRadio.Checked = this.view.Chart.PositionHorizontal && !this.view.Chart.PositionVertical;
+            positionBottomRadio.Checked = !this.view.Chart.PositionHorizontal && this.view.Chart.PositionVertical;
+            positionTopRadio.Checked = this.view.Chart.PositionHorizontal && this.view.Chart.PositionVertical;
+            titleCenterRadio.Checked = !this.view.Chart.PositionHorizontal && !this.view.Chart.PositionVertical;
+            trendLineVisibleCheckBox.Checked = this.view.Chart.ShowTrendLines;
             this.SyncIndicatorChecks();
             this.indicatorList.Items.Clear();
-            foreach (VPModel.ChartIndicator indicator in this.view.Properties.Indicators.Values)
+            foreach (VPModel.ChartIndicator indicator in this.view.Chart.ChartIndicators.Values)
             {
                 if (indicator.ToString() != Durations.Get(3197)
                     && indicator.ToString() != Durations.Get(2362)
@@ -112,9 +112,9 @@ namespace Singletons
                     {
                         name = UiResources.CyriRaPredictedLow;
                     }
-                    if (indicator.Definition.IndicatorType != VPModel.EIndicatorType.RM_JR || this.view.Security.IsIntraday)
+                    if (indicator.Indicator.IndicatorType != VPModel.EIndicatorType.RM_JR || this.view.Security.IsIntraday)
                     {
-                        if (indicator.Definition.IndicatorType != VPModel.EIndicatorType.CDOI_WC || this.view.Security.HasBoxPattern)
+                        if (indicator.Indicator.IndicatorType != VPModel.EIndicatorType.CDOI_WC || this.view.Security.HasBoxPattern)
                         {
                             System.Windows.Forms.ListViewItem item = this.indicatorList.Items.Add(name);
                             item.SubItems.Add(string.Empty);
@@ -168,7 +168,7 @@ namespace Singletons
                         return;
                     }
             }
-            this.UpdateBarStyle();
+            this.ApplyPairRadios();
         }
         /// <summary>
         /// Handles the function keys that toggle the title options.
@@ -224,7 +224,7 @@ namespace Singletons
                     System.Drawing.Color color = System.Drawing.Color.FromArgb(trendLine.Color);
                     item.SubItems[1].Text = VPUI.UI.GetColorName(color);
                     System.Windows.Forms.ListViewItem.ListViewSubItem lineSizeItem = item.SubItems[2];
-                    int lineSize = trendLine.LineSize;
+                    int lineSize = trendLine.Width;
                     lineSizeItem.Text = lineSize.ToString();
                 }
             }
@@ -244,7 +244,7 @@ namespace Singletons
                     System.Drawing.Color color = System.Drawing.Color.FromArgb(indicator.Color);
                     item.SubItems[1].Text = VPUI.UI.GetColorName(color);
                     System.Windows.Forms.ListViewItem.ListViewSubItem lineSizeItem = item.SubItems[2];
-                    int lineSize = indicator.LineSize;
+                    int lineSize = indicator.LineWidth;
                     lineSizeItem.Text = lineSize.ToString();
                 }
             }

@@ -50,8 +50,8 @@ namespace Singletons
     {
         public int Compare(ChartIndicator x, ChartIndicator y)
         {
-            EIndicatorType xType = x.IndicatorParameter.IndicatorType;
-            return xType.CompareTo(y.IndicatorParameter.IndicatorType);
+            EIndicatorType xType = x.Indicator.IndicatorType;
+            return xType.CompareTo(y.Indicator.IndicatorType);
         }
     }
 

@@ -30,9 +30,9 @@ namespace Singletons
             this._oppToolController.Initialize();
 
             // Inform the app that a line was selected, dragged or drawn
-            this._oppToolController.LineSelected += new DrawLineEventHandler(OnLineSelected);
-            this._oppToolController.LineDragged += new DrawLineEventHandler(OnLineDragged);
-            this._oppToolController.NewLine += new DrawLineEventHandler(OnNewLine);
+            this._oppToolController.DragStarted += new DrawLineEventHandler(OnLineSelected);
+            this._oppToolController.DragEnded += new DrawLineEventHandler(OnLineDragged);
+            this._oppToolController.LineAdded += new DrawLineEventHandler(OnNewLine);
 
             // Inform the app the calculator tool changed
             this._oppToolController.ToolChanged = new DrawLineManager.ToolChangedHandler(OnOpportunityToolChanged);
@@ -51,7 +51,7 @@ namespace Singletons
         /// </summary>
         public bool HasSelectedLine
         {
-            get { return this._oppToolController.HasSelectedLine; }
+            get { return this._oppToolController.HasSelectedItem; }
         }
 
         /// <summary>
@@ -61,10 +61,10 @@ namespace Singletons
         {
             get
             {
-                DrawLineItem li = this._oppToolController.CurrentLine;
+                DrawLineItem li = this._oppToolController.SelectedItem;
                 if (li == null)
                     return System.Guid.Empty;
-                return (System.Guid)this._oppToolController.DrawLineBag[li];
+                return (System.Guid)this._oppToolController.LineTable[li];
             }
         }
 
@@ -73,22 +73,22 @@ namespace Singletons
         /// </summary>
         public void ActivateOpportunityCalculator()
         {
-            if (this._oppToolController.HasSelectedLine)
+            if (this._oppToolController.HasSelectedItem)
             {
-                if (this._oppToolController.DrawLineBag.ContainsKey(this._oppToolController.CurrentLine))
+                if (this._oppToolController.LineTable.ContainsKey(this._oppToolController.SelectedItem))
                 {
-                    System.Guid id = (System.Guid)this._oppToolController.DrawLineBag[this._oppToolController.CurrentLine];
+                    System.Guid id = (System.Guid)this._oppToolController.LineTable[this._oppToolController.SelectedItem];
                     bool show = !this._oppToolController.IsSelectedSeriesVisible();
-                    CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[id];
-                    cLine.ShowOpportunity = show;
+                    CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
+                    cLine.OpportunityCalculator = show;
                     this._tc.Refresh();
-                    this._oppToolController.UpdateItemSeries(this._oppToolController.CurrentLine, show, cLine.OpportunityHigh, cLine.OpportunityLow, ComputeDetailString(this._oppToolController.CurrentLine));
+                    this._oppToolController.UpdateItemSeries(this._oppToolController.SelectedItem, show, cLine.CalcX, cLine.CalcY, ComputeDetailString(this._oppToolController.SelectedItem));
                     if (show)
                     {
-                        this._oppToolController.RefreshDragMarks(this._oppToolController.CurrentLine);
+                        this._oppToolController.RefreshDragMarks(this._oppToolController.SelectedItem);
                     }
                     this._tc.Refresh();
-                    UpdateTrendFromDragSeries(this._oppToolController.CurrentLine);
+                    UpdateTrendFromDragSeries(this._oppToolController.SelectedItem);
                     this._tView.IsDirty = true;
                 }
             }
@@ -104,8 +104,8 @@ namespace Singletons
             System.Guid id = SelectedTrendLineId;
             if (System.Guid.Empty != id)
             {
-                CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[id];
-                b = DateTime.MinValue != cLine.StartDT && DateTime.MinValue != cLine.EndDT;
+                CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
+                b = DateTime.MinValue != cLine.StartX && DateTime.MinValue != cLine.EndX;
             }
             return b;
         }
@@ -120,24 +120,24 @@ namespace Singletons
             List<DrawLineItem> deletedDrawLines = new List<DrawLineItem>();
             bool hasAxisRange = this._tc.Chart.Axes.Left.Minimum != 0d || !(this._tc.Chart.Axes.Left.Maximum == 0d);
 
-            foreach (DrawLineItem item in this._oppToolController.DrawLineBag.Keys)
+            foreach (DrawLineItem item in this._oppToolController.LineTable.Keys)
             {
-                if (this._oppToolController.DrawLineBag.ContainsKey(item))
+                if (this._oppToolController.LineTable.ContainsKey(item))
                 {
-                    Guid drawLineId = (Guid)this._oppToolController.DrawLineBag[item];
+                    Guid drawLineId = (Guid)this._oppToolController.LineTable[item];
 
-                    if (this._tView.View.Chart.CustomTrends.ContainsKey(drawLineId))
+                    if (this._tView.View.Chart.CustomTrendLines.ContainsKey(drawLineId))
                     {
-                        CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[drawLineId];
+                        CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[drawLineId];
                         item.Pen.Color = Color.FromArgb(cLine.Color);
-                        item.Pen.Width = cLine.LineWidth;
+                        item.Pen.Width = cLine.Width;
                         if (IsCustomTrendLinked(cLine))
                         {
-                            LinkCustomTrendToTrend(item, cLine.TrendFrom.TrendType, cLine.TrendTo.TrendType);
+                            LinkCustomTrendToTrend(item, cLine.IndicatorFrom.TrendType, cLine.IndicatorTo.TrendType);
                         }
-                        if (cLine.ShowOpportunity)
+                        if (cLine.OpportunityCalculator)
                         {
-                            this._oppToolController.UpdateItemSeries(item, cLine.ShowOpportunity & hasAxisRange, cLine.OpportunityHigh, cLine.OpportunityLow, ComputeDetailString(item));
+                            this._oppToolController.UpdateItemSeries(item, cLine.OpportunityCalculator & hasAxisRange, cLine.CalcX, cLine.CalcY, ComputeDetailString(item));
                             this._oppToolController.UpdateItemColor(item);
                             this._oppToolController.RedrawChart();
                         }
@@ -151,8 +151,8 @@ namespace Singletons
             }
             foreach (DrawLineItem li in deletedDrawLines)
             {
-                if (this._oppToolController.DrawLineBag.ContainsKey(li))
-                    this._oppToolController.DrawLineBag.Remove(li);
+                if (this._oppToolController.LineTable.ContainsKey(li))
+                    this._oppToolController.LineTable.Remove(li);
                 this._oppToolController.RemoveItem(li);
             }
             this._oppToolController.SetAllowDrag(hasAxisRange);
@@ -168,21 +168,21 @@ namespace Singletons
         public void CreateTrendLines()
         {
             bool hasAxisRange = this._tc.Chart.Axes.Left.Minimum != 0d || !(this._tc.Chart.Axes.Left.Maximum == 0d);
-            int dataCount = this._tView.View.Data.Count;
+            int dataCount = this._tView.View.ViewableData.Count;
             this._tc.AutoRepaint = true;
 
-            foreach (CustomTrendLine cLine in this._tView.View.Chart.CustomTrends.Values)
+            foreach (CustomTrendLine cLine in this._tView.View.Chart.CustomTrendLines.Values)
             {
-                if (!this._oppToolController.DrawLineBag.ContainsValue(cLine.Id))
+                if (!this._oppToolController.LineTable.ContainsValue(cLine.Id))
                 {
                     // Translate from customtrendline to bar positions
-                    int trendStartDtNearest = this._tView.View.Data.ContainsDate(cLine.StartDT) ?
-                                              this._tView.View.Data.IndexOf(cLine.StartDT) :
-                                              (DateTime.MinValue == cLine.StartDT ? dataCount : -1);
-                    int trendEndDtNearest = this._tView.View.Data.ContainsDate(cLine.EndDT) ?
-                                            this._tView.View.Data.IndexOf(cLine.EndDT) :
+                    int trendStartDtNearest = this._tView.View.ViewableData.ContainsKey(cLine.StartX) ?
+                                              this._tView.View.ViewableData.IndexOf(cLine.StartX) :
+                                              (DateTime.MinValue == cLine.StartX ? dataCount : -1);
+                    int trendEndDtNearest = this._tView.View.ViewableData.ContainsKey(cLine.EndX) ?
+                                            this._tView.View.ViewableData.IndexOf(cLine.EndX) :
                                             dataCount;
-                    float priceStart = cLine.StartX - (int)cLine.StartX;
+                    float priceStart = cLine.StartXF - (int)cLine.StartXF;
                     bool hasInvalidDateValue = (dataCount == trendStartDtNearest &&
                                                 dataCount == trendEndDtNearest);
 
@@ -190,7 +190,7 @@ namespace Singletons
                     {
                         trendStartDtNearest--;
                     }
-                    float priceEnd = cLine.EndX - (int)cLine.EndX;
+                    float priceEnd = cLine.EndXF - (int)cLine.EndXF;
                     if (priceEnd >= 0.5 && !hasInvalidDateValue)
                     {
                         trendEndDtNearest--;
@@ -198,30 +198,30 @@ namespace Singletons
 
                     if (0 <= trendStartDtNearest)
                     {
-                        if (0f == cLine.StartX)
+                        if (0f == cLine.StartXF)
                         {
-                            if (0f == cLine.EndX)
+                            if (0f == cLine.EndXF)
                             {
-                                cLine.MarkLeft = this._oppToolController.AxisMiddle;
-                                cLine.MarkTop = this._oppToolController.AxisMiddle;
+                                cLine.CalcX = this._oppToolController.DefaultHeight;
+                                cLine.CalcY = this._oppToolController.DefaultHeight;
                             }
                         }
 
-                        cLine.StartX = trendStartDtNearest + priceStart;
-                        cLine.EndX = trendEndDtNearest + priceEnd;
+                        cLine.StartXF = trendStartDtNearest + priceStart;
+                        cLine.EndXF = trendEndDtNearest + priceEnd;
 
-                        PointDouble start = new PointDouble(cLine.StartX, cLine.StartPrice);
-                        PointDouble end = new PointDouble(cLine.EndX, cLine.EndPrice);
-                        DrawLineItem ili = this._oppToolController.CreateItem(start, end, cLine.Color, cLine.LineWidth);
+                        PointDouble start = new PointDouble(cLine.StartXF, cLine.StartY);
+                        PointDouble end = new PointDouble(cLine.EndXF, cLine.EndY);
+                        DrawLineItem ili = this._oppToolController.CreateItem(start, end, cLine.Color, cLine.Width);
                         UpdateCustomTrendToMatchDrawLine(cLine, ili);
-                        this._oppToolController.DrawLineBag.Add(ili, cLine.Id);
+                        this._oppToolController.LineTable.Add(ili, cLine.Id);
                         if (IsCustomTrendLinked(cLine))
                         {
-                            this.LinkCustomTrendToTrend(ili, cLine.TrendFrom.TrendType, (cLine.TrendTo == null) ? cLine.TrendFrom.TrendType : cLine.TrendTo.TrendType);
+                            this.LinkCustomTrendToTrend(ili, cLine.IndicatorFrom.TrendType, (cLine.IndicatorTo == null) ? cLine.IndicatorFrom.TrendType : cLine.IndicatorTo.TrendType);
                         }
-                        if (cLine.ShowOpportunity)
+                        if (cLine.OpportunityCalculator)
                         {
-                            this._oppToolController.UpdateItemSeries(ili, cLine.ShowOpportunity & hasAxisRange, cLine.OpportunityHigh, cLine.OpportunityLow, ComputeDetailString(ili));
+                            this._oppToolController.UpdateItemSeries(ili, cLine.OpportunityCalculator & hasAxisRange, cLine.CalcX, cLine.CalcY, ComputeDetailString(ili));
                             this._oppToolController.UpdateOpportunityToolPos(ili);
                         }
                     }
@@ -245,19 +245,19 @@ namespace Singletons
         /// <returns></returns>
         public float DrawTrendTitle(Graphics3D g, ref float curX, int startY, ChartFont textFont)
         {
-            DrawLineItem current = this._oppToolController.CurrentLine;
+            DrawLineItem current = this._oppToolController.SelectedItem;
             if (null != current)
             {
-                if (this._oppToolController.DrawLineBag.ContainsKey(current))
+                if (this._oppToolController.LineTable.ContainsKey(current))
                 {
-                    Guid id = (Guid)this._oppToolController.DrawLineBag[current];
-                    if (this._tView.View.Chart.CustomTrends.ContainsKey(id))
+                    Guid id = (Guid)this._oppToolController.LineTable[current];
+                    if (this._tView.View.Chart.CustomTrendLines.ContainsKey(id))
                     {
-                        CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[id];
-                        string endDate = (DateTime.MinValue != cLine.EndDT) ? cLine.EndDT.ToShortDateString() : UiResources.OCValueNA;
-                        string endPrice = (DateTime.MinValue == cLine.EndDT) ? UiResources.OCValueNA : this._tView.View.Contract.Market.FormatPrice(null, cLine.EndPrice);
-                        string startDate = (DateTime.MinValue != cLine.StartDT) ? cLine.StartDT.ToShortDateString() : UiResources.OCValueNA;
-                        string startPrice = this._tView.View.Contract.Market.FormatPrice(null, cLine.StartPrice);
+                        CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
+                        string endDate = (DateTime.MinValue != cLine.EndX) ? cLine.EndX.ToShortDateString() : UiResources.OCValueNA;
+                        string endPrice = (DateTime.MinValue == cLine.EndX) ? UiResources.OCValueNA : this._tView.View.Contract.Market.FormatPrice(null, cLine.EndY);
+                        string startDate = (DateTime.MinValue != cLine.StartX) ? cLine.StartX.ToShortDateString() : UiResources.OCValueNA;
+                        string startPrice = this._tView.View.Contract.Market.FormatPrice(null, cLine.StartY);
                         DrawTickerSymbol(g, startY, current, textFont, ref curX,
                                          string.Format(Durations.GetString(55621),
                                          new object[] { cLine.Name, startDate, startPrice, endDate, endPrice }));
@@ -319,9 +319,9 @@ namespace Singletons
             this._oppToolController.Initialize();
 
             // Need to notify on drawn, selected, and dragged.
-            this._oppToolController.NewLine += new DrawLineEventHandler(OnNewLine);
-            this._oppToolController.LineSelected += new DrawLineEventHandler(OnLineSelected);
-            this._oppToolController.LineDragged += new DrawLineEventHandler(OnLineDragged);
+            this._oppToolController.LineAdded += new DrawLineEventHandler(OnNewLine);
+            this._oppToolController.DragStarted += new DrawLineEventHandler(OnLineSelected);
+            this._oppToolController.DragEnded += new DrawLineEventHandler(OnLineDragged);
         }
 
         /// <summary>
@@ -332,16 +332,16 @@ namespace Singletons
         public bool IsLineLinkedToTrend(EIndicatorType trend)
         {
             bool b = false;
-            DrawLineItem dItem = this._oppToolController.CurrentLine;
+            DrawLineItem dItem = this._oppToolController.SelectedItem;
             if (dItem != null)
             {
-                if (this._oppToolController.DrawLineBag.ContainsKey(dItem))
+                if (this._oppToolController.LineTable.ContainsKey(dItem))
                 {
-                    Guid id = (Guid)this._oppToolController.DrawLineBag[dItem];
-                    CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[id];
+                    Guid id = (Guid)this._oppToolController.LineTable[dItem];
+                    CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
                     if (cLine != null)
                     {
-                        b = (IsCustomTrendLinked(cLine) && trend == cLine.TrendFrom.TrendType);
+                        b = (IsCustomTrendLinked(cLine) && trend == cLine.IndicatorFrom.TrendType);
                     }
                 }
             }
@@ -358,16 +358,16 @@ namespace Singletons
         public bool IsLineLinkedToMultipleTrends(DrawLineItem item, EIndicatorType trendFrom, EIndicatorType trendTo)
         {
             bool b = false;
-            DrawLineItem dItem = (item == null) ? this._oppToolController.CurrentLine : item;
+            DrawLineItem dItem = (item == null) ? this._oppToolController.SelectedItem : item;
             if (dItem != null)
             {
-                if (this._oppToolController.DrawLineBag.ContainsKey(dItem))
+                if (this._oppToolController.LineTable.ContainsKey(dItem))
                 {
-                    Guid id = (Guid)this._oppToolController.DrawLineBag[dItem];
-                    CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[id];
+                    Guid id = (Guid)this._oppToolController.LineTable[dItem];
+                    CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
                     if (cLine != null)
                     {
-                        b = (IsCustomTrendLinked(cLine) && trendFrom == cLine.TrendFrom.TrendType && trendTo == cLine.TrendTo.TrendType);
+                        b = (IsCustomTrendLinked(cLine) && trendFrom == cLine.IndicatorFrom.TrendType && trendTo == cLine.IndicatorTo.TrendType);
                     }
                 }
             }
@@ -380,7 +380,7 @@ namespace Singletons
         /// <returns></returns>
         public bool IsToolOutOfBounds()
         {
-            PointDouble left = GetLeftPoint(this._oppToolController.CurrentLine);
+            PointDouble left = GetLeftPoint(this._oppToolController.SelectedItem);
             if (left.X <= this._tc.Axes.Bottom.IStartPos)
             {
                 if (!(left.Y < this._tc.Axes.Left.IStartPos))
@@ -399,29 +399,29 @@ namespace Singletons
         public void LinkCustomTrendToTrend(DrawLineItem item, EIndicatorType start, EIndicatorType end)
         {
             // Get the currently selected DrawLine.
-            DrawLineItem originalDLineItem = (item == null) ? this._oppToolController.CurrentLine : item;
+            DrawLineItem originalDLineItem = (item == null) ? this._oppToolController.SelectedItem : item;
             if (null == originalDLineItem)
                 return;
 
-            if (!this._oppToolController.DrawLineBag.ContainsKey(originalDLineItem))
+            if (!this._oppToolController.LineTable.ContainsKey(originalDLineItem))
                 return;
 
-            System.Guid id = (System.Guid)this._oppToolController.DrawLineBag[originalDLineItem];
-            if (!this._tView.View.Chart.CustomTrends.ContainsKey(id))
+            System.Guid id = (System.Guid)this._oppToolController.LineTable[originalDLineItem];
+            if (!this._tView.View.Chart.CustomTrendLines.ContainsKey(id))
                 return;
 
-            CustomTrendLine customTrendLine = this._tView.View.Chart.CustomTrends[id];
+            CustomTrendLine customTrendLine = this._tView.View.Chart.CustomTrendLines[id];
 
             UpdateCustomTrendToMatchDrawLine(customTrendLine, originalDLineItem);
 
-            bool isNewLink = null == customTrendLine.TrendFrom;      // If we are establishing a new link.
+            bool isNewLink = null == customTrendLine.IndicatorFrom;      // If we are establishing a new link.
 
-            customTrendLine.TrendFrom = CyriRaMgr.WorkSpaceMgr.Instance.GetIndicator(start);
-            customTrendLine.TrendTo = CyriRaMgr.WorkSpaceMgr.Instance.GetIndicator(end);
+            customTrendLine.IndicatorFrom = CyriRaMgr.WorkSpaceMgr.Instance.GetIndicator(start);
+            customTrendLine.IndicatorTo = CyriRaMgr.WorkSpaceMgr.Instance.GetIndicator(end);
 
             // Link the drawlines together
-            customTrendLine.TrendFromId = this._tView.View.Chart.CustomTrends[id].TrendFrom.Id;
-            customTrendLine.TrendToId = this._tView.View.Chart.CustomTrends[id].TrendTo.Id;
+            customTrendLine.IndicatorIdFrom = this._tView.View.Chart.CustomTrendLines[id].IndicatorFrom.Id;
+            customTrendLine.IndicatorIdTo = this._tView.View.Chart.CustomTrendLines[id].IndicatorTo.Id;
 
             int lowerIndex = GetIndex(Convert.ToInt32(Math.Min(originalDLineItem.StartPos.X, originalDLineItem.EndPos.X)));
             int higherIndex = GetIndex(Convert.ToInt32(Math.Max(originalDLineItem.StartPos.X, originalDLineItem.EndPos.X)));
@@ -433,16 +433,16 @@ namespace Singletons
                 barCount--;
 
             // If this is our first time linking, count back from the last bar
-            if (DateTime.MinValue == customTrendLine.StartDT)
+            if (DateTime.MinValue == customTrendLine.StartX)
             {
-                customTrendLine.StartDT = this._tView.View.Data.Dates[this._tView.View.Data.Dates.Count - barCount - 1];
-                lowerIndex = this._tView.View.Data.IndexOf(customTrendLine.StartDT);
+                customTrendLine.StartX = this._tView.View.ViewableData.Keys[this._tView.View.ViewableData.Keys.Count - barCount - 1];
+                lowerIndex = this._tView.View.ViewableData.IndexOf(customTrendLine.StartX);
             }
 
-            if (DateTime.MinValue == customTrendLine.EndDT)
+            if (DateTime.MinValue == customTrendLine.EndX)
             {
-                customTrendLine.EndDT = this._tView.View.Data.Dates[this._tView.View.Data.Dates.Count - 1];
-                higherIndex = this._tView.View.Data.IndexOf(customTrendLine.EndDT);
+                customTrendLine.EndX = this._tView.View.ViewableData.Keys[this._tView.View.ViewableData.Keys.Count - 1];
+                higherIndex = this._tView.View.ViewableData.IndexOf(customTrendLine.EndX);
             }
 
             PointDouble startPnt = new PointDouble(lowerIndex, 0d);
@@ -460,10 +460,10 @@ namespace Singletons
 
             this._oppToolController.RedrawChart();
             customTrendLine.Color = originalDLineItem.Pen.Color.ToArgb();
-            customTrendLine.StartX = Convert.ToSingle(originalDLineItem.StartPos.X);
-            customTrendLine.EndX = Convert.ToSingle(originalDLineItem.EndPos.X);
-            customTrendLine.StartPrice = Convert.ToSingle(originalDLineItem.StartPos.Y);
-            customTrendLine.EndPrice = Convert.ToSingle(originalDLineItem.EndPos.Y);
+            customTrendLine.StartXF = Convert.ToSingle(originalDLineItem.StartPos.X);
+            customTrendLine.EndXF = Convert.ToSingle(originalDLineItem.EndPos.X);
+            customTrendLine.StartY = Convert.ToSingle(originalDLineItem.StartPos.Y);
+            customTrendLine.EndY = Convert.ToSingle(originalDLineItem.EndPos.Y);
 
             string setString = ComputeDetailString(originalDLineItem);
             this._oppToolController.SetItemText(originalDLineItem, setString);
@@ -479,7 +479,7 @@ namespace Singletons
         public void RemoveAllLines()
         {
             this._oppToolController.ClearItems();
-            this._tView.View.Chart.CustomTrends.Clear();
+            this._tView.View.Chart.CustomTrendLines.Clear();
         }
 
         /// <summary>
@@ -487,16 +487,16 @@ namespace Singletons
         /// </summary>
         public void RemoveSelectedTrendLine()
         {
-            if (this._oppToolController.HasSelectedLine)
+            if (this._oppToolController.HasSelectedItem)
             {
                 DrawLineItem li = this._oppToolController.DeleteSelectedItem();
                 if (li != null)
                 {
-                    if (this._oppToolController.DrawLineBag.ContainsKey(li))
+                    if (this._oppToolController.LineTable.ContainsKey(li))
                     {
-                        Guid id = (Guid)this._oppToolController.DrawLineBag[li];
-                        this._oppToolController.DrawLineBag.Remove(li);
-                        this._tView.View.Chart.CustomTrends.Remove(id);
+                        Guid id = (Guid)this._oppToolController.LineTable[li];
+                        this._oppToolController.LineTable.Remove(li);
+                        this._tView.View.Chart.CustomTrendLines.Remove(id);
                         this._tView.IsDirty = true;
                     }
                 }
@@ -516,19 +516,19 @@ namespace Singletons
         /// </summary>
         public void UnlinkSelectedTrendLine()
         {
-            if (this._oppToolController.HasSelectedLine)
+            if (this._oppToolController.HasSelectedItem)
             {
-                DrawLineItem item = this._oppToolController.CurrentLine;
+                DrawLineItem item = this._oppToolController.SelectedItem;
                 if (item != null)
                 {
-                    System.Guid guidLink = (System.Guid)this._oppToolController.DrawLineBag[item];
-                    CustomTrendLine customTrend = this._tView.View.Chart.CustomTrends[guidLink];
+                    System.Guid guidLink = (System.Guid)this._oppToolController.LineTable[item];
+                    CustomTrendLine customTrend = this._tView.View.Chart.CustomTrendLines[guidLink];
                     if (customTrend != null)
                     {
-                        customTrend.TrendFrom = null;
-                        customTrend.TrendTo = null;
-                        customTrend.TrendFromId = System.Guid.Empty;
-                        customTrend.TrendToId = System.Guid.Empty;
+                        customTrend.IndicatorFrom = null;
+                        customTrend.IndicatorTo = null;
+                        customTrend.IndicatorIdFrom = System.Guid.Empty;
+                        customTrend.IndicatorIdTo = System.Guid.Empty;
 
                         ChartPen p = item.Pen;
                         string color = VPUI.UI.GetColorName(this._tc.BackColor);
@@ -553,8 +553,8 @@ namespace Singletons
         private void UpdateCustomTrend_2Points(CustomTrendLine customLine, DrawLineItem dLine, double firstValue, double lastValue)
         {
             bool isStartLeft = dLine.StartPos.X < dLine.EndPos.X;
-            customLine.StartPrice = Convert.ToSingle(isStartLeft ? dLine.StartPos.Y : dLine.EndPos.Y);
-            customLine.EndPrice = Convert.ToSingle(isStartLeft ? dLine.EndPos.Y : dLine.StartPos.Y);
+            customLine.StartY = Convert.ToSingle(isStartLeft ? dLine.StartPos.Y : dLine.EndPos.Y);
+            customLine.EndY = Convert.ToSingle(isStartLeft ? dLine.EndPos.Y : dLine.StartPos.Y);
         }
 
         /// <summary>
@@ -569,13 +569,13 @@ namespace Singletons
             CustomTrendLine customTrend = CreateCustomTrendLine(dLine, xStartPos, xEndPos);
             UpdateCustomTrend_2Points(customTrend, item, xStartPos, xEndPos);
             UpdateCustomTrendToMatchDrawLine(customTrend, item);
-            if (!this._oppToolController.DrawLineBag.ContainsKey(item))
+            if (!this._oppToolController.LineTable.ContainsKey(item))
             {
-                this._oppToolController.DrawLineBag.Add(item, customTrend.Id);
+                this._oppToolController.LineTable.Add(item, customTrend.Id);
             }
-            if (!this._tView.View.Chart.CustomTrends.ContainsKey(customTrend.Id))
+            if (!this._tView.View.Chart.CustomTrendLines.ContainsKey(customTrend.Id))
             {
-                this._tView.View.Chart.CustomTrends.Add(customTrend.Id, customTrend);
+                this._tView.View.Chart.CustomTrendLines.Add(customTrend.Id, customTrend);
             }
             this._oppToolController.RedrawChart();
         }
@@ -594,16 +594,16 @@ namespace Singletons
             CustomTrendLine customTrend = new CustomTrendLine();
             customTrend.Id = System.Guid.NewGuid();
             customTrend.ChartId = this._tView.View.Chart.Id;
-            if (0 < xConvertStart && xConvertStart <= this._tView.View.Data.Bars.Count - 1)
-                customTrend.StartDT = this._tView.View.Data.Bars[xConvertStart].Date;
+            if (0 < xConvertStart && xConvertStart <= this._tView.View.ViewableData.Values.Count - 1)
+                customTrend.StartX = this._tView.View.ViewableData.Values[xConvertStart].DataDate;
             else
-                customTrend.StartDT = DateTime.MinValue;
-            customTrend.StartX = (float)xStartPos;
-            customTrend.EndDT = xConvertEnd <= this._tView.View.Data.Bars.Count - 1 ? this._tView.View.Data.Bars[xConvertEnd].Date : DateTime.MinValue;
-            customTrend.EndX = (float)xEndPos;
+                customTrend.StartX = DateTime.MinValue;
+            customTrend.StartXF = (float)xStartPos;
+            customTrend.EndX = xConvertEnd <= this._tView.View.ViewableData.Values.Count - 1 ? this._tView.View.ViewableData.Values[xConvertEnd].DataDate : DateTime.MinValue;
+            customTrend.EndXF = (float)xEndPos;
             customTrend.Color = dLine.Pen.Color.ToArgb();
             customTrend.Name = GenerateToolString();
-            customTrend.LineWidth = dLine.Pen.Width;
+            customTrend.Width = dLine.Pen.Width;
 
             return customTrend;
         }
@@ -648,12 +648,12 @@ namespace Singletons
             diff = Math.Round(diff, 1, MidpointRounding.AwayFromZero);
             priceMoved = this._tView.View.Contract.Market.AdjustPriceForFraction(Math.Round(Math.Abs(lastValue - firstValue), 1, MidpointRounding.AwayFromZero));
             ret = string.Format(UiResources.OCDollarCentsValueFormat, new object[] { numDays, weekdaPlural, isMarket,
-                                this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.Indicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
+                                this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
                                 denomination, priceMoved });
             if (!this._tView.View.Contract.IsCash)
             {
                 ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
-                                    this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.Indicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
+                                    this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
                                     denomination, priceMoved, this._tView.View.Contract.Market.Currency }));
             }
         }
@@ -694,7 +694,7 @@ namespace Singletons
         private string GenerateToolString()
         {
             int c = 0;
-            foreach (CustomTrendLine cLine in this._tView.View.Chart.CustomTrends.Values)
+            foreach (CustomTrendLine cLine in this._tView.View.Chart.CustomTrendLines.Values)
             {
                 int temp = 0;
                 if (cLine.Name.ToUpper().StartsWith(Durations.GetString(55681)))
@@ -716,8 +716,8 @@ namespace Singletons
         /// <returns></returns>
         private bool IsCustomTrendLinked(CustomTrendLine customTrendLine)
         {
-            if (System.Guid.Empty != customTrendLine.TrendFromId)
-                return System.Guid.Empty != customTrendLine.TrendToId;
+            if (System.Guid.Empty != customTrendLine.IndicatorIdFrom)
+                return System.Guid.Empty != customTrendLine.IndicatorIdTo;
             return false;
         }
 
@@ -729,9 +729,9 @@ namespace Singletons
         private int GetIndex(int index)
         {
             if (index < 0)
-                index = this._tView.View.Data.IndexOf(this._tView.View.StartDate);
-            else if (index > this._tView.View.Data.Count - 1)
-                index = this._tView.View.Data.Count - 1;
+                index = this._tView.View.ViewableData.IndexOf(this._tView.View.DataFrom);
+            else if (index > this._tView.View.ViewableData.Count - 1)
+                index = this._tView.View.ViewableData.Count - 1;
             return index;
         }
 
@@ -747,16 +747,16 @@ namespace Singletons
             switch (item)
             {
                 case EIndicatorType.Open:
-                    ret = this._tView.View.Data.Bars[index].Open;
+                    ret = this._tView.View.ViewableData.Values[index].OpenPrice;
                     break;
                 case EIndicatorType.High:
-                    ret = this._tView.View.Data.Bars[index].High;
+                    ret = this._tView.View.ViewableData.Values[index].HighPrice;
                     break;
                 case EIndicatorType.Low:
-                    ret = this._tView.View.Data.Bars[index].Low;
+                    ret = this._tView.View.ViewableData.Values[index].LowPrice;
                     break;
                 case EIndicatorType.Close:
-                    ret = this._tView.View.Data.Bars[index].Close;
+                    ret = this._tView.View.ViewableData.Values[index].ClosePrice;
                     break;
                 default:
                     throw new Exception(item.ToString());
@@ -801,22 +801,22 @@ namespace Singletons
         {
             string ret = UiResources.OCValueNA;
 
-            if (!this._oppToolController.DrawLineBag.ContainsKey(dLine))
+            if (!this._oppToolController.LineTable.ContainsKey(dLine))
                 return ret;
 
-            Guid guidID = (Guid)this._oppToolController.DrawLineBag[dLine];
-            if (!this._tView.View.Chart.CustomTrends.ContainsKey(guidID))
+            Guid guidID = (Guid)this._oppToolController.LineTable[dLine];
+            if (!this._tView.View.Chart.CustomTrendLines.ContainsKey(guidID))
                 return ret;
 
-            CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[guidID];
-            if (DateTime.MinValue == cLine.StartDT || DateTime.MinValue == cLine.EndDT)
+            CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[guidID];
+            if (DateTime.MinValue == cLine.StartX || DateTime.MinValue == cLine.EndX)
                 return ret;
 
-            DateTime firstDt = this._tView.View.GetNearestDate(cLine.StartDT);
-            DateTime secondDt = this._tView.View.GetNearestDate(cLine.EndDT);
+            DateTime firstDt = this._tView.View.GetNearestDate(cLine.StartX);
+            DateTime secondDt = this._tView.View.GetNearestDate(cLine.EndX);
 
-            float firstValue = cLine.StartPrice;
-            float lastValue = cLine.EndPrice;
+            float firstValue = cLine.StartY;
+            float lastValue = cLine.EndY;
 
             string isMarket = UiResources.OCMarketIncreased;
 
@@ -827,8 +827,8 @@ namespace Singletons
                 diff = Math.Abs(diff);
             }
 
-            int numDays = this._tView.View.Data.IndexOf(secondDt > firstDt ? secondDt : firstDt) -
-                          this._tView.View.Data.IndexOf(firstDt < secondDt ? firstDt : secondDt) + 1;
+            int numDays = this._tView.View.ViewableData.IndexOf(secondDt > firstDt ? secondDt : firstDt) -
+                          this._tView.View.ViewableData.IndexOf(firstDt < secondDt ? firstDt : secondDt) + 1;
             string weekdaPlural = 1 == numDays ? UiResources.OCWeekday : UiResources.OCWeekdays;
 
             Contract contract = this._tView.View.Contract;
@@ -905,12 +905,12 @@ namespace Singletons
                             denomination = UiResources.OCDenominationPoints;
 
                         ret = string.Format(UiResources.OCDollarCentsValueFormat, new object[] { numDays, weekdaPlural, isMarket,
-                                            m.FormatPrice(this._tView.View.Chart.Indicators.GetIndicator(EIndicatorType.Close).PriceFormat, diff),
+                                            m.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.Close).PriceFormat, diff),
                                             denomination, priceMoved });
                         if (!contract.IsCash)
                         {
                             ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
-                                                m.FormatPrice(this._tView.View.Chart.Indicators.GetIndicator(EIndicatorType.Close).PriceFormat, diff),
+                                                m.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.Close).PriceFormat, diff),
                                                 denomination, priceMoved, m.Currency }));
                         }
                     }
@@ -955,12 +955,12 @@ namespace Singletons
             {
                 if (0 < series.Marks.Positions.Count)
                 {
-                    Guid id = (Guid)this._oppToolController.DrawLineBag[dLine];
-                    if (this._tView.View.Chart.CustomTrends.ContainsKey(id))
+                    Guid id = (Guid)this._oppToolController.LineTable[dLine];
+                    if (this._tView.View.Chart.CustomTrendLines.ContainsKey(id))
                     {
-                        CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[id];
-                        cLine.MarkLeft = series.Marks.Positions[0].LeftTop.X;
-                        cLine.MarkTop = series.Marks.Positions[0].LeftTop.Y;
+                        CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
+                        cLine.CalcX = series.Marks.Positions[0].LeftTop.X;
+                        cLine.CalcY = series.Marks.Positions[0].LeftTop.Y;
                     }
                 }
             }
@@ -979,7 +979,7 @@ namespace Singletons
                 return;
             }
 
-            CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[id];
+            CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
             UpdateCustomTrendToMatchDrawLine(cLine, item);
             this._oppToolController.SetItemText(item, ComputeDetailString(item));
             UpdateTrendFromDragSeries(item);
@@ -998,16 +998,16 @@ namespace Singletons
             int lowerIndex = Convert.ToInt32(lowerValue);
             int higherIndex = Convert.ToInt32(higherValue);
 
-            if (0 < lowerIndex && lowerIndex <= this._tView.View.Data.Bars.Count - 1)
-                customTrendLine.StartDT = this._tView.View.Data.Bars[(0 < lowerIndex) ? lowerIndex : 0].Date;
+            if (0 < lowerIndex && lowerIndex <= this._tView.View.ViewableData.Values.Count - 1)
+                customTrendLine.StartX = this._tView.View.ViewableData.Values[(0 < lowerIndex) ? lowerIndex : 0].DataDate;
             else if (0 >= lowerIndex)
-                customTrendLine.StartDT = this._tView.View.Data.Bars[(0 < lowerIndex) ? lowerIndex : 0].Date;
+                customTrendLine.StartX = this._tView.View.ViewableData.Values[(0 < lowerIndex) ? lowerIndex : 0].DataDate;
             else
-                customTrendLine.StartDT = DateTime.MinValue;
+                customTrendLine.StartX = DateTime.MinValue;
 
-            customTrendLine.StartX = Convert.ToSingle(lowerValue);
-            customTrendLine.EndDT = (higherIndex <= this._tView.View.Data.Bars.Count - 1) ? this._tView.View.Data.Bars[(0 < higherIndex) ? higherIndex : 0].Date : DateTime.MinValue;
-            customTrendLine.EndX = Convert.ToSingle(higherValue);
+            customTrendLine.StartXF = Convert.ToSingle(lowerValue);
+            customTrendLine.EndX = (higherIndex <= this._tView.View.ViewableData.Values.Count - 1) ? this._tView.View.ViewableData.Values[(0 < higherIndex) ? higherIndex : 0].DataDate : DateTime.MinValue;
+            customTrendLine.EndXF = Convert.ToSingle(higherValue);
             if (lowerValue != higherValue)
             {
                 UpdateCustomTrend_2Points(customTrendLine, plottable, lowerValue, higherValue);
@@ -1026,18 +1026,18 @@ namespace Singletons
             if ((li = me.Selected) == null)
                 return;
 
-            if (!this._oppToolController.DrawLineBag.ContainsKey(li))
+            if (!this._oppToolController.LineTable.ContainsKey(li))
                 return;
 
-            System.Guid id = (System.Guid)this._oppToolController.DrawLineBag[li];
-            if (!this._tView.View.Chart.CustomTrends.ContainsKey(id))
+            System.Guid id = (System.Guid)this._oppToolController.LineTable[li];
+            if (!this._tView.View.Chart.CustomTrendLines.ContainsKey(id))
                 return;
 
-            CustomTrendLine cLine = this._tView.View.Chart.CustomTrends[id];
+            CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
             if (IsCustomTrendLinked(cLine))
             {
                 this._tc.EndInvoke(this._tc.BeginInvoke(new Action<DrawLineItem, EIndicatorType, EIndicatorType>(LinkCustomTrendToTrend),
-                                                        new object[] { li, cLine.TrendFrom.TrendType, cLine.TrendTo.TrendType }));
+                                                        new object[] { li, cLine.IndicatorFrom.TrendType, cLine.IndicatorTo.TrendType }));
                 return;
             }
             OnLineDragged(me);
@@ -1055,10 +1055,10 @@ namespace Singletons
             if ((li = me.Selected) == null)
                 return;
 
-            if (!this._oppToolController.DrawLineBag.ContainsKey(li))
+            if (!this._oppToolController.LineTable.ContainsKey(li))
                 return;
 
-            System.Guid id = (System.Guid)this._oppToolController.DrawLineBag[li];
+            System.Guid id = (System.Guid)this._oppToolController.LineTable[li];
             UpdateTrendFromLine(id, li);
             this._tView.IsDirty = true;
         }
