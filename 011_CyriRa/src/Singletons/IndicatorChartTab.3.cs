@@ -367,7 +367,7 @@ namespace Singletons
                 {
                     if (null != this.View.AnchorData)
                     {
-                        this.View.CurrentDate = DateTime.MinValue == this.View.AnchorData.Date ? this.View.LastDate : this.View.AnchorData.Date;
+                        this.View.CurrentDate = DateTime.MinValue == this.View.AnchorData.Date ? this.View.DataEnd : this.View.AnchorData.Date;
                     }
                 }
                 // The paint handler is attached each time Load runs.

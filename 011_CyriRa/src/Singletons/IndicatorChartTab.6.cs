@@ -155,15 +155,15 @@ namespace Singletons
         {
             cursorTool.Active = true;
 
-            if (View.Chart.ShowVerticalCursor && !View.Chart.ShowHorizontalCursor)
+            if (View.Chart.CursorVertical && !View.Chart.CursorHorizontal)
             {
                 cursorTool.Style = CursorToolStyles.Vertical;
             }
-            else if (View.Chart.ShowHorizontalCursor && !View.Chart.ShowVerticalCursor)
+            else if (View.Chart.CursorHorizontal && !View.Chart.CursorVertical)
             {
                 cursorTool.Style = CursorToolStyles.Horizontal;
             }
-            else if (View.Chart.ShowVerticalCursor && View.Chart.ShowHorizontalCursor)
+            else if (View.Chart.CursorVertical && View.Chart.CursorHorizontal)
             {
                 cursorTool.Style = CursorToolStyles.Both;
             }
@@ -173,7 +173,7 @@ namespace Singletons
             }
 
             cursorTool.Visible = View.Chart.ShowCrossHair;
-            cursorTool.FollowMouse = View.Chart.CrossHairFollowsMouse;
+            cursorTool.FollowMouse = View.Chart.CursorFollow;
         }
 
         private void UpdateScrollBar()

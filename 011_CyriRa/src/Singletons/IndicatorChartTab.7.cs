@@ -88,28 +88,28 @@ namespace Singletons
                 case EIndicatorType.HistogramLine:
                     if (View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible)
                     {
-                        if (View.Chart.ChartStyle == EBarStyle.Candlestick || View.Chart.ChartStyle == EBarStyle.HeikinAshi)
+                        if (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi)
                         {
                             categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line1);
                         }
                     }
                     break;
                 case EIndicatorType.HistogramLine2:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.ChartStyle == EBarStyle.Candlestick || View.Chart.ChartStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine2].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line2);
                     }
                     break;
                 case EIndicatorType.HistogramLine3:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.ChartStyle == EBarStyle.Candlestick || View.Chart.ChartStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine3].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line3);
                     }
                     break;
                 case EIndicatorType.HistogramLine4:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.ChartStyle == EBarStyle.Candlestick || View.Chart.ChartStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine4].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line4);
@@ -148,7 +148,7 @@ namespace Singletons
 
         private void UpdateBarSeries()
         {
-            if (View.Chart.ChartStyle != EBarStyle.Line)
+            if (View.Chart.BarStyle != EBarStyle.Line)
             {
             if (candleIndicator.IsVisible)
             {

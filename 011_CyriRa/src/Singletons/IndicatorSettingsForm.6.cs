@@ -9,25 +9,25 @@ namespace Singletons
 	{
 		private void ApplyIndicatorChecks()
 		{
-			indicator04.IsSelected = showAxisCheckBox.Checked;
-			indicator05.IsSelected = futureCheckBox.Checked;
-			indicator01.IsSelected = trendLineLabelCheckBox.Checked;
-			indicator02.IsSelected = trendLineExtendCheckBox.Checked;
-			indicator03.IsSelected = showTicksCheckBox.Checked;
-			indicator12.IsSelected = gridHorizontalCheckBox.Checked;
-			indicator13.IsSelected = gridDashedCheckBox.Checked;
-			indicator14.IsSelected = gridVerticalCheckBox.Checked;
-			indicator15.IsSelected = logScaleCheckBox.Checked;
-			indicator16.IsSelected = includeZeroCheckBox.Checked;
-			indicator17.IsSelected = autoScaleCheckBox.Checked;
-			indicator06.IsSelected = titleUnderlineCheckBox.Checked;
-			indicatorEighteen.IsSelected = titleUnderlineCheckBox.Checked;
-			indicator08.IsSelected = titleItalicCheckBox.Checked;
-			indicatorOfType68.IsSelected = titleItalicCheckBox.Checked;
-			indicator07.IsSelected = titleBoldCheckBox.Checked;
-			indicator09.IsSelected = titleWrapCheckBox.Checked;
-			indicatorOfType38.IsSelected = titleWrapCheckBox.Checked;
-			indicator11.IsSelected = titleShadowCheckBox.Checked;
+			indicator04.IsVisible = showAxisCheckBox.Checked;
+			indicator05.IsVisible = futureCheckBox.Checked;
+			indicator01.IsVisible = trendLineLabelCheckBox.Checked;
+			indicator02.IsVisible = trendLineExtendCheckBox.Checked;
+			indicator03.IsVisible = showTicksCheckBox.Checked;
+			indicator12.IsVisible = gridHorizontalCheckBox.Checked;
+			indicator13.IsVisible = gridDashedCheckBox.Checked;
+			indicator14.IsVisible = gridVerticalCheckBox.Checked;
+			indicator15.IsVisible = logScaleCheckBox.Checked;
+			indicator16.IsVisible = includeZeroCheckBox.Checked;
+			indicator17.IsVisible = autoScaleCheckBox.Checked;
+			indicator06.IsVisible = titleUnderlineCheckBox.Checked;
+			indicatorEighteen.IsVisible = titleUnderlineCheckBox.Checked;
+			indicator08.IsVisible = titleItalicCheckBox.Checked;
+			indicatorOfType68.IsVisible = titleItalicCheckBox.Checked;
+			indicator07.IsVisible = titleBoldCheckBox.Checked;
+			indicator09.IsVisible = titleWrapCheckBox.Checked;
+			indicatorOfType38.IsVisible = titleWrapCheckBox.Checked;
+			indicator11.IsVisible = titleShadowCheckBox.Checked;
 		}
 		
 		private bool SaveSettings()
@@ -99,61 +99,61 @@ namespace Singletons
 			fixedRangeRadio.Checked = false;
 			scaleLinearRadio.Checked = false;
 			int num = 0;
-			if (indicatorNine.IsSelected)
+			if (indicatorNine.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorOfType11.IsSelected)
+			if (indicatorOfType11.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorOfType7.IsSelected)
+			if (indicatorOfType7.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorEleven.IsSelected)
+			if (indicatorEleven.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorOfType8.IsSelected)
+			if (indicatorOfType8.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorOfType13.IsSelected)
+			if (indicatorOfType13.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorEight.IsSelected)
+			if (indicatorEight.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorOfType14.IsSelected)
+			if (indicatorOfType14.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorFourteen.IsSelected)
+			if (indicatorFourteen.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorFifteen.IsSelected)
+			if (indicatorFifteen.IsVisible)
 			{
 				num++;
 			}
-			if (indicatorOfType28.IsSelected)
+			if (indicatorOfType28.IsVisible)
 			{
 				num++;
 			}
 			if (num == 2)
 			{
-				trendLineSolidRadio.Checked = indicatorNine.IsSelected && indicatorOfType11.IsSelected;
-				scaleReverseRadio.Checked = indicatorOfType7.IsSelected && indicatorEleven.IsSelected;
-				scalePercentRadio.Checked = indicatorOfType8.IsSelected && indicatorOfType13.IsSelected;
-				scaleLogRadio.Checked = indicatorEight.IsSelected && indicatorOfType14.IsSelected;
+				trendLineSolidRadio.Checked = indicatorNine.IsVisible && indicatorOfType11.IsVisible;
+				scaleReverseRadio.Checked = indicatorOfType7.IsVisible && indicatorEleven.IsVisible;
+				scalePercentRadio.Checked = indicatorOfType8.IsVisible && indicatorOfType13.IsVisible;
+				scaleLogRadio.Checked = indicatorEight.IsVisible && indicatorOfType14.IsVisible;
 				return;
 			}
 			if (num == 3)
 			{
-				fixedRangeRadio.Checked = indicatorFourteen.IsSelected && indicatorFifteen.IsSelected && indicatorOfType28.IsSelected;
+				fixedRangeRadio.Checked = indicatorFourteen.IsVisible && indicatorFifteen.IsVisible && indicatorOfType28.IsVisible;
 				return;
 			}
 			if (num == 0)
@@ -164,17 +164,17 @@ namespace Singletons
 		
 		private void ApplyPairRadios()
 		{
-			indicatorNine.IsSelected = trendLineSolidRadio.Checked;
-			indicatorOfType11.IsSelected = trendLineSolidRadio.Checked;
-			indicatorOfType7.IsSelected = scaleReverseRadio.Checked;
-			indicatorEleven.IsSelected = scaleReverseRadio.Checked;
-			indicatorOfType8.IsSelected = scalePercentRadio.Checked;
-			indicatorOfType13.IsSelected = scalePercentRadio.Checked;
-			indicatorEight.IsSelected = scaleLogRadio.Checked;
-			indicatorOfType14.IsSelected = scaleLogRadio.Checked;
-			indicatorFourteen.IsSelected = fixedRangeRadio.Checked;
-			indicatorFifteen.IsSelected = fixedRangeRadio.Checked;
-			indicatorOfType28.IsSelected = fixedRangeRadio.Checked;
+			indicatorNine.IsVisible = trendLineSolidRadio.Checked;
+			indicatorOfType11.IsVisible = trendLineSolidRadio.Checked;
+			indicatorOfType7.IsVisible = scaleReverseRadio.Checked;
+			indicatorEleven.IsVisible = scaleReverseRadio.Checked;
+			indicatorOfType8.IsVisible = scalePercentRadio.Checked;
+			indicatorOfType13.IsVisible = scalePercentRadio.Checked;
+			indicatorEight.IsVisible = scaleLogRadio.Checked;
+			indicatorOfType14.IsVisible = scaleLogRadio.Checked;
+			indicatorFourteen.IsVisible = fixedRangeRadio.Checked;
+			indicatorFifteen.IsVisible = fixedRangeRadio.Checked;
+			indicatorOfType28.IsVisible = fixedRangeRadio.Checked;
 		}
 		
 		private void SetComboState(ComboBox comboBox, bool state)

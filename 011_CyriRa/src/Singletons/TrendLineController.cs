@@ -654,7 +654,7 @@ namespace Singletons
             {
                 ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
                                     this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
-                                    denomination, priceMoved, this._tView.View.Contract.Market.Currency }));
+                                    denomination, priceMoved, this._tView.View.Contract.Market.ContractCurrency }));
             }
         }
 
@@ -675,7 +675,7 @@ namespace Singletons
         {
             int tenths = (int)(diff * 10d);
             diff = tenths * 0.1;
-            priceMoved = Math.Round(diff / (this._tView.View.Contract.Market.TickSize / this._tView.View.Contract.Market.TickDivisor) * this._tView.View.Contract.Market.PointValue, 2, MidpointRounding.AwayFromZero);
+            priceMoved = Math.Round(diff / (this._tView.View.Contract.Market.MinMove / this._tView.View.Contract.Market.TickDivisor) * this._tView.View.Contract.Market.PointValue, 2, MidpointRounding.AwayFromZero);
             ret = string.Format(UiResources.OCDollarCentsValueFormat, new object[] { numDays, weekdaPlural, isMarket,
                                 string.Format(string.Format(Durations.GetString(55668), (object)diff), new object[0]),
                                 denomination, priceMoved });
@@ -683,7 +683,7 @@ namespace Singletons
             {
                 ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
                                     string.Format(Durations.GetString(55668), (object)diff),
-                                    denomination, priceMoved, this._tView.View.Contract.Market.Currency }));
+                                    denomination, priceMoved, this._tView.View.Contract.Market.ContractCurrency }));
             }
         }
 
@@ -785,7 +785,7 @@ namespace Singletons
                 else if (unit == Durations.GetString(55761) || unit == Durations.GetString(55790))
                     denomination = UiResources.OCDenominationPoints;
                 else if (unit == Durations.GetString(55805) || unit == Durations.GetString(55826))
-                    denomination = this._tView.View.Contract.Market.Currency;
+                    denomination = this._tView.View.Contract.Market.ContractCurrency;
                 else
                     denomination = UiResources.OCDenominationTicks;
             }
@@ -855,10 +855,10 @@ namespace Singletons
                 {
                     firstPrice = firstValue * m.PointValue;
                 }
-                firstTicks = tickVal * numPtsPerTick + pipVal / m.TickSize;
+                firstTicks = tickVal * numPtsPerTick + pipVal / m.MinMove;
 
                 m.ComputeTicksAndPips(lastValue, out num5, out num6);
-                double lastTicks = num5 * numPtsPerTick + num6 / m.TickSize;
+                double lastTicks = num5 * numPtsPerTick + num6 / m.MinMove;
                 double priceDiff = m.ComputeAbsPriceBetweenPriceIndexes(null, lastValue) - m.ComputeAbsPriceBetweenPriceIndexes(null, firstValue);
                 if (priceDiff < 0d)
                 {
@@ -869,7 +869,7 @@ namespace Singletons
                 double priceMoved = m.AdjustPriceForFraction(priceDiff);
                 if (m.IsUsaEquity)
                 {
-                    ret = string.Format(UiResources.OCPerShareValueFormat, new object[] { numDays, weekdaPlural, isMarket, priceDiff / firstPrice * 100d, priceDiff, m.Currency });
+                    ret = string.Format(UiResources.OCPerShareValueFormat, new object[] { numDays, weekdaPlural, isMarket, priceDiff / firstPrice * 100d, priceDiff, m.ContractCurrency });
                 }
                 else if (m.IsOptionSubType)
                 {
@@ -911,7 +911,7 @@ namespace Singletons
                         {
                             ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
                                                 m.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.Close).PriceFormat, diff),
-                                                denomination, priceMoved, m.Currency }));
+                                                denomination, priceMoved, m.ContractCurrency }));
                         }
                     }
                 }
@@ -919,10 +919,10 @@ namespace Singletons
                 {
                     double absDiff = Math.Abs(m.ComputeAbsPriceBetweenPriceIndexes(null, lastValue) - m.ComputeAbsPriceBetweenPriceIndexes(null, firstValue));
                     optionPriceGains = absDiff * Math.Pow(10d, Convert.ToInt32((object)m.PriceDecimals) - 10);
-                    priceMoved = absDiff * m.LotSize / m.PointValue;
+                    priceMoved = absDiff * m.ContractSize / m.PointValue;
 
                     ret = string.Format(UiResources.OCPipsTicksValueFormat, new object[] { numDays, weekdaPlural, isMarket, optionPriceGains, denomination, priceMoved });
-                    ret = string.Concat(ret, string.Format(UiResources.OCForexPairValueFormat, new object[] { optionPriceGains, denomination, priceMoved, m.Currency }));
+                    ret = string.Concat(ret, string.Format(UiResources.OCForexPairValueFormat, new object[] { optionPriceGains, denomination, priceMoved, m.ContractCurrency }));
                 }
             }
             else
