@@ -244,6 +244,31 @@ namespace Steema.TeeChart
 
 		public Rectangle Margins { get; set; }
 
+		/// <summary>The page margins the chart is printed within, as the page settings hold them.</summary>
+		public int MarginLeft
+		{
+			get { return PrintDocument.DefaultPageSettings.Margins.Left; }
+			set { PrintDocument.DefaultPageSettings.Margins.Left = value; }
+		}
+
+		public int MarginTop
+		{
+			get { return PrintDocument.DefaultPageSettings.Margins.Top; }
+			set { PrintDocument.DefaultPageSettings.Margins.Top = value; }
+		}
+
+		public int MarginRight
+		{
+			get { return PrintDocument.DefaultPageSettings.Margins.Right; }
+			set { PrintDocument.DefaultPageSettings.Margins.Right = value; }
+		}
+
+		public int MarginBottom
+		{
+			get { return PrintDocument.DefaultPageSettings.Margins.Bottom; }
+			set { PrintDocument.DefaultPageSettings.Margins.Bottom = value; }
+		}
+
 		public Rectangle PrintRectangle { get; set; }
 
 		/// <summary>Nothing to prepare; the page is drawn when the document prints.</summary>
@@ -1173,6 +1198,9 @@ namespace Steema.TeeChart
 		}
 
 		/// <summary>When false, changes do not repaint by themselves.</summary>
+		/// <summary>Whether the bottom axis labels' rectangle is kept for printing (a kept flag).</summary>
+		public bool BottomAxisLabelsRect { get; set; }
+
 		public bool AutoRepaint
 		{
 			get { return autoRepaint; }

@@ -247,6 +247,11 @@ namespace CyriRa
         {
             get { return replaceInProgress; }
         }
+
+        /// <summary>
+        /// Whether the tab shows a TeeChart that can be exported (set by the chart tab).
+        /// </summary>
+        public bool ExportableTChart { get; set; }
         #endregion
 
 #if QUICKPRINT

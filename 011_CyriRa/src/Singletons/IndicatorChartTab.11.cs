@@ -107,7 +107,7 @@ namespace Singletons
 				{
 					continue;
 				}
-				System.DateTime tt = View.ViewableData.Keys.GetValue(i);
+				System.DateTime tt = View.ViewableData.Keys[i];
 
 				foreach (VPModel.ChartIndicator indicator in View.Chart.ChartIndicators.Values)
 				{
@@ -224,7 +224,7 @@ namespace Singletons
 					continue;
 				}
 
-				System.DateTime tt = View.ViewableData.Keys.GetValue(i);
+				System.DateTime tt = View.ViewableData.Keys[i];
 
 				if (firstBandIndicator != null)
 				{
@@ -310,7 +310,7 @@ namespace Singletons
 					continue;
 				}
 
-				System.DateTime tt = View.ViewableData.Keys.GetValue(i);
+				System.DateTime tt = View.ViewableData.Keys[i];
 
 				foreach (VPModel.EIndicatorType indicatorType in Enum.GetValues(typeof(VPModel.EIndicatorType)))
 				{

@@ -18,7 +18,7 @@ namespace Singletons
 
         public override void Reset()
         {
-            if (this.IsSettling)
+            if (this.IsReplaceInProgress)
             {
                 return;
             }
@@ -163,7 +163,7 @@ namespace Singletons
             }
             finally
             {
-                if (!this.IsSettling)
+                if (!this.IsReplaceInProgress)
                 {
                     CyriRa.FormMain.Instance.EnableChildClose(this, true);
                     this.Cursor = Cursors.Default;

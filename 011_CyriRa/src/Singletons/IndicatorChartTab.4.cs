@@ -32,8 +32,8 @@ namespace Singletons
                     if (mouseDragged)
                         SetTabCursor(e.Type == ScrollEventType.LargeDecrement);
 
-                var toPosition = View.ViewableData.IndexOf(View.DataFrom);
-                var fromPosition = View.ViewableData.IndexOf(View.DataTo);
+                var toPosition = View.ViewableData.IndexOfKey(View.DataFrom);
+                var fromPosition = View.ViewableData.IndexOfKey(View.DataTo);
 
                 #region handle end of year
                 if (sender != null)
@@ -54,7 +54,7 @@ namespace Singletons
                 }
                 else if (toPosition == 0 || (toPosition != 0 && View.ViewableData.Count > fromPosition))
                 {
-                    fromPosition = View.ViewableData.IndexOf(View.DataTo);
+                    fromPosition = View.ViewableData.IndexOfKey(View.DataTo);
                 }
                 #endregion
 

@@ -180,8 +180,8 @@ namespace Singletons
         {
             if (horizontalScrollBar != null)
             {
-                int lastVisibleIndex = View.ViewableData.IndexOf(View.DataTo);
-                int firstVisibleIndex = View.ViewableData.IndexOf(View.DataFrom);
+                int lastVisibleIndex = View.ViewableData.IndexOfKey(View.DataTo);
+                int firstVisibleIndex = View.ViewableData.IndexOfKey(View.DataFrom);
 
                 int visibleCount = lastVisibleIndex - firstVisibleIndex + 1;
                 horizontalScrollBar.Visible = true;

@@ -23,7 +23,6 @@ namespace Singletons {
     private ChartIndicator secondBandIndicator;
     private ChartIndicator selectedIndicator;
     private Dictionary<object, ChartIndicator> indicatorsByKey;
-    private EventHandler applyPropertiesDelegate;
     private bool isInitialized;
     private string captionText;
     private readonly string chartHeaderText;
@@ -154,17 +153,17 @@ namespace Singletons {
     /// form's chart.
     /// </summary>
     public override void ApplyPageSettings() {
-      FormMain.Instance.ActiveChart.Printer.MarginLeft =
+      chart.Printer.MarginLeft =
         printDocument.DefaultPageSettings.Margins.Left;
-      FormMain.Instance.ActiveChart.Printer.MarginTop =
+      chart.Printer.MarginTop =
         printDocument.DefaultPageSettings.Margins.Top;
-      FormMain.Instance.ActiveChart.Printer.MarginRight =
+      chart.Printer.MarginRight =
         printDocument.DefaultPageSettings.Margins.Right;
-      FormMain.Instance.ActiveChart.Printer.MarginBottom =
+      chart.Printer.MarginBottom =
         printDocument.DefaultPageSettings.Margins.Bottom;
-      FormMain.Instance.ActiveChart.Printer.Landscape =
+      chart.Printer.Landscape =
         printDocument.DefaultPageSettings.Landscape;
-      FormMain.Instance.ActiveChart.BottomAxisLabelsRect = true;
+      chart.BottomAxisLabelsRect = true;
     }
 
     /// <summary>
@@ -280,7 +279,7 @@ namespace Singletons {
     public override void Properties() {
 
       System.Guid trendLineId = this.chartSettings.SelectedTrendLineId;
-      IndicatorSettingsForm dialog = new IndicatorSettingsForm(this.View.Contract, trendLineId);
+      IndicatorSettingsForm dialog = new IndicatorSettingsForm(this.View, trendLineId);
       try {
         dialog.ApplyPropertiesChanged += this.applyPropertiesDelegate;
         if (dialog.ShowDialog() == DialogResult.OK) {

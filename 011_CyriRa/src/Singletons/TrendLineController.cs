@@ -133,7 +133,7 @@ namespace Singletons
                         item.Pen.Width = cLine.Width;
                         if (IsCustomTrendLinked(cLine))
                         {
-                            LinkCustomTrendToTrend(item, cLine.IndicatorFrom.TrendType, cLine.IndicatorTo.TrendType);
+                            LinkCustomTrendToTrend(item, cLine.IndicatorFrom.IndicatorType, cLine.IndicatorTo.IndicatorType);
                         }
                         if (cLine.OpportunityCalculator)
                         {
@@ -177,10 +177,10 @@ namespace Singletons
                 {
                     // Translate from customtrendline to bar positions
                     int trendStartDtNearest = this._tView.View.ViewableData.ContainsKey(cLine.StartX) ?
-                                              this._tView.View.ViewableData.IndexOf(cLine.StartX) :
+                                              this._tView.View.ViewableData.IndexOfKey(cLine.StartX) :
                                               (DateTime.MinValue == cLine.StartX ? dataCount : -1);
                     int trendEndDtNearest = this._tView.View.ViewableData.ContainsKey(cLine.EndX) ?
-                                            this._tView.View.ViewableData.IndexOf(cLine.EndX) :
+                                            this._tView.View.ViewableData.IndexOfKey(cLine.EndX) :
                                             dataCount;
                     float priceStart = cLine.StartXF - (int)cLine.StartXF;
                     bool hasInvalidDateValue = (dataCount == trendStartDtNearest &&
@@ -217,7 +217,7 @@ namespace Singletons
                         this._oppToolController.LineTable.Add(ili, cLine.Id);
                         if (IsCustomTrendLinked(cLine))
                         {
-                            this.LinkCustomTrendToTrend(ili, cLine.IndicatorFrom.TrendType, (cLine.IndicatorTo == null) ? cLine.IndicatorFrom.TrendType : cLine.IndicatorTo.TrendType);
+                            this.LinkCustomTrendToTrend(ili, cLine.IndicatorFrom.IndicatorType, (cLine.IndicatorTo == null) ? cLine.IndicatorFrom.IndicatorType : cLine.IndicatorTo.IndicatorType);
                         }
                         if (cLine.OpportunityCalculator)
                         {
@@ -341,7 +341,7 @@ namespace Singletons
                     CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
                     if (cLine != null)
                     {
-                        b = (IsCustomTrendLinked(cLine) && trend == cLine.IndicatorFrom.TrendType);
+                        b = (IsCustomTrendLinked(cLine) && trend == cLine.IndicatorFrom.IndicatorType);
                     }
                 }
             }
@@ -367,7 +367,7 @@ namespace Singletons
                     CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
                     if (cLine != null)
                     {
-                        b = (IsCustomTrendLinked(cLine) && trendFrom == cLine.IndicatorFrom.TrendType && trendTo == cLine.IndicatorTo.TrendType);
+                        b = (IsCustomTrendLinked(cLine) && trendFrom == cLine.IndicatorFrom.IndicatorType && trendTo == cLine.IndicatorTo.IndicatorType);
                     }
                 }
             }
@@ -436,13 +436,13 @@ namespace Singletons
             if (DateTime.MinValue == customTrendLine.StartX)
             {
                 customTrendLine.StartX = this._tView.View.ViewableData.Keys[this._tView.View.ViewableData.Keys.Count - barCount - 1];
-                lowerIndex = this._tView.View.ViewableData.IndexOf(customTrendLine.StartX);
+                lowerIndex = this._tView.View.ViewableData.IndexOfKey(customTrendLine.StartX);
             }
 
             if (DateTime.MinValue == customTrendLine.EndX)
             {
                 customTrendLine.EndX = this._tView.View.ViewableData.Keys[this._tView.View.ViewableData.Keys.Count - 1];
-                higherIndex = this._tView.View.ViewableData.IndexOf(customTrendLine.EndX);
+                higherIndex = this._tView.View.ViewableData.IndexOfKey(customTrendLine.EndX);
             }
 
             PointDouble startPnt = new PointDouble(lowerIndex, 0d);
@@ -650,7 +650,7 @@ namespace Singletons
             ret = string.Format(UiResources.OCDollarCentsValueFormat, new object[] { numDays, weekdaPlural, isMarket,
                                 this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
                                 denomination, priceMoved });
-            if (!this._tView.View.Contract.IsCash)
+            if (!this._tView.View.Contract.IsCash())
             {
                 ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
                                     this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
@@ -679,7 +679,7 @@ namespace Singletons
             ret = string.Format(UiResources.OCDollarCentsValueFormat, new object[] { numDays, weekdaPlural, isMarket,
                                 string.Format(string.Format(Durations.GetString(55668), (object)diff), new object[0]),
                                 denomination, priceMoved });
-            if (!this._tView.View.Contract.IsCash)
+            if (!this._tView.View.Contract.IsCash())
             {
                 ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
                                     string.Format(Durations.GetString(55668), (object)diff),
@@ -729,7 +729,7 @@ namespace Singletons
         private int GetIndex(int index)
         {
             if (index < 0)
-                index = this._tView.View.ViewableData.IndexOf(this._tView.View.DataFrom);
+                index = this._tView.View.ViewableData.IndexOfKey(this._tView.View.DataFrom);
             else if (index > this._tView.View.ViewableData.Count - 1)
                 index = this._tView.View.ViewableData.Count - 1;
             return index;
@@ -812,8 +812,8 @@ namespace Singletons
             if (DateTime.MinValue == cLine.StartX || DateTime.MinValue == cLine.EndX)
                 return ret;
 
-            DateTime firstDt = this._tView.View.GetNearestDate(cLine.StartX);
-            DateTime secondDt = this._tView.View.GetNearestDate(cLine.EndX);
+            DateTime firstDt = this._tView.View.NearestPreviousDate(cLine.StartX);
+            DateTime secondDt = this._tView.View.NearestPreviousDate(cLine.EndX);
 
             float firstValue = cLine.StartY;
             float lastValue = cLine.EndY;
@@ -827,8 +827,8 @@ namespace Singletons
                 diff = Math.Abs(diff);
             }
 
-            int numDays = this._tView.View.ViewableData.IndexOf(secondDt > firstDt ? secondDt : firstDt) -
-                          this._tView.View.ViewableData.IndexOf(firstDt < secondDt ? firstDt : secondDt) + 1;
+            int numDays = this._tView.View.ViewableData.IndexOfKey(secondDt > firstDt ? secondDt : firstDt) -
+                          this._tView.View.ViewableData.IndexOfKey(firstDt < secondDt ? firstDt : secondDt) + 1;
             string weekdaPlural = 1 == numDays ? UiResources.OCWeekday : UiResources.OCWeekdays;
 
             Contract contract = this._tView.View.Contract;
@@ -1037,7 +1037,7 @@ namespace Singletons
             if (IsCustomTrendLinked(cLine))
             {
                 this._tc.EndInvoke(this._tc.BeginInvoke(new Action<DrawLineItem, EIndicatorType, EIndicatorType>(LinkCustomTrendToTrend),
-                                                        new object[] { li, cLine.IndicatorFrom.TrendType, cLine.IndicatorTo.TrendType }));
+                                                        new object[] { li, cLine.IndicatorFrom.IndicatorType, cLine.IndicatorTo.IndicatorType }));
                 return;
             }
             OnLineDragged(me);
