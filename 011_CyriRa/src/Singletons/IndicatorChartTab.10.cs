@@ -72,7 +72,7 @@ namespace Singletons
                         switch (VPUI.VPChartIndicator.IndicatorType(chartIndicator.Indicator))
                         {
                         case VPModel.EIndicatorType.NoIndicator:
-                        case VPModel.EIndicatorType.RAW_CLOSE:
+                        case VPModel.EIndicatorType.Close:
                             break;
                         default:
                         {
@@ -86,12 +86,12 @@ namespace Singletons
                             {
                                 switch (eIndicatorType)
                                 {
-                                case VPModel.EIndicatorType.RAW_OPEN:
+                                case VPModel.EIndicatorType.Open:
                                     break;
-                                case VPModel.EIndicatorType.RAW_HIGH:
+                                case VPModel.EIndicatorType.High:
                                     this.MarkSeriesValue(chartIndicator, index, contractData.HighPrice);
                                     break;
-                                case VPModel.EIndicatorType.RAW_LOW:
+                                case VPModel.EIndicatorType.Low:
                                     this.MarkSeriesValue(chartIndicator, index, contractData.LowPrice);
                                     break;
                                 case VPModel.EIndicatorType.TYPICAL_PRICE:
@@ -100,7 +100,7 @@ namespace Singletons
                                 case VPModel.EIndicatorType.WEIGHTED_PRICE:
                                     this.MarkSeriesValue(chartIndicator, index, contractData.WeightedPrice);
                                     break;
-                                case VPModel.EIndicatorType.VOLUME:
+                                case VPModel.EIndicatorType.Volume:
                                 case VPModel.EIndicatorType.TOTALBOUGHT:
                                 case VPModel.EIndicatorType.TOTALSOLD:
                                     pValue = Convert.ToDouble(chartIndicator.Source.ValuesByTime[contractData.DataDate]);
@@ -133,7 +133,7 @@ namespace Singletons
                                     }
                                     break;
                                 case VPModel.EIndicatorType.QUANTITY:
-                                case VPModel.EIndicatorType.OPENINT:
+                                case VPModel.EIndicatorType.OpenInterest:
                                 case VPModel.EIndicatorType.CASHFLOW:
                                 case VPModel.EIndicatorType.DELTA:
                                 case VPModel.EIndicatorType.CUMULATIVE_DELTA:

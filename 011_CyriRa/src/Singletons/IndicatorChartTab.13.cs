@@ -66,7 +66,7 @@ namespace Singletons
                             {
                                 if (indicator.Indicator.IndicatorType != EIndicatorType.FreeExchangerate)
                                 {
-                                    if (indicator.Indicator.IndicatorType != EIndicatorType.PriceLine || View.PriceScale.ShowPriceLine)
+                                    if (indicator.Indicator.IndicatorType != EIndicatorType.Close || View.PriceScale.ShowPriceLine)
                                     {
                                         if (indicatorsByUnit[unit][indicator].Axis.Visible)
                                         {

@@ -34,7 +34,7 @@ namespace Singletons
                     return;
                 }
 
-                if ((this.View.Chart == null) || (this.View.GetChartableDataRows().Count == 0))
+                if ((this.View.Chart == null) || (this.View.ViewableData.Keys.Count == 0))
                 {
                     chart.Hide();
                     CyriRa.FormMain.Instance.EnableChildClose(this, false);
@@ -70,7 +70,7 @@ namespace Singletons
                     Steema.TeeChart.Tools.Tool tool = chart.Tools[toolIndex];
                     if ((object)this.chart.Chart == (object)tool.Chart)
                     {
-                        if (typeof(ColorLine) == tool.GetType())
+                        if (tool is ColorLine)
                         {
                             tool.Active = false;
                         }
@@ -96,7 +96,7 @@ namespace Singletons
                 {
                     if (indicatorsByUnit.ContainsKey(unit))
                     {
-                        foreach (IndicatorSeriesMap seriesMap in indicatorsByUnit[unit].Values)
+                        foreach (AxisSubLineGroup seriesMap in indicatorsByUnit[unit].Values)
                         {
                             ApplyFont(View.Font, seriesMap.Axis.Labels.Font);
                             break;
@@ -128,10 +128,10 @@ namespace Singletons
                 {
                 }
 
-                int finishIndex = View.GetChartableDataRows().IndexOf(View.DataTo);
-                int startIndex = View.GetChartableDataRows().IndexOf(View.DataFrom);
+                int finishIndex = View.ViewableData.Keys.IndexOf(View.DataTo);
+                int startIndex = View.ViewableData.Keys.IndexOf(View.DataFrom);
 
-                if (finishIndex - startIndex + 1 >= View.MinimumRecordsPerChart)
+                if (finishIndex - startIndex + 1 >= View.MinDays)
                 {
                     InitCandleSeries();
                     RefreshIndicatorSeries();
@@ -139,7 +139,7 @@ namespace Singletons
                     ArrangeAxes();
                     UpdateScrollBar();
                     HandleScroll(null, new ScrollEventArgs(ScrollEventType.EndScroll, horizontalScrollBar.Value));
-                    this.EndInvoke(this.BeginInvoke(new Action(InitializeTrendLines)));
+                    this.EndInvoke(this.BeginInvoke(new System.Action(InitializeTrendLines)));
                     return;
                 }
 
@@ -154,7 +154,7 @@ namespace Singletons
 
                 string strMsg = string.Format(CultureInfo.CurrentCulture,
                 UiResources.ChartInvalidDataRange, strStart, strFinish,
-                string.Concat(View.Chart.Contract.ToString(), ConstantCatalog.GetString(961), View.Chart.ToString()));
+                string.Concat(View.Contract.ToString(), ConstantCatalog.GetString(961), View.Chart.ToString()));
 
                 MessageBox.Show(strMsg, CyriRa.FormMain.Instance.GetProductDescription(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 

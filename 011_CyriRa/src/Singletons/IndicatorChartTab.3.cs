@@ -63,10 +63,10 @@ namespace Singletons
 
                 // The same helper is applied to four link items, each paired with its indicator
                 // type.
-                this.UpdateLinkMenuItem(this.flatMenuItem, EIndicatorType.BD_Indicator);
-                this.UpdateLinkMenuItem(this.rayMenuItem, EIndicatorType.Ask_Volume);
-                this.UpdateLinkMenuItem(this.extendedMenuItem, EIndicatorType.CD_Indicator);
-                this.UpdateLinkMenuItem(this.verticalMenuItem, EIndicatorType.Bid_Volume);
+                this.UpdateLinkMenuItem(this.flatMenuItem, EIndicatorType.High);
+                this.UpdateLinkMenuItem(this.rayMenuItem, EIndicatorType.Low);
+                this.UpdateLinkMenuItem(this.extendedMenuItem, EIndicatorType.Open);
+                this.UpdateLinkMenuItem(this.verticalMenuItem, EIndicatorType.Close);
 
                 // These two items are hidden every time the menu opens, whatever they were set to
                 // elsewhere.
@@ -305,7 +305,7 @@ namespace Singletons
                     case Keys.F7:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Chart.ChartIndicators[EIndicatorType.Open_Interest].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Open_Interest].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.OpenInterest].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.OpenInterest].Enabled;
                         }
                         else
                         {

@@ -173,76 +173,76 @@ namespace Singletons
 
         private void OnAddFirstIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(firstIndicatorOneMenuItem, EIndicatorType.Dep, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(firstIndicatorTwoMenuItem, EIndicatorType.Dep, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(firstIndicatorThreeMenuItem, EIndicatorType.Dep, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(firstIndicatorFourMenuItem, EIndicatorType.Dep, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(firstIndicatorOneMenuItem, EIndicatorType.High, EIndicatorType.High);
+            UpdateLinkMenuItemForPair(firstIndicatorTwoMenuItem, EIndicatorType.High, EIndicatorType.Low);
+            UpdateLinkMenuItemForPair(firstIndicatorThreeMenuItem, EIndicatorType.High, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(firstIndicatorFourMenuItem, EIndicatorType.High, EIndicatorType.Close);
         }
 
         private void OnAddFirstIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(flatMenuItem, firstIndicatorOneMenuItem, EIndicatorType.Dep);
+            SelectTrendType(flatMenuItem, firstIndicatorOneMenuItem, EIndicatorType.High);
         }
 
         private void OnSetFirstIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstIndicatorOneMenuItem, EIndicatorType.Dep, EIndicatorType.Dep);
+            SelectTrendPair(flatMenuItem, firstIndicatorOneMenuItem, EIndicatorType.High, EIndicatorType.High);
         }
 
         private void OnSetFirstIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstIndicatorTwoMenuItem, EIndicatorType.Dep, EIndicatorType.Obligations);
+            SelectTrendPair(flatMenuItem, firstIndicatorTwoMenuItem, EIndicatorType.High, EIndicatorType.Low);
         }
 
         private void OnSetFirstIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstIndicatorThreeMenuItem, EIndicatorType.Dep, EIndicatorType.Open);
+            SelectTrendPair(flatMenuItem, firstIndicatorThreeMenuItem, EIndicatorType.High, EIndicatorType.Open);
         }
 
         private void OnSetFirstIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstIndicatorFourMenuItem, EIndicatorType.Dep, EIndicatorType.F);
+            SelectTrendPair(flatMenuItem, firstIndicatorFourMenuItem, EIndicatorType.High, EIndicatorType.Close);
         }
 
         private void OnAddSecondIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(secondIndicatorOneMenuItem, EIndicatorType.Obligations, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(secondIndicatorThreeMenuItem, EIndicatorType.Obligations, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(secondIndicatorTwoMenuItem, EIndicatorType.Obligations, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(secondIndicatorFourMenuItem, EIndicatorType.Obligations, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(secondIndicatorOneMenuItem, EIndicatorType.Low, EIndicatorType.Low);
+            UpdateLinkMenuItemForPair(secondIndicatorThreeMenuItem, EIndicatorType.Low, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(secondIndicatorTwoMenuItem, EIndicatorType.Low, EIndicatorType.High);
+            UpdateLinkMenuItemForPair(secondIndicatorFourMenuItem, EIndicatorType.Low, EIndicatorType.Close);
         }
 
         private void OnAddSecondIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(rayMenuItem, secondIndicatorOneMenuItem, EIndicatorType.Obligations);
+            SelectTrendType(rayMenuItem, secondIndicatorOneMenuItem, EIndicatorType.Low);
         }
 
         private void OnSetSecondIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondIndicatorOneMenuItem, EIndicatorType.Obligations, EIndicatorType.Obligations);
+            SelectTrendPair(rayMenuItem, secondIndicatorOneMenuItem, EIndicatorType.Low, EIndicatorType.Low);
         }
 
         private void OnSetSecondIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondIndicatorTwoMenuItem, EIndicatorType.Obligations, EIndicatorType.Dep);
+            SelectTrendPair(rayMenuItem, secondIndicatorTwoMenuItem, EIndicatorType.Low, EIndicatorType.High);
         }
 
         private void OnSetSecondIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondIndicatorThreeMenuItem, EIndicatorType.Obligations, EIndicatorType.Open);
+            SelectTrendPair(rayMenuItem, secondIndicatorThreeMenuItem, EIndicatorType.Low, EIndicatorType.Open);
         }
 
         private void OnSetSecondIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondIndicatorFourMenuItem, EIndicatorType.Obligations, EIndicatorType.F);
+            SelectTrendPair(rayMenuItem, secondIndicatorFourMenuItem, EIndicatorType.Low, EIndicatorType.Close);
         }
 
         private void OnAddThirdIndicatorSet(object sender, EventArgs e)
         {
             UpdateLinkMenuItemForPair(thirdIndicatorOneMenuItem, EIndicatorType.Open, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(thirdIndicatorTwoMenuItem, EIndicatorType.Open, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(thirdIndicatorThreeMenuItem, EIndicatorType.Open, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(thirdIndicatorFourMenuItem, EIndicatorType.Open, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(thirdIndicatorTwoMenuItem, EIndicatorType.Open, EIndicatorType.Low);
+            UpdateLinkMenuItemForPair(thirdIndicatorThreeMenuItem, EIndicatorType.Open, EIndicatorType.High);
+            UpdateLinkMenuItemForPair(thirdIndicatorFourMenuItem, EIndicatorType.Open, EIndicatorType.Close);
         }
 
         private void OnAddThirdIndicator(object sender, EventArgs e)
@@ -257,50 +257,50 @@ namespace Singletons
 
         private void OnSetThirdIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdIndicatorTwoMenuItem, EIndicatorType.Open, EIndicatorType.Obligations);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorTwoMenuItem, EIndicatorType.Open, EIndicatorType.Low);
         }
 
         private void OnSetThirdIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdIndicatorThreeMenuItem, EIndicatorType.Open, EIndicatorType.Dep);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorThreeMenuItem, EIndicatorType.Open, EIndicatorType.High);
         }
 
         private void OnSetThirdIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdIndicatorFourMenuItem, EIndicatorType.Open, EIndicatorType.F);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorFourMenuItem, EIndicatorType.Open, EIndicatorType.Close);
         }
 
         private void OnAddFourthIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(fourthIndicatorOneMenuItem, EIndicatorType.F, EIndicatorType.F);
-            UpdateLinkMenuItemForPair(fourthIndicatorTwoMenuItem, EIndicatorType.F, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(fourthIndicatorFourMenuItem, EIndicatorType.F, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(fourthIndicatorThreeMenuItem, EIndicatorType.F, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(fourthIndicatorOneMenuItem, EIndicatorType.Close, EIndicatorType.Close);
+            UpdateLinkMenuItemForPair(fourthIndicatorTwoMenuItem, EIndicatorType.Close, EIndicatorType.Low);
+            UpdateLinkMenuItemForPair(fourthIndicatorFourMenuItem, EIndicatorType.Close, EIndicatorType.High);
+            UpdateLinkMenuItemForPair(fourthIndicatorThreeMenuItem, EIndicatorType.Close, EIndicatorType.Open);
         }
 
         private void OnAddFourthIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(verticalMenuItem, fourthIndicatorOneMenuItem, EIndicatorType.F);
+            SelectTrendType(verticalMenuItem, fourthIndicatorOneMenuItem, EIndicatorType.Close);
         }
 
         private void OnSetFourthIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthIndicatorOneMenuItem, EIndicatorType.F, EIndicatorType.F);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorOneMenuItem, EIndicatorType.Close, EIndicatorType.Close);
         }
 
         private void OnSetFourthIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthIndicatorTwoMenuItem, EIndicatorType.F, EIndicatorType.Obligations);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorTwoMenuItem, EIndicatorType.Close, EIndicatorType.Low);
         }
 
         private void OnSetFourthIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthIndicatorThreeMenuItem, EIndicatorType.F, EIndicatorType.Open);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorThreeMenuItem, EIndicatorType.Close, EIndicatorType.Open);
         }
 
         private void OnSetFourthIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthIndicatorFourMenuItem, EIndicatorType.F, EIndicatorType.Dep);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorFourMenuItem, EIndicatorType.Close, EIndicatorType.High);
         }
 
         private void OnShowProperties(object sender, EventArgs e)

@@ -49,7 +49,7 @@ namespace Singletons
                         bool isDisplayed = false;
                         Axis axis = indicatorsByUnit[unit][ci].Axis;
 
-                        if ((unit != EIndicatorUnit.Price || (ci.Indicator.IndicatorType != EIndicatorType.PriceBar && ci.Indicator.IndicatorType != EIndicatorType.CandleStick)) &&
+                        if ((unit != EIndicatorUnit.Price || (ci.Indicator.IndicatorType != EIndicatorType.Close && ci.Indicator.IndicatorType != EIndicatorType.CandleUp)) &&
                             ci.IsVisible)
                         {
                             isDisplayed = true;

@@ -55,7 +55,7 @@ namespace Singletons
                         }
                         else if (previousContract != null)
                         {
-                            dt = Utility.IncreaseDate(previousContract.DataDate, 1);
+                            dt = GaldaZa.Utility.IncreaseDate(previousContract.DataDate, 1);
                             categoryLabel = dt.ToShortDateString();
                             DrawIndicatorLabel(c, null, font, ref tickLength, categoryLabel);
                         }
@@ -86,7 +86,7 @@ namespace Singletons
             switch (s.Indicator.IndicatorType)
             {
                 case EIndicatorType.HistogramLine:
-                    if (View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible)
+                    if (View.Chart.ChartIndicators[EIndicatorType.CandleUp].Visible)
                     {
                         if (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi)
                         {
@@ -95,21 +95,21 @@ namespace Singletons
                     }
                     break;
                 case EIndicatorType.HistogramLine2:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine2].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line2);
                     }
                     break;
                 case EIndicatorType.HistogramLine3:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine3].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line3);
                     }
                     break;
                 case EIndicatorType.HistogramLine4:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.Candlestick].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine4].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line4);

@@ -55,8 +55,8 @@ namespace Singletons
                 int ser_ndx = Convert.ToInt32(cursorTool.XValue);
                 if (View.ViewableData.Count == ser_ndx) {
                     if (View.ViewableData.Values[View.ViewableData.Count - 1].IsOpenEnded) {
-                        DrawIndicatorLabel(g, ref x1, y1, f, View.Chart.ChartIndicators[EIndicatorType.irLow], ser_ndx);
-                        DrawIndicatorLabel(g, ref x1, y1, f, View.Chart.ChartIndicators[EIndicatorType.irHigh], ser_ndx);
+                        DrawIndicatorLabel(g, ref x1, y1, f, View.Chart.ChartIndicators[EIndicatorType.Low], ser_ndx);
+                        DrawIndicatorLabel(g, ref x1, y1, f, View.Chart.ChartIndicators[EIndicatorType.High], ser_ndx);
                     }
                 }
             }

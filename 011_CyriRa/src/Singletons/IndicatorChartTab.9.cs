@@ -17,7 +17,7 @@ namespace Singletons
 					if (eindicatorUnit != EIndicatorUnit.EIndicatorUnit_Percent && eindicatorUnit != EIndicatorUnit.EIndicatorUnit_MBar && eindicatorUnit != EIndicatorUnit.EIndicatorUnit_Proba)
 					{
 						int num = 0;
-						foreach (IndicatorSeriesMap indicatorSeriesMap in this.indicatorsByUnit[eindicatorUnit].Values)
+						foreach (AxisSubLineGroup indicatorSeriesMap in this.indicatorsByUnit[eindicatorUnit].Values)
 						{
 							if (c == indicatorSeriesMap.Axis)
 							{

@@ -347,8 +347,8 @@ namespace Singletons
                 switch (indic.Indicator.IndicatorType)
                 {
                     case EIndicatorType.None:
-                    case EIndicatorType.Price:
-                    case EIndicatorType.CandleBarDown:
+                    case EIndicatorType.Close:
+                    case EIndicatorType.CandleDown:
                     case EIndicatorType.Auxiliary1:
                     case EIndicatorType.Auxiliary2:
                     case EIndicatorType.Auxiliary3:
@@ -365,13 +365,13 @@ namespace Singletons
                 string name;
                 switch (indic.Indicator.IndicatorType)
                 {
-                    case EIndicatorType.PredictedHigh:
+                    case EIndicatorType.PHigh:
                         name = UiResources.PredictedHigh;
                         break;
-                    case EIndicatorType.PredictedLow:
+                    case EIndicatorType.PLow:
                         name = UiResources.PredictedLow;
                         break;
-                    case EIndicatorType.CandleBar:
+                    case EIndicatorType.CandleUp:
                         name = UiResources.CandleBarDisplayName;
                         break;
                     default:
@@ -511,9 +511,9 @@ namespace Singletons
 
             string colorText = UI.GetColorName(DrawingUtility.GetColorFromColorName(indic.GetColor()));
 
-            if (indic.Indicator.IndicatorType == EIndicatorType.CandleBar)
+            if (indic.Indicator.IndicatorType == EIndicatorType.CandleUp)
             {
-                ChartIndicator candle = mView.Chart.ChartIndicators[EIndicatorType.CandleBarDown];
+                ChartIndicator candle = mView.Chart.ChartIndicators[EIndicatorType.CandleDown];
                 candle.SetSize(indic.GetSize());
 
                 string candleColorText = UI.GetColorName(DrawingUtility.GetColorFromColorName(candle.GetColor()));
@@ -594,11 +594,11 @@ namespace Singletons
 
                     ChartIndicator master = GetMasterChartIndicator();
 
-                    if (indic.Indicator.IndicatorType == EIndicatorType.CandleBar || master.Indicator.ChildIndicators.Count == 0)
+                    if (indic.Indicator.IndicatorType == EIndicatorType.CandleUp || master.Indicator.ChildIndicators.Count == 0)
                     {
-                        if (indic.Indicator.IndicatorType == EIndicatorType.CandleBar)
+                        if (indic.Indicator.IndicatorType == EIndicatorType.CandleUp)
                         {
-                            ChartIndicator candle = mView.Chart.ChartIndicators[EIndicatorType.CandleBarDown];
+                            ChartIndicator candle = mView.Chart.ChartIndicators[EIndicatorType.CandleDown];
 
                             label_Input2.Text = candle.Indicator.Name;
                             colorButton_Input2.CenterColor = DrawingUtility.GetColorFromColorName(candle.GetColor());
@@ -703,7 +703,7 @@ namespace Singletons
 
                 indic.IsActive = e.Item.Checked;
 
-                if (EIndicatorType.CandleBar == indic.Indicator.IndicatorType)
+                if (EIndicatorType.CandleUp == indic.Indicator.IndicatorType)
                 {
                     if (mView.Chart.BarStyle == EBarStyle.Candle)
                     {
@@ -961,9 +961,9 @@ namespace Singletons
             try
             {
                 ChartIndicator indic = GetMasterChartIndicator();
-                if (EIndicatorType.CandleBar == indic.Indicator.IndicatorType)
+                if (EIndicatorType.CandleUp == indic.Indicator.IndicatorType)
                 {
-                    indic = mView.Chart.ChartIndicators[EIndicatorType.CandleBarDown];
+                    indic = mView.Chart.ChartIndicators[EIndicatorType.CandleDown];
                 }
                 else
                 {
