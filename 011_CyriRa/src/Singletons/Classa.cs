@@ -209,7 +209,7 @@ IndicatorChartTab
                             Series hd_close_bar_series_up = chart.Chart.Series.Add(candle);
                             break;
 
-                        case VPModel.EBarStyle.OHLC:
+                        case VPModel.EBarStyle.Bars:
 
                             candle.Style = CandleStyles.CandleStick;
                             candle.LineWidth = candleIndicator.LineWidth * 2;
@@ -219,7 +219,7 @@ IndicatorChartTab
                             Series hd_ohlc_left_bar_series_down = chart.Chart.Series.Add(candle);
                             break;
 
-                        case VPModel.EBarStyle.Candle:
+                        case VPModel.EBarStyle.CandleSticks:
 
                             if(true == candleIndicator.IsVisible)
                             {

@@ -305,7 +305,7 @@ namespace Singletons
                     case Keys.F7:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Chart.ChartIndicators[EIndicatorType.OpenInterest].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.OpenInterest].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.OpenInterest].IsVisible = !this.View.Chart.ChartIndicators[EIndicatorType.OpenInterest].IsVisible;
                         }
                         else
                         {

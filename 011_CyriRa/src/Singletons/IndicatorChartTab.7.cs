@@ -86,30 +86,30 @@ namespace Singletons
             switch (s.Indicator.IndicatorType)
             {
                 case EIndicatorType.HistogramLine:
-                    if (View.Chart.ChartIndicators[EIndicatorType.CandleUp].Visible)
+                    if (View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible)
                     {
-                        if (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi)
+                        if (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi)
                         {
                             categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line1);
                         }
                     }
                     break;
                 case EIndicatorType.HistogramLine2:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine2].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line2);
                     }
                     break;
                 case EIndicatorType.HistogramLine3:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine3].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line3);
                     }
                     break;
                 case EIndicatorType.HistogramLine4:
-                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].Visible && (View.Chart.BarStyle == EBarStyle.Candlestick || View.Chart.BarStyle == EBarStyle.HeikinAshi))
+                    if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine4].Visible)
                     {
                         categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line4);

@@ -107,6 +107,7 @@ namespace Singletons {
       bandToolIds = new SortedList<Steema.TeeChart.Tools.SeriesBandTool, Guid>(new SeriesBandToolComparer());
 
       InitializeComponent();
+      chartSettings = new TrendLineController(chart, this);
       helpProvider.HelpNamespace = FormMain.HelpFileName;
 
       FormMain.Instance.EnableChildClose(this, false);

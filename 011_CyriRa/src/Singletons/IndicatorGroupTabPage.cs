@@ -705,7 +705,7 @@ namespace Singletons
 
                 if (EIndicatorType.CandleUp == indic.Indicator.IndicatorType)
                 {
-                    if (mView.Chart.BarStyle == EBarStyle.Candle)
+                    if (mView.Chart.BarStyle == EBarStyle.CandleSticks)
                     {
                         mView.Chart.BarStyle = EBarStyle.Bar;
                     }
