@@ -234,4 +234,11 @@ namespace Singletons
 	{
 		internal static void Invoke(Bevel bevel, BevelStyles style) { bevel.Outer = style; }
 	}
+
+	// One-call forwarder of IndicatorChartTab.15.cs (InitializeTrendLines).
+	internal static class Holder140
+	{
+		// The call before the trend lines are made from the chart's axes: a redraw, as Reset does before them (chart.Draw()).
+		internal static void c732065918be37445c261487cf079eb47(TChart chart) { chart.Draw(); }
+	}
 }
