@@ -18,7 +18,7 @@ namespace Singletons
 
         public override void Reset()
         {
-            if (this.IsSettling)
+            if (this.IsReplaceInProgress)
             {
                 return;
             }
@@ -34,7 +34,7 @@ namespace Singletons
                     return;
                 }
 
-                if ((this.View.CurrentChart == null) || (this.View.GetChartableDataRows().Count == 0))
+                if ((this.View.Chart == null) || (this.View.ViewableData.Keys.Count == 0))
                 {
                     chart.Hide();
                     CyriRa.FormMain.Instance.EnableChildClose(this, false);
@@ -70,7 +70,7 @@ namespace Singletons
                     Steema.TeeChart.Tools.Tool tool = chart.Tools[toolIndex];
                     if ((object)this.chart.Chart == (object)tool.Chart)
                     {
-                        if (typeof(ColorLine) == tool.GetType())
+                        if (tool is ColorLine)
                         {
                             tool.Active = false;
                         }
@@ -96,7 +96,7 @@ namespace Singletons
                 {
                     if (indicatorsByUnit.ContainsKey(unit))
                     {
-                        foreach (IndicatorSeriesMap seriesMap in indicatorsByUnit[unit].Values)
+                        foreach (AxisSubLineGroup seriesMap in indicatorsByUnit[unit].Values)
                         {
                             ApplyFont(View.Font, seriesMap.Axis.Labels.Font);
                             break;
@@ -128,10 +128,10 @@ namespace Singletons
                 {
                 }
 
-                int finishIndex = View.GetChartableDataRows().IndexOf(View.Finish);
-                int startIndex = View.GetChartableDataRows().IndexOf(View.Start);
+                int finishIndex = View.ViewableData.Keys.IndexOf(View.DataTo);
+                int startIndex = View.ViewableData.Keys.IndexOf(View.DataFrom);
 
-                if (finishIndex - startIndex + 1 >= View.MinimumRecordsPerChart)
+                if (finishIndex - startIndex + 1 >= View.MinDays)
                 {
                     InitCandleSeries();
                     RefreshIndicatorSeries();
@@ -139,7 +139,7 @@ namespace Singletons
                     ArrangeAxes();
                     UpdateScrollBar();
                     HandleScroll(null, new ScrollEventArgs(ScrollEventType.EndScroll, horizontalScrollBar.Value));
-                    this.EndInvoke(this.BeginInvoke(new Action(InitializeTrendLines)));
+                    this.EndInvoke(this.BeginInvoke(new System.Action(InitializeTrendLines)));
                     return;
                 }
 
@@ -147,14 +147,14 @@ namespace Singletons
                 chart.AutoRepaint = false;
                 View.ResetDefaults();
 
-                DateTime startDate = View.Start;
+                DateTime startDate = View.DataFrom;
                 string strStart = startDate.ToString("d", CultureInfo.CurrentCulture);
-                startDate = View.Finish;
+                startDate = View.DataTo;
                 string strFinish = startDate.ToString("d", CultureInfo.CurrentCulture);
 
                 string strMsg = string.Format(CultureInfo.CurrentCulture,
                 UiResources.ChartInvalidDataRange, strStart, strFinish,
-                string.Concat(View.CurrentChart.Contract.ToString(), ConstantCatalog.GetString(961), View.CurrentChart.ToString()));
+                string.Concat(View.Contract.ToString(), ConstantCatalog.GetString(961), View.Chart.ToString()));
 
                 MessageBox.Show(strMsg, CyriRa.FormMain.Instance.GetProductDescription(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
@@ -163,7 +163,7 @@ namespace Singletons
             }
             finally
             {
-                if (!this.IsSettling)
+                if (!this.IsReplaceInProgress)
                 {
                     CyriRa.FormMain.Instance.EnableChildClose(this, true);
                     this.Cursor = Cursors.Default;
@@ -315,7 +315,7 @@ namespace Singletons
 
         private void OnClosing2(object sender, CancelEventArgs e)
         {
-            this.EndInvoke(this.BeginInvoke(new Action<CancelEventArgs>(CleanUp), e));
+            this.EndInvoke(this.BeginInvoke(new System.Action<CancelEventArgs>(ctxmnuViewport_Opening), e));
         }
 
         #endregion 

@@ -32,8 +32,8 @@ namespace Singletons
                     if (mouseDragged)
                         SetTabCursor(e.Type == ScrollEventType.LargeDecrement);
 
-                var toPosition = View.Timeline.IndexOf(View.From);
-                var fromPosition = View.Timeline.IndexOf(View.To);
+                var toPosition = View.ViewableData.IndexOfKey(View.DataFrom);
+                var fromPosition = View.ViewableData.IndexOfKey(View.DataTo);
 
                 #region handle end of year
                 if (sender != null)
@@ -52,9 +52,9 @@ namespace Singletons
                         fromPosition = e.NewValue + horizontalScrollBar.LargeChange;
                     }
                 }
-                else if (toPosition == 0 || (toPosition != 0 && View.Timeline.Count > fromPosition))
+                else if (toPosition == 0 || (toPosition != 0 && View.ViewableData.Count > fromPosition))
                 {
-                    fromPosition = View.Timeline.IndexOf(View.To);
+                    fromPosition = View.ViewableData.IndexOfKey(View.DataTo);
                 }
                 #endregion
 
@@ -67,23 +67,23 @@ namespace Singletons
                     bottomAxis.Maximum = bottomAxis.Minimum + 2;
                 }
 
-                if (View.Timeline.Count > 0)
+                if (View.ViewableData.Count > 0)
                 {
                     if (sender != null && !mouseDragged)
                     {
-                        View.From = View.Timeline.Dates[toPosition];
+                        View.DataFrom = View.ViewableData.Keys[toPosition];
                         RequestRedraw();
                     }
-                    if (View.Timeline.Count <= fromPosition)
+                    if (View.ViewableData.Count <= fromPosition)
                     {
-                        fromPosition = View.Timeline.Count - 1;
+                        fromPosition = View.ViewableData.Count - 1;
                         chart.Axes.Bottom.Maximum = fromPosition + 2;
                         chart.Axes.Bottom.Minimum = toPosition;
                         horizontalScrollBar.Maximum = fromPosition;
                     }
                     if (sender != null && !mouseDragged)
                     {
-                        View.To = View.Timeline.Dates[fromPosition];
+                        View.DataTo = View.ViewableData.Keys[fromPosition];
                         RequestRedraw();
                     }
 
@@ -98,9 +98,9 @@ namespace Singletons
                     Durations.GetString(975),
                     View.Plan.Name,
                     Durations.GetString(982),
-                    View.From.ToShortDateString(),
+                    View.DataFrom.ToShortDateString(),
                     Durations.GetString(975),
-                    View.To.ToShortDateString(),
+                    View.DataTo.ToShortDateString(),
                     Durations.GetString(995)
                 });
                 #endregion
@@ -166,141 +166,141 @@ namespace Singletons
 
         private void OnToggleLineDrawing(object sender, EventArgs e)
         {
-            chartSettings.EnableDrawing(lineDrawingMenuItem.Checked);
-            lineDrawingMenuItem.Checked = !lineDrawingMenuItem.Checked;
-            DisableLineDrawing = lineDrawingMenuItem.Checked;
+            chartSettings.EnableDrawing(drawLineMenuItem.Checked);
+            drawLineMenuItem.Checked = !drawLineMenuItem.Checked;
+            DisableLineDrawing = drawLineMenuItem.Checked;
         }
 
         private void OnAddFirstIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(firstDepMenuItem, EIndicatorType.Dep, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(firstObligationsMenuItem, EIndicatorType.Dep, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(firstOpenMenuItem, EIndicatorType.Dep, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(firstFMenuItem, EIndicatorType.Dep, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(firstIndicatorOneMenuItem, EIndicatorType.High, EIndicatorType.High);
+            UpdateLinkMenuItemForPair(firstIndicatorTwoMenuItem, EIndicatorType.High, EIndicatorType.Low);
+            UpdateLinkMenuItemForPair(firstIndicatorThreeMenuItem, EIndicatorType.High, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(firstIndicatorFourMenuItem, EIndicatorType.High, EIndicatorType.Close);
         }
 
         private void OnAddFirstIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(flatMenuItem, firstDepMenuItem, EIndicatorType.Dep);
+            SelectTrendType(flatMenuItem, firstIndicatorOneMenuItem, EIndicatorType.High);
         }
 
         private void OnSetFirstIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstDepMenuItem, EIndicatorType.Dep, EIndicatorType.Dep);
+            SelectTrendPair(flatMenuItem, firstIndicatorOneMenuItem, EIndicatorType.High, EIndicatorType.High);
         }
 
         private void OnSetFirstIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstObligationsMenuItem, EIndicatorType.Dep, EIndicatorType.Obligations);
+            SelectTrendPair(flatMenuItem, firstIndicatorTwoMenuItem, EIndicatorType.High, EIndicatorType.Low);
         }
 
         private void OnSetFirstIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstOpenMenuItem, EIndicatorType.Dep, EIndicatorType.Open);
+            SelectTrendPair(flatMenuItem, firstIndicatorThreeMenuItem, EIndicatorType.High, EIndicatorType.Open);
         }
 
         private void OnSetFirstIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(flatMenuItem, firstFMenuItem, EIndicatorType.Dep, EIndicatorType.F);
+            SelectTrendPair(flatMenuItem, firstIndicatorFourMenuItem, EIndicatorType.High, EIndicatorType.Close);
         }
 
         private void OnAddSecondIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(secondObligationsMenuItem, EIndicatorType.Obligations, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(secondOpenMenuItem, EIndicatorType.Obligations, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(secondDepMenuItem, EIndicatorType.Obligations, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(secondFMenuItem, EIndicatorType.Obligations, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(secondIndicatorOneMenuItem, EIndicatorType.Low, EIndicatorType.Low);
+            UpdateLinkMenuItemForPair(secondIndicatorThreeMenuItem, EIndicatorType.Low, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(secondIndicatorTwoMenuItem, EIndicatorType.Low, EIndicatorType.High);
+            UpdateLinkMenuItemForPair(secondIndicatorFourMenuItem, EIndicatorType.Low, EIndicatorType.Close);
         }
 
         private void OnAddSecondIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(rayMenuItem, secondObligationsMenuItem, EIndicatorType.Obligations);
+            SelectTrendType(rayMenuItem, secondIndicatorOneMenuItem, EIndicatorType.Low);
         }
 
         private void OnSetSecondIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondObligationsMenuItem, EIndicatorType.Obligations, EIndicatorType.Obligations);
+            SelectTrendPair(rayMenuItem, secondIndicatorOneMenuItem, EIndicatorType.Low, EIndicatorType.Low);
         }
 
         private void OnSetSecondIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondDepMenuItem, EIndicatorType.Obligations, EIndicatorType.Dep);
+            SelectTrendPair(rayMenuItem, secondIndicatorTwoMenuItem, EIndicatorType.Low, EIndicatorType.High);
         }
 
         private void OnSetSecondIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondOpenMenuItem, EIndicatorType.Obligations, EIndicatorType.Open);
+            SelectTrendPair(rayMenuItem, secondIndicatorThreeMenuItem, EIndicatorType.Low, EIndicatorType.Open);
         }
 
         private void OnSetSecondIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(rayMenuItem, secondFMenuItem, EIndicatorType.Obligations, EIndicatorType.F);
+            SelectTrendPair(rayMenuItem, secondIndicatorFourMenuItem, EIndicatorType.Low, EIndicatorType.Close);
         }
 
         private void OnAddThirdIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(thirdOpenMenuItem, EIndicatorType.Open, EIndicatorType.Open);
-            UpdateLinkMenuItemForPair(thirdObligationsMenuItem, EIndicatorType.Open, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(thirdDepMenuItem, EIndicatorType.Open, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(thirdFMenuItem, EIndicatorType.Open, EIndicatorType.F);
+            UpdateLinkMenuItemForPair(thirdIndicatorOneMenuItem, EIndicatorType.Open, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(thirdIndicatorTwoMenuItem, EIndicatorType.Open, EIndicatorType.Low);
+            UpdateLinkMenuItemForPair(thirdIndicatorThreeMenuItem, EIndicatorType.Open, EIndicatorType.High);
+            UpdateLinkMenuItemForPair(thirdIndicatorFourMenuItem, EIndicatorType.Open, EIndicatorType.Close);
         }
 
         private void OnAddThirdIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(extendedMenuItem, thirdOpenMenuItem, EIndicatorType.Open);
+            SelectTrendType(extendedMenuItem, thirdIndicatorOneMenuItem, EIndicatorType.Open);
         }
 
         private void OnSetThirdIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdOpenMenuItem, EIndicatorType.Open, EIndicatorType.Open);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorOneMenuItem, EIndicatorType.Open, EIndicatorType.Open);
         }
 
         private void OnSetThirdIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdObligationsMenuItem, EIndicatorType.Open, EIndicatorType.Obligations);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorTwoMenuItem, EIndicatorType.Open, EIndicatorType.Low);
         }
 
         private void OnSetThirdIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdDepMenuItem, EIndicatorType.Open, EIndicatorType.Dep);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorThreeMenuItem, EIndicatorType.Open, EIndicatorType.High);
         }
 
         private void OnSetThirdIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(extendedMenuItem, thirdFMenuItem, EIndicatorType.Open, EIndicatorType.F);
+            SelectTrendPair(extendedMenuItem, thirdIndicatorFourMenuItem, EIndicatorType.Open, EIndicatorType.Close);
         }
 
         private void OnAddFourthIndicatorSet(object sender, EventArgs e)
         {
-            UpdateLinkMenuItemForPair(fourthFMenuItem, EIndicatorType.F, EIndicatorType.F);
-            UpdateLinkMenuItemForPair(fourthObligationsMenuItem, EIndicatorType.F, EIndicatorType.Obligations);
-            UpdateLinkMenuItemForPair(fourthDepMenuItem, EIndicatorType.F, EIndicatorType.Dep);
-            UpdateLinkMenuItemForPair(fourthOpenMenuItem, EIndicatorType.F, EIndicatorType.Open);
+            UpdateLinkMenuItemForPair(fourthIndicatorOneMenuItem, EIndicatorType.Close, EIndicatorType.Close);
+            UpdateLinkMenuItemForPair(fourthIndicatorTwoMenuItem, EIndicatorType.Close, EIndicatorType.Low);
+            UpdateLinkMenuItemForPair(fourthIndicatorFourMenuItem, EIndicatorType.Close, EIndicatorType.High);
+            UpdateLinkMenuItemForPair(fourthIndicatorThreeMenuItem, EIndicatorType.Close, EIndicatorType.Open);
         }
 
         private void OnAddFourthIndicator(object sender, EventArgs e)
         {
-            SelectTrendType(verticalMenuItem, fourthFMenuItem, EIndicatorType.F);
+            SelectTrendType(verticalMenuItem, fourthIndicatorOneMenuItem, EIndicatorType.Close);
         }
 
         private void OnSetFourthIndicatorOne(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthFMenuItem, EIndicatorType.F, EIndicatorType.F);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorOneMenuItem, EIndicatorType.Close, EIndicatorType.Close);
         }
 
         private void OnSetFourthIndicatorTwo(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthObligationsMenuItem, EIndicatorType.F, EIndicatorType.Obligations);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorTwoMenuItem, EIndicatorType.Close, EIndicatorType.Low);
         }
 
         private void OnSetFourthIndicatorThree(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthOpenMenuItem, EIndicatorType.F, EIndicatorType.Open);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorThreeMenuItem, EIndicatorType.Close, EIndicatorType.Open);
         }
 
         private void OnSetFourthIndicatorFour(object sender, EventArgs e)
         {
-            SelectTrendPair(verticalMenuItem, fourthDepMenuItem, EIndicatorType.F, EIndicatorType.Dep);
+            SelectTrendPair(verticalMenuItem, fourthIndicatorFourMenuItem, EIndicatorType.Close, EIndicatorType.High);
         }
 
         private void OnShowProperties(object sender, EventArgs e)
@@ -395,7 +395,7 @@ namespace Singletons
                 if (indicatorsByKey.ContainsKey(colorLine))
                 {
                     indicatorsByKey[colorLine].Value = colorLine.Value;
-                    View.Modified = true;
+                    View.IsDirty = true;
                 }
             }
         }

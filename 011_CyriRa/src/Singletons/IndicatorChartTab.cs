@@ -23,7 +23,6 @@ namespace Singletons {
     private ChartIndicator secondBandIndicator;
     private ChartIndicator selectedIndicator;
     private Dictionary<object, ChartIndicator> indicatorsByKey;
-    private EventHandler applyPropertiesDelegate;
     private bool isInitialized;
     private string captionText;
     private readonly string chartHeaderText;
@@ -55,40 +54,40 @@ namespace Singletons {
     private Steema.TeeChart.TChart chart;
     private CursorTool cursorTool;
     private System.Windows.Forms.ContextMenuStrip chartContextMenu;
-    private System.Windows.Forms.ToolStripMenuItem menuItem1;
-    private System.Windows.Forms.ToolStripMenuItem menuItem2;
-    private System.Windows.Forms.ToolStripMenuItem menuItem3;
-    private System.Windows.Forms.ToolStripMenuItem menuItem4;
+    private System.Windows.Forms.ToolStripMenuItem propertiesMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem subMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem subMenuFirstItem;
+    private System.Windows.Forms.ToolStripMenuItem subMenuSecondItem;
     private System.Windows.Forms.ToolTip tooltip;
-    private System.Windows.Forms.ToolStripMenuItem menuItem5;
+    private System.Windows.Forms.ToolStripMenuItem refreshMenuItem;
     private System.Windows.Forms.Label statusLabel;
     private System.Windows.Forms.ToolStripMenuItem removeTrendLineMenuItem;
-    private System.Windows.Forms.ToolStripMenuItem menuItem6;
-    private System.Windows.Forms.ToolStripMenuItem menuItem7;
+    private System.Windows.Forms.ToolStripMenuItem placeholderMenuItem1;
+    private System.Windows.Forms.ToolStripMenuItem placeholderMenuItem2;
     private System.Windows.Forms.ToolStripMenuItem flatMenuItem;
-    private System.Windows.Forms.ToolStripMenuItem menuItem8;
-    private System.Windows.Forms.ToolStripMenuItem menuItem9;
-    private System.Windows.Forms.ToolStripMenuItem menuItem10;
-    private System.Windows.Forms.ToolStripMenuItem menuItem11;
+    private System.Windows.Forms.ToolStripMenuItem firstIndicatorOneMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem firstIndicatorTwoMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem firstIndicatorThreeMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem firstIndicatorFourMenuItem;
     private System.Windows.Forms.ToolStripMenuItem rayMenuItem;
-    private System.Windows.Forms.ToolStripMenuItem menuItem12;
-    private System.Windows.Forms.ToolStripMenuItem menuItem13;
-    private System.Windows.Forms.ToolStripMenuItem menuItem14;
-    private System.Windows.Forms.ToolStripMenuItem menuItem15;
+    private System.Windows.Forms.ToolStripMenuItem secondIndicatorOneMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem secondIndicatorTwoMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem secondIndicatorThreeMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem secondIndicatorFourMenuItem;
     private System.Windows.Forms.ToolStripMenuItem extendedMenuItem;
-    private System.Windows.Forms.ToolStripMenuItem menuItem16;
-    private System.Windows.Forms.ToolStripMenuItem menuItem17;
-    private System.Windows.Forms.ToolStripMenuItem menuItem18;
-    private System.Windows.Forms.ToolStripMenuItem menuItem19;
+    private System.Windows.Forms.ToolStripMenuItem thirdIndicatorOneMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem thirdIndicatorTwoMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem thirdIndicatorThreeMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem thirdIndicatorFourMenuItem;
     private System.Windows.Forms.ToolStripMenuItem verticalMenuItem;
-    private System.Windows.Forms.ToolStripMenuItem menuItem20;
-    private System.Windows.Forms.ToolStripMenuItem menuItem21;
-    private System.Windows.Forms.ToolStripMenuItem menuItem22;
-    private System.Windows.Forms.ToolStripMenuItem menuItem23;
+    private System.Windows.Forms.ToolStripMenuItem fourthIndicatorOneMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem fourthIndicatorTwoMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem fourthIndicatorThreeMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem fourthIndicatorFourMenuItem;
     private System.Windows.Forms.ToolStripMenuItem opportunityCalculatorMenuItem;
-    private System.Windows.Forms.ToolStripMenuItem menuItem24;
-    private System.Windows.Forms.ToolStripMenuItem menuItem25;
-    private System.Windows.Forms.ToolStripMenuItem menuItem26;
+    private System.Windows.Forms.ToolStripMenuItem maximizeMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem restoreMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem drawLineMenuItem;
     private System.Windows.Forms.ToolStripSeparator firstSeparator;
     private System.Windows.Forms.ToolStripSeparator secondSeparator;
 
@@ -108,6 +107,7 @@ namespace Singletons {
       bandToolIds = new SortedList<Steema.TeeChart.Tools.SeriesBandTool, Guid>(new SeriesBandToolComparer());
 
       InitializeComponent();
+      chartSettings = new TrendLineController(chart, this);
       helpProvider.HelpNamespace = FormMain.HelpFileName;
 
       FormMain.Instance.EnableChildClose(this, false);
@@ -154,17 +154,17 @@ namespace Singletons {
     /// form's chart.
     /// </summary>
     public override void ApplyPageSettings() {
-      FormMain.Instance.ActiveChart.Printer.MarginLeft =
+      chart.Printer.MarginLeft =
         printDocument.DefaultPageSettings.Margins.Left;
-      FormMain.Instance.ActiveChart.Printer.MarginTop =
+      chart.Printer.MarginTop =
         printDocument.DefaultPageSettings.Margins.Top;
-      FormMain.Instance.ActiveChart.Printer.MarginRight =
+      chart.Printer.MarginRight =
         printDocument.DefaultPageSettings.Margins.Right;
-      FormMain.Instance.ActiveChart.Printer.MarginBottom =
+      chart.Printer.MarginBottom =
         printDocument.DefaultPageSettings.Margins.Bottom;
-      FormMain.Instance.ActiveChart.Printer.Landscape =
+      chart.Printer.Landscape =
         printDocument.DefaultPageSettings.Landscape;
-      FormMain.Instance.ActiveChart.BottomAxisLabelsRect = true;
+      chart.BottomAxisLabelsRect = true;
     }
 
     /// <summary>
@@ -237,9 +237,9 @@ namespace Singletons {
     /// This function moves the view to the previous page and updates its zoom.
     /// </summary>
     private void ResetViewState() {
-      this.View.PreviousPage();
+      this.View.PrevPage();
       this.View.UpdateZoom();
-      this.View.ChartZoom.Reset();
+      this.View.Zoom.Reset();
     }
 
     /// <summary>
@@ -259,7 +259,7 @@ namespace Singletons {
     private void RefreshViewState() {
       this.View.NextPage();
       this.View.UpdateZoom();
-      this.View.ChartZoom.Reset();
+      this.View.Zoom.Reset();
     }
 
     /// <summary>
@@ -280,13 +280,13 @@ namespace Singletons {
     public override void Properties() {
 
       System.Guid trendLineId = this.chartSettings.SelectedTrendLineId;
-      IndicatorSettingsForm dialog = new IndicatorSettingsForm(this.View.Contract, trendLineId);
+      IndicatorSettingsForm dialog = new IndicatorSettingsForm(this.View, trendLineId);
       try {
-        dialog.ApplyProperties += this.applyPropertiesDelegate;
+        dialog.ApplyPropertiesChanged += this.applyPropertiesDelegate;
         if (dialog.ShowDialog() == DialogResult.OK) {
-          this.RunApplyProperties(dialog.Annotation, false);
+          this.RunApplyProperties(dialog.View, false);
         }
-        dialog.ApplyProperties -= this.applyPropertiesDelegate;
+        dialog.ApplyPropertiesChanged -= this.applyPropertiesDelegate;
       } finally {
         if (dialog != null) dialog.Dispose();
       }

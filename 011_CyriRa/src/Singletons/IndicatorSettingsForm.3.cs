@@ -21,38 +21,38 @@ namespace Singletons
         {
             try
             {
-                indicator01 = view.GetChartIndicator(EIndicatorType.KLineChart);
-                indicator02 = view.GetChartIndicator(EIndicatorType.Volume);
-                indicator03 = view.GetChartIndicator(EIndicatorType.BuySellChart);
-                indicator04 = view.GetChartIndicator(EIndicatorType.WinLossChart);
-                indicator05 = view.GetChartIndicator(EIndicatorType.MovingAverage);
-                indicatorOfType7 = view.GetChartIndicator(EIndicatorType.BBand);
-                indicatorOfType8 = view.GetChartIndicator(EIndicatorType.KDChart);
-                indicatorEight = view.GetChartIndicator(EIndicatorType.RSIChart);
-                indicatorNine = view.GetChartIndicator(EIndicatorType.BiasChart);
-                indicatorOfType11 = view.GetChartIndicator(EIndicatorType.OBVChart);
-                indicatorEleven = view.GetChartIndicator(EIndicatorType.WilliamsChart);
-                indicatorOfType13 = view.GetChartIndicator(EIndicatorType.MACDChart);
-                indicatorOfType14 = view.GetChartIndicator(EIndicatorType.MarketProfile);
-                indicator06 = view.GetChartIndicator(EIndicatorType.ZoomChart);
-                indicatorEighteen = view.GetChartIndicator(EIndicatorType.BSSummaryTable);
-                indicator07 = view.GetChartIndicator(EIndicatorType.ForeigherTable);
-                indicator08 = view.GetChartIndicator(EIndicatorType.DealerTable);
-                indicatorOfType68 = view.GetChartIndicator(EIndicatorType.DepositoryBSTable);
-                indicator09 = view.GetChartIndicator(EIndicatorType.FutureProfitsAndLossesTable);
-                indicatorOfType38 = view.GetChartIndicator(EIndicatorType.BSSummaryTableNoDay);
-                primaryIndicator = view.GetChartIndicator(EIndicatorType.BSQuotasTable);
-                indicatorOfType25 = view.GetChartIndicator(EIndicatorType.QuotasTable);
-                indicatorFourteen = view.GetChartIndicator(EIndicatorType.LeverageTable);
-                indicatorFifteen = view.GetChartIndicator(EIndicatorType.SliceBSTable);
-                indicatorOfType28 = view.GetChartIndicator(EIndicatorType.BidAskTable);
-                indicator11 = view.GetChartIndicator(EIndicatorType.OpenPxDiffTable);
-                indicator12 = view.GetChartIndicator(EIndicatorType.TotalBuySellRatio);
-                indicator13 = view.GetChartIndicator(EIndicatorType.BluePlanet);
-                indicator14 = view.GetChartIndicator(EIndicatorType.TailTable);
-                indicator15 = view.GetChartIndicator(EIndicatorType.BwTable);
-                indicator16 = view.GetChartIndicator(EIndicatorType.RisTable);
-                indicator17 = view.GetChartIndicator(EIndicatorType.RocTable);
+                indicator01 = view.Chart.ChartIndicators[EIndicatorType.KLineChart];
+                indicator02 = view.Chart.ChartIndicators[EIndicatorType.Volume];
+                indicator03 = view.Chart.ChartIndicators[EIndicatorType.BuySellChart];
+                indicator04 = view.Chart.ChartIndicators[EIndicatorType.WinLossChart];
+                indicator05 = view.Chart.ChartIndicators[EIndicatorType.MovingAverage];
+                indicatorOfType7 = view.Chart.ChartIndicators[EIndicatorType.BBand];
+                indicatorOfType8 = view.Chart.ChartIndicators[EIndicatorType.KDChart];
+                indicatorEight = view.Chart.ChartIndicators[EIndicatorType.RSIChart];
+                indicatorNine = view.Chart.ChartIndicators[EIndicatorType.BiasChart];
+                indicatorOfType11 = view.Chart.ChartIndicators[EIndicatorType.OBVChart];
+                indicatorEleven = view.Chart.ChartIndicators[EIndicatorType.WilliamsChart];
+                indicatorOfType13 = view.Chart.ChartIndicators[EIndicatorType.MACDChart];
+                indicatorOfType14 = view.Chart.ChartIndicators[EIndicatorType.MarketProfile];
+                indicator06 = view.Chart.ChartIndicators[EIndicatorType.ZoomChart];
+                indicatorEighteen = view.Chart.ChartIndicators[EIndicatorType.BSSummaryTable];
+                indicator07 = view.Chart.ChartIndicators[EIndicatorType.ForeigherTable];
+                indicator08 = view.Chart.ChartIndicators[EIndicatorType.DealerTable];
+                indicatorOfType68 = view.Chart.ChartIndicators[EIndicatorType.DepositoryBSTable];
+                indicator09 = view.Chart.ChartIndicators[EIndicatorType.FutureProfitsAndLossesTable];
+                indicatorOfType38 = view.Chart.ChartIndicators[EIndicatorType.BSSummaryTableNoDay];
+                primaryIndicator = view.Chart.ChartIndicators[EIndicatorType.BSQuotasTable];
+                indicatorOfType25 = view.Chart.ChartIndicators[EIndicatorType.QuotasTable];
+                indicatorFourteen = view.Chart.ChartIndicators[EIndicatorType.LeverageTable];
+                indicatorFifteen = view.Chart.ChartIndicators[EIndicatorType.SliceBSTable];
+                indicatorOfType28 = view.Chart.ChartIndicators[EIndicatorType.BidAskTable];
+                indicator11 = view.Chart.ChartIndicators[EIndicatorType.OpenPxDiffTable];
+                indicator12 = view.Chart.ChartIndicators[EIndicatorType.TotalBuySellRatio];
+                indicator13 = view.Chart.ChartIndicators[EIndicatorType.BluePlanet];
+                indicator14 = view.Chart.ChartIndicators[EIndicatorType.TailTable];
+                indicator15 = view.Chart.ChartIndicators[EIndicatorType.BwTable];
+                indicator16 = view.Chart.ChartIndicators[EIndicatorType.RisTable];
+                indicator17 = view.Chart.ChartIndicators[EIndicatorType.RocTable];
 
                 if (AppMgr.Instance.IsFutureAvailable() || AppMgr.Instance.IsStockAvailable())
                 {
@@ -94,15 +94,15 @@ namespace Singletons
 
                 foreach (CustomTrendLine item in ActiveView.ChartGroup.TrendLines.Values)
                 {
-                    int index = Array.IndexOf(ActiveView.Dates, item.StartTime);
+                    int index = Array.IndexOf(ActiveView.Dates, item.StartX);
 
-                    if (-1 < index || item.StartTime > DateTime.MinValue || item.EndTime > DateTime.MinValue)
+                    if (-1 < index || item.StartX > DateTime.MinValue || item.EndX > DateTime.MinValue)
                     {
                         ListViewItem lvi = trendLineList.Items.Add(item.Name);
                         lvi.SubItems.Add(string.Empty);
                         lvi.SubItems.Add(string.Empty);
                         lvi.Tag = item;
-                        if (item.Key == selectedTrendLineId) 
+                        if (item.Id == selectedTrendLineId) 
                         {
                             lvi.Selected = true;
                             chartTabs.SelectedIndex = chartTabs.TabPages.IndexOf(trendLinesTab);
