@@ -1,0 +1,154 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using CyriRa;
+using CyriRaMgr;
+using DataAccess;
+using DataModel;
+using Shared;
+using Tests.Data;
+using VPAdo;
+
+namespace Tests.App
+{
+	/// <summary>
+	/// The main window behind the licence check, in the current work folder (the caller wraps it
+	/// in a WorkFolder): made-up start data and bars, the user data in the folder, the managers
+	/// started as AppMgr.InitializeApp starts them without its licence step, then FormMain made as
+	/// StartApplication makes it past InitializeLicense, with the steps its load runs.
+	/// </summary>
+	internal static class BehindLicence
+	{
+		/// <summary>The contract with daily bars in the made-up data (CLZ24 of Crude Oil).</summary>
+		internal const int ContractId = 11;
+
+		static SynchronizationContext previousContext;
+
+		internal static FormMain Open()
+		{
+			StartDataTests.MakeStartDatabase();
+			StartUserData();
+			MakeBars();
+			StartManagers();
+
+			previousContext = SynchronizationContext.Current;
+			FormMain form = (FormMain)Activator.CreateInstance(typeof(FormMain), true);
+			// Its load would run the start again with the licence step: its steps are run here.
+			DropLoadHandlers(form);
+			Call(form, "ApplyDisplayRangeFromSettings");
+			form.MarketControl.Startup();
+			form.ActiveDocument.Subscribe();
+			form.ActiveDocument.LoadStartupWorkspace();
+			form.ResizeGroups();
+			Call(form, "RefreshLicenseButton");
+			return form;
+		}
+
+		/// <summary>
+		/// Unhooks the window from the managers' messages, cleans the managers up as its closing
+		/// does (OnFormClosed), and sets the rest back to its state before a start, for the next
+		/// test. (Closing it through CanClose stops at the empty display-range box: README.)
+		/// </summary>
+		internal static void Close(FormMain form)
+		{
+			AppMgr.Instance.FireError -= (VPModel.Error)Field(form, "errorHandler");
+			AppMgr.Instance.FireWarning -= (VPModel.Warning)Field(form, "warningHandler");
+			form.ActiveDocument.UnhookWorkspace();
+			AppMgr.Instance.Cleanup();
+			form.Dispose();
+			// The window put its message-loop context on this thread: later tests' background
+			// workers would post their completion to a loop that no longer runs.
+			SynchronizationContext.SetSynchronizationContext(previousContext);
+			VPProv.Provider.Instance.Cleanup();
+			Ado.Instance.Cleanup();
+		}
+
+		static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		static void MakeBars()
+		{
+			BarsSchemaManager bars = Ado.Instance.BarManager;
+			bars.Reset();
+			var day = new DateTime(2024, 5, 6);
+			var list = new PBar[20];
+			for (int i = 0; i < list.Length; i++, day = day.AddDays(day.DayOfWeek == DayOfWeek.Friday ? 3 : 1))
+			{
+				float close = 78 + i % 5;
+				list[i] = new PBar { SymbolId = ContractId, Duration = BarDuration.Day, StartTime = day, Open = close - 1, High = close + 1, Low = close - 2, Close = close, Volume = 1000, OpenInterest = 50 };
+			}
+			bars.FastBarSymbolInsert(list);
+			bars.FastBarSymbolInsertClose();
+		}
+
+		static void StartUserData()
+		{
+			// As the user-data tests do: no earlier test's database or pooled connection stands in.
+			Ado.Instance.Cleanup();
+			System.Data.SQLite.SQLiteConnection.ClearAllPools();
+			string usersDefault = ThreadsafeSingleton<PathManager>.Instance.UserDataDatabasePath.Replace('\\', Path.DirectorySeparatorChar);
+			bool existed = File.Exists(usersDefault);
+			UserDataSchemaManager users = Ado.Instance.UserDataManager;
+			if (!existed)
+			{
+				File.Delete(usersDefault);
+			}
+			users.DataSource = Path.Combine(Environment.CurrentDirectory, "UserData.s3db");
+			users.Startup();
+		}
+
+		/// <summary>
+		/// AppMgr.InitializeApp's steps in its order, all but StoreUnregisteredExpiration and
+		/// LicenseStatusUpdater.ApplyLicenseStatus (the licence step, which ends the program).
+		/// </summary>
+		static void StartManagers()
+		{
+			AppMgr app = AppMgr.Instance;
+			global::Licensing.FeatureFlags.RefreshFeatureBits();
+			Ado.Instance.Cache.AllowedFeatures = VPAdo.Cache.ActiveFeatures.Futures | VPAdo.Cache.ActiveFeatures.Forex;
+			Call(app, "ComputeDataDates");
+			Ado.Instance.Cache.StartupApp();
+			Call(app, "UpdateIndicatorLicenses");
+			Call(app, "ApplyDefaultViewDates");
+			ViewMgr.Instance.PopulateAndSetDefaultIndicators();
+			VPProv.Provider.Instance.Startup(Ado.Instance.Cache.ActiveProvider, Ado.Instance.Cache.Markets, Ado.Instance.Cache.Contracts);
+			ViewMgr.Instance.Initialize();
+			WorkSpaceMgr.Instance.Cleanup();
+			WorkSpaceMgr.Instance.Startup();
+		}
+
+		static object Call(object owner, string method)
+		{
+			Type type = owner.GetType();
+			MethodInfo info = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+			try
+			{
+				return info.Invoke(info.IsStatic ? null : owner, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		static void DropLoadHandlers(FormMain form)
+		{
+			// The key of the Load event in the form's event list (EVENT_LOAD, or LoadEvent on Mono).
+			foreach (FieldInfo key in typeof(System.Windows.Forms.Form).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+			{
+				if (key.FieldType == typeof(object) && (key.Name == "EVENT_LOAD" || key.Name == "LoadEvent"))
+				{
+					EventHandlerList events = (EventHandlerList)typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+					object k = key.GetValue(null);
+					events.RemoveHandler(k, events[k]);
+					return;
+				}
+			}
+			throw new MissingFieldException("Form", "EVENT_LOAD");
+		}
+	}
+}
