@@ -34,6 +34,11 @@ namespace Tests.Holders
 				Workspace read = Ado.Instance.GetUserDataItem<Workspace>("WHERE Id=@p0", workspace.Id);
 				workspace.Name = "Grains";
 				Ado.Instance.WriteUserDataItem<Workspace>(workspace);
+				// The next start opens the database made by the first: its schema updates are not run again.
+				using (var next = new UserDataSchemaManager { DataSource = users.DataSource })
+				{
+					next.Startup();
+				}
 
 				Assert.Equal("Metals", read.Name);
 				Assert.Equal(7, read.ChartLeft);

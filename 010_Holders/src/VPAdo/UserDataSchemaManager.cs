@@ -224,9 +224,9 @@ namespace VPAdo
             {
                 var sqls = UpdateSql.AsList();
 
-                // Appends an insert of this update's version and the current time to the
-                // statements run for it.
-                sqls.Add(@"insert into Media (Version, CreateDate) values ({1}, '{0}');".FormatWith(DateTime.Now.ToString("s"), Version));
+                // Appends an insert of this update's version and the current time, to the fraction of
+                // a second as the version row's own, so the latest row is the latest update.
+                sqls.Add(@"insert into Media (Version, CreateDate) values ({1}, '{0}');".FormatWith(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.FFFFFFF"), Version));
 
                 return sqls;
             }
