@@ -35,6 +35,11 @@ namespace Tests.App
 				try
 				{
 					Assert.Equal(WorkSpaceMgr.Instance.Workspaces.Count, Workspaces(form).Nodes.Count);
+					// The start data's market and its two symbols are read; the tree lists no market
+					// of a category that no licence registers, and so no category or group either.
+					Assert.Equal("Crude Oil", VPAdo.Ado.Instance.Cache.GetMarket(1).Name);
+					Assert.Equal(2, VPAdo.Ado.Instance.Cache.GetMarket(1).Contracts.Count);
+					Assert.Equal(0, Field<UltraTree>(form.MarketControl, "tvwModelTree").Nodes.Count);
 				}
 				finally
 				{

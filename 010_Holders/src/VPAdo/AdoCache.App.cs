@@ -56,9 +56,59 @@ namespace VPAdo
 		/// </summary>
 		public void StartupApp()
 		{
+			if (CategoryTypes.Count == 0)
+			{
+				LoadStartData();
+			}
 			foreach (CategoryType categoryType in CategoryTypes.Values)
 			{
 				categoryType.IsAvailable = IsAllowed(FeatureOf(categoryType.Type));
+			}
+		}
+
+		/// <summary>
+		/// Fills the lists from the start data (the mappers that filled them read hidden SQL): each
+		/// group a category type, each category one of its group's type, each market in the
+		/// categories that list it (a cancelled listing marks it cancelled), each of a market's
+		/// symbols a contract, its delivery date the symbol's expiry (none: the continuous date).
+		/// </summary>
+		private void LoadStartData()
+		{
+			TradeSharkSchemaReader reader = Ado.Instance.NonVolatileData;
+			foreach (DataModel.Group group in reader.LoadGroups())
+			{
+				ECategoryType type;
+				Enum.TryParse(group.GroupType.ToString(), true, out type);
+				CategoryTypes[group.ID] = new CategoryType { Id = group.ID, Name = group.Name, Type = type };
+			}
+			foreach (DataModel.Category row in reader.LoadCategories())
+			{
+				CategoryType categoryType;
+				if (CategoryTypes.TryGetValue(row.GroupId, out categoryType))
+				{
+					Category category = new Category { Id = row.ID, Name = row.Name, CategoryType = categoryType };
+					Categories[category.Id] = category;
+					categoryType.Categories[category.Name] = category;
+				}
+			}
+			Dictionary<long, DataModel.Market> markets = reader.LoadMarkets().ToDictionary(m => m.ID);
+			foreach (DataModel.MarketCategory listing in reader.LoadMarketCategories())
+			{
+				Category category;
+				DataModel.Market row;
+				if (Categories.TryGetValue(listing.CategoryId, out category) && markets.TryGetValue(listing.MarketId, out row))
+				{
+					Market market = new Market { Id = row.ID, Name = row.Name, Description = row.Name, Symbol = row.ExchangeSymbol, ExchangeId = row.ExchangeId, QuotationFactor = row.QuotationFactor, IsValid = true, IsCancelled = listing.IsCancelled, Category = category };
+					Markets[market.Id] = market;
+					category.Markets[market.Name] = market;
+				}
+			}
+			foreach (DataModel.Symbol symbol in reader.LoadSymbolsByMarket(Markets.Keys.ToList()))
+			{
+				Market market = Markets[symbol.MarketId];
+				Contract contract = new Contract { Id = symbol.ID, MarketId = market.Id, Market = market, SymbolName = symbol.Name, Description = symbol.Description, DeliveryDate = symbol.ContractExpiration == DateTime.MinValue ? Contract.ContinuousDate : symbol.ContractExpiration };
+				Contracts[contract.Id] = contract;
+				market.Contracts[contract.Name] = contract;
 			}
 		}
 
