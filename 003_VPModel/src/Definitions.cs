@@ -99,7 +99,9 @@ namespace VPModel {
         Days, Custom, Days14, Months1, Months2, Months3, Months6, Months9, Months12, Months24, Months36, Months48, Months60, Months15, Months18
     }
 
-    public enum EIndicatorGroupType { Basic, MovingAverage, Momentum, Direction, Volatility, Strength, Premium, IndexCorrelation, Velocity, CompanySentiment, IntermarketCorrelation, Fundamental, EconomicCalendar, BreakOut }
+    public enum EIndicatorGroupType { Basic, MovingAverage, Momentum, Direction, Volatility, Strength, Premium, IndexCorrelation, Velocity, CompanySentiment, IntermarketCorrelation, Fundamental, EconomicCalendar, BreakOut,
+        // Grid: the tabs of the grid properties (TabGridIndicator)
+        Volumes, Problems, Recommendations, Alias, PriceNextDay, Attributes }
 
     public enum EIndicatorStyle { MACD, RSI, Stochastic, TSI, None }
 
@@ -133,7 +135,11 @@ namespace VPModel {
 
         // View manager: price chart, crossover and trend index, fast and slow moving averages, stochastics and their moving averages
         Chart, Crossover, TrendIndex, PredictedFastMA, FastMA, FastMADifference, PredictedSlowMA, SlowMA, SlowMADifference, StochD,
-        FtseMibStix, FtseMibStixEma, ToDStochK_EMA, ToD_k, RSStochK_EMA, RS_k, DStochK_EMA, D_k, SPStochD_SMA, SP_d, SPStochSD_SMA, SP_sd
+        FtseMibStix, FtseMibStixEma, ToDStochK_EMA, ToD_k, RSStochK_EMA, RS_k, DStochK_EMA, D_k, SPStochD_SMA, SP_d, SPStochSD_SMA, SP_sd,
+        // Grid: the weather and crop columns (FormGrid) and the extra price and volume columns (TabGridIndicator)
+        RefET, Tbase, Tceiling, RawData, WFData, Forecast, YieldGapStat, YieldGapPct, PET, YieldGap, PETAnomaly, YieldGapAnomaly, Custom1, Custom2, Custom3,
+        RelativeHumidity, WindSpeed, Sunshine, RecommendedOpen, RecommendedClose, FourPriceOpen, FourPriceClose, TradeStatistic, PriceChange, VolumeTop,
+        VolumeWindow, Price, Percent, OpenInterestChange, CumulativeVolume, Attribute, AttributeChange
     }
 
     public enum EIndicatorUnit { TrendPrice, Price, PredictedNeuralIndex, PredictedDifference, MomentumVolume, Volume, TrendIndex, Trend, MomentumIndex, MomentumOscillator, VolatilityIndex, Volatility, StrengthIndex, Strength }
@@ -228,7 +234,7 @@ namespace VPModel {
     #region ViewerType
     public enum EBarStyle { Bars, CandleSticks, None }
     public enum EViewAction { CreateView, ReplaceContract, ReplaceAllContracts }
-    public enum EViewType { Chart, Report, Grid, All, LowsAndHighs }
+    public enum EViewType { Chart, Report, Grid, All, LowsAndHighs, RawData, CropCoef }
     public enum LineType { None, Indicator, Fixed, Moveable }
     #endregion
 }

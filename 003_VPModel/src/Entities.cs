@@ -150,6 +150,19 @@ namespace VPModel
 
     public DateTime NewestData { get; set; } = DateTime.MinValue;
 
+    /// <summary>
+    /// The grid's crop data of the contract (FormGrid): weather and forecast series, the planting date; none for a market's contract
+    /// </summary>
+    public bool HasWFData { get; set; }
+    public bool HasForecast { get; set; }
+    public DateTime PlantingDate { get; set; } = DateTime.MinValue;
+
+    /// <summary>
+    /// The contract has prices of the extended trading hours (TabGridIndicator's four-price columns)
+    /// </summary>
+    public bool HasExtendedHoursOpen { get; set; }
+    public bool HasExtendedHoursClose { get; set; }
+
     public int TotalMissing { get; set; }
 
     public int TotalIncomplete { get; set; }
@@ -628,6 +641,20 @@ namespace VPModel
       get { return isSubstitute; }
       set { isSubstitute = value; }
     }
+
+    /// <summary>
+    /// The grid's weather and crop values of the day (FormGrid); no provider fills them, so they read "no value" (double.MinValue)
+    /// </summary>
+    public double RefET { get; set; } = double.MinValue;
+    public double Tbase { get; set; } = double.MinValue;
+    public double Tceiling { get; set; } = double.MinValue;
+    public double RawData { get; set; } = double.MinValue;
+    public double WFData { get; set; } = double.MinValue;
+    public double Forecast { get; set; } = double.MinValue;
+    public string YieldGapStat { get; set; } = string.Empty;
+    public double YieldGapPct { get; set; } = double.MinValue;
+    public double PET { get; set; } = double.MinValue;
+    public double YieldGap { get; set; } = double.MinValue;
 
     /// <summary>
     /// Non-persistent data used to determine if the tick was created

@@ -63,6 +63,10 @@ namespace VPModel
       set { isVisible = value; }
     }
 
+    // The attribute the column shows (TabGridIndicator lists attribute columns); none in the model's indicators
+    [IgnoreDataMember]
+    public object AttributeDefinition { get; set; }
+
     [DataMember]
     public bool IsActive
     {

@@ -144,6 +144,12 @@ namespace VPModel
 			get { return isAllowed; }
 			set { isAllowed = value; }
 		}
+
+		// The grid shows the indicator's numbers grouped with spaces (FormGrid); no indicator asks for it
+		public bool UsesSpaceGroupSeparator
+		{
+			get { return false; }
+		}
 		public static bool TypeUsesVolume(EIndicatorType type)
 		{
 			return type == EIndicatorType.AccumulationDistribution

@@ -636,6 +636,20 @@ namespace VPModel
             }
         }
 
+        /*whether the grid shows the indicator's column (the grid properties' check boxes)*/
+        public bool GetIsViewed(EIndicatorType indicatorType)
+        {
+            GridIndicator gridIndicator;
+            return grid != null && grid.GridIndicators.TryGetValue(indicatorType, out gridIndicator) && gridIndicator.IsVisible;
+        }
+
+        /*the grid offers the ask and bid price columns (the grid properties' High and Low check boxes); the model has no quote data that withdraws them*/
+        [IgnoreDataMember]
+        public bool UseAsk { get; set; } = true;
+
+        [IgnoreDataMember]
+        public bool UseBid { get; set; } = true;
+
         public void ResetData()
         {
             ViewableData.Clear();

@@ -80,7 +80,7 @@ namespace CyriRa
                 }
                 string theProductTitle = AppMgr.Instance.GetProductTitle();
                 HeaderFooterPageSection headerSection = mPrintDocumentNoStatic.Header;
-                headerSection.TextCenter = theProductTitle + Resources.Space_X2014_X_Space + this.View.Contract.Crop.Name + Resources.Comma_Space + this.View.Contract.Location + Resources.HeaderDateSeparator + this.View.FromDate.ToShortDateString() + Resources.Comma_Space + this.View.ToDate.ToShortDateString() + Resources.HeaderGridSuffix;
+                headerSection.TextCenter = theProductTitle + Resources.Space_X2014_X_Space + this.View.Contract.Market.Name + Resources.Comma_Space + this.View.Contract.Name + Resources.HeaderDateSeparator + this.View.DataFrom.ToShortDateString() + Resources.Comma_Space + this.View.DataTo.ToShortDateString() + Resources.HeaderGridSuffix;
                 if (mPrintDocument != null)
                 {
                     mPrintDocumentNoStatic.DefaultPageSettings = mPrintDocument.DefaultPageSettings;
@@ -106,16 +106,16 @@ namespace CyriRa
             this.ultraGrid.Enabled = false;
             this.ultraGrid.AfterColPosChanged -= new AfterColPosChangedEventHandler(ultraGrid_ColPosChanged);
             this.ultraGrid.AfterSortChange -= new BandEventHandler(ultraGrid_AfterSortChange);
-            this.View.UpdateContractData();
-            mMaxColumnIndex = this.View.ContractDataList.IndexOfKey(this.View.ToDate);
-            int index = this.View.ContractDataList.IndexOfKey(this.View.FromDate);
+            this.View.ApplyDisplayRange();
+            mMaxColumnIndex = this.View.ViewableData.IndexOfKey(this.View.DataTo);
+            int index = this.View.ViewableData.IndexOfKey(this.View.DataFrom);
             int totalColumns = mMaxColumnIndex - index + 1;
-            if (this.View.IsEmpty)
+            if (this.View.FailedToLoad)
             {
                 this.UpdateMsgLabel(string.Empty);
                 return;
             }
-            if (this.View.Contract == null || this.View.ContractDataList.Count == 0)
+            if (this.View.Contract == null || this.View.ViewableData.Count == 0)
             {
                 FormMain.Instance.EnableChildClose(this, false);
                 return;
@@ -124,45 +124,45 @@ namespace CyriRa
             this.ultraGrid.BeginUpdate();
             try
             {
-                if (totalColumns >= this.View.MinimumDays)
+                if (totalColumns >= this.View.MinDays)
                 {
                     this.ultraDataSource.Reset();
-                    this.ultraDataSource.Rows.SetCount(this.View.DayCount);
+                    this.ultraDataSource.Rows.SetCount(this.View.ViewableDays);
 
                     // Allow only the checked indicators to be displayed on the grid
                     SortedList<int, GridIndicator> colList = new SortedList<int, GridIndicator>();
-                    foreach (GridIndicator ind in this.View.GridSettings.Indicators.Values)
+                    foreach (GridIndicator ind in this.View.Grid.GridIndicators.Values)
                     {
-                        if (ind.Indicator.IsChecked)
+                        if (ind.Indicator.IsAllowed)
                         {
-                            colList.Add(ind.Position, ind);
+                            colList.Add(ind.Ordinal, ind);
                         }
                     }
                     foreach (GridIndicator ind in colList.Values)
                     {
                         UltraDataColumn dataColumn = this.ultraDataSource.Band.Columns.Add(ind.Name);
                         UltraGridColumn ultraCol = this.ultraGrid.DisplayLayout.Bands[0].Columns[dataColumn.Index];
-                        ultraCol.Header.VisiblePosition = ind.Indicator.DisplayPosition;
-                        if (this.View.BackgroundColor != 0)
+                        ultraCol.Header.VisiblePosition = ind.Ordinal;
+                        if (this.View.BackColor != 0)
                         {
-                            ultraCol.Header.Appearance.BackColor = Color.FromArgb(this.View.BackgroundColor);
+                            ultraCol.Header.Appearance.BackColor = Color.FromArgb(this.View.BackColor);
                         }
                         ultraCol.Tag = ind;
                         ultraCol.Hidden = IsColumnHidden(ind);
                         ultraCol.Header.FixedHeaderIndicator = FixedHeaderIndicator.Button;
                         ultraCol.AllowRowFiltering = DefaultableBoolean.False;
                         ultraCol.SortComparer = new CellComparer();
-                        if (ind.SortOrder > 0)
+                        if (ind.Sorted > 0)
                         {
                             ultraCol.SortIndicator = SortIndicator.Ascending;
                         }
-                        else if (ind.SortOrder < 0)
+                        else if (ind.Sorted < 0)
                         {
                             ultraCol.SortIndicator = SortIndicator.Descending;
                         }
-                        if (EIndicatorType.WFData != ind.Indicator.Type &&
-                            EIndicatorType.Forecast != ind.Indicator.Type &&
-                            EIndicatorType.YieldGapStat != ind.Indicator.Type)
+                        if (EIndicatorType.WFData != ind.Indicator.IndicatorType &&
+                            EIndicatorType.Forecast != ind.Indicator.IndicatorType &&
+                            EIndicatorType.YieldGapStat != ind.Indicator.IndicatorType)
                         {
                             CultureInfo ci = (CultureInfo)CultureInfo.CurrentCulture.Clone();
                             if (ind.Indicator.UsesSpaceGroupSeparator)
@@ -181,26 +181,26 @@ namespace CyriRa
                         }
                     }
 
-                    this.ultraGrid.Text = this.View.Contract.Crop.Name + Resources.Comma_Space + this.View.Contract.Location + Resources.TitleDateSeparator + this.View.FromDate.ToShortDateString() + Resources.Comma_Space + this.View.ToDate.ToShortDateString() + Resources.TitleGridSuffix;
+                    this.ultraGrid.Text = this.View.Contract.Market.Name + Resources.Comma_Space + this.View.Contract.Name + Resources.TitleDateSeparator + this.View.DataFrom.ToShortDateString() + Resources.Comma_Space + this.View.DataTo.ToShortDateString() + Resources.TitleGridSuffix;
 
                     ApplyGridAppearance();
-                    if (this.View.BackgroundColor != 0)
+                    if (this.View.BackColor != 0)
                     {
-                        this.BackColor = Color.FromArgb(this.View.BackgroundColor);
+                        this.BackColor = Color.FromArgb(this.View.BackColor);
                     }
                     else
                     {
                         this.BackColor = SystemColors.Window;
                     }
                     ConfigureLayout();
-                    ApplyZoom(VPModel.View.applyZoomType.Reset);
+                    ApplyZoom(VPModel.View.applyZoomType.None);
                     FormMain.Instance.EnableChildClose(this, true);
                 }
                 else
                 {
-                    this.View.NeedsRedraw = true;
+                    this.View.IsDirty = true;
                     this.ultraGrid.Enabled = false;
-                    this.View.Close();
+                    this.View.RaiseRemove();
                     DialogResult dlgRslt = MessageBox.Show(UiResources.GridInvalidDataRange, FormMain.Instance.GetProductDescription(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     FormMain.Instance.UpdatingTabs = false;
                     tab.Close();
@@ -252,7 +252,7 @@ namespace CyriRa
                 {
                     UltraGridColumn col = this.ultraGrid.DisplayLayout.Bands[0].Columns[idx];
                     GridIndicator gcol = col.Tag as GridIndicator;
-                    gcol.Position = col.Header.VisiblePosition;
+                    gcol.Ordinal = col.Header.VisiblePosition;
                 }
             }
             else
@@ -265,7 +265,7 @@ namespace CyriRa
                     {
                         if (e.PosChanged == PosChanged.HiddenStateChanged)
                         {
-                            tag.Visible = !col.Hidden;
+                            tag.IsVisible = !col.Hidden;
                         }
                         if (e.PosChanged == PosChanged.Sized)
                         {
@@ -274,8 +274,8 @@ namespace CyriRa
                     }
                 }
             }
-            this.View.Modified = true;
-            FormMain.Instance.Settings.Modified = true;
+            this.View.IsDirty = true;
+            FormMain.Instance.ViewSettings.Modified = true;
         }
 
         void ultraGrid_AfterSortChange(object sender, BandEventArgs e)
@@ -284,19 +284,19 @@ namespace CyriRa
             {
                 GridIndicator gcol = col.Tag as GridIndicator;
                 bool changed = false;
-                if (SortIndicator.Ascending == col.SortIndicator && 1 != gcol.SortOrder)
+                if (SortIndicator.Ascending == col.SortIndicator && 1 != gcol.Sorted)
                 {
-                    gcol.SortOrder = 1;
+                    gcol.Sorted = 1;
                     changed = true;
                 }
-                else if (SortIndicator.Descending == col.SortIndicator && -1 != gcol.SortOrder)
+                else if (SortIndicator.Descending == col.SortIndicator && -1 != gcol.Sorted)
                 {
-                    gcol.SortOrder = -1;
+                    gcol.Sorted = -1;
                     changed = true;
                 }
-                else if (SortIndicator.None == col.SortIndicator && 0 != gcol.SortOrder)
+                else if (SortIndicator.None == col.SortIndicator && 0 != gcol.Sorted)
                 {
-                    gcol.SortOrder = 0;
+                    gcol.Sorted = 0;
                     changed = true;
                 }
                 if (changed)
@@ -308,8 +308,8 @@ namespace CyriRa
                 }
             }
             this.ultraGrid.ActiveRowScrollRegion.Scroll(RowScrollAction.Top);
-            this.View.Modified = true;
-            FormMain.Instance.Settings.Modified = true;
+            this.View.IsDirty = true;
+            FormMain.Instance.ViewSettings.Modified = true;
         }
 
         void ultraGridPrintDocument_EndPrint(object sender, PrintEventArgs e)
@@ -317,8 +317,8 @@ namespace CyriRa
             mPrintDocument.PrinterSettings.PrintRange = PrintRange.AllPages;
             mPrintDocument.PrinterSettings.FromPage = 0;
             mPrintDocument.PrinterSettings.ToPage = 0;
-            this.View.ZoomLevel = mPrintZoomSave;
-            this.ApplyZoom(VPModel.View.applyZoomType.Reset);
+            this.View.Zoom = mPrintZoomSave;
+            this.ApplyZoom(VPModel.View.applyZoomType.None);
         }
 
         #region Drag/Drop Functions
@@ -346,11 +346,11 @@ namespace CyriRa
         public static void ResetPrintDocument()
         {
             mPrintDocument = new UltraGridPrintDocument();
-            mPrintDocument.DefaultPageSettings.Margins.Left = FormMain.Instance.Settings.PrintSettings.LeftMargin;
-            mPrintDocument.DefaultPageSettings.Margins.Right = FormMain.Instance.Settings.PrintSettings.RightMargin;
-            mPrintDocument.DefaultPageSettings.Margins.Top = FormMain.Instance.Settings.PrintSettings.TopMargin;
-            mPrintDocument.DefaultPageSettings.Margins.Bottom = FormMain.Instance.Settings.PrintSettings.BottomMargin;
-            mPrintDocument.DefaultPageSettings.Landscape = FormMain.Instance.Settings.PrintSettings.Landscape;
+            mPrintDocument.DefaultPageSettings.Margins.Left = FormMain.Instance.ViewSettings.PrintSettings.LeftMargin;
+            mPrintDocument.DefaultPageSettings.Margins.Right = FormMain.Instance.ViewSettings.PrintSettings.RightMargin;
+            mPrintDocument.DefaultPageSettings.Margins.Top = FormMain.Instance.ViewSettings.PrintSettings.TopMargin;
+            mPrintDocument.DefaultPageSettings.Margins.Bottom = FormMain.Instance.ViewSettings.PrintSettings.BottomMargin;
+            mPrintDocument.DefaultPageSettings.Landscape = FormMain.Instance.ViewSettings.PrintSettings.Landscape;
         }
 
         public void ExportToExcel(string fileName)
@@ -404,11 +404,11 @@ namespace CyriRa
         {
             try
             {
-                if (this.View.DateRangeMode != EDateRangeMode.Fixed)
+                if (this.View.DisplayRange != EDisplayRange.Custom)
                 {
                     if (this.View.Contract != null)
                     {
-                        this.View.SelectedDate = DateTime.MinValue == this.View.Contract.PlantingDate ? this.View.DefaultDate : this.View.Contract.PlantingDate;
+                        this.View.CurrentDate = DateTime.MinValue == this.View.Contract.PlantingDate ? this.View.DataTo : this.View.Contract.PlantingDate;
                     }
                 }
                 SetTitle();
@@ -433,8 +433,8 @@ namespace CyriRa
             try
             {
                 isActive = true;
-                this.View.Activate();
-                this.ultraGrid.Enabled = this.View.HasData;
+                this.View.RaisePriorityChanged();
+                this.ultraGrid.Enabled = this.View.ViewableData.Count > 0;
                 FormMain.Instance.EnableUI(this.ultraGrid.Enabled);
                 if (this.ultraGrid.Enabled)
                 {
@@ -555,7 +555,7 @@ namespace CyriRa
         {
             try
             {
-                bool maximized = (TabWindowState.Maximized == FormMain.Instance.UltraTabbedMdiManager.ActiveTabGroup.State);
+                bool maximized = (TabView.IsMaximized);
 
                 menuMaximizeView.Enabled = !maximized;
                 menuRestoreView.Enabled = maximized;
@@ -575,7 +575,7 @@ namespace CyriRa
         {
             try
             {
-                if (TabWindowState.Maximized == FormMain.Instance.UltraTabbedMdiManager.ActiveTabGroup.State)
+                if (TabView.IsMaximized)
                 {
                     RestoreTab();
                 }
@@ -641,33 +641,33 @@ namespace CyriRa
 
         bool IsColumnHidden(GridIndicator gi)
         {
-            if (!gi.Visible)
+            if (!gi.IsVisible)
             {
                 return true;
             }
-            if (!gi.Indicator.IsChecked)
+            if (!gi.Indicator.IsAllowed)
             {
                 return true;
             }
-            if (EIndicatorType.Blank != gi.Indicator.Type && gi.Source == null)
+            if (EIndicatorType.Date != gi.Indicator.IndicatorType && gi.MarketFact == null)
             {
                 return true;
             }
-            if (EIndicatorType.Forecast == gi.Indicator.Type)
+            if (EIndicatorType.Forecast == gi.Indicator.IndicatorType)
             {
                 return !this.View.Contract.HasForecast;
             }
-            return gi.IsOutOfRange(this.View.Contract);
+            return GridIndicator.MissingVolume(gi, this.View.Contract);
         }
 
         public override void ApplyPageSettings()
         {
-            FormMain.Instance.Settings.PrintSettings.LeftMargin = FormGrid.mPrintDocument.DefaultPageSettings.Margins.Left;
-            FormMain.Instance.Settings.PrintSettings.RightMargin = FormGrid.mPrintDocument.DefaultPageSettings.Margins.Right;
-            FormMain.Instance.Settings.PrintSettings.TopMargin = FormGrid.mPrintDocument.DefaultPageSettings.Margins.Top;
-            FormMain.Instance.Settings.PrintSettings.BottomMargin = FormGrid.mPrintDocument.DefaultPageSettings.Margins.Bottom;
-            FormMain.Instance.Settings.PrintSettings.Landscape = FormGrid.mPrintDocument.DefaultPageSettings.Landscape;
-            FormMain.Instance.Settings.Modified = true;
+            FormMain.Instance.ViewSettings.PrintSettings.LeftMargin = FormGrid.mPrintDocument.DefaultPageSettings.Margins.Left;
+            FormMain.Instance.ViewSettings.PrintSettings.RightMargin = FormGrid.mPrintDocument.DefaultPageSettings.Margins.Right;
+            FormMain.Instance.ViewSettings.PrintSettings.TopMargin = FormGrid.mPrintDocument.DefaultPageSettings.Margins.Top;
+            FormMain.Instance.ViewSettings.PrintSettings.BottomMargin = FormGrid.mPrintDocument.DefaultPageSettings.Margins.Bottom;
+            FormMain.Instance.ViewSettings.PrintSettings.Landscape = FormGrid.mPrintDocument.DefaultPageSettings.Landscape;
+            FormMain.Instance.ViewSettings.Modified = true;
         }
 
         public override void Properties()
@@ -694,54 +694,54 @@ namespace CyriRa
 
         public override void ApplyZoom(VPModel.View.applyZoomType applyZoomType)
         {
-            float theDefaultFontSize = Convert.ToSingle(this.View.GridFont.Size);
-            int percentage = 5 - this.View.ZoomLevel;
+            float theDefaultFontSize = Convert.ToSingle(this.View.Font.Size);
+            int percentage = 5 - this.View.Zoom;
             float delta = (float)(theDefaultFontSize * (percentage * .1));
             float fontSize = (int)(theDefaultFontSize + delta + 0.5);
-            if (applyZoomType == VPModel.View.applyZoomType.ZoomOut)
+            if (applyZoomType == VPModel.View.applyZoomType.Out)
             {
                 if (fontSize <= 7)
                 {
-                    this.View.ZoomLevel = this.View.ZoomRange.Maximum;
+                    this.View.Zoom = this.View.CurrentView.MaxZoom;
                     fontSize = 7;
                 }
             }
-            else if (applyZoomType == VPModel.View.applyZoomType.ZoomIn)
+            else if (applyZoomType == VPModel.View.applyZoomType.In)
             {
                 if (fontSize <= 7)
                 {
-                    this.View.ZoomLevel = this.View.ZoomLevel - 1;
+                    this.View.Zoom = this.View.Zoom - 1;
                     ApplyZoom(applyZoomType);
                     return;
                 }
             }
             else if (fontSize < 7)
             {
-                this.View.ZoomLevel = this.View.ZoomLevel - 1;
+                this.View.Zoom = this.View.Zoom - 1;
                 ApplyZoom(applyZoomType);
                 return;
             }
 
-            if (applyZoomType == VPModel.View.applyZoomType.ZoomIn)
+            if (applyZoomType == VPModel.View.applyZoomType.In)
             {
                 if (fontSize >= 48)
                 {
-                    this.View.ZoomLevel = this.View.ZoomRange.Minimum;
+                    this.View.Zoom = this.View.CurrentView.MinZoom;
                     fontSize = 48;
                 }
             }
-            else if (applyZoomType == VPModel.View.applyZoomType.ZoomOut)
+            else if (applyZoomType == VPModel.View.applyZoomType.Out)
             {
                 if (fontSize >= 48)
                 {
-                    this.View.ZoomLevel = this.View.ZoomLevel + 1;
+                    this.View.Zoom = this.View.Zoom + 1;
                     ApplyZoom(applyZoomType);
                     return;
                 }
             }
             else if (fontSize > 48)
             {
-                this.View.ZoomLevel = this.View.ZoomLevel + 1;
+                this.View.Zoom = this.View.Zoom + 1;
                 ApplyZoom(applyZoomType);
                 return;
             }
@@ -753,7 +753,7 @@ namespace CyriRa
                     (theColumn.Tag as GridIndicator).ColumnWidth = -1;
                 }
             }
-            ApplyColumnWidths(applyZoomType == VPModel.View.applyZoomType.Reset);
+            ApplyColumnWidths(applyZoomType == VPModel.View.applyZoomType.None);
         }
 
         public override void StartReplaceContract(VPModel.View view, Contract contract)
@@ -788,7 +788,7 @@ namespace CyriRa
                 {
                     UltraGridColumn column = this.ultraGrid.DisplayLayout.Bands[0].Columns[idx];
                     GridIndicator gridIndicator = column.Tag as GridIndicator;
-                    if (gridIndicator.Visible)
+                    if (gridIndicator.IsVisible)
                     {
                         if (gridIndicator.ColumnWidth < 0)
                         {
@@ -809,24 +809,24 @@ namespace CyriRa
 
         protected override void PrepareToPrint()
         {
-            mPrintZoomSave = this.View.ZoomLevel;
-            this.View.ZoomLevel = 5;
-            ApplyZoom(VPModel.View.applyZoomType.Reset);
+            mPrintZoomSave = this.View.Zoom;
+            this.View.Zoom = 5;
+            ApplyZoom(VPModel.View.applyZoomType.None);
             base.PrepareToPrint();
         }
 
         protected override void RunApplyProperties(VPModel.View view, bool applyToAll)
         {
-            if (view.Key != this.View.Key)
+            if (view.Id != this.View.Id)
             {
                 throw new ApplicationException(Resources.InvalidView);
             }
             try
             {
-                view.CopyTo(this.View);
+                VPModel.View.Copy(view, this.View);
                 FormMain.Instance.UpdateToolbarButtons();
                 Reset();
-                this.View.CopyTo(view);
+                VPModel.View.Copy(this.View, view);
                 IsDirty = true;
             }
             catch (Exception exc)
@@ -842,15 +842,15 @@ namespace CyriRa
         void ApplyCellColor(UltraGridCell cell)
         {
             GridIndicator gridIndicator = cell.Column.Tag as GridIndicator;
-            Color backColor = this.View.BackgroundColor != 0 ? Color.FromArgb(this.View.BackgroundColor) : SystemColors.Window;
+            Color backColor = this.View.BackColor != 0 ? Color.FromArgb(this.View.BackColor) : SystemColors.Window;
             cell.Appearance.BackColor = backColor;
-            if (EIndicatorType.Blank == gridIndicator.Indicator.Type)
+            if (EIndicatorType.Date == gridIndicator.Indicator.IndicatorType)
             {
                 return;
             }
             string text = cell.Value.ToString();
             DateTime theDate;
-            if (EIndicatorType.YieldGapStat == gridIndicator.Indicator.Type)
+            if (EIndicatorType.YieldGapStat == gridIndicator.Indicator.IndicatorType)
             {
                 if (text.StartsWith(Resources.StatAlert))
                 {
@@ -858,12 +858,12 @@ namespace CyriRa
                     return;
                 }
             }
-            else if (EIndicatorType.YieldGapPct == gridIndicator.Indicator.Type)
+            else if (EIndicatorType.YieldGapPct == gridIndicator.Indicator.IndicatorType)
             {
                 if (DateTime.TryParse(cell.Row.Cells[Resources.DateColumnKey].Value.ToString(), out theDate))
                 {
-                    ContractData ctData = this.View.ContractDataList[theDate];
-                    if (ctData.IsOkToUse)
+                    ContractData ctData = this.View.ViewableData[theDate];
+                    if (!ctData.IsSubstitute)
                     {
                         if (ctData.YieldGapPct <= 0d)
                         {
@@ -881,13 +881,13 @@ namespace CyriRa
 
         void ApplyGridAppearance()
         {
-            if (this.View.ForegroundColor != 0)
+            if (this.View.FontColor != 0)
             {
-                this.ultraGrid.DisplayLayout.Appearance.ForeColor = Color.FromArgb(this.View.ForegroundColor);
+                this.ultraGrid.DisplayLayout.Appearance.ForeColor = Color.FromArgb(this.View.FontColor);
             }
-            if (this.View.BackgroundColor != 0)
+            if (this.View.BackColor != 0)
             {
-                this.ultraGrid.DisplayLayout.Appearance.BackColor = Color.FromArgb(this.View.BackgroundColor);
+                this.ultraGrid.DisplayLayout.Appearance.BackColor = Color.FromArgb(this.View.BackColor);
             }
             else
             {
@@ -895,19 +895,19 @@ namespace CyriRa
             }
             this.ultraGrid.DisplayLayout.Override.RowSizing = RowSizing.AutoFree;
             FontData fd = this.ultraGrid.DisplayLayout.Appearance.FontData;
-            fd.Name = this.View.GridFont.Name;
-            fd.Bold = this.View.GridFont.Bold ? DefaultableBoolean.True : DefaultableBoolean.False;
-            fd.Italic = this.View.GridFont.Italic ? DefaultableBoolean.True : DefaultableBoolean.False;
-            fd.SizeInPoints = Convert.ToSingle(this.View.GridFont.Size);
-            fd.Underline = this.View.GridFont.Underline ? DefaultableBoolean.True : DefaultableBoolean.False;
-            fd.Strikeout = this.View.GridFont.Strikeout ? DefaultableBoolean.True : DefaultableBoolean.False;
+            fd.Name = this.View.Font.Name;
+            fd.Bold = this.View.Font.Bold ? DefaultableBoolean.True : DefaultableBoolean.False;
+            fd.Italic = this.View.Font.Italic ? DefaultableBoolean.True : DefaultableBoolean.False;
+            fd.SizeInPoints = Convert.ToSingle(this.View.Font.Size);
+            fd.Underline = this.View.Font.Underline ? DefaultableBoolean.True : DefaultableBoolean.False;
+            fd.Strikeout = this.View.Font.Strikeout ? DefaultableBoolean.True : DefaultableBoolean.False;
 
             UltraGridBand band = this.ultraGrid.DisplayLayout.Bands[0];
             foreach (UltraGridColumn column in band.Columns)
             {
-                if (this.View.ForegroundColor != 0)
+                if (this.View.FontColor != 0)
                 {
-                    column.CellAppearance.ForeColor = Color.FromArgb(this.View.ForegroundColor);
+                    column.CellAppearance.ForeColor = Color.FromArgb(this.View.FontColor);
                 }
                 column.CellAppearance.TextHAlign = HAlign.Right;
             }
@@ -916,11 +916,11 @@ namespace CyriRa
 
         string ConvertObjToLocalizedString(DateTime dateTime, GridIndicator gridIndicator, bool formatted)
         {
-            ContractData ctData = this.View.ContractDataList[dateTime];
+            ContractData ctData = this.View.ViewableData[dateTime];
             double theResult = double.MinValue;
-            switch (gridIndicator.Indicator.Type)
+            switch (gridIndicator.Indicator.IndicatorType)
             {
-                case EIndicatorType.Blank:
+                case EIndicatorType.Date:
                     return dateTime.ToString(Resources.DateFormat);
                 case EIndicatorType.RefET:
                     theResult = ctData.RefET;
@@ -947,44 +947,44 @@ namespace CyriRa
                     }
                     break;
                 case EIndicatorType.YieldGapStat:
-                    if (ctData.IsOkToUse)
+                    if (!ctData.IsSubstitute)
                     {
                         return ctData.YieldGapStat;
                     }
                     break;
                 case EIndicatorType.YieldGapPct:
-                    if (ctData.IsOkToUse)
+                    if (!ctData.IsSubstitute)
                     {
                         theResult = ctData.YieldGapPct;
                     }
                     break;
                 case EIndicatorType.PET:
-                    if (ctData.IsOkToUse)
+                    if (!ctData.IsSubstitute)
                     {
                         theResult = ctData.PET;
                     }
                     break;
                 case EIndicatorType.YieldGap:
-                    if (ctData.IsOkToUse)
+                    if (!ctData.IsSubstitute)
                     {
                         theResult = ctData.YieldGap;
                     }
                     break;
                 case EIndicatorType.PETAnomaly:
-                    if (ctData.IsOkToUse)
+                    if (!ctData.IsSubstitute)
                     {
                         if (ctData.PET != double.MinValue)
                         {
-                            theResult = (double)gridIndicator.Source.Values[dateTime];
+                            theResult = (double)gridIndicator.MarketFact.ComputedValues[dateTime];
                         }
                     }
                     break;
                 case EIndicatorType.YieldGapAnomaly:
-                    if (ctData.IsOkToUse)
+                    if (!ctData.IsSubstitute)
                     {
                         if (ctData.YieldGap != double.MinValue)
                         {
-                            theResult = (double)gridIndicator.Source.Values[dateTime];
+                            theResult = (double)gridIndicator.MarketFact.ComputedValues[dateTime];
                         }
                     }
                     break;
@@ -994,12 +994,12 @@ namespace CyriRa
                 case EIndicatorType.RelativeHumidity:
                 case EIndicatorType.WindSpeed:
                 case EIndicatorType.Sunshine:
-                    theResult = (double)gridIndicator.Source.Values[dateTime];
+                    theResult = (double)gridIndicator.MarketFact.ComputedValues[dateTime];
                     break;
                 default:
-                    if (ctData.IsOkToUse)
+                    if (!ctData.IsSubstitute)
                     {
-                        theResult = (double)gridIndicator.Source.Values[dateTime];
+                        theResult = (double)gridIndicator.MarketFact.ComputedValues[dateTime];
                     }
                     break;
             }
@@ -1014,9 +1014,9 @@ namespace CyriRa
         {
             if (formatted)
             {
-                return this.View.Contract.Crop.FormatValue(gridIndicator.Indicator, theResult);
+                return this.View.Contract.Market.GetDisplayString(gridIndicator.Indicator, theResult);
             }
-            double theDailyValue = this.View.Contract.Crop.GetDailyValue(gridIndicator.Indicator, theResult);
+            double theDailyValue = this.View.Contract.Market.GetDisplayValue(gridIndicator.Indicator, theResult);
             return theDailyValue.ToString();
         }
 
@@ -1031,12 +1031,12 @@ namespace CyriRa
             }
             GridIndicator gridIndicator = cell.Column.Tag as GridIndicator;
             string localizedValue = string.Empty;
-            SortedList<DateTime, ContractData> ctdatList = this.View.ContractDataList;
+            SortedList<DateTime, ContractData> ctdatList = this.View.ViewableData;
             bool lockTaken = false;
             try
             {
                 System.Threading.Monitor.Enter(ctdatList, ref lockTaken);
-                DateTime date = this.View.ContractDataList.Keys[mMaxColumnIndex - rowIndex].Date;
+                DateTime date = this.View.ViewableData.Keys[mMaxColumnIndex - rowIndex].Date;
                 localizedValue = ConvertObjToLocalizedString(date, gridIndicator, true);
             }
             finally

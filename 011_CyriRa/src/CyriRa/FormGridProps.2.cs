@@ -9,34 +9,34 @@ namespace CyriRa {
 
         /// <summary>ビューの表示設定をコントロールに反映する</summary>
         private void BindIndicatorOptions() {
-            fixedRangeCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Master);
-            indicatorOption2.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.SP);
-            indicatorOption3.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.RS);
+            fixedRangeCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.TrendS);
+            indicatorOption2.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.TrendM);
+            indicatorOption3.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.TrendL);
             boldStyleCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Open);
             indicatorOption5.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.High);
             autoRangeCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Low);
             gridAutoScaleCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Close);
             indicatorOption16.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Volume);
-            dashedLineCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.OpenInt);
-            highlightCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.BuyOrder);
-            indicatorOption29.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.SellOrder);
-            indicatorOption30.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Leverage);
-            indicatorOption7.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Diff);
-            indicatorOption8.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Rate);
-            indicatorOption9.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.PremDisc);
-            gradientCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.NetChange);
-            indicatorOption13.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.ProdNetChg);
-            indicatorOption14.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.RInsurance);
-            indicatorOption34.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.TheoreticalPrice);
-            indicatorOption35.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.EstimatedRevPrice);
-            indicatorOption36.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.EstimatedVolume);
-            indicatorOption26.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.ModelTheoreticalPrice);
-            gridCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.MaxTheoreticalPrice);
-            indicatorOption28.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.MinTheoreticalPrice);
-            indicatorOption17.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.BuySellRate);
-            indicatorOption67.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.ComparisonValue);
-            indicatorOption20.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.WriterTheta);
-            gridFontCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.VolatilityHV);
+            dashedLineCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.OpenInterest);
+            highlightCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.PHigh);
+            indicatorOption29.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.PLow);
+            indicatorOption30.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.PTrendS);
+            indicatorOption7.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.PTrendM);
+            indicatorOption8.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.PTrendL);
+            indicatorOption9.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.PIndex);
+            gradientCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.PStrength);
+            indicatorOption13.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.DifPHigh);
+            indicatorOption14.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.DifPLow);
+            indicatorOption34.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.DifTrendS);
+            indicatorOption35.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.DifTrendM);
+            indicatorOption36.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.DifTrendL);
+            indicatorOption26.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.DifPTrendS);
+            gridCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.DifPTrendM);
+            indicatorOption28.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.DifPTrendL);
+            indicatorOption17.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.MACD);
+            indicatorOption67.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.RSI);
+            indicatorOption20.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.TSI);
+            gridFontCheck.Checked = modelView.GetIsViewed(VPModel.EIndicatorType.Volatility);
 
             if (CyriRaMgr.AppMgr.Instance.IsFutureAvailable() || CyriRaMgr.AppMgr.Instance.IsStockAvailable()) {
                 indicatorOption5.Enabled = modelView.UseAsk;
@@ -111,14 +111,14 @@ namespace CyriRa {
             // 背景色
             VPModel.View view = modelView;
             System.Drawing.Color cl = centerColorButton.CenterColor;
-            view.SetViewBackgroundColor(cl);
+            view.BackColor = cl.ToArgb();
 
             if (tabControl.SelectedTab == gridTabPage) {
                 PopulateIndicatorRows();
             }
 
             // 変更したよフラグを立てる
-            VPModel.UndoRedoManager.Instance.SetChanged(modelView, true);
+            modelView.IsDirty = true;
 
             return true;
         }

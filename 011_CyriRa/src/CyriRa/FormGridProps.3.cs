@@ -13,37 +13,34 @@ namespace CyriRa
 
 		private void PopulateIndicatorRows()
 		{
-			modelView.Settings.Indicators[EIndicatorType.FixedRange].Visible = fixedRangeCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator2].Visible = indicatorOption2.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator3].Visible = indicatorOption3.Checked;
-			modelView.Settings.Indicators[EIndicatorType.BoldStyle].Visible = boldStyleCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator5].Visible = indicatorOption5.Checked;
-			modelView.Settings.Indicators[EIndicatorType.AutoRange].Visible = autoRangeCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.GridAutoScale].Visible = gridAutoScaleCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator16].Visible = indicatorOption16.Checked;
-			modelView.Settings.Indicators[EIndicatorType.DashedLine].Visible = dashedLineCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Highlight].Visible = highlightCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator29].Visible = indicatorOption29.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator30].Visible = indicatorOption30.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator7].Visible = indicatorOption7.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator8].Visible = indicatorOption8.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator9].Visible = indicatorOption9.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Gradient].Visible = gradientCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator13].Visible = indicatorOption13.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator14].Visible = indicatorOption14.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator34].Visible = indicatorOption34.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator35].Visible = indicatorOption35.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator36].Visible = indicatorOption36.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator26].Visible = indicatorOption26.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Grid].Visible = gridCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator28].Visible = indicatorOption28.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator17].Visible = indicatorOption17.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator67].Visible = indicatorOption67.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator20].Visible = indicatorOption20.Checked;
-			modelView.Settings.Indicators[EIndicatorType.GridFont].Visible = gridFontCheck.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator18].Visible = indicatorOption17.Checked;
-			modelView.Settings.Indicators[EIndicatorType.Indicator68].Visible = indicatorOption67.Checked;
-			modelView.Settings.Indicators[EIndicatorType.GridFontSecondary].Visible = gridFontCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.TrendS].IsVisible = fixedRangeCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.TrendM].IsVisible = indicatorOption2.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.TrendL].IsVisible = indicatorOption3.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.Open].IsVisible = boldStyleCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.High].IsVisible = indicatorOption5.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.Low].IsVisible = autoRangeCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.Close].IsVisible = gridAutoScaleCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.Volume].IsVisible = indicatorOption16.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.OpenInterest].IsVisible = dashedLineCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.PHigh].IsVisible = highlightCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.PLow].IsVisible = indicatorOption29.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.PTrendS].IsVisible = indicatorOption30.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.PTrendM].IsVisible = indicatorOption7.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.PTrendL].IsVisible = indicatorOption8.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.PIndex].IsVisible = indicatorOption9.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.PStrength].IsVisible = gradientCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.DifPHigh].IsVisible = indicatorOption13.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.DifPLow].IsVisible = indicatorOption14.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.DifTrendS].IsVisible = indicatorOption34.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.DifTrendM].IsVisible = indicatorOption35.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.DifTrendL].IsVisible = indicatorOption36.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.DifPTrendS].IsVisible = indicatorOption26.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.DifPTrendM].IsVisible = gridCheck.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.DifPTrendL].IsVisible = indicatorOption28.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.MACD].IsVisible = indicatorOption17.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.RSI].IsVisible = indicatorOption67.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.TSI].IsVisible = indicatorOption20.Checked;
+			modelView.Grid.GridIndicators[EIndicatorType.Volatility].IsVisible = gridFontCheck.Checked;
 		}
 
 		private void OnChooseFontClick(object a, EventArgs b)
@@ -53,9 +50,9 @@ namespace CyriRa
 				using (FontDialog dlg = new FontDialog())
 				{
 					dlg.MaxSize = 16;
-					dlg.Font = modelView.GridFont;
+					dlg.Font = modelView.Font;
 					dlg.ShowColor = true;
-					dlg.Color = Color.FromArgb(modelView.GridFontColor);
+					dlg.Color = Color.FromArgb(modelView.FontColor);
 					dlg.ShowApply = true;
 					dlg.FontMustExist = true;
 					dlg.ShowHelp = false;
@@ -64,10 +61,10 @@ namespace CyriRa
 					if (dlg.ShowDialog() == DialogResult.OK)
 					{
 						// Set the font
-						modelView.GridFont = dlg.Font;
+						modelView.Font = dlg.Font;
 						// Set the Font color
 						Color color = dlg.Color;
-						modelView.GridFontColor = color.ToArgb();
+						modelView.FontColor = color.ToArgb();
 					}
 				}
 			}
@@ -80,9 +77,9 @@ namespace CyriRa
 		private void OnFontDialogApply(object objDialog, System.EventArgs e)
 		{
 			FontDialog dlg = objDialog as FontDialog;
-			modelView.GridFont = dlg.Font;
+			modelView.Font = dlg.Font;
 			Color color = dlg.Color;
-			modelView.GridFontColor = color.ToArgb();
+			modelView.FontColor = color.ToArgb();
 			RaiseApplyProperties(false);
 		}
 
@@ -138,7 +135,7 @@ namespace CyriRa
 						if (DialogResult.Yes == MessageBox.Show(this, string.Format(UiResources.CyriRaFactoryRestore,
 								UiResources.CyriRaHistoryReport), CyriRaMgr.AppMgr.Instance.GetProductTitle(), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
 						{
-							CyriRaMgr.ViewMgr.Instance.ResetDefault(modelView.IndicatorType);
+							CyriRaMgr.ViewMgr.Instance.ResetDefault(modelView.CurrentViewType);
 							CyriRaMgr.ViewMgr.Instance.ResetViewToDefaults(modelView);
 							RefreshControlStates();
 							NotifyVisibleGrids();

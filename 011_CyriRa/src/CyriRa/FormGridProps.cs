@@ -107,9 +107,8 @@ namespace CyriRa
             helpProvider.HelpNamespace = FormMain.HelpFileName;
             foreach (EIndicatorGroupType eGroupType in Enum.GetValues(typeof(EIndicatorGroupType)))
                 {
-                if (eGroupType != EIndicatorGroupType.None && eGroupType != EIndicatorGroupType.Group)
                     {
-                    if (AppMgr.IsVpcDrawGroupType(eGroupType, false))
+                    if (AppMgr.IsIndicatorGroupLicensed(eGroupType, false))
                         tabControl.TabPages.Add(new TabGridIndicator(view, eGroupType, helpProvider, TabIndAxis));
                     }
                 }
@@ -141,9 +140,8 @@ namespace CyriRa
             }
         private void RefreshControlStates()
             {
-            ApplyPropertyFlags AbProps = (ApplyPropertyFlags)View.ApplyProperties;
-            if (AbProps != ApplyPropertyFlags.none)
-                centerColorButton.CenterColor = Color.FromArgb((int)AbProps);
+            if (View.BackColor != 0)
+                centerColorButton.CenterColor = Color.FromArgb(View.BackColor);
             else
                 centerColorButton.CenterColor = Color.Transparent;
             displayRange.InitializeControl(View, AppMgr.VPProperties.DataDisplayRange);

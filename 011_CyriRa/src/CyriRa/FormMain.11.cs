@@ -183,22 +183,18 @@ namespace CyriRa
 
 		private void RelayToGridPrimary(object sender, EventArgs e)
 		{
-#if GRID
 			if (ActiveMdiChild is FormGrid)
 			{
 				((FormGrid)ActiveMdiChild).OnExportExcelClick(sender, e);
 			}
-#endif
 		}
 
 		private void RelayToGridSecondary(object sender, EventArgs e)
 		{
-#if GRID
 			if (ActiveMdiChild is FormGrid)
 			{
 				((FormGrid)ActiveMdiChild).OnExportXmlClick(sender, e);
 			}
-#endif
 		}
 
 		private void RelayToTabOwner(object sender, EventArgs e)

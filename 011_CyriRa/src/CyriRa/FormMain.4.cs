@@ -169,9 +169,7 @@ namespace CyriRa
 #endif
             break;
           case EViewType.Grid:
-#if GRID
             tabView = (TabView) new FormGrid();
-#endif
             break;
         }
         tabView.MdiParent = this;

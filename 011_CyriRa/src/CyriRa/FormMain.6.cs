@@ -66,14 +66,10 @@
                 }
                 InstanceHolder92.Invoke(this.openMenuItem, activeDocument.ActiveOperation == null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
                 InstanceHolder92.Invoke(this.optionsMenuItem, !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
-#if GRID
                 InstanceHolder92.Invoke(this._miViewESTHistoryMap,
                     SentinelFiftyOne.Call(this) != null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && SentinelFiftyOne.Call(this) is FormGrid);
-#endif
-#if GRID
                 InstanceHolder92.Invoke(this._miViewRelativePerformance,
                     SentinelFiftyOne.Call(this) != null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && SentinelFiftyOne.Call(this) is FormGrid);
-#endif
 #if CHART
                 InstanceHolder92.Invoke(this._miViewPerformancePlot,
                     SentinelFiftyOne.Call(this) != null && SentinelFiftyOne.Call(this) is IndicatorChartTab && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);

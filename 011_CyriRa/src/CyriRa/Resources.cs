@@ -3,7 +3,7 @@ namespace CyriRa
 	/// <summary>
 	/// The market tree's texts (src/Resources/Text.resx) and messages (src/Resources/Messages.resx).
 	/// </summary>
-	internal static class Resources
+	internal static partial class Resources
 	{
 		internal static class Text
 		{

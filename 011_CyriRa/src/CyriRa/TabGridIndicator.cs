@@ -45,57 +45,57 @@ namespace CyriRa
 			int checkedIndicatorCount = 0;
 			
 			// Loop through indicators and add them to the list view.
-			foreach ( GridIndicator gridIndicator in m_view.Grid.GridIndicatorsById.Values )
+			foreach ( GridIndicator gridIndicator in m_view.Grid.GridIndicators.Values )
 			{
 				if ( gridIndicator.Indicator.IsValid )
 				{
-					if ( !String.Equals( gridIndicator.ShortDescription, Object.HACK_PN_NONE_STRING + " 4" ) )
+					if ( !String.Equals( gridIndicator.Indicator.Abbreviation, GridIndicatorText.HACK_PN_NONE_STRING + " 4" ) )
 					{
-						if ( gridIndicator.Indicator.Type != EIndicatorType.RecommendedOpen &&
-							gridIndicator.Indicator.Type != EIndicatorType.RecommendedClose )
+						if ( gridIndicator.Indicator.IndicatorType != EIndicatorType.RecommendedOpen &&
+							gridIndicator.Indicator.IndicatorType != EIndicatorType.RecommendedClose )
 						{
 							if ( gridIndicator.Indicator.GroupType == m_indicatorGroupType )
 							{
-								if ( gridIndicator.Indicator.IsDisplayable )
+								if ( gridIndicator.Indicator.IsAllowed )
 								{
-									if ( gridIndicator.Indicator.Type != EIndicatorType.FourPriceOpen || m_view.Data.HasExtendedHoursOpen )
+									if ( gridIndicator.Indicator.IndicatorType != EIndicatorType.FourPriceOpen || m_view.Contract.HasExtendedHoursOpen )
 									{
-										if ( gridIndicator.Indicator.Type != EIndicatorType.FourPriceClose || m_view.Data.HasExtendedHoursClose )
+										if ( gridIndicator.Indicator.IndicatorType != EIndicatorType.FourPriceClose || m_view.Contract.HasExtendedHoursClose )
 										{
-											if ( gridIndicator.Indicator.Type == EIndicatorType.Volume ||
-												gridIndicator.Indicator.Type == EIndicatorType.TradeStatistic ||
-												gridIndicator.Indicator.Type == EIndicatorType.PriceChange ||
-												gridIndicator.Indicator.Type == EIndicatorType.VolumeTop ||
-												gridIndicator.Indicator.Type == EIndicatorType.FourPriceOpen ||
-												gridIndicator.Indicator.Type == EIndicatorType.FourPriceClose ||
-												gridIndicator.Indicator.Type == EIndicatorType.VolumeWindow ||
-												gridIndicator.Indicator.Type == EIndicatorType.Price ||
-												gridIndicator.Indicator.Type == EIndicatorType.Percent ||
-												gridIndicator.Indicator.Type == EIndicatorType.OBV ||
-												gridIndicator.Indicator.Type == EIndicatorType.OpenInterest ||
-												gridIndicator.Indicator.Type == EIndicatorType.OpenInterestChange ||
-												gridIndicator.Indicator.Type == EIndicatorType.CumulativeVolume ||
-												gridIndicator.Indicator.Type == EIndicatorType.Attribute ||
-												gridIndicator.Indicator.Type == EIndicatorType.AttributeChange ||
+											if ( gridIndicator.Indicator.IndicatorType == EIndicatorType.Volume ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.TradeStatistic ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.PriceChange ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.VolumeTop ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.FourPriceOpen ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.FourPriceClose ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.VolumeWindow ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.Price ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.Percent ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.OnBalanceVolume ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.OpenInterest ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.OpenInterestChange ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.CumulativeVolume ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.Attribute ||
+												gridIndicator.Indicator.IndicatorType == EIndicatorType.AttributeChange ||
 												gridIndicator.AttributeDefinition != null )
 											{
 												String description;
-												if ( String.Equals( gridIndicator.ShortDescription, UiResources.CyriRaPNextDayHigh ) )
+												if ( String.Equals( gridIndicator.Indicator.Abbreviation, UiResources.CyriRaPNextDayHigh ) )
 												{
-													description = Object.HACK_PRICE_NEXTDAY_HIGH; 
+													description = GridIndicatorText.HACK_PRICE_NEXTDAY_HIGH; 
 												}
-												else if ( String.Equals( gridIndicator.ShortDescription, UiResources.CyriRaPNextDayLow ) )
+												else if ( String.Equals( gridIndicator.Indicator.Abbreviation, UiResources.CyriRaPNextDayLow ) )
 												{
-													description = Object.HACK_PRICE_NEXTDAY_LOW;
+													description = GridIndicatorText.HACK_PRICE_NEXTDAY_LOW;
 												}
 												else
 												{
-													description = Grid.GetDefaultDisplayName( gridIndicator.Indicator ).Replace( '\n', ' ' );
+													description = gridIndicator.Indicator.Name.Replace( '\n', ' ' );
 												}
 												ListViewItem item = m_indicatorList.Items.Add( description );
-												item.SubItems.Add( gridIndicator.EffectiveDescription );
+												item.SubItems.Add( gridIndicator.Name );
 												item.Tag = gridIndicator;
-												if ( Grid.IsIndicatorViewed( gridIndicator, m_view.Data ) )
+												if ( gridIndicator.IsVisible )
 												{
 													item.Checked = true;
 													++checkedIndicatorCount;
@@ -155,53 +155,53 @@ namespace CyriRa
 
 			switch ( m_indicatorGroupType )
 			{
-				case EIndicatorGroupType.Prices:
+				case EIndicatorGroupType.Basic:
 					this.Text = UiResources.CyriRaPPrices;
 					this.ImageIndex = 4;
 					this.ToolTipText = UiResources.CyriRaPPriceIndicators;
-					m_help.SetHelpKeyword( this, Resources.RFViewGrid );
+					m_help.SetHelpKeyword( this, VPHelper.Properties.Resources.RFViewGrid );
 					m_help.SetHelpNavigator( this, HelpNavigator.KeywordIndex );
 					break;
 				case EIndicatorGroupType.Volumes:
 					this.Text = UiResources.CyriRaPVolumes;
 					this.ImageIndex = 5;
 					this.ToolTipText = UiResources.CyriRaPVolumeIndicators;
-					m_help.SetHelpKeyword( this, Resources.RFViewGrid );
+					m_help.SetHelpKeyword( this, VPHelper.Properties.Resources.RFViewGrid );
 					m_help.SetHelpNavigator( this, HelpNavigator.KeywordIndex );
 					break;
 				case EIndicatorGroupType.Problems:
 					this.Text = UiResources.CyriRaPProblem;
 					this.ImageIndex = 6;
 					this.ToolTipText = UiResources.CyriRaPQuestionableData;
-					m_help.SetHelpKeyword( this, Resources.RFQuestionableData );
+					m_help.SetHelpKeyword( this, VPHelper.Properties.Resources.RFQuestionableData );
 					m_help.SetHelpNavigator( this, HelpNavigator.KeywordIndex );
 					break;
 				case EIndicatorGroupType.Recommendations:
 					this.Text = UiResources.CyriRaPRecommendation;
 					this.ImageIndex = 7;
 					this.ToolTipText = UiResources.CyriRaPRecommendation;
-					m_help.SetHelpKeyword( this, Resources.RFQuestionableData );
+					m_help.SetHelpKeyword( this, VPHelper.Properties.Resources.RFQuestionableData );
 					m_help.SetHelpNavigator( this, HelpNavigator.KeywordIndex );
 					break;
 				case EIndicatorGroupType.Alias:
 					this.Text = UiResources.CyriRaPAliase;
 					this.ImageIndex = 8;
 					this.ToolTipText = UiResources.CyriRaPAliase;
-					m_help.SetHelpKeyword( this, Resources.RFQuestionableData );
+					m_help.SetHelpKeyword( this, VPHelper.Properties.Resources.RFQuestionableData );
 					m_help.SetHelpNavigator( this, HelpNavigator.KeywordIndex );
 					break;
 				case EIndicatorGroupType.PriceNextDay:
 					this.Text = UiResources.CyriRaPPriceNextDay;
 					this.ImageIndex = 9;
 					this.ToolTipText = UiResources.CyriRaPPriceNextDay;
-					m_help.SetHelpKeyword( this, Resources.RFQuestionableData );
+					m_help.SetHelpKeyword( this, VPHelper.Properties.Resources.RFQuestionableData );
 					m_help.SetHelpNavigator( this, HelpNavigator.KeywordIndex );
 					break;
 				case EIndicatorGroupType.Attributes:
 					this.Text = UiResources.CyriRaPAttribut;
 					this.ImageIndex = 10;
 					this.ToolTipText = UiResources.CyriRaPAttribut;
-					m_help.SetHelpKeyword( this, Resources.RFViewAttributs );
+					m_help.SetHelpKeyword( this, VPHelper.Properties.Resources.RFViewAttributs );
 					m_help.SetHelpNavigator( this, HelpNavigator.KeywordIndex );
 					break;
 
@@ -265,7 +265,7 @@ namespace CyriRa
 				GridIndicator gridIndicator = item.Tag as GridIndicator;
 				if ( gridIndicator != null )
 				{
-					item.SubItems.Add( gridIndicator.EffectiveDescription );
+					item.SubItems.Add( gridIndicator.Name );
 				}
 			}
 			m_indicatorList.EndUpdate();
@@ -276,7 +276,7 @@ namespace CyriRa
 		// Keep the check state of an indicator that the view already shows.
 		void OnItemCheck( object sender, ItemCheckEventArgs e )
 		{
-			if ( Grid.IsIndicatorViewed( m_indicatorList.Items[ e.Index ].Tag as GridIndicator, m_view.Data ) )
+			if ( ( m_indicatorList.Items[ e.Index ].Tag as GridIndicator ).IsVisible )
 			{
 				e.NewValue = e.CurrentValue;
 			}
@@ -287,7 +287,7 @@ namespace CyriRa
 		{
 			try
 			{
-				Grid.SetIsIndicatorViewed( e.Item.Tag as GridIndicator, e.Item.Checked );
+				( e.Item.Tag as GridIndicator ).IsVisible = e.Item.Checked;
 			}
 			catch ( Exception x )
 			{

@@ -361,14 +361,12 @@ namespace Singletons
                         foreach (CyriRa.TabView f in CyriRa.FormMain.Instance.MdiChildren)
                         {
                             // check if type is CyriRa.FormGrid
-#if GRID
                             if (f is CyriRa.FormGrid)
                             {
                                 menuAboutItem.Enabled = true;
                                 menuRedoItem.Enabled = true;
                                 break;
                             }
-#endif
                         }
                     }
                 }

@@ -1087,6 +1087,78 @@ namespace Singletons {
             }
         }
         
+        internal static string CyriRaPAliase {
+            get {
+                return ResourceManager.GetString("CyriRaPAliase", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPAttribut {
+            get {
+                return ResourceManager.GetString("CyriRaPAttribut", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPIndicator {
+            get {
+                return ResourceManager.GetString("CyriRaPIndicator", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPPriceIndicators {
+            get {
+                return ResourceManager.GetString("CyriRaPPriceIndicators", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPPriceNextDay {
+            get {
+                return ResourceManager.GetString("CyriRaPPriceNextDay", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPPrices {
+            get {
+                return ResourceManager.GetString("CyriRaPPrices", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPProblem {
+            get {
+                return ResourceManager.GetString("CyriRaPProblem", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPQuestionableData {
+            get {
+                return ResourceManager.GetString("CyriRaPQuestionableData", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPRecommendation {
+            get {
+                return ResourceManager.GetString("CyriRaPRecommendation", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPVolumeIndicators {
+            get {
+                return ResourceManager.GetString("CyriRaPVolumeIndicators", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPVolumes {
+            get {
+                return ResourceManager.GetString("CyriRaPVolumes", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaHistoryReportMask3 {
+            get {
+                return ResourceManager.GetString("CyriRaHistoryReportMask3", resourceCulture);
+            }
+        }
+        
         internal static string CyriRaPNextDayHigh {
             get {
                 return ResourceManager.GetString("CyriRaPNextDayHigh", resourceCulture);

@@ -268,7 +268,6 @@ namespace Singletons
 
 				if (folderDlg.ShowDialog(IntPtr.Zero) == true)
 				{
-#if GRID
 					foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 					{
 						FormGrid grid = tab as FormGrid;
@@ -307,7 +306,6 @@ namespace Singletons
 							}
 						}
 					}
-#endif
 
 					DialogResult result = MessageBox.Show(string.Format(
 						UiResources.CyriRaExportSuccess, successCount, numberOfTabs),
@@ -357,7 +355,6 @@ namespace Singletons
 
 				if (folderDlg.ShowDialog(IntPtr.Zero) == true)
 				{
-#if GRID
 					foreach (TabView tab in CyriRa.FormMain.Instance.GetOpenTabViews())
 					{
 						FormGrid grid = tab as FormGrid;
@@ -396,7 +393,6 @@ namespace Singletons
 							}
 						}
 					}
-#endif
 
 					DialogResult result = MessageBox.Show(string.Format(
 						UiResources.CyriRaExportSuccess, successCount, numberOfTabs),

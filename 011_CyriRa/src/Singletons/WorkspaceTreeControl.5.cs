@@ -97,7 +97,6 @@ namespace Singletons
 				{
 					foreach (System.Windows.Forms.Form form in CyriRa.FormMain.Instance.GetOpenTabViews())
 					{
-#if GRID
 						if (form as CyriRa.FormGrid != null)
 						{
 							this.gridViewMenuItem.Enabled = !this.cancelContextMenu;
@@ -105,7 +104,6 @@ namespace Singletons
 
 							break;
 						}
-#endif
 					}
 				}
 			}

@@ -321,9 +321,7 @@ namespace Singletons
 #if CHART
                     IndicatorChartTab.InitializePrintDocument();
 #endif
-#if GRID
                     CyriRa.FormGrid.ResetPrintDocument();
-#endif
 #if REPORT
                     CyriRa.FormReport.ResetPrintDocument();
 #endif

@@ -14,6 +14,13 @@ namespace CyriRa
 		{
 			FormMain.Instance.ResumeLayout(true);
 		}
+
+		// Whether the grid properties' indicator tabs of these groups take checks (TabGridIndicator).
+		internal static bool ShowQuestionableCheckbox = true;
+		internal static bool ShowRecommendationsCheckbox = true;
+		internal static bool ShowAliasCheckbox = true;
+		internal static bool ShowPriceNextDayCheckbox = true;
+		internal static bool ShowAttributesCheckbox = true;
 	}
 
 	/// <summary>
