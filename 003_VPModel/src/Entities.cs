@@ -473,6 +473,11 @@ namespace VPModel
     private static readonly int minIntermarkets = 17;
     public static int MinIntermarkts {get {return minIntermarkets;}}
 
+    /// <summary>
+    /// The day has the data of all its intermarkets (the contract properties' note); nothing in the model withdraws it
+    /// </summary>
+    public bool HasAllIntermarkets { get; set; } = true;
+
     public override Entity New() { return new ContractData(); }
 
     public ContractData() {}

@@ -221,28 +221,28 @@ namespace CyriRa
             try
             {
                 string dataOrigin;
-                if (!this.contract.Symbol.IsDownloadable)
+                if (!this.contract.Market.HasRealData())
                     dataOrigin = "User defined";
                 else
                     dataOrigin = "Provider";
 
                 // display form text: symbol, name and origin of the data
-                this.Text = string.Format(UiResources.CyriRaContractPropertiesTitle, this.contract.Symbol.Name, this.contract.Name, dataOrigin);
+                this.Text = string.Format(UiResources.CyriRaContractPropertiesTitle, this.contract.Market.Symbol, this.contract.Name, dataOrigin);
 
                 // limit the calendar to the range of the market data
-                if (this.contract.FirstDate != System.DateTime.MaxValue)
+                if (this.contract.OldestData != System.DateTime.MaxValue)
                 {
-                    this.monthCalendarDateRanges.MinDate = this.contract.FirstDate;
+                    this.monthCalendarDateRanges.MinDate = this.contract.OldestData;
                 }
 
-                if (this.contract.LastDate != System.DateTime.MinValue)
+                if (this.contract.NewestData != System.DateTime.MinValue)
                 {
-                    this.monthCalendarDateRanges.MaxDate = this.contract.LastDate;
+                    this.monthCalendarDateRanges.MaxDate = this.contract.NewestData;
                 }
 
-                if (this.contract.FirstDate != System.DateTime.MaxValue)
+                if (this.contract.OldestData != System.DateTime.MaxValue)
                 {
-                    this.textBoxDateRange.Text = string.Concat(this.contract.FirstDate.ToShortDateString(), " - ", this.contract.LastDate.ToShortDateString());
+                    this.textBoxDateRange.Text = string.Concat(this.contract.OldestData.ToShortDateString(), " - ", this.contract.NewestData.ToShortDateString());
                 }
                 else
                 {
@@ -250,15 +250,15 @@ namespace CyriRa
                 }
 
                 this.textBoxProvider.Text = CyriRaMgr.AppMgr.Instance.GetActiveProvider().ToString();
-                this.textBoxProviderSymbol.Text = CyriRaMgr.AppMgr.Instance.GetProviderSymbol(this.contract.Symbol);
+                this.textBoxProviderSymbol.Text = CyriRaMgr.AppMgr.Instance.GetProviderSymbol(this.contract.Market);
 
                 // cut off the suffix of the provider symbol
                 this.textBoxProviderSymbol.Text = this.textBoxProviderSymbol.Text.IndexOf(" (") == -1 ? this.textBoxProviderSymbol.Text : this.textBoxProviderSymbol.Text.Substring(0, this.textBoxProviderSymbol.Text.IndexOf(" ("));
 
                 // is the last update of interest?
                 bool showLastUpdate;
-                if (this.contract.Symbol.IsDownloadable && !this.contract.IsCombination)
-                    showLastUpdate = !this.contract.IsMarketTypeUnchanging;
+                if (this.contract.Market.HasRealData() && !this.contract.IsCombined())
+                    showLastUpdate = !this.contract.IsCash();
                 else
                     showLastUpdate = false;
 
@@ -267,10 +267,10 @@ namespace CyriRa
                     this.labelLastUpdate.Visible = true;
                     this.textBoxLastUpdate.Visible = true;
 
-                    if (this.contract.LastUpdate == System.DateTime.MaxValue)
+                    if (this.contract.LastUpdated == System.DateTime.MaxValue)
                         this.textBoxLastUpdate.Text = UiResources.CyriRaTextUnknown;
                     else
-                        this.textBoxLastUpdate.Text = this.contract.LastUpdate.ToShortDateString();
+                        this.textBoxLastUpdate.Text = this.contract.LastUpdated.ToShortDateString();
                 }
                 else
                 {
@@ -281,18 +281,18 @@ namespace CyriRa
                 // the last trading day
                 System.DateTime lastDate = System.DateTime.MaxValue;
 
-                if (this.contract.DataConsolidated.Count != 0)
-                    lastDate = ((ContractData)this.contract.DataConsolidated.GetByIndex(this.contract.DataConsolidated.Count - 1)).Date;
+                if (this.contract.ContractDatas.Count != 0)
+                    lastDate = ((ContractData)this.contract.ContractDatas.GetByIndex(this.contract.ContractDatas.Count - 1)).DataDate;
 
                 this.lastDataIndex = this.GetIndex(lastDate);
 
-                bool showOpenInterest = this.contract.Symbol.IsDownloadable && !this.contract.IsCombination;
+                bool showOpenInterest = this.contract.Market.HasRealData() && !this.contract.IsCombined();
                 this.labelOpenInterest.Visible = showOpenInterest;
                 this.textBoxOpenInterest.Visible = showOpenInterest;
                 this.labelVolume.Visible = this.contract.HasVolume;
                 this.textBoxVolume.Visible = this.contract.HasVolume;
 
-                if (!this.contract.Symbol.IsDownloadable)
+                if (!this.contract.Market.HasRealData())
                 {
                     this.labelDateRange.Text = "Data range:";
                     this.groupBoxProvider.Text = "Data source";
@@ -315,26 +315,26 @@ namespace CyriRa
             }
 
             // no market data - nothing to show
-            if (this.contract.LastDate == System.DateTime.MinValue)
+            if (this.contract.NewestData == System.DateTime.MinValue)
             {
                 return;
             }
 
             List<DateTime> tradingDays = new List<DateTime>();
 
-            for (DateTime date = this.contract.FirstDate; date <= this.contract.LastDate; date = date + TimeSpan.FromDays(1d))
+            for (DateTime date = this.contract.OldestData; date <= this.contract.NewestData; date = date + TimeSpan.FromDays(1d))
             {
-                ContractData dayData = this.contract.DataConsolidated[date] as ContractData;
+                ContractData dayData = this.contract.ContractDatas[date] as ContractData;
 
-                if (dayData != null && !dayData.IsMissing)
+                if (dayData != null && !dayData.IsSubstitute)
                 {
                     tradingDays.Add(date);
                 }
             }
 
             this.monthCalendarDateRanges.BoldedDates = tradingDays.ToArray();
-            this.monthCalendarDateRanges.SetDate(this.contract.LastDate);
-            this.OnMonthCalendarDateRangesDateSelected(null, new DateRangeEventArgs(this.contract.LastDate, this.contract.LastDate));
+            this.monthCalendarDateRanges.SetDate(this.contract.NewestData);
+            this.OnMonthCalendarDateRangesDateSelected(null, new DateRangeEventArgs(this.contract.NewestData, this.contract.NewestData));
         }
 
         /// <summary>
@@ -344,11 +344,11 @@ namespace CyriRa
         {
             int index = 0;
 
-            foreach (ContractData dayData in this.contract.DataConsolidated.Values)
+            foreach (ContractData dayData in this.contract.ContractDatas.Values)
             {
                 index++;
 
-                if (dayData.Date == date)
+                if (dayData.DataDate == date)
                 {
                     break;
                 }
@@ -362,13 +362,13 @@ namespace CyriRa
         /// </summary>
         private void OnMonthCalendarDateRangesDateSelected(object sender, System.Windows.Forms.DateRangeEventArgs e)
         {
-            ContractData dayData = this.contract.DataConsolidated[e.Start] as ContractData;
+            ContractData dayData = this.contract.ContractDatas[e.Start] as ContractData;
 
             int index = this.GetIndex(e.Start);
 
             this.monthCalendarDateRanges.SelectionEnd = this.monthCalendarDateRanges.SelectionStart;
 
-            if (dayData == null || dayData.IsMissing)
+            if (dayData == null || dayData.IsSubstitute)
             {
                 // no market data for this day
                 this.groupBoxMarketData.Text = string.Format(UiResources.CyriRaMarketDataString);
@@ -385,10 +385,10 @@ namespace CyriRa
 
             this.groupBoxMarketData.Text = string.Format(UiResources.CyriRaMarketData, index, this.lastDataIndex);
             this.textBoxDate.Text = e.Start.ToShortDateString();
-            this.textBoxOpen.Text = this.contract.Symbol.FormatPrice(null, dayData.Open);
-            this.textBoxHigh.Text = this.contract.Symbol.FormatPrice(null, dayData.High);
-            this.textBoxLow.Text = this.contract.Symbol.FormatPrice(null, dayData.Low);
-            this.textBoxClose.Text = this.contract.Symbol.FormatPrice(null, dayData.Close);
+            this.textBoxOpen.Text = this.contract.Market.GetDisplayString(null, dayData.OpenPrice);
+            this.textBoxHigh.Text = this.contract.Market.GetDisplayString(null, dayData.HighPrice);
+            this.textBoxLow.Text = this.contract.Market.GetDisplayString(null, dayData.LowPrice);
+            this.textBoxClose.Text = this.contract.Market.GetDisplayString(null, dayData.ClosePrice);
 
             if (!this.contract.HasVolume)
                 this.textBoxVolume.Text = "n/a";

@@ -41,4 +41,13 @@ namespace CyriRa
 		internal bool Modified;
 		internal readonly PrintSettings PrintSettings = new PrintSettings();
 	}
+
+	/// <summary>
+	/// Constants of the end-of-day data (FormContractProperties): the decimals of an end-of-day price.
+	/// </summary>
+	internal static class Static
+	{
+		// The contract properties ask for twice this many days of data before a day's note; the call site shows only the use.
+		internal const int EODDecimals = 2;
+	}
 }

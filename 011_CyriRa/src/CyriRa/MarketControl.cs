@@ -583,12 +583,10 @@ namespace CyriRa
                             }
                         }
                     }
-#if PROPERTIES
-                    using (FormMarketProperties formMarket = new FormMarketProperties(oMarket, oCurrentContract))
+                    using (FormContractProperties formMarket = new FormContractProperties(oCurrentContract))
                     {
                         formMarket.ShowDialog(this);
                     }
-#endif
                 }
 
                 Contract oContract = tvwModelTree.SelectedNodes[0].Tag as Contract;
@@ -596,12 +594,10 @@ namespace CyriRa
                 {
                     Contract oContractCopy = oContract.Clone();
                     CyriRaMgr.AppMgr.Instance.LoadMarketContracts(oContractCopy);
-#if PROPERTIES
                     using (FormContractProperties formContract = new FormContractProperties(oContractCopy))
                     {
                         formContract.ShowDialog();
                     }
-#endif
                 }
             }
             catch (Exception exc)
