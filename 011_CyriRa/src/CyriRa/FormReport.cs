@@ -542,7 +542,7 @@ namespace CyriRa
             msgLabel.Text = msg;
         }
 
-        protected override void RunApplyProperties(View view, Boolean applyToAll)
+        protected override void RunApplyProperties(VPModel.View view, Boolean applyToAll)
         {
             if (view.GetType() != View.GetType())
                 throw new Exception("Incorrect view type");
@@ -777,7 +777,7 @@ namespace CyriRa
             base.TabView_DragEnter(sender, e);
         }
 
-        public override void StartReplaceContract(View view, Contract contract)
+        public override void StartReplaceContract(VPModel.View view, Contract contract)
         {
             reportViewer.SuspendLayout();
 
@@ -973,7 +973,7 @@ namespace CyriRa
             printDoc.PrinterSettings.ToPage = 0;
         }
 
-        public override void ApplyZoom(View.applyZoomType applyZoomType)
+        public override void ApplyZoom(VPModel.View.applyZoomType applyZoomType)
         {
             reportViewer.ZoomMode = ZoomMode.Percent;
 
