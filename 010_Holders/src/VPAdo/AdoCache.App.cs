@@ -56,10 +56,7 @@ namespace VPAdo
 		/// </summary>
 		public void StartupApp()
 		{
-			if (CategoryTypes.Count == 0)
-			{
-				LoadStartData();
-			}
+			LoadStartData();
 			foreach (CategoryType categoryType in CategoryTypes.Values)
 			{
 				categoryType.IsAvailable = IsAllowed(FeatureOf(categoryType.Type));
@@ -67,7 +64,7 @@ namespace VPAdo
 		}
 
 		/// <summary>
-		/// Fills the lists from the start data (the mappers that filled them read hidden SQL): each
+		/// Fills the lists anew from the start data (the mappers that filled them read hidden SQL): each
 		/// group a category type, each category one of its group's type, each market in the
 		/// categories that list it (a cancelled listing marks it cancelled), each of a market's
 		/// symbols a contract, its delivery date the symbol's expiry (none: the continuous date).
@@ -75,6 +72,10 @@ namespace VPAdo
 		private void LoadStartData()
 		{
 			TradeSharkSchemaReader reader = Ado.Instance.NonVolatileData;
+			CategoryTypes.Clear();
+			Categories.Clear();
+			Markets.Clear();
+			Contracts.Clear();
 			foreach (DataModel.Group group in reader.LoadGroups())
 			{
 				ECategoryType type;
