@@ -242,9 +242,27 @@ namespace Infragistics.Win.UltraWinDock
 				if (control != null)
 				{
 					control.Dock = DockStyle.Fill;
-					container.Controls.Add(control);
-					control.BringToFront();
+					// The control joins the pane when the pane is made on screen, so until the window
+					// shows, the control's Visible reads its own setting, as the caller expects.
+					if (container.IsHandleCreated)
+					{
+						AddControl(container, EventArgs.Empty);
+					}
+					else
+					{
+						container.HandleCreated -= AddControl;
+						container.HandleCreated += AddControl;
+					}
 				}
+			}
+		}
+
+		private void AddControl(object sender, EventArgs e)
+		{
+			if (control != null && control.Parent != container)
+			{
+				container.Controls.Add(control);
+				control.BringToFront();
 			}
 		}
 

@@ -35,6 +35,9 @@ namespace Tests.App
 				try
 				{
 					Assert.Equal(WorkSpaceMgr.Instance.Workspaces.Count, Workspaces(form).Nodes.Count);
+					// Shown, the window docks its explorer bar (the workspace and market trees) on the left.
+					form.Show();
+					Assert.True(Field<Control>(form, "explorerBar").Visible);
 					// The start data's market and its two symbols are read; the tree lists no market
 					// of a category that no licence registers, and so no category or group either.
 					Assert.Equal("Crude Oil", VPAdo.Ado.Instance.Cache.GetMarket(1).Name);
