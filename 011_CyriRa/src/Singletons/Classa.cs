@@ -27,17 +27,17 @@ IndicatorChartTab
             {
                 if (null != indicator.Indicator)
                 {
-                    if (0 < indicator.Indicator.Values.Count)
+                    if (0 < indicator.MarketFact.ComputedValues.Count)
                     {
-                        if (indicator.Indicator.Values.ContainsKey(data.DataDate))
+                        if (indicator.MarketFact.ComputedValues.ContainsKey(data.DataDate))
                         {
                             var value = double.MinValue;
 
                             if (null != data)
                             {
-                                if (data.IsValid)
+                                if (!data.IsSubstitute)
                                 {
-                                    value = indicator.Indicator.Values[data.DataDate].Value;
+                                    value = (double)indicator.MarketFact.ComputedValues[data.DataDate];
                                 }
                             }
 
@@ -115,13 +115,13 @@ IndicatorChartTab
                 }
                 else if (null != indicator.Indicator)
                 {
-                    if (null != indicator.Indicator.Values)
+                    if (null != indicator.MarketFact.ComputedValues)
                     {
-                        if (indicator.Indicator.Values.ContainsKey(date))
+                        if (indicator.MarketFact.ComputedValues.ContainsKey(date))
                         {
                             double value
-                            = indicator.Indicator.Values[date]
-                                .Value;
+                            = (double)indicator.MarketFact.ComputedValues[date]
+                                ;
 
                             if ((false == Double.IsNaN(value)) && (Double.MinValue != value))
                             {
@@ -342,13 +342,13 @@ IndicatorChartTab
 
                 if (TryFindAxisIndicator(axis, out indicator))
                 {
-                    lowText = this.View.Contract.Formatter.FormatValue(indicator, low);
-                    highText = this.View.Contract.Formatter.FormatValue(indicator, axis.MaxYValue);
+                    lowText = this.View.Contract.Market.GetDisplayString(indicator, low);
+                    highText = this.View.Contract.Market.GetDisplayString(indicator, axis.MaxYValue);
                 }
                 else
                 {
-                    lowText = this.View.Contract.Formatter.FormatValue(null, low);
-                    highText = this.View.Contract.Formatter.FormatValue(null, axis.MaxYValue);
+                    lowText = this.View.Contract.Market.GetDisplayString(null, low);
+                    highText = this.View.Contract.Market.GetDisplayString(null, axis.MaxYValue);
                 }
 
                 var lowWidth = chart.Graphics3D.TextWidth(axis.Labels.Font, lowText.Trim());

@@ -31,14 +31,14 @@ namespace Singletons
                         {
                             if (VPUI.VPTeeChart.ShowOverlappingSeries(indicator.Indicator))
                             {
-                                Steema.TeeChart.Styles.Series series = VPUI.VPTeeChart.ChartSeries(indicator) as Steema.TeeChart.Styles.Series;
+                                Steema.TeeChart.Styles.Series series = indicator.Tag as Steema.TeeChart.Styles.Series;
                                 if (series != null)
                                 {
                                     VPUI.VPTeeChart.ShowTeeChartSeries(series);
                                 }
                                 foreach (VPModel.ChartIndicator subLine in this.indicatorsByUnit[unit][indicator].SubLines)
                                 {
-                                    Steema.TeeChart.Styles.Series series2 = VPUI.VPTeeChart.ChartSeries(subLine) as Steema.TeeChart.Styles.Series;
+                                    Steema.TeeChart.Styles.Series series2 = subLine.Tag as Steema.TeeChart.Styles.Series;
                                     if (series2 != null)
                                     {
                                         VPUI.VPTeeChart.ShowTeeChartSeries(series2);
@@ -51,7 +51,7 @@ namespace Singletons
             }
 
             int lastIndex = this.View.ViewableData.Count - 1;
-            while (lastIndex > 0 && !this.View.ViewableData.Values[lastIndex].IsValid)
+            while (lastIndex > 0 && this.View.ViewableData.Values[lastIndex].IsSubstitute)
             {
                 lastIndex--;
             }
@@ -61,7 +61,7 @@ namespace Singletons
                 VPModel.ContractData contractData = this.View.ViewableData.Values[index];
                 if (this.candleIndicator.IsVisible)
                 {
-                    Steema.TeeChart.Styles.Candle candle = VPUI.VPTeeChart.ChartSeries(this.candleIndicator) as Steema.TeeChart.Styles.Candle;
+                    Steema.TeeChart.Styles.Candle candle = this.candleIndicator.Tag as Steema.TeeChart.Styles.Candle;
                     candle.AddCandle(index, contractData.OpenPrice, contractData.HighPrice, contractData.LowPrice, contractData.ClosePrice);
                 }
                 foreach (VPModel.EIndicatorType eIndicatorType in Enum.GetValues(typeof(VPModel.EIndicatorType)))
@@ -69,14 +69,14 @@ namespace Singletons
                     if (this.View.Chart.ChartIndicators.ContainsKey(eIndicatorType))
                     {
                         VPModel.ChartIndicator chartIndicator = this.View.Chart.ChartIndicators[eIndicatorType];
-                        switch (VPUI.VPChartIndicator.IndicatorType(chartIndicator.Indicator))
+                        switch (chartIndicator.Indicator.IndicatorType)
                         {
                         case VPModel.EIndicatorType.NoIndicator:
                         case VPModel.EIndicatorType.Close:
                             break;
                         default:
                         {
-                            Steema.TeeChart.Styles.Series series3 = VPUI.VPTeeChart.ChartSeries(chartIndicator) as Steema.TeeChart.Styles.Series;
+                            Steema.TeeChart.Styles.Series series3 = chartIndicator.Tag as Steema.TeeChart.Styles.Series;
                             if (series3 != null)
                             {
                                 VPUI.VPTeeChart.ClearTeeChartValues(series3, double.MinValue);
@@ -103,13 +103,13 @@ namespace Singletons
                                 case VPModel.EIndicatorType.Volume:
                                 case VPModel.EIndicatorType.TOTALBOUGHT:
                                 case VPModel.EIndicatorType.TOTALSOLD:
-                                    pValue = Convert.ToDouble(chartIndicator.Source.ValuesByTime[contractData.DataDate]);
+                                    pValue = Convert.ToDouble(chartIndicator.MarketFact.ComputedValues[contractData.DataDate]);
                                     this.MarkSeriesValue(chartIndicator, index, pValue);
                                     break;
                                 case VPModel.EIndicatorType.MarketStrength:
                                     if (index <= lastIndex)
                                     {
-                                        if (0 < index && this.View.ViewableData.Values[index - 1].IsValid)
+                                        if (0 < index && !this.View.ViewableData.Values[index - 1].IsSubstitute)
                                         {
                                             this.MarkSeriesValue(chartIndicator, index, this.View.ViewableData.Values[index - 1].MarketStrength);
                                         }
@@ -122,7 +122,7 @@ namespace Singletons
                                 case VPModel.EIndicatorType.BuyerSellerStrength:
                                     if (index <= lastIndex)
                                     {
-                                        if (0 < index && this.View.ViewableData.Values[index - 1].IsValid)
+                                        if (0 < index && !this.View.ViewableData.Values[index - 1].IsSubstitute)
                                         {
                                             this.MarkSeriesValue(chartIndicator, index, this.View.ViewableData.Values[index - 1].BuyerSellerStrength);
                                         }
@@ -152,7 +152,7 @@ namespace Singletons
                             }
                             catch (System.Exception t)
                             {
-                                VPUI.UI.ShowError(this, new System.Exception(string.Concat(chartIndicator.Indicator.Title, "ERROR_SETTING_FOR_CHARTINDICATOR_VALUE", eIndicatorType.ToString()), t));
+                                VPUI.UI.ShowError(this, new System.Exception(string.Concat(chartIndicator.Indicator.Name, "ERROR_SETTING_FOR_CHARTINDICATOR_VALUE", eIndicatorType.ToString()), t));
                             }
                             break;
                         }
@@ -164,7 +164,7 @@ namespace Singletons
 
             VPModel.ContractData lastContract = this.View.ViewableData.Values[lastIndex];
             this.cursorTool.Series.Labels.Add(lastContract.DataDate.AddDays(1.0).ToShortDateString());
-            if (lastContract.IsValid)
+            if (!lastContract.IsSubstitute)
             {
                 this.MarkSeriesValue(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength], lastIndex + 1, lastContract.MarketStrength);
                 this.MarkSeriesValue(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength], lastIndex + 1, lastContract.BuyerSellerStrength);
@@ -172,8 +172,8 @@ namespace Singletons
             if (this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength].Enabled
                 && this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength].Enabled)
             {
-                Steema.TeeChart.Styles.FastLine fastLine = VPUI.VPTeeChart.ChartSeries(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength]) as Steema.TeeChart.Styles.FastLine;
-                Steema.TeeChart.Styles.FastLine fastLine2 = VPUI.VPTeeChart.ChartSeries(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength]) as Steema.TeeChart.Styles.FastLine;
+                Steema.TeeChart.Styles.FastLine fastLine = this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength].Tag as Steema.TeeChart.Styles.FastLine;
+                Steema.TeeChart.Styles.FastLine fastLine2 = this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength].Tag as Steema.TeeChart.Styles.FastLine;
                 this.bandTool.Active = true;
                 this.bandTool.Brush.Color = fastLine.LinePen.Color;
                 this.bandTool.Brush.Transparency = 97;
@@ -194,14 +194,14 @@ namespace Singletons
                     {
                         if (this.IsIndicatorVisible(indicator))
                         {
-                            Steema.TeeChart.Styles.Series series = VPUI.VPTeeChart.ChartSeries(indicator) as Steema.TeeChart.Styles.Series;
+                            Steema.TeeChart.Styles.Series series = indicator.Tag as Steema.TeeChart.Styles.Series;
                             if (series != null)
                             {
                                 VPUI.VPTeeChart.RefreshTeeChartSeries(series);
                             }
                             foreach (VPModel.ChartIndicator subLine in this.indicatorsByUnit[unit][indicator].SubLines)
                             {
-                                Steema.TeeChart.Styles.Series series2 = VPUI.VPTeeChart.ChartSeries(subLine) as Steema.TeeChart.Styles.Series;
+                                Steema.TeeChart.Styles.Series series2 = subLine.Tag as Steema.TeeChart.Styles.Series;
                                 if (series2 != null)
                                 {
                                     VPUI.VPTeeChart.RefreshTeeChartSeries(series2);

@@ -150,7 +150,7 @@ namespace Singletons
                 if (BarSerie.Marks != null) BarSerie.Marks.Visible = false;
                 BarSerie.Color = PanNetColor.GetChartColor(indicator.Color);
                 BarSerie.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
-                LinkSerie(BarSerie, indicator.Title);
+                LinkSerie(BarSerie, indicator.Name);
                 if (indicator.IsVisible && IsConfirm)
                 {
                 	chart.Chart.Series.Add(BarSerie);
@@ -160,7 +160,7 @@ namespace Singletons
         private void ApplyColorLineStyle(ChartIndicator indicator) //划线笔
         {
             Steema.TeeChart.Tools.ColorLine LinePen = indicator.Tag as Steema.TeeChart.Tools.ColorLine;
-            LinkSerie(LinePen.Pen, indicator.Title);
+            LinkSerie(LinePen.Pen, indicator.Name);
             LinePen.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
             LinePen.Value = indicator.Value;
             LinePen.Active = indicator.IsVisible;
@@ -170,7 +170,7 @@ namespace Singletons
             Steema.TeeChart.Styles.FastLine tempLine = indicator.Tag as Steema.TeeChart.Styles.FastLine;
             LinkBars(tempLine);
             tempLine.ShowInLegend = indicator.IsVisible;
-            LinkSerie(tempLine.Pointer, indicator.Title);
+            LinkSerie(tempLine.Pointer, indicator.Name);
             tempLine.Pointer.Color = PanNetColor.GetChartColor(indicator.Color);
             tempLine.Pointer.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
 

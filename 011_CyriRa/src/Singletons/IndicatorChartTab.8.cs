@@ -75,12 +75,12 @@ namespace Singletons
                         }
                     } else {
                         int decs = GetAxisStepExponent(chart.Axes.Right);
-                        annoText = String.Format(String.Concat(ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1096), String.Format(ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1107), decs)), ind.Indicator.Name, ind.LastValue);
+                        annoText = String.Format(String.Concat(ConstantCatalog.GetString(1096), String.Format(ConstantCatalog.GetString(1107), decs)), ind.Indicator.Name, ind.LastValue);
                     }
                     g.Font = f;
                     g.Font.Color = Color.FromArgb(ind.Color);
                     annoText = FormatSeriesTitle(annoText, ind.Indicator);
-                    head = annoText.Substring(0, annoText.IndexOf(ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1128)) + 1);
+                    head = annoText.Substring(0, annoText.IndexOf(ConstantCatalog.GetString(1128)) + 1);
                     tail = annoText.Substring(head.Length);
                     if (x1 + g.TextWidth(head) + g.TextWidth(tail) + 4f > chart.Axes.Bottom.IEndPos) {
                         x1 = x1 + g.TextWidth(head) + g.TextWidth(tail) + 4f;
@@ -97,7 +97,7 @@ namespace Singletons
 
         private void DrawIndicatorValue(Graphics3D g, VPModel.ChartIndicator ind, Steema.TeeChart.Axis a, Steema.TeeChart.Drawing.ChartFont f, ref float y1)
         {
-            if (String.Equals(ind.Indicator.Name, ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1137), StringComparison.OrdinalIgnoreCase))
+            if (String.Equals(ind.Indicator.Name, ConstantCatalog.GetString(1137), StringComparison.OrdinalIgnoreCase))
                 return;
 
             string annoText = View.Profile.Formatter.FormatValue(ind.Indicator, 0d);
@@ -136,8 +136,8 @@ namespace Singletons
                     }
                     else
                     {
-                        annoText = ind.Indicator.Name.Length > 0 ? String.Concat(ind.Indicator.Name, ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1082)) : "";
-                        annoText = String.Concat(annoText, ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1087));
+                        annoText = ind.Indicator.Name.Length > 0 ? String.Concat(ind.Indicator.Name, ConstantCatalog.GetString(1082)) : "";
+                        annoText = String.Concat(annoText, ConstantCatalog.GetString(1087));
                         annoText = FormatSeriesTitle(annoText, ind.Indicator);
                     }
                 }
@@ -145,7 +145,7 @@ namespace Singletons
             else
             {
                 int decs = GetAxisStepExponent(a);
-                annoText = String.Format(String.Concat(ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1096), String.Format(ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1107), decs)), ind.Indicator.Name, ind.LastValue);
+                annoText = String.Format(String.Concat(ConstantCatalog.GetString(1096), String.Format(ConstantCatalog.GetString(1107), decs)), ind.Indicator.Name, ind.LastValue);
                 annoText = FormatSeriesTitle(annoText, ind.Indicator);
             }
             if (View.Chart.ShowAnnotations)
@@ -187,7 +187,7 @@ namespace Singletons
 
         private static string GetAxisStepFormat(Steema.TeeChart.Axis a)
         {
-            string retVal = ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1131);
+            string retVal = ConstantCatalog.GetString(1131);
             int decs = 0;
             double step = a.Increment;
             if (Math.Abs(a.Minimum) < 1 && Math.Abs(a.Maximum) < 1 && step == 1)
@@ -200,11 +200,11 @@ namespace Singletons
             }
             if (step < 1)
             {
-                retVal += ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1134);
+                retVal += ConstantCatalog.GetString(1134);
                 for (int ii = 0; decs < 1 && ii <= 4; ii++)
                 {
                     decs = Math.Round(step, ii) > 0 ? (Math.Round(step, ii - 1) > 0 ? ii : 0) : 0;
-                    retVal += ConstantCatalog.c237ec0542336dfff49ed4a3601b235a7(1131);
+                    retVal += ConstantCatalog.GetString(1131);
                 }
             }
             return retVal;

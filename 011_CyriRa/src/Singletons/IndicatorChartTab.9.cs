@@ -22,7 +22,7 @@ namespace Singletons
 							if (c == indicatorSeriesMap.Axis)
 							{
 								e = this.indicatorsByUnit[eindicatorUnit].Keys[num].Indicator;
-								if (this.View.Chart.ChartIndicators.Chart.ChartIndicators[e.IndicatorType].IsCustom)
+								if (this.View.Chart.ChartIndicators[e.IndicatorType].IsCustom)
 								{
 									return true;
 								}

@@ -509,14 +509,14 @@ namespace Singletons
                 return;
             }
 
-            string colorText = UI.GetColorName(DrawingUtility.GetColorFromColorName(indic.GetColor()));
+            string colorText = UI.GetColorName(Color.FromArgb(indic.Color));
 
             if (indic.Indicator.IndicatorType == EIndicatorType.CandleUp)
             {
                 ChartIndicator candle = mView.Chart.ChartIndicators[EIndicatorType.CandleDown];
-                candle.SetSize(indic.GetSize());
+                candle.LineWidth = indic.LineWidth;
 
-                string candleColorText = UI.GetColorName(DrawingUtility.GetColorFromColorName(candle.GetColor()));
+                string candleColorText = UI.GetColorName(Color.FromArgb(candle.Color));
                 colorText = string.Format(Durations.GetString(54233), colorText, candleColorText);
 
                 if (0 < combo_Input2Thickness.Items.Count)
@@ -526,7 +526,7 @@ namespace Singletons
             }
 
             item.SubItems[1].Text = colorText;
-            item.SubItems[2].Text = indic.GetSize().ToString();
+            item.SubItems[2].Text = indic.LineWidth.ToString();
             item.Checked = indic.IsActive;
         }
 
@@ -587,8 +587,8 @@ namespace Singletons
                     label_Input1.Text = caption;
                     FitTextToLabel(label_Input1);
 
-                    colorButton_Input1.CenterColor = DrawingUtility.GetColorFromColorName(indic.GetColor());
-                    combo_Input1Thickness.FillItems(colorButton_Input1.CenterColor, indic.GetSize() - 1);
+                    colorButton_Input1.CenterColor = Color.FromArgb(indic.Color);
+                    combo_Input1Thickness.FillItems(colorButton_Input1.CenterColor, indic.LineWidth - 1);
                     combo_Input1Thickness.Visible = true;
                     colorButton_Input1.Refresh();
 
@@ -601,14 +601,14 @@ namespace Singletons
                             ChartIndicator candle = mView.Chart.ChartIndicators[EIndicatorType.CandleDown];
 
                             label_Input2.Text = candle.Indicator.Name;
-                            colorButton_Input2.CenterColor = DrawingUtility.GetColorFromColorName(candle.GetColor());
+                            colorButton_Input2.CenterColor = Color.FromArgb(candle.Color);
                             FitTextToLabel(label_Input2);
 
                             label_Input2.Visible = true;
                             colorButton_Input2.Visible = true;
                             colorButton_Input2.Refresh();
 
-                            combo_Input2Thickness.FillItems(colorButton_Input2.CenterColor, indic.GetSize() - 1);
+                            combo_Input2Thickness.FillItems(colorButton_Input2.CenterColor, indic.LineWidth - 1);
                             combo_Input2Thickness.Visible = true;
                             combo_Input2Thickness.Enabled = false;
                         }
@@ -640,8 +640,8 @@ namespace Singletons
                                     label_Input2.Visible = true;
                                     colorButton_Input2.Visible = true;
                                     combo_Input2Thickness.Visible = true;
-                                    colorButton_Input2.CenterColor = DrawingUtility.GetColorFromColorName(subIndic.GetColor());
-                                    combo_Input2Thickness.FillItems(colorButton_Input2.CenterColor, subIndic.GetSize() - 1);
+                                    colorButton_Input2.CenterColor = Color.FromArgb(subIndic.Color);
+                                    combo_Input2Thickness.FillItems(colorButton_Input2.CenterColor, subIndic.LineWidth - 1);
                                     colorButton_Input2.Refresh();
                                     break;
                                 case 3:
@@ -650,8 +650,8 @@ namespace Singletons
                                     label_Input3.Visible = true;
                                     colorButton_Input3.Visible = true;
                                     combo_Input3Thickness.Visible = true;
-                                    colorButton_Input3.CenterColor = DrawingUtility.GetColorFromColorName(subIndic.GetColor());
-                                    combo_Input3Thickness.FillItems(colorButton_Input3.CenterColor, subIndic.GetSize() - 1);
+                                    colorButton_Input3.CenterColor = Color.FromArgb(subIndic.Color);
+                                    combo_Input3Thickness.FillItems(colorButton_Input3.CenterColor, subIndic.LineWidth - 1);
                                     colorButton_Input3.Refresh();
                                     break;
                                 case 4:
@@ -660,8 +660,8 @@ namespace Singletons
                                     label_Input4.Visible = true;
                                     colorButton_Input4.Visible = true;
                                     combo_Input4Thickness.Visible = true;
-                                    colorButton_Input4.CenterColor = DrawingUtility.GetColorFromColorName(subIndic.GetColor());
-                                    combo_Input4Thickness.FillItems(colorButton_Input4.CenterColor, subIndic.GetSize() - 1);
+                                    colorButton_Input4.CenterColor = Color.FromArgb(subIndic.Color);
+                                    combo_Input4Thickness.FillItems(colorButton_Input4.CenterColor, subIndic.LineWidth - 1);
                                     colorButton_Input4.Refresh();
                                     break;
                                 case 5:
@@ -670,8 +670,8 @@ namespace Singletons
                                     label_Input5.Visible = true;
                                     colorButton_Input5.Visible = true;
                                     combo_Input5Thickness.Visible = true;
-                                    colorButton_Input5.CenterColor = DrawingUtility.GetColorFromColorName(subIndic.GetColor());
-                                    combo_Input5Thickness.FillItems(colorButton_Input5.CenterColor, subIndic.GetSize() - 1);
+                                    colorButton_Input5.CenterColor = Color.FromArgb(subIndic.Color);
+                                    combo_Input5Thickness.FillItems(colorButton_Input5.CenterColor, subIndic.LineWidth - 1);
                                     colorButton_Input5.Refresh();
                                     break;
                             }
@@ -853,7 +853,7 @@ namespace Singletons
                 ChartIndicator indic = GetMasterChartIndicator();
                 if (indic != null)
                 {
-                    indic.SetSize(combo_Input1Thickness.SelectedIndex + 1);
+                    indic.LineWidth = combo_Input1Thickness.SelectedIndex + 1;
                     UpdateListViewText(listView_Indicators.SelectedItems[0]);
                 }
             }
@@ -873,7 +873,7 @@ namespace Singletons
                     return;
                 }
 
-                indic.SetSize(combo_Input2Thickness.SelectedIndex + 1);
+                indic.LineWidth = combo_Input2Thickness.SelectedIndex + 1;
             }
             catch (Exception ex)
             {
@@ -891,7 +891,7 @@ namespace Singletons
                     return;
                 }
 
-                indic.SetSize(combo_Input3Thickness.SelectedIndex + 1);
+                indic.LineWidth = combo_Input3Thickness.SelectedIndex + 1;
             }
             catch (Exception ex)
             {
@@ -909,7 +909,7 @@ namespace Singletons
                     return;
                 }
 
-                indic.SetSize(combo_Input4Thickness.SelectedIndex + 1);
+                indic.LineWidth = combo_Input4Thickness.SelectedIndex + 1;
             }
             catch (Exception ex)
             {
@@ -927,7 +927,7 @@ namespace Singletons
                     return;
                 }
 
-                indic.SetSize(combo_Input5Thickness.SelectedIndex + 1);
+                indic.LineWidth = combo_Input5Thickness.SelectedIndex + 1;
             }
             catch (Exception ex)
             {
@@ -945,8 +945,8 @@ namespace Singletons
                     return;
                 }
 
-                indic.SetColor(colorButton_Input1.CenterColor.Name);
-                combo_Input1Thickness.FillItems(colorButton_Input1.CenterColor, indic.GetSize() - 1);
+                indic.Color = colorButton_Input1.CenterColor.ToArgb();
+                combo_Input1Thickness.FillItems(colorButton_Input1.CenterColor, indic.LineWidth - 1);
 
                 UpdateListViewText(listView_Indicators.SelectedItems[0]);
             }
@@ -972,8 +972,8 @@ namespace Singletons
 
                 if (indic != null)
                 {
-                    indic.SetColor(colorButton_Input2.CenterColor.Name);
-                    combo_Input2Thickness.FillItems(colorButton_Input2.CenterColor, indic.GetSize() - 1);
+                    indic.Color = colorButton_Input2.CenterColor.ToArgb();
+                    combo_Input2Thickness.FillItems(colorButton_Input2.CenterColor, indic.LineWidth - 1);
 
                     UpdateListViewText(listView_Indicators.SelectedItems[0]);
                 }
@@ -994,8 +994,8 @@ namespace Singletons
                     return;
                 }
 
-                indic.SetColor(colorButton_Input3.CenterColor.Name);
-                combo_Input3Thickness.FillItems(colorButton_Input3.CenterColor, indic.GetSize() - 1);
+                indic.Color = colorButton_Input3.CenterColor.ToArgb();
+                combo_Input3Thickness.FillItems(colorButton_Input3.CenterColor, indic.LineWidth - 1);
             }
             catch (Exception ex)
             {
@@ -1013,8 +1013,8 @@ namespace Singletons
                     return;
                 }
 
-                indic.SetColor(colorButton_Input4.CenterColor.Name);
-                combo_Input4Thickness.FillItems(colorButton_Input4.CenterColor, indic.GetSize() - 1);
+                indic.Color = colorButton_Input4.CenterColor.ToArgb();
+                combo_Input4Thickness.FillItems(colorButton_Input4.CenterColor, indic.LineWidth - 1);
             }
             catch (Exception ex)
             {
@@ -1032,8 +1032,8 @@ namespace Singletons
                     return;
                 }
 
-                indic.SetColor(colorButton_Input5.CenterColor.Name);
-                combo_Input5Thickness.FillItems(colorButton_Input5.CenterColor, indic.GetSize() - 1);
+                indic.Color = colorButton_Input5.CenterColor.ToArgb();
+                combo_Input5Thickness.FillItems(colorButton_Input5.CenterColor, indic.LineWidth - 1);
             }
             catch (Exception ex)
             {

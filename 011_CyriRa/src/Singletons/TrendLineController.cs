@@ -255,9 +255,9 @@ namespace Singletons
                     {
                         CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
                         string endDate = (DateTime.MinValue != cLine.EndX) ? cLine.EndX.ToShortDateString() : UiResources.OCValueNA;
-                        string endPrice = (DateTime.MinValue == cLine.EndX) ? UiResources.OCValueNA : this._tView.View.Contract.Market.FormatPrice(null, cLine.EndY);
+                        string endPrice = (DateTime.MinValue == cLine.EndX) ? UiResources.OCValueNA : this._tView.View.Contract.Market.GetDisplayString(null, cLine.EndY);
                         string startDate = (DateTime.MinValue != cLine.StartX) ? cLine.StartX.ToShortDateString() : UiResources.OCValueNA;
-                        string startPrice = this._tView.View.Contract.Market.FormatPrice(null, cLine.StartY);
+                        string startPrice = this._tView.View.Contract.Market.GetDisplayString(null, cLine.StartY);
                         DrawTickerSymbol(g, startY, current, textFont, ref curX,
                                          string.Format(Durations.GetString(55621),
                                          new object[] { cLine.Name, startDate, startPrice, endDate, endPrice }));
@@ -646,14 +646,14 @@ namespace Singletons
                                          ref double diff, ref double priceMoved)
         {
             diff = Math.Round(diff, 1, MidpointRounding.AwayFromZero);
-            priceMoved = this._tView.View.Contract.Market.AdjustPriceForFraction(Math.Round(Math.Abs(lastValue - firstValue), 1, MidpointRounding.AwayFromZero));
+            priceMoved = this._tView.View.Contract.Market.GetDisplayValue(null, Math.Round(Math.Abs(lastValue - firstValue), 1, MidpointRounding.AwayFromZero));
             ret = string.Format(UiResources.OCDollarCentsValueFormat, new object[] { numDays, weekdaPlural, isMarket,
-                                this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
+                                this._tView.View.Contract.Market.GetDisplayString(null, diff),
                                 denomination, priceMoved });
             if (!this._tView.View.Contract.IsCash())
             {
                 ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
-                                    this._tView.View.Contract.Market.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.None).PriceFormat, diff),
+                                    this._tView.View.Contract.Market.GetDisplayString(null, diff),
                                     denomination, priceMoved, this._tView.View.Contract.Market.ContractCurrency }));
             }
         }
@@ -777,7 +777,7 @@ namespace Singletons
             }
             else
             {
-                string unit = this._tView.View.Contract.Market.Unit.Name;
+                string unit = this._tView.View.Contract.Market.GetContractUnitString;
                 if (unit == Durations.GetString(48927) || unit == Durations.GetString(55726))
                     denomination = string.Empty;
                 else if (unit == Durations.GetString(55737) || unit == Durations.GetString(55750))
@@ -833,7 +833,7 @@ namespace Singletons
 
             Contract contract = this._tView.View.Contract;
             Market m = contract.Market;
-            if (m.StepValue != 0d || m.PointValue != 0d)
+            if (m.TickValue != 0d || m.PointValue != 0d)
             {
                 double tickVal = 0d;
                 double pipVal = 0d;
@@ -846,18 +846,18 @@ namespace Singletons
                 // Used to calculate num pts per tick
                 if (m.PointValue != 0d)
                 {
-                    numPtsPerTick = m.StepValue / m.PointValue;
+                    numPtsPerTick = m.TickValue / m.PointValue;
                 }
 
-                m.ComputeTicksAndPips(firstValue, out tickVal, out pipVal);
-                double firstPrice = m.AdjustPriceForFraction(firstValue);
+                m.GetPointsTicks(firstValue, out tickVal, out pipVal);
+                double firstPrice = m.GetDisplayValue(null, firstValue);
                 if (m.IsForex)
                 {
                     firstPrice = firstValue * m.PointValue;
                 }
                 firstTicks = tickVal * numPtsPerTick + pipVal / m.MinMove;
 
-                m.ComputeTicksAndPips(lastValue, out num5, out num6);
+                m.GetPointsTicks(lastValue, out num5, out num6);
                 double lastTicks = num5 * numPtsPerTick + num6 / m.MinMove;
                 double priceDiff = m.ComputeAbsPriceBetweenPriceIndexes(null, lastValue) - m.ComputeAbsPriceBetweenPriceIndexes(null, firstValue);
                 if (priceDiff < 0d)
@@ -866,7 +866,7 @@ namespace Singletons
                     priceDiff = Math.Abs(priceDiff);
                 }
                 double optionPriceGains = Math.Abs(lastTicks - firstTicks);
-                double priceMoved = m.AdjustPriceForFraction(priceDiff);
+                double priceMoved = m.GetDisplayValue(null, priceDiff);
                 if (m.IsUsaEquity)
                 {
                     ret = string.Format(UiResources.OCPerShareValueFormat, new object[] { numDays, weekdaPlural, isMarket, priceDiff / firstPrice * 100d, priceDiff, m.ContractCurrency });
@@ -892,7 +892,7 @@ namespace Singletons
                              m.Name == Durations.GetString(56051) ||
                              m.Name == Durations.GetString(56070))
                     {
-                        if (m.Unit.Name == Durations.GetString(55790))
+                        if (m.GetContractUnitString == Durations.GetString(55790))
                             denomination = UiResources.OCDenominationPoints;
                         else
                             denomination = UiResources.OCDenominationDollars;
@@ -905,12 +905,12 @@ namespace Singletons
                             denomination = UiResources.OCDenominationPoints;
 
                         ret = string.Format(UiResources.OCDollarCentsValueFormat, new object[] { numDays, weekdaPlural, isMarket,
-                                            m.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.Close).PriceFormat, diff),
+                                            m.GetDisplayString(this._tView.View.Chart.ChartIndicators[EIndicatorType.Close].Indicator, diff),
                                             denomination, priceMoved });
-                        if (!contract.IsCash)
+                        if (!contract.IsCash())
                         {
                             ret = string.Concat(ret, string.Format(UiResources.OCDollarCentsPerContractValueFormat, new object[] {
-                                                m.FormatPrice(this._tView.View.Chart.ChartIndicators.GetIndicator(EIndicatorType.Close).PriceFormat, diff),
+                                                m.GetDisplayString(this._tView.View.Chart.ChartIndicators[EIndicatorType.Close].Indicator, diff),
                                                 denomination, priceMoved, m.ContractCurrency }));
                         }
                     }
