@@ -241,4 +241,143 @@ namespace Singletons
 		// The call before the trend lines are made from the chart's axes: a redraw, as Reset does before them (chart.Draw()).
 		internal static void c732065918be37445c261487cf079eb47(TChart chart) { chart.Draw(); }
 	}
+
+	// One-call forwarders of IndicatorSettingsForm.2.cs (trend-line thickness and colour, indicator
+	// thickness and colour, start and end points, title font).
+
+	internal static class EnumeratorHolder
+	{
+		internal static IEnumerator Invoke(IEnumerable items) { return items.GetEnumerator(); }
+	}
+
+	// The handlers apply the combo's thickness or colour to the trend lines the user picked.
+	internal static class InstanceHolder40
+	{
+		internal static System.Windows.Forms.ListView.SelectedListViewItemCollection Invoke(System.Windows.Forms.ListView list) { return list.SelectedItems; }
+	}
+
+	internal static class InstanceHolder1012
+	{
+		internal static object Invoke(System.Windows.Forms.ListViewItem item) { return item.Tag; }
+	}
+
+	internal static class InstanceHolder0182
+	{
+		internal static void Invoke(CustomTrendLine trendLine, int value) { trendLine.Width = value; }
+	}
+
+	internal static class SingletonHolder080
+	{
+		internal static int Invoke(System.Windows.Forms.ComboBox combo) { return combo.SelectedIndex; }
+	}
+
+	internal static class SingletonHolder0903
+	{
+		internal static System.Windows.Forms.ListViewItem.ListViewSubItemCollection Invoke(System.Windows.Forms.ListViewItem item) { return item.SubItems; }
+	}
+
+	internal static class InstanceHolder0682
+	{
+		internal static System.Windows.Forms.ListViewItem.ListViewSubItem Invoke(System.Windows.Forms.ListViewItem.ListViewSubItemCollection subItems, int index) { return subItems[index]; }
+	}
+
+	internal static class InstanceHolder0426
+	{
+		internal static int Invoke(CustomTrendLine trendLine) { return trendLine.Width; }
+	}
+
+	internal static class InstanceHolder1185
+	{
+		internal static void Invoke(System.Windows.Forms.ListViewItem.ListViewSubItem subItem, string text) { subItem.Text = text; }
+	}
+
+	internal static class SingletonHolder0496
+	{
+		internal static string InvokeRef(ref int value) { return value.ToString(); }
+	}
+
+	internal static class TrendLineColorHolder
+	{
+		internal static void Invoke(CustomTrendLine trendLine, int color) { trendLine.Color = color; }
+	}
+
+	internal static class SingletonHolder0914
+	{
+		internal static int InvokeRef(ref System.Drawing.Color color) { return color.ToArgb(); }
+	}
+
+	internal static class SingletonHolder088
+	{
+		internal static void Invoke(ChartIndicator indicator, int value) { indicator.LineWidth = value; }
+	}
+
+	internal static class SingletonHolder0843
+	{
+		internal static void Invoke(ChartIndicator indicator, int color) { indicator.Color = color; }
+	}
+
+	internal static class SentinelHolder099
+	{
+		internal static int Invoke(ChartIndicator indicator) { return indicator.LineWidth; }
+	}
+
+	internal static class Sentinel125
+	{
+		internal static void Invoke(System.Windows.Forms.TextBox box, string text) { box.Text = text; }
+	}
+
+	internal static class InstanceHolder1355
+	{
+		internal static Contract Invoke(View view) { return view.Contract; }
+	}
+
+	internal static class SentinelOneHundredTen
+	{
+		internal static Market Invoke(Contract contract) { return contract.Market; }
+	}
+
+	internal static class InstanceHolder107
+	{
+		internal static string Invoke(Market market, Indicator indicator, double price) { return market.GetDisplayString(indicator, price); }
+	}
+
+	internal static class InstanceHolder1062
+	{
+		internal static float Invoke(CustomTrendLine trendLine) { return trendLine.StartY; }
+	}
+
+	internal static class InstanceHolder0644
+	{
+		internal static float Invoke(CustomTrendLine trendLine) { return trendLine.EndY; }
+	}
+
+	internal static class SentinelHolder117
+	{
+		internal static DateTime Invoke(CustomTrendLine trendLine) { return trendLine.EndX; }
+	}
+
+	internal static class SingletonHolder0793
+	{
+		internal static bool InvokeRef(DateTime first, DateTime second) { return first == second; }
+	}
+
+	internal static class SingletonHolder1313
+	{
+		internal static void Invoke(View view, System.Drawing.Font font) { view.Font = font; }
+	}
+
+	internal static class SingletonHolder0864
+	{
+		internal static System.Drawing.Font Invoke(System.Windows.Forms.FontDialog dialog) { return dialog.Font; }
+	}
+
+	internal static class SingletonHolder0622
+	{
+		internal static System.Drawing.Color Invoke(System.Windows.Forms.FontDialog dialog) { return dialog.Color; }
+	}
+
+	internal static class InstanceHolder1163
+	{
+		internal static void Invoke(View view, int color) { view.FontColor = color; }
+	}
 }

@@ -338,7 +338,7 @@ namespace Singletons
 
             foreach (ChartIndicator indic in mView.Chart.ChartIndicators.Values)
             {
-                if (!indic.Indicator.IsVisible || indic.Indicator.Parent != null)
+                if (!indic.Indicator.IsValid || indic.Indicator.ParentIndicator != null)
                     continue;
 
                 if (indic.Indicator.GroupType != mType || !indic.Indicator.IsConfigurable)
@@ -389,7 +389,7 @@ namespace Singletons
                 item.SubItems.Add(string.Empty);
                 item.Tag = pair.Value;
 
-                if (pair.Value.IsLocked(mView.Symbol))
+                if (!pair.Value.Indicator.IsAllowed)
                 {
                     item.ForeColor = SystemColors.GrayText;
                     lockedCount++;
@@ -537,7 +537,7 @@ namespace Singletons
                 ChartIndicator indic = e.Item.Tag as ChartIndicator;
                 if (indic != null)
                 {
-                    ConfigureColorAndThicknessLabel(!indic.IsLocked(mView.Symbol));
+                    ConfigureColorAndThicknessLabel(indic.Indicator.IsAllowed);
                 }
             }
         }
@@ -624,7 +624,7 @@ namespace Singletons
                             if (subIndic.Indicator.IndicatorType == EIndicatorType.Spacer)
                                 continue;
 
-                            string name = subIndic.Indicator.Name.Replace(subIndic.Indicator.Parent.Name, subIndic.Indicator.Parent.Caption);
+                            string name = subIndic.Indicator.Name.Replace(subIndic.Indicator.ParentIndicator.Name, subIndic.Indicator.ParentIndicator.Heading);
                             if (sub.IndicatorType == EIndicatorType.SignalLine || sub.IndicatorType == EIndicatorType.Histogram)
                             {
                                 name = subIndic.Indicator.Name;
@@ -689,7 +689,7 @@ namespace Singletons
         {
             ChartIndicator indic = listView_Indicators.Items[e.Index].Tag as ChartIndicator;
 
-            if (indic.IsLocked(mView.Symbol))
+            if (!indic.Indicator.IsAllowed)
             {
                 e.NewValue = e.CurrentValue;
             }

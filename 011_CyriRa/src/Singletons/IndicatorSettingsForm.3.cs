@@ -92,9 +92,9 @@ namespace Singletons
                 else
                     busyDropDownButton.Enabled = false;
 
-                foreach (CustomTrendLine item in ActiveView.ChartGroup.TrendLines.Values)
+                foreach (CustomTrendLine item in view.Chart.CustomTrendLines.Values)
                 {
-                    int index = Array.IndexOf(ActiveView.Dates, item.StartX);
+                    int index = view.ViewableData.IndexOfKey(item.StartX);
 
                     if (-1 < index || item.StartX > DateTime.MinValue || item.EndX > DateTime.MinValue)
                     {
@@ -158,9 +158,9 @@ namespace Singletons
                     return;
                 }
 
-                centerColorButton2.CenterColor = Color.FromArgb(chartIndicator.ForeColor);
+                centerColorButton2.CenterColor = Color.FromArgb(chartIndicator.Color);
                 centerColorButton2.Invalidate();
-                lineThicknessCombo.FillItems(centerColorButton2.CenterColor, (int)chartIndicator.BorderStyle - 1);
+                lineThicknessCombo.FillItems(centerColorButton2.CenterColor, (int)chartIndicator.LineWidth - 1);
                 lineThicknessCombo.Visible = true;
 
                 statusLabel.Text = "Thickness";

@@ -192,7 +192,7 @@ namespace Singletons
 
             foreach (EIndicatorGroupType groupType in Enum.GetValues(typeof(EIndicatorGroupType)))
             {
-                if (AppMgr.IncludeIndicatorType(groupType, false))
+                if (AppMgr.IsIndicatorGroupLicensed(groupType, false))
                 {
                     chartTabs.TabPages.Add(new IndicatorGroupTabPage(view, groupType, helpProvider, templateTab));
                 }
@@ -227,7 +227,7 @@ namespace Singletons
                     return;
                 }
 
-                if (!Apply())
+                if (!SaveSettings())
                 {
                     this.DialogResult = System.Windows.Forms.DialogResult.None;
                 }
@@ -250,7 +250,7 @@ namespace Singletons
                     return;
                 }
 
-                if (Apply())
+                if (SaveSettings())
                 {
                     ApplyWithWaitCursor(false);
                     LoadView();
@@ -273,7 +273,7 @@ namespace Singletons
         {
             try
             {
-                if (Apply())
+                if (SaveSettings())
                 {
                     ApplyWithWaitCursor(true);
                     LoadView();
@@ -297,7 +297,7 @@ namespace Singletons
                 {
                     if (form.ShowDialog() == DialogResult.OK)
                     {
-                        InvalidateIndicatorControls();
+                        UpdatePairRadios();
                     }
                 }
             }
@@ -321,7 +321,7 @@ namespace Singletons
                 foreach (ListViewItem item in trendLineList.SelectedItems)
                 {
                     CustomTrendLine trendLine = item.Tag as CustomTrendLine;
-                    View.ModelerController.TrendLines.Remove(trendLine.Id);
+                    View.Chart.CustomTrendLines.Remove(trendLine.Id);
                     selectedIndex = trendLineList.Items.IndexOf(item);
                     trendLineList.Items.Remove(item);
                 }
@@ -364,11 +364,11 @@ namespace Singletons
             {
                 using (FontDialog dlg = new FontDialog())
                 {
-                    dlg.Font = view.ProductTitleFont;
+                    dlg.Font = view.Font;
                     dlg.ShowColor = true;
-                    if (view.ProductTitleColor != 0)
+                    if (view.FontColor != 0)
                     {
-                        dlg.Color = Color.FromArgb(view.ProductTitleColor);
+                        dlg.Color = Color.FromArgb(view.FontColor);
                     }
                     dlg.ShowApply = true;
                     dlg.FontMustExist = true;
@@ -378,9 +378,9 @@ namespace Singletons
 
                     if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        view.ProductTitleFont = dlg.Font;
+                        view.Font = dlg.Font;
                         Color selectedColor = dlg.Color;
-                        view.ProductTitleColor = selectedColor.ToArgb();
+                        view.FontColor = selectedColor.ToArgb();
                     }
                 }
             }
