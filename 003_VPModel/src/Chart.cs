@@ -200,6 +200,48 @@ namespace VPModel
             }
         }
 
+        // Display option of the chart's properties dialog (the indicators' names on the chart); not a database column.
+        public bool ShowNames
+        {
+            get;
+            set;
+        }
+
+        // Display option of the chart's properties dialog (the indicators' values on the chart); not a database column.
+        public bool ShowValues
+        {
+            get;
+            set;
+        }
+
+        // Display option of the chart's properties dialog (the axis labels); not a database column.
+        public bool ShowLabels
+        {
+            get;
+            set;
+        }
+
+        // Display option of the chart's properties dialog (the title's place: with PositionVertical, centre/top/bottom); not a database column.
+        public bool PositionHorizontal
+        {
+            get;
+            set;
+        }
+
+        // Display option of the chart's properties dialog (the title's place: with PositionHorizontal, centre/top/bottom); not a database column.
+        public bool PositionVertical
+        {
+            get;
+            set;
+        }
+
+        // Display option of the chart's properties dialog (the trend lines); not a database column.
+        public bool ShowTrendLines
+        {
+            get;
+            set;
+        }
+
         [DataMember]
         public Dictionary<EIndicatorType, ChartIndicator> ChartIndicators
         {

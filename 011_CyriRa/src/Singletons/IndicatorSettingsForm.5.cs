@@ -74,9 +74,9 @@ namespace Singletons
         /// </summary>
         private void LoadView()
         {
-            if (this.view.CenterColor != 0)
+            if (this.view.BackColor != 0)
             {
-                this.centerColorButton.CenterColor = System.Drawing.Color.FromArgb(this.view.CenterColor);
+                this.centerColorButton.CenterColor = System.Drawing.Color.FromArgb(this.view.BackColor);
             }
             else
             {

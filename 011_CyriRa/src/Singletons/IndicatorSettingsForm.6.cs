@@ -45,15 +45,15 @@ namespace Singletons
 				CyriRaMgr.WorkSpaceMgr.Instance.NotifyViewChange(view);
 			}
 			VPModel.View selectedView = view;
-			selectedView.BackgroundColor = new VPModel.Color(centerColorButton.CenterColor);
-			CyriRaMgr.WorkSpaceMgr.Instance.SetDirty(view, showNamesCheckBox.Checked);
-			CyriRaMgr.WorkSpaceMgr.Instance.SetGridDirty(view, showValuesCheckBox.Checked);
-			CyriRaMgr.WorkSpaceMgr.Instance.ShowPrimaryStratTPO(view, showTitleCheckBox.Checked);
-			CyriRaMgr.WorkSpaceMgr.Instance.SetTPOPeriodMerged(view, showLabelsCheckBox.Checked);
-			CyriRaMgr.WorkSpaceMgr.Instance.SetVolumeProfileShowArea(view, showLegendCheckBox.Checked);
-			CyriRaMgr.WorkSpaceMgr.Instance.SetShowSkylineProfile(view, positionCenterRadio.Checked ^ positionTopRadio.Checked);
-			CyriRaMgr.WorkSpaceMgr.Instance.SetShowBaselineVP(view, positionBottomRadio.Checked ^ positionTopRadio.Checked);
-			CyriRaMgr.WorkSpaceMgr.Instance.ShowDailyVP(view, trendLineVisibleCheckBox.Checked);
+			selectedView.BackColor = centerColorButton.CenterColor.ToArgb();
+			view.Chart.ShowNames = showNamesCheckBox.Checked;
+			view.Chart.ShowValues = showValuesCheckBox.Checked;
+			view.Chart.ShowTitle = showTitleCheckBox.Checked;
+			view.Chart.ShowLabels = showLabelsCheckBox.Checked;
+			view.Chart.ShowLegend = showLegendCheckBox.Checked;
+			view.Chart.PositionHorizontal = positionCenterRadio.Checked ^ positionTopRadio.Checked;
+			view.Chart.PositionVertical = positionBottomRadio.Checked ^ positionTopRadio.Checked;
+			view.Chart.ShowTrendLines = trendLineVisibleCheckBox.Checked;
 			if (chartTabs.SelectedTab == colorTabPage)
 			{
 				ApplyIndicatorChecks();
