@@ -56,7 +56,7 @@ namespace Singletons
 		{
 			isInitialized = false;
 
-			if (newView.Symbol != View.Symbol)
+			if (newView.Contract != View.Contract)
 			{
 				throw new Exception("Failed to refresh, scanner doesn't allow to change setting.");
 			}

@@ -30,7 +30,7 @@ namespace Singletons
 
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
-            if (View.Options.ShowHeader)
+            if (View.Chart.ShowTitle)
             {
                 Rectangle rect = chart.Header.ShapeBounds;
                 leftMargin = rect.Height + 7;//the 7 is the bottom height off the title
@@ -80,8 +80,8 @@ namespace Singletons
                                                     {
                                                         if (cursorTool.Series.GetVertAxis.Maximum > cursorTool.YValue && cursorTool.Series.GetVertAxis.Minimum < cursorTool.YValue)
                                                         {
-                                                            lf.Color = (View.TitleColor != 0 ? PanNetColor.GetChartColor(View.TitleColor) : Color.Black);
-                                                            DrawIndicatorLabel(g, null, lf, ref twoWordOffset, View.PriceScale.Formatter.Format(selectedIndicator.Indicator, cursorTool.YValue));
+                                                            lf.Color = (View.FontColor != 0 ? Color.FromArgb(View.FontColor) : Color.Black);
+                                                            DrawIndicatorLabel(g, null, lf, ref twoWordOffset, View.Contract.Market.GetDisplayString(selectedIndicator.Indicator, cursorTool.YValue));
                                                         }
                                                     }
                                                 }
@@ -148,8 +148,8 @@ namespace Singletons
                 LinkBars(BarSerie);
                 BarSerie.ShowInLegend = indicator.IsVisible && IsConfirm;
                 if (BarSerie.Marks != null) BarSerie.Marks.Visible = false;
-                BarSerie.Color = PanNetColor.GetChartColor(indicator.Color);
-                BarSerie.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
+                BarSerie.Color = Color.FromArgb(indicator.Color);
+                BarSerie.Pen.Color = Color.FromArgb(indicator.Color);
                 LinkSerie(BarSerie, indicator.Name);
                 if (indicator.IsVisible && IsConfirm)
                 {
@@ -161,7 +161,7 @@ namespace Singletons
         {
             Steema.TeeChart.Tools.ColorLine LinePen = indicator.Tag as Steema.TeeChart.Tools.ColorLine;
             LinkSerie(LinePen.Pen, indicator.Name);
-            LinePen.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
+            LinePen.Pen.Color = Color.FromArgb(indicator.Color);
             LinePen.Value = indicator.Value;
             LinePen.Active = indicator.IsVisible;
         }
@@ -171,8 +171,8 @@ namespace Singletons
             LinkBars(tempLine);
             tempLine.ShowInLegend = indicator.IsVisible;
             LinkSerie(tempLine.Pointer, indicator.Name);
-            tempLine.Pointer.Color = PanNetColor.GetChartColor(indicator.Color);
-            tempLine.Pointer.Pen.Color = PanNetColor.GetChartColor(indicator.Color);
+            tempLine.Pointer.Color = Color.FromArgb(indicator.Color);
+            tempLine.Pointer.Pen.Color = Color.FromArgb(indicator.Color);
 
             bool IsConfirm = IsIndicatorVisible(indicator);
 

@@ -94,9 +94,9 @@ namespace Singletons
                 #region show current date in tab
                 chart.Header.Text = string.Concat(new[]
                 {
-                    View.Plan.Unit.Name,
+                    View.Contract.Market.GetContractUnitString,
                     Durations.GetString(975),
-                    View.Plan.Name,
+                    View.Contract.Market.Name,
                     Durations.GetString(982),
                     View.DataFrom.ToShortDateString(),
                     Durations.GetString(975),
@@ -348,17 +348,17 @@ namespace Singletons
                 if (((Axis)sender).Equals(chart.Axes.Left))
                 {
                     var value = Convert.ToDouble(e.LabelText);
-                    e.LabelText = View.Plan.Unit.Format(null, value);
+                    e.LabelText = View.Contract.Market.GetDisplayString(null, value);
                 }
                 else if (TryFindAxisIndicator((Axis)sender, out indicator))
                 {
                     var value = Convert.ToDouble(e.LabelText);
-                    e.LabelText = View.Plan.Unit.Format(indicator, value);
+                    e.LabelText = View.Contract.Market.GetDisplayString(indicator, value);
                 }
                 else if (((Axis)sender).Equals(leftAxis))
                 {
                     var value = Convert.ToDouble(e.LabelText);
-                    e.LabelText = View.Plan.Unit.Format(null, value);
+                    e.LabelText = View.Contract.Market.GetDisplayString(null, value);
                 }
                 else if (((Axis)sender).Equals(chart.Axes.Bottom))
                 {

@@ -10,7 +10,7 @@ namespace Singletons
         private void LayoutAxes()
         {
             if (!isInitialized ||
-                View.Stock == null ||
+                View.Contract == null ||
                 View.ViewableData.Count == 0 ||
                 !IsChartReady(chart))
             {

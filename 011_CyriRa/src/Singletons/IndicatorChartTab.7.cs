@@ -90,7 +90,7 @@ namespace Singletons
                     {
                         if (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi)
                         {
-                            categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line1);
+                            categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Line1);
                         }
                     }
                     break;
@@ -98,35 +98,35 @@ namespace Singletons
                     if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine2].Visible)
                     {
-                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line2);
+                        categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Line2);
                     }
                     break;
                 case EIndicatorType.HistogramLine3:
                     if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine3].Visible)
                     {
-                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line3);
+                        categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Line3);
                     }
                     break;
                 case EIndicatorType.HistogramLine4:
                     if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
                         || View.Chart.ChartIndicators[EIndicatorType.HistogramLine4].Visible)
                     {
-                        categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Line4);
+                        categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Line4);
                     }
                     break;
                 case EIndicatorType.Histogram1:
-                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Histogram1);
+                    categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Histogram1);
                     break;
                 case EIndicatorType.Histogram2:
-                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.Histogram2);
+                    categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Histogram2);
                     break;
                 case EIndicatorType.HeikinAshi:
-                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.HighPrice);
+                    categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.HighPrice);
                     categoryLabel = FormatSeriesTitle(categoryLabel, s.Indicator);
                     break;
                 case EIndicatorType.HeikinAshiC:
-                    categoryLabel = View.ContractFile.Descriptor.FormatValue(s.Indicator, contractData.LowPrice);
+                    categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.LowPrice);
                     categoryLabel = FormatSeriesTitle(categoryLabel, s.Indicator);
                     break;
             }

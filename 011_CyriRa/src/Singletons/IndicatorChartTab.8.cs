@@ -65,13 +65,13 @@ namespace Singletons
         private void DrawIndicatorLabel(Graphics3D g, ref float x1, int y1, Steema.TeeChart.Drawing.ChartFont f, ChartIndicator ind, int SeriesIndex) {
             if (!ind.IsEmptyRow) {
                 if (View.Chart.ShowAnnotations) {
-                    string annoText = View.Profile.Formatter.FormatValue(ind.Indicator, 0d);
+                    string annoText = View.Contract.Market.GetDisplayString(ind.Indicator, 0d);
                     string head, tail;
                     if (ind.Markers != null) {
                         DateTime endDt = View.ViewableData.Keys[View.ViewableData.Keys.Count - 1];
                         if (ind.Markers.Values.Contains(endDt)) {
                             double val = Convert.ToDouble(ind.Markers.Values[endDt]);
-                            annoText = View.Profile.Formatter.FormatValue(ind.Indicator, val);
+                            annoText = View.Contract.Market.GetDisplayString(ind.Indicator, val);
                         }
                     } else {
                         int decs = GetAxisStepExponent(chart.Axes.Right);
@@ -100,7 +100,7 @@ namespace Singletons
             if (String.Equals(ind.Indicator.Name, ConstantCatalog.GetString(1137), StringComparison.OrdinalIgnoreCase))
                 return;
 
-            string annoText = View.Profile.Formatter.FormatValue(ind.Indicator, 0d);
+            string annoText = View.Contract.Market.GetDisplayString(ind.Indicator, 0d);
             if (ind.Markers != null)
             {
                 if (contractData == null)
@@ -132,7 +132,7 @@ namespace Singletons
                     }
                     if (SetYToMin && val != double.MinValue)
                     {
-                        annoText = View.Profile.Formatter.FormatValue(ind.Indicator, val);
+                        annoText = View.Contract.Market.GetDisplayString(ind.Indicator, val);
                     }
                     else
                     {

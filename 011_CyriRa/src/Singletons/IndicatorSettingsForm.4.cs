@@ -57,7 +57,7 @@ namespace Singletons {
           ocString = UiResources.OCValueNA;
         }
         string endTimeString = ocString;
-        string endValueString = DateTime.MinValue.Equals(trendLine.EndX) ? UiResources.OCValueNA : this.view.ValueAxis.Converter.ConvertToString(null, trendLine.EndY);
+        string endValueString = DateTime.MinValue.Equals(trendLine.EndX) ? UiResources.OCValueNA : this.view.Contract.Market.GetDisplayString(null, trendLine.EndY);
         string beginTimeString;
         if (!DateTime.MinValue.Equals(trendLine.StartX)) {
           datetime = trendLine.StartX;
@@ -68,7 +68,7 @@ namespace Singletons {
         }
         this.minimumTextBox.Text = beginTimeString;
         this.startValueBox.Text = endTimeString;
-        this.endValueBox.Text = DateTime.MinValue.Equals(trendLine.StartX) ? UiResources.OCValueNA : this.View.ValueAxis.Converter.ConvertToString(null, trendLine.StartY);
+        this.endValueBox.Text = DateTime.MinValue.Equals(trendLine.StartX) ? UiResources.OCValueNA : this.View.Contract.Market.GetDisplayString(null, trendLine.StartY);
         this.endDateTextBox.Text = endValueString;
         this.trendLineColorButton.CenterColor = color;
         this.trendLineColorButton.Invalidate();
