@@ -38,11 +38,11 @@ namespace Singletons
                 #region handle end of year
                 if (sender != null)
                 {
-                    if (View.DisplayRange == VPModel.EDisplayRange.Year && e.Type == ScrollEventType.SmallDecrement)
+                    if (View.DisplayRange == VPModel.EDisplayRange.Months12 && e.Type == ScrollEventType.SmallDecrement)
                     {
                         --toPosition;
                     }
-                    else if (View.DisplayRange == VPModel.EDisplayRange.Year && e.Type == ScrollEventType.SmallIncrement)
+                    else if (View.DisplayRange == VPModel.EDisplayRange.Months12 && e.Type == ScrollEventType.SmallIncrement)
                     {
                         ++fromPosition;
                     }
@@ -115,7 +115,7 @@ namespace Singletons
 
                 if (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.SmallIncrement)
                 {
-                    if (View.DisplayRange == VPModel.EDisplayRange.Year)
+                    if (View.DisplayRange == VPModel.EDisplayRange.Months12)
                         UpdateScrollBar();
                 }
                 #endregion
@@ -130,7 +130,7 @@ namespace Singletons
         private void RequestRedraw()
         {
             #region code
-            if (View.DisplayRange == VPModel.EDisplayRange.Year)
+            if (View.DisplayRange == VPModel.EDisplayRange.Months12)
             {
                 FormMain.Instance.GridView.DirtyCalculations = true;
             }

@@ -70,11 +70,11 @@ namespace Singletons
                 return;
             }
 
-            if (!contractData.IsValid && ReferenceEquals(contractData, previousContract))
+            if (contractData.IsSubstitute && ReferenceEquals(contractData, previousContract))
             {
                 if ((View.Chart.YearlyHighLowLines))
                 {
-                    categoryLabel = s.Indicator.ShortName.Length > 0 ? s.Indicator.ShortName + Environment.NewLine : "";
+                    categoryLabel = s.Indicator.Abbreviation.Length > 0 ? s.Indicator.Abbreviation + Environment.NewLine : "";
                     categoryLabel += "Close";
                     categoryLabel = FormatSeriesTitle(categoryLabel, s.Indicator);
                     DrawIndicatorLabel(c, s, font, ref tickLength, categoryLabel);
@@ -141,9 +141,9 @@ namespace Singletons
             Bar bigBar = new Bar(chart.Chart);
             bigBar.CustomVertAxis = bottomAxis;
             bigBar.Marks.Visible = false;
-            bigBar.Color = s.Indicator.Color;
+            bigBar.Color = Color.FromArgb(s.Indicator.Color);
             bigBar.MultiBar = (MultiBars.Side);
-            s.AddSeries(bigBar);
+            s.Tag = bigBar;
         }
 
         private void UpdateBarSeries()
@@ -153,7 +153,7 @@ namespace Singletons
             if (candleIndicator.IsVisible)
             {
                 int lastBarBeforeTick = View.ViewableData.Count - 1;
-                if ((lastBarBeforeTick >= 0) && View.ViewableData.Values[lastBarBeforeTick].IsValid)
+                if ((lastBarBeforeTick >= 0) && !View.ViewableData.Values[lastBarBeforeTick].IsSubstitute)
                 {
                     double height = View.ViewableData.Values[lastBarBeforeTick].HighPrice;
                     double baseYValue = View.ViewableData.Values[lastBarBeforeTick].LowPrice;
@@ -190,20 +190,20 @@ namespace Singletons
         private void AddFastLine(ChartIndicator s, VerticalAxis axis)
         {
             FastLine newLine = new FastLine(chart.Chart);
-            newLine.Color = s.Indicator.Color;
+            newLine.Color = Color.FromArgb(s.Indicator.Color);
             newLine.VertAxis = (axis);
             newLine.TreatNulls = (TreatNullsStyle.DoNotPaint);
-            s.AddSeries(newLine);
+            s.Tag = newLine;
         }
 
         private void AddFastLine(ChartIndicator s, Axis axis)
         {
             FastLine newLine = new FastLine(chart.Chart);
-            newLine.Color = s.Indicator.Color;
+            newLine.Color = Color.FromArgb(s.Indicator.Color);
             newLine.VertAxis = (VerticalAxis.Custom);
             newLine.CustomVertAxis = (axis);
             newLine.TreatNulls = (TreatNullsStyle.DoNotPaint);
-            s.AddSeries(newLine);
+            s.Tag = newLine;
         }
 
         /// <summary>
