@@ -429,6 +429,12 @@ namespace VPModel
             set { viewableData = value; }
         }
 
+        /*whether the view has bars to show (the chart tab enables its chart and scroll bar by it)*/
+        public bool HasData
+        {
+            get { return viewableData.Count > 0; }
+        }
+
 
         [DataMember(Order = 2)]
         public Contract Contract

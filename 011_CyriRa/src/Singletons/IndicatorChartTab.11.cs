@@ -149,7 +149,7 @@ namespace Singletons
 				}
 
 				// get bid/ask data from contractdata class
-				VPModel.ContractData ctrData = View.ViewableData.Values.Item(i);
+				VPModel.ContractData ctrData = View.ViewableData.Values[i];
 
 				if (!(candleIndicator == null))
 				{

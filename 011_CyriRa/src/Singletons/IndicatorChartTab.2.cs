@@ -28,7 +28,7 @@ namespace Singletons
 
             try
             {
-                if (this.View.IsEmpty)
+                if (!this.View.HasData)
                 {
                     this.UpdateMsgLabel(string.Empty);
                     return;
@@ -143,7 +143,7 @@ namespace Singletons
                     return;
                 }
 
-                View.ResetDateRange(true);
+                View.ApplyDisplayRange();
                 chart.AutoRepaint = false;
                 View.ResetDefaults();
 
@@ -195,7 +195,7 @@ namespace Singletons
 
         public override void SetStatusPanels()
         {
-            CyriRa.FormMain.Instance.SetPanels(string.Empty, View);
+            CyriRa.FormMain.Instance.SetPanels(new System.Collections.Generic.List<string>(), View);
         }
 
         #endregion SetStatusPanels

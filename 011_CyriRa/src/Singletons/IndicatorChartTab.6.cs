@@ -58,8 +58,8 @@ namespace Singletons
                                 ++axisCount;
                                 hasPrevious = true;
                                 lastAxis = (int)unit;
-                                if (ci.Indicator.DataSeriesType == EIndicatorUnit.Price ||
-                                    ci.Indicator.DataSeriesType == EIndicatorUnit.Volume)
+                                if (ci.Indicator.IndicatorUnit == EIndicatorUnit.Price ||
+                                    ci.Indicator.IndicatorUnit == EIndicatorUnit.Volume)
                                 {
                                     ++axisCount;
                                 }
