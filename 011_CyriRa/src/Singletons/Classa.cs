@@ -304,7 +304,7 @@ IndicatorChartTab
 
             if (null != axis)
             {
-                if (this.View.Chart.CenterCursor && null != cursorTool && null != selectedIndicator)
+                if (this.View.Chart.CursorSnap && null != cursorTool && null != selectedIndicator)
                 {
                     if (null != selectedIndicator.Indicator)
                     {

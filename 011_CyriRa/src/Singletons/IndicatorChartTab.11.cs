@@ -236,8 +236,8 @@ namespace Singletons
 							{
 								if (View.App_ScannerOpt.IsUsePercent)
 								{
-									double first_val = (double) firstBandIndicator.Value.Table[tt];
-									double second_val = (double) secondBandIndicator.Value.Table[tt];
+									double first_val = (double) firstBandIndicator.MarketFact.ComputedValues[tt];
+									double second_val = (double) secondBandIndicator.MarketFact.ComputedValues[tt];
 
 									if (double.MinValue == first_val || double.MinValue == second_val)
 									{

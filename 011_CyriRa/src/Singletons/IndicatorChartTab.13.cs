@@ -162,7 +162,7 @@ namespace Singletons
             Steema.TeeChart.Tools.ColorLine LinePen = indicator.Tag as Steema.TeeChart.Tools.ColorLine;
             LinkSerie(LinePen.Pen, indicator.Name);
             LinePen.Pen.Color = Color.FromArgb(indicator.Color);
-            LinePen.Value = indicator.Value;
+            LinePen.Value = indicator.Threshold;
             LinePen.Active = indicator.IsVisible;
         }
         private void ApplyFastLineStyle(ChartIndicator indicator) //划线

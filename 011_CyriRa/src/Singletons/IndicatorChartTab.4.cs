@@ -394,7 +394,7 @@ namespace Singletons
             {
                 if (indicatorsByKey.ContainsKey(colorLine))
                 {
-                    indicatorsByKey[colorLine].Value = colorLine.Value;
+                    indicatorsByKey[colorLine].Threshold = colorLine.Value;
                     View.IsDirty = true;
                 }
             }
