@@ -707,7 +707,7 @@ namespace Singletons
                 {
                     if (mView.Chart.BarStyle == EBarStyle.CandleSticks)
                     {
-                        mView.Chart.BarStyle = EBarStyle.Bar;
+                        mView.Chart.BarStyle = EBarStyle.Bars;
                     }
                 }
             }

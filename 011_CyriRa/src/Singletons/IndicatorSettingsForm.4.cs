@@ -46,7 +46,7 @@ namespace Singletons {
         }
         this.SelectIndicatorInCombo(this.startLineThicknessCombo, trendLine.IndicatorFrom);
         this.SelectIndicatorInCombo(this.endLineThicknessCombo, trendLine.IndicatorTo);
-        Color color = ViewHelper.ColorFromRGBString(trendLine.Color);
+        Color color = Color.FromArgb(trendLine.Color);
         string ocString;
         DateTime datetime;
         if (!DateTime.MinValue.Equals(trendLine.EndX)) {
@@ -111,7 +111,7 @@ namespace Singletons {
 
     private void OnApplyClicked(object sender, EventArgs e) {
       try {
-        UpdateAllSelectedTrendLines();
+        UpdateTrendLineItems();
       }
       catch (Exception ex) {
         UI.ShowError((Form)this, ex);
@@ -146,7 +146,7 @@ namespace Singletons {
                                 TabControlEventArgs e) {
       try {
         if (ReferenceEquals(e.TabPage, this.colorTabPage)) {
-          ListView1_setup();
+          UpdateIndicatorItems();
         }
       }
       catch (Exception ex) {
@@ -239,7 +239,7 @@ namespace Singletons {
                                                         CyriRaMgr.AppMgr.Instance.GetProductTitle(),
                                                         System.Windows.Forms.MessageBoxButtons.YesNoCancel,
                                                         MessageBoxIcon.Question)) {
-            CyriRaMgr.ViewMgr.Instance.ResetDefault(view.Id);
+            CyriRaMgr.ViewMgr.Instance.ResetDefault(view.CurrentViewType);
             bool flag = CyriRaMgr.ViewMgr.Instance.ResetViewToDefaults(this.view);
             this.LoadView();
             this.RefreshTabs();

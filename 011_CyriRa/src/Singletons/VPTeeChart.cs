@@ -18,7 +18,7 @@ namespace VPUI
 
 		internal static void ShowTeeChartSeries(Series series)
 		{
-			series.Visible = true;
+			series.Active = true;
 		}
 
 		// Called once a bar before the bar's value is added, so it keeps the points: the value given
