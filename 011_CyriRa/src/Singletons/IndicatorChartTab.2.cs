@@ -173,6 +173,91 @@ namespace Singletons
         }
         #endregion
 
+        #region ResetSeries
+
+        /// <summary>
+        /// Makes one TeeChart series for each of the view's chart indicators (kept in the indicator's
+        /// Tag) and files the indicators by unit under their axes: the candles and the price unit on
+        /// the left axis, every other unit on a custom axis of its own. A sub-indicator goes with its
+        /// parent's axis as one of its sub-lines.
+        /// </summary>
+        private void ResetSeries()
+        {
+            indicatorsByUnit.Clear();
+            indicatorsByKey.Clear();
+            candleIndicator = null;
+
+            System.Collections.Generic.Dictionary<EIndicatorUnit, Steema.TeeChart.Axis> unitAxes = new System.Collections.Generic.Dictionary<EIndicatorUnit, Steema.TeeChart.Axis>();
+            foreach (ChartIndicator indicator in View.Chart.ChartIndicators.Values)
+            {
+                if (null == indicator.Indicator)
+                {
+                    continue;
+                }
+
+                EIndicatorUnit unit = indicator.Indicator.IndicatorUnit;
+                Steema.TeeChart.Axis axis;
+                if (!unitAxes.TryGetValue(unit, out axis))
+                {
+                    if (EIndicatorUnit.Price == unit)
+                    {
+                        axis = chart.Axes.Left;
+                    }
+                    else
+                    {
+                        axis = new Steema.TeeChart.Axis(false, false, chart.Chart);
+                        chart.Axes.Custom.Add(axis);
+                    }
+                    unitAxes.Add(unit, axis);
+                }
+
+                if (EIndicatorType.CandleUp == indicator.Indicator.IndicatorType)
+                {
+                    candleIndicator = indicator;
+                    indicator.Tag = new Candle(chart.Chart);
+                }
+                else if (EIndicatorUnit.Price == unit)
+                {
+                    AddFastLine(indicator, VerticalAxis.Left);
+                }
+                else
+                {
+                    AddFastLine(indicator, axis);
+                }
+            }
+
+            foreach (ChartIndicator indicator in View.Chart.ChartIndicators.Values)
+            {
+                if (null != indicator.Indicator && null == indicator.Indicator.ParentIndicator)
+                {
+                    RegisterIndicatorAxis(indicator, unitAxes[indicator.Indicator.IndicatorUnit]);
+                }
+            }
+
+            foreach (ChartIndicator indicator in View.Chart.ChartIndicators.Values)
+            {
+                if (null == indicator.Indicator || null == indicator.Indicator.ParentIndicator)
+                {
+                    continue;
+                }
+
+                ChartIndicator parent;
+                if (View.Chart.ChartIndicators.TryGetValue(indicator.Indicator.ParentIndicator.IndicatorType, out parent)
+                    && null != parent.Indicator
+                    && indicatorsByUnit.ContainsKey(parent.Indicator.IndicatorUnit)
+                    && indicatorsByUnit[parent.Indicator.IndicatorUnit].ContainsKey(parent))
+                {
+                    indicatorsByUnit[parent.Indicator.IndicatorUnit][parent].SubLines.Add(indicator);
+                }
+                else
+                {
+                    RegisterIndicatorAxis(indicator, unitAxes[indicator.Indicator.IndicatorUnit]);
+                }
+            }
+        }
+
+        #endregion
+
 
         #region InitializePrintDocument
 

@@ -191,5 +191,13 @@ namespace Singletons
                 horizontalScrollBar.Value = firstVisibleIndex >= 0 ? Math.Min(horizontalScrollBar.Maximum, firstVisibleIndex) : 0;
             }
         }
+
+        /// <summary>
+        /// Whether the chart control can be laid out: its window has been made.
+        /// </summary>
+        private static bool IsChartReady(Steema.TeeChart.TChart tChart)
+        {
+            return tChart.IsHandleCreated;
+        }
     }
 }
