@@ -145,7 +145,7 @@ namespace Singletons
 						{
 							bool processedLine = false;
 
-							foreach ( System.DateTime date in View.Header.studyBeginDate )
+							foreach ( System.DateTime date in View.ViewableData.Keys )
 							{
 								bool selectedHasDate = IsDateIncluded( selectedIndicator, date );
 								bool indicatorHasDate = IsDateIncluded( indicator, date );
@@ -201,24 +201,24 @@ namespace Singletons
 			cursorTool.Series.Chart.Invalidate();
 
 			//position it where we have the selected indicator
-			if ( View.Header.PointCount > 0 )
+			if ( View.ViewableData.Count > 0 )
 			{
 				if ( 0d == cursorTool.XValue )
 				{
-					cursorTool.XValue = View.Header.PointCount - 1;
+					cursorTool.XValue = View.ViewableData.Count - 1;
 				}
 
 				int index = Convert.ToInt32( cursorTool.XValue );
 
-				if ( index < View.Header.studyBeginDate.Count )
+				if ( index < View.ViewableData.Keys.Count )
 				{
 					if ( 0 > index )
 					{
-						index = View.Header.PointCount - 1;
+						index = View.ViewableData.Count - 1;
 					}
 
-					System.DateTime cursor = View.Header.studyBeginDate[ index ];
-					double position = Convert.ToDouble( selectedIndicator.Tag.DataPoints[ ( object )cursor ] );
+					System.DateTime cursor = View.ViewableData.Keys[ index ];
+					double position = Convert.ToDouble( selectedIndicator.MarketFact.ComputedValues[ ( object )cursor ] );
 
 					if ( Double.MinValue != position )
 					{

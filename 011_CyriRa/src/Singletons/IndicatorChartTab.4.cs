@@ -399,5 +399,14 @@ namespace Singletons
                 }
             }
         }
+
+        /// <summary>
+        /// The tab's cursor while the user pages the chart with the scroll bar: a pan to the left
+        /// (back in time) or to the right.
+        /// </summary>
+        private void SetTabCursor(bool toLeft)
+        {
+            Cursor = toLeft ? Cursors.PanWest : Cursors.PanEast;
+        }
     }
 }
