@@ -859,7 +859,7 @@ namespace Singletons
 
                 m.GetPointsTicks(lastValue, out num5, out num6);
                 double lastTicks = num5 * numPtsPerTick + num6 / m.MinMove;
-                double priceDiff = m.ComputeAbsPriceBetweenPriceIndexes(null, lastValue) - m.ComputeAbsPriceBetweenPriceIndexes(null, firstValue);
+                double priceDiff = m.GetDisplayValue(null, lastValue) - m.GetDisplayValue(null, firstValue);
                 if (priceDiff < 0d)
                 {
                     isMarket = UiResources.OCMarketDecreased;
@@ -867,11 +867,11 @@ namespace Singletons
                 }
                 double optionPriceGains = Math.Abs(lastTicks - firstTicks);
                 double priceMoved = m.GetDisplayValue(null, priceDiff);
-                if (m.IsUsaEquity)
+                if (m.IsStock)
                 {
                     ret = string.Format(UiResources.OCPerShareValueFormat, new object[] { numDays, weekdaPlural, isMarket, priceDiff / firstPrice * 100d, priceDiff, m.ContractCurrency });
                 }
-                else if (m.IsOptionSubType)
+                else if (m.IsFuture)
                 {
                     if (IsDenomMarket(m.Name))
                         denomination = Durations.GetString(55843);
@@ -917,7 +917,7 @@ namespace Singletons
                 }
                 else
                 {
-                    double absDiff = Math.Abs(m.ComputeAbsPriceBetweenPriceIndexes(null, lastValue) - m.ComputeAbsPriceBetweenPriceIndexes(null, firstValue));
+                    double absDiff = Math.Abs(m.GetDisplayValue(null, lastValue) - m.GetDisplayValue(null, firstValue));
                     optionPriceGains = absDiff * Math.Pow(10d, Convert.ToInt32((object)m.PriceDecimals) - 10);
                     priceMoved = absDiff * m.ContractSize / m.PointValue;
 
@@ -927,7 +927,7 @@ namespace Singletons
             }
             else
             {
-                double val = m.ComputeAbsPriceBetweenPriceIndexes(null, diff);
+                double val = m.GetDisplayValue(null, diff);
                 ret = string.Format(UiResources.OCPercentValueFormat, new object[] { numDays, weekdaPlural, isMarket, val / firstValue * 100d });
             }
             return ret;
