@@ -99,7 +99,7 @@ namespace Singletons
                     mHelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
                     listView_Indicators.Enabled = LayoutSuspender.OtherListEnabled;
                     break;
-                case EIndicatorGroupType.Bands:
+                case EIndicatorGroupType.Volatility:
                     Name = Durations.GetString(53838);
                     TabIndex = 7;
                     Text = Durations.GetString(53849);

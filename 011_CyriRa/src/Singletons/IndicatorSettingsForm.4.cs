@@ -172,7 +172,7 @@ namespace Singletons {
 
     private void SaveChartPropertiesTab(object sender, EventArgs e) {
       try {
-        Settings.Default.ChartPropertiesTab = chartTabs.SelectedIndex;
+        CyriRa.Properties.Settings.Default.ChartPropertiesTab = chartTabs.SelectedIndex;
       }
       catch (Exception ex) {
         UI.ShowError((Form)this, ex);
