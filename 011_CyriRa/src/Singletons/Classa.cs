@@ -262,7 +262,7 @@ IndicatorChartTab
                         }
                         else if (VPM.EIndicatorType.Zero_Span != type)
                         {
-                            if (Guid.Empty != indicator.Indicator.GroupId)
+                            if (Guid.Empty != indicator.Indicator.ParentIndicatorId)
                             {
                                 if ((VPM.EIndicatorType.BarOC != type) && (VPM.EIndicatorType.BarHL != type))
                                 {
