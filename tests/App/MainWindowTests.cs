@@ -31,6 +31,8 @@ namespace Tests.App
 		{
 			using (new WorkFolder())
 			{
+				// A user who left the explorer pane shown (the setting is kept between runs).
+				CyriRa.Properties.Settings.Default.XbMainVisible = true;
 				FormMain form = BehindLicence.Open();
 				try
 				{

@@ -56,7 +56,7 @@ namespace Singletons
 		{
 			isInitialized = false;
 
-			if (newView.Symbol != View.Symbol)
+			if (newView.Contract != View.Contract)
 			{
 				throw new Exception("Failed to refresh, scanner doesn't allow to change setting.");
 			}
@@ -149,7 +149,7 @@ namespace Singletons
 				}
 
 				// get bid/ask data from contractdata class
-				VPModel.ContractData ctrData = View.ViewableData.Values.Item(i);
+				VPModel.ContractData ctrData = View.ViewableData.Values[i];
 
 				if (!(candleIndicator == null))
 				{
@@ -236,8 +236,8 @@ namespace Singletons
 							{
 								if (View.App_ScannerOpt.IsUsePercent)
 								{
-									double first_val = (double) firstBandIndicator.Value.Table[tt];
-									double second_val = (double) secondBandIndicator.Value.Table[tt];
+									double first_val = (double) firstBandIndicator.MarketFact.ComputedValues[tt];
+									double second_val = (double) secondBandIndicator.MarketFact.ComputedValues[tt];
 
 									if (double.MinValue == first_val || double.MinValue == second_val)
 									{

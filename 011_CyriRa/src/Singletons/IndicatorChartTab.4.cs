@@ -38,11 +38,11 @@ namespace Singletons
                 #region handle end of year
                 if (sender != null)
                 {
-                    if (View.DisplayRange == VPModel.EDisplayRange.Year && e.Type == ScrollEventType.SmallDecrement)
+                    if (View.DisplayRange == VPModel.EDisplayRange.Months12 && e.Type == ScrollEventType.SmallDecrement)
                     {
                         --toPosition;
                     }
-                    else if (View.DisplayRange == VPModel.EDisplayRange.Year && e.Type == ScrollEventType.SmallIncrement)
+                    else if (View.DisplayRange == VPModel.EDisplayRange.Months12 && e.Type == ScrollEventType.SmallIncrement)
                     {
                         ++fromPosition;
                     }
@@ -94,9 +94,9 @@ namespace Singletons
                 #region show current date in tab
                 chart.Header.Text = string.Concat(new[]
                 {
-                    View.Plan.Unit.Name,
+                    View.Contract.Market.GetContractUnitString,
                     Durations.GetString(975),
-                    View.Plan.Name,
+                    View.Contract.Market.Name,
                     Durations.GetString(982),
                     View.DataFrom.ToShortDateString(),
                     Durations.GetString(975),
@@ -115,7 +115,7 @@ namespace Singletons
 
                 if (e.Type == ScrollEventType.SmallDecrement || e.Type == ScrollEventType.SmallIncrement)
                 {
-                    if (View.DisplayRange == VPModel.EDisplayRange.Year)
+                    if (View.DisplayRange == VPModel.EDisplayRange.Months12)
                         UpdateScrollBar();
                 }
                 #endregion
@@ -130,7 +130,7 @@ namespace Singletons
         private void RequestRedraw()
         {
             #region code
-            if (View.DisplayRange == VPModel.EDisplayRange.Year)
+            if (View.DisplayRange == VPModel.EDisplayRange.Months12)
             {
                 FormMain.Instance.GridView.DirtyCalculations = true;
             }
@@ -348,17 +348,17 @@ namespace Singletons
                 if (((Axis)sender).Equals(chart.Axes.Left))
                 {
                     var value = Convert.ToDouble(e.LabelText);
-                    e.LabelText = View.Plan.Unit.Format(null, value);
+                    e.LabelText = View.Contract.Market.GetDisplayString(null, value);
                 }
                 else if (TryFindAxisIndicator((Axis)sender, out indicator))
                 {
                     var value = Convert.ToDouble(e.LabelText);
-                    e.LabelText = View.Plan.Unit.Format(indicator, value);
+                    e.LabelText = View.Contract.Market.GetDisplayString(indicator, value);
                 }
                 else if (((Axis)sender).Equals(leftAxis))
                 {
                     var value = Convert.ToDouble(e.LabelText);
-                    e.LabelText = View.Plan.Unit.Format(null, value);
+                    e.LabelText = View.Contract.Market.GetDisplayString(null, value);
                 }
                 else if (((Axis)sender).Equals(chart.Axes.Bottom))
                 {
@@ -394,10 +394,19 @@ namespace Singletons
             {
                 if (indicatorsByKey.ContainsKey(colorLine))
                 {
-                    indicatorsByKey[colorLine].Value = colorLine.Value;
+                    indicatorsByKey[colorLine].Threshold = colorLine.Value;
                     View.IsDirty = true;
                 }
             }
+        }
+
+        /// <summary>
+        /// The tab's cursor while the user pages the chart with the scroll bar: a pan to the left
+        /// (back in time) or to the right.
+        /// </summary>
+        private void SetTabCursor(bool toLeft)
+        {
+            Cursor = toLeft ? Cursors.PanWest : Cursors.PanEast;
         }
     }
 }

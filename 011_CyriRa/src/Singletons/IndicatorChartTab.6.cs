@@ -10,7 +10,7 @@ namespace Singletons
         private void LayoutAxes()
         {
             if (!isInitialized ||
-                View.Stock == null ||
+                View.Contract == null ||
                 View.ViewableData.Count == 0 ||
                 !IsChartReady(chart))
             {
@@ -58,8 +58,8 @@ namespace Singletons
                                 ++axisCount;
                                 hasPrevious = true;
                                 lastAxis = (int)unit;
-                                if (ci.Indicator.DataSeriesType == EIndicatorUnit.Price ||
-                                    ci.Indicator.DataSeriesType == EIndicatorUnit.Volume)
+                                if (ci.Indicator.IndicatorUnit == EIndicatorUnit.Price ||
+                                    ci.Indicator.IndicatorUnit == EIndicatorUnit.Volume)
                                 {
                                     ++axisCount;
                                 }
@@ -190,6 +190,14 @@ namespace Singletons
                 horizontalScrollBar.LargeChange = visibleCount;
                 horizontalScrollBar.Value = firstVisibleIndex >= 0 ? Math.Min(horizontalScrollBar.Maximum, firstVisibleIndex) : 0;
             }
+        }
+
+        /// <summary>
+        /// Whether the chart control can be laid out: its window has been made.
+        /// </summary>
+        private static bool IsChartReady(Steema.TeeChart.TChart tChart)
+        {
+            return tChart.IsHandleCreated;
         }
     }
 }

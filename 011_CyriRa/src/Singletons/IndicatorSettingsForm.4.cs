@@ -46,7 +46,7 @@ namespace Singletons {
         }
         this.SelectIndicatorInCombo(this.startLineThicknessCombo, trendLine.IndicatorFrom);
         this.SelectIndicatorInCombo(this.endLineThicknessCombo, trendLine.IndicatorTo);
-        Color color = ViewHelper.ColorFromRGBString(trendLine.Color);
+        Color color = Color.FromArgb(trendLine.Color);
         string ocString;
         DateTime datetime;
         if (!DateTime.MinValue.Equals(trendLine.EndX)) {
@@ -57,7 +57,7 @@ namespace Singletons {
           ocString = UiResources.OCValueNA;
         }
         string endTimeString = ocString;
-        string endValueString = DateTime.MinValue.Equals(trendLine.EndX) ? UiResources.OCValueNA : this.view.ValueAxis.Converter.ConvertToString(null, trendLine.EndY);
+        string endValueString = DateTime.MinValue.Equals(trendLine.EndX) ? UiResources.OCValueNA : this.view.Contract.Market.GetDisplayString(null, trendLine.EndY);
         string beginTimeString;
         if (!DateTime.MinValue.Equals(trendLine.StartX)) {
           datetime = trendLine.StartX;
@@ -68,7 +68,7 @@ namespace Singletons {
         }
         this.minimumTextBox.Text = beginTimeString;
         this.startValueBox.Text = endTimeString;
-        this.endValueBox.Text = DateTime.MinValue.Equals(trendLine.StartX) ? UiResources.OCValueNA : this.View.ValueAxis.Converter.ConvertToString(null, trendLine.StartY);
+        this.endValueBox.Text = DateTime.MinValue.Equals(trendLine.StartX) ? UiResources.OCValueNA : this.View.Contract.Market.GetDisplayString(null, trendLine.StartY);
         this.endDateTextBox.Text = endValueString;
         this.trendLineColorButton.CenterColor = color;
         this.trendLineColorButton.Invalidate();
@@ -111,7 +111,7 @@ namespace Singletons {
 
     private void OnApplyClicked(object sender, EventArgs e) {
       try {
-        UpdateAllSelectedTrendLines();
+        UpdateTrendLineItems();
       }
       catch (Exception ex) {
         UI.ShowError((Form)this, ex);
@@ -146,7 +146,7 @@ namespace Singletons {
                                 TabControlEventArgs e) {
       try {
         if (ReferenceEquals(e.TabPage, this.colorTabPage)) {
-          ListView1_setup();
+          UpdateIndicatorItems();
         }
       }
       catch (Exception ex) {
@@ -172,7 +172,7 @@ namespace Singletons {
 
     private void SaveChartPropertiesTab(object sender, EventArgs e) {
       try {
-        Settings.Default.ChartPropertiesTab = chartTabs.SelectedIndex;
+        CyriRa.Properties.Settings.Default.ChartPropertiesTab = chartTabs.SelectedIndex;
       }
       catch (Exception ex) {
         UI.ShowError((Form)this, ex);
@@ -239,7 +239,7 @@ namespace Singletons {
                                                         CyriRaMgr.AppMgr.Instance.GetProductTitle(),
                                                         System.Windows.Forms.MessageBoxButtons.YesNoCancel,
                                                         MessageBoxIcon.Question)) {
-            CyriRaMgr.ViewMgr.Instance.ResetDefault(view.Id);
+            CyriRaMgr.ViewMgr.Instance.ResetDefault(view.CurrentViewType);
             bool flag = CyriRaMgr.ViewMgr.Instance.ResetViewToDefaults(this.view);
             this.LoadView();
             this.RefreshTabs();
