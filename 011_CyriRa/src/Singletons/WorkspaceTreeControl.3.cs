@@ -49,7 +49,7 @@ namespace Singletons
                         new XmlDictionaryReaderQuotas();
                     quotas.MaxArrayLength = int.MaxValue;
                     XmlDictionaryReader reader =
-                        XmlDictionaryReader.CreateBinaryReader(stream, quotas);
+                        XmlDictionaryReader.CreateTextReader(stream, quotas);
                     wkSpaces =
                         (List<VPModel.Workspace>)serializer.ReadObject(reader);
                     reader.Close();
