@@ -29,7 +29,7 @@ namespace Tests.App
 		internal static FormMain Open()
 		{
 			StartDataTests.MakeStartDatabase();
-			StartUserData();
+			Tests.Holders.UserDataTests.StartUserData(Environment.CurrentDirectory);
 			MakeBars();
 			StartManagers();
 
@@ -83,22 +83,6 @@ namespace Tests.App
 			}
 			bars.FastBarSymbolInsert(list);
 			bars.FastBarSymbolInsertClose();
-		}
-
-		static void StartUserData()
-		{
-			// As the user-data tests do: no earlier test's database or pooled connection stands in.
-			Ado.Instance.Cleanup();
-			System.Data.SQLite.SQLiteConnection.ClearAllPools();
-			string usersDefault = ThreadsafeSingleton<PathManager>.Instance.UserDataDatabasePath.Replace('\\', Path.DirectorySeparatorChar);
-			bool existed = File.Exists(usersDefault);
-			UserDataSchemaManager users = Ado.Instance.UserDataManager;
-			if (!existed)
-			{
-				File.Delete(usersDefault);
-			}
-			users.DataSource = Path.Combine(Environment.CurrentDirectory, "UserData.s3db");
-			users.Startup();
 		}
 
 		/// <summary>

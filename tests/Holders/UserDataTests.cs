@@ -12,22 +12,34 @@ namespace Tests.Holders
 	[Collection("Work folder")]
 	public class UserDataTests
 	{
+		/// <summary>
+		/// The user database made in the folder and opened. It lives in the user's documents folder,
+		/// at a path that is relative here and the same in every work folder: no earlier test's
+		/// database or pooled connection may stand in, and the one made at the first use goes if
+		/// this made it.
+		/// </summary>
+		internal static UserDataSchemaManager StartUserData(string folder)
+		{
+			Ado.Instance.Cleanup();
+			System.Data.SQLite.SQLiteConnection.ClearAllPools();
+			string usersDefault = ThreadsafeSingleton<PathManager>.Instance.UserDataDatabasePath.Replace('\\', Path.DirectorySeparatorChar);
+			bool existed = File.Exists(usersDefault);
+			UserDataSchemaManager users = Ado.Instance.UserDataManager;
+			if (!existed)
+			{
+				File.Delete(usersDefault);
+			}
+			users.DataSource = Path.Combine(folder, "UserData.s3db");
+			users.Startup();
+			return users;
+		}
+
 		[Fact]
 		public void AWorkspaceWrittenThroughAdoIsReadBackAndReplaced()
 		{
 			using (var folder = new WorkFolder())
 			{
-				// The user database lives in the user's documents folder; the test moves it to its
-				// work folder and makes it there, and removes the one made at the first use if it made it.
-				string usersDefault = ThreadsafeSingleton<PathManager>.Instance.UserDataDatabasePath.Replace('\\', Path.DirectorySeparatorChar);
-				bool existed = File.Exists(usersDefault);
-				UserDataSchemaManager users = Ado.Instance.UserDataManager;
-				if (!existed)
-				{
-					File.Delete(usersDefault);
-				}
-				users.DataSource = Path.Combine(folder.Path, "UserData.s3db");
-				users.Startup();
+				UserDataSchemaManager users = StartUserData(folder.Path);
 				var workspace = new Workspace { Id = Guid.NewGuid(), Name = "Metals", ChartLeft = 7 };
 
 				Ado.Instance.WriteUserDataItem<Workspace>(workspace);

@@ -29,19 +29,7 @@ namespace Tests.Managers
 
 			public Started()
 			{
-				// The user database's path is relative, the same in every work folder: no earlier
-				// test's database or pooled connection may stand in for this folder's.
-				Ado.Instance.Cleanup();
-				System.Data.SQLite.SQLiteConnection.ClearAllPools();
-				string usersDefault = ThreadsafeSingleton<PathManager>.Instance.UserDataDatabasePath.Replace('\\', Path.DirectorySeparatorChar);
-				bool existed = File.Exists(usersDefault);
-				UserDataSchemaManager users = Ado.Instance.UserDataManager;
-				if (!existed)
-				{
-					File.Delete(usersDefault);
-				}
-				users.DataSource = Path.Combine(folder.Path, "UserData.s3db");
-				users.Startup();
+				Tests.Holders.UserDataTests.StartUserData(folder.Path);
 				Restart();
 			}
 
