@@ -65,6 +65,16 @@ namespace Tests.App
 			Ado.Instance.Cleanup();
 		}
 
+		/// <summary>Runs the window's messages until the background tasks and their completions have run.</summary>
+		internal static void WaitForBackgroundTasks()
+		{
+			for (DateTime end = DateTime.Now.AddSeconds(30); BackgroundTaskList.Instance.IsBusy && DateTime.Now < end; )
+			{
+				System.Windows.Forms.Application.DoEvents();
+			}
+			System.Windows.Forms.Application.DoEvents();
+		}
+
 		static object Field(object owner, string name)
 		{
 			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
@@ -94,6 +104,8 @@ namespace Tests.App
 			AppMgr app = AppMgr.Instance;
 			global::Licensing.FeatureFlags.RefreshFeatureBits();
 			Ado.Instance.Cache.AllowedFeatures = VPAdo.Cache.ActiveFeatures.Futures | VPAdo.Cache.ActiveFeatures.Forex;
+			// The user's data begin date (preferences) before the made-up bars.
+			AppMgr.VPProperties.DataBeginDate = "2024-05-01";
 			Call(app, "ComputeDataDates");
 			Ado.Instance.Cache.StartupApp();
 			Call(app, "UpdateIndicatorLicenses");

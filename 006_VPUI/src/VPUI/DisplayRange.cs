@@ -42,7 +42,8 @@ namespace VPUI
 
         public static string DisplayRangeValues
         {
-            get { return UiResources.DataRangeComboItems; }
+            // The item names are read by a hidden key (empty): the range names stand in for them.
+            get { return UiResources.DataRangeComboItems ?? string.Join(";", Enum.GetNames(typeof(EDisplayRange))); }
         }
 
         public static EDisplayRange PopulateDisplayRange(ComboBox cb, VPModel.View view, string dataBegin)
@@ -64,7 +65,7 @@ namespace VPUI
                 interval = diff.Days;
             }
 
-            string[] formatChunks = UiResources.DataRangeComboItems.Split(new Char[] { ';' });
+            string[] formatChunks = DisplayRangeValues.Split(new Char[] { ';' });
             cb.Items.Add(formatChunks[0]);
             cb.Items.Add(formatChunks[1]);
 

@@ -47,9 +47,19 @@ namespace VPAdo
 		public Dictionary<Guid, IntelliscanIndicator> IntelliscanIndicators { get; private set; } = new Dictionary<Guid, IntelliscanIndicator>();
 
 		/// <summary>
-		/// The view whose settings new views start from.
+		/// The view whose settings new views start from: its chart, report and grid at the model's
+		/// factory settings.
 		/// </summary>
-		public View DefaultView { get; set; } = new View();
+		public View DefaultView { get; set; } = FactoryView();
+
+		static View FactoryView()
+		{
+			View view = new View();
+			view.Chart.SetToFactory();
+			view.Report.SetToFactory();
+			view.Grid.SetToFactory();
+			return view;
+		}
 
 		/// <summary>
 		/// Marks each category type available when the allowed features hold its feature.

@@ -325,6 +325,12 @@ namespace CyriRa
                 this.EndInvoke(this.BeginInvoke(new System.Action(this.ArrangeExplorerBarGroups)));
         }
 
+        /// <summary>Waits for a call posted by BeginInvoke (TabView.EndInvoke).</summary>
+        public new object EndInvoke(IAsyncResult asyncResult)
+        {
+            return TabView.EndInvoke(this, asyncResult);
+        }
+
         #endregion
     }
 }

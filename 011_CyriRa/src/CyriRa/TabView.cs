@@ -809,6 +809,22 @@ namespace CyriRa
             }
         }
 
+        /// <summary>
+        /// Waits for a call posted by BeginInvoke. On the window's own thread Mono's EndInvoke waits for a
+        /// call that only that thread runs; as on .NET, the waiting calls are run first.
+        /// </summary>
+        public new object EndInvoke(IAsyncResult asyncResult)
+        {
+            return EndInvoke(this, asyncResult);
+        }
+
+        internal static object EndInvoke(Control control, IAsyncResult asyncResult)
+        {
+            while (!asyncResult.IsCompleted && !control.InvokeRequired)
+                Application.DoEvents();
+            return control.EndInvoke(asyncResult);
+        }
+
         private void ViewableDataChanged()
         {
             if (this.InvokeRequired)

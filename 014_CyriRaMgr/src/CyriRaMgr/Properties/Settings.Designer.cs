@@ -59,7 +59,7 @@ namespace CyriRaMgr.Properties
 		}
 
 		[global::System.Configuration.UserScopedSettingAttribute()]
-		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		[global::System.Configuration.DefaultSettingValueAttribute("Months12")]
 		public string DataDisplayRange
 		{
 			get
