@@ -478,6 +478,11 @@ namespace VPModel
     /// </summary>
     public bool HasAllIntermarkets { get; set; } = true;
 
+    /// <summary>
+    /// The day has its predictions (the market fact's high, low or strength); the report shows them only then
+    /// </summary>
+    public bool HasMarketFact { get { return PHigh != 0.0 || PLow != 0.0 || PStrength != 0.0; } }
+
     public override Entity New() { return new ContractData(); }
 
     public ContractData() {}

@@ -727,6 +727,28 @@ namespace VPModel
             OnViewableDataChanged = null;
         }
 
+        /*the report's footer: the chart's zoom and offset in points (0: the default) and its price display settings; the model keeps none of them apart, so they read their defaults*/
+        public const int DefaultZoomPoints = 0;
+        public const int DefaultOffsetPoints = 0;
+
+        [IgnoreDataMember]
+        public int ZoomPoints { get; set; }
+
+        [IgnoreDataMember]
+        public int OffsetPoints { get; set; }
+
+        [IgnoreDataMember]
+        public DisplaySettings DisplaySettings { get; } = new DisplaySettings();
+
+        /*set when a view with too short a range is given up (FormReport); nothing reads it*/
+        [IgnoreDataMember]
+        public bool CancelSuppression { get; set; }
+
+        /*the indicators' values are computed over the whole loaded data when the view manager loads the view, so a new range leaves nothing to update*/
+        public void UpdateIndicators(bool force)
+        {
+        }
+
         public enum applyZoomType
         {
             None = 0,

@@ -431,7 +431,7 @@ namespace VPModel
 			// data in the chart.
 			this.SetDefaults();
 			
-			if( this.displayRange != EDisplayRange.Days14)
+			if( this.displayRange != EDisplayRange.Days)
 			{
 				this.days = VPUtil.CountPeriods(this.dataFrom, this.dataTo);
 			}
@@ -469,7 +469,7 @@ namespace VPModel
 				{
                     if (this.view.ViewableData.Count > 0)
 					{
-						if (this.displayRange == EDisplayRange.Days14)
+						if (this.displayRange == EDisplayRange.Days)
 						{
                             if (this.view.ViewableData.IndexOfKey(dataTo) < 0)
 							{
@@ -511,7 +511,7 @@ namespace VPModel
 						this.dataFrom	= dataFrom;
 						this.dataTo		= dataTo;
 
-                        if (this.view.ViewableData.Count > 0 && this.displayRange != EDisplayRange.Days14)
+                        if (this.view.ViewableData.Count > 0 && this.displayRange != EDisplayRange.Days)
 						{
                             int	fromIndex 	= this.view.ViewableData.IndexOfKey(this.dataFrom);
                             int toIndex		= this.view.ViewableData.IndexOfKey(this.dataTo);

@@ -164,9 +164,7 @@ namespace CyriRa
 #endif
             break;
           case EViewType.Report:
-#if REPORT
             tabView = (TabView) new FormReport();
-#endif
             break;
           case EViewType.Grid:
             tabView = (TabView) new FormGrid();

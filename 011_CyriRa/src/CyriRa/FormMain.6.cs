@@ -83,16 +83,8 @@
         private void OnPageSetupClick(object c, System.EventArgs e) {
             try { if (SentinelFiftyOne.Call(this) is TabView) { TabView ep = (TabView)(SentinelFiftyOne.Call(this)); if (ep != null) {
                     PageSetupDialog ep1 = Holder71.Call();
-#if REPORT
                     try { Sentinel028.Invoke(ep1, new EventHandler(OnPageSetupHelpRequest)); Sentinel003.Invoke(ep1, true); SentinelHolder118.Invoke(ep1, ep.PrintDocument); if (InstanceHolder0102.Call(InstanceHolder0575.Call(typeof(FormReport).TypeHandle), InstanceHolder0923.Invoke(ep))) { SingletonHolder0902.Invoke(ep1, false ); }
-#else
-                    try { Sentinel028.Invoke(ep1, new EventHandler(OnPageSetupHelpRequest)); Sentinel003.Invoke(ep1, true); SentinelHolder118.Invoke(ep1, ep.PrintDocument);
-#endif
-#if REPORT
                         if (InstanceHolder0403.Invoke(ep1) == DialogResult.OK) { if (Sentinel038.Invoke(SingletonHolder017.Invoke(SingletonHolder038.Invoke(ep1))) >= 75) { if (InstanceHolder0102.Call(InstanceHolder0575.Call(typeof(FormReport).TypeHandle), InstanceHolder0923.Invoke(ep))) {
-#else
-                        if (InstanceHolder0403.Invoke(ep1) == DialogResult.OK) { if (Sentinel038.Invoke(SingletonHolder017.Invoke(SingletonHolder038.Invoke(ep1))) >= 75) { if (false) {
-#endif
                                         if (SingletonHolder0446.Call(Durations.GetString(35934), Durations.GetString(36188), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
                                             SingletonHolder0672.Invoke(SingletonHolder017.Invoke(SingletonHolder038.Invoke(ep1)), 50); } }
                                 ep.ApplyPageSettings(); activeDocument.HasBlockedViews = true; } } // Apply page settings, if OK'd.

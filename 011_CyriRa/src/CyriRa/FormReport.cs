@@ -20,7 +20,7 @@ using VPUI.Controls;
 
 namespace CyriRa
 {
-    public sealed class FormReport : TabView
+    public sealed partial class FormReport : TabView
     {
         DateTime lastUpdatedTime;
         private static string reportDir;
@@ -102,9 +102,9 @@ namespace CyriRa
 
             helpProvider1.HelpNamespace = FormMain.HelpFileName;
 
-            if (FormMain.Instance.UIValues.ReportPageSetup.Landscape)
+            if (FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptLandscape)
             {
-                FormMain.Instance.UIValues.ReportPageSetup.Landscape = false;
+                FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptLandscape = false;
                 defaultPageSettings = printDoc.DefaultPageSettings;
                 defaultPageSettings.Landscape = false;
                 defaultPageSettings.Margins.Top = 100;
@@ -118,11 +118,11 @@ namespace CyriRa
         {
             try
             {
-                if (View.ViewType != EViewType.Report)
+                if (View.CurrentViewType != EViewType.Report)
                 {
-                    if (View.CurrentContract != null)
+                    if (View.Contract != null)
                     {
-                        View.SetEndDate(DateTime.MinValue == View.CurrentContract.EndDate ? View.LastDate : View.CurrentContract.EndDate);
+                        View.DataTo = DateTime.MinValue == View.Contract.ExpireDate ? View.DataEnd : View.Contract.ExpireDate;
                     }
                 }
 
@@ -155,11 +155,8 @@ namespace CyriRa
         public static void ResetPrintDocument()
         {
             printDoc = new PrintDocument();
-            printDoc.DefaultPageSettings.Landscape = FormMain.Instance.UIValues.ReportPageSetup.Landscape;
-            printDoc.DefaultPageSettings.Margins.Top = FormMain.Instance.UIValues.ReportPageSetup.MarginTop;
-            printDoc.DefaultPageSettings.Margins.Left = FormMain.Instance.UIValues.ReportPageSetup.MarginLeft;
-            printDoc.DefaultPageSettings.Margins.Right = FormMain.Instance.UIValues.ReportPageSetup.MarginRight;
-            printDoc.DefaultPageSettings.Margins.Bottom = FormMain.Instance.UIValues.ReportPageSetup.MarginBottom;
+            printDoc.DefaultPageSettings.Landscape = FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptLandscape;
+            printDoc.DefaultPageSettings.Margins = new Margins(FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptLeft, FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptRight, FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptTop, FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptBottom);
         }
 
         private void FormReport_Activated(object sender, EventArgs e)
@@ -173,7 +170,7 @@ namespace CyriRa
             {
                 isActive = true;
 
-                View.Refresh();
+                View.RaisePriorityChanged();
 
                 reportViewer.Visible = View.HasData;
 
@@ -223,7 +220,7 @@ namespace CyriRa
         {
             try
             {
-                bool maximized = FormMain.Instance.UltraTabbedMdiManager.ActiveTabState == ETabState.Maximized;
+                bool maximized = IsMaximized;
 
                 maximizeToolStripMenuItem.Visible = !maximized;
                 restoreToolStripMenuItem.Visible = maximized;
@@ -258,7 +255,7 @@ namespace CyriRa
         {
             try
             {
-                FormMain.Instance.SwitchView(EViewType.HistoryReport);
+                FormMain.Instance.SwitchView(EViewType.Grid);
             }
             catch (Exception ex)
             {
@@ -333,87 +330,87 @@ namespace CyriRa
             VPReportViewer viewer = reportViewer;
             int offset;
 
-            ReportOffset = offset = View.ZoomLevel * 5;
+            ReportOffset = offset = View.Zoom * 5;
 
             viewer.Padding = new Padding(offset, 0, 0, 0);
 
-            reportViewer.ZoomPercent = 200 - View.ZoomLevel * 15;
+            reportViewer.ZoomPercent = 200 - View.Zoom * 15;
         }
 
         private void LoadReportData()
         {
             Operation(UiResources.CyriRaKeyForPerfReport, "Report");
 
-            ReportIndicator trendS = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.TrendS);
-            MarketFact trendSFact = trendS.Indicator.Enabled ? trendS.MarketFact : null;
+            ReportIndicator trendS = View.Report.ReportIndicators[EIndicatorType.TrendS];
+            MarketFact trendSFact = trendS.Indicator.IsAllowed ? trendS.MarketFact : null;
 
-            ReportIndicator trendM = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.TrendM);
-            MarketFact trendMFact = trendM.Indicator.Enabled ? trendM.MarketFact : null;
+            ReportIndicator trendM = View.Report.ReportIndicators[EIndicatorType.TrendM];
+            MarketFact trendMFact = trendM.Indicator.IsAllowed ? trendM.MarketFact : null;
 
-            ReportIndicator trendL = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.TrendL);
-            MarketFact trendLFact = trendL.Indicator.Enabled ? trendL.MarketFact : null;
+            ReportIndicator trendL = View.Report.ReportIndicators[EIndicatorType.TrendL];
+            MarketFact trendLFact = trendL.Indicator.IsAllowed ? trendL.MarketFact : null;
 
-            ReportIndicator pTrendS = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PTrendS);
-            MarketFact pTrendSFact = pTrendS.Indicator.Enabled ? pTrendS.MarketFact : null;
+            ReportIndicator pTrendS = View.Report.ReportIndicators[EIndicatorType.PTrendS];
+            MarketFact pTrendSFact = pTrendS.Indicator.IsAllowed ? pTrendS.MarketFact : null;
 
-            ReportIndicator pTrendM = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PTrendM);
-            MarketFact pTrendMFact = pTrendM.Indicator.Enabled ? pTrendM.MarketFact : null;
+            ReportIndicator pTrendM = View.Report.ReportIndicators[EIndicatorType.PTrendM];
+            MarketFact pTrendMFact = pTrendM.Indicator.IsAllowed ? pTrendM.MarketFact : null;
 
-            ReportIndicator pTrendL = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PTrendL);
-            MarketFact pTrendLFact = pTrendL.Indicator.Enabled ? pTrendL.MarketFact : null;
+            ReportIndicator pTrendL = View.Report.ReportIndicators[EIndicatorType.PTrendL];
+            MarketFact pTrendLFact = pTrendL.Indicator.IsAllowed ? pTrendL.MarketFact : null;
 
-            ReportIndicator changePTrendS = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.ChangePTrendS);
-            MarketFact changePTrendSFact = changePTrendS.Indicator.Enabled ? changePTrendS.MarketFact : null;
+            ReportIndicator changePTrendS = View.Report.ReportIndicators[EIndicatorType.DifPTrendS];
+            MarketFact changePTrendSFact = changePTrendS.Indicator.IsAllowed ? changePTrendS.MarketFact : null;
 
-            ReportIndicator changePTrendM = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.ChangePTrendM);
-            MarketFact changePTrendMFact = changePTrendM.Indicator.Enabled ? changePTrendM.MarketFact : null;
+            ReportIndicator changePTrendM = View.Report.ReportIndicators[EIndicatorType.DifPTrendM];
+            MarketFact changePTrendMFact = changePTrendM.Indicator.IsAllowed ? changePTrendM.MarketFact : null;
 
-            ReportIndicator changePTrendL = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.ChangePTrendL);
-            MarketFact changePTrendLFact = changePTrendL.Indicator.Enabled ? changePTrendL.MarketFact : null;
+            ReportIndicator changePTrendL = View.Report.ReportIndicators[EIndicatorType.DifPTrendL];
+            MarketFact changePTrendLFact = changePTrendL.Indicator.IsAllowed ? changePTrendL.MarketFact : null;
 
-            ReportIndicator pStrength = View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PStrength);
+            ReportIndicator pStrength = View.Report.ReportIndicators[EIndicatorType.PStrength];
 
             reportContractDataList.Clear();
 
-            SortedList<DateTime, ContractData> table = View.Table;
+            SortedList<DateTime, ContractData> table = View.ViewableData;
 
             lock (table)
             {
-                DateTime d = View.StartPoint;
+                DateTime d = View.DataFrom;
 
-                while (DateTime.Compare(d, View.EndPoint) <= 0)
+                while (DateTime.Compare(d, View.DataTo) <= 0)
                 {
-                    Logger.Info("Date = {0}", new object[] { d });
+                    Utility.Logging.Log.Info("Date = {0}", new object[] { d });
 
-                    if (!View.Table.ContainsKey(d))
+                    if (!View.ViewableData.ContainsKey(d))
                     {
                         Operation("What is this");
                     }
                     else
                     {
-                        ContractData dataFeed = View.Table[d];
+                        ContractData dataFeed = View.ViewableData[d];
 
-                        double trendSValue = trendSFact != null ? (double)trendSFact.Values[d] : 0.0;
+                        double trendSValue = trendSFact != null ? (double)trendSFact.ComputedValues[d] : 0.0;
 
-                        double trendMValue = trendMFact != null ? (double)trendMFact.Values[d] : 0.0;
+                        double trendMValue = trendMFact != null ? (double)trendMFact.ComputedValues[d] : 0.0;
 
-                        double trendLValue = trendLFact != null ? (double)trendLFact.Values[d] : 0.0;
+                        double trendLValue = trendLFact != null ? (double)trendLFact.ComputedValues[d] : 0.0;
 
-                        double pTrendSValue = pTrendSFact != null ? (double)pTrendSFact.Values[d] : 0.0;
+                        double pTrendSValue = pTrendSFact != null ? (double)pTrendSFact.ComputedValues[d] : 0.0;
 
-                        double pTrendMValue = pTrendMFact != null ? (double)pTrendMFact.Values[d] : 0.0;
+                        double pTrendMValue = pTrendMFact != null ? (double)pTrendMFact.ComputedValues[d] : 0.0;
 
-                        double pTrendLValue = pTrendLFact != null ? (double)pTrendLFact.Values[d] : 0.0;
+                        double pTrendLValue = pTrendLFact != null ? (double)pTrendLFact.ComputedValues[d] : 0.0;
 
-                        double changePTrendSValue = changePTrendSFact != null ? (double)changePTrendSFact.Values[d] : 0.0;
+                        double changePTrendSValue = changePTrendSFact != null ? (double)changePTrendSFact.ComputedValues[d] : 0.0;
 
-                        double changePTrendMValue = changePTrendMFact != null ? (double)changePTrendMFact.Values[d] : 0.0;
+                        double changePTrendMValue = changePTrendMFact != null ? (double)changePTrendMFact.ComputedValues[d] : 0.0;
 
-                        double changePTrendLValue = changePTrendLFact != null ? (double)changePTrendLFact.Values[d] : 0.0;
+                        double changePTrendLValue = changePTrendLFact != null ? (double)changePTrendLFact.ComputedValues[d] : 0.0;
 
                         ReportContractData reportData = new ReportContractData();
 
-                        reportData.DataDate = dataFeed.Date.ToShortDateString();
+                        reportData.DataDate = dataFeed.DataDate.ToShortDateString();
 
                         reportData.OpenPrice = CommaString(null, dataFeed.OpenPrice);
 
@@ -435,11 +432,11 @@ namespace CyriRa
                         {
                             reportData.PStrength = CommaString(pStrength.Indicator, dataFeed.PStrength);
 
-                            reportData.PIndex = Constants.CONEMPTYSTRING + dataFeed.PIndex;
+                            reportData.PIndex = Constants.CONEMPTYSTRING + dataFeed.GetPIndex();
 
-                            reportData.PHighN = CommaString(null, dataFeed.PHighN);
+                            reportData.PHighN = CommaString(null, dataFeed.PHigh);
 
-                            reportData.PLowN = CommaString(null, dataFeed.PLowN);
+                            reportData.PLowN = CommaString(null, dataFeed.PLow);
 
                             reportData.PTrendS = CommaString(pTrendS.Indicator, pTrendSValue);
 
@@ -491,7 +488,7 @@ namespace CyriRa
             if (value == double.MinValue)
                 return Constants.CONDEFAULT;
 
-            return View.CurrentContract.Market.CommaString(indicator, value);
+            return View.Contract.Market.GetDisplayString(indicator, value);
         }
 
         private void SetFooterParameters()
@@ -549,13 +546,13 @@ namespace CyriRa
 
             try
             {
-                view.CopyTo(View);
+                VPModel.View.Copy(view, View);
 
                 FormMain.Instance.UpdateToolbarButtons();
 
                 Reset();
 
-                View.CopyTo(view);
+                VPModel.View.Copy(View, view);
 
                 IsDirty = true;
             }
@@ -589,7 +586,7 @@ namespace CyriRa
                         return;
                     }
 
-                    if (View.IsEmpty)
+                    if (View.FailedToLoad)
                     {
                         message("Reset termination no view");
                         UpdateMsgLabel(string.Empty);
@@ -605,7 +602,7 @@ namespace CyriRa
                         FormMain.Instance.UpdateToolbarButtons();
                     }
 
-                    if (View.CurrentContract == null || View.Table.Count == 0)
+                    if (View.Contract == null || View.ViewableData.Count == 0)
                     {
                         reportViewer.Visible = false;
                         FormMain.Instance.EnableChildClose(this, false);
@@ -615,47 +612,47 @@ namespace CyriRa
 
                     reportViewer.SuspendLayout();
 
-                    View.UpdateStartEnd();
+                    View.ApplyDisplayRange();
 
                     View.UpdateIndicators(false);
 
-                    int lastDatapoint = View.Table.IndexOfKey(View.EndPoint);
+                    int lastDatapoint = View.ViewableData.IndexOfKey(View.DataTo);
 
-                    int firstDatapoint = View.Table.IndexOfKey(View.StartPoint);
+                    int firstDatapoint = View.ViewableData.IndexOfKey(View.DataFrom);
 
-                    if (lastDatapoint - firstDatapoint + 1 >= View.MinimumPoints)
+                    if (lastDatapoint - firstDatapoint + 1 >= View.MinDays)
                     {
                         LoadReportData();
 
                         string name = CyriRaMgr.AppMgr.Instance.GetProductTitle();
 
-                        headerProperties[0] = new ReportParameter(UiResources.CyriRaContractInfo2, View.CurrentContract.Market.ToString() + VAL.CONCHAR + View.CurrentContract.DisplayName);
+                        headerProperties[0] = new ReportParameter(UiResources.CyriRaContractInfo2, View.Contract.Market.ToString() + VAL.CONCHAR + View.Contract.Name);
 
-                        headerProperties[1] = new ReportParameter(UiResources.CyriRaStartEnd, View.StartPoint.ToShortDateString() + VAL.CONCHAR + View.EndPoint.ToShortDateString());
+                        headerProperties[1] = new ReportParameter(UiResources.CyriRaStartEnd, View.DataFrom.ToShortDateString() + VAL.CONCHAR + View.DataTo.ToShortDateString());
 
                         headerProperties[2] = new ReportParameter(UiResources.CyriRaCopyright, String.Format(UiResources.CyriRaCopyright, DateTime.Today.Year));
 
-                        headerProperties[3] = new ReportParameter(UiResources.CyriRaPTrendStrength, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PTrendStrength).ToString());
+                        headerProperties[3] = new ReportParameter(UiResources.CyriRaPTrendStrength, View.Report.ReportIndicators[EIndicatorType.PStrength].ToString());
 
-                        headerProperties[4] = new ReportParameter(UiResources.CyriRaPIndex, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PIndex).ToString());
+                        headerProperties[4] = new ReportParameter(UiResources.CyriRaPIndex, View.Report.ReportIndicators[EIndicatorType.PIndex].ToString());
 
-                        headerProperties[5] = new ReportParameter(UiResources.CyriRaPHighNextN, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PHighNextN).ToString());
+                        headerProperties[5] = new ReportParameter(UiResources.CyriRaPHighNextN, View.Report.ReportIndicators[EIndicatorType.PHigh].ToString());
 
-                        headerProperties[6] = new ReportParameter(UiResources.CyriRaPLowNextN, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PLowNextN).ToString());
+                        headerProperties[6] = new ReportParameter(UiResources.CyriRaPLowNextN, View.Report.ReportIndicators[EIndicatorType.PLow].ToString());
 
-                        headerProperties[7] = new ReportParameter(UiResources.CyriRaPShortTrend, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PShortTrend).ToString());
+                        headerProperties[7] = new ReportParameter(UiResources.CyriRaPShortTrend, View.Report.ReportIndicators[EIndicatorType.PTrendS].ToString());
 
-                        headerProperties[8] = new ReportParameter(UiResources.CyriRaPMediumTrend, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.PMediumTrend).Indicator.Name);
+                        headerProperties[8] = new ReportParameter(UiResources.CyriRaPMediumTrend, View.Report.ReportIndicators[EIndicatorType.PTrendM].Indicator.Name);
 
                         headerProperties[9] = new ReportParameter(UiResources.CyriRaPNextDayHigh, UiResources.CyriRaPNextDayHigh);
 
                         headerProperties[10] = new ReportParameter(UiResources.CyriRaPNextDayLow, UiResources.CyriRaPNextDayLow);
 
-                        headerProperties[11] = new ReportParameter(UiResources.CyriRaShortTerm, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.ChangePTrendS).Indicator.Name);
+                        headerProperties[11] = new ReportParameter(UiResources.CyriRaShortTerm, View.Report.ReportIndicators[EIndicatorType.DifPTrendS].Indicator.Name);
 
-                        headerProperties[12] = new ReportParameter(UiResources.CyriRaMedTerm, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.ChangePTrendM).Indicator.Name);
+                        headerProperties[12] = new ReportParameter(UiResources.CyriRaMedTerm, View.Report.ReportIndicators[EIndicatorType.DifPTrendM].Indicator.Name);
 
-                        headerProperties[13] = new ReportParameter(UiResources.CyriRaLongTerm, View.IndicatorMgr.ReportIndicators.GetIndicatorByType(EIndicatorType.ChangePTrendL).Indicator.Name);
+                        headerProperties[13] = new ReportParameter(UiResources.CyriRaLongTerm, View.Report.ReportIndicators[EIndicatorType.DifPTrendL].Indicator.Name);
 
                         headerProperties[14] = new ReportParameter(UiResources.CyriRaTradeProduct, name);
 
@@ -685,7 +682,7 @@ namespace CyriRa
 
                         reportViewer.Visible = false;
 
-                        View.DataReset();
+                        View.ResetData();
 
                         MessageBox.Show(UiResources.ReportInvalidDataRange, FormMain.Instance.GetProductDescription(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
@@ -720,20 +717,20 @@ namespace CyriRa
         {
             try
             {
-                if (FormMain.Instance.UIValues.ReportPageSetup.Landscape != printDoc.DefaultPageSettings.Landscape ||
-                    FormMain.Instance.UIValues.ReportPageSetup.MarginTop != printDoc.DefaultPageSettings.Margins.Top ||
-                    FormMain.Instance.UIValues.ReportPageSetup.MarginLeft != printDoc.DefaultPageSettings.Margins.Left ||
-                    FormMain.Instance.UIValues.ReportPageSetup.MarginRight != printDoc.DefaultPageSettings.Margins.Right ||
-                    FormMain.Instance.UIValues.ReportPageSetup.MarginBottom != printDoc.DefaultPageSettings.Margins.Bottom)
+                if (FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptLandscape != printDoc.DefaultPageSettings.Landscape ||
+                    FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptTop != printDoc.DefaultPageSettings.Margins.Top ||
+                    FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptLeft != printDoc.DefaultPageSettings.Margins.Left ||
+                    FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptRight != printDoc.DefaultPageSettings.Margins.Right ||
+                    FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptBottom != printDoc.DefaultPageSettings.Margins.Bottom)
                 {
-                    FormMain.Instance.UIValues.PageSettingsChanged = true;
+                    FormMain.Instance.ActiveDocument.CurrentWorkspace.IsDirty = true;
                 }
 
-                FormMain.Instance.UIValues.ReportPageSetup.Landscape = printDoc.DefaultPageSettings.Landscape;
-                FormMain.Instance.UIValues.ReportPageSetup.MarginTop = printDoc.DefaultPageSettings.Margins.Top;
-                FormMain.Instance.UIValues.ReportPageSetup.MarginLeft = printDoc.DefaultPageSettings.Margins.Left;
-                FormMain.Instance.UIValues.ReportPageSetup.MarginRight = printDoc.DefaultPageSettings.Margins.Right;
-                FormMain.Instance.UIValues.ReportPageSetup.MarginBottom = printDoc.DefaultPageSettings.Margins.Bottom;
+                FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptLandscape = printDoc.DefaultPageSettings.Landscape;
+                FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptTop = printDoc.DefaultPageSettings.Margins.Top;
+                FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptLeft = printDoc.DefaultPageSettings.Margins.Left;
+                FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptRight = printDoc.DefaultPageSettings.Margins.Right;
+                FormMain.Instance.ActiveDocument.CurrentWorkspace.DailyRptBottom = printDoc.DefaultPageSettings.Margins.Bottom;
 
                 reportViewer.Reset();
 
@@ -879,7 +876,7 @@ namespace CyriRa
         private void ConvertReportData()
         {
             StringBuilder sb;
-            Warning[] warnings = null;
+            Microsoft.Reporting.WinForms.Warning[] warnings = null;
 
             if (reportOutput == null || reportOutput.Count == 0)
             {
@@ -1075,7 +1072,7 @@ namespace CyriRa
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            this.imageList1.Images.AddStrip((System.Drawing.Image)(resources.GetObject("imageList1.Strip")));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "Report.ico");
             // 

@@ -458,7 +458,6 @@ namespace CyriRa
                 printDlg.HelpRequest += new EventHandler(printDlg_HelpRequested);
                 printDlg.Document = this.PrintDocument;
 
-#if REPORT
                 if (typeof(FormReport) == this.GetType())
                 {
                     if (printDlg.PrinterSettings.DefaultPageSettings.Margins.Top >= 75)
@@ -466,7 +465,6 @@ namespace CyriRa
                         this.PrintDocument.DefaultPageSettings.Margins.Top = 25;
                     }
                 }
-#endif
 
                 // Preset the page range
                 if (0 < this.TotalPages)
@@ -818,7 +816,7 @@ namespace CyriRa
             }
 
             this.view.IsDirty = true;
-            this.EndInvoke(this.BeginInvoke(new System.Action(this.Reset)));
+            this.Reset();
         }
 
         protected void CloseTabView()

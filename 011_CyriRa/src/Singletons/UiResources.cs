@@ -1659,5 +1659,143 @@ namespace Singletons {
                 return ResourceManager.GetString("CyriRaDeletePortfolioMenu", resourceCulture);
             }
         }
+        
+        internal static string ReportPleaseRefresh {
+            get {
+                return ResourceManager.GetString("ReportPleaseRefresh", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaKeyForPerfReport {
+            get {
+                return ResourceManager.GetString("CyriRaKeyForPerfReport", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaZoomDays {
+            get {
+                return ResourceManager.GetString("CyriRaZoomDays", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaOpenDefEndPrice {
+            get {
+                return ResourceManager.GetString("CyriRaOpenDefEndPrice", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaOpenPriceLine {
+            get {
+                return ResourceManager.GetString("CyriRaOpenPriceLine", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaClosePriceLine {
+            get {
+                return ResourceManager.GetString("CyriRaClosePriceLine", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaShow {
+            get {
+                return ResourceManager.GetString("CyriRaShow", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaHide {
+            get {
+                return ResourceManager.GetString("CyriRaHide", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaExcludedData {
+            get {
+                return ResourceManager.GetString("CyriRaExcludedData", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaMarketSymbol {
+            get {
+                return ResourceManager.GetString("CyriRaMarketSymbol", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaContractInfo2 {
+            get {
+                return ResourceManager.GetString("CyriRaContractInfo2", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaStartEnd {
+            get {
+                return ResourceManager.GetString("CyriRaStartEnd", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPTrendStrength {
+            get {
+                return ResourceManager.GetString("CyriRaPTrendStrength", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPIndex {
+            get {
+                return ResourceManager.GetString("CyriRaPIndex", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPHighNextN {
+            get {
+                return ResourceManager.GetString("CyriRaPHighNextN", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPLowNextN {
+            get {
+                return ResourceManager.GetString("CyriRaPLowNextN", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPShortTrend {
+            get {
+                return ResourceManager.GetString("CyriRaPShortTrend", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPMediumTrend {
+            get {
+                return ResourceManager.GetString("CyriRaPMediumTrend", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaShortTerm {
+            get {
+                return ResourceManager.GetString("CyriRaShortTerm", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaMedTerm {
+            get {
+                return ResourceManager.GetString("CyriRaMedTerm", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaLongTerm {
+            get {
+                return ResourceManager.GetString("CyriRaLongTerm", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaTradeProduct {
+            get {
+                return ResourceManager.GetString("CyriRaTradeProduct", resourceCulture);
+            }
+        }
+        
+        internal static string CyriRaPrinted {
+            get {
+                return ResourceManager.GetString("CyriRaPrinted", resourceCulture);
+            }
+        }
     }
 }

@@ -322,9 +322,7 @@ namespace Singletons
                     IndicatorChartTab.InitializePrintDocument();
 #endif
                     CyriRa.FormGrid.ResetPrintDocument();
-#if REPORT
                     CyriRa.FormReport.ResetPrintDocument();
-#endif
 
                     this.currentWorkspace.LoadedSuccessfully = !this.isSyncingViews;
 

@@ -100,7 +100,7 @@ namespace CyriRaMgr
                     {
                         if (AppMgr.IsIndicatorGroupLicensed(chartIndicator.Indicator.GroupType, false))
                         {
-                            chartIndicator.MarketFact = VPHelper.Helper.ComputeMarketFact (view.DataFrom, view.DataTo, view.Contract, chartIndicator.Indicator.Formula, chartIndicator.Indicator.ViewablePriorPeriodsRequired());
+                            chartIndicator.MarketFact = VPHelper.Helper.ComputeMarketFact (view.DataFrom, view.DataTo.AddDays(1), view.Contract, chartIndicator.Indicator.Formula, chartIndicator.Indicator.ViewablePriorPeriodsRequired());
                             ShareMarketFact(view, chartIndicator);
                         }
                     }
@@ -398,7 +398,7 @@ namespace CyriRaMgr
             ChartIndicator actual = view.Chart.ChartIndicators[actualType];
             ChartIndicator difference = view.Chart.ChartIndicators[differenceType];
             difference.MarketFact = new VPModel.MarketFact();
-            WelleDex.Staff.Instance.ComputeDifference(view.Contract, actual, predicted, difference, view.DataFrom, view.DataTo);
+            WelleDex.Staff.Instance.ComputeDifference(view.Contract, actual, predicted, difference, view.DataFrom, view.DataTo.AddDays(1));
             view.Grid.GridIndicators[differenceType].MarketFact = difference.MarketFact;
             view.Report.ReportIndicators[differenceType].MarketFact = difference.MarketFact;
         }
