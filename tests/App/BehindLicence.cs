@@ -65,6 +65,13 @@ namespace Tests.App
 			Ado.Instance.Cleanup();
 		}
 
+		/// <summary>New Portfolio from the portfolio menu, second in the main window's menu bar.</summary>
+		internal static void NewPortfolio(FormMain form)
+		{
+			var menu = (System.Windows.Forms.MenuStrip)Field(form, "mainMenu");
+			((System.Windows.Forms.ToolStripMenuItem)menu.Items[1]).DropDownItems[0].PerformClick();
+		}
+
 		/// <summary>Runs the window's messages until the background tasks and their completions have run.</summary>
 		internal static void WaitForBackgroundTasks()
 		{

@@ -67,6 +67,7 @@ namespace Tests.App
 			Contract contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId];
 			var view = (VPModel.View)Invoke(form.MarketControl, "createView", EViewType.Grid, contract);
 			form.Show();
+			BehindLicence.NewPortfolio(form);
 			form.LoadViews(new List<VPModel.View> { view });
 			BehindLicence.WaitForBackgroundTasks();
 			return (FormGrid)form.GetTabView(view);

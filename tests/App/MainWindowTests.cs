@@ -60,9 +60,7 @@ namespace Tests.App
 			{
 				FormMain form = BehindLicence.Open();
 				int before = Workspaces(form).Nodes.Count;
-				// The portfolio menu, second in the main window's menu bar: New Portfolio.
-				ToolStripMenuItem portfolio = (ToolStripMenuItem)Field<MenuStrip>(form, "mainMenu").Items[1];
-				portfolio.DropDownItems[0].PerformClick();
+				BehindLicence.NewPortfolio(form);
 				Assert.Equal(before + 1, Workspaces(form).Nodes.Count);
 				string name = form.ActiveDocument.CurrentWorkspace.Name;
 				WorkSpaceMgr.Instance.Cleanup();

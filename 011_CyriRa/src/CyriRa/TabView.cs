@@ -832,7 +832,7 @@ namespace CyriRa
             }
 
             this.view.IsDirty = true;
-            this.Reset();
+            this.EndInvoke(this.BeginInvoke(new System.Action(this.Reset)));
         }
 
         protected void CloseTabView()
