@@ -101,7 +101,9 @@ namespace VPModel {
 
     public enum EIndicatorGroupType { Basic, MovingAverage, Momentum, Direction, Volatility, Strength, Premium, IndexCorrelation, Velocity, CompanySentiment, IntermarketCorrelation, Fundamental, EconomicCalendar, BreakOut,
         // Grid: the tabs of the grid properties (TabGridIndicator)
-        Volumes, Problems, Recommendations, Alias, PriceNextDay, Attributes }
+        Volumes, Problems, Recommendations, Alias, PriceNextDay, Attributes,
+        // Intelliscan: the tabs of the Intelliscan properties (FormIntelliscanProps, TabIntelliscanIndicator)
+        Thermal, easyScanIntelliSCAN, easyScanIntellisCANGroup1, easyScanIntellisCANGroup2, easyScanIntelliCANGroup3, easyScanIntelliCANGroup4, easyScanIntelliCANGroup5 }
 
     public enum EIndicatorStyle { MACD, RSI, Stochastic, TSI, None }
 

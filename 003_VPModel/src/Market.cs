@@ -353,6 +353,9 @@ namespace VPModel
 
         public bool IsEurex { get; set; }
 
+        /// <summary>Whether the market's entry is judged from the bar before the last (the Intelliscan's entry columns).</summary>
+        public bool IsBuySignal { get; set; }
+
         private double quotationFactor;
 		public double QuotationFactor
 		{

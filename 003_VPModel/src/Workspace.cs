@@ -236,6 +236,12 @@ namespace VPModel
             get { return this.scan; }
             set { this.scan = value; }
         }
+
+        /// <summary>
+        /// The workspace's tab list, made when the Intelliscan pane is saved (IntelliscanControl.Save); not stored.
+        /// </summary>
+        [IgnoreDataMember]
+        public WSTabCollection WSTabs { get; set; }
         #endregion
 
         #region Clone
@@ -343,5 +349,12 @@ namespace VPModel
             }
         }
         #endregion
+    }
+
+    /// <summary>
+    /// A workspace's tab list (Workspace.WSTabs); nothing is read from it yet.
+    /// </summary>
+    public class WSTabCollection
+    {
     }
 }

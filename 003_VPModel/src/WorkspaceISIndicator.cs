@@ -29,7 +29,7 @@ namespace VPModel
         /// Keeps track of the column width of the linked IntelliscanIndicator
         /// when displayed in an Intelliscan View.
         /// </summary>
-        private int columnWidth;
+        private int columnWidth = -1;
 
         /// <summary>
         /// Position of the indicator in the scan's list; -1 when it is not listed.

@@ -284,6 +284,13 @@ namespace GaldaZa {
             }
             return count;
         }
+
+        /// <summary>
+        /// The type of a value named by its type name ("Double", "System.Int32"...); text when the name is none.
+        /// </summary>
+        public static Type UIDataType(string valueType) {
+            return Type.GetType(valueType, false, true) ?? Type.GetType("System." + valueType, false, true) ?? typeof(string);
+        }
         
         
         public static bool IsHoliday(DateTime date) {

@@ -52,7 +52,7 @@ namespace CyriRa
          tabControlISProps.TabPages.RemoveAt(0);
          foreach (EIndicatorGroupType indicatorGroupType in Enum.GetValues(typeof(EIndicatorGroupType)))
          {
-            if (AppMgr.IsCategorySupported(indicatorGroupType, true))
+            if (AppMgr.IsIndicatorGroupLicensed(indicatorGroupType, true))
             {
                switch (indicatorGroupType)
                {

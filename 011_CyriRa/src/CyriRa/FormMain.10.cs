@@ -221,11 +221,9 @@ namespace CyriRa
          if (this.dockManager.ControlPanes["xbMainIntelliscan"] != null) {
             this.dockPane = (DockableControlPane)this.dockManager.ControlPanes["xbMainIntelliscan"];
             
-#if INTELLISCAN
             if (this.dockPane.Control == null) {
                this.dockPane.Control = this.activeDocument.Intelliscan;
             }
-#endif
             this.dockPane.Show();
             Infragistics.Win.UltraWinDock.DockAreaPane dockedArea = this.dockPane.Reposition(DockedSide.Bottom);
             return;
@@ -234,9 +232,7 @@ namespace CyriRa
          this.dockPane = new Infragistics.Win.UltraWinDock.DockableControlPane("xbMainIntelliscan");
          this.dockPane.TextTab = TP.CyriRaIntelliscan;
          this.dockPane.Text = TP.CyriRaIntelliscan;
-#if INTELLISCAN
          this.dockPane.Control = this.activeDocument.Intelliscan;
-#endif
          this.dockPane.Settings.AllowClose = DefaultableBoolean.False;
          this.dockPane.Settings.AllowFloating = DefaultableBoolean.False;
          this.dockPane.Settings.AllowDockAsTab = DefaultableBoolean.False;

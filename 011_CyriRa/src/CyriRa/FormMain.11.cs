@@ -23,14 +23,13 @@ namespace CyriRa
 {
 	public partial class FormMain : Form
 	{
-#if INTELLISCAN
 		public void SaveIntelliscanPane()
 		{
 			DockableControlPane paneIntelliScan = (DockableControlPane)Instance.dockManager.PaneFromKey(Durations.GetString(35788));
 
-			if (Document.Workspace.Scan == null)
+			if (activeDocument.CurrentWorkspace.Scan == null)
 			{
-				Document.IsModified = true;
+				activeDocument.HasBlockedViews = true;
 				return;
 			}
 
@@ -39,24 +38,24 @@ namespace CyriRa
 			{
 				Size newSize = paneIntelliScan.DockAreaPane.Size;
 
-				if (newSize.Height != Document.Workspace.Scan.PaneHeight)
+				if (newSize.Height != activeDocument.CurrentWorkspace.Scan.Height)
 				{
-					Scan scan = Document.Workspace.Scan;
+					Scan scan = activeDocument.CurrentWorkspace.Scan;
 
 					newSize = paneIntelliScan.DockAreaPane.Size;
 
-					scan.PaneHeight = newSize.Height;
+					scan.Height = newSize.Height;
 				}
 
-				if (Document.Workspace.Scan.PaneHidden == paneIntelliScan.IsVisible)
+				if (activeDocument.CurrentWorkspace.Scan.IsVisible != paneIntelliScan.IsVisible)
 				{
-					Document.Workspace.Scan.PaneHidden = !paneIntelliScan.IsVisible;
-					Document.IsModified = true;
+					activeDocument.CurrentWorkspace.Scan.IsVisible = paneIntelliScan.IsVisible;
+					activeDocument.HasBlockedViews = true;
 				}
-				if (Document.Workspace.Scan.PaneClosed != paneIntelliScan.Closed)
+				if (activeDocument.CurrentWorkspace.Scan.IsVisible == paneIntelliScan.Closed)
 				{
-					Document.Workspace.Scan.PaneClosed = paneIntelliScan.Closed;
-					Document.IsModified = true;
+					activeDocument.CurrentWorkspace.Scan.IsVisible = !paneIntelliScan.Closed;
+					activeDocument.HasBlockedViews = true;
 				}
 			}
 		}
@@ -69,27 +68,26 @@ namespace CyriRa
 			{
 				Size newSize = paneIntelliScan.DockAreaPane.Size;
 
-				if (newSize.Height != workspace.Scan.PaneHeight)
+				if (newSize.Height != workspace.Scan.Height)
 				{
 					Scan scan = workspace.Scan;
 
 					newSize = paneIntelliScan.DockAreaPane.Size;
 
-					scan.PaneHeight = newSize.Height;
+					scan.Height = newSize.Height;
 				}
 
-				if (workspace.Scan.PaneHidden == paneIntelliScan.IsVisible)
+				if (workspace.Scan.IsVisible != paneIntelliScan.IsVisible)
 				{
-					workspace.Scan.PaneHidden = !paneIntelliScan.IsVisible;
+					workspace.Scan.IsVisible = paneIntelliScan.IsVisible;
 				}
-				if (workspace.Scan.PaneClosed != paneIntelliScan.Closed)
+				if (workspace.Scan.IsVisible == paneIntelliScan.Closed)
 				{
-					workspace.Scan.PaneClosed = paneIntelliScan.Closed;
+					workspace.Scan.IsVisible = !paneIntelliScan.Closed;
 				}
 			}
 		}
 
-#endif
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
 			if (msg.Msg == 0x100 || msg.Msg == 0x104)

@@ -232,7 +232,7 @@ namespace CyriRa {
                 return;
             }
 
-#if INTELLISCAN
+#if INTELLISCANFORMS
             if ((Intelliscan.AdvancedForm != null && Intelliscan.AdvancedForm.Visible) ||
                 (Intelliscan.StandardForm.ParentForm != null && Intelliscan.StandardForm.ParentForm.ContainsFocus)) {
                 Intelliscan.AddTabToIntelliscan(activeView);

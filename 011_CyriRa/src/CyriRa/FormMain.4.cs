@@ -278,10 +278,8 @@ namespace CyriRa
       TabView childForm = (e.Tab.Form as TabView);
       e.Tab.Settings.TabAppearance.BackColor = SystemColors.Control;
       e.Tab.Settings.TabAppearance.ForeColor = SystemColors.ControlText;
-#if INTELLISCAN
       if (this.activeDocument.Intelliscan != null)
         this.activeDocument.Intelliscan.ActivateView(childForm);
-#endif
       if (this.actualDisplayIndex < this.expectedDisplayIndex)
         return;
       this.UpdateToolbarButtons();
@@ -303,7 +301,6 @@ namespace CyriRa
             group.Tabs[e.Tab.Index + 1].Activate();
         }
       }
-#if INTELLISCAN
       if (this.activeDocument.Intelliscan != null)
       {
         foreach (TabView tabView2 in this.MdiChildren)
@@ -313,7 +310,6 @@ namespace CyriRa
         }
         this.activeDocument.RemoveTabFromIntelliscan(tabView1);
       }
-#endif
     }
 
     private void OnTabClosed(object sender, MdiTabEventArgs e)

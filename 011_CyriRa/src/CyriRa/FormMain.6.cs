@@ -119,11 +119,9 @@
             } catch (Exception ex) { VPUI.UI.ShowError(this, ex); } }
         private void OnPropertiesClick(object c, System.EventArgs e) {
             try {
-#if INTELLISCAN
                 DockablePaneBase ep = SingletonHolder1042.Invoke(dockManager, Durations.GetString(35788));
                 if (SingletonHolder1042.Invoke(dockManager, Durations.GetString(35788)) != null) { dockPane = (DockableControlPane)(SingletonHolder1042.Invoke(dockManager, Durations.GetString(35788)));
                     if (SentinelEighteen.Invoke(dockPane)) { if (SingletonHolder1366.Invoke(dockPane) != null) { (SingletonHolder1366.Invoke(dockPane) as IntelliscanControl).ShowProperties(); return ; } } }
-#endif
                 TabView ep2 = SentinelFiftyOne.Call(this) as TabView;
                 this.ShowProperties(ep2);
             } catch (Exception ex) { VPUI.UI.ShowError(this, ex); }

@@ -410,15 +410,13 @@ namespace CyriRa
                 explorerBar.Visible = Properties.Settings.Default.XbMainVisible;
                 intelliscanButton.Checked = explorerBar.Visible;
 
-#if INTELLISCAN
-                if (dockManager.PaneFromKey(desktopAlert.DefaultGroup) != null)
+                if (DocControlPaneExplorer != null)
                 {
-                    if (IntelliscanPane.Content.Visible)
+                    if (DocControlPaneExplorer.Control.Visible)
                     {
                         DisplayIntelliscanPane();
                     }
                 }
-#endif
 
                 ToggleNavigationPane();
 

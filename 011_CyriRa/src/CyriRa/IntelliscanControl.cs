@@ -55,32 +55,32 @@ namespace CyriRa
 			try
 			{
 				SortedList<int, WorkspaceISIndicator> sortedList = new SortedList<int, WorkspaceISIndicator>();
-				foreach (WorkspaceISIndicator isIndicator in FormMain.Instance.ActiveWorkspace.Workspace.Intelliscan.ISIndicators.Values)
+				foreach (WorkspaceISIndicator isIndicator in FormMain.Instance.ActiveDocument.CurrentWorkspace.WorkspaceISIndicators.Values)
 				{
-					if (isIndicator.Indicator.IsEnabled)
-						sortedList.Add(isIndicator.Position, isIndicator);
+					if (isIndicator.IntelliscanIndicator.IsValid)
+						sortedList.Add(isIndicator.Ordinal, isIndicator);
 				}
 				foreach (WorkspaceISIndicator isIndicator in sortedList.Values)
 				{
-					Type type = GaldaZa.Utility.UIDataType(isIndicator.Indicator.ValueType);
-					UltraDataColumn dataColumn = scratchData.Band.Columns.Add(isIndicator.Indicator.Name, type);
+					Type type = GaldaZa.Utility.UIDataType(isIndicator.IntelliscanIndicator.DataType);
+					UltraDataColumn dataColumn = scratchData.Band.Columns.Add(isIndicator.IntelliscanIndicator.Name, type);
 					UltraGridColumn column = grid.DisplayLayout.Bands[0].Columns.Add(dataColumn);
 					
-					column.Header.ToolTipText = isIndicator.Indicator.Description;
+					column.Header.ToolTipText = isIndicator.IntelliscanIndicator.Heading;
 					column.Tag = isIndicator;
 					if (type == typeof(double))
 					{
-						if (isIndicator.Indicator.Calculation != IntelliscanText.Signal)
+						if (isIndicator.IntelliscanIndicator.Calc != IntelliscanText.Signal)
 							column.Format = IntelliscanText.NumberFormat;
 					}
-					column.Hidden = !isIndicator.Visible;
+					column.Hidden = !isIndicator.IsVisible;
 					column.Header.FixedHeaderIndicator = FixedHeaderIndicator.None;
-					column.Header.Caption = isIndicator.Caption;
+					column.Header.Caption = isIndicator.IntelliscanIndicator.Heading;
 					column.AllowGroupBy = DefaultableBoolean.False;
 					column.SortComparer = new srtComparer();
-					if (isIndicator.SortDir > 0)
+					if (isIndicator.Sorted > 0)
 						column.SortIndicator = SortIndicator.Ascending;
-					else if (isIndicator.SortDir < 0)
+					else if (isIndicator.Sorted < 0)
 						column.SortIndicator = SortIndicator.Descending;
 
 					if (dataColumn.DataType == typeof(string))
@@ -124,16 +124,16 @@ namespace CyriRa
 					{
 						if (currentView.Contract != null)
 						{
-							if (!doneViewIDs.Contains(currentView.Contract.ID))
+							if (!doneViewIDs.Contains(currentView.Contract.Id))
 							{
-								if (currentView.Snapshots.Count != 0)
+								if (currentView.ViewableData.Count != 0)
 								{
 									selectedView = currentView;
 									
 									foreach (ContractData data in GetContractData(2))
 									{
 										UltraDataRow row = AddRow();
-										doneViewIDs.Add(selectedView.Contract.ID);
+										doneViewIDs.Add(selectedView.Contract.Id);
 										AddRowDetail(row);
 										break;
 									}
@@ -158,7 +158,7 @@ namespace CyriRa
 				{
 					foreach (UltraGridRow row in grid.Rows)
 					{
-						if (((row.ListObject as UltraDataRow).Tag as View).Contract.ID == activeView.View.Contract.ID)
+						if (((row.ListObject as UltraDataRow).Tag as View).Contract.Id == activeView.View.Contract.Id)
 						{
 							row.Selected = true;
 							row.Activated = true;
@@ -170,7 +170,7 @@ namespace CyriRa
 			}
 			finally
 			{
-				BeginInvoke(new Action(EnableIgnoreUpdate));
+				BeginInvoke(new System.Action(EnableIgnoreUpdate));
 			}
 		}
 		
@@ -186,8 +186,8 @@ namespace CyriRa
 		{
 			try 
 			{
-				if (FormMain.Instance.ActiveWorkspace.Workspace.WSTabs == null)
-					FormMain.Instance.ActiveWorkspace.Workspace.WSTabs = new WSTabCollection();
+				if (FormMain.Instance.ActiveDocument.CurrentWorkspace.WSTabs == null)
+					FormMain.Instance.ActiveDocument.CurrentWorkspace.WSTabs = new WSTabCollection();
 				FormMain.Instance.SaveIntelliscanPane();
 			}
 			catch (Exception exc)
@@ -217,7 +217,7 @@ namespace CyriRa
 			foreach (UltraDataRow bandRow in scratchData.Rows)
 			{
 				View row = bandRow.Tag as View;
-				if (tabView.View.Contract.ID == row.Contract.ID)
+				if (tabView.View.Contract.Id == row.Contract.Id)
 				{
 					matchRow = bandRow;
 					matchView = row;
@@ -243,7 +243,7 @@ namespace CyriRa
 				foreach (UltraGridRow row in grid.Rows)
 				{
 					View view = (row.ListObject as UltraDataRow).Tag as View;
-					if (tabView.View.Contract.ID == view.Contract.ID)
+					if (tabView.View.Contract.Id == view.Contract.Id)
 					{
 						row.Selected = true;
 						row.Activated = true;
@@ -263,7 +263,7 @@ namespace CyriRa
 			{
 				using (FormIntelliscanProps page = new FormIntelliscanProps())
 				{
-					Dictionary<Guid, WorkspaceISIndicator> cloneISIndicators = WorkSpaceMgr.Instance.CloneISIndicators(FormMain.Instance.ActiveWorkspace.Workspace);
+					Dictionary<Guid, WorkspaceISIndicator> cloneISIndicators = WorkSpaceMgr.Instance.CloneISIndicators(FormMain.Instance.ActiveDocument.CurrentWorkspace);
 					
 					page.Populate(cloneISIndicators);
 					page.FireApplyIntelliscanProperties += new ApplyIntelliscanProperties(RunApplyIntelliscanProperties);
@@ -305,9 +305,9 @@ namespace CyriRa
 			grid.SuspendLayout();
 			try
 			{
-				WorkSpaceMgr.Instance.ResetISToDefaults(FormMain.Instance.ActiveWorkspace.Workspace.Intelliscan);
+				WorkSpaceMgr.Instance.ResetISToDefaults(FormMain.Instance.ActiveDocument.CurrentWorkspace.WorkspaceISIndicators);
 				RefreshAfterPropertyChange();
-				FormMain.Instance.ActiveWorkspace.WorkspaceISIndicatorsHaveChanged = true;
+				FormMain.Instance.ActiveDocument.HasBlockedViews = true;
 			}
 			catch (Exception exc)
 			{
@@ -386,7 +386,7 @@ namespace CyriRa
 		{
 			try
 			{
-				FormMain.Instance.ActiveWorkspace.WorkspaceISIndicatorsHaveChanged = true;
+				FormMain.Instance.ActiveDocument.HasBlockedViews = true;
 				(e.Column.Tag as WorkspaceISIndicator).Filter = FilterConditionsToArray(e.NewColumnFilter);
 				ColFilterChanged();
 			}
@@ -406,8 +406,8 @@ namespace CyriRa
 				{
 					UltraGridColumn col = grid.DisplayLayout.Bands[0].Columns[i];
 					WorkspaceISIndicator isIndicator = col.Tag as WorkspaceISIndicator;
-					isIndicator.Position = col.Header.VisiblePosition;
-					isIndicator.Fixed = col.Header.Fixed;
+					isIndicator.Ordinal = col.Header.VisiblePosition;
+					isIndicator.Pinned = col.Header.Fixed;
 				}
 			}
 			else
@@ -418,16 +418,16 @@ namespace CyriRa
 					WorkspaceISIndicator isIndicator = col.Tag as WorkspaceISIndicator;
 					if (e.PosChanged == PosChanged.HiddenStateChanged)
 					{
-						isIndicator.Visible = !col.Hidden;
+						isIndicator.IsVisible = !col.Hidden;
 					}
 					if (e.PosChanged == PosChanged.Sized)
 					{
-						isIndicator.Width = col.Width;
+						isIndicator.ColumnWidth = col.Width;
 					}
 				}
 			}
 			
-			FormMain.Instance.ActiveWorkspace.WorkspaceISIndicatorsHaveChanged = true;
+			FormMain.Instance.ActiveDocument.HasBlockedViews = true;
 		}
 		
 		private void grid_AfterSortChange(object sender, BandEventArgs e)
@@ -441,39 +441,39 @@ namespace CyriRa
 				bool changed = false;
 				if (column.SortIndicator == SortIndicator.Ascending)
 				{
-					if (isIndicator.SortDir != 1) 
+					if (isIndicator.Sorted != 1) 
 					{
-						isIndicator.SortDir = 1;
+						isIndicator.Sorted = 1;
 						changed = true;
 					}
 				}
 				else if (column.SortIndicator == SortIndicator.Descending)
 				{
-					if (isIndicator.SortDir != -1)
+					if (isIndicator.Sorted != -1)
 					{
-						isIndicator.SortDir = -1;
+						isIndicator.Sorted = -1;
 						changed = true;
 					}
 				}
 				else if (column.SortIndicator == SortIndicator.None)
 				{
-					if (isIndicator.SortDir != 0)
+					if (isIndicator.Sorted != 0)
 					{
-						isIndicator.SortDir = 0;
+						isIndicator.Sorted = 0;
 						changed = true;
 					}
 				}
 				
 				if (changed)
 				{
-					if (isIndicator.Width < 0)
+					if (isIndicator.ColumnWidth < 0)
 					{
 						column.PerformAutoResize(PerformAutoSizeType.None, true);
 					}
 				}
 			}
 			grid.ActiveRowScrollRegion.Scroll(RowScrollAction.Top);
-			FormMain.Instance.ActiveWorkspace.WorkspaceISIndicatorsHaveChanged = true;
+			FormMain.Instance.ActiveDocument.HasBlockedViews = true;
 		}
 		
 		private void grid_AfterRowActivate(object sender, EventArgs e)
@@ -500,12 +500,12 @@ namespace CyriRa
 
 		protected void RunApplyIntelliscanProperties(Dictionary<Guid, WorkspaceISIndicator> workspaceISIndicators)
 		{
-			foreach (WorkspaceISIndicator isIndicator in FormMain.Instance.ActiveWorkspace.Workspace.Intelliscan.ISIndicators.Values)
+			foreach (WorkspaceISIndicator isIndicator in FormMain.Instance.ActiveDocument.CurrentWorkspace.WorkspaceISIndicators.Values)
 			{
-				WorkspaceISIndicator.Copy(workspaceISIndicators[isIndicator.ID], isIndicator);
+				WorkspaceISIndicator.Copy(workspaceISIndicators[isIndicator.IntelliscanIndicatorId], isIndicator);
 			}
 			RefreshAfterPropertyChange();
-			FormMain.Instance.ActiveWorkspace.WorkspaceISIndicatorsHaveChanged = true;
+			FormMain.Instance.ActiveDocument.HasBlockedViews = true;
 		}
 
 		private void RefreshAfterPropertyChange()
@@ -524,15 +524,15 @@ namespace CyriRa
 			TabView match = null;
 			foreach (TabView tabView in openTabViews)
 			{
-				if (tabView.View.Contract.ID == view.Contract.ID)
+				if (tabView.View.Contract.Id == view.Contract.Id)
 				{
-					if (tabView.View.ViewType == EViewType.Chart)
+					if (tabView.View.CurrentViewType == EViewType.Chart)
 					{
 						tabView.Activate();
 						match = null;
 						break;
 					}
-					if (tabView.View.ViewType == EViewType.Table)
+					if (tabView.View.CurrentViewType == EViewType.Grid)
 						match = tabView;
 					else if (match == null)
 						match = tabView;
@@ -555,10 +555,10 @@ namespace CyriRa
 			}
 			if (filtered)
 			{
-				FormMain.Instance.IntelliscanPane.Text = string.Format(UiResources.CyriRaIntelliscanFilter, grid.Rows.FilteredInRowCount, scratchData.Rows.Count);
+				FormMain.Instance.DocControlPaneExplorer.Text = string.Format(UiResources.CyriRaIntelliscanFilter, grid.Rows.FilteredInRowCount, scratchData.Rows.Count);
 				return;
 			}
-			FormMain.Instance.IntelliscanPane.Text = UiResources.CyriRaIntelliscan;
+			FormMain.Instance.DocControlPaneExplorer.Text = UiResources.CyriRaIntelliscan;
 		}
 
 		private void SetupLayout()
@@ -575,10 +575,10 @@ namespace CyriRa
 				foreach (UltraGridColumn column in grid.DisplayLayout.Bands[0].Columns)
 				{
 					WorkspaceISIndicator isIndicator = column.Tag as WorkspaceISIndicator;
-					if (column.Hidden == isIndicator.Visible || initial)
+					if (column.Hidden == isIndicator.IsVisible || initial)
 					{
 						if (!initial)
-							column.Hidden = !isIndicator.Visible;
+							column.Hidden = !isIndicator.IsVisible;
 						if (column.Hidden)
 						{
 							if (!initial)
@@ -609,12 +609,12 @@ namespace CyriRa
 				{
 					UltraGridColumn column = grid.DisplayLayout.Bands[0].Columns[i];
 					WorkspaceISIndicator isIndicator = column.Tag as WorkspaceISIndicator;
-					if (isIndicator.Visible)
+					if (isIndicator.IsVisible)
 					{
-						if (isIndicator.Width < 0)
+						if (isIndicator.ColumnWidth < 0)
 							column.PerformAutoResize(PerformAutoSizeType.VisibleRows, true);
 						else
-							column.Width = isIndicator.Width;
+							column.Width = isIndicator.ColumnWidth;
 					}
 				}
 			}
@@ -633,15 +633,15 @@ namespace CyriRa
 				if (column.Hidden)
 					continue;
 
-				List<EIndicatorType> indicatorTypes = isIndicator.Indicator.IndicatorTypes;
-				if (indicatorTypes.Count > 0 && GaldaZa.Utility.IsPredictedIndicator(indicatorTypes[0]) && !selectedView.Contract.HasData)
+				List<EIndicatorType> indicatorTypes = isIndicator.IntelliscanIndicator.GetEIndicatorTypes();
+				if (indicatorTypes.Count > 0 && ModelUtility.IsPredictedIndicator(indicatorTypes[0]) && !selectedView.HasData)
 				{
 					row.SetCellValue(column.Key, null);
 					continue;
 				}
 
 				object value = null;
-				switch (isIndicator.Indicator.Calculation)
+				switch (isIndicator.IntelliscanIndicator.Calc)
 				{
 					case IntelliscanText.CrossDirection:
 					{
@@ -745,18 +745,18 @@ namespace CyriRa
 						value = GetTypicalPriceChange();
 						break;
 					case IntelliscanText.AverageChange:
-						if (selectedView.Contract.HasData)
+						if (selectedView.HasData)
 							value = GetAverageChange();
 						break;
 					case IntelliscanText.EntryDirection:
-						if (selectedView.Contract.HasData)
+						if (selectedView.HasData)
 						{
 							int direction;
 							value = GetEntry(selectedView.Contract.Market, out direction);
 						}
 						break;
 					case IntelliscanText.EntryPeriods:
-						if (selectedView.Contract.HasData)
+						if (selectedView.HasData)
 							value = GetEntryPeriods(selectedView.Contract.Market);
 						break;
 					case IntelliscanText.Signal:
@@ -766,7 +766,7 @@ namespace CyriRa
 						value = GetSignalPeriods();
 						break;
 					default:
-						throw new ApplicationException(string.Format(UiResources.CyriRaUnableToPerformIntelliscan, isIndicator.Indicator.Name));
+						throw new ApplicationException(string.Format(UiResources.CyriRaUnableToPerformIntelliscan, isIndicator.IntelliscanIndicator.Name));
 				}
 
 				if (value is double && (double) value == double.MinValue)
@@ -782,7 +782,7 @@ namespace CyriRa
 			foreach (UltraGridColumn column in grid.DisplayLayout.Bands[0].Columns)
 			{
 				WorkspaceISIndicator isIndicator = column.Tag as WorkspaceISIndicator;
-				string calculation = isIndicator.Indicator.Calculation;
+				string calculation = isIndicator.IntelliscanIndicator.Calc;
 				if (calculation == IntelliscanText.Exchange || calculation == IntelliscanText.Market || calculation == IntelliscanText.Contract)
 					continue;
 
@@ -793,7 +793,7 @@ namespace CyriRa
 					if (text.StartsWith(IntelliscanText.SignalNegative))
 						cell.Appearance.ForeColor = Color.Red;
 				}
-				else if (isIndicator.Indicator.Name == IntelliscanText.ChangeIndicatorName)
+				else if (isIndicator.IntelliscanIndicator.Name == IntelliscanText.ChangeIndicatorName)
 				{
 					double value;
 					if (GetRawDataValue(EIndicatorType.Momentum, 0, out value) && value <= 0)
@@ -898,12 +898,12 @@ namespace CyriRa
 		private IEnumerable<ContractData> GetContractData(int skip)
 		{
 			int count = 0;
-			for (int i = selectedView.Contract.Data.Count - 1; i >= 0; i--)
+			for (int i = selectedView.Contract.ContractDatas.Count - 1; i >= 0; i--)
 			{
-				ContractData data = selectedView.Contract.Data.GetByIndex(i) as ContractData;
-				if (data.Date < selectedView.StartDate)
+				ContractData data = selectedView.Contract.ContractDatas.GetByIndex(i) as ContractData;
+				if (data.DataDate < selectedView.DataFrom)
 					yield break;
-				if (!data.IsValid || data.IsHoliday)
+				if (data.IsSubstitute)
 					continue;
 				count++;
 				if (count > skip)
@@ -915,9 +915,9 @@ namespace CyriRa
 		{
 			foreach (ContractData data in GetContractData(0))
 			{
-				if (data.Prediction == double.MinValue)
+				if (data.PClose == double.MinValue)
 					break;
-				return data.Signal;
+				return data.GetPIndex();
 			}
 			return null;
 		}
@@ -932,9 +932,9 @@ namespace CyriRa
 			string value = signal as string;
 			foreach (ContractData data in GetContractData(1))
 			{
-				if (data.Prediction == double.MinValue)
+				if (data.PClose == double.MinValue)
 					break;
-				if (data.Signal != value)
+				if (data.GetPIndex() != value)
 					break;
 				periods++;
 				if (periods > maxPeriod)
@@ -952,13 +952,13 @@ namespace CyriRa
 				break;
 			}
 			
-			if ((match == null) || (match.PredictedHigh == double.MinValue) || (match.PredictedLow == double.MinValue))
+			if ((match == null) || (match.PHigh == double.MinValue) || (match.PLow == double.MinValue))
 				return null;
 
-			double predictedHigh = NormalizeData(EIndicatorType.PredictedHigh, match.PredictedHigh);
-			double predictedLow = NormalizeData(EIndicatorType.PredictedLow, match.PredictedLow);
-			double high = NormalizeData(EIndicatorType.High, match.High);
-			double low = NormalizeData(EIndicatorType.Low, match.Low);
+			double predictedHigh = NormalizeData(EIndicatorType.PHigh, match.PHigh);
+			double predictedLow = NormalizeData(EIndicatorType.PLow, match.PLow);
+			double high = NormalizeData(EIndicatorType.High, match.HighPrice);
+			double low = NormalizeData(EIndicatorType.Low, match.LowPrice);
 			if (predictedHigh > high)
 			{
 				if (predictedLow < low)
@@ -988,9 +988,9 @@ namespace CyriRa
 			}
 			if ((match == null) || (match2 == null))
 				return null;
-			if (match.TypicalPrice == double.MinValue || match2.TypicalPrice == double.MinValue || match2.TypicalPrice == 0)
+			if (match.GetProp(ECDProp.Typical) == double.MinValue || match2.GetProp(ECDProp.Typical) == double.MinValue || match2.GetProp(ECDProp.Typical) == 0)
 				return null;
-			return System.Math.Round(100 * (match.TypicalPrice - match2.TypicalPrice) / match2.TypicalPrice, 2);
+			return System.Math.Round(100 * (match.GetProp(ECDProp.Typical) - match2.GetProp(ECDProp.Typical)) / match2.GetProp(ECDProp.Typical), 2);
 		}
 
 		private object GetAverageChange()
@@ -1001,7 +1001,7 @@ namespace CyriRa
 			{
 				if (latest)
 				{
-					if (data.Close == 0)
+					if (data.ClosePrice == 0)
 					{
 						latest = false;
 						continue;
@@ -1014,14 +1014,14 @@ namespace CyriRa
 			double prev = GetPreviousClose(10);
 			if (prev == 0)
 				return null;
-			return System.Math.Round(100 * (match.Close - prev) / prev, 2);
+			return System.Math.Round(100 * (match.ClosePrice - prev) / prev, 2);
 		}
 
 		private object GetEntry(Market market, out int direction)
 		{
 			direction = 0;
 			
-			if (!selectedView.Contract.HasData)
+			if (!selectedView.HasData)
 				return null;
 			
 			ContractData larger = null;
@@ -1048,7 +1048,7 @@ namespace CyriRa
 			if (market.IsBuySignal)
 			{
 				direction = 1;
-				if (middle.Close > lower.Close)
+				if (middle.ClosePrice > lower.ClosePrice)
 					return Entry.Up;
 				else
 					return Entry.In;
@@ -1056,7 +1056,7 @@ namespace CyriRa
 			else
 			{
 				direction = 0;
-				if (larger.Close > middle.Close)
+				if (larger.ClosePrice > middle.ClosePrice)
 					return Entry.Up;
 				else
 					return Entry.In;
@@ -1076,17 +1076,17 @@ namespace CyriRa
 			DateTime lastDate = DateTime.MinValue;
 			foreach (ContractData data in GetContractData(direction))
 			{
-				latest = data.Close;
-				match = data.Date;
-				lastDate = data.Date;
+				latest = data.ClosePrice;
+				match = data.DataDate;
+				lastDate = data.DataDate;
 				break;
 			}
 			
 			int count = 0;
 			foreach (ContractData data2 in GetContractData(direction + 1))
 			{
-				DateTime d = data2.Date;
-				double v = data2.Close;
+				DateTime d = data2.DataDate;
+				double v = data2.ClosePrice;
 				
 				if (latest > v)
 				{
@@ -1121,14 +1121,14 @@ namespace CyriRa
 				if (first)
 				{
 					first = false;
-					if (data.Close == 0)
+					if (data.ClosePrice == 0)
 						continue;
 				}
 				
-				if (data.Close == double.MinValue)
+				if (data.ClosePrice == double.MinValue)
 					break;
 				
-				total += data.Close;
+				total += data.ClosePrice;
 				closeCount++;
 				if (closeCount >= max)
 					break;
@@ -1149,9 +1149,9 @@ namespace CyriRa
 			MarketFact fact = selectedView.Chart.ChartIndicators[indicatorType].MarketFact;
 			foreach (ContractData data in GetContractData(dataIndex))
 			{
-				if (fact.Values.ContainsKey(data.Date))
+				if (fact.ComputedValues.ContainsKey(data.DataDate))
 				{
-					result = (double) fact.Values[data.Date];
+					result = (double) fact.ComputedValues[data.DataDate];
 					result = NormalizeData(indicatorType, result);
 					return true;
 				}
@@ -1167,10 +1167,10 @@ namespace CyriRa
 				throw new ApplicationException(string.Format(UiResources.CyriRaIndicatorNotSupported, indicatorType.ToString()));
 			
 			MarketFact fact = selectedView.Chart.ChartIndicators[indicatorType].MarketFact;
-			int i = fact.Values.Count - 1 - dataIndex;
+			int i = fact.ComputedValues.Count - 1 - dataIndex;
 			if (i < 0)
 				return false;
-			result = (double) fact.Values.GetByIndex(i);
+			result = (double) fact.ComputedValues.GetByIndex(i);
 			result = NormalizeData(indicatorType, result);
 			return true;
 		}
@@ -1184,9 +1184,9 @@ namespace CyriRa
 			MarketFact fact = selectedView.Chart.ChartIndicators[indicatorType].MarketFact;
 			foreach (ContractData data in GetContractData(dataIndex))
 			{
-				if (fact.Values.ContainsKey(data.Date))
+				if (fact.ComputedValues.ContainsKey(data.DataDate))
 				{
-					result = (double) fact.Values[data.Date];
+					result = (double) fact.ComputedValues[data.DataDate];
 					return true;
 				}
 				return false;
@@ -1208,8 +1208,8 @@ namespace CyriRa
 			if (numerator == double.MinValue || denominator == double.MinValue)
 				return null;
 			
-			double currentValue = market.NormalizeChartData(null, numerator);
-			double previousValue = market.NormalizeChartData(null, denominator);
+			double currentValue = market.GetDisplayValue(null, numerator);
+			double previousValue = market.GetDisplayValue(null, denominator);
 			
 			double actualValue = currentValue - previousValue;
 			
@@ -1264,7 +1264,7 @@ namespace CyriRa
 			double currentValue;
 			bool val0 = GetDataValue(indicatorType, 0, out currentValue);
 			
-			DateTime lastDate = (selectedView.Contract.Data.GetByIndex(selectedView.Contract.Data.Count - 1) as ContractData).Date;
+			DateTime lastDate = (selectedView.Contract.ContractDatas.GetByIndex(selectedView.Contract.ContractDatas.Count - 1) as ContractData).DataDate;
 			DateTime match = lastDate;
 			int wk = 0;
 			foreach (ContractData data in GetContractData(1))
@@ -1276,7 +1276,7 @@ namespace CyriRa
 					{
 						break;
 					}
-					DateTime currentDateGT = data.Date;
+					DateTime currentDateGT = data.DataDate;
 					
 					if (currentValue > valueGT)
 					{
@@ -1329,7 +1329,7 @@ namespace CyriRa
 			else if (value < secondValue)
 				lastDirection = Entry.In;
 
-			DateTime lastDate = (selectedView.Contract.Data.GetByIndex(selectedView.Contract.Data.Count - 1) as ContractData).Date;
+			DateTime lastDate = (selectedView.Contract.ContractDatas.GetByIndex(selectedView.Contract.ContractDatas.Count - 1) as ContractData).DataDate;
 			DateTime match = DateTime.MinValue;
 			double countValue = value;
 
@@ -1338,7 +1338,7 @@ namespace CyriRa
 				if (++period > maxPeriod)
 					return false;
 				
-				match = data.Date;
+				match = data.DataDate;
 				countValue = value;
 				if (GetDataValue(indicatorType, period, out value))
 				{
@@ -1386,21 +1386,21 @@ namespace CyriRa
 			MarketFact thirdFacts = selectedView.Chart.ChartIndicators[thirdIndicatorType].MarketFact;
 			direction = Direction.Indeterminate;
 			period = 0;
-			DateTime lastDate = (selectedView.Contract.Data.GetByIndex(selectedView.Contract.Data.Count - 1) as ContractData).Date;
+			DateTime lastDate = (selectedView.Contract.ContractDatas.GetByIndex(selectedView.Contract.ContractDatas.Count - 1) as ContractData).DataDate;
 			DateTime fromDate = DateTime.MinValue;
 			for (int wk = maxPeriod; wk > 0; wk--)
 			{
-				int lastIndex = selectedView.Contract.Data.Count - wk;
+				int lastIndex = selectedView.Contract.ContractDatas.Count - wk;
 				if (lastIndex >= 0)
 				{
-					ContractData myData = (ContractData) selectedView.Contract.Data.GetByIndex(lastIndex);
-					if (fact.Values.ContainsKey(myData.Date)
-						&& secondFacts.Values.ContainsKey(myData.Date)
-						&& thirdFacts.Values.ContainsKey(myData.Date))
+					ContractData myData = (ContractData) selectedView.Contract.ContractDatas.GetByIndex(lastIndex);
+					if (fact.ComputedValues.ContainsKey(myData.DataDate)
+						&& secondFacts.ComputedValues.ContainsKey(myData.DataDate)
+						&& thirdFacts.ComputedValues.ContainsKey(myData.DataDate))
 					{
-						double result0 = (double) fact.Values[myData.Date];
-						double result1 = (double) secondFacts.Values[myData.Date];
-						double result2 = (double) thirdFacts.Values[myData.Date];
+						double result0 = (double) fact.ComputedValues[myData.DataDate];
+						double result1 = (double) secondFacts.ComputedValues[myData.DataDate];
+						double result2 = (double) thirdFacts.ComputedValues[myData.DataDate];
 						if (result0 == double.MinValue || result1 == double.MinValue || result2 == double.MinValue)
 						{
 							continue;
@@ -1409,14 +1409,14 @@ namespace CyriRa
 						result1 = NormalizeData(secondIndicatorType, result1);
 						result2 = NormalizeData(thirdIndicatorType, result2);
 
-						if (!myData.IsHoliday && myData.IsValid)
+						if (!myData.IsSubstitute)
 						{
 							if (result0 > result1 && result0 > result2)
 							{
 								if (direction != Entry.Up)
 								{
 									direction = Entry.Up;
-									fromDate = myData.Date;
+									fromDate = myData.DataDate;
 								}
 							}
 							else if (result0 < result1 && result0 < result2)
@@ -1424,7 +1424,7 @@ namespace CyriRa
 								if (direction != Entry.In)
 								{
 									direction = Entry.In;
-									fromDate = myData.Date;
+									fromDate = myData.DataDate;
 								}
 							}
 						}
@@ -1444,7 +1444,7 @@ namespace CyriRa
 		private double NormalizeData(EIndicatorType indicatorType, double value)
 		{
 			ChartIndicator chart = selectedView.Chart.ChartIndicators[indicatorType];
-			return AppMgr.Instance.GetMarket(selectedView.MarketName).NormalizeChartData(chart.NormalizationValue, value);
+			return selectedView.Contract.Market.GetDisplayValue(chart.Indicator, value);
 		}
 
 		private void EnableIgnoreUpdate()

@@ -36,20 +36,20 @@ namespace CyriRa
             m_lsvIndicators.Items.Clear();
             foreach(WorkspaceISIndicator workspaceISIndicator in m_workspaceISIndicators.Values)
                 {
-                if(null != workspaceISIndicator.Indicator)
+                if(null != workspaceISIndicator.IntelliscanIndicator)
                     {
-                    if((0 == (workspaceISIndicator.Indicator.IndicatorType & EIndicatorType.IndicatorUnknown)) &&
-                       (workspaceISIndicator.Indicator.IntelliscanIndicatorGroup == m_indicatorGroupType))
+                    if(workspaceISIndicator.IntelliscanIndicator.IsValid &&
+                       (workspaceISIndicator.IntelliscanIndicator.GroupType == m_indicatorGroupType))
                         {
-                            if(m_indicatorGroupType != EIndicatorGroupType.easyScanIntelliSCAN || m_tabNumber == workspaceISIndicator.Indicator.IntelliscanTabNumber)
+                            if(m_indicatorGroupType != EIndicatorGroupType.easyScanIntelliSCAN || m_tabNumber == workspaceISIndicator.IntelliscanIndicator.SubGroup)
                                 {
                                 bool skipIndicator = false;
                                 if(!CyriRaMgr.AppMgr.Instance.IsFutureAvailable() && !CyriRaMgr.AppMgr.Instance.IsStockAvailable())
                                     {
-                                    List<EIndicatorType> indList = workspaceISIndicator.Indicator.GetIndicatorTypeList();
+                                    List<EIndicatorType> indList = workspaceISIndicator.IntelliscanIndicator.GetEIndicatorTypes();
                                     foreach(EIndicatorType i in indList)
                                         {
-                                        if(i == EIndicatorType.IndicatorUserForecastIndicator)
+                                        if(i == EIndicatorType.Forecast)
                                             {
                                             skipIndicator = true;
                                             break;
@@ -60,10 +60,10 @@ namespace CyriRa
                                 if(!skipIndicator)
                                     {
                                     string indicatorName = CyriRaMgr.AppResMgr.Instance.GetResStringFromID(
-                                        workspaceISIndicator.Indicator.NameResourceID,
+                                        workspaceISIndicator.IntelliscanIndicator.Name,
                                         CyriRaMgr.AppResMgr.Instance.IndicatorResMgr);
                                     ListViewItem item = m_lsvIndicators.Items.Add(indicatorName);
-                                    item.Checked = workspaceISIndicator.Visible;
+                                    item.Checked = workspaceISIndicator.IsVisible;
                                     item.Tag = workspaceISIndicator;
                                     }
                                 }
@@ -80,7 +80,7 @@ namespace CyriRa
                 {
                 WorkspaceISIndicator workspaceISIndicator = e.Item.Tag as WorkspaceISIndicator;
                 if(null != workspaceISIndicator)
-                    workspaceISIndicator.Visible = e.Item.Checked;
+                    workspaceISIndicator.IsVisible = e.Item.Checked;
                 }
             catch(Exception ex)
                 {
@@ -203,9 +203,9 @@ namespace CyriRa
             this.m_lsvIndicators.View             = System.Windows.Forms.View.Details;
             this.m_lsvIndicators.ItemChecked += new ItemCheckedEventHandler(this.lsvIndicators_ItemChecked);
             this.m_lsvIndicators.Click += new System.EventHandler(this.lsvIndicators_Click);
-            this.m_lsvIndicators.Location = this.m_TabTemporaryPlace.Controls["lsvIndicators"].Location;
-            this.m_lsvIndicators.Anchor = this.m_TabTemporaryPlace.Controls["lsvIndicators"].Anchor;
-            this.m_lsvIndicators.Size = this.m_TabTemporaryPlace.Controls["lsvIndicators"].Size;
+            this.m_lsvIndicators.Location = this.m_TabTemporaryPlace.Controls["listViewISIndicators"].Location;
+            this.m_lsvIndicators.Anchor = this.m_TabTemporaryPlace.Controls["listViewISIndicators"].Anchor;
+            this.m_lsvIndicators.Size = this.m_TabTemporaryPlace.Controls["listViewISIndicators"].Size;
 
             // 
             // IndicatorName

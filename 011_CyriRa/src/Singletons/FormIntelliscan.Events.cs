@@ -69,14 +69,12 @@ namespace Singletons
                     {
                         if (ws == CurrentWorkspace.Name)
                         {
-#if INTELLISCAN
                             if (Intelliscan != null)
                             {
                                 Intelliscan.Cleanup();
                                 Intelliscan = null;
                                 CyriRa.FormMain.Instance.CloseIntelliscanPane(true);
                             }
-#endif
 
                             // remove tabs from active workspace
                             CyriRa.FormMain.Instance.CloseAllTabs();

@@ -89,14 +89,12 @@ namespace Singletons
 			try
 			{
 				// Close the intelliscan pane if it is open.
-#if INTELLISCAN
 				if (this.Intelliscan != null)
 				{
 					this.Intelliscan.Cleanup();
 					this.Intelliscan = null;
 					CyriRa.FormMain.Instance.CloseIntelliscanPane(true);
 				}
-#endif
 
 				//close all the tabs
 				CyriRa.FormMain.Instance.CloseAllTabs();
@@ -428,7 +426,6 @@ namespace Singletons
 					return;
 				}
 
-#if INTELLISCAN
 				bool created = this.intelliscanControl == null;
 				this.AddTabToIntelliscan(null);
 				if (created)
@@ -436,7 +433,6 @@ namespace Singletons
 					this.isSyncingViews = true;
 					CyriRa.FormMain.Instance.SaveIntelliscanPane();
 				}
-#endif
 			}
 			catch (System.Exception ex)
 			{

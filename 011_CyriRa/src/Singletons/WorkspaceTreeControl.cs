@@ -25,9 +25,7 @@ namespace Singletons
         private bool isClosing = false;
         private bool isClosingWorkspace = false;
         private ConcurrentDictionary<Guid, string> viewNamesById = new ConcurrentDictionary<Guid, string>();
-#if INTELLISCAN
         private CyriRa.IntelliscanControl intelliscanControl;
-#endif
         private bool cancelContextMenu;
         private bool initialized;
 
@@ -117,7 +115,6 @@ namespace Singletons
             get { return this.currentWorkspace; }
         }
 
-#if INTELLISCAN
         public CyriRa.IntelliscanControl Intelliscan
         {
             get { return this.intelliscanControl; }
@@ -131,7 +128,6 @@ namespace Singletons
                 this.intelliscanControl = value; 
             }
         }
-#endif
 
         public bool CancelContextMenu
         {
@@ -224,12 +220,10 @@ namespace Singletons
         {
             WorkSpaceMgr.Instance.OnStartupChanged -= new EventHandler(OnWorkspaceStartupChanged);
 
-#if INTELLISCAN
             if (this.Intelliscan != null)
             {
                 this.Intelliscan.Cleanup();
             }
-#endif
 
             this.workspaceTree.Nodes.Clear();
             openViews.Clear();
@@ -432,7 +426,6 @@ namespace Singletons
             }
         }
 
-#if INTELLISCAN
         public void AddTabToIntelliscan(CyriRa.TabView c)
         {
             if (intelliscanControl == null)
@@ -486,7 +479,6 @@ namespace Singletons
 
             intelliscanControl.RemoveView(c);
         }
-#endif
 
         public void RefreshWorkspace()
         {

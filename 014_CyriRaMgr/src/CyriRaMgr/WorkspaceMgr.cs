@@ -1087,7 +1087,7 @@ namespace CyriRaMgr
         {
             // Cleared first so each Startup rebuilds the defaults from the stored rows.
             m_IntelliscanIndicators.Clear();
-            List<WorkspaceISIndicator> defaultISIndicators = Ado.Instance.GetUserData<WorkspaceISIndicator>("").ToList();
+            List<WorkspaceISIndicator> defaultISIndicators = Ado.Instance.GetUserData<WorkspaceISIndicator>("WHERE WorkspaceId=@p0", Guid.Empty).ToList();
             int storedCount = defaultISIndicators.Count;
             foreach (WorkspaceISIndicator storedIndicator in defaultISIndicators)
             {
