@@ -62,7 +62,21 @@ namespace Tests.App
 			// workers would post their completion to a loop that no longer runs.
 			SynchronizationContext.SetSynchronizationContext(previousContext);
 			VPProv.Provider.Instance.Cleanup();
+			Ado.Instance.Cache.Indicators.Clear();
 			Ado.Instance.Cleanup();
+		}
+
+		/// <summary>
+		/// The indicator catalogue, which the start data does not hold (README): one indicator a type, in a
+		/// group no licence withholds, computed by the formula given (the close when none).
+		/// </summary>
+		internal static void AddIndicators(string formula, params VPModel.EIndicatorType[] types)
+		{
+			foreach (VPModel.EIndicatorType type in types)
+			{
+				var indicator = new VPModel.Indicator { Id = Guid.NewGuid(), IndicatorType = type, Name = type.ToString(), Formula = formula, GroupType = VPModel.EIndicatorGroupType.Velocity, Ordinal = (int)type };
+				Ado.Instance.Cache.Indicators.Add(indicator.Id, indicator);
+			}
 		}
 
 		/// <summary>New Portfolio from the portfolio menu, second in the main window's menu bar.</summary>
@@ -72,14 +86,18 @@ namespace Tests.App
 			((System.Windows.Forms.ToolStripMenuItem)menu.Items[1]).DropDownItems[0].PerformClick();
 		}
 
-		/// <summary>Runs the window's messages until the background tasks and their completions have run.</summary>
+		/// <summary>Runs the window's messages until the background tasks, their completions and the rendering have run.</summary>
 		internal static void WaitForBackgroundTasks()
 		{
-			for (DateTime end = DateTime.Now.AddSeconds(30); BackgroundTaskList.Instance.IsBusy && DateTime.Now < end; )
+			for (DateTime end = DateTime.Now.AddSeconds(30); BackgroundTaskList.Instance.IsBusy && DateTime.Now < end; Thread.Sleep(10))
 			{
 				System.Windows.Forms.Application.DoEvents();
 			}
-			System.Windows.Forms.Application.DoEvents();
+			// The window's render timer (100 ms) shows the loaded views.
+			for (DateTime end = DateTime.Now.AddMilliseconds(500); DateTime.Now < end; Thread.Sleep(10))
+			{
+				System.Windows.Forms.Application.DoEvents();
+			}
 		}
 
 		static object Field(object owner, string name)

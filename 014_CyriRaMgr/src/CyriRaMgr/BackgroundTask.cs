@@ -46,6 +46,9 @@ namespace CyriRaMgr
 					try
 					{
 						ViewMgr.Instance.LoadView(view, w);
+						result.SuccesfullyLoadedViews.Add(view);
+						// The main window renders each loaded view as it reports in.
+						w.ReportProgress(0, view);
 					}
 					catch (Exception ex)
 					{
