@@ -242,6 +242,13 @@ namespace VPModel
             set;
         }
 
+        // Read by the chart tab (footer, high/low lines, the close's price line, the axes' colours); not database columns.
+        public bool ShowFooter { get; set; }
+        public bool ShowHighLow { get; set; }
+        public bool ShowPriceLine { get; set; } = true;
+        public System.Drawing.Color LeftAxisColor { get; set; } = System.Drawing.Color.Black;
+        public System.Drawing.Color RightAxisColor { get; set; } = System.Drawing.Color.Black;
+
         [DataMember]
         public Dictionary<EIndicatorType, ChartIndicator> ChartIndicators
         {

@@ -197,6 +197,11 @@ namespace VPModel
         }
         #endregion
 
+        // Read by the chart tab's labels and axes; no provider fills them.
+        public bool IsEmptyRow { get; set; }
+        public double LastValue { get; set; }
+        public bool IsCustom { get; set; }
+
         public static bool RequiresVolume(ChartIndicator ci, Contract contract)
         {
             return (ci.Indicator.UsesVolume && !contract.HasVolume) ||

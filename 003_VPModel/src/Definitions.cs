@@ -96,12 +96,17 @@ namespace VPModel {
     public enum ECDProp { Open, High, Low, Close, Volume, OpenInterest, MidPoint, CenterPoint, Typical, General, PHigh, PLow, PMid2, PMid3, PMid1, PIndex, PStrength, PClose, POpen, PTS, PTM, PTL, DifPTrendS, DifPTrendM, DifPTrendL, Term1, Term2, Temp, Temp2, Temp3, Temp4, Temp5, Temp6, PTypical }
 
     public enum EDisplayRange {
-        Days, Custom, Days14, Months1, Months2, Months3, Months6, Months9, Months12, Months24, Months36, Months48, Months60, Months15, Months18
+        Days, Custom, Days14, Months1, Months2, Months3, Months6, Months9, Months12, Months24, Months36, Months48, Months60, Months15, Months18,
+        // the chart's (names only)
+        All, eDR_5_Day, eDR_Week
     }
 
     public enum EIndicatorGroupType { Basic, MovingAverage, Momentum, Direction, Volatility, Strength, Premium, IndexCorrelation, Velocity, CompanySentiment, IntermarketCorrelation, Fundamental, EconomicCalendar, BreakOut,
         // Grid: the tabs of the grid properties (TabGridIndicator)
-        Volumes, Problems, Recommendations, Alias, PriceNextDay, Attributes }
+        Volumes, Problems, Recommendations, Alias, PriceNextDay, Attributes,
+        // the chart's (names only)
+        BWCharting, Oscillator, Other, Stochastic
+    }
 
     public enum EIndicatorStyle { MACD, RSI, Stochastic, TSI, None }
 
@@ -139,10 +144,32 @@ namespace VPModel {
         // Grid: the weather and crop columns (FormGrid) and the extra price and volume columns (TabGridIndicator)
         RefET, Tbase, Tceiling, RawData, WFData, Forecast, YieldGapStat, YieldGapPct, PET, YieldGap, PETAnomaly, YieldGapAnomaly, Custom1, Custom2, Custom3,
         RelativeHumidity, WindSpeed, Sunshine, RecommendedOpen, RecommendedClose, FourPriceOpen, FourPriceClose, TradeStatistic, PriceChange, VolumeTop,
-        VolumeWindow, Price, Percent, OpenInterestChange, CumulativeVolume, Attribute, AttributeChange
+        VolumeWindow, Price, Percent, OpenInterestChange, CumulativeVolume, Attribute, AttributeChange,
+        // the chart's (names only)
+        ABSORPTION, Auxiliary1, Auxiliary2, Auxiliary3, BarHL, BarOC, Bases, BiasChart, BID_ASK_RATIO, BidAskTable,
+        BluePlanet, BSQuotasTable, BSSummaryTable, BSSummaryTableNoDay, BUY_VOLUME, BuyerSellerStrength, BuySellChart,
+        BwTable, CASHFLOW, CDOI_WC, CUMULATIVE_DELTA, Cumulative_Delta, CustomTrend, DealerTable, DELTA, DeltaSpline,
+        DepositoryBSTable, EIND_LINE, EIND_LINE_BAND, EIND_LINE_BAND_PC, EIND_LINE_HEURE_DEPART,
+        EIND_LINE_HEURE_DEPART_P_CENT, EIND_LINE_INTERPOLE, EIND_LINE_MER, EIND_LINE_QUANTI, EIND_LINE_QUANTI_PERSO,
+        EIND_LINE_VENT_MER, EIND_LINE_VENT_PC, EMA, Exchangerate, ForeigherTable, FreeExchangerate,
+        FutureProfitsAndLossesTable, HeikinAshi, HeikinAshiC, HIchart, Histogram, Histogram1, Histogram2,
+        HistogramLine, HistogramLine2, HistogramLine3, HistogramLine4, IMBALANCE, irDGallon, irDMille, irFriday, irHDD,
+        irHOpt, irLOpt, irMay, irNov, irU30, irWInv, KDChart, KLineChart, LeverageTable, MACDChart, MarketProfile,
+        MarketStrength, MED3, MovingAverage, Net_Volume, NoIndicator, None, OBVChart, OpenPxDiffTable, ORD_VOL,
+        ORD_VOL_Average, PastPeakTroughBounds, PChannelLower, PChannelMiddle, PChannelUpper, Percent_Change,
+        PercentDelta, PHighLong, PHighMiddle, PHighShort, PLowLong, PLowMiddle, PLowShort, Positives, PP,
+        QualExchangeRate, QualExchangeRateAverage, QUANTITY, QuotasTable, Range_Fast, Range_Medium, Range_Slow,
+        RateOfChangeSpline, RisTable, RM_JR, RocTable, Rolling1HourStrat, RP, RSIChart, SELL_VOLUME, SignalLine,
+        SliceBSTable, Spacer, Spread, TailTable, TOTALBOUGHT, TotalBuySellRatio, TOTALSOLD, TRADE_COUNT, Trades_Fast,
+        Trades_Medium, Trades_Slow, TYPICAL_PRICE, Volume_Fast, Volume_Medium, Volume_Slow, VWAP, WEIGHTED_PRICE,
+        WilliamsChart, WinLossChart, Zero_Span, ZoomChart
     }
 
-    public enum EIndicatorUnit { TrendPrice, Price, PredictedNeuralIndex, PredictedDifference, MomentumVolume, Volume, TrendIndex, Trend, MomentumIndex, MomentumOscillator, VolatilityIndex, Volatility, StrengthIndex, Strength }
+    public enum EIndicatorUnit { TrendPrice, Price, PredictedNeuralIndex, PredictedDifference, MomentumVolume, Volume, TrendIndex, Trend, MomentumIndex, MomentumOscillator, VolatilityIndex, Volatility, StrengthIndex, Strength,
+        // the chart's (names only)
+        Analysis, Category, Default, EIndicatorUnit_MBar, EIndicatorUnit_Percent, EIndicatorUnit_Proba, Index, Left,
+        People, Percent, PriceRange, Right
+    }
 
     public enum ELessonType { TRIAL, TRAIN, TEST }
 
@@ -232,9 +259,17 @@ namespace VPModel {
     }
     #endregion
     #region ViewerType
-    public enum EBarStyle { Bars, CandleSticks, None }
+    public enum EBarStyle { Bars, CandleSticks, None,
+        // the chart's (names only)
+        Bar, Close, Cylinder, HeikinAshi, Line, Point, Pyramid, Rectangle
+    }
     public enum EViewAction { CreateView, ReplaceContract, ReplaceAllContracts }
-    public enum EViewType { Chart, Report, Grid, All, LowsAndHighs, RawData, CropCoef }
+    public enum EViewType { Chart, Report, Grid, All, LowsAndHighs, RawData, CropCoef,
+        // the chart's (names only)
+        SideBySide, Stacked
+    }
     public enum LineType { None, Indicator, Fixed, Moveable }
+
+    public enum EIndicatorValueType { Value, YesNo }
     #endregion
 }

@@ -358,6 +358,10 @@ namespace VPModel
       }
     }
 
+    // Read by the chart's properties dialog (which indicators it lists); daily bars only, no box patterns.
+    public bool IsIntraday { get; set; }
+    public bool HasBoxPattern { get; set; }
+
     public override Entity Parent
     {
       get { return Market; }
@@ -673,6 +677,18 @@ namespace VPModel
     }
 
     public bool Charted { get; set; }
+
+    // Values the chart tab reads of other products' bars (intraday, order flow, histogram lines); no provider fills them.
+    public bool IsOpenEnded { get; set; }
+    public double WeightedPrice { get; set; }
+    public double MarketStrength { get; set; }
+    public double BuyerSellerStrength { get; set; }
+    public double Line1 { get; set; }
+    public double Line2 { get; set; }
+    public double Line3 { get; set; }
+    public double Line4 { get; set; }
+    public double Histogram1 { get; set; }
+    public double Histogram2 { get; set; }
 
     public ContractData Clone() 
     {

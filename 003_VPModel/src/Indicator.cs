@@ -145,6 +145,9 @@ namespace VPModel
 			set { isAllowed = value; }
 		}
 
+		// The chart tab draws a yes/no indicator's label apart; no indicator here is one
+		public EIndicatorValueType ValueType { get; set; }
+
 		// The grid shows the indicator's numbers grouped with spaces (FormGrid); no indicator asks for it
 		public bool UsesSpaceGroupSeparator
 		{

@@ -656,6 +656,12 @@ namespace VPModel
         [IgnoreDataMember]
         public bool UseBid { get; set; } = true;
 
+        // Read by the chart tab (whether the band indicators widen the value range) and its properties dialog; not stored.
+        public class ScannerOptions { public bool IsUseCurrency { get; set; } = true; public bool IsUsePercent { get; set; } = true; }
+        public ScannerOptions App_ScannerOpt { get; } = new ScannerOptions();
+        public bool CandleTypeAll { get; set; }
+        public bool MarketProfileCandleTypeAll { get; set; }
+
         public void ResetData()
         {
             ViewableData.Clear();

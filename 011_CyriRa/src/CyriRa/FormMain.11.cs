@@ -199,12 +199,10 @@ namespace CyriRa
 
 		private void RelayToTabOwner(object sender, EventArgs e)
 		{
-#if CHART
 			if (ActiveMdiChild is IndicatorChartTab)
 			{
 				((IndicatorChartTab)ActiveMdiChild).CopyChartToClipboard();
 			}
-#endif
 		}
 
 		private void ReorderTabsSequentially(object sender, EventArgs e)

@@ -383,9 +383,7 @@ namespace CyriRa {
                         CyriRaMgr.AppMgr.Instance.FireWarning -= this.warningHandler;
                         this.SaveWindowSettings();
                         //Save user preference about showing trend line 
-#if CHART
                         Properties.Settings.Default.DisableTrendLineDrawing = IndicatorChartTab.DisableLineDrawing;
-#endif
                         Properties.Settings.Default.Save();
                     } else {
                         bValue = false;

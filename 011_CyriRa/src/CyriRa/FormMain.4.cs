@@ -159,9 +159,7 @@ namespace CyriRa
         switch (view.CurrentViewType)
         {
           case EViewType.Chart:
-#if CHART
             tabView = (TabView) new IndicatorChartTab();
-#endif
             break;
           case EViewType.Report:
 #if REPORT

@@ -141,21 +141,13 @@ namespace CyriRa
                     zoomInButton.Enabled = !tab.View.IsZoomedInMax();
                     zoomOutButton.Enabled = !tab.View.IsZoomedOutMax();
 
-#if CHART
                     fitWidthButton.Enabled = !tab.View.IsZoomedInMax() && (
                         !(tab is IndicatorChartTab) || (tab.View.DisplayRange != EDisplayRange.Custom
                         && tab.View.DisplayRange != EDisplayRange.All));
-#else
-                    fitWidthButton.Enabled = !tab.View.IsZoomedInMax();
-#endif
 
-#if CHART
                     fitHeightButton.Enabled = !tab.View.IsZoomedOutMax() && (
                         !(tab is IndicatorChartTab) || (tab.View.DisplayRange != EDisplayRange.Custom
                         && tab.View.DisplayRange != EDisplayRange.All));
-#else
-                    fitHeightButton.Enabled = !tab.View.IsZoomedOutMax();
-#endif
 
                     // keep combo box synchronized with tab view
                     if (displayRangeBox.SelectedIndex != (int)tab.View.DisplayRange)

@@ -70,10 +70,8 @@
                     SentinelFiftyOne.Call(this) != null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && SentinelFiftyOne.Call(this) is FormGrid);
                 InstanceHolder92.Invoke(this._miViewRelativePerformance,
                     SentinelFiftyOne.Call(this) != null && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && SentinelFiftyOne.Call(this) is FormGrid);
-#if CHART
                 InstanceHolder92.Invoke(this._miViewPerformancePlot,
                     SentinelFiftyOne.Call(this) != null && SentinelFiftyOne.Call(this) is IndicatorChartTab && !CyriRaMgr.BackgroundTaskList.Instance.IsBusy && !LoadInProgress);
-#endif
             }
             catch (Exception ex) { VPUI.UI.ShowError(this, ex); }
         }
@@ -145,16 +143,8 @@
             InstanceHolder92.Invoke(_miCorrectionsMode, false); InstanceHolder92.Invoke(_miShowMeasurementHighlights, false); InstanceHolder92.Invoke(_miShowTabularTimings, false); InstanceHolder92.Invoke(miViewBlankingEvents, false); InstanceHolder92.Invoke(miViewCommercialDistinct, false); InstanceHolder92.Invoke(pageViewMenuItem, false); InstanceHolder92.Invoke(facingPagesMenuItem, false); InstanceHolder92.Invoke(stackedViewMenuItem, false);
             if (ep) { TabView ep2 = SentinelFiftyOne.Call(this) as TabView; if (ep2 != null) { InstanceHolder92.Invoke(_miShowMeasurementHighlights, SingletonHolder1273.Call(InstanceHolder0252.Invoke(ep2.View), SentinelSeventyEight.Invoke(ep2.View)));
                 InstanceHolder92.Invoke(_miShowTabularTimings, SingletonHolder1273.Call(SingletonHolder25.Invoke(ep2.View), SingletonHolder0635.Invoke(ep2.View)));
-#if CHART
                 InstanceHolder92.Invoke(miViewBlankingEvents, !SingletonHolder0582.Invoke(ep2.View) && (!(ep2 is IndicatorChartTab) || InstanceHolder1405.Invoke(ep2.View) != EDisplayRange.eDR_5_Day && InstanceHolder1405.Invoke(ep2.View) != EDisplayRange.eDR_Week));
-#else
-                InstanceHolder92.Invoke(miViewBlankingEvents, !SingletonHolder0582.Invoke(ep2.View));
-#endif
-#if CHART
                 InstanceHolder92.Invoke(miViewCommercialDistinct, !InstanceHolder87.Invoke(ep2.View) && (!(ep2 is IndicatorChartTab) || InstanceHolder1405.Invoke(ep2.View) != EDisplayRange.eDR_5_Day && InstanceHolder1405.Invoke(ep2.View) != EDisplayRange.eDR_Week));
-#else
-                InstanceHolder92.Invoke(miViewCommercialDistinct, !InstanceHolder87.Invoke(ep2.View));
-#endif
                 InstanceHolder92.Invoke(_miCorrectionsMode, true);
                 this.UpdatePageNavigation();
             } }

@@ -367,7 +367,7 @@ namespace CyriRa
                 tabView.View.DisplayRange = range;
                 tabView.View.ApplyDisplayRange();
 
-#if CHART
+#if OTHERPRODUCT
                 if (tabView is IndicatorChartTab)
                 {
                     tabView.View.Indicators.Reset();

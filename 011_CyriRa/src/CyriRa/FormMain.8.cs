@@ -39,7 +39,7 @@ namespace CyriRa
                     {
                         if (tab.View != null)
                         {
-#if CHART
+#if POLYSOMNOGRAM
                             if (tab is IndicatorChartTab)
                             {
                                 (tab.View as PolysomnogramView).ControlPugAnalysisFlag();
@@ -68,7 +68,7 @@ namespace CyriRa
                     {
                         if (tab.View != null)
                         {
-#if CHART
+#if POLYSOMNOGRAM
                             if (tab is IndicatorChartTab)
                             {
                                 (tab.View as PolysomnogramView).ControlPugAnalysisFlag();

@@ -142,9 +142,9 @@ IndicatorChartTab
                 double min = Double.MaxValue;
                 double max = Double.MinValue;
 
-                int first = this.View.ViewableData.ClampIndex(this.View.FirstVisibleIndex);
+                int first = this.View.ViewableData.IndexOfKey(this.View.DataFrom);
 
-                for (int last = this.View.ViewableData.ClampIndex(this.View.LastVisibleIndex), index = first; index <= last; index++)
+                for (int last = this.View.ViewableData.IndexOfKey(this.View.DataTo), index = first; index <= last; index++)
                 {
                     if (0 <= index)
                     {
@@ -189,7 +189,7 @@ IndicatorChartTab
 
                     candle.Clear();
                     candle.CandleWidth = Convert.ToInt32(candleIndicator.LineWidth);
-                    candle.OpenCloseWidth = Convert.ToInt32(this.View.Chart.ChartIndicators[VPM.EIndicatorType.BarHL].Width);
+                    candle.OpenCloseWidth = Convert.ToInt32(this.View.Chart.ChartIndicators[VPM.EIndicatorType.BarHL].LineWidth);
                     candle.UpCloseColor = candle.Color;
                     candle.HighLowPen.Width = 1;
                     candle.Pen.Width = 1;

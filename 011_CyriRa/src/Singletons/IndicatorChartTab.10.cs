@@ -95,7 +95,7 @@ namespace Singletons
                                     this.MarkSeriesValue(chartIndicator, index, contractData.LowPrice);
                                     break;
                                 case VPModel.EIndicatorType.TYPICAL_PRICE:
-                                    this.MarkSeriesValue(chartIndicator, index, contractData.TypicalPrice);
+                                    this.MarkSeriesValue(chartIndicator, index, contractData.GetProp(ECDProp.Typical));
                                     break;
                                 case VPModel.EIndicatorType.WEIGHTED_PRICE:
                                     this.MarkSeriesValue(chartIndicator, index, contractData.WeightedPrice);
@@ -169,8 +169,8 @@ namespace Singletons
                 this.MarkSeriesValue(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength], lastIndex + 1, lastContract.MarketStrength);
                 this.MarkSeriesValue(this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength], lastIndex + 1, lastContract.BuyerSellerStrength);
             }
-            if (this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength].Enabled
-                && this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength].Enabled)
+            if (this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength].IsVisible
+                && this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength].IsVisible)
             {
                 Steema.TeeChart.Styles.FastLine fastLine = this.View.Chart.ChartIndicators[VPModel.EIndicatorType.MarketStrength].Tag as Steema.TeeChart.Styles.FastLine;
                 Steema.TeeChart.Styles.FastLine fastLine2 = this.View.Chart.ChartIndicators[VPModel.EIndicatorType.BuyerSellerStrength].Tag as Steema.TeeChart.Styles.FastLine;

@@ -65,7 +65,9 @@ namespace Singletons
 			{
 				VPModel.View.Copy(newView, View);
 
+#if OTHERPRODUCT
 				ReverseEngine.AddView(View.Chart);
+#endif
 				Reset();
 				VPModel.View.Copy(View, newView);
 				IsDirty = true;
@@ -155,16 +157,16 @@ namespace Singletons
 				{
 					if (candleIndicator.IsVisible)
 					{
-						dMin = Math.Min(dMin, ctrData.Bid);
-						if (ctrData.Bid_Open != 0)
+						dMin = Math.Min(dMin, ctrData.LowPrice);
+						if (ctrData.OpenPrice != 0)
 						{
-							dMin = Math.Min(dMin, ctrData.Bid_Open);
+							dMin = Math.Min(dMin, ctrData.OpenPrice);
 						}
 
-						dMax = Math.Max(dMax, ctrData.Ask);
-						if (ctrData.Ask_Open != 0)
+						dMax = Math.Max(dMax, ctrData.HighPrice);
+						if (ctrData.OpenPrice != 0)
 						{
-							dMax = Math.Max(dMax, ctrData.Ask_Open);
+							dMax = Math.Max(dMax, ctrData.OpenPrice);
 						}
 					}
 				}

@@ -134,7 +134,7 @@ namespace Singletons
 						continue;
 					}
 
-					if ( IsIndicatorVisible( indicator ) && indicator.Indicator.IsLine )
+					if ( IsIndicatorVisible( indicator ) && indicator.Indicator.LineType != LineType.None )
 					{
 						//if this is the first value we're checking make it the selected indicator
 						if ( selectedIndicator == null )
@@ -325,7 +325,7 @@ namespace Singletons
 
 					x = x + g.TextWidth( t );
 
-					if ( null == indicator || ( null != indicator && View.Chart.showLetters ) )
+					if ( null == indicator || ( null != indicator && View.Chart.ShowNames ) )
 					{
 						g.TextOut( stringFont, ( int )x, leftMargin, n );
 

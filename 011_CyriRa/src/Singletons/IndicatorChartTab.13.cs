@@ -22,7 +22,7 @@ namespace Singletons
         {
             dateLabelsDrawn = false;
 
-            ChartFont lf = SystemConfig.GetApplicationFontByArea().CreateTeeChartFont();
+            ChartFont lf = new ChartFont();
             ApplyFont(View.Font, lf);
 
             lf.Bold = true;
@@ -66,7 +66,7 @@ namespace Singletons
                             {
                                 if (indicator.Indicator.IndicatorType != EIndicatorType.FreeExchangerate)
                                 {
-                                    if (indicator.Indicator.IndicatorType != EIndicatorType.Close || View.PriceScale.ShowPriceLine)
+                                    if (indicator.Indicator.IndicatorType != EIndicatorType.Close || View.Chart.ShowPriceLine)
                                     {
                                         if (indicatorsByUnit[unit][indicator].Axis.Visible)
                                         {
@@ -74,7 +74,7 @@ namespace Singletons
                                             if (twoWordOffset == chart.Axes.Bottom.IStartPos)
                                             {
                                                 DrawAnnotationBox(g, baseAxis);
-                                                if (View.Options.ShowCursorValue && selectedIndicator != null)
+                                                if (View.Chart.ShowValues && selectedIndicator != null)
                                                 {
                                                     if (selectedIndicator.Indicator != null && indicator != null && (selectedIndicator.Indicator.IndicatorUnit == EIndicatorUnit.Trend && indicator.Indicator.IndicatorType == EIndicatorType.CustomTrend) || indicatorsByUnit[selectedIndicator.Indicator.IndicatorUnit].Values[0].Axis == baseAxis)
                                                     {
@@ -99,7 +99,7 @@ namespace Singletons
 
                                             foreach (ChartIndicator subLine in indicatorsByUnit[unit][indicator].SubLines)
                                             {
-                                                if (subLine.Indicator.DrawStyle == EDrawStyle.Line)
+                                                if (subLine.Indicator.LineType != LineType.None)
                                                 {
                                                     DrawIndicatorValue(g, subLine, baseAxis, lf, ref twoWordOffset);
                                                 }
@@ -145,12 +145,16 @@ namespace Singletons
             Steema.TeeChart.Styles.Bar BarSerie = indicator.Tag as Steema.TeeChart.Styles.Bar;
             if (BarSerie != null)//柱形图
             {
+#if OTHERPRODUCT
                 LinkBars(BarSerie);
+#endif
                 BarSerie.ShowInLegend = indicator.IsVisible && IsConfirm;
                 if (BarSerie.Marks != null) BarSerie.Marks.Visible = false;
                 BarSerie.Color = Color.FromArgb(indicator.Color);
                 BarSerie.Pen.Color = Color.FromArgb(indicator.Color);
+#if OTHERPRODUCT
                 LinkSerie(BarSerie, indicator.Name);
+#endif
                 if (indicator.IsVisible && IsConfirm)
                 {
                 	chart.Chart.Series.Add(BarSerie);
@@ -160,7 +164,9 @@ namespace Singletons
         private void ApplyColorLineStyle(ChartIndicator indicator) //划线笔
         {
             Steema.TeeChart.Tools.ColorLine LinePen = indicator.Tag as Steema.TeeChart.Tools.ColorLine;
+#if OTHERPRODUCT
             LinkSerie(LinePen.Pen, indicator.Name);
+#endif
             LinePen.Pen.Color = Color.FromArgb(indicator.Color);
             LinePen.Value = indicator.Threshold;
             LinePen.Active = indicator.IsVisible;
@@ -168,9 +174,13 @@ namespace Singletons
         private void ApplyFastLineStyle(ChartIndicator indicator) //划线
         {
             Steema.TeeChart.Styles.FastLine tempLine = indicator.Tag as Steema.TeeChart.Styles.FastLine;
+#if OTHERPRODUCT
             LinkBars(tempLine);
+#endif
             tempLine.ShowInLegend = indicator.IsVisible;
+#if OTHERPRODUCT
             LinkSerie(tempLine.Pointer, indicator.Name);
+#endif
             tempLine.Pointer.Color = Color.FromArgb(indicator.Color);
             tempLine.Pointer.Pen.Color = Color.FromArgb(indicator.Color);
 
@@ -181,7 +191,7 @@ namespace Singletons
                 chart.Chart.Series.Add(tempLine);
             }
 
-            if (indicator.Indicator.Content == Guid.Empty) return;
+            if (indicator.Indicator.ChildIndicators.Count == 0) return;
 
             foreach (ChartIndicator temp in indicatorsByUnit[indicator.Indicator.IndicatorUnit][indicator].SubLines)
             {

@@ -82,8 +82,10 @@ namespace Singletons
                 chart.Chart.Series.RemoveAllSeries();
                 chart.Axes.Custom.Clear();
 
+#if OTHERPRODUCT
                 View.RefreshData();
                 View.Indicators.Recalculate();
+#endif
 
                 ResetSeries();
                 UpdateCursorStyle();
@@ -145,7 +147,9 @@ namespace Singletons
 
                 View.ApplyDisplayRange();
                 chart.AutoRepaint = false;
+#if OTHERPRODUCT
                 View.ResetDefaults();
+#endif
 
                 DateTime startDate = View.DataFrom;
                 string strStart = startDate.ToString("d", CultureInfo.CurrentCulture);
@@ -265,11 +269,11 @@ namespace Singletons
         {
             printDocument = new PrintDocument();
 
-            var printOptions = CyriRa.FormMain.Instance.Settings.PrintOptions;
-            printDocument.DefaultPageSettings.Margins.Left = printOptions.MarginLeft;
-            printDocument.DefaultPageSettings.Margins.Right = printOptions.MarginRight;
-            printDocument.DefaultPageSettings.Margins.Top = printOptions.MarginTop;
-            printDocument.DefaultPageSettings.Margins.Bottom = printOptions.MarginBottom;
+            var printOptions = CyriRa.FormMain.Instance.ViewSettings.PrintSettings;
+            printDocument.DefaultPageSettings.Margins.Left = printOptions.LeftMargin;
+            printDocument.DefaultPageSettings.Margins.Right = printOptions.RightMargin;
+            printDocument.DefaultPageSettings.Margins.Top = printOptions.TopMargin;
+            printDocument.DefaultPageSettings.Margins.Bottom = printOptions.BottomMargin;
             printDocument.DefaultPageSettings.Landscape = printOptions.Landscape;
         }
 

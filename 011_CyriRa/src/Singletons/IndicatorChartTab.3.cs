@@ -187,7 +187,9 @@ namespace Singletons
                 this.isActive = true;
                 // The view is reset before HasData is read, so the enabled state reflects the
                 // reset view.
+#if OTHERPRODUCT
                 this.View.Reset();
+#endif
                 this.chart.Enabled = this.View.HasData;
                 this.horizontalScrollBar.Enabled = this.View.HasData;
                 // The main window's UI is enabled or disabled to match this chart.
@@ -267,40 +269,40 @@ namespace Singletons
                         // Plain F2 still breaks and triggers the refresh.
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Chart.ChartIndicators[EIndicatorType.Cumulative_Delta].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Cumulative_Delta].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Cumulative_Delta].IsVisible = !this.View.Chart.ChartIndicators[EIndicatorType.Cumulative_Delta].IsVisible;
                         }
                         break;
                     case Keys.F3:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Chart.ChartIndicators[EIndicatorType.Net_Volume].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Net_Volume].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Net_Volume].IsVisible = !this.View.Chart.ChartIndicators[EIndicatorType.Net_Volume].IsVisible;
                         }
                         break;
                     case Keys.F4:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Chart.ChartIndicators[EIndicatorType.Spread].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Spread].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Spread].IsVisible = !this.View.Chart.ChartIndicators[EIndicatorType.Spread].IsVisible;
                         }
                         break;
                     case Keys.F5:
                         if (Keys.Shift == e.Modifiers)
                         {
-                            this.View.Chart.ChartIndicators[EIndicatorType.Percent_Change].Enabled = !this.View.Chart.ChartIndicators[EIndicatorType.Percent_Change].Enabled;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Percent_Change].IsVisible = !this.View.Chart.ChartIndicators[EIndicatorType.Percent_Change].IsVisible;
                         }
                         else
                         {
                             // ConfigureIndicatorSeries runs before the pair is enabled; F6 to F9
                             // follow the same order.
                             this.ConfigureIndicatorSeries();
-                            this.View.Chart.ChartIndicators[EIndicatorType.ORD_VOL].Enabled = true;
-                            this.View.Chart.ChartIndicators[EIndicatorType.ORD_VOL_Average].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.ORD_VOL].IsVisible = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.ORD_VOL_Average].IsVisible = true;
                         }
                         break;
                     case Keys.F6:
                         // F6 ignores modifiers, so Shift+F6 behaves like F6.
                         this.ConfigureIndicatorSeries();
-                        this.View.Chart.ChartIndicators[EIndicatorType.Volume_Fast].Enabled = true;
-                        this.View.Chart.ChartIndicators[EIndicatorType.Trades_Fast].Enabled = true;
+                        this.View.Chart.ChartIndicators[EIndicatorType.Volume_Fast].IsVisible = true;
+                        this.View.Chart.ChartIndicators[EIndicatorType.Trades_Fast].IsVisible = true;
                         break;
                     case Keys.F7:
                         if (Keys.Shift == e.Modifiers)
@@ -310,8 +312,8 @@ namespace Singletons
                         else
                         {
                             this.ConfigureIndicatorSeries();
-                            this.View.Chart.ChartIndicators[EIndicatorType.Volume_Medium].Enabled = true;
-                            this.View.Chart.ChartIndicators[EIndicatorType.Trades_Medium].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Volume_Medium].IsVisible = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Trades_Medium].IsVisible = true;
                         }
                         break;
                     case Keys.F8:
@@ -320,8 +322,8 @@ namespace Singletons
                         if (Keys.Shift != e.Modifiers)
                         {
                             this.ConfigureIndicatorSeries();
-                            this.View.Chart.ChartIndicators[EIndicatorType.Volume_Slow].Enabled = true;
-                            this.View.Chart.ChartIndicators[EIndicatorType.Trades_Slow].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Volume_Slow].IsVisible = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Trades_Slow].IsVisible = true;
                         }
                         break;
                     case Keys.F9:
@@ -334,9 +336,9 @@ namespace Singletons
                         else
                         {
                             this.ConfigureIndicatorSeries();
-                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Fast].Enabled = true;
-                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Medium].Enabled = true;
-                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Slow].Enabled = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Fast].IsVisible = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Medium].IsVisible = true;
+                            this.View.Chart.ChartIndicators[EIndicatorType.Range_Slow].IsVisible = true;
                         }
                         break;
                     case Keys.OemPipe:
@@ -349,7 +351,9 @@ namespace Singletons
                     default:
                         return;
                 }
+#if OTHERPRODUCT
                 this.View.Refresh(true);
+#endif
                 this.Reset();
             }
             catch (Exception ex)
@@ -363,6 +367,7 @@ namespace Singletons
             {
                 // Only non-daily views with anchor data move CurrentDate. An anchor date of
                 // DateTime.MinValue falls back to View.LastDate.
+#if OTHERPRODUCT
                 if (this.View.CurrentViewType != ViewType.Daily)
                 {
                     if (null != this.View.AnchorData)
@@ -370,6 +375,7 @@ namespace Singletons
                         this.View.CurrentDate = DateTime.MinValue == this.View.AnchorData.Date ? this.View.DataEnd : this.View.AnchorData.Date;
                     }
                 }
+#endif
                 // The paint handler is attached each time Load runs.
                 this.chart.AfterDraw += new PaintChartEventHandler(this.OnChartPaint);
                 this.removeTrendLineMenuItem.Visible = true;

@@ -132,7 +132,9 @@ namespace Singletons
             #region code
             if (View.DisplayRange == VPModel.EDisplayRange.Months12)
             {
+#if OTHERPRODUCT
                 FormMain.Instance.GridView.DirtyCalculations = true;
+#endif
             }
             #endregion
         }

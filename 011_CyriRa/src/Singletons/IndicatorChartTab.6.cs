@@ -172,7 +172,7 @@ namespace Singletons
                 cursorTool.Active = false;
             }
 
-            cursorTool.Visible = View.Chart.ShowCrossHair;
+            cursorTool.Visible = (View.Chart.CursorVertical || View.Chart.CursorHorizontal);
             cursorTool.FollowMouse = View.Chart.CursorFollow;
         }
 

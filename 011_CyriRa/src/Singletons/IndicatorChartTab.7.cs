@@ -44,7 +44,7 @@ namespace Singletons
             {
                 if (!dateLabelsDrawn)
                 {
-                    if ((View.Chart.YearlyHighLowLines))
+                    if ((View.Chart.ShowHighLow))
                     {
                         DateTime dt;
                         if (contractData != null)
@@ -72,7 +72,7 @@ namespace Singletons
 
             if (contractData.IsSubstitute && ReferenceEquals(contractData, previousContract))
             {
-                if ((View.Chart.YearlyHighLowLines))
+                if ((View.Chart.ShowHighLow))
                 {
                     categoryLabel = s.Indicator.Abbreviation.Length > 0 ? s.Indicator.Abbreviation + Environment.NewLine : "";
                     categoryLabel += "Close";
@@ -96,21 +96,21 @@ namespace Singletons
                     break;
                 case EIndicatorType.HistogramLine2:
                     if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
-                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine2].Visible)
+                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine2].IsVisible)
                     {
                         categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Line2);
                     }
                     break;
                 case EIndicatorType.HistogramLine3:
                     if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
-                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine3].Visible)
+                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine3].IsVisible)
                     {
                         categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Line3);
                     }
                     break;
                 case EIndicatorType.HistogramLine4:
                     if ((View.Chart.ChartIndicators[EIndicatorType.CandleUp].IsVisible && (View.Chart.BarStyle == EBarStyle.CandleSticks || View.Chart.BarStyle == EBarStyle.HeikinAshi))
-                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine4].Visible)
+                        || View.Chart.ChartIndicators[EIndicatorType.HistogramLine4].IsVisible)
                     {
                         categoryLabel = View.Contract.Market.GetDisplayString(s.Indicator, contractData.Line4);
                     }
@@ -130,7 +130,7 @@ namespace Singletons
                     categoryLabel = FormatSeriesTitle(categoryLabel, s.Indicator);
                     break;
             }
-            if ((View.Chart.YearlyHighLowLines))
+            if ((View.Chart.ShowHighLow))
             {
                 DrawIndicatorLabel(c, s, font, ref tickLength, categoryLabel);
             }

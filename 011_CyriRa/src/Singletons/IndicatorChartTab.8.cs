@@ -51,7 +51,7 @@ namespace Singletons
 
         private void DrawIndicatorLabels(Graphics3D g, ref float x1, int y1, Steema.TeeChart.Drawing.ChartFont f)
         {
-            if (View.Chart.CursorMode != ECursorMode.Off) {
+            if (View.Chart.CursorVertical || View.Chart.CursorHorizontal) {
                 int ser_ndx = Convert.ToInt32(cursorTool.XValue);
                 if (View.ViewableData.Count == ser_ndx) {
                     if (View.ViewableData.Values[View.ViewableData.Count - 1].IsOpenEnded) {
@@ -64,13 +64,13 @@ namespace Singletons
 
         private void DrawIndicatorLabel(Graphics3D g, ref float x1, int y1, Steema.TeeChart.Drawing.ChartFont f, ChartIndicator ind, int SeriesIndex) {
             if (!ind.IsEmptyRow) {
-                if (View.Chart.ShowAnnotations) {
+                if (View.Chart.ShowLabels) {
                     string annoText = View.Contract.Market.GetDisplayString(ind.Indicator, 0d);
                     string head, tail;
-                    if (ind.Markers != null) {
+                    if (ind.MarketFact != null) {
                         DateTime endDt = View.ViewableData.Keys[View.ViewableData.Keys.Count - 1];
-                        if (ind.Markers.Values.Contains(endDt)) {
-                            double val = Convert.ToDouble(ind.Markers.Values[endDt]);
+                        if (ind.MarketFact.ComputedValues.Contains(endDt)) {
+                            double val = Convert.ToDouble(ind.MarketFact.ComputedValues[endDt]);
                             annoText = View.Contract.Market.GetDisplayString(ind.Indicator, val);
                         }
                     } else {
@@ -101,14 +101,14 @@ namespace Singletons
                 return;
 
             string annoText = View.Contract.Market.GetDisplayString(ind.Indicator, 0d);
-            if (ind.Markers != null)
+            if (ind.MarketFact != null)
             {
                 if (contractData == null)
                     return;
 
-                if (ind.Markers.Values.Contains(contractData.EndDate))
+                if (ind.MarketFact.ComputedValues.Contains(contractData.DataDate))
                 {
-                    double val = Convert.ToDouble(ind.Markers.Values[contractData.EndDate]);
+                    double val = Convert.ToDouble(ind.MarketFact.ComputedValues[contractData.DataDate]);
                     bool SetYToMin = true;
                     if (!contractData.IsOpenEnded)
                     {
@@ -148,7 +148,7 @@ namespace Singletons
                 annoText = String.Format(String.Concat(ConstantCatalog.GetString(1096), String.Format(ConstantCatalog.GetString(1107), decs)), ind.Indicator.Name, ind.LastValue);
                 annoText = FormatSeriesTitle(annoText, ind.Indicator);
             }
-            if (View.Chart.ShowAnnotations)
+            if (View.Chart.ShowLabels)
             {
                 DrawIndicatorLabel(g, ind, f, ref y1, annoText);
             }
@@ -243,8 +243,8 @@ namespace Singletons
 
         private bool IsIndicatorVisible(VPModel.ChartIndicator ind)
         {
-            bool expr = CyriRaMgr.AppMgr.ToBool(ind.Indicator.Show, false);
-            bool hidden = ChartIndicator.IsSuppressed(ind, View.Profile);
+            bool expr = ind.Indicator.IsAllowed;
+            bool hidden = ChartIndicator.RequiresVolume(ind, View.Contract);
             return expr && !hidden;
         }
 

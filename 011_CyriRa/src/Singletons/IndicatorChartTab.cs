@@ -174,7 +174,12 @@ namespace Singletons {
     /// <param name="applyZoomType">Specifies whether to zoom in or to zoom out of the
     /// chart.</param>	
     public override void ApplyZoom(VPModel.View.applyZoomType applyZoomType) {
-      View.UpdateZoom();
+      // the zoom step the button asks for, and the range it shows
+      if (applyZoomType == VPModel.View.applyZoomType.In ? View.ZoomIn() : View.ZoomOut()) {
+        View.Chart.SetDisplayRangeForZoom();
+        View.ApplyDisplayRange();
+      }
+      View.Chart.SetZoomForDisplayRange();
       this.Reset();
       IsDirty = true;
       return;
@@ -238,8 +243,10 @@ namespace Singletons {
     /// </summary>
     private void ResetViewState() {
       this.View.PrevPage();
-      this.View.UpdateZoom();
+      this.View.Chart.SetZoomForDisplayRange();
+#if OTHERPRODUCT
       this.View.Zoom.Reset();
+#endif
     }
 
     /// <summary>
@@ -258,8 +265,10 @@ namespace Singletons {
     /// </summary>
     private void RefreshViewState() {
       this.View.NextPage();
-      this.View.UpdateZoom();
+      this.View.Chart.SetZoomForDisplayRange();
+#if OTHERPRODUCT
       this.View.Zoom.Reset();
+#endif
     }
 
     /// <summary>

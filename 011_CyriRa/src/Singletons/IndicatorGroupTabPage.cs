@@ -97,7 +97,7 @@ namespace Singletons
                     Text = Durations.GetString(53762);
                     mHelpProvider.SetHelpKeyword(this, Durations.GetString(53779));
                     mHelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
-                    listView_Indicators.Enabled = LayoutSuspender.OtherListEnabled;
+                    listView_Indicators.Enabled = CyriRa.LayoutSuspender.OtherListEnabled;
                     break;
                 case EIndicatorGroupType.Volatility:
                     Name = Durations.GetString(53838);
@@ -105,7 +105,7 @@ namespace Singletons
                     Text = Durations.GetString(53849);
                     mHelpProvider.SetHelpKeyword(this, Durations.GetString(53868));
                     mHelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
-                    listView_Indicators.Enabled = LayoutSuspender.BandsListEnabled;
+                    listView_Indicators.Enabled = CyriRa.LayoutSuspender.BandsListEnabled;
                     break;
                 case EIndicatorGroupType.BWCharting:
                     Name = Durations.GetString(53929);
@@ -113,7 +113,7 @@ namespace Singletons
                     Text = Durations.GetString(53950);
                     mHelpProvider.SetHelpKeyword(this, Durations.GetString(53971));
                     mHelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
-                    listView_Indicators.Enabled = LayoutSuspender.BWChartingListEnabled;
+                    listView_Indicators.Enabled = CyriRa.LayoutSuspender.BWChartingListEnabled;
                     break;
                 case EIndicatorGroupType.Oscillator:
                     Name = Durations.GetString(54034);
@@ -121,7 +121,7 @@ namespace Singletons
                     Text = Durations.GetString(6253);
                     mHelpProvider.SetHelpKeyword(this, Durations.GetString(54051));
                     mHelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
-                    listView_Indicators.Enabled = LayoutSuspender.OscillatorListEnabled;
+                    listView_Indicators.Enabled = CyriRa.LayoutSuspender.OscillatorListEnabled;
                     break;
                 case EIndicatorGroupType.Stochastic:
                     Name = Durations.GetString(54110);
@@ -129,7 +129,7 @@ namespace Singletons
                     Text = Durations.GetString(31035);
                     mHelpProvider.SetHelpKeyword(this, Durations.GetString(54125));
                     mHelpProvider.SetHelpNavigator(this, HelpNavigator.KeywordIndex);
-                    listView_Indicators.Enabled = LayoutSuspender.StochasticListEnabled;
+                    listView_Indicators.Enabled = CyriRa.LayoutSuspender.StochasticListEnabled;
                     break;
             }
 
@@ -323,6 +323,8 @@ namespace Singletons
         {
             foreach (Control c in Controls)
             {
+                // the names are hidden strings (read empty), so no control of the template is found by them
+                if (mParent.Controls[c.Name] == null) continue;
                 c.Left = mParent.Controls[c.Name].Left;
                 c.Top = mParent.Controls[c.Name].Top;
                 c.Size = mParent.Controls[c.Name].Size;
@@ -341,7 +343,7 @@ namespace Singletons
                 if (!indic.Indicator.IsValid || indic.Indicator.ParentIndicator != null)
                     continue;
 
-                if (indic.Indicator.GroupType != mType || !indic.Indicator.IsConfigurable)
+                if (indic.Indicator.GroupType != mType || !indic.Indicator.IsAllowed)
                     continue;
 
                 switch (indic.Indicator.IndicatorType)
@@ -397,7 +399,7 @@ namespace Singletons
 
                 if (pair.Value.Indicator.IndicatorType == EIndicatorType.OpenInterest)
                 {
-                    if (mView.Symbol.Details.IsRestricted)
+                    if (!mView.Contract.HasOpenInterest)
                     {
                         item.ForeColor = SystemColors.GrayText;
                         lockedCount++;

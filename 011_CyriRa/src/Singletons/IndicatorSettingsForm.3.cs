@@ -26,7 +26,7 @@ namespace Singletons
                 indicator03 = view.Chart.ChartIndicators[EIndicatorType.BuySellChart];
                 indicator04 = view.Chart.ChartIndicators[EIndicatorType.WinLossChart];
                 indicator05 = view.Chart.ChartIndicators[EIndicatorType.MovingAverage];
-                indicatorOfType7 = view.Chart.ChartIndicators[EIndicatorType.BBand];
+                indicatorOfType7 = view.Chart.ChartIndicators[EIndicatorType.BollingerBand];
                 indicatorOfType8 = view.Chart.ChartIndicators[EIndicatorType.KDChart];
                 indicatorEight = view.Chart.ChartIndicators[EIndicatorType.RSIChart];
                 indicatorNine = view.Chart.ChartIndicators[EIndicatorType.BiasChart];

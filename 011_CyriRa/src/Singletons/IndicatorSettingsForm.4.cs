@@ -51,7 +51,7 @@ namespace Singletons {
         DateTime datetime;
         if (!DateTime.MinValue.Equals(trendLine.EndX)) {
           datetime = trendLine.EndX;
-          ocString = DateTimeHelper.DateTimeToCalendarStringMs(ref datetime);
+          ocString = SingletonHolder1115.Call(ref datetime);
         }
         else {
           ocString = UiResources.OCValueNA;
@@ -61,7 +61,7 @@ namespace Singletons {
         string beginTimeString;
         if (!DateTime.MinValue.Equals(trendLine.StartX)) {
           datetime = trendLine.StartX;
-          beginTimeString = DateTimeHelper.DateTimeToCalendarStringMs(ref datetime);
+          beginTimeString = SingletonHolder1115.Call(ref datetime);
         }
         else {
           beginTimeString = UiResources.OCValueNA;
@@ -120,7 +120,7 @@ namespace Singletons {
 
     private void OnBarStyleOneChecked(object sender, EventArgs e) {
       if (axisBothRadio.Checked) {
-        this.view.Style.BarStyle = EBarStyle.Rectangle;
+        this.view.Chart.BarStyle = EBarStyle.Rectangle;
         this.indicatorOfType25.IsActive = (true);
         this.primaryIndicator.IsActive = (true);
       }
@@ -128,7 +128,7 @@ namespace Singletons {
 
     private void OnBarStyleTwoChecked(object sender, EventArgs e) {
       if (axisRightRadio.Checked) {
-        this.view.Style.BarStyle = EBarStyle.Cylinder;
+        this.view.Chart.BarStyle = EBarStyle.Cylinder;
         this.indicatorOfType25.IsActive = (true);
         this.primaryIndicator.IsActive = (true);
       }
@@ -136,7 +136,7 @@ namespace Singletons {
 
     private void OnBarStyleThreeChecked(object sender, EventArgs e) {
       if (axisLeftRadio.Checked) {
-        this.view.Style.BarStyle = EBarStyle.Pyramid;
+        this.view.Chart.BarStyle = EBarStyle.Pyramid;
         this.indicatorOfType25.IsActive = false;
         this.primaryIndicator.IsActive = false;
       }

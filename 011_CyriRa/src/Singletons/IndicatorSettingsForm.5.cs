@@ -112,9 +112,9 @@ namespace Singletons
                     {
                         name = UiResources.CyriRaPredictedLow;
                     }
-                    if (indicator.Indicator.IndicatorType != VPModel.EIndicatorType.RM_JR || this.view.Security.IsIntraday)
+                    if (indicator.Indicator.IndicatorType != VPModel.EIndicatorType.RM_JR || this.view.Contract.IsIntraday)
                     {
-                        if (indicator.Indicator.IndicatorType != VPModel.EIndicatorType.CDOI_WC || this.view.Security.HasBoxPattern)
+                        if (indicator.Indicator.IndicatorType != VPModel.EIndicatorType.CDOI_WC || this.view.Contract.HasBoxPattern)
                         {
                             System.Windows.Forms.ListViewItem item = this.indicatorList.Items.Add(name);
                             item.SubItems.Add(string.Empty);

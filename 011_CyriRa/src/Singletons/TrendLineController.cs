@@ -675,7 +675,7 @@ namespace Singletons
         {
             int tenths = (int)(diff * 10d);
             diff = tenths * 0.1;
-            priceMoved = Math.Round(diff / (this._tView.View.Contract.Market.MinMove / this._tView.View.Contract.Market.TickDivisor) * this._tView.View.Contract.Market.PointValue, 2, MidpointRounding.AwayFromZero);
+            priceMoved = Math.Round(diff / (this._tView.View.Contract.Market.MinMove / this._tView.View.Contract.Market.QuotationFactor) * this._tView.View.Contract.Market.PointValue, 2, MidpointRounding.AwayFromZero);
             ret = string.Format(UiResources.OCDollarCentsValueFormat, new object[] { numDays, weekdaPlural, isMarket,
                                 string.Format(string.Format(Durations.GetString(55668), (object)diff), new object[0]),
                                 denomination, priceMoved });
@@ -918,7 +918,7 @@ namespace Singletons
                 else
                 {
                     double absDiff = Math.Abs(m.GetDisplayValue(null, lastValue) - m.GetDisplayValue(null, firstValue));
-                    optionPriceGains = absDiff * Math.Pow(10d, Convert.ToInt32((object)m.PriceDecimals) - 10);
+                    optionPriceGains = absDiff * Math.Pow(10d, Convert.ToInt32((object)m.Dcf) - 10);
                     priceMoved = absDiff * m.ContractSize / m.PointValue;
 
                     ret = string.Format(UiResources.OCPipsTicksValueFormat, new object[] { numDays, weekdaPlural, isMarket, optionPriceGains, denomination, priceMoved });

@@ -318,9 +318,7 @@ namespace Singletons
                     }
 
 
-#if CHART
                     IndicatorChartTab.InitializePrintDocument();
-#endif
                     CyriRa.FormGrid.ResetPrintDocument();
 #if REPORT
                     CyriRa.FormReport.ResetPrintDocument();

@@ -328,6 +328,14 @@ namespace CyriRaMgr
             return null;
         }
         /// <summary>
+        /// Marks a view the chart's properties dialog changed, so that the workspace saves it.
+        /// </summary>
+        public void NotifyViewChange(View view, bool applied = false)
+        {
+            view.IsDirty = true;
+        }
+
+        /// <summary>
         /// Gets the <see cref="Indicator"/> for a given <see cref="EIndicatorType"/>
         /// </summary>
         public Indicator GetIndicator(EIndicatorType eIndicatorType)

@@ -21,6 +21,12 @@ namespace CyriRa
 		internal static bool ShowAliasCheckbox = true;
 		internal static bool ShowPriceNextDayCheckbox = true;
 		internal static bool ShowAttributesCheckbox = true;
+		// Whether the chart properties' indicator tabs of these groups take checks (IndicatorGroupTabPage).
+		internal static bool OtherListEnabled = true;
+		internal static bool BandsListEnabled = true;
+		internal static bool BWChartingListEnabled = true;
+		internal static bool OscillatorListEnabled = true;
+		internal static bool StochasticListEnabled = true;
 	}
 
 	/// <summary>
