@@ -818,7 +818,7 @@ namespace CyriRa
             }
 
             this.view.IsDirty = true;
-            this.EndInvoke(this.BeginInvoke(new System.Action(this.Reset)));
+            this.Invoke(new System.Action(this.Reset));
         }
 
         protected void CloseTabView()

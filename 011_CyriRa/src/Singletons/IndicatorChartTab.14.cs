@@ -97,6 +97,10 @@ namespace Singletons
             this.chart.Axes.DepthTop.Grid.Color = System.Drawing.Color.FromArgb(128, 128, 128);
             this.chart.Axes.DepthTop.MinorTicks.Length = 2;
             this.chart.Axes.DepthTop.Ticks.Color = System.Drawing.Color.FromArgb(0, 0, 0);
+            // the percent unit's axis (ScaleUnitThreeAxis scales it, the axis labels read it)
+            this.leftAxis = new Steema.TeeChart.Axis(false, false, this.chart.Chart);
+            // the spread bands' axis (ScaleSpreadAxis scales it)
+            this.bottomAxis = new Steema.TeeChart.Axis(true, false, this.chart.Chart);
             this.chart.Axes.Left.AxisPen.Color = System.Drawing.Color.FromArgb(0, 0, 0);
             this.chart.Axes.Left.Grid.Color = System.Drawing.Color.FromArgb(128, 128, 128);
             this.chart.Axes.Left.MinorTicks.Length = 2;

@@ -141,7 +141,7 @@ namespace Singletons
                     ArrangeAxes();
                     UpdateScrollBar();
                     HandleScroll(null, new ScrollEventArgs(ScrollEventType.EndScroll, horizontalScrollBar.Value));
-                    this.EndInvoke(this.BeginInvoke(new System.Action(InitializeTrendLines)));
+                    this.Invoke(new System.Action(InitializeTrendLines));
                     return;
                 }
 
@@ -404,7 +404,7 @@ namespace Singletons
 
         private void OnClosing2(object sender, CancelEventArgs e)
         {
-            this.EndInvoke(this.BeginInvoke(new System.Action<CancelEventArgs>(ctxmnuViewport_Opening), e));
+            this.Invoke(new System.Action<CancelEventArgs>(ctxmnuViewport_Opening), e);
         }
 
         #endregion 
