@@ -64,7 +64,7 @@ namespace Singletons
                 if (fromPosition == horizontalScrollBar.Maximum + 1)
                 {
                     var bottomAxis = chart.Axes.Bottom;
-                    bottomAxis.Maximum = bottomAxis.Minimum + 2;
+                    bottomAxis.Maximum = bottomAxis.Maximum + 2;
                 }
 
                 if (View.ViewableData.Count > 0)
