@@ -1,9 +1,7 @@
 using System;
-using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
 using CyriRa;
-using CyriRaMgr;
 using Singletons;
 using Steema.TeeChart;
 using Tests.Data;
@@ -32,7 +30,7 @@ namespace Tests.App
 		}
 
 		// The contract's chart view over its bars as the bars database gives them (the view loader asks for more periods than
-		// 20), with the indicators the view loader gives it, shown by FormMain.ShowView as the window shows a loaded view.
+		// 20), shown by FormMain.ShowView as the window shows a loaded view, then told its data changed as the loader tells it.
 		static IndicatorChartTab OpenChart(FormMain form)
 		{
 			Contract contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId];
@@ -50,7 +48,6 @@ namespace Tests.App
 			view.Chart.ChartIndicators[EIndicatorType.CandleUp].Indicator.IndicatorUnit = EIndicatorUnit.PriceRange;
 			view.Chart.ChartIndicators.Add(EIndicatorType.BarHL, Line(EIndicatorType.BarHL, "High(0)", false));
 			view.Chart.ChartIndicators.Add(EIndicatorType.Close, Line(EIndicatorType.Close, "Close(0)", true));
-			view.Chart.ChartIndicators.Add(EIndicatorType.TrendS, Line(EIndicatorType.TrendS, "Open(0)", false));
 			view.Chart.ChartIndicators.Add(EIndicatorType.MarketStrength, Line(EIndicatorType.MarketStrength, "Close(0)", false));
 			view.Chart.ChartIndicators.Add(EIndicatorType.BuyerSellerStrength, Line(EIndicatorType.BuyerSellerStrength, "Close(0)", false));
 			foreach (ChartIndicator line in view.Chart.ChartIndicators.Values)

@@ -153,13 +153,13 @@ namespace Singletons
 			this.chartTabs.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			LayOut(this.optionsTabPage, this.settingsGroupBox, this.displayGroupBox, this.labelOptionsGroupBox, this.positionGroupBox, this.titleGroupBox, this.scaleGroupBox, this.gridGroupBox);
 			LayOut(this.settingsGroupBox, this.displayRange);
-			LayOut(this.displayGroupBox, this.centerColorButton, this.labelSampleLabel, this.browseButton, this.showAxisCheckBox, this.futureCheckBox, this.showTicksCheckBox, this.axisLeftRadio, this.axisRightRadio, this.axisBothRadio);
+			LayOut(this.displayGroupBox, this.centerColorButton, this.labelSampleLabel, this.browseButton, this.axisLeftRadio, this.axisRightRadio, this.axisBothRadio);
 			LayOut(this.labelOptionsGroupBox, this.showLabelsCheckBox, this.showValuesCheckBox, this.showNamesCheckBox, this.showLegendCheckBox, this.showTitleCheckBox);
 			LayOut(this.positionGroupBox, this.positionTopRadio, this.positionBottomRadio, this.positionCenterRadio);
 			LayOut(this.titleGroupBox, this.titleStyleLabel, this.titleBoldCheckBox, this.titleItalicCheckBox, this.titleUnderlineCheckBox, this.titleWrapCheckBox, this.titleShadowCheckBox, this.titleCenterRadio);
 			LayOut(this.scaleGroupBox, this.scaleLinearRadio, this.scaleLogRadio, this.scalePercentRadio, this.scaleReverseRadio, this.autoScaleCheckBox, this.includeZeroCheckBox, this.logScaleCheckBox, this.fixedRangeRadio, this.rangeTitleLabel, this.minimumLabel, this.minimumTextBox, this.maximumLabel, this.stepLabel, this.precisionLabel, this.rangeUnitsLabel);
 			LayOut(this.gridGroupBox, this.gridHorizontalCheckBox, this.gridVerticalCheckBox, this.gridDashedCheckBox, this.gridStyleLabel, this.gridThicknessCombo, this.gridColorButton, this.axisStyleLabel, this.axisThicknessCombo, this.axisColorButton, this.tickStyleLabel, this.tickThicknessCombo, this.tickColorButton, this.labelThicknessCombo, this.labelTextColorButton);
-			LayOut(this.colorTabPage, this.indicatorList, this.lineThicknessCombo, this.centerColorButton2);
+			LayOut(this.colorTabPage, this.indicatorList, this.showAxisCheckBox, this.futureCheckBox, this.showTicksCheckBox, this.lineThicknessCombo, this.centerColorButton2);
 			LayOut(this.trendLinesTab, this.trendLineList, this.trendLineVisibleCheckBox, this.trendLineSolidRadio, this.trendLineExtendCheckBox, this.trendLineLabelCheckBox, this.trendLineThicknessLabel, this.trendLineThicknessCombo, this.trendLineColorLabel, this.trendLineColorButton, this.startLineThicknessCombo, this.startValueBox, this.endLineThicknessCombo, this.endDateTextBox, this.endValueBox, this.trendLineAddButton, this.editTrendLinesButton, this.deleteButton);
 			LayOut(this, this.statusLabel, this.busyDropDownButton, this.resetButton, this.cancelButton, this.okButton);
 			this.Controls.Add(this.chartTabs);
