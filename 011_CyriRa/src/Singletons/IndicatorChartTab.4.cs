@@ -64,7 +64,7 @@ namespace Singletons
                 if (fromPosition == horizontalScrollBar.Maximum + 1)
                 {
                     var bottomAxis = chart.Axes.Bottom;
-                    bottomAxis.Maximum = bottomAxis.Minimum + 2;
+                    bottomAxis.Maximum = bottomAxis.Maximum + 2;
                 }
 
                 if (View.ViewableData.Count > 0)
@@ -132,7 +132,9 @@ namespace Singletons
             #region code
             if (View.DisplayRange == VPModel.EDisplayRange.Months12)
             {
+#if OTHERPRODUCT
                 FormMain.Instance.GridView.DirtyCalculations = true;
+#endif
             }
             #endregion
         }

@@ -312,9 +312,7 @@ namespace Singletons
                     }
 
 
-#if CHART
                     IndicatorChartTab.InitializePrintDocument();
-#endif
                     CyriRa.FormGrid.ResetPrintDocument();
                     CyriRa.FormReport.ResetPrintDocument();
 
