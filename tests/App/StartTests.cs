@@ -43,7 +43,10 @@ namespace Tests.App
 					// The refusal's message box waits for the user; this test stands in for the user.
 					process.Kill();
 				}
-				Assert.True(refused, output.ToString());
+				lock (output)
+				{
+					Assert.True(refused, output.ToString());
+				}
 			}
 		}
 
