@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.App
 {
 	/// <summary>
-	/// Behind the licence check over the made-up data: the grid view of a contract and its exports.
+	/// Behind the licence check over the made-up data: the grid view of a contract, its exports and the Days range dialog.
 	/// </summary>
 	[Collection("Work folder")]
 	public class GridTests
@@ -80,6 +80,36 @@ namespace Tests.App
 					grid.ExportToExcel(excel);
 					XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
 					Assert.Equal(12, XDocument.Load(excel).Descendants(ss + "Row").Count());
+				}
+				finally
+				{
+					BehindLicence.Close(form);
+				}
+			}
+		}
+
+		[Fact]
+		public void DaysRefusesAValueOutOfItsRange()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				try
+				{
+					var view = new VPModel.View { CurrentViewType = EViewType.Grid };
+					using (var days = new FormDays(view))
+					{
+						NumericUpDown box = Field<NumericUpDown>(days, "Days");
+						Assert.Throws<ArgumentOutOfRangeException>(() => box.Value = view.MaxDays + 1);
+						box.Text = (view.MaxDays + 1).ToString();
+						// Typed in and confirmed, it is refused with a message and not kept.
+						using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
+						{
+							Invoke(days, "okButton_Click", days, EventArgs.Empty);
+							Assert.Single(boxes.Texts);
+						}
+						Assert.NotEqual(view.MaxDays + 1, view.Days);
+					}
 				}
 				finally
 				{

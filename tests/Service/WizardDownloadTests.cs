@@ -45,7 +45,7 @@ namespace Tests.Service
 		}
 
 		// Closes the message boxes the wizard shows and keeps their text.
-		sealed class MessageBoxCloser : IDisposable
+		internal sealed class MessageBoxCloser : IDisposable
 		{
 			public readonly List<string> Texts = new List<string>();
 			readonly System.Threading.Timer timer;
