@@ -49,7 +49,7 @@ namespace Tests.App
 		/// <summary>
 		/// Unhooks the window from the managers' messages, cleans the managers up as its closing
 		/// does (OnFormClosed), and sets the rest back to its state before a start, for the next
-		/// test. (Closing it through CanClose stops at the empty display-range box: README.)
+		/// test. (Closing it through CanClose asks to save a changed portfolio: README.)
 		/// </summary>
 		internal static void Close(FormMain form)
 		{

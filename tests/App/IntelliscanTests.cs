@@ -31,8 +31,7 @@ namespace Tests.App
 		/// <summary>
 		/// Made-up Intelliscan columns (the program reads its Intelliscan indicators from data that the start
 		/// data does not hold), the main window with a new workspace, and a view of CLZ24 open in it with the
-		/// bars the view loader reads (Helper.LoadContracts; the loader's display-range fit stops on a new
-		/// view here: README), dated in the last year, which is all the loader reads.
+		/// bars the view loader reads (Helper.LoadContracts), dated in the last year.
 		/// </summary>
 		static FormMain OpenWithAView()
 		{
