@@ -28,6 +28,9 @@ namespace Tests.App
 
 		internal static FormMain Open()
 		{
+			// Mono reads machine.config's data providers on first use; two threads reading them at once
+			// (the window's and a background load's) fail on a "duplicate attribute": they are read here first.
+			System.Data.Common.DbProviderFactories.GetFactoryClasses();
 			StartDataTests.MakeStartDatabase();
 			Tests.Holders.UserDataTests.StartUserData(Environment.CurrentDirectory);
 			MakeBars();
