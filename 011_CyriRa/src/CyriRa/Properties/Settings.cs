@@ -19,18 +19,5 @@ namespace CyriRa.Properties
 				}
 			};
 		}
-
-		/// <summary>
-		/// Mono writes a setting that was not read since the start as empty, which the next start then
-		/// reads in place of its default: each is read before the save.
-		/// </summary>
-		public override void Save()
-		{
-			foreach (global::System.Configuration.SettingsProperty property in Properties)
-			{
-				object value = this[property.Name];
-			}
-			base.Save();
-		}
 	}
 }
