@@ -15,7 +15,8 @@ using Xunit;
 namespace Tests.App
 {
 	/// <summary>
-	/// Behind the licence check over the made-up data: the grid view of a contract, its exports and the Days range dialog.
+	/// Behind the licence check over the made-up data: the grid view of a contract, its exports, the contract's
+	/// properties and the Days range dialog.
 	/// </summary>
 	[Collection("Work folder")]
 	public class GridTests
@@ -109,6 +110,34 @@ namespace Tests.App
 							Assert.Single(boxes.Texts);
 						}
 						Assert.NotEqual(view.MaxDays + 1, view.Days);
+					}
+				}
+				finally
+				{
+					BehindLicence.Close(form);
+				}
+			}
+		}
+
+		[Fact]
+		public void ContractPropertiesShowTheTradingDays()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				try
+				{
+					// The market's contract with its bars, as the market tree's Properties loads it.
+					Contract contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId];
+					CyriRaMgr.AppMgr.Instance.LoadMarketContracts(contract);
+					using (var properties = new FormContractProperties(contract))
+					{
+						properties.Show();
+						Application.DoEvents();
+						Invoke(properties, "TabPageMarketData_VisibleChanged", properties, EventArgs.Empty);
+						MonthCalendar calendar = Field<MonthCalendar>(properties, "monthCalendarDateRanges");
+						Assert.Equal(20, calendar.BoldedDates.Length);
+						Assert.Equal(new DateTime(2024, 5, 31), calendar.BoldedDates.Max());
 					}
 				}
 				finally

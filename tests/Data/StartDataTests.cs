@@ -47,6 +47,7 @@ namespace Tests.Data
 				var market = "Id, ExchangeId, Name, MarketType, DisplayFactor, ExchangeSymbol, ContractMonths, ContractSize, ContractUnit, PointValue, TickValue, MinMove, Currency, DailyPriceLimit, IsPricePerUnit, QuotationFactor";
 				var complex = "MarketId, MarketName, MarketCategoryId, MarketType, CategoryId, CategoryName, GroupId, GroupName, GroupType, GroupOrdinal, ExchangeSymbol, ExchangeId, Flags";
 				Insert(connection, "Exchange", "Id, Name, Abbreviation, Updated", 1, "Chicago Mercantile Exchange", "CME", new DateTime(2024, 1, 2));
+				Insert(connection, "Provider", "Id, Name, DisplayName, IsActive, IsIntraDay", 1, "Local", "Local data", true, false);
 				Insert(connection, "Holiday", "Id, ExchangeId, Name, Celebrated", 1, 1, "Christmas", new DateTime(2024, 12, 25));
 				Insert(connection, "Group", "Id, Name, GroupType, Ordinal", 1, "Futures", 0, 1);
 				Insert(connection, "Category", "Id, GroupId, Name", 1, 1, "Energy");

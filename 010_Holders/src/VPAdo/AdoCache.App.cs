@@ -77,7 +77,8 @@ namespace VPAdo
 		/// Fills the lists anew from the start data (the mappers that filled them read hidden SQL): each
 		/// group a category type, each category one of its group's type, each market in the
 		/// categories that list it (a cancelled listing marks it cancelled), each of a market's
-		/// symbols a contract, its delivery date the symbol's expiry (none: the continuous date).
+		/// symbols a contract, its delivery date the symbol's expiry (none: the continuous date); the
+		/// active provider the start data's active one.
 		/// </summary>
 		private void LoadStartData()
 		{
@@ -121,6 +122,8 @@ namespace VPAdo
 				Contracts[contract.Id] = contract;
 				market.Contracts[contract.Name] = contract;
 			}
+			DataModel.Provider provider = reader.LoadProviders().FirstOrDefault(p => p.IsActive);
+			ActiveProvider = provider == null ? null : new Provider { Id = provider.ID, Name = provider.Name, DataPath = provider.DataPath, IsActive = true };
 		}
 
 		/// <summary>
