@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using CyriRa;
@@ -80,6 +81,19 @@ namespace Tests.App
 				var indicator = new VPModel.Indicator { Id = Guid.NewGuid(), IndicatorType = type, Name = type.ToString(), Formula = formula, GroupType = VPModel.EIndicatorGroupType.Velocity, Ordinal = (int)type };
 				Ado.Instance.Cache.Indicators.Add(indicator.Id, indicator);
 			}
+		}
+
+		/// <summary>Answers Yes to the message boxes the window shows while the returned timer lives.</summary>
+		internal static IDisposable AnswerYes()
+		{
+			return new Timer(delegate
+			{
+				foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+				{
+					System.Windows.Forms.Button yes = box.Controls.OfType<System.Windows.Forms.Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+					box.BeginInvoke(new System.Action(() => yes?.PerformClick()));
+				}
+			}, null, 200, 200);
 		}
 
 		/// <summary>New Portfolio from the portfolio menu, second in the main window's menu bar.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CyriRa;
@@ -67,6 +68,42 @@ namespace Tests.App
 				WorkSpaceMgr.Instance.Startup();
 				Assert.True(WorkSpaceMgr.Instance.WorkspaceExists(name));
 				BehindLicence.Close(form);
+			}
+		}
+
+		[Fact]
+		public void AWorkspaceIsRenamedAndDeletedFromTheTree()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				try
+				{
+					form.Show();
+					BehindLicence.NewPortfolio(form);
+					UltraTree tree = Workspaces(form);
+					UltraTreeNode node = tree.Nodes.Cast<UltraTreeNode>().Single();
+					// The user edits the node's label.
+					node.BeginEdit();
+					typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new NodeLabelEditEventArgs(node, "Renamed") });
+					for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+					{
+						Application.DoEvents();
+					}
+					Assert.True(WorkSpaceMgr.Instance.WorkspaceExists("Renamed"));
+					// Delete, answered Yes.
+					tree.ActiveNode = tree.Nodes["Renamed"];
+					using (BehindLicence.AnswerYes())
+					{
+						Field<ToolStripMenuItem>(form.ActiveDocument, "copyMenuItem").PerformClick();
+					}
+					Assert.False(WorkSpaceMgr.Instance.WorkspaceExists("Renamed"));
+					Assert.Null(tree.Nodes.Cast<UltraTreeNode>().FirstOrDefault(n => n.Text == "Renamed"));
+				}
+				finally
+				{
+					BehindLicence.Close(form);
+				}
 			}
 		}
 	}
