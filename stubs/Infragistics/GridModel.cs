@@ -648,10 +648,11 @@ namespace Infragistics.Win.UltraWinGrid
 			set { hidden = value; Changed(); }
 		}
 
+		/// <summary>The column's width; a width of 0 (a new grid column's) leaves the column's own width.</summary>
 		public int Width
 		{
 			get { return ViewColumn != null ? ViewColumn.Width : width; }
-			set { width = value; Changed(); }
+			set { width = value > 0 ? value : width; Changed(); }
 		}
 
 		internal int StoredWidth
