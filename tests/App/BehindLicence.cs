@@ -57,8 +57,8 @@ namespace Tests.App
 		/// </summary>
 		internal static void Close(FormMain form)
 		{
-			AppMgr.Instance.FireError -= (VPModel.Error)Field(form, "errorHandler");
-			AppMgr.Instance.FireWarning -= (VPModel.Warning)Field(form, "warningHandler");
+			AppMgr.Instance.FireError -= Field<VPModel.Error>(form, "errorHandler");
+			AppMgr.Instance.FireWarning -= Field<VPModel.Warning>(form, "warningHandler");
 			form.ActiveDocument.UnhookWorkspace();
 			AppMgr.Instance.Cleanup();
 			form.Dispose();
@@ -99,8 +99,20 @@ namespace Tests.App
 		/// <summary>New Portfolio from the portfolio menu, second in the main window's menu bar.</summary>
 		internal static void NewPortfolio(FormMain form)
 		{
-			var menu = (System.Windows.Forms.MenuStrip)Field(form, "mainMenu");
+			var menu = Field<System.Windows.Forms.MenuStrip>(form, "mainMenu");
 			((System.Windows.Forms.ToolStripMenuItem)menu.Items[1]).DropDownItems[0].PerformClick();
+		}
+
+		/// <summary>
+		/// The made-up contract's view of the given type as the market tree makes it (createView), loaded as the
+		/// main window loads views: shown with its default indicators, its data read in the background, rendered.
+		/// </summary>
+		internal static VPModel.View LoadView(FormMain form, VPModel.EViewType type)
+		{
+			var view = (VPModel.View)typeof(MarketControl).GetMethod("createView", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form.MarketControl, new object[] { type, Ado.Instance.Cache.Contracts[ContractId] });
+			form.LoadViews(new System.Collections.Generic.List<VPModel.View> { view });
+			WaitForBackgroundTasks();
+			return view;
 		}
 
 		/// <summary>Runs the window's messages until the background tasks, their completions and the rendering have run.</summary>
@@ -117,9 +129,10 @@ namespace Tests.App
 			}
 		}
 
-		static object Field(object owner, string name)
+		/// <summary>A private field of the program's objects.</summary>
+		internal static T Field<T>(object owner, string name)
 		{
-			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 		}
 
 		static void MakeBars()

@@ -8,6 +8,7 @@ using Tests.Data;
 using VPAdo;
 using VPModel;
 using Xunit;
+using static Tests.App.BehindLicence;
 
 namespace Tests.App
 {
@@ -17,11 +18,6 @@ namespace Tests.App
 	[Collection("Work folder")]
 	public class ChartTests
 	{
-		static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-		}
-
 		static ChartIndicator Line(EIndicatorType type, string formula, bool visible)
 		{
 			var indicator = new Indicator { IndicatorType = type, Name = type.ToString(), Formula = formula, IsAllowed = true, IsValid = true, IndicatorUnit = EIndicatorUnit.Price, LineType = LineType.Indicator, Color = -16776961, LineWidth = 1 };

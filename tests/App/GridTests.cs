@@ -11,6 +11,7 @@ using Tests.Data;
 using VPAdo;
 using VPModel;
 using Xunit;
+using static Tests.App.BehindLicence;
 
 namespace Tests.App
 {
@@ -21,11 +22,6 @@ namespace Tests.App
 	[Collection("Work folder")]
 	public class GridTests
 	{
-		static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-		}
-
 		static object Invoke(object owner, string name, params object[] args)
 		{
 			try
@@ -38,20 +34,15 @@ namespace Tests.App
 			}
 		}
 
-		// The made-up contract's grid view as the market tree makes it (createView), loaded as the main window loads
-		// views: shown with its default columns, its data read in the background and handed to it.
+		// The made-up contract's grid view as the market tree opens it, over the date and the predicted high (shown by
+		// default; here the day's high), with the date column shown as the user shows it (its properties' columns).
 		static FormGrid OpenGrid(FormMain form)
 		{
-			Contract contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId];
-			var view = (VPModel.View)Invoke(form.MarketControl, "createView", EViewType.Grid, contract);
-			// The grid's columns: the date, and the predicted high (shown by default), here the day's high.
 			BehindLicence.AddIndicators("", EIndicatorType.Date);
 			BehindLicence.AddIndicators("High(0)", EIndicatorType.PHigh);
 			form.Show();
 			BehindLicence.NewPortfolio(form);
-			form.LoadViews(new List<VPModel.View> { view });
-			BehindLicence.WaitForBackgroundTasks();
-			// The user shows the date column, which a new grid hides (its properties' columns).
+			VPModel.View view = BehindLicence.LoadView(form, EViewType.Grid);
 			view.Grid.GridIndicators[EIndicatorType.Date].IsVisible = true;
 			view.RaiseViewableDataChanged();
 			return (FormGrid)form.GetTabView(view);

@@ -13,6 +13,7 @@ using Tests.Data;
 using VPAdo;
 using VPModel;
 using Xunit;
+using static Tests.App.BehindLicence;
 using View = VPModel.View;
 
 namespace Tests.App
@@ -23,11 +24,6 @@ namespace Tests.App
 	[Collection("Work folder")]
 	public class IntelliscanTests
 	{
-		static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-		}
-
 		/// <summary>
 		/// Made-up Intelliscan columns (the program reads its Intelliscan indicators from data that the start
 		/// data does not hold), the main window with a new workspace, and a view of CLZ24 open in it with the
@@ -50,8 +46,7 @@ namespace Tests.App
 			Ado.Instance.BarManager.FastBarSymbolInsert(bars.ToArray());
 			Ado.Instance.BarManager.FastBarSymbolInsertClose();
 			form.Show();
-			// Portfolio, New Portfolio.
-			((ToolStripMenuItem)Field<MenuStrip>(form, "mainMenu").Items[1]).DropDownItems[0].PerformClick();
+			BehindLicence.NewPortfolio(form);
 			View view = new View { CurrentViewType = EViewType.Grid, Contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId] };
 			DateTime begin = DateTime.MinValue, end;
 			VPHelper.Helper.LoadContracts(view.Contract, ref begin, out end);

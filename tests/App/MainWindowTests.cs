@@ -8,6 +8,7 @@ using CyriRaMgr;
 using Infragistics.Win.UltraWinTree;
 using Tests.Data;
 using Xunit;
+using static Tests.App.BehindLicence;
 
 namespace Tests.App
 {
@@ -17,11 +18,6 @@ namespace Tests.App
 	[Collection("Work folder")]
 	public class MainWindowTests
 	{
-		static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-		}
-
 		static UltraTree Workspaces(FormMain form)
 		{
 			return Field<UltraTree>(form.ActiveDocument, "workspaceTree");

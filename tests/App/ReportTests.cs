@@ -39,11 +39,8 @@ namespace Tests.App
 					FormReport.ResetPrintDocument();
 					// The report's indicators, each the close.
 					BehindLicence.AddIndicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.PStrength, EIndicatorType.PIndex, EIndicatorType.PHigh, EIndicatorType.PLow);
-					// The contract's report view as the market tree makes it, loaded as the main window loads views.
-					View view = (View)typeof(MarketControl).GetMethod("createView", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form.MarketControl, new object[] { EViewType.Report, Ado.Instance.Cache.Contracts[BehindLicence.ContractId] });
-					form.LoadViews(new List<View> { view });
-					BehindLicence.WaitForBackgroundTasks();
-					ReportViewer viewer = (ReportViewer)typeof(FormReport).GetField("reportViewer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form.GetTabView(view));
+					View view = BehindLicence.LoadView(form, EViewType.Report);
+					ReportViewer viewer = BehindLicence.Field<ReportViewer>(form.GetTabView(view), "reportViewer");
 					BindingSource days = (BindingSource)viewer.LocalReport.DataSources[0].Value;
 					// The viewer lists the two weeks of days up to the contract's last bar under its market and contract.
 					Assert.Equal(11, days.Count);
