@@ -16,6 +16,19 @@ namespace CyriRaMgr.Properties
 			}
 		}
 
+		/// <summary>
+		/// Mono saves a setting that was never read as an empty value, which the next start reads in
+		/// place of its default: every setting is set to its value before the save.
+		/// </summary>
+		public override void Save()
+		{
+			foreach (global::System.Configuration.SettingsProperty property in Properties)
+			{
+				this[property.Name] = this[property.Name];
+			}
+			base.Save();
+		}
+
 		[global::System.Configuration.UserScopedSettingAttribute()]
 		[global::System.Configuration.DefaultSettingValueAttribute("True")]
 		public bool UpgradeRequired
