@@ -19,5 +19,12 @@ namespace CyriRa.Properties
 				}
 			};
 		}
+
+		/// <summary>Mono saves a setting never read as an empty value (CyriRaMgr's Settings.Save).</summary>
+		public override void Save()
+		{
+			CyriRaMgr.Properties.Settings.SetToTheirValues(this);
+			base.Save();
+		}
 	}
 }

@@ -22,11 +22,17 @@ namespace CyriRaMgr.Properties
 		/// </summary>
 		public override void Save()
 		{
-			foreach (global::System.Configuration.SettingsProperty property in Properties)
-			{
-				this[property.Name] = this[property.Name];
-			}
+			SetToTheirValues(this);
 			base.Save();
+		}
+
+		/// <summary>Sets each of the settings to its value (Save).</summary>
+		public static void SetToTheirValues(global::System.Configuration.ApplicationSettingsBase settings)
+		{
+			foreach (global::System.Configuration.SettingsProperty property in settings.Properties)
+			{
+				settings[property.Name] = settings[property.Name];
+			}
 		}
 
 		[global::System.Configuration.UserScopedSettingAttribute()]
