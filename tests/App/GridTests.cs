@@ -16,8 +16,8 @@ using static Tests.App.BehindLicence;
 namespace Tests.App
 {
 	/// <summary>
-	/// Behind the licence check over the made-up data: the grid view of a contract, its exports, the contract's
-	/// properties and the Days range dialog.
+	/// Behind the licence check over the made-up data: the grid view of a contract, its exports, a contract dropped on
+	/// its tab, the contract's properties and the Days range dialog.
 	/// </summary>
 	[Collection("Work folder")]
 	public class GridTests
@@ -72,6 +72,42 @@ namespace Tests.App
 					grid.ExportToExcel(excel);
 					XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
 					Assert.Equal(12, XDocument.Load(excel).Descendants(ss + "Row").Count());
+				}
+				finally
+				{
+					BehindLicence.Close(form);
+				}
+			}
+		}
+
+		[Fact]
+		public void AContractDroppedOnTheGridTabIsShownInIt()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				try
+				{
+					form.Show();
+					BehindLicence.NewPortfolio(form);
+					FormGrid grid = (FormGrid)form.GetTabView(BehindLicence.LoadView(form, EViewType.Grid));
+					// The data the market tree's drag start puts for the market's other contract (made here: the tree lists
+					// no market when no licence registers one), given to the tab's drag-enter and drop as a drop gives them.
+					Contract other = Ado.Instance.Cache.Contracts[10];
+					var data = new DataObject();
+					data.SetData(DataFormats.Text, QTP.MSG_TYPE);
+					data.SetData(DataFormats.Serializable, other);
+					var drop = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Link, DragDropEffects.None);
+					Invoke(grid, "OnDragEnter", drop);
+					Assert.Equal(DragDropEffects.Link, drop.Effect);
+					// The made-up data hold no bars for it: its load ends in a message (closed here), and the tab is titled with it.
+					using (new Tests.Service.WizardDownloadTests.MessageBoxCloser())
+					{
+						Invoke(grid, "OnDragDrop", drop);
+						BehindLicence.WaitForBackgroundTasks();
+					}
+					Assert.Same(other, grid.View.Contract);
+					Assert.Equal("Crude Oil - " + other.Name, grid.Text);
 				}
 				finally
 				{

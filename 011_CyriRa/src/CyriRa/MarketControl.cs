@@ -703,7 +703,7 @@ namespace CyriRa
                     FormMain.HandleFatalError(exc);
                 }
                 DataObject oDataObject = new DataObject();
-                oDataObject.SetData(DataFormats.Text, oContract.FullName.ToString());
+                oDataObject.SetData(DataFormats.Text, QTP.MSG_TYPE);
                 oDataObject.SetData(DataFormats.Serializable, oContract);
                 tvwModelTree.DoDragDrop(oDataObject, DragDropEffects.Link);
             }
