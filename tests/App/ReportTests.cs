@@ -20,7 +20,7 @@ using Xunit;
 namespace Tests.App
 {
 	/// <summary>
-	/// Behind the licence check: a report view opened in the main window (FormReport over the report viewer).
+	/// Behind the licence check: a report view opened in the main window (FormReport over the report viewer) and its tab closed.
 	/// </summary>
 	[Collection("Work folder")]
 	public class ReportTests
@@ -52,6 +52,13 @@ namespace Tests.App
 					Warning[] warnings;
 					viewer.LocalReport.Render("Image", null, (name, extension, encoding, mimeType, willSeek) => { var page = new MemoryStream(); pages.Add(page); return page; }, out warnings);
 					Assert.NotEmpty(pages);
+					// Window, Close closes its tab with no error.
+					using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
+					{
+						BehindLicence.Field<ToolStripMenuItem>(form, "closeTabMenuItem").PerformClick();
+						Assert.Empty(boxes.Texts);
+					}
+					Assert.Null(form.GetTabView(view));
 				}
 				finally
 				{

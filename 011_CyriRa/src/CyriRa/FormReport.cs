@@ -299,6 +299,11 @@ namespace CyriRa
             }
         }
 
+        // Unhooked on closing (FormReport_FormClosing); the report has nothing to redo on a changed user preference.
+        private void OnUserPreferenceChanged(object sender, UserPreferenceChangedEventArgs e)
+        {
+        }
+
         private void DeleteStreams()
         {
             if (reportOutput != null)
