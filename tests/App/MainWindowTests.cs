@@ -102,5 +102,61 @@ namespace Tests.App
 				}
 			}
 		}
+
+		/// <summary>Answers the file dialog the window shows while the returned timer lives with the given file.</summary>
+		static IDisposable AnswerFile(string path)
+		{
+			return new System.Threading.Timer(delegate
+			{
+				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+				{
+					dialog.BeginInvoke(new Action(() =>
+					{
+						if (!dialog.Visible)
+						{
+							return;
+						}
+						Control[] controls = dialog.Controls.Cast<Control>().ToArray();
+						controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+						controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
+					}));
+				}
+			}, null, 200, 200);
+		}
+
+		[Fact]
+		public void AWorkspaceExportedFromTheTreeIsImportedBack()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				try
+				{
+					form.Show();
+					BehindLicence.NewPortfolio(form);
+					string name = form.ActiveDocument.CurrentWorkspace.Name;
+					string file = Path.Combine(Environment.CurrentDirectory, "page.pg");
+					// Export... of the tree's context menu, saved as page.pg.
+					using (AnswerFile(file))
+					{
+						Field<ToolStripMenuItem>(form.ActiveDocument, "menuHelpTopicItem").PerformClick();
+					}
+					Assert.True(File.Exists(file));
+					// File, Import Portfolio.
+					using (AnswerFile(file))
+					{
+						Field<ToolStripMenuItem>(form, "openMenuItem").PerformClick();
+					}
+					WaitForBackgroundTasks();
+					// The page is added under its name with a number, since that name is taken, and saved.
+					Assert.NotNull(Workspaces(form).Nodes.Cast<UltraTreeNode>().FirstOrDefault(n => n.Text == name + " [1]"));
+					Assert.True(WorkSpaceMgr.Instance.WorkspaceExists(name + " [1]"));
+				}
+				finally
+				{
+					BehindLicence.Close(form);
+				}
+			}
+		}
 	}
 }

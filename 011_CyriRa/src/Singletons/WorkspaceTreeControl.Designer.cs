@@ -28,6 +28,7 @@ namespace Singletons
 			this.contextViewItem = new ToolStripMenuItem();
 			this.contextPropertiesItem = new ToolStripMenuItem();
 			this.contextRefreshItem = new ToolStripMenuItem();
+			this.menuHelpTopicItem = new ToolStripMenuItem();
 			this.contextSeparatorTwo = new ToolStripSeparator();
 			this.menuSaveItem = new ToolStripMenuItem();
 			this.menuSaveAsItem = new ToolStripMenuItem();
@@ -73,6 +74,8 @@ namespace Singletons
 			this.contextPropertiesItem.Click += new System.EventHandler(this.OnDeleteWorkspaceClick);
 			this.contextRefreshItem.Text = "Open at &Startup";
 			this.contextRefreshItem.Click += new System.EventHandler(this.OnSetStartupClick);
+			this.menuHelpTopicItem.Text = "E&xport...";
+			this.menuHelpTopicItem.Click += new System.EventHandler(this.OnActivateWorkspaceClick);
 			this.menuSaveItem.Text = "&Intelliscan";
 			this.menuSaveItem.Click += new System.EventHandler(this.ToggleIntelliscanPane_Click);
 			this.menuSaveAsItem.Text = "Roll &Over Contracts";
@@ -84,7 +87,7 @@ namespace Singletons
 			this.contextMenu.Items.AddRange(new ToolStripItem[] {
 				this.contextOpenItem, this.contextCloseItem, this.contextRemoveItem, this.contextSeparatorOne,
 				this.contextRenameItem, this.menuCutItem, this.contextViewItem, this.contextPropertiesItem,
-				this.contextRefreshItem, this.contextSeparatorTwo, this.menuSaveItem, this.menuSaveAsItem,
+				this.contextRefreshItem, this.menuHelpTopicItem, this.contextSeparatorTwo, this.menuSaveItem, this.menuSaveAsItem,
 				this.menuAboutItem, this.menuRedoItem });
 			this.contextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.OnContextMenuOpening);
 
