@@ -27,7 +27,7 @@ namespace Tests.App
 
 		// The contract's chart view over its bars as the bars database gives them (the view loader asks for more periods than
 		// 20), shown by FormMain.ShowView as the window shows a loaded view, then told its data changed as the loader tells it.
-		static IndicatorChartTab OpenChart(FormMain form)
+		internal static IndicatorChartTab OpenChart(FormMain form)
 		{
 			Contract contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId];
 			DateTime begin = DateTime.MinValue, end;

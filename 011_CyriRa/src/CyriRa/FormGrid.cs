@@ -346,10 +346,7 @@ namespace CyriRa
         public static void ResetPrintDocument()
         {
             mPrintDocument = new UltraGridPrintDocument();
-            mPrintDocument.DefaultPageSettings.Margins.Left = FormMain.Instance.ViewSettings.PrintSettings.LeftMargin;
-            mPrintDocument.DefaultPageSettings.Margins.Right = FormMain.Instance.ViewSettings.PrintSettings.RightMargin;
-            mPrintDocument.DefaultPageSettings.Margins.Top = FormMain.Instance.ViewSettings.PrintSettings.TopMargin;
-            mPrintDocument.DefaultPageSettings.Margins.Bottom = FormMain.Instance.ViewSettings.PrintSettings.BottomMargin;
+            mPrintDocument.DefaultPageSettings.Margins = new Margins(FormMain.Instance.ViewSettings.PrintSettings.LeftMargin, FormMain.Instance.ViewSettings.PrintSettings.RightMargin, FormMain.Instance.ViewSettings.PrintSettings.TopMargin, FormMain.Instance.ViewSettings.PrintSettings.BottomMargin);
             mPrintDocument.DefaultPageSettings.Landscape = FormMain.Instance.ViewSettings.PrintSettings.Landscape;
         }
 

@@ -349,7 +349,7 @@ namespace Singletons
             BarWithMarks tmpOpt = c as BarWithMarks;
             if (tmpOpt != null)
             {
-                object invokeRet = chart.EndInvoke(chart.BeginInvoke(new System.Action<BarWithMarks>(UpdateMarkPosition), tmpOpt));
+                object invokeRet = CyriRa.TabView.EndInvoke(chart, chart.BeginInvoke(new System.Action<BarWithMarks>(UpdateMarkPosition), tmpOpt));
             }
         }
 
@@ -370,7 +370,7 @@ namespace Singletons
 
                 chart.Graphics3D.ClipRectangle(startX, startY, endX, endY);
 
-                object invokeRet = chart.EndInvoke(chart.BeginInvoke(new System.Action<BarWithMarks>(UpdateMarkPosition), tmpOpt));
+                object invokeRet = CyriRa.TabView.EndInvoke(chart, chart.BeginInvoke(new System.Action<BarWithMarks>(UpdateMarkPosition), tmpOpt));
 
             }
         }
@@ -422,7 +422,7 @@ namespace Singletons
                         return;
                     }
                     itemCount = c.Lines.Count;
-                    if (lineAdded != null) chart.EndInvoke(chart.BeginInvoke(new System.Action<DrawLine>(lineAdded.Invoke), c));
+                    if (lineAdded != null) CyriRa.TabView.EndInvoke(chart, chart.BeginInvoke(new System.Action<DrawLine>(lineAdded.Invoke), c));
                 }
             }
         }
@@ -666,13 +666,13 @@ namespace Singletons
         //Draging is over..
         private void NotifyDragEnded(Steema.TeeChart.Tools.DrawLine c)
         {
-            object invokeRet = chart.EndInvoke(chart.BeginInvoke(new System.Action<Steema.TeeChart.Tools.DrawLine>(dragEnded.Invoke), c));
+            object invokeRet = CyriRa.TabView.EndInvoke(chart, chart.BeginInvoke(new System.Action<Steema.TeeChart.Tools.DrawLine>(dragEnded.Invoke), c));
         }
 
         //Draging is prepared..
         private void NotifyDragStarted(Steema.TeeChart.Tools.DrawLine c)
         {
-            object invokeRet = chart.EndInvoke(chart.BeginInvoke(new System.Action<Steema.TeeChart.Tools.DrawLine>(dragStarted.Invoke), c));
+            object invokeRet = CyriRa.TabView.EndInvoke(chart, chart.BeginInvoke(new System.Action<Steema.TeeChart.Tools.DrawLine>(dragStarted.Invoke), c));
         }
 
         // Check whether the marks of the series were clicked.

@@ -270,10 +270,7 @@ namespace Singletons
             printDocument = new PrintDocument();
 
             var printOptions = CyriRa.FormMain.Instance.ViewSettings.PrintSettings;
-            printDocument.DefaultPageSettings.Margins.Left = printOptions.LeftMargin;
-            printDocument.DefaultPageSettings.Margins.Right = printOptions.RightMargin;
-            printDocument.DefaultPageSettings.Margins.Top = printOptions.TopMargin;
-            printDocument.DefaultPageSettings.Margins.Bottom = printOptions.BottomMargin;
+            printDocument.DefaultPageSettings.Margins = new Margins(printOptions.LeftMargin, printOptions.RightMargin, printOptions.TopMargin, printOptions.BottomMargin);
             printDocument.DefaultPageSettings.Landscape = printOptions.Landscape;
         }
 

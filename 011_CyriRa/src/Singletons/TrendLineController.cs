@@ -1036,7 +1036,7 @@ namespace Singletons
             CustomTrendLine cLine = this._tView.View.Chart.CustomTrendLines[id];
             if (IsCustomTrendLinked(cLine))
             {
-                this._tc.EndInvoke(this._tc.BeginInvoke(new Action<DrawLineItem, EIndicatorType, EIndicatorType>(LinkCustomTrendToTrend),
+                TabView.EndInvoke(this._tc, this._tc.BeginInvoke(new Action<DrawLineItem, EIndicatorType, EIndicatorType>(LinkCustomTrendToTrend),
                                                         new object[] { li, cLine.IndicatorFrom.IndicatorType, cLine.IndicatorTo.IndicatorType }));
                 return;
             }

@@ -5,7 +5,8 @@ namespace Singletons
 {
 	/// <summary>
 	/// The tab layout of a workspace's views: each view keeps its tab's place as its Ordinal, and the
-	/// kind of view at each place is kept per workspace.
+	/// kind of view at each place is kept per workspace; the views at those places are the workspace's views,
+	/// which its save writes.
 	/// </summary>
 	internal static class Settings
 	{
@@ -14,6 +15,8 @@ namespace Singletons
 		internal static void ClearDiagramTypes(string workspaceName)
 		{
 			diagramTypes.Remove(workspaceName);
+			if (CyriRaMgr.WorkSpaceMgr.Instance.WorkspaceExists(workspaceName))
+				CyriRaMgr.WorkSpaceMgr.Instance.GetWorkspace(workspaceName).Views.Clear();
 		}
 
 		internal static void SaveTabLocation(View view, int location)
@@ -28,6 +31,7 @@ namespace Singletons
 				diagramTypes[workspaceName] = new SortedList<int, EViewType>();
 			}
 			diagramTypes[workspaceName][location] = view.CurrentViewType;
+			CyriRaMgr.WorkSpaceMgr.Instance.GetWorkspace(workspaceName).Views[location] = view;
 		}
 
 		internal static void ClearAll()

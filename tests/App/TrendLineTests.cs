@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CyriRa;
+using CyriRaMgr;
+using Singletons;
+using Steema.TeeChart;
+using Tests.Data;
+using VPModel;
+using Xunit;
+using static Tests.App.BehindLicence;
+
+namespace Tests.App
+{
+	/// <summary>
+	/// Behind the licence check over the made-up data: a trend line drawn on the chart view of contract 11
+	/// in a new portfolio, kept through the portfolio's save and reopening.
+	/// </summary>
+	[Collection("Work folder")]
+	public class TrendLineTests
+	{
+		/// <summary>The mouse at a bar's close, on the price axis the chart's line drawing reads (the right one).</summary>
+		static void Mouse(TChart chart, string handler, int bar)
+		{
+			var at = new MouseEventArgs(MouseButtons.Left, 1, chart.Axes.Bottom.CalcXPosValue(bar), chart.Axes.Right.CalcYPosValue(chart.Series[0].YValues[bar]), 0);
+			typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart, new object[] { at });
+		}
+
+		static void AssertLineFromBar5To14(VPModel.View view)
+		{
+			CustomTrendLine line = view.Chart.CustomTrendLines.Values.Single();
+			Assert.Equal(new DateTime(2024, 5, 13), line.StartX);
+			Assert.Equal(new DateTime(2024, 5, 24), line.EndX);
+			// the closes 78 and 82, as near as a pixel reads them
+			Assert.InRange(line.StartY, 77.95, 78.05);
+			Assert.InRange(line.EndY, 81.95, 82.05);
+		}
+
+		[Fact]
+		public void ATrendLineDrawnBetweenTwoBarsIsKeptWithThePortfolio()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				try
+				{
+					BehindLicence.NewPortfolio(form);
+					string name = form.ActiveDocument.CurrentWorkspace.Name;
+					IndicatorChartTab tab = ChartTests.OpenChart(form);
+					// Drawn as the user draws it (line drawing is on): pressed on the sixth bar, let go on the fifteenth.
+					TChart chart = Field<TChart>(tab, "chart");
+					Mouse(chart, "OnMouseDown", 5);
+					Mouse(chart, "OnMouseMove", 14);
+					Mouse(chart, "OnMouseUp", 14);
+					AssertLineFromBar5To14(tab.View);
+
+					// Saved from the portfolio menu, the portfolios read again and the portfolio opened as the tree opens it.
+					var portfolio = (ToolStripMenuItem)Field<MenuStrip>(form, "mainMenu").Items[1];
+					portfolio.DropDownItems[2].PerformClick();
+					WaitForBackgroundTasks();
+					WorkSpaceMgr.Instance.Cleanup();
+					WorkSpaceMgr.Instance.Startup();
+					form.ActiveDocument.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name));
+					WaitForBackgroundTasks();
+					AssertLineFromBar5To14(form.ActiveDocument.CurrentWorkspace.Views.Values.Single());
+				}
+				finally
+				{
+					BehindLicence.Close(form);
+				}
+			}
+		}
+	}
+}
