@@ -57,6 +57,8 @@ namespace Tests.App
 		/// </summary>
 		internal static void Close(FormMain form)
 		{
+			// A background save still running would write its user data into the next test's folder.
+			WaitForBackgroundTasks();
 			AppMgr.Instance.FireError -= Field<VPModel.Error>(form, "errorHandler");
 			AppMgr.Instance.FireWarning -= Field<VPModel.Warning>(form, "warningHandler");
 			form.ActiveDocument.UnhookWorkspace();
