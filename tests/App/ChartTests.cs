@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CyriRa;
@@ -13,7 +14,7 @@ using static Tests.App.BehindLicence;
 namespace Tests.App
 {
 	/// <summary>
-	/// Behind the licence check over the made-up data: the chart view of contract 11 (20 daily bars).
+	/// Behind the licence check over the made-up data: the chart view of contract 11 (20 daily bars), its properties dialog and zoom.
 	/// </summary>
 	[Collection("Work folder")]
 	public class ChartTests
@@ -70,6 +71,97 @@ namespace Tests.App
 					Steema.TeeChart.Styles.Series bars = Field<TChart>(tab, "chart").Series[0];
 					Assert.Equal(20, bars.Count);
 					Assert.Equal(82d, bars.YValues[bars.Count - 1]);
+				}
+				finally
+				{
+					BehindLicence.Close(form);
+				}
+			}
+		}
+
+		// The chart view as the market tree opens it and the window loads it, over a catalogue of the indicators the chart reads by
+		// type (candles, market and buyer/seller strength) and those its properties dialog reads (of the pieces' other products).
+		static IndicatorChartTab LoadChart(FormMain form)
+		{
+			BehindLicence.AddIndicators("Close(0)", EIndicatorType.CandleUp, EIndicatorType.CandleDown, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable);
+			foreach (Indicator indicator in Ado.Instance.Cache.Indicators.Values)
+			{
+				// drawn as lines, their checksums matching; the candles on a price range of their own (as OpenChart's)
+				indicator.LineType = LineType.Indicator;
+				indicator.IsValid = true;
+				indicator.IndicatorUnit = indicator.IndicatorType == EIndicatorType.CandleUp ? EIndicatorUnit.PriceRange : indicator.IndicatorUnit;
+			}
+			form.Show();
+			BehindLicence.NewPortfolio(form);
+			return (IndicatorChartTab)form.GetTabView(BehindLicence.LoadView(form, EViewType.Chart));
+		}
+
+		// A tool bar button as the user presses it: only when the window enables it (Mono's PerformClick presses it anyway).
+		static void Press(ToolStripButton button)
+		{
+			Assert.True(button.Enabled);
+			button.PerformClick();
+		}
+
+		[Fact]
+		public void AnIndicatorSwitchedOnInThePropertiesAddsItsSeries()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				try
+				{
+					IndicatorChartTab tab = LoadChart(form);
+					TChart chart = Field<TChart>(tab, "chart");
+					ChartIndicator strength = tab.View.Chart.ChartIndicators[EIndicatorType.MarketStrength];
+					int drawn = chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0);
+
+					// Properties on the tool bar; on the indicators' page the user ticks the market strength, then OK.
+					var answer = new Timer { Interval = 200 };
+					answer.Tick += delegate
+					{
+						foreach (Form dialog in Application.OpenForms.OfType<IndicatorSettingsForm>().ToList())
+						{
+							answer.Stop();
+							TabControl tabs = Field<TabControl>(dialog, "chartTabs");
+							ListViewItem item = tabs.TabPages.OfType<IndicatorGroupTabPage>().SelectMany(p => p.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()).Single(i => ((ChartIndicator)i.Tag).Indicator == strength.Indicator);
+							tabs.SelectedTab = (TabPage)item.ListView.Parent;
+							item.Checked = true;
+							Field<Button>(dialog, "okButton").PerformClick();
+						}
+					};
+					answer.Start();
+					Press(Field<ToolStripButton>(form, "openButton"));
+					Assert.Equal(drawn + 1, chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0));
+					// its line: a point a day of the view and one for the next day
+					Assert.Equal(tab.View.ViewableData.Count + 1, ((Steema.TeeChart.Styles.Series)strength.Tag).Count);
+				}
+				finally
+				{
+					BehindLicence.Close(form);
+				}
+			}
+		}
+
+		[Fact]
+		public void ZoomChangesTheBottomAxisRange()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				try
+				{
+					Steema.TeeChart.Axis bottom = Field<TChart>(LoadChart(form), "chart").Axes.Bottom;
+					double shown = bottom.Maximum - bottom.Minimum;
+					// Zoom In zooms when it is pressed in (every other click): two weeks is its third step from three months,
+					// which show the four weeks of bars; Zoom Out shows them again.
+					for (int click = 0; click < 5; click++)
+					{
+						Press(Field<ToolStripButton>(form, "fitWidthButton"));
+					}
+					Assert.True(bottom.Maximum - bottom.Minimum < shown);
+					Press(Field<ToolStripButton>(form, "fitHeightButton"));
+					Assert.Equal(shown, bottom.Maximum - bottom.Minimum);
 				}
 				finally
 				{

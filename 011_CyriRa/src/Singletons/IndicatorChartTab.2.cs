@@ -172,6 +172,11 @@ namespace Singletons
                     CyriRa.FormMain.Instance.EnableChildClose(this, true);
                     this.Cursor = Cursors.Default;
                     this.chart.Show();
+                    // the tool bar was updated above while the chart was still hidden (before its first data)
+                    if (saveEnableUpdate)
+                    {
+                        CyriRa.FormMain.Instance.UpdateToolbarButtons();
+                    }
                 }
             }
         }

@@ -289,7 +289,7 @@ namespace Singletons {
     public override void Properties() {
 
       System.Guid trendLineId = this.chartSettings.SelectedTrendLineId;
-      IndicatorSettingsForm dialog = new IndicatorSettingsForm(this.View, trendLineId);
+      IndicatorSettingsForm dialog = new IndicatorSettingsForm(this.View.Clone(), trendLineId);
       try {
         dialog.ApplyPropertiesChanged += this.applyPropertiesDelegate;
         if (dialog.ShowDialog() == DialogResult.OK) {

@@ -529,7 +529,7 @@ namespace Singletons
 
             item.SubItems[1].Text = colorText;
             item.SubItems[2].Text = indic.LineWidth.ToString();
-            item.Checked = indic.IsActive;
+            item.Checked = indic.IsVisible;
         }
 
         void OnListView_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
@@ -703,7 +703,7 @@ namespace Singletons
             {
                 ChartIndicator indic = e.Item.Tag as ChartIndicator;
 
-                indic.IsActive = e.Item.Checked;
+                indic.IsVisible = e.Item.Checked;
 
                 if (EIndicatorType.CandleUp == indic.Indicator.IndicatorType)
                 {

@@ -158,8 +158,8 @@ namespace CyriRaMgr
                 {
                     throw new VPException(String.Format(ManagerResources.ViewMgrLoadViewNoDataToDisp, view.Contract.Market.Name, view.Contract.Name));
                 }
-                view.DataFrom = view.ViewableData.Keys[0];
-                view.DataTo = view.ViewableData.Keys[view.ViewableData.Count - 1];
+                view.DataBegin = view.ViewableData.Keys[0];
+                view.DataEnd = view.ViewableData.Keys[view.ViewableData.Count - 1];
                 SmartAutoFit(view.Chart, view.DataFrom, view.DataTo);
                 SmartAutoFit(view.Report, view.DataFrom, view.DataTo);
                 SmartAutoFit(view.Grid, view.DataFrom, view.DataTo);
