@@ -53,7 +53,7 @@ namespace Tests.App
 		/// <summary>
 		/// Unhooks the window from the managers' messages, cleans the managers up as its closing
 		/// does (OnFormClosed), and sets the rest back to its state before a start, for the next
-		/// test. (Closing it through CanClose asks to save a changed portfolio: README.)
+		/// test; after the window's own close (form.Close) too.
 		/// </summary>
 		internal static void Close(FormMain form)
 		{

@@ -102,5 +102,35 @@ namespace Tests.App
 				}
 			}
 		}
+
+		[Fact]
+		public void ClosingTheWindowSavesTheChangedWorkspace()
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = BehindLicence.Open();
+				form.Show();
+				BehindLicence.NewPortfolio(form);
+				string name = form.ActiveDocument.CurrentWorkspace.Name;
+				BehindLicence.AddIndicators("High(0)", VPModel.EIndicatorType.Date, VPModel.EIndicatorType.PHigh);
+				BehindLicence.LoadView(form, VPModel.EViewType.Grid);
+				// Closed, the window asks whether to save the changed portfolio: Yes.
+				using (BehindLicence.AnswerYes())
+				{
+					form.Close();
+				}
+				Assert.True(form.IsDisposed);
+				// The program ends with its window: the save goes on in the background, its report to the window is handled by no one.
+				Field<System.ComponentModel.BackgroundWorker>(BackgroundTaskList.Instance.FirstBackgroudTask, "worker").RunWorkerCompleted -= (System.ComponentModel.RunWorkerCompletedEventHandler)Delegate.CreateDelegate(typeof(System.ComponentModel.RunWorkerCompletedEventHandler), form.ActiveDocument, "OnSaveWorkspaceCompleted");
+				BehindLicence.WaitForBackgroundTasks();
+				// The next start reads the portfolio with the grid's tab in its layout.
+				Tests.Holders.UserDataTests.StartUserData(Environment.CurrentDirectory);
+				WorkSpaceMgr.Instance.Cleanup();
+				WorkSpaceMgr.Instance.Startup();
+				byte[] layout = WorkSpaceMgr.Instance.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name), true).Layout;
+				Assert.Single(System.Xml.Linq.XDocument.Load(new MemoryStream(layout)).Descendants("Tab"));
+				BehindLicence.Close(form);
+			}
+		}
 	}
 }

@@ -30,6 +30,11 @@ namespace Tests.Holders
 				File.Delete(usersDefault);
 			}
 			users.DataSource = Path.Combine(folder, "UserData.s3db");
+			// One the folder holds already (a second start) is read, not the tables read at the first use.
+			if (File.Exists(users.DataSource))
+			{
+				users.ClearTableCache();
+			}
 			users.Startup();
 			return users;
 		}

@@ -668,9 +668,9 @@ namespace CyriRa
             base.OnDeactivate(e);
         }
 
-        protected override void OnClosing(CancelEventArgs e)
+        protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            CloseReason closeReason = (e as FormClosingEventArgs).CloseReason;
+            CloseReason closeReason = e.CloseReason;
             if (closeReason == CloseReason.UserClosing)
             {
                 if (replaceInProgress)
@@ -690,7 +690,7 @@ namespace CyriRa
             }
             else
             {
-                base.OnClosing(e);
+                base.OnFormClosing(e);
             }
         }
 
