@@ -169,8 +169,8 @@ namespace VPModel {
 
     public enum EIndicatorUnit { TrendPrice, Price, PredictedNeuralIndex, PredictedDifference, MomentumVolume, Volume, TrendIndex, Trend, MomentumIndex, MomentumOscillator, VolatilityIndex, Volatility, StrengthIndex, Strength,
         // the chart's (names only)
-        Analysis, Category, Default, EIndicatorUnit_MBar, EIndicatorUnit_Percent, EIndicatorUnit_Proba, Index, Left,
-        People, Percent, PriceRange, Right
+        Analysis, Category, Default, EIndicatorUnit_MBar, EIndicatorUnit_Percent, EIndicatorUnit_Proba, Index,
+        People, PriceRange
     }
 
     public enum ELessonType { TRIAL, TRAIN, TEST }

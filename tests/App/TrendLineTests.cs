@@ -20,10 +20,10 @@ namespace Tests.App
 	[Collection("Work folder")]
 	public class TrendLineTests
 	{
-		/// <summary>The mouse at a bar's close, on the price axis the chart's line drawing reads (the right one).</summary>
+		/// <summary>The mouse at a bar's close as the candles show it (on their axis).</summary>
 		static void Mouse(TChart chart, string handler, int bar)
 		{
-			var at = new MouseEventArgs(MouseButtons.Left, 1, chart.Axes.Bottom.CalcXPosValue(bar), chart.Axes.Right.CalcYPosValue(chart.Series[0].YValues[bar]), 0);
+			var at = new MouseEventArgs(MouseButtons.Left, 1, chart.Axes.Bottom.CalcXPosValue(bar), chart.Series[0].GetVertAxis.CalcYPosValue(chart.Series[0].YValues[bar]), 0);
 			typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart, new object[] { at });
 		}
 

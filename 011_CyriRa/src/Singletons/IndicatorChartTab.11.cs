@@ -113,7 +113,7 @@ namespace Singletons
 
 				foreach (VPModel.ChartIndicator indicator in View.Chart.ChartIndicators.Values)
 				{
-					if (indicator.Indicator.IndicatorUnit == VPModel.EIndicatorUnit.Left) //EIndicatorUnit=0
+					if (indicator.Indicator.IndicatorUnit == VPModel.EIndicatorUnit.TrendPrice) //EIndicatorUnit=0
 					{
 						if (indicator.IsVisible)
 						{
@@ -173,7 +173,7 @@ namespace Singletons
 
 				foreach (VPModel.ChartIndicator indicator in View.Chart.ChartIndicators.Values)
 				{
-					if (indicator.Indicator.IndicatorUnit == VPModel.EIndicatorUnit.Right) //EIndicatorUnit=1
+					if (indicator.Indicator.IndicatorUnit == VPModel.EIndicatorUnit.Price) //EIndicatorUnit=1
 					{
 						try
 						{
@@ -181,9 +181,9 @@ namespace Singletons
 							{
 								if (indicator.Indicator.IndicatorType == VPModel.EIndicatorType.PastPeakTroughBounds)
 								{
-									System.Collections.Generic.List<VPModel.ChartIndicator> srs = new System.Collections.Generic.List<VPModel.ChartIndicator>(indicatorsByUnit[VPModel.EIndicatorUnit.Right][indicator].SubLines);
+									System.Collections.Generic.List<VPModel.ChartIndicator> srs = new System.Collections.Generic.List<VPModel.ChartIndicator>(indicatorsByUnit[VPModel.EIndicatorUnit.Price][indicator].SubLines);
 									srs.Insert(0, indicator);
-									ApplyAxisRange(srs, indicatorsByUnit[VPModel.EIndicatorUnit.Right][indicator].Axis, false);
+									ApplyAxisRange(srs, indicatorsByUnit[VPModel.EIndicatorUnit.Price][indicator].Axis, false);
 								}
 								else
 								{
@@ -322,7 +322,7 @@ namespace Singletons
 						try
 						{
 							VPModel.EIndicatorUnit unit = indicator.Indicator.IndicatorUnit;
-							if (unit == VPModel.EIndicatorUnit.Percent) //EIndicatorUnit=3
+							if (unit == VPModel.EIndicatorUnit.PredictedDifference) //EIndicatorUnit=3
 							{
 								ExpandValueRange(indicator, tt, ref dMin, ref dMax);
 							}

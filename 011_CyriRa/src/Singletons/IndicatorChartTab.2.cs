@@ -181,9 +181,10 @@ namespace Singletons
 
         /// <summary>
         /// Makes one TeeChart series for each of the view's chart indicators (kept in the indicator's
-        /// Tag) and files the indicators by unit under their axes: the candles and the price unit on
-        /// the left axis, every other unit on a custom axis of its own. A sub-indicator goes with its
-        /// parent's axis as one of its sub-lines.
+        /// Tag) and files the indicators by unit under their axes: the price unit under the left axis,
+        /// every other unit on a custom axis of its own. The candles and the price unit's lines are drawn
+        /// on the right axis, which the chart ranges to them and its line drawing reads. A sub-indicator
+        /// goes with its parent's axis as one of its sub-lines.
         /// </summary>
         private void ResetSeries()
         {
@@ -218,11 +219,11 @@ namespace Singletons
                 if (EIndicatorType.CandleUp == indicator.Indicator.IndicatorType)
                 {
                     candleIndicator = indicator;
-                    indicator.Tag = new Candle(chart.Chart);
+                    indicator.Tag = new Candle(chart.Chart) { VertAxis = VerticalAxis.Right };
                 }
                 else if (EIndicatorUnit.Price == unit)
                 {
-                    AddFastLine(indicator, VerticalAxis.Left);
+                    AddFastLine(indicator, VerticalAxis.Right);
                 }
                 else
                 {
