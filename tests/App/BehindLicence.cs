@@ -50,6 +50,23 @@ namespace Tests.App
 			return form;
 		}
 
+		/// <summary>The steps given run on the window behind the licence check, in a work folder of their own; the window is closed after.</summary>
+		internal static void Run(Action<FormMain> steps)
+		{
+			using (new WorkFolder())
+			{
+				FormMain form = Open();
+				try
+				{
+					steps(form);
+				}
+				finally
+				{
+					Close(form);
+				}
+			}
+		}
+
 		/// <summary>
 		/// Unhooks the window from the managers' messages, cleans the managers up as its closing
 		/// does (OnFormClosed), and sets the rest back to its state before a start, for the next
@@ -85,17 +102,22 @@ namespace Tests.App
 			}
 		}
 
-		/// <summary>Answers Yes to the message boxes the window shows while the returned timer lives.</summary>
-		internal static IDisposable AnswerYes()
+		/// <summary>While the returned timer lives, answers each open form of the given kind (its type's name) on the window's thread.</summary>
+		internal static IDisposable Answer(string formType, Action<System.Windows.Forms.Form> answer)
 		{
 			return new Timer(delegate
 			{
-				foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == formType).ToList())
 				{
-					System.Windows.Forms.Button yes = box.Controls.OfType<System.Windows.Forms.Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
-					box.BeginInvoke(new System.Action(() => yes?.PerformClick()));
+					form.BeginInvoke(new System.Action(() => answer(form)));
 				}
 			}, null, 200, 200);
+		}
+
+		/// <summary>Answers Yes to the message boxes the window shows while the returned timer lives.</summary>
+		internal static IDisposable AnswerYes()
+		{
+			return Answer("MessageBoxForm", box => box.Controls.OfType<System.Windows.Forms.Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes")?.PerformClick());
 		}
 
 		/// <summary>New Portfolio from the portfolio menu, second in the main window's menu bar.</summary>

@@ -62,21 +62,13 @@ namespace Tests.App
 		[Fact]
 		public void ChartShowsTheContractsBars()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
-				{
-					IndicatorChartTab tab = OpenChart(form);
-					Steema.TeeChart.Styles.Series bars = Field<TChart>(tab, "chart").Series[0];
-					Assert.Equal(20, bars.Count);
-					Assert.Equal(82d, bars.YValues[bars.Count - 1]);
-				}
-				finally
-				{
-					BehindLicence.Close(form);
-				}
-			}
+				IndicatorChartTab tab = OpenChart(form);
+				Steema.TeeChart.Styles.Series bars = Field<TChart>(tab, "chart").Series[0];
+				Assert.Equal(20, bars.Count);
+				Assert.Equal(82d, bars.YValues[bars.Count - 1]);
+			});
 		}
 
 		// The chart view as the market tree opens it and the window loads it, over a catalogue of the indicators the chart reads by
@@ -106,68 +98,52 @@ namespace Tests.App
 		[Fact]
 		public void AnIndicatorSwitchedOnInThePropertiesAddsItsSeries()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
-				{
-					IndicatorChartTab tab = LoadChart(form);
-					TChart chart = Field<TChart>(tab, "chart");
-					ChartIndicator strength = tab.View.Chart.ChartIndicators[EIndicatorType.MarketStrength];
-					int drawn = chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0);
+				IndicatorChartTab tab = LoadChart(form);
+				TChart chart = Field<TChart>(tab, "chart");
+				ChartIndicator strength = tab.View.Chart.ChartIndicators[EIndicatorType.MarketStrength];
+				int drawn = chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0);
 
-					// Properties on the tool bar; on the indicators' page the user ticks the market strength, then OK.
-					var answer = new Timer { Interval = 200 };
-					answer.Tick += delegate
-					{
-						foreach (Form dialog in Application.OpenForms.OfType<IndicatorSettingsForm>().ToList())
-						{
-							answer.Stop();
-							TabControl tabs = Field<TabControl>(dialog, "chartTabs");
-							ListViewItem item = tabs.TabPages.OfType<IndicatorGroupTabPage>().SelectMany(p => p.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()).Single(i => ((ChartIndicator)i.Tag).Indicator == strength.Indicator);
-							tabs.SelectedTab = (TabPage)item.ListView.Parent;
-							item.Checked = true;
-							Field<Button>(dialog, "okButton").PerformClick();
-						}
-					};
-					answer.Start();
-					Press(Field<ToolStripButton>(form, "openButton"));
-					Assert.Equal(drawn + 1, chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0));
-					// its line: a point a day of the view and one for the next day
-					Assert.Equal(tab.View.ViewableData.Count + 1, ((Steema.TeeChart.Styles.Series)strength.Tag).Count);
-				}
-				finally
+				// Properties on the tool bar; on the indicators' page the user ticks the market strength, then OK.
+				var answer = new Timer { Interval = 200 };
+				answer.Tick += delegate
 				{
-					BehindLicence.Close(form);
-				}
-			}
+					foreach (Form dialog in Application.OpenForms.OfType<IndicatorSettingsForm>().ToList())
+					{
+						answer.Stop();
+						TabControl tabs = Field<TabControl>(dialog, "chartTabs");
+						ListViewItem item = tabs.TabPages.OfType<IndicatorGroupTabPage>().SelectMany(p => p.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()).Single(i => ((ChartIndicator)i.Tag).Indicator == strength.Indicator);
+						tabs.SelectedTab = (TabPage)item.ListView.Parent;
+						item.Checked = true;
+						Field<Button>(dialog, "okButton").PerformClick();
+					}
+				};
+				answer.Start();
+				Press(Field<ToolStripButton>(form, "openButton"));
+				Assert.Equal(drawn + 1, chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0));
+				// its line: a point a day of the view and one for the next day
+				Assert.Equal(tab.View.ViewableData.Count + 1, ((Steema.TeeChart.Styles.Series)strength.Tag).Count);
+			});
 		}
 
 		[Fact]
 		public void ZoomChangesTheBottomAxisRange()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
+				Steema.TeeChart.Axis bottom = Field<TChart>(LoadChart(form), "chart").Axes.Bottom;
+				double shown = bottom.Maximum - bottom.Minimum;
+				// Zoom In zooms when it is pressed in (every other click): two weeks is its third step from three months,
+				// which show the four weeks of bars; Zoom Out shows them again.
+				for (int click = 0; click < 5; click++)
 				{
-					Steema.TeeChart.Axis bottom = Field<TChart>(LoadChart(form), "chart").Axes.Bottom;
-					double shown = bottom.Maximum - bottom.Minimum;
-					// Zoom In zooms when it is pressed in (every other click): two weeks is its third step from three months,
-					// which show the four weeks of bars; Zoom Out shows them again.
-					for (int click = 0; click < 5; click++)
-					{
-						Press(Field<ToolStripButton>(form, "fitWidthButton"));
-					}
-					Assert.True(bottom.Maximum - bottom.Minimum < shown);
-					Press(Field<ToolStripButton>(form, "fitHeightButton"));
-					Assert.Equal(shown, bottom.Maximum - bottom.Minimum);
+					Press(Field<ToolStripButton>(form, "fitWidthButton"));
 				}
-				finally
-				{
-					BehindLicence.Close(form);
-				}
-			}
+				Assert.True(bottom.Maximum - bottom.Minimum < shown);
+				Press(Field<ToolStripButton>(form, "fitHeightButton"));
+				Assert.Equal(shown, bottom.Maximum - bottom.Minimum);
+			});
 		}
 	}
 }

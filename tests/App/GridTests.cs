@@ -83,95 +83,71 @@ namespace Tests.App
 		[Fact]
 		public void AContractDroppedOnTheGridTabIsShownInIt()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
+				form.Show();
+				BehindLicence.NewPortfolio(form);
+				FormGrid grid = (FormGrid)form.GetTabView(BehindLicence.LoadView(form, EViewType.Grid));
+				// The data the market tree's drag start puts for the market's other contract (made here: the tree lists
+				// no market when no licence registers one), given to the tab's drag-enter and drop as a drop gives them.
+				Contract other = Ado.Instance.Cache.Contracts[10];
+				var data = new DataObject();
+				data.SetData(DataFormats.Text, QTP.MSG_TYPE);
+				data.SetData(DataFormats.Serializable, other);
+				var drop = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Link, DragDropEffects.None);
+				Invoke(grid, "OnDragEnter", drop);
+				Assert.Equal(DragDropEffects.Link, drop.Effect);
+				// The made-up data hold no bars for it: its load ends in a message (closed here), and the tab is titled with it.
+				using (new Tests.Service.WizardDownloadTests.MessageBoxCloser())
 				{
-					form.Show();
-					BehindLicence.NewPortfolio(form);
-					FormGrid grid = (FormGrid)form.GetTabView(BehindLicence.LoadView(form, EViewType.Grid));
-					// The data the market tree's drag start puts for the market's other contract (made here: the tree lists
-					// no market when no licence registers one), given to the tab's drag-enter and drop as a drop gives them.
-					Contract other = Ado.Instance.Cache.Contracts[10];
-					var data = new DataObject();
-					data.SetData(DataFormats.Text, QTP.MSG_TYPE);
-					data.SetData(DataFormats.Serializable, other);
-					var drop = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Link, DragDropEffects.None);
-					Invoke(grid, "OnDragEnter", drop);
-					Assert.Equal(DragDropEffects.Link, drop.Effect);
-					// The made-up data hold no bars for it: its load ends in a message (closed here), and the tab is titled with it.
-					using (new Tests.Service.WizardDownloadTests.MessageBoxCloser())
-					{
-						Invoke(grid, "OnDragDrop", drop);
-						BehindLicence.WaitForBackgroundTasks();
-					}
-					Assert.Same(other, grid.View.Contract);
-					Assert.Equal("Crude Oil - " + other.Name, grid.Text);
+					Invoke(grid, "OnDragDrop", drop);
+					BehindLicence.WaitForBackgroundTasks();
 				}
-				finally
-				{
-					BehindLicence.Close(form);
-				}
-			}
+				Assert.Same(other, grid.View.Contract);
+				Assert.Equal("Crude Oil - " + other.Name, grid.Text);
+			});
 		}
 
 		[Fact]
 		public void DaysRefusesAValueOutOfItsRange()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
+				var view = new VPModel.View { CurrentViewType = EViewType.Grid };
+				using (var days = new FormDays(view))
 				{
-					var view = new VPModel.View { CurrentViewType = EViewType.Grid };
-					using (var days = new FormDays(view))
+					NumericUpDown box = Field<NumericUpDown>(days, "Days");
+					Assert.Throws<ArgumentOutOfRangeException>(() => box.Value = view.MaxDays + 1);
+					box.Text = (view.MaxDays + 1).ToString();
+					// Typed in and confirmed, it is refused with a message and not kept.
+					using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
 					{
-						NumericUpDown box = Field<NumericUpDown>(days, "Days");
-						Assert.Throws<ArgumentOutOfRangeException>(() => box.Value = view.MaxDays + 1);
-						box.Text = (view.MaxDays + 1).ToString();
-						// Typed in and confirmed, it is refused with a message and not kept.
-						using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
-						{
-							Invoke(days, "okButton_Click", days, EventArgs.Empty);
-							Assert.Single(boxes.Texts);
-						}
-						Assert.NotEqual(view.MaxDays + 1, view.Days);
+						Invoke(days, "okButton_Click", days, EventArgs.Empty);
+						Assert.Single(boxes.Texts);
 					}
+					Assert.NotEqual(view.MaxDays + 1, view.Days);
 				}
-				finally
-				{
-					BehindLicence.Close(form);
-				}
-			}
+			});
 		}
 
 		[Fact]
 		public void ContractPropertiesShowTheTradingDays()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
+				// The market's contract with its bars, as the market tree's Properties loads it.
+				Contract contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId];
+				CyriRaMgr.AppMgr.Instance.LoadMarketContracts(contract);
+				using (var properties = new FormContractProperties(contract))
 				{
-					// The market's contract with its bars, as the market tree's Properties loads it.
-					Contract contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId];
-					CyriRaMgr.AppMgr.Instance.LoadMarketContracts(contract);
-					using (var properties = new FormContractProperties(contract))
-					{
-						properties.Show();
-						Application.DoEvents();
-						Invoke(properties, "TabPageMarketData_VisibleChanged", properties, EventArgs.Empty);
-						MonthCalendar calendar = Field<MonthCalendar>(properties, "monthCalendarDateRanges");
-						Assert.Equal(20, calendar.BoldedDates.Length);
-						Assert.Equal(new DateTime(2024, 5, 31), calendar.BoldedDates.Max());
-					}
+					properties.Show();
+					Application.DoEvents();
+					Invoke(properties, "TabPageMarketData_VisibleChanged", properties, EventArgs.Empty);
+					MonthCalendar calendar = Field<MonthCalendar>(properties, "monthCalendarDateRanges");
+					Assert.Equal(20, calendar.BoldedDates.Length);
+					Assert.Equal(new DateTime(2024, 5, 31), calendar.BoldedDates.Max());
 				}
-				finally
-				{
-					BehindLicence.Close(form);
-				}
-			}
+			});
 		}
 	}
 }

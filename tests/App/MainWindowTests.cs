@@ -70,93 +70,71 @@ namespace Tests.App
 		[Fact]
 		public void AWorkspaceIsRenamedAndDeletedFromTheTree()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
+				form.Show();
+				BehindLicence.NewPortfolio(form);
+				UltraTree tree = Workspaces(form);
+				UltraTreeNode node = tree.Nodes.Cast<UltraTreeNode>().Single();
+				// The user edits the node's label.
+				node.BeginEdit();
+				typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new NodeLabelEditEventArgs(node, "Renamed") });
+				for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end; System.Threading.Thread.Sleep(10))
 				{
-					form.Show();
-					BehindLicence.NewPortfolio(form);
-					UltraTree tree = Workspaces(form);
-					UltraTreeNode node = tree.Nodes.Cast<UltraTreeNode>().Single();
-					// The user edits the node's label.
-					node.BeginEdit();
-					typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new NodeLabelEditEventArgs(node, "Renamed") });
-					for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end; System.Threading.Thread.Sleep(10))
-					{
-						Application.DoEvents();
-					}
-					Assert.True(WorkSpaceMgr.Instance.WorkspaceExists("Renamed"));
-					// Delete, answered Yes.
-					tree.ActiveNode = tree.Nodes["Renamed"];
-					using (BehindLicence.AnswerYes())
-					{
-						Field<ToolStripMenuItem>(form.ActiveDocument, "copyMenuItem").PerformClick();
-					}
-					Assert.False(WorkSpaceMgr.Instance.WorkspaceExists("Renamed"));
-					Assert.Null(tree.Nodes.Cast<UltraTreeNode>().FirstOrDefault(n => n.Text == "Renamed"));
+					Application.DoEvents();
 				}
-				finally
+				Assert.True(WorkSpaceMgr.Instance.WorkspaceExists("Renamed"));
+				// Delete, answered Yes.
+				tree.ActiveNode = tree.Nodes["Renamed"];
+				using (BehindLicence.AnswerYes())
 				{
-					BehindLicence.Close(form);
+					Field<ToolStripMenuItem>(form.ActiveDocument, "copyMenuItem").PerformClick();
 				}
-			}
+				Assert.False(WorkSpaceMgr.Instance.WorkspaceExists("Renamed"));
+				Assert.Null(tree.Nodes.Cast<UltraTreeNode>().FirstOrDefault(n => n.Text == "Renamed"));
+			});
 		}
 
 		/// <summary>Answers the file dialog the window shows while the returned timer lives with the given file.</summary>
 		static IDisposable AnswerFile(string path)
 		{
-			return new System.Threading.Timer(delegate
+			return BehindLicence.Answer("DialogForm", dialog =>
 			{
-				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "DialogForm").ToList())
+				if (!dialog.Visible)
 				{
-					dialog.BeginInvoke(new Action(() =>
-					{
-						if (!dialog.Visible)
-						{
-							return;
-						}
-						Control[] controls = dialog.Controls.Cast<Control>().ToArray();
-						controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-						controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
-					}));
+					return;
 				}
-			}, null, 200, 200);
+				Control[] controls = dialog.Controls.Cast<Control>().ToArray();
+				controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+				controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open").PerformClick();
+			});
 		}
 
 		[Fact]
 		public void AWorkspaceExportedFromTheTreeIsImportedBack()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
+				form.Show();
+				BehindLicence.NewPortfolio(form);
+				string name = form.ActiveDocument.CurrentWorkspace.Name;
+				string file = Path.Combine(Environment.CurrentDirectory, "page.pg");
+				// Export... of the tree's context menu, saved as page.pg.
+				using (AnswerFile(file))
 				{
-					form.Show();
-					BehindLicence.NewPortfolio(form);
-					string name = form.ActiveDocument.CurrentWorkspace.Name;
-					string file = Path.Combine(Environment.CurrentDirectory, "page.pg");
-					// Export... of the tree's context menu, saved as page.pg.
-					using (AnswerFile(file))
-					{
-						Field<ToolStripMenuItem>(form.ActiveDocument, "menuHelpTopicItem").PerformClick();
-					}
-					Assert.True(File.Exists(file));
-					// File, Import Portfolio.
-					using (AnswerFile(file))
-					{
-						Field<ToolStripMenuItem>(form, "openMenuItem").PerformClick();
-					}
-					WaitForBackgroundTasks();
-					// The page is added under its name with a number, since that name is taken, and saved.
-					Assert.NotNull(Workspaces(form).Nodes.Cast<UltraTreeNode>().FirstOrDefault(n => n.Text == name + " [1]"));
-					Assert.True(WorkSpaceMgr.Instance.WorkspaceExists(name + " [1]"));
+					Field<ToolStripMenuItem>(form.ActiveDocument, "menuHelpTopicItem").PerformClick();
 				}
-				finally
+				Assert.True(File.Exists(file));
+				// File, Import Portfolio.
+				using (AnswerFile(file))
 				{
-					BehindLicence.Close(form);
+					Field<ToolStripMenuItem>(form, "openMenuItem").PerformClick();
 				}
-			}
+				WaitForBackgroundTasks();
+				// The page is added under its name with a number, since that name is taken, and saved.
+				Assert.NotNull(Workspaces(form).Nodes.Cast<UltraTreeNode>().FirstOrDefault(n => n.Text == name + " [1]"));
+				Assert.True(WorkSpaceMgr.Instance.WorkspaceExists(name + " [1]"));
+			});
 		}
 
 		[Fact]

@@ -28,43 +28,35 @@ namespace Tests.App
 		[Fact]
 		public void ReportViewOfTheContractListsItsDaysAndRendersAPage()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
+				form.Show();
+				// A new portfolio (Portfolio, New Portfolio), whose report page setup is set as a portfolio's load sets it.
+				BehindLicence.NewPortfolio(form);
+				FormReport.ResetPrintDocument();
+				// The report's indicators, each the close.
+				BehindLicence.AddIndicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.PStrength, EIndicatorType.PIndex, EIndicatorType.PHigh, EIndicatorType.PLow);
+				View view = BehindLicence.LoadView(form, EViewType.Report);
+				ReportViewer viewer = BehindLicence.Field<ReportViewer>(form.GetTabView(view), "reportViewer");
+				BindingSource days = (BindingSource)viewer.LocalReport.DataSources[0].Value;
+				// The viewer lists the two weeks of days up to the contract's last bar under its market and contract.
+				Assert.Equal(11, days.Count);
+				Assert.Equal(new DateTime(2024, 5, 31).ToShortDateString(), ((ReportContractData)days[10]).DataDate);
+				Assert.Contains("Contract info: Crude Oil - Crude Oil Dec 2024", viewer.Controls.OfType<Label>().Single().Text);
+				// The definition it names is in the program, and the report renders as pages.
+				Assert.NotNull(typeof(FormMain).Assembly.GetManifestResourceStream(viewer.LocalReport.ReportEmbeddedResource));
+				var pages = new List<Stream>();
+				Warning[] warnings;
+				viewer.LocalReport.Render("Image", null, (name, extension, encoding, mimeType, willSeek) => { var page = new MemoryStream(); pages.Add(page); return page; }, out warnings);
+				Assert.NotEmpty(pages);
+				// Window, Close closes its tab with no error.
+				using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
 				{
-					form.Show();
-					// A new portfolio (Portfolio, New Portfolio), whose report page setup is set as a portfolio's load sets it.
-					BehindLicence.NewPortfolio(form);
-					FormReport.ResetPrintDocument();
-					// The report's indicators, each the close.
-					BehindLicence.AddIndicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.PStrength, EIndicatorType.PIndex, EIndicatorType.PHigh, EIndicatorType.PLow);
-					View view = BehindLicence.LoadView(form, EViewType.Report);
-					ReportViewer viewer = BehindLicence.Field<ReportViewer>(form.GetTabView(view), "reportViewer");
-					BindingSource days = (BindingSource)viewer.LocalReport.DataSources[0].Value;
-					// The viewer lists the two weeks of days up to the contract's last bar under its market and contract.
-					Assert.Equal(11, days.Count);
-					Assert.Equal(new DateTime(2024, 5, 31).ToShortDateString(), ((ReportContractData)days[10]).DataDate);
-					Assert.Contains("Contract info: Crude Oil - Crude Oil Dec 2024", viewer.Controls.OfType<Label>().Single().Text);
-					// The definition it names is in the program, and the report renders as pages.
-					Assert.NotNull(typeof(FormMain).Assembly.GetManifestResourceStream(viewer.LocalReport.ReportEmbeddedResource));
-					var pages = new List<Stream>();
-					Warning[] warnings;
-					viewer.LocalReport.Render("Image", null, (name, extension, encoding, mimeType, willSeek) => { var page = new MemoryStream(); pages.Add(page); return page; }, out warnings);
-					Assert.NotEmpty(pages);
-					// Window, Close closes its tab with no error.
-					using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
-					{
-						BehindLicence.Field<ToolStripMenuItem>(form, "closeTabMenuItem").PerformClick();
-						Assert.Empty(boxes.Texts);
-					}
-					Assert.Null(form.GetTabView(view));
+					BehindLicence.Field<ToolStripMenuItem>(form, "closeTabMenuItem").PerformClick();
+					Assert.Empty(boxes.Texts);
 				}
-				finally
-				{
-					BehindLicence.Close(form);
-				}
-			}
+				Assert.Null(form.GetTabView(view));
+			});
 		}
 	}
 }

@@ -40,36 +40,28 @@ namespace Tests.App
 		[Fact]
 		public void ATrendLineDrawnBetweenTwoBarsIsKeptWithThePortfolio()
 		{
-			using (new WorkFolder())
+			BehindLicence.Run(form =>
 			{
-				FormMain form = BehindLicence.Open();
-				try
-				{
-					BehindLicence.NewPortfolio(form);
-					string name = form.ActiveDocument.CurrentWorkspace.Name;
-					IndicatorChartTab tab = ChartTests.OpenChart(form);
-					// Drawn as the user draws it (line drawing is on): pressed on the sixth bar, let go on the fifteenth.
-					TChart chart = Field<TChart>(tab, "chart");
-					Mouse(chart, "OnMouseDown", 5);
-					Mouse(chart, "OnMouseMove", 14);
-					Mouse(chart, "OnMouseUp", 14);
-					AssertLineFromBar5To14(tab.View);
+				BehindLicence.NewPortfolio(form);
+				string name = form.ActiveDocument.CurrentWorkspace.Name;
+				IndicatorChartTab tab = ChartTests.OpenChart(form);
+				// Drawn as the user draws it (line drawing is on): pressed on the sixth bar, let go on the fifteenth.
+				TChart chart = Field<TChart>(tab, "chart");
+				Mouse(chart, "OnMouseDown", 5);
+				Mouse(chart, "OnMouseMove", 14);
+				Mouse(chart, "OnMouseUp", 14);
+				AssertLineFromBar5To14(tab.View);
 
-					// Saved from the portfolio menu, the portfolios read again and the portfolio opened as the tree opens it.
-					var portfolio = (ToolStripMenuItem)Field<MenuStrip>(form, "mainMenu").Items[1];
-					portfolio.DropDownItems[2].PerformClick();
-					WaitForBackgroundTasks();
-					WorkSpaceMgr.Instance.Cleanup();
-					WorkSpaceMgr.Instance.Startup();
-					form.ActiveDocument.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name));
-					WaitForBackgroundTasks();
-					AssertLineFromBar5To14(form.ActiveDocument.CurrentWorkspace.Views.Values.Single());
-				}
-				finally
-				{
-					BehindLicence.Close(form);
-				}
-			}
+				// Saved from the portfolio menu, the portfolios read again and the portfolio opened as the tree opens it.
+				var portfolio = (ToolStripMenuItem)Field<MenuStrip>(form, "mainMenu").Items[1];
+				portfolio.DropDownItems[2].PerformClick();
+				WaitForBackgroundTasks();
+				WorkSpaceMgr.Instance.Cleanup();
+				WorkSpaceMgr.Instance.Startup();
+				form.ActiveDocument.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name));
+				WaitForBackgroundTasks();
+				AssertLineFromBar5To14(form.ActiveDocument.CurrentWorkspace.Views.Values.Single());
+			});
 		}
 	}
 }
