@@ -27,13 +27,16 @@ namespace Tests.App
 
 		static SynchronizationContext previousContext;
 
-		internal static FormMain Open()
+		internal static FormMain Open(params VPModel.UserDataEntity[] catalogue)
 		{
 			// Mono reads machine.config's data providers on first use; two threads reading them at once
 			// (the window's and a background load's) fail on a "duplicate attribute": they are read here first.
 			System.Data.Common.DbProviderFactories.GetFactoryClasses();
 			StartDataTests.MakeStartDatabase();
 			Tests.Holders.UserDataTests.StartUserData(Environment.CurrentDirectory);
+			// The indicator catalogue and the Intelliscan columns given, which the start reads from the user data.
+			Ado.Instance.WriteUserData(catalogue.OfType<VPModel.Indicator>());
+			Ado.Instance.WriteUserData(catalogue.OfType<VPModel.IntelliscanIndicator>());
 			MakeBars();
 			StartManagers();
 
@@ -50,12 +53,12 @@ namespace Tests.App
 			return form;
 		}
 
-		/// <summary>The steps given run on the window behind the licence check, in a work folder of their own; the window is closed after.</summary>
-		internal static void Run(Action<FormMain> steps)
+		/// <summary>The steps given run on the window behind the licence check (over the catalogue given), in a work folder of their own; the window is closed after.</summary>
+		internal static void Run(Action<FormMain> steps, params VPModel.UserDataEntity[] catalogue)
 		{
 			using (new WorkFolder())
 			{
-				FormMain form = Open();
+				FormMain form = Open(catalogue);
 				try
 				{
 					steps(form);
@@ -90,16 +93,12 @@ namespace Tests.App
 		}
 
 		/// <summary>
-		/// The indicator catalogue, which the start data does not hold (README): one indicator a type, in a
+		/// Rows of an indicator catalogue, which the repository does not hold (README): one indicator a type, in a
 		/// group no licence withholds, computed by the formula given (the close when none).
 		/// </summary>
-		internal static void AddIndicators(string formula, params VPModel.EIndicatorType[] types)
+		internal static VPModel.Indicator[] Indicators(string formula, params VPModel.EIndicatorType[] types)
 		{
-			foreach (VPModel.EIndicatorType type in types)
-			{
-				var indicator = new VPModel.Indicator { Id = Guid.NewGuid(), IndicatorType = type, Name = type.ToString(), Formula = formula, GroupType = VPModel.EIndicatorGroupType.Velocity, Ordinal = (int)type };
-				Ado.Instance.Cache.Indicators.Add(indicator.Id, indicator);
-			}
+			return types.Select(type => new VPModel.Indicator { Id = Guid.NewGuid(), IndicatorType = type, Name = type.ToString(), Formula = formula, GroupType = VPModel.EIndicatorGroupType.Velocity, Ordinal = (int)type }).ToArray();
 		}
 
 		/// <summary>While the returned timer lives, answers each open form of the given kind (its type's name) on the window's thread.</summary>

@@ -71,21 +71,27 @@ namespace Tests.App
 			});
 		}
 
-		// The chart view as the market tree opens it and the window loads it, over a catalogue of the indicators the chart reads by
-		// type (candles, market and buyer/seller strength) and those its properties dialog reads (of the pieces' other products).
+		// The chart view as the market tree opens it and the window loads it.
 		static IndicatorChartTab LoadChart(FormMain form)
 		{
-			BehindLicence.AddIndicators("Close(0)", EIndicatorType.CandleUp, EIndicatorType.CandleDown, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable);
-			foreach (Indicator indicator in Ado.Instance.Cache.Indicators.Values)
-			{
-				// drawn as lines, their checksums matching; the candles on a price range of their own (as OpenChart's)
-				indicator.LineType = LineType.Indicator;
-				indicator.IsValid = true;
-				indicator.IndicatorUnit = indicator.IndicatorType == EIndicatorType.CandleUp ? EIndicatorUnit.PriceRange : indicator.IndicatorUnit;
-			}
 			form.Show();
 			BehindLicence.NewPortfolio(form);
 			return (IndicatorChartTab)form.GetTabView(BehindLicence.LoadView(form, EViewType.Chart));
+		}
+
+		// A catalogue of the indicators the chart reads by type (candles, market and buyer/seller strength) and those its
+		// properties dialog reads (of the pieces' other products).
+		static Indicator[] Catalogue()
+		{
+			Indicator[] catalogue = BehindLicence.Indicators("Close(0)", EIndicatorType.CandleUp, EIndicatorType.CandleDown, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable);
+			foreach (Indicator indicator in catalogue)
+			{
+				// drawn as lines, their checksums matching; the candles on a price range of their own (as OpenChart's)
+				indicator.LineType = LineType.Indicator;
+				indicator.Hash = GaldaZa.Crypt.Hash(indicator.Id.ToString() + indicator.Ordinal + indicator.GroupType);
+				indicator.IndicatorUnit = indicator.IndicatorType == EIndicatorType.CandleUp ? EIndicatorUnit.PriceRange : indicator.IndicatorUnit;
+			}
+			return catalogue;
 		}
 
 		// A tool bar button as the user presses it: only when the window enables it (Mono's PerformClick presses it anyway).
@@ -124,7 +130,7 @@ namespace Tests.App
 				Assert.Equal(drawn + 1, chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0));
 				// its line: a point a day of the view and one for the next day
 				Assert.Equal(tab.View.ViewableData.Count + 1, ((Steema.TeeChart.Styles.Series)strength.Tag).Count);
-			});
+			}, Catalogue());
 		}
 
 		[Fact]
@@ -143,7 +149,7 @@ namespace Tests.App
 				Assert.True(bottom.Maximum - bottom.Minimum < shown);
 				Press(Field<ToolStripButton>(form, "fitHeightButton"));
 				Assert.Equal(shown, bottom.Maximum - bottom.Minimum);
-			});
+			}, Catalogue());
 		}
 	}
 }

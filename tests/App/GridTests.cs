@@ -34,12 +34,16 @@ namespace Tests.App
 			}
 		}
 
-		// The made-up contract's grid view as the market tree opens it, over the date and the predicted high (shown by
-		// default; here the day's high), with the date column shown as the user shows it (its properties' columns).
+		// The catalogue of the date and the predicted high (shown by default; here the day's high).
+		static VPModel.Indicator[] Catalogue()
+		{
+			return BehindLicence.Indicators("", EIndicatorType.Date).Concat(BehindLicence.Indicators("High(0)", EIndicatorType.PHigh)).ToArray();
+		}
+
+		// The made-up contract's grid view as the market tree opens it, over the catalogue, with the date column shown as
+		// the user shows it (its properties' columns).
 		static FormGrid OpenGrid(FormMain form)
 		{
-			BehindLicence.AddIndicators("", EIndicatorType.Date);
-			BehindLicence.AddIndicators("High(0)", EIndicatorType.PHigh);
 			form.Show();
 			BehindLicence.NewPortfolio(form);
 			VPModel.View view = BehindLicence.LoadView(form, EViewType.Grid);
@@ -53,7 +57,7 @@ namespace Tests.App
 		{
 			using (var folder = new WorkFolder())
 			{
-				FormMain form = BehindLicence.Open();
+				FormMain form = BehindLicence.Open(Catalogue());
 				try
 				{
 					FormGrid grid = OpenGrid(form);

@@ -25,18 +25,20 @@ namespace Tests.App
 	public class IntelliscanTests
 	{
 		/// <summary>
-		/// Made-up Intelliscan columns (the program reads its Intelliscan indicators from data that the start
-		/// data does not hold), the main window with a new workspace, and a view of CLZ24 open in it with the
+		/// Made-up Intelliscan columns in the user data (the start reads them from there), the main window with a new workspace, and a view of CLZ24 open in it with the
 		/// bars the view loader reads (Helper.LoadContracts), dated in the last year.
 		/// </summary>
 		static FormMain OpenWithAView()
 		{
+			var columns = new List<IntelliscanIndicator>();
 			foreach (string calc in new[] { "Market", "Contract", "AverageChange" })
 			{
-				IntelliscanIndicator column = new IntelliscanIndicator { Id = Guid.NewGuid(), Name = calc, Heading = calc, Calc = calc, DataType = calc == "AverageChange" ? "Double" : "String", Ordinal = Ado.Instance.Cache.IntelliscanIndicators.Count, IsValid = true, IsDefault = true };
-				Ado.Instance.Cache.IntelliscanIndicators.Add(column.Id, column);
+				IntelliscanIndicator column = new IntelliscanIndicator { Id = Guid.NewGuid(), Name = calc, Heading = calc, Calc = calc, DataType = calc == "AverageChange" ? "Double" : "String", Ordinal = columns.Count, IsDefault = true };
+				// its checksum matching
+				column.Hash = GaldaZa.Crypt.Hash(column.Id.ToString() + column.Ordinal + column.GroupType);
+				columns.Add(column);
 			}
-			FormMain form = BehindLicence.Open();
+			FormMain form = BehindLicence.Open(columns.ToArray());
 			List<DataModel.PBar> bars = new List<DataModel.PBar>();
 			for (DateTime day = DateTime.Today.AddDays(-40); bars.Count < 20; day = day.AddDays(1))
 			{

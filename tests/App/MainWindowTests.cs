@@ -51,6 +51,24 @@ namespace Tests.App
 		}
 
 		[Fact]
+		public void TheStartReadsTheCatalogueFromTheUserData()
+		{
+			VPModel.Indicator high = BehindLicence.Indicators("High(0)", VPModel.EIndicatorType.PHigh).Single();
+			var column = new VPModel.IntelliscanIndicator { Id = Guid.NewGuid(), Name = "Market", Calc = "Market" };
+			BehindLicence.Run(form =>
+			{
+				Assert.Equal("High(0)", VPAdo.Ado.Instance.Cache.Indicators[high.Id].Formula);
+				Assert.Equal("Market", VPAdo.Ado.Instance.Cache.IntelliscanIndicators[column.Id].Calc);
+				// A grid view loaded after the start shows the indicator's column, its values the days' highs.
+				form.Show();
+				BehindLicence.NewPortfolio(form);
+				VPModel.GridIndicator shown = BehindLicence.LoadView(form, VPModel.EViewType.Grid).Grid.GridIndicators[VPModel.EIndicatorType.PHigh];
+				Assert.Same(VPAdo.Ado.Instance.Cache.Indicators[high.Id], shown.Indicator);
+				Assert.Equal(83d, Convert.ToDouble(shown.MarketFact.ComputedValues.GetByIndex(shown.MarketFact.ComputedValues.Count - 1)));
+			}, high, column);
+		}
+
+		[Fact]
 		public void NewWorkspaceFromTheFileMenuShowsInTheTreeAndIsKept()
 		{
 			using (new WorkFolder())

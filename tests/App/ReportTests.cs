@@ -34,8 +34,6 @@ namespace Tests.App
 				// A new portfolio (Portfolio, New Portfolio), whose report page setup is set as a portfolio's load sets it.
 				BehindLicence.NewPortfolio(form);
 				FormReport.ResetPrintDocument();
-				// The report's indicators, each the close.
-				BehindLicence.AddIndicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.PStrength, EIndicatorType.PIndex, EIndicatorType.PHigh, EIndicatorType.PLow);
 				View view = BehindLicence.LoadView(form, EViewType.Report);
 				ReportViewer viewer = BehindLicence.Field<ReportViewer>(form.GetTabView(view), "reportViewer");
 				BindingSource days = (BindingSource)viewer.LocalReport.DataSources[0].Value;
@@ -56,7 +54,9 @@ namespace Tests.App
 					Assert.Empty(boxes.Texts);
 				}
 				Assert.Null(form.GetTabView(view));
-			});
+			},
+			// The report's indicators, each the close.
+			BehindLicence.Indicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.PStrength, EIndicatorType.PIndex, EIndicatorType.PHigh, EIndicatorType.PLow));
 		}
 	}
 }

@@ -62,11 +62,13 @@ namespace VPAdo
 		}
 
 		/// <summary>
-		/// Marks each category type available when the allowed features hold its feature.
+		/// Reads the lists, the indicator catalogue and the Intelliscan columns, and marks each category
+		/// type available when the allowed features hold its feature.
 		/// </summary>
 		public void StartupApp()
 		{
 			LoadStartData();
+			LoadIndicators();
 			foreach (CategoryType categoryType in CategoryTypes.Values)
 			{
 				categoryType.IsAvailable = IsAllowed(FeatureOf(categoryType.Type));
@@ -124,6 +126,25 @@ namespace VPAdo
 			}
 			DataModel.Provider provider = reader.LoadProviders().FirstOrDefault(p => p.IsActive);
 			ActiveProvider = provider == null ? null : new Provider { Id = provider.ID, Name = provider.Name, DataPath = provider.DataPath, IsActive = true };
+		}
+
+		/// <summary>
+		/// Reads the indicator catalogue and the Intelliscan columns from the user data, keyed by Id; each
+		/// indicator with a parent is listed among its parent's children by its ordinal.
+		/// </summary>
+		private void LoadIndicators()
+		{
+			Indicators = Ado.Instance.GetUserData<Indicator>(null).ToDictionary(i => i.Id);
+			IntelliscanIndicators = Ado.Instance.GetUserData<IntelliscanIndicator>(null).ToDictionary(i => i.Id);
+			foreach (Indicator indicator in Indicators.Values)
+			{
+				Indicator parent;
+				if (Indicators.TryGetValue(indicator.ParentIndicatorId, out parent))
+				{
+					indicator.ParentIndicator = parent;
+					parent.ChildIndicators[indicator.Ordinal] = indicator;
+				}
+			}
 		}
 
 		/// <summary>
