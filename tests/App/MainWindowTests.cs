@@ -161,7 +161,10 @@ namespace Tests.App
 				WorkSpaceMgr.Instance.Cleanup();
 				WorkSpaceMgr.Instance.Startup();
 				VPModel.Workspace saved = WorkSpaceMgr.Instance.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name), true);
-				Assert.Equal(VPModel.EViewType.Grid, saved.Views.Values.Single().CurrentViewType);
+				VPModel.View view = saved.Views.Values.Single();
+				Assert.Equal(VPModel.EViewType.Grid, view.CurrentViewType);
+				// The reopen (the workspace tree's LoadWorkspace) finds the view's contract by its market and delivery date.
+				Assert.Same(VPAdo.Ado.Instance.Cache.Contracts[BehindLicence.ContractId], AppMgr.Instance.GetMarket(view.MarketId).GetContract(view.DeliveryDate));
 				Assert.Single(System.Xml.Linq.XDocument.Load(new MemoryStream(saved.Layout)).Descendants("Tab"));
 				BehindLicence.Close(form);
 			}

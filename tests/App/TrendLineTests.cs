@@ -56,6 +56,8 @@ namespace Tests.App
 				var portfolio = (ToolStripMenuItem)Field<MenuStrip>(form, "mainMenu").Items[1];
 				portfolio.DropDownItems[2].PerformClick();
 				WaitForBackgroundTasks();
+				// Saved, the portfolio holds its view as it is: closing the window would not ask to save it again.
+				Assert.False(form.ActiveDocument.HasBlockedViews);
 				WorkSpaceMgr.Instance.Cleanup();
 				WorkSpaceMgr.Instance.Startup();
 				form.ActiveDocument.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name));

@@ -67,6 +67,7 @@ namespace CyriRaMgr
                 }
 
                 view.MarketId = view.Contract.MarketId;
+                view.DeliveryDate = view.Contract.DeliveryDate;
                 view.Currency = view.Contract.Market.ContractCurrency;
                 if (view.Contract.ContractDatas.Count == 0)
                 {
