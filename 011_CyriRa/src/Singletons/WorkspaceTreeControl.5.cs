@@ -119,7 +119,6 @@ namespace Singletons
 			foreach (CyriRa.TabView tabView in CyriRa.FormMain.Instance.GetOpenTabViews())
 			{
 				this.openViews.Add(tabView.View);
-				tabView.View.IsDirty = false;
 			}
 			this.isSyncingViews = false;
 		}

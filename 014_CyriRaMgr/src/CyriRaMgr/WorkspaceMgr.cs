@@ -575,6 +575,8 @@ namespace CyriRaMgr
                     view.Report.ViewId = view.Id;
                 }
                 Ado.Instance.WriteUserData<View>(views);
+                // Stored, the views hold no unsaved change (as SaveWorkspace clears the workspace's).
+                views.ForEach(view => view.IsDirty = false);
                 backgroundWorker.ReportProgress(20);
             }
             catch (Exception ex)
