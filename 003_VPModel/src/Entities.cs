@@ -483,9 +483,9 @@ namespace VPModel
     public bool HasAllIntermarkets { get; set; } = true;
 
     /// <summary>
-    /// The day has its predictions (the market fact's high, low or strength); the report shows them only then
+    /// The day has its predictions (the market fact's high, low or strength; a day stored without them reads NaN); the report shows them only then
     /// </summary>
-    public bool HasMarketFact { get { return PHigh != 0.0 || PLow != 0.0 || PStrength != 0.0; } }
+    public bool HasMarketFact { get { return (PHigh != 0.0 && !double.IsNaN(PHigh)) || (PLow != 0.0 && !double.IsNaN(PLow)) || (PStrength != 0.0 && !double.IsNaN(PStrength)); } }
 
     public override Entity New() { return new ContractData(); }
 

@@ -42,6 +42,9 @@ namespace Tests.App
 				// The viewer lists the two weeks of days up to the contract's last bar under its market and contract.
 				Assert.Equal(11, days.Count);
 				Assert.Equal(new DateTime(2024, 5, 31).ToShortDateString(), ((ReportContractData)days[10]).DataDate);
+				// The made-up bars store no predictions: such a day has no market fact, and the report prints "n/a" there.
+				Assert.False(view.ViewableData[new DateTime(2024, 5, 31)].HasMarketFact);
+				Assert.Equal(GaldaZa.Constants.CONDEFAULT, ((ReportContractData)days[10]).PHighN);
 				Assert.Contains("Contract info: Crude Oil - Crude Oil Dec 2024", viewer.Controls.OfType<Label>().Single().Text);
 				// The definition it names is in the program, and the report renders as pages.
 				Assert.NotNull(typeof(FormMain).Assembly.GetManifestResourceStream(viewer.LocalReport.ReportEmbeddedResource));
