@@ -32,7 +32,8 @@ namespace Tests.Managers
 			LicenseMgrException activation = Assert.Throws<LicenseMgrException>(() => licenseMgr.ShowActivationDialog(false, null));
 			Assert.IsType<Microsoft.Licensing.ActivationWS.ActivationServerException>(activation.InnerException);
 			Assert.Throws<LicenseMgrException>(() => licenseMgr.ShowActivationDialog(true, null));
-			Assert.Throws<LicenseMgrException>(() => licenseMgr.RenewCurrentLicense(null));
+			// The renewal's error is shown as it stands: no placeholder left unfilled.
+			Assert.DoesNotContain("{0}", Assert.Throws<LicenseMgrException>(() => licenseMgr.RenewCurrentLicense(null)).Message);
 			Assert.False(licenseMgr.IsInTrialPeriod);
 		}
 	}
