@@ -1,5 +1,6 @@
 // Stand-in for Infragistics UltraWinDataSource: UltraDataSource, a list of rows and columns whose cell values are set
-// by the program or asked for through CellDataRequested (and kept once given). An UltraGrid shows it.
+// by the program or asked for through CellDataRequested (and kept once given); a cell without data reads DBNull.Value,
+// as a bound grid cell does. An UltraGrid shows it.
 // Not the vendor's code.
 using System;
 using System.Collections;
@@ -147,14 +148,14 @@ namespace Infragistics.Win.UltraWinDataSource
 			}
 			if (!source.HasDataRequests)
 			{
-				return null;
+				return DBNull.Value;
 			}
 			value = source.RequestData(this, column);
 			if (value != null)
 			{
 				requested[column] = value;
 			}
-			return value;
+			return value ?? DBNull.Value;
 		}
 
 		internal void ForgetRequestedValues()

@@ -34,18 +34,25 @@ namespace Tests.App
 			}
 		}
 
-		// The made-up contract's grid view as the market tree opens it, over the date and the predicted high (shown by
-		// default; here the day's high), with the date column shown as the user shows it (its properties' columns).
+		// The made-up contract's grid view as the market tree opens it, over the date, the predicted high (shown by
+		// default; here the day's high) and the other columns its properties' page ticks (here the close; Close, Volume
+		// and others hidden by default), with the date column shown as the user shows it (its properties' columns).
 		static FormGrid OpenGrid(FormMain form)
 		{
 			BehindLicence.AddIndicators("", EIndicatorType.Date);
 			BehindLicence.AddIndicators("High(0)", EIndicatorType.PHigh);
+			BehindLicence.AddIndicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.Open, EIndicatorType.High, EIndicatorType.Low, EIndicatorType.Close, EIndicatorType.Volume, EIndicatorType.OpenInterest, EIndicatorType.PLow, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.PIndex, EIndicatorType.PStrength, EIndicatorType.DifPHigh, EIndicatorType.DifPLow, EIndicatorType.DifTrendS, EIndicatorType.DifTrendM, EIndicatorType.DifTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.MACD, EIndicatorType.RSI, EIndicatorType.TSI, EIndicatorType.Volatility);
 			form.Show();
 			BehindLicence.NewPortfolio(form);
 			VPModel.View view = BehindLicence.LoadView(form, EViewType.Grid);
 			view.Grid.GridIndicators[EIndicatorType.Date].IsVisible = true;
 			view.RaiseViewableDataChanged();
 			return (FormGrid)form.GetTabView(view);
+		}
+
+		static UltraGridColumn Column(UltraGrid ultraGrid, EIndicatorType type)
+		{
+			return ultraGrid.DisplayLayout.Bands[0].Columns.Cast<UltraGridColumn>().First(c => ((GridIndicator)c.Tag).Indicator.IndicatorType == type);
 		}
 
 		[Fact]
@@ -60,7 +67,9 @@ namespace Tests.App
 					UltraGrid ultraGrid = Field<UltraGrid>(grid, "ultraGrid");
 					// A new grid's range (two weeks): the 11 days up to the last bar, the newest first.
 					Assert.Equal(11, ultraGrid.Rows.Count);
-					UltraGridColumn high = ultraGrid.DisplayLayout.Bands[0].Columns.Cast<UltraGridColumn>().First(c => ((GridIndicator)c.Tag).Indicator.IndicatorType == EIndicatorType.PHigh);
+					UltraGridColumn high = Column(ultraGrid, EIndicatorType.PHigh);
+					// It loaded with the hidden columns too.
+					Assert.True(Column(ultraGrid, EIndicatorType.Close).Hidden);
 					// The made-up bars close at 78 + i % 5, a day's high one above: the last (i = 19) at 83.
 					Assert.Equal(83d, double.Parse(ultraGrid.Rows[0].Cells[high.Index].Value.ToString()));
 
@@ -78,6 +87,39 @@ namespace Tests.App
 					BehindLicence.Close(form);
 				}
 			}
+		}
+
+		[Fact]
+		public void PropertiesOkWithoutAColourShowsTheTickedColumns()
+		{
+			BehindLicence.Run(form =>
+			{
+				FormGrid grid = OpenGrid(form);
+				UltraGrid ultraGrid = Field<UltraGrid>(grid, "ultraGrid");
+				// Properties on the tool bar, for a view with no colour of its own; on the grid's page the user ticks
+				// Close and Volume, then OK: no error box, still no colour, the two columns shown and painted.
+				using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
+				{
+					using (BehindLicence.Answer("FormGridProps", dialog =>
+					{
+						Field<TabControl>(dialog, "tabControl").SelectedTab = Field<TabPage>(dialog, "gridTabPage");
+						Field<CheckBox>(dialog, "gridAutoScaleCheck").Checked = true;
+						Field<CheckBox>(dialog, "indicatorOption16").Checked = true;
+						Field<Button>(dialog, "okButton").PerformClick();
+					}))
+					{
+						Field<ToolStripButton>(form, "openButton").PerformClick();
+					}
+					using (var bitmap = new System.Drawing.Bitmap(ultraGrid.Width, ultraGrid.Height))
+					{
+						ultraGrid.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
+					}
+					Assert.Empty(boxes.Texts);
+				}
+				Assert.Equal(0, grid.View.BackColor);
+				Assert.False(Column(ultraGrid, EIndicatorType.Close).Hidden);
+				Assert.False(Column(ultraGrid, EIndicatorType.Volume).Hidden);
+			});
 		}
 
 		[Fact]

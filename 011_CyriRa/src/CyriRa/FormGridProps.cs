@@ -143,7 +143,7 @@ namespace CyriRa
             if (View.BackColor != 0)
                 centerColorButton.CenterColor = Color.FromArgb(View.BackColor);
             else
-                centerColorButton.CenterColor = Color.Transparent;
+                centerColorButton.CenterColor = Color.Empty;
             displayRange.InitializeControl(View, AppMgr.VPProperties.DataDisplayRange);
             BindIndicatorOptions();
             if (FormMain.Instance.MdiChildren.Length > 1 && BackgroundTaskList.Instance.IsBusy == false)
