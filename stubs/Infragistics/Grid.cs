@@ -343,13 +343,7 @@ namespace Infragistics.Win.UltraWinGrid
 			{
 				// Mono keeps its first shown column when the columns go, and a paint of fewer columns then reads past
 				// them: the scroll goes back to the first column while the old ones are there (a resize reads the bar).
-				foreach (Control bar in Controls)
-				{
-					if (bar is HScrollBar)
-					{
-						((HScrollBar)bar).Value = 0;
-					}
-				}
+				HorizontalScrollBar.Value = 0;
 				OnResize(EventArgs.Empty);
 				Columns.Clear();
 				foreach (UltraGridColumn column in kept)
