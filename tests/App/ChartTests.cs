@@ -19,58 +19,6 @@ namespace Tests.App
 	[Collection("Work folder")]
 	public class ChartTests
 	{
-		static ChartIndicator Line(EIndicatorType type, string formula, bool visible)
-		{
-			var indicator = new Indicator { IndicatorType = type, Name = type.ToString(), Formula = formula, IsAllowed = true, IsValid = true, IndicatorUnit = EIndicatorUnit.Price, LineType = LineType.Indicator, Color = -16776961, LineWidth = 1 };
-			var line = new ChartIndicator { Indicator = indicator, IsVisible = visible, IsActive = true, LineWidth = 1, Color = -16776961 };
-			return line;
-		}
-
-		// The contract's chart view over its bars as the bars database gives them (the view loader asks for more periods than
-		// 20), shown by FormMain.ShowView as the window shows a loaded view, then told its data changed as the loader tells it.
-		internal static IndicatorChartTab OpenChart(FormMain form)
-		{
-			Contract contract = Ado.Instance.Cache.Contracts[BehindLicence.ContractId];
-			DateTime begin = DateTime.MinValue, end;
-			VPHelper.Helper.LoadContracts(contract, ref begin, out end);
-			var view = new VPModel.View { CurrentViewType = EViewType.Chart, Contract = contract };
-			foreach (DateTime day in contract.ContractDatas.Keys)
-			{
-				view.ViewableData.Add(day, (ContractData)contract.ContractDatas[day]);
-			}
-			view.DataFrom = view.ViewableData.Keys[0];
-			view.DataTo = view.ViewableData.Keys[view.ViewableData.Count - 1];
-			// Behind the refusing licence no indicator is allowed: the chart's own, made up as the start data would give them.
-			view.Chart.ChartIndicators.Add(EIndicatorType.CandleUp, Line(EIndicatorType.CandleUp, null, true));
-			view.Chart.ChartIndicators[EIndicatorType.CandleUp].Indicator.IndicatorUnit = EIndicatorUnit.PriceRange;
-			view.Chart.ChartIndicators.Add(EIndicatorType.BarHL, Line(EIndicatorType.BarHL, "High(0)", false));
-			view.Chart.ChartIndicators.Add(EIndicatorType.Close, Line(EIndicatorType.Close, "Close(0)", true));
-			view.Chart.ChartIndicators.Add(EIndicatorType.MarketStrength, Line(EIndicatorType.MarketStrength, "Close(0)", false));
-			view.Chart.ChartIndicators.Add(EIndicatorType.BuyerSellerStrength, Line(EIndicatorType.BuyerSellerStrength, "Close(0)", false));
-			foreach (ChartIndicator line in view.Chart.ChartIndicators.Values)
-			{
-				// the candles' colour indicator has no formula: no values of its own
-				line.MarketFact = line.Indicator.Formula == null ? new MarketFact() : VPHelper.Helper.ComputeMarketFact(view.DataFrom, view.DataTo, contract, line.Indicator.Formula);
-			}
-			form.Show();
-			var tab = (IndicatorChartTab)form.ShowView(view, true);
-			view.RaiseViewableDataChanged();
-			Application.DoEvents();
-			return tab;
-		}
-
-		[Fact]
-		public void ChartShowsTheContractsBars()
-		{
-			BehindLicence.Run(form =>
-			{
-				IndicatorChartTab tab = OpenChart(form);
-				Steema.TeeChart.Styles.Series bars = Field<TChart>(tab, "chart").Series[0];
-				Assert.Equal(20, bars.Count);
-				Assert.Equal(82d, bars.YValues[bars.Count - 1]);
-			});
-		}
-
 		// The chart view as the market tree opens it and the window loads it.
 		static IndicatorChartTab LoadChart(FormMain form)
 		{
@@ -79,14 +27,60 @@ namespace Tests.App
 			return (IndicatorChartTab)form.GetTabView(BehindLicence.LoadView(form, EViewType.Chart));
 		}
 
-		// A catalogue of the indicators the chart reads by type (candles, market and buyer/seller strength) and those its
-		// properties dialog reads (of the pieces' other products).
-		static Indicator[] Catalogue()
+		// Properties on the tool bar; on the indicators' page the user ticks the indicator, then OK.
+		static void ShowInProperties(FormMain form, ChartIndicator indicator)
 		{
-			Indicator[] catalogue = BehindLicence.Indicators("Close(0)", EIndicatorType.CandleUp, EIndicatorType.CandleDown, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable);
+			using (BehindLicence.Answer("IndicatorSettingsForm", dialog =>
+			{
+				TabControl tabs = Field<TabControl>(dialog, "chartTabs");
+				ListViewItem item = tabs.TabPages.OfType<IndicatorGroupTabPage>().SelectMany(p => p.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()).Single(i => ((ChartIndicator)i.Tag).Indicator == indicator.Indicator);
+				tabs.SelectedTab = (TabPage)item.ListView.Parent;
+				item.Checked = true;
+				Field<Button>(dialog, "okButton").PerformClick();
+			}))
+			{
+				Press(Field<ToolStripButton>(form, "openButton"));
+			}
+		}
+
+		// The contract's chart view loaded as the window loads it, over the catalogue, its candles shown as the user shows them.
+		internal static IndicatorChartTab OpenChart(FormMain form)
+		{
+			IndicatorChartTab tab = LoadChart(form);
+			ShowInProperties(form, tab.View.Chart.ChartIndicators[EIndicatorType.CandleUp]);
+			return tab;
+		}
+
+		[Fact]
+		public void ChartShowsTheContractsBars()
+		{
+			BehindLicence.Run(form =>
+			{
+				using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
+				{
+					IndicatorChartTab tab = OpenChart(form);
+					var candles = (Steema.TeeChart.Styles.Candle)tab.View.Chart.ChartIndicators[EIndicatorType.CandleUp].Tag;
+					// One candle a bar of the view (the 18 from the third on), the last (i = 19) closing at 82, its high one
+					// above and its low two below.
+					Assert.Equal(18, tab.View.ViewableData.Count);
+					Assert.Equal(18, candles.Count);
+					Assert.Equal(82d, candles.YValues[17]);
+					Assert.Equal(83d, Field<System.Collections.Generic.List<double>>(candles, "highs")[17]);
+					Assert.Equal(80d, Field<System.Collections.Generic.List<double>>(candles, "lows")[17]);
+					Assert.Empty(boxes.Texts);
+				}
+			}, Catalogue());
+		}
+
+		// A catalogue of the indicators the chart reads by type (candles, drawn from the bars and so without a formula, market
+		// and buyer/seller strength), a moving average a new chart shows (on the trend price axis, whose range lets lines be
+		// drawn) and those its properties dialog reads (of the pieces' other products).
+		internal static Indicator[] Catalogue()
+		{
+			Indicator[] catalogue = BehindLicence.Indicators("", EIndicatorType.CandleUp, EIndicatorType.CandleDown).Concat(BehindLicence.Indicators("Close(0)", EIndicatorType.SlowMA, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable)).ToArray();
 			foreach (Indicator indicator in catalogue)
 			{
-				// drawn as lines, their checksums matching; the candles on a price range of their own (as OpenChart's)
+				// drawn as lines, their checksums matching; the candles on a price range of their own
 				indicator.LineType = LineType.Indicator;
 				indicator.Hash = GaldaZa.Crypt.Hash(indicator.Id.ToString() + indicator.Ordinal + indicator.GroupType);
 				indicator.IndicatorUnit = indicator.IndicatorType == EIndicatorType.CandleUp ? EIndicatorUnit.PriceRange : indicator.IndicatorUnit;
@@ -111,22 +105,7 @@ namespace Tests.App
 				ChartIndicator strength = tab.View.Chart.ChartIndicators[EIndicatorType.MarketStrength];
 				int drawn = chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0);
 
-				// Properties on the tool bar; on the indicators' page the user ticks the market strength, then OK.
-				var answer = new Timer { Interval = 200 };
-				answer.Tick += delegate
-				{
-					foreach (Form dialog in Application.OpenForms.OfType<IndicatorSettingsForm>().ToList())
-					{
-						answer.Stop();
-						TabControl tabs = Field<TabControl>(dialog, "chartTabs");
-						ListViewItem item = tabs.TabPages.OfType<IndicatorGroupTabPage>().SelectMany(p => p.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()).Single(i => ((ChartIndicator)i.Tag).Indicator == strength.Indicator);
-						tabs.SelectedTab = (TabPage)item.ListView.Parent;
-						item.Checked = true;
-						Field<Button>(dialog, "okButton").PerformClick();
-					}
-				};
-				answer.Start();
-				Press(Field<ToolStripButton>(form, "openButton"));
+				ShowInProperties(form, strength);
 				Assert.Equal(drawn + 1, chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0));
 				// its line: a point a day of the view and one for the next day
 				Assert.Equal(tab.View.ViewableData.Count + 1, ((Steema.TeeChart.Styles.Series)strength.Tag).Count);

@@ -41,15 +41,12 @@ namespace Tests.App
 			return BehindLicence.Indicators("", EIndicatorType.Date).Concat(BehindLicence.Indicators("High(0)", EIndicatorType.PHigh)).Concat(BehindLicence.Indicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.Open, EIndicatorType.High, EIndicatorType.Low, EIndicatorType.Close, EIndicatorType.Volume, EIndicatorType.OpenInterest, EIndicatorType.PLow, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.PIndex, EIndicatorType.PStrength, EIndicatorType.DifPHigh, EIndicatorType.DifPLow, EIndicatorType.DifTrendS, EIndicatorType.DifTrendM, EIndicatorType.DifTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.MACD, EIndicatorType.RSI, EIndicatorType.TSI, EIndicatorType.Volatility)).ToArray();
 		}
 
-		// The made-up contract's grid view as the market tree opens it, over the catalogue, with the date column shown as
-		// the user shows it (its properties' columns).
+		// The made-up contract's grid view as the market tree opens it, over the catalogue.
 		static FormGrid OpenGrid(FormMain form)
 		{
 			form.Show();
 			BehindLicence.NewPortfolio(form);
 			VPModel.View view = BehindLicence.LoadView(form, EViewType.Grid);
-			view.Grid.GridIndicators[EIndicatorType.Date].IsVisible = true;
-			view.RaiseViewableDataChanged();
 			return (FormGrid)form.GetTabView(view);
 		}
 
@@ -68,8 +65,8 @@ namespace Tests.App
 				{
 					FormGrid grid = OpenGrid(form);
 					UltraGrid ultraGrid = Field<UltraGrid>(grid, "ultraGrid");
-					// A new grid's range (two weeks): the 11 days up to the last bar, the newest first.
-					Assert.Equal(11, ultraGrid.Rows.Count);
+					// A new grid's range (two months) holds the 18 days the view loaded, the newest first.
+					Assert.Equal(18, ultraGrid.Rows.Count);
 					UltraGridColumn high = Column(ultraGrid, EIndicatorType.PHigh);
 					// It loaded with the hidden columns too.
 					Assert.True(Column(ultraGrid, EIndicatorType.Close).Hidden);
@@ -78,12 +75,13 @@ namespace Tests.App
 
 					string xml = Path.Combine(folder.Path, "grid.xml");
 					grid.ExportToXml(xml);
-					Assert.Equal(11, XDocument.Load(xml).Root.Elements().Count());
+					// a row a day: the export keeps the rows whose date column, shown by default, reads as a date
+					Assert.Equal(18, XDocument.Load(xml).Root.Elements().Count());
 
 					string excel = Path.Combine(folder.Path, "grid.xlsx");
 					grid.ExportToExcel(excel);
 					XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
-					Assert.Equal(12, XDocument.Load(excel).Descendants(ss + "Row").Count());
+					Assert.Equal(19, XDocument.Load(excel).Descendants(ss + "Row").Count());
 				}
 				finally
 				{

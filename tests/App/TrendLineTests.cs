@@ -21,9 +21,11 @@ namespace Tests.App
 	public class TrendLineTests
 	{
 		/// <summary>The mouse at a bar's close as the candles show it (on their axis).</summary>
-		static void Mouse(TChart chart, string handler, int bar)
+		static void Mouse(IndicatorChartTab tab, string handler, int bar)
 		{
-			var at = new MouseEventArgs(MouseButtons.Left, 1, chart.Axes.Bottom.CalcXPosValue(bar), chart.Series[0].GetVertAxis.CalcYPosValue(chart.Series[0].YValues[bar]), 0);
+			TChart chart = Field<TChart>(tab, "chart");
+			var candles = (Steema.TeeChart.Styles.Series)tab.View.Chart.ChartIndicators[EIndicatorType.CandleUp].Tag;
+			var at = new MouseEventArgs(MouseButtons.Left, 1, chart.Axes.Bottom.CalcXPosValue(bar), candles.GetVertAxis.CalcYPosValue(candles.YValues[bar]), 0);
 			typeof(Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(chart, new object[] { at });
 		}
 
@@ -42,14 +44,13 @@ namespace Tests.App
 		{
 			BehindLicence.Run(form =>
 			{
-				BehindLicence.NewPortfolio(form);
-				string name = form.ActiveDocument.CurrentWorkspace.Name;
 				IndicatorChartTab tab = ChartTests.OpenChart(form);
-				// Drawn as the user draws it (line drawing is on): pressed on the sixth bar, let go on the fifteenth.
-				TChart chart = Field<TChart>(tab, "chart");
-				Mouse(chart, "OnMouseDown", 5);
-				Mouse(chart, "OnMouseMove", 14);
-				Mouse(chart, "OnMouseUp", 14);
+				string name = form.ActiveDocument.CurrentWorkspace.Name;
+				// Drawn as the user draws it (line drawing is on): pressed on the sixth bar, let go on the fifteenth (the
+				// view's fourth and thirteenth: it loaded from the third bar on).
+				Mouse(tab, "OnMouseDown", 3);
+				Mouse(tab, "OnMouseMove", 12);
+				Mouse(tab, "OnMouseUp", 12);
 				AssertLineFromBar5To14(tab.View);
 
 				// Saved from the portfolio menu, the portfolios read again and the portfolio opened as the tree opens it.
@@ -63,7 +64,7 @@ namespace Tests.App
 				form.ActiveDocument.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name));
 				WaitForBackgroundTasks();
 				AssertLineFromBar5To14(form.ActiveDocument.CurrentWorkspace.Views.Values.Single());
-			});
+			}, ChartTests.Catalogue());
 		}
 	}
 }

@@ -105,6 +105,10 @@ namespace CyriRaMgr
                             ShareMarketFact(view, chartIndicator);
                         }
                     }
+                    else
+                    {
+                        chartIndicator.MarketFact = new VPModel.MarketFact();
+                    }
                 }
                 foreach (ChartIndicator chartIndicator in view.Chart.ChartIndicators.Values)
                 {
@@ -526,6 +530,7 @@ namespace CyriRaMgr
                 gridIndicator.ColumnWidth = 0;
                 switch (gridIndicator.Indicator.IndicatorType)
                 {
+                    case EIndicatorType.Date:
                     case EIndicatorType.PHigh:
                     case EIndicatorType.PLow:
                     case EIndicatorType.PTrendS:
