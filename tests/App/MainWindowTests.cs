@@ -171,9 +171,16 @@ namespace Tests.App
 					form.Close();
 				}
 				Assert.True(form.IsDisposed);
-				// The program ends with its window: the save goes on in the background, its report to the window is handled by no one.
-				Field<System.ComponentModel.BackgroundWorker>(BackgroundTaskList.Instance.FirstBackgroudTask, "worker").RunWorkerCompleted -= (System.ComponentModel.RunWorkerCompletedEventHandler)Delegate.CreateDelegate(typeof(System.ComponentModel.RunWorkerCompletedEventHandler), form.ActiveDocument, "OnSaveWorkspaceCompleted");
-				BehindLicence.WaitForBackgroundTasks();
+				// The save goes on in the background; its completion, after the window has gone, raises no error: no error
+				// box and nothing in the log.
+				using (var boxes = new Tests.Service.WizardDownloadTests.MessageBoxCloser())
+				{
+					Utility.Logging.Log.InitLog(Utility.Logging.Log.Level.Detailed, "Log", 7);
+					BehindLicence.WaitForBackgroundTasks();
+					Utility.Logging.Log.CloseLog();
+					Assert.Empty(boxes.Texts);
+					Assert.DoesNotContain("Exception", string.Concat(Directory.GetFiles("Log").Select(File.ReadAllText)));
+				}
 				// The next start reads the portfolio with the grid view and its tab in the layout.
 				Tests.Holders.UserDataTests.StartUserData(Environment.CurrentDirectory);
 				WorkSpaceMgr.Instance.Cleanup();

@@ -144,6 +144,11 @@ namespace Singletons
                 BeginInvoke(new RunWorkerCompletedEventHandler(OnSaveWorkspaceCompleted), new object[] { sender, e });
                 return;
             }
+            // the window has closed while the workspace was saving: there is nothing left to update
+            if (IsDisposed)
+            {
+                return;
+            }
 
             string removedName = null;
             try
