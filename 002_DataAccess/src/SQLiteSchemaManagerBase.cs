@@ -142,6 +142,7 @@ namespace DataAccess
                     {
                         Utility.Logging.Log.Error(ex, "UpdateTable failed");
                         transaction.Rollback();
+                        throw;
                     }
                 }
 
