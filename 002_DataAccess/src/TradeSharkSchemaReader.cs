@@ -88,7 +88,7 @@ namespace DataAccess
 		public List<Template> LoadTemplates(String filterExpression = "")
 		{
 			List<Template> templates = new List<Template>();
-			foreach (DataRow row in this["Template"].Rows)
+			foreach (DataRow row in this["Template"].Select(filterExpression))
 			{
 				Template template = TemplateFromRow(row);
 				if (template.RefID != Guid.Empty)
@@ -197,8 +197,9 @@ namespace DataAccess
 				list.AddRange(symbols.Where(x => x.ContractType != ContractType.INDEX && x.ContractType != ContractType.FutureContinuous && x.ContractType != ContractType.CONTINUOUS_PITBULL));
 				return list;
 			}
-			catch 
+			catch (Exception ex)
 			{
+				Utility.Logging.Log.Error(ex, "Failed to read symbols");
 				return new List<Symbol>();
 			}
 		}
