@@ -42,7 +42,9 @@ namespace VPModel
       dest.id = source.id;
       dest.name = source.name;
       dest.url = source.url;
-      dest.holidays = source.holidays;
+      dest.FullName = source.FullName;
+      dest.Description = source.Description;
+      dest.holidays = new SortedList<DateTime, Holiday>(source.holidays);
     }
   }
 }
