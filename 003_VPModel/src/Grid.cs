@@ -54,12 +54,13 @@ namespace VPModel
       
       foreach (var sourceIndicator in source.GridIndicators.Values)
       {
-        var destIndicator = destIndicators[sourceIndicator.Indicator.IndicatorType];
+        GridIndicator destIndicator;
+        destIndicators.TryGetValue(sourceIndicator.Indicator.IndicatorType, out destIndicator);
 
         // must be some type of spacer
         if (destIndicator == null)
         {
-          dest.GridIndicators.Add(sourceIndicator.Indicator.IndicatorType, sourceIndicator);
+          dest.GridIndicators.Add(sourceIndicator.Indicator.IndicatorType, new GridIndicator(sourceIndicator, dest));
         }
         else
         {
