@@ -75,6 +75,7 @@ namespace VPModel
             dest.name = source.name;
             dest.dataPath = source.dataPath;
             dest.isActive = source.isActive;
+            dest.uRL = source.uRL;
             dest.providerMarkets = source.providerMarkets.Clone() as SortedList;
         }
 
