@@ -62,7 +62,7 @@ namespace VPModel
                 originalDestinationReportIndicators.TryGetValue(reportIndicator.Indicator.IndicatorType, out destinationReportIndicator);
                 if (destinationReportIndicator == null)
                 {
-                    dest.ReportIndicators.Add(reportIndicator.Indicator.IndicatorType, reportIndicator);
+                    dest.ReportIndicators.Add(reportIndicator.Indicator.IndicatorType, new ReportIndicator(reportIndicator, dest));
                 }
                 else
                 {
@@ -74,7 +74,7 @@ namespace VPModel
 
         private void CopyToNew(Report source)
         {
-            foreach (ReportIndicator reportIndicator in reportIndicators.Values)
+            foreach (ReportIndicator reportIndicator in source.ReportIndicators.Values)
             {
                 ReportIndicator copiedReportIndicator = new ReportIndicator(reportIndicator, this);
                 reportIndicators.Add(copiedReportIndicator.Indicator.IndicatorType, copiedReportIndicator);
