@@ -178,6 +178,10 @@ namespace VPModel
             if (source.report != null)
                 this.report = new Report(source.report);
 
+            this.chart.View = this;
+            this.grid.View = this;
+            this.report.View = this;
+
             this.CurrentViewType = source.CurrentViewType;
 
             this.dataBegin = source.dataBegin;
@@ -489,7 +493,7 @@ namespace VPModel
         public bool FailedToLoad
         {
             get { return failedToLoad; }
-            set { failedToLoad = true; }
+            set { failedToLoad = value; }
         }
 
         public void PrevPage()
@@ -532,7 +536,7 @@ namespace VPModel
                 endDay = viewableData.Keys[0];
             }
 
-            for (DateTime date = startDate; date!=endDay; date = date.AddDays(step))
+            for (DateTime date = startDate; step > 0 ? date < endDay : date > endDay; date = date.AddDays(step))
             {
                 if (viewableData.ContainsKey(date))
                 {
