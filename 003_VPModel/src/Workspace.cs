@@ -270,6 +270,7 @@ namespace VPModel
             dest.Name = source.Name;
             dest.views = source.views;
             dest.layout = source.layout;
+            dest.startup = source.startup;
 
             dest.chartBottom = source.chartBottom;
             dest.chartLeft = source.chartLeft;
