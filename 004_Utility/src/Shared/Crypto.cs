@@ -100,7 +100,7 @@ namespace Shared
 
             PasswordDeriveBytes derivedKeyGenerator = new PasswordDeriveBytes(new UTF8Encoding().GetBytes(pswd), salt);
 
-            des = new TripleDESCryptoServiceProvider();
+            TripleDESCryptoServiceProvider des = new TripleDESCryptoServiceProvider();
 
             des.IV = new byte[] { 251, 87, 16, 105, 24, 96, 17, 3 };
 
