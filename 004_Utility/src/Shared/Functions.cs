@@ -212,7 +212,7 @@ namespace Shared
             name = ToDisplayName(name);
 
             name = name.Trim();
-            for (int x = 0; x < name.Length - 2; x++)
+            for (int x = 0; x < name.Length - 1; x++)
             {
                 if (name.Substring(x, 1) == " ")
                 {
@@ -250,7 +250,7 @@ namespace Shared
 
             foreach (var e in Enum.GetValues(type))
             {
-                result.Add((int)e, ((Enum)e).GetDescription());
+                result[(int)e] = ((Enum)e).GetDescription();
             }
 
             return result;
@@ -268,12 +268,12 @@ namespace Shared
                     {
                         if (((Enum)e).IsValidToShow())
                         {
-                            result.Add((int)e, ((Enum)e).GetDescription());
+                            result[(int)e] = ((Enum)e).GetDescription();
                         }
                     }
                     else
                     {
-                        result.Add((int)e, ((Enum)e).GetDescription());
+                        result[(int)e] = ((Enum)e).GetDescription();
                     }
                 }
             }
@@ -295,7 +295,7 @@ namespace Shared
             {
                 foreach (var e in Enum.GetValues(type))
                 {
-                    result.Add((int)e, ((Enum)e).GetDescription());
+                    result[(int)e] = ((Enum)e).GetDescription();
                 }
             }
 
@@ -349,7 +349,7 @@ namespace Shared
         /// <exception cref="Exception">The full qualified URL could not be found</exception>
         public static void NavigateToURL(string url)
         {
-            var currentProcess = new Process();
+            using (var currentProcess = new Process())
             if (URLValidation.IsValidUrl(url))
             {
                 currentProcess.StartInfo.UseShellExecute = true;
