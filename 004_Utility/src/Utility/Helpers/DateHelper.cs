@@ -59,10 +59,10 @@ namespace Utility.Helpers
             var dt = firstDay;
             int i = 0;
 
-            while (i < businessDays || dt.DayOfWeek == DayOfWeek.Saturday || dt.DayOfWeek == DayOfWeek.Sunday || bankHolidays.Contains(dt))
+            while (i < businessDays || dt.DayOfWeek == DayOfWeek.Saturday || dt.DayOfWeek == DayOfWeek.Sunday || bankHolidays.Any(h => h.Date == dt.Date))
             {
                 dt = dt.AddDays(1);
-                if (dt.DayOfWeek != DayOfWeek.Saturday && dt.DayOfWeek != DayOfWeek.Sunday && !(bankHolidays.Contains(dt)))
+                if (dt.DayOfWeek != DayOfWeek.Saturday && dt.DayOfWeek != DayOfWeek.Sunday && !(bankHolidays.Any(h => h.Date == dt.Date)))
                     i++;
             }
 
