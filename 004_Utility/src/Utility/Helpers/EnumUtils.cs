@@ -78,9 +78,11 @@ namespace Utility.Helpers
         /// </summary>
         public static string Description(this Enum eValue)
         {
-            object[] nameAttributes = eValue.GetType()
-               .GetField(eValue.ToString())
-               .GetCustomAttributes(typeof(DescriptionAttribute), false);
+            FieldInfo field = eValue.GetType().GetField(eValue.ToString());
+            if (field == null)
+                return eValue.ToString();
+
+            object[] nameAttributes = field.GetCustomAttributes(typeof(DescriptionAttribute), false);
 
             if (!nameAttributes.Any())
                 return eValue.ToString();
