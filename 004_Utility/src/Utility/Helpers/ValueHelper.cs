@@ -302,7 +302,7 @@ namespace Utility.Helpers
 
         /// <summary>
         /// Several database types collapse to one CLR type: all the text types map to string, and
-        /// Date, Time and DateTime2 map to DateTime. Structured, used for table-valued parameters,
+        /// Date and DateTime2 map to DateTime while Time maps to TimeSpan. Structured, used for table-valued parameters,
         /// maps to DataTable.
         /// </summary>
         private static readonly Dictionary<SqlDbType, Type> SqlDbTypeToType = new Dictionary<SqlDbType, Type>
@@ -326,7 +326,7 @@ namespace Utility.Helpers
                 { SqlDbType.DateTime, typeof(DateTime) }, 
                 { SqlDbType.SmallDateTime, typeof(DateTime) }, 
                 { SqlDbType.Date, typeof(DateTime) }, 
-                { SqlDbType.Time, typeof(DateTime) }, 
+                { SqlDbType.Time, typeof(TimeSpan) }, 
                 { SqlDbType.DateTime2, typeof(DateTime) }, 
                 
                 { SqlDbType.Decimal, typeof(decimal) }, 
