@@ -102,7 +102,7 @@ namespace Utility.Helpers
                 return defaultValue;
             }
 
-            byte? value = (byte?)(int?) attribute;
+            byte? value = checked((byte?)(int?) attribute);
 
             return value ?? defaultValue;
         }
