@@ -20,7 +20,12 @@ namespace Utility.Logging
 		public static extern bool FreeConsole();
 
 		[DllImport("Kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-		public static extern int TerminateThread(int hThread);
+		private static extern int TerminateThread(IntPtr hThread, uint dwExitCode);
+
+		public static int TerminateThread(int hThread)
+		{
+			return TerminateThread(new IntPtr(hThread), 0);
+		}
 
 		[DllImport("user32.dll")]
 		public static extern IntPtr AttachThreadInput(IntPtr idAttach, IntPtr idAttachTo, bool fAttach);
