@@ -102,6 +102,7 @@ namespace Utility.Logging {
 			int threadId;
 			int managedThreadId;
 			static int executionId = 0;
+			int currentExecutionId;
 			public int? ContextTaskId { get; set; }
 
 			LogFile logFile = null;
@@ -121,7 +122,7 @@ namespace Utility.Logging {
 				threadId = name.Equals(string.Empty) ? 0 : Interop.GetCurrentThreadId();
 				managedThreadId = name.Equals(string.Empty) ? 0 : Thread.CurrentThread.ManagedThreadId;
 				this.index = index;
-				Interlocked.Increment(ref executionId);
+				currentExecutionId = Interlocked.Increment(ref executionId);
 
 				if (ValueHelper.In(ThreadLogOptions.OwnFile, options)) {
 					if (logFile != null) {
@@ -156,7 +157,7 @@ namespace Utility.Logging {
 			}
 
 			internal int ExecutionId {
-				get { return executionId; }
+				get { return currentExecutionId; }
 			}
 
 			internal LogFile LogFile {
@@ -226,8 +227,10 @@ namespace Utility.Logging {
 		public class LogContext {
 			readonly WeakReference reference;
 			readonly object ctxValue;
+			readonly int hashCode;
 
 			public LogContext(object target) {
+				hashCode = target == null ? 0 : target.GetHashCode();
 				if (target is ValueType) {
 					ctxValue = target;
 					return;
@@ -247,6 +250,10 @@ namespace Utility.Logging {
 				get {
 					return ctxValue ?? reference.Target;
 				}
+			}
+
+			internal int TargetHashCode {
+				get { return hashCode; }
 			}
 
 			public bool IsSame(LogContext other) {
@@ -405,6 +412,7 @@ namespace Utility.Logging {
 			log.OnAssignColumnsInternal += new EventHandler(AssignColumnsInternal);
 			InitializeLogCleanUp(log);
 
+			AppDomain.CurrentDomain.UnhandledException -= CurrentDomain_UnhandledException;
 			AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 		}
 
@@ -1009,7 +1017,7 @@ namespace Utility.Logging {
 		}
 
 		public static void MethodStartInfo() {
-			MethodStart(Level.Detailed, "MethodStartInfo");
+			MethodStart(Level.Detailed, Reflection.CallerMethodName());
 		}
 
 		public static void MethodEndInfo([CallerMemberName] string methodName = "") {
@@ -1185,8 +1193,10 @@ namespace Utility.Logging {
 				lock (threadInfos) {
 					var keys = new List<LogContext>(threadInfos.Keys);
 					foreach (LogContext ctx in keys) {
-						if (!ctx.IsAlive)
+						if (!ctx.IsAlive) {
+							threadInfos[ctx].LogFile?.Close();
 							threadInfos.Remove(ctx);
+						}
 					}
 				}
 			} catch (Exception) {
@@ -1651,8 +1661,10 @@ namespace Utility.Logging {
 				var ctx = GetCurrentContext();
 				lock (threadInfos) {
 					if (threadName == null) {
-                        if (threadInfos.ContainsKey(ctx))
+                        if (threadInfos.ContainsKey(ctx)) {
+							threadInfos[ctx].LogFile?.Close();
 							threadInfos.Remove(ctx);
+						}
 					} else {
 						if (!threadNameCounts.ContainsKey(threadName)) {
 							threadNameCounts.Add(threadName, 0);
@@ -1834,14 +1846,16 @@ namespace Utility.Logging {
 					}
 					var threads = root.Element("Threads");
 					if (threads != null) {
+						var levels = new Dictionary<string, Level>();
 						foreach (var threadEl in threads.Elements("Thread")) {
 							var nameAttr = threadEl.Attribute("Name");
 							var levelAttr2 = threadEl.Attribute("LogLevel");
 							var name = nameAttr.ValueOf(a => a.Value);
 							Level? logLevel = EnumUtils.TryParseEnum<Level>(levelAttr2.ValueOf(a => a.Value));
 							if (name.HasValue() && logLevel != null)
-								threadLogLevels.Add(name, logLevel.Value);
+								levels.Add(name, logLevel.Value);
 						}
+						threadLogLevels = levels;
 					}
 					LogRuntimeConfig();
 				} catch (Exception ex) {
@@ -1919,7 +1933,8 @@ namespace Utility.Logging {
 				if (config.includeFilter.HasValue()) {
 					if (message.IndexOf(config.includeFilter, StringComparison.InvariantCultureIgnoreCase) >= 0)
 						return false;
-					return config.excludeFilter.IsBlank();
+					if (config.excludeFilter.IsBlank())
+						return true;
 				}
 				if (config.excludeFilter.HasValue() &&
 					message.IndexOf(config.excludeFilter, StringComparison.InvariantCultureIgnoreCase) >= 0)
@@ -2122,13 +2137,13 @@ namespace Utility.Logging {
 			}
 
 			internal void Reset(string entryName) {
-				lock (rollingStatistics) {
+				lock (this) {
 					rollingStatistics.Remove(entryName);
 				}
 			}
 
 			internal void Reset() {
-				lock (rollingStatistics) {
+				lock (this) {
 					rollingStatistics.Clear();
 					startedAt = DateTime.Now;
 				}
@@ -2331,8 +2346,10 @@ namespace Utility.Logging {
 
 		void AdjustColumnWidth(string text, ref int columnWidth, ref int normalColumnWidth) {
 			lock (columnWidthSync) {
-				if (updateColumnsFormatsNeeded |= (text.Length > columnWidth))
+				if (text.Length > columnWidth) {
 					columnWidth = text.Length;
+					updateColumnsFormatsNeeded = true;
+				}
 				if (text.Length > normalColumnWidth)
 					normalColumnWidth = text.Length;
 			}
@@ -2572,9 +2589,7 @@ namespace Utility.Logging {
 			}
 
 			public int GetHashCode(LogContext obj) {
-				if (!obj.IsAlive)
-					return 0;
-				return obj.Target.GetHashCode();
+				return obj.TargetHashCode;
 			}
 		}
 		#endregion
