@@ -115,7 +115,7 @@ namespace DataModel
                     current.Name = string.Empty;
                     NotifyPropertyChanged("Name");
                 }
-                else if (!value.Equals(Name))
+                else if (value != null && !value.Equals(Name))
                 {
                     NotifyPropertyChanging("Name");
                     current.Name = value;
@@ -140,7 +140,7 @@ namespace DataModel
                     current.Description = string.Empty;
                     NotifyPropertyChanged("Description");
                 }
-                else if (!value.Equals(Description))
+                else if (value != null && !value.Equals(Description))
                 {
                     NotifyPropertyChanging("Description");
                     current.Description = value;
