@@ -113,6 +113,8 @@ namespace DataModel
             if (view != null)
             {
                 current = view.current;
+                current.Lines = new List<Line>(view.current.Lines);
+                current.CustomLines = new List<CustomLine>(view.current.CustomLines);
             }
         }
 
@@ -174,7 +176,10 @@ namespace DataModel
         protected override void DoBackupInstanceData()
         {
             base.DoBackupInstanceData();
-            backup = current;
+            var copy = current;
+            copy.Lines = new List<Line>(current.Lines);
+            copy.CustomLines = new List<CustomLine>(current.CustomLines);
+            backup = copy;
         }
         protected override void DoClearBackupData()
         {
@@ -220,7 +225,7 @@ namespace DataModel
                     current.UISettings = string.Empty;
                     NotifyPropertyChanged("UISettings");
                 }
-                else if (!value.Equals(UISettings))
+                else if (value != null && !value.Equals(UISettings))
                 {
                     NotifyPropertyChanging("UISettings");
                     current.UISettings = value;
@@ -384,7 +389,7 @@ namespace DataModel
                     current.Name = value;
                     NotifyPropertyChanged("Name");
                 }
-                else if (!value.Equals(Name))
+                else if (value != null && !value.Equals(Name))
                 {
                     NotifyPropertyChanging("Name");
                     current.Name = value;
