@@ -202,6 +202,7 @@ namespace DataModel
             if (complex != null)
             {
                 current = complex.current;
+                current.Symbols = new List<Symbol>(complex.current.Symbols);
             }
         }
         #endregion
@@ -235,7 +236,9 @@ namespace DataModel
         {
             base.DoBackupInstanceData();
 
-            backup = current;
+            var data = current;
+            data.Symbols = new List<Symbol>(current.Symbols);
+            backup = data;
         }
 
         protected override void DoClearBackupData()
@@ -271,7 +274,8 @@ namespace DataModel
 
         public Dictionary<long, string> MarketSymbolDescriptions()
         {
-            return symbolDescriptions ?? new Dictionary<long,string>();
+            symbolDescriptions = current.Symbols.ToDictionary(x => x.Id, x => x.Description);
+            return symbolDescriptions;
         }
 
         public bool SetSymbols(List<Symbol> symbols)
