@@ -281,6 +281,9 @@ namespace DataModel
                 DoReadXml(element);
             }
 
+            // Moves past the element so the caller can continue with the next sibling.
+            reader.Read();
+
             EndConstructing();
         }
 
@@ -405,9 +408,9 @@ namespace DataModel
                     details.Append("---------------------");
                     details.Append(Environment.NewLine);
 
-                    foreach (string err in lpE.GetErrors(""))
+                    foreach (object err in lpE.GetErrors(""))
                     {
-                        details.AppendLine(err);
+                        details.AppendLine(err.ToString());
                     }
 
                     var errorText = string.Format("Problem with one of my {0}s: {1}", name, details);
