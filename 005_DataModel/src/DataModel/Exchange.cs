@@ -37,7 +37,8 @@ namespace DataModel
             public TimeSpan EndTrading;
             public bool Is24_7;
             /// <summary>
-            /// A reference inside the struct, so snapshots and copies share the same list object.
+            /// A reference inside the struct, so copies share the same list object; snapshots take
+            /// their own copy of the list.
             /// </summary>
             public List<Holiday> Holidays;
         }
@@ -45,7 +46,7 @@ namespace DataModel
         private MyData? backup;
         private MyData current;
         /// <summary>
-        /// Cache behind the Holidays property; reset only when SetHolidays replaces the list.
+        /// Cache behind the Holidays property; reset whenever the list is replaced.
         /// </summary>
         private IEnumerable<DateTime> holidays;
 
@@ -119,6 +120,7 @@ namespace DataModel
             source.IfIs<Exchange>(src =>
             {
                 current = src.current;
+                holidays = null;
             });
         }
 
@@ -150,9 +152,11 @@ namespace DataModel
 
         protected override void DoBackupInstanceData()
         {
-            // Base snapshots ID and Updated; this line snapshots the Exchange fields.
+            // Base snapshots ID and Updated; these lines snapshot the Exchange fields.
             base.DoBackupInstanceData();
-            backup = current;
+            var snapshot = current;
+            snapshot.Holidays = new List<Holiday>(current.Holidays);
+            backup = snapshot;
         }
 
         protected override void DoClearBackupData()
@@ -167,6 +171,7 @@ namespace DataModel
             // Restores the Exchange fields after base restores its own; the restored Holidays is
             // the list object the snapshot referenced.
             current = backup.Value;
+            holidays = null;
             backup = null;
         }
 
