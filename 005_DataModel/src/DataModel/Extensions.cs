@@ -39,11 +39,11 @@ namespace DataModel
         {
             // Integer division drops trailing bytes; for example, 9 bytes give 2 floats and the
             // last byte is ignored.
-            var count = (short)(inputs.Length / 4);
+            var count = inputs.Length / 4;
 
             var floatList = new List<float>();
 
-            for (short i = 0; i < count; i++)
+            for (int i = 0; i < count; i++)
             {
                 var bytes = new byte[4];
                 for (int j = 0; j < 4; j++)
