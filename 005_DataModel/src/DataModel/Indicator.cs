@@ -130,7 +130,10 @@ namespace DataModel
 		protected override void DoBackupInstanceData()
 		{
 			base.DoBackupInstanceData();
-			backup = current;
+			var copy = current;
+			copy.IndicatorItems = current.IndicatorItems == null ? null : new List<IndicatorItem>(current.IndicatorItems);
+			copy.IndicatorParameters = current.IndicatorParameters == null ? null : new List<IndicatorParameter>(current.IndicatorParameters);
+			backup = copy;
 		}
 		
 		protected override void DoClearBackupData()
