@@ -21,8 +21,8 @@ namespace DataModel
         #region Data Records
         /// <summary>
         /// Scans is a reference, so assigning the struct copies the reference and not the grids.
-        /// After DoCopy the source and target share one list, and a backup holds the same list
-        /// object that later edits change.
+        /// DoCopy and DoBackupInstanceData therefore give the copy its own list holding the same
+        /// grids.
         /// </summary>
         struct MyData
         {
@@ -89,6 +89,7 @@ namespace DataModel
             if (sourceEntity != null)
             {
                 current = sourceEntity.current;
+                current.Scans = new List<IntelliScanGrid>(sourceEntity.current.Scans);
             }
         }
 
@@ -103,7 +104,9 @@ namespace DataModel
         protected override void DoBackupInstanceData()
         {
             base.DoBackupInstanceData();
-            backup = current;
+            var data = current;
+            data.Scans = new List<IntelliScanGrid>(current.Scans);
+            backup = data;
         }
 
         protected override void DoClearBackupData()
@@ -281,6 +284,7 @@ namespace DataModel
                 NotifyPropertyChanging("Scans");
                 current.Scans.Clear();
                 NotifyPropertyChanged("Scans");
+                return true;
             }
 
             return false;
