@@ -116,7 +116,7 @@ namespace DataModel
             base.Validate();
 
             if (current.ItemKey == null)
-                NotifyErrorsChanged("IndictorItem", "Cannot be null!"); // Notify subscribed controls that IndictorItem property has errors. 
+                NotifyErrorsChanged("ItemKey", "Cannot be null!"); // Notify subscribed controls that ItemKey property has errors. 
         }
 
         #endregion
