@@ -122,6 +122,7 @@ namespace DataModel
             current.TickValue = XmlHelper.GetFloatValue(element, "TickValue");
             current.MinMove = XmlHelper.GetFloatValue(element, "MinMove");
             current.Currency = XmlHelper.GetEnumValue<Currency>(element, "Currency");
+            cultureInfo = null;
             current.DailyPriceLimit = XmlHelper.GetFloatValue(element, "DailyPriceLimit");
             current.IsPricePerUnit = XmlHelper.GetBoolValue(element, "IsPricePerUnit");
             current.LastTrading = XmlHelper.GetStringValue(element, "LastTrading");
@@ -169,6 +170,7 @@ namespace DataModel
             if (entity != null)
             {
                 current = entity.current;
+                cultureInfo = null;
             }
         }
 
@@ -214,6 +216,7 @@ namespace DataModel
 
             base.DoRestoreInstanceData();
             current = backup.Value;
+            cultureInfo = null;
             backup = null;
         }
 
@@ -295,7 +298,7 @@ namespace DataModel
         public Currency Currency
         {
             get { return current.Currency; }
-            set { this.SetWithNotification(ref current.Currency, value, "Currency"); }
+            set { this.SetWithNotification(ref current.Currency, value, "Currency"); cultureInfo = null; }
         }
 
         public float DailyPriceLimit
