@@ -83,7 +83,11 @@ namespace DataModel
             MultiMarketView entity = source as MultiMarketView;
             if (entity != null)
             {
-                current = entity.current;
+                current = new MyData
+                {
+                    Symbols = new List<Symbol>(entity.current.Symbols),
+                    Indicators = new List<Indicator>(entity.current.Indicators)
+                };
             }
 
         }
@@ -99,7 +103,11 @@ namespace DataModel
         protected override void DoBackupInstanceData()
         {
             base.DoBackupInstanceData();
-            backup = current;
+            backup = new MyData
+            {
+                Symbols = new List<Symbol>(current.Symbols),
+                Indicators = new List<Indicator>(current.Indicators)
+            };
         }
 
         protected override void DoClearBackupData()
