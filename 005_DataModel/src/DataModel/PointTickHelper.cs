@@ -94,7 +94,7 @@ namespace DataModel
 				case DisplayFactor.Decimal2:
 					return FormatTicks(2, points, ticks); // Decimal2
 				case DisplayFactor.ciHike:
-					return FormatTicks(100, points, ticks); //ciHike--Hundredths
+					return string.Format("{0}{1}^{2:00.00}", points < 0.0 || ticks < 0.0 ? "-" : "", Math.Abs(points), Math.Abs(ticks) / 4); //ciHike--Hundredths
                 case DisplayFactor.h32petrolia:
 			        return FormatTicks(1000, points, ticks); // 32 petrolia
                 case DisplayFactor.US256:
@@ -370,7 +370,7 @@ namespace DataModel
 				positive = "-";
 			
 			if (parts > 999)
-				return string.Format("{0}{1}^{2}", positive, points, (ticks / 10.0).ToString("00.0"));
+				return string.Format("{0}{1}^{2}", positive, points, (ticks / 2.0).ToString("00.0"));
 			
 			if (parts > 99)
 				return string.Format("{0}{1}^{2:000}", positive, points, ticks);
