@@ -30,6 +30,8 @@ namespace DataModel
             element.Element("Symbol").IfAssigned(
                 symbolElement=>
                     {
+                        if (current.Symbol == null)
+                            current.Symbol = new Symbol();
                         current.Symbol.ReadXml(symbolElement, this);
                     });
         }
@@ -37,9 +39,12 @@ namespace DataModel
         protected override void DoWriteXml( XmlWriter writer )
         {
             base.DoWriteXml( writer );
-            writer.WriteStartElement("Symbol");
-            current.Symbol.WriteXml(writer);
-            writer.WriteEndElement();
+            if (current.Symbol != null)
+            {
+                writer.WriteStartElement("Symbol");
+                current.Symbol.WriteXml(writer);
+                writer.WriteEndElement();
+            }
         }
         #endregion
         protected override void DoCopy( Entity source )
