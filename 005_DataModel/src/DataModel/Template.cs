@@ -202,7 +202,9 @@ namespace DataModel
         protected override void DoBackupInstanceData()
         {
             base.DoBackupInstanceData();
-            backup = current;
+            var data = current;
+            data.TemplateViews = new TemplateViews(current.TemplateViews);
+            backup = data;
         }
 
         protected override void DoClearBackupData()
