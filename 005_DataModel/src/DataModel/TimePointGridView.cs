@@ -60,7 +60,7 @@ namespace DataModel
 			TimePointGridView self = source as TimePointGridView;
 
 			if (self != null)
-				this.current = self.current;
+				this.current = new MyData { Columns = new List<Column>(self.current.Columns) };
 		}
 
 		#endregion
@@ -144,7 +144,7 @@ namespace DataModel
 			if (columns == null || columns.Count == 0 || current.Columns == columns)
 				return false;
 
-			current.Columns.Clear();
+			current.Columns = new List<Column>();
 			foreach (Column column in columns)
 				if (!AddColumn(column))
 				{
@@ -181,7 +181,10 @@ namespace DataModel
 		public bool ClearColumns()
 		{
 			if (current.Columns.Count > 0)
+			{
 			    current.Columns.Clear();
+			    return true;
+			}
 			
 			return false;
 		}
