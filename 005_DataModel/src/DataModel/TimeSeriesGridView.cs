@@ -59,7 +59,7 @@ namespace DataModel
 
 			source.IfIs<TimeSeriesGridView>(tsgv =>
 			{
-				this.current = tsgv.current;
+				this.current.Columns = new List<Column>(tsgv.current.Columns);
 			});
 		}
 
@@ -124,7 +124,7 @@ namespace DataModel
 		{
 			base.DoBackupInstanceData();
 
-			backup = current;
+			backup = new MyData { Columns = new List<Column>(current.Columns) };
 		}
 
 		protected override void DoClearBackupData()
@@ -216,7 +216,10 @@ namespace DataModel
 		public bool ClearColumns()
 		{
 			if (current.Columns.Count > 0)
+			{
 			    current.Columns.Clear();
+			    return true;
+			}
 			return false;
 		}
 
