@@ -107,8 +107,8 @@ namespace Shared
             // For either recognised product at or above its threshold version, the bars database
             // goes into a subfolder named after that version. A 3.2 build therefore uses
             // Database\3.2\Bars.s3db, while every other database stays directly in Database.
-            if ((StringHelper.IsSame(assemblyProduct, "VantagePoint") && appVersion.CompareTo("9.1") >= 0) ||
-                (StringHelper.IsSame(assemblyProduct, "TradeShark") && appVersion.CompareTo("3.0") >= 0))
+            if ((StringHelper.IsSame(assemblyProduct, "VantagePoint") && new Version(appVersion).CompareTo(new Version("9.1")) >= 0) ||
+                (StringHelper.IsSame(assemblyProduct, "TradeShark") && new Version(appVersion).CompareTo(new Version("3.0")) >= 0))
             {
                 barsDatabaseDirectory = Path.Combine(barsDatabaseDirectory, appVersion);
             }
