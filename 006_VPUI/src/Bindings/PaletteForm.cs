@@ -182,6 +182,7 @@ namespace Bindings
             int currY = offset;
 
             ToolTip toolTip1 = new ToolTip();
+            this.Disposed += delegate { toolTip1.Dispose(); };
 
             for (int i = 0; i < btnColorCount; ++i)
             {
@@ -277,12 +278,16 @@ namespace Bindings
             point4.X = r.Width - 1;
             point4.Y = r.Height - 1;
 
-            System.Drawing.Graphics graph = p.CreateGraphics();
-            graph.DrawLine(black1, point1, point2);
-            graph.DrawLine(black1, point1, point3);
+            using (System.Drawing.Graphics graph = p.CreateGraphics())
+            {
+                graph.DrawLine(black1, point1, point2);
+                graph.DrawLine(black1, point1, point3);
 
-            graph.DrawLine(black2, point2, point4);
-            graph.DrawLine(black2, point3, point4);
+                graph.DrawLine(black2, point2, point4);
+                graph.DrawLine(black2, point3, point4);
+            }
+            black1.Dispose();
+            black2.Dispose();
         }
 
         private void butMore_Click(object sender, System.EventArgs e)
