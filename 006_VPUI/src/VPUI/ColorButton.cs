@@ -80,6 +80,7 @@ namespace VPUI
             Graphics graphics = e.Graphics;         // 繪圖設備 
 
             graphics.FillRectangle(colorBrush, colorRectangle);     // 畫出色塊
+            colorBrush.Dispose();
 
             // Draw a border around the color block.
             Pen borderPen  = new Pen(SystemColors.ControlDark);    // 筆刷顏色
@@ -100,17 +101,20 @@ namespace VPUI
             ptTail = new Point(r.Width - 7, r.Height / 2 + 1);
             graphics.DrawLine(borderPen, ptHead, ptTail);
 
+            borderPen.Dispose();
             borderPen = new Pen( SystemColors.GrayText );
 
             ptHead = new Point(r.Width - 12, 4);
             ptTail = new Point(r.Width - 12, r.Height - 5);
             graphics.DrawLine(borderPen, ptHead, ptTail);
 
+            borderPen.Dispose();
             borderPen = new Pen(SystemColors.ControlDarkDark);
 
             ptHead = new Point(r.Width - 11, 4);
             ptTail = new Point(r.Width - 11, r.Height - 5);
             graphics.DrawLine(borderPen, ptHead, ptTail);
+            borderPen.Dispose();
         }
     }
 }
