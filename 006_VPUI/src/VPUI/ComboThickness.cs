@@ -42,7 +42,7 @@ namespace VPUI
         public void FillItems(Color color, int index)
         {
 
-            this.Items.Clear();
+            this.ClearItems();
 
             this.BackColor = System.Drawing.Color.LightGray;
 
@@ -56,7 +56,22 @@ namespace VPUI
 
         public void Clear()
         {
+            this.ClearItems();
+        }
+
+        private void ClearItems()
+        {
+            object[] oldItems = new object[this.Items.Count];
+            this.Items.CopyTo(oldItems, 0);
             this.Items.Clear();
+            foreach (object item in oldItems)
+            {
+                Pen pen = item as Pen;
+                if (pen != null)
+                {
+                    pen.Dispose();
+                }
+            }
         }
 
         protected override void Dispose(bool disposing)
