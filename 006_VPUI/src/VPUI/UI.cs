@@ -188,6 +188,8 @@ IWin32Window owner, string text, string caption, MessageBoxButtons buttons, Mess
         /// </summary>
         static List<Color> ColorList;
 
+        static readonly Random random = new Random();
+
         /// <summary>
         /// Init color list
         /// </summary>
@@ -240,7 +242,7 @@ IWin32Window owner, string text, string caption, MessageBoxButtons buttons, Mess
         public static Color GetRandomColor()
         {
             InitColorList();
-            Random r = new Random();
+            Random r = random;
             return ColorList[r.Next(0, ColorList.Count)];
         }
 
