@@ -11,7 +11,7 @@ namespace VPHelper
 
         public static TimeSpan DetermineEstimatedTimeRemaining_TimeSpan(TimeSpan TimeSpanOfProgress, int totalCount, int currentProcessedCount)
         {
-            double timePerFile = TimeSpanOfProgress.TotalSeconds / currentProcessedCount;
+            double timePerFile = currentProcessedCount > 0 ? TimeSpanOfProgress.TotalSeconds / currentProcessedCount : 0;
             int numFilesRemaining = totalCount - currentProcessedCount;
             DateTime timeRemainingForCalculation = DateTime.Now;
             TimeSpan EstTimeRemaining = timeRemainingForCalculation.AddSeconds(numFilesRemaining * timePerFile) - DateTime.Now;
