@@ -36,6 +36,7 @@ namespace TelmeVo.PriviRio {
           }
         } catch(ActionNotSupportedException e) {
           Log.Error(e, "Action not supported at {0}", svc.Endpoint.ListenUri);
+          exception = e;
           throw new NotSupportedException("Action not supported", e);
         } catch (Exception e) {
           Log.Error(e, "Error calling data service at {0}", svc.Endpoint.ListenUri);
