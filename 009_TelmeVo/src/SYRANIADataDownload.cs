@@ -182,13 +182,14 @@ namespace TelmeVo
                         tasks.Add(SyncTask);
                     }
 
-                    Task.WaitAll(tasks.ToArray(), timeoutLimitInSeconds * 1000, ct);
+                    if (!Task.WaitAll(tasks.ToArray(), timeoutLimitInSeconds * 1000, ct))
+                        throw new System.TimeoutException(string.Format("Timeout of {0} seconds occurred awaiting symbol threads", timeoutLimitInSeconds));
 
                     Log.Info("Total of {0} tasks/requests were made, {1} are going to be retried", tasks.Count, failedRequests.Count);
 
                     if (tasks.Count(x => !x.IsCompleted) != 0)
                     {
-                        Log.Error("SymbolThreadCount is '" + tasks + "' in method DownloadDataAsync after Task.WaitAll completed");
+                        Log.Error("SymbolThreadCount is '" + tasks.Count(x => !x.IsCompleted) + "' in method DownloadDataAsync after Task.WaitAll completed");
                     }
 
                     var TaskFaultCount = 0;
@@ -218,7 +219,7 @@ namespace TelmeVo
                         // Attempt the reload
                         try
                         {
-                            RetrySymbolLoad(config, ct, threadDictCRBData, failedReq, ref currentsymbolprocessingcount, ref crbfilesremainingtobesaved);
+                            RetrySymbolLoad(config, ct, threadDictCRBData, failedReq, ref crbfilesremainingtobesaved, ref currentsymbolprocessingcount);
                         }
                         catch (Exception e)
                         {
@@ -274,7 +275,7 @@ namespace TelmeVo
                         // Attempt the reload
                         try
                         {
-                            RetrySymbolLoad(config, ct, threadDictCRBData, failedReq, ref currentsymbolprocessingcount, ref crbfilesremainingtobesaved);
+                            RetrySymbolLoad(config, ct, threadDictCRBData, failedReq, ref crbfilesremainingtobesaved, ref currentsymbolprocessingcount);
                         }
                         catch (Exception e)
                         {
@@ -314,6 +315,7 @@ namespace TelmeVo
 
                         Thread.Sleep(100);
                     }
+                    backgroundDatabaseSaves?.Wait(timeoutLimitInSeconds * 1000);
                     if (pbarsSaves.Count > 0)
                     {
                         int missingSymbolPbarCount = pbarsSaves.Count;
@@ -435,11 +437,14 @@ namespace TelmeVo
             catch (Exception e)
             {
                 Log.Error(e, "Exception in symbol processing thread");
-                failedRequests.Add(new FailedRequest
+                lock (failedRequests)
                 {
-                    request = pbarsRequest,
-                    symbols = groupedRequest
-                });
+                    failedRequests.Add(new FailedRequest
+                    {
+                        request = pbarsRequest,
+                        symbols = groupedRequest
+                    });
+                }
             }
         }
 
@@ -452,11 +457,15 @@ namespace TelmeVo
             if (failedRequests.Count > 50)
             {
                 var remainingsymbolcount = GroupedSymbolRequests.Select((x, i) => new { Index = i, Value = x })
-                                               .Where(x => x.Index > currentRequestNumber)
+                                               .Where(x => x.Index >= currentRequestNumber - 1)
                                                .Select(x => x.Value)
                                                .Sum(x => x.Count);
 
-                var symbolcountwehaventrequested = failedRequests.Sum(x => x.symbols.Count);
+                int symbolcountwehaventrequested;
+                lock (failedRequests)
+                {
+                    symbolcountwehaventrequested = failedRequests.Sum(x => x.symbols.Count);
+                }
 
                 DownloadProgressData progress = new DownloadProgressData
                 {
@@ -592,7 +601,6 @@ namespace TelmeVo
 
             // Attempt the reload
             RequestAndSaveSymbolData(failedReq.request, config, ct, failedReq.symbols, threadDictCRBData);
-            totalSymbolProcessingCount += currentSymbolProcessingCount;
             ProgressUpdate?.Invoke(new DownloadProgressData
             {
                 currentSymbolProcessingCount = currentSymbolProcessingCount,
@@ -629,7 +637,7 @@ namespace TelmeVo
                 pbarsSaves.Enqueue(pBars.Value);
             }
 
-            totalSymbolProcessingCount += requestSymbolList.Count;
+            Interlocked.Add(ref totalSymbolProcessingCount, requestSymbolList.Count);
         }
 
 
