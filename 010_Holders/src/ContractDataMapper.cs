@@ -123,7 +123,7 @@ namespace Holders
 				Table = new DataTable (StringTable.ReadString (525));
 
 				Table.Columns.Add (new DataColumn (StringTable.ReadString (2068), typeof (Guid)));
-				Table.Columns.Add (new DataColumn (StringTable.ReadString (5147), typeof (Guid)));
+				Table.Columns.Add (new DataColumn (StringTable.ReadString (5147), typeof (long)));
 				Table.Columns.Add (new DataColumn (StringTable.ReadString (5168), typeof (DateTime)));
 				Table.Columns.Add (new DataColumn (StringTable.ReadString (5185), typeof (double)));
 				Table.Columns.Add (new DataColumn (StringTable.ReadString (5204), typeof (double)));
