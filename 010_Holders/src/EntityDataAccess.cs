@@ -114,9 +114,10 @@ namespace Holders
             try
             {
                 Monitor.Enter(obj2, ref lockTaken);
+                SqlCommand command = null;
                 try
                 {
-                    SqlCommand command = VPAdo.Ado.Instance.CreateCommand(connection, transaction, sp_name, param);
+                    command = VPAdo.Ado.Instance.CreateCommand(connection, transaction, sp_name, param);
                     command.Connection = connection;
                     this.CurrentReader = command.ExecuteReader();
                     // The type needs a public parameterless constructor and must derive from
@@ -139,6 +140,10 @@ namespace Holders
                     {
                         this.CurrentReader.Close();
                         this.CurrentReader = null;
+                    }
+                    if (null != command)
+                    {
+                        command.Dispose();
                     }
                 }
             }
