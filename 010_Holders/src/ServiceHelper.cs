@@ -30,32 +30,43 @@ namespace Holders
             // so callers of StopService never see a failure.
             try
             {
-                ServiceController target = new ServiceController(svc);
-                // Stop is only requested when the status is Running, and the method goes on to the
-                // WMI step without waiting for Stopped.
-                if (target.Status == ServiceControllerStatus.Running)
+                using (ServiceController target = new ServiceController(svc))
                 {
-                    target.Stop();
+                    // Stop is only requested when the status is Running, and the method goes on to the
+                    // WMI step without waiting for Stopped.
+                    if (target.Status == ServiceControllerStatus.Running)
+                    {
+                        target.Stop();
+                    }
                 }
                 // The service name is appended directly to the string-table prefix, so svc must
                 // match the name as WMI reports it.
-                ManagementObjectSearcher cb = new ManagementObjectSearcher(string.Concat(StringTable.ReadString(8564), svc));
-                if (cb == null)
+                using (ManagementObjectSearcher cb = new ManagementObjectSearcher(string.Concat(StringTable.ReadString(8564), svc)))
                 {
-                    throw new ServiceOperationFailed(string.Format(StringTable.ReadString(8657), new object[] { svc }));
-                }
-                // The same method is invoked on each returned object; an empty result invokes
-                // nothing and raises nothing.
-                using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = cb.Get().GetEnumerator())
-                {
-                    while (enumerator.MoveNext())
+                    if (cb == null)
                     {
-                        ManagementObject current = (ManagementObject)enumerator.Current;
-                        // The parameter object is taken from the object's own method definition so
-                        // that the named input set next exists in its signature.
-                        ManagementBaseObject baseObject = current.GetMethodParameters(StringTable.ReadString(8700));
-                        baseObject[StringTable.ReadString(8731)] = StringTable.ReadString(8750);
-                        ManagementBaseObject managementBaseObject = current.InvokeMethod(StringTable.ReadString(8700), baseObject, null);
+                        throw new ServiceOperationFailed(string.Format(StringTable.ReadString(8657), new object[] { svc }));
+                    }
+                    // The same method is invoked on each returned object; an empty result invokes
+                    // nothing and raises nothing.
+                    using (ManagementObjectCollection results = cb.Get())
+                    using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = results.GetEnumerator())
+                    {
+                        while (enumerator.MoveNext())
+                        {
+                            using (ManagementObject current = (ManagementObject)enumerator.Current)
+                            {
+                                // The parameter object is taken from the object's own method definition so
+                                // that the named input set next exists in its signature.
+                                using (ManagementBaseObject baseObject = current.GetMethodParameters(StringTable.ReadString(8700)))
+                                {
+                                    baseObject[StringTable.ReadString(8731)] = StringTable.ReadString(8750);
+                                    using (ManagementBaseObject managementBaseObject = current.InvokeMethod(StringTable.ReadString(8700), baseObject, null))
+                                    {
+                                    }
+                                }
+                            }
+                        }
                     }
                 }
             }
@@ -80,8 +91,8 @@ namespace Holders
                 }
             }
             if (found)
+            using (ServiceController controller = new ServiceController(svc))
             {
-                ServiceController controller = new ServiceController(svc);
                 // The three status checks are separate ifs rather than else-ifs, so a service
                 // started here reads Running in the later checks and skips them.
                 if (controller.Status == ServiceControllerStatus.Stopped || controller.Status == ServiceControllerStatus.StopPending)
