@@ -318,7 +318,7 @@ namespace Holders {
                 Table = Marker89.Call(StringTable.ReadString(978));
                 ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(2068), VioletLedger.Call(typeof(System.Guid).TypeHandle)));
                 ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(157290), VioletLedger.Call(typeof(System.Guid).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(6731), VioletLedger.Call(typeof(System.Guid).TypeHandle)));
+                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(6731), VioletLedger.Call(typeof(long).TypeHandle)));
                 ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(6777), VioletLedger.Call(typeof(System.DateTime).TypeHandle)));
                 ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(6506), VioletLedger.Call(typeof(int).TypeHandle)));
                 ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(157313), VioletLedger.Call(typeof(int).TypeHandle)));
