@@ -47,6 +47,7 @@ namespace CyriRa
             {
                 progressTimer.Stop();
                 this.Close();
+                return;
             }
             cancelButton.Text = "Okay (" + retryDelay-- + ")";
         }
@@ -154,21 +155,31 @@ namespace CyriRa
                         case DownloadCompletedType.Success:
                             return "Completed";
                         case DownloadCompletedType.GeneralError:
-                            MessageDlg.Show("An unexpected error occurred while transferring the data." +
+                            ShowCompletedMessage("An unexpected error occurred while transferring the data." +
                                 Environment.NewLine + Environment.NewLine +
                                 "The machine will shutdown to protect itself from damage. Please open a support ticket and call tech support to correctly setup the machine and then restart it");
                             return "Error - Machine Shutdown";
                         case DownloadCompletedType.InvalidClientLicense:
-                            MessageDlg.Show($"An expected error occurred while transferring the data." + Environment.NewLine + Environment.NewLine + Environment.NewLine +
+                            ShowCompletedMessage($"An expected error occurred while transferring the data." + Environment.NewLine + Environment.NewLine + Environment.NewLine +
                                 $"Please open a support ticket and call tech support for more information regarding the provider {LinqHelper.Join<string>(exchangeNames, ", ")}");
                             return "Error - Machine Kept Alive";
                         default:
-                            MessageDlg.Show("Completed Type is not set, please open a support ticket to get the completed type set");
+                            ShowCompletedMessage("Completed Type is not set, please open a support ticket to get the completed type set");
                             return "Completed Type is not Set !!!";
                     }
                 }
 
             }
+        }
+
+        private object shownCompletedType;
+
+        private void ShowCompletedMessage(string message)
+        {
+            if (Equals(shownCompletedType, localWebServiceWrapper.completedType))
+                return;
+            shownCompletedType = localWebServiceWrapper.completedType;
+            MessageDlg.Show(message);
         }
 
         public bool TransferInProgress{
@@ -178,6 +189,8 @@ namespace CyriRa
                 if (completionNotified == value)
                     return;
                 completionNotified = value;
+                if (completionNotified)
+                    shownCompletedType = null;
                 CancelButtonEnabled = completionNotified;
                 UpdateProgressDisplay("TransferInProgress");
                 UpdateProgressDisplay("ProgressText");
