@@ -114,8 +114,8 @@ namespace CyriRa
 						if (DialogResult.Yes == MessageBox.Show(this, string.Format(UiResources.CyriRaDefaultSet,
 								UiResources.CyriRaHistoryReport + UiResources.CyriRaHistoryReportMask3), CyriRaMgr.AppMgr.Instance.GetProductTitle(), MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
 						{
-							SaveChanges();
-							CyriRaMgr.ViewMgr.Instance.SetViewAsDefaults(modelView);
+							if (SaveChanges())
+								CyriRaMgr.ViewMgr.Instance.SetViewAsDefaults(modelView);
 						}
 					}
 					// Second group: restore the saved defaults
