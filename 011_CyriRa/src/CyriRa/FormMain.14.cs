@@ -173,9 +173,11 @@ namespace CyriRa
         {
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.FileName = UiResources.PrivacyStatementUrl;
-            Process process = new Process();
-            process.StartInfo = startInfo;
-            process.Start();
+            using (Process process = new Process())
+            {
+                process.StartInfo = startInfo;
+                process.Start();
+            }
         }
 
         private void ShowToolTipForItem(Infragistics.Win.UltraWinToolTip.UltraToolTipManager toolTipManager, ToolStripItem item)
