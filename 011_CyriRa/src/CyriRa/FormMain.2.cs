@@ -67,9 +67,9 @@ namespace CyriRa
                     Trace.WriteLine(Localizer.GetString("TraceInformationUpgradingSettings",
                         Thread.CurrentThread.CurrentCulture, null,
                         typeof(Properties.Settings).ToString()));
-                    // Reset puts the persisted user settings back to their defaults, so earlier
-                    // user values are dropped rather than migrated.
-                    Properties.Settings.Default.Reset();
+                    // Upgrade copies the persisted user settings from the previous version, so
+                    // earlier user values are migrated rather than dropped.
+                    Properties.Settings.Default.Upgrade();
                     Properties.Settings.Default.UpgradeRequired = false;
                     Properties.Settings.Default.Save();
                 }
