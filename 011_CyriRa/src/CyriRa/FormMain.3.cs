@@ -262,7 +262,7 @@ namespace CyriRa {
             try {
                 bool bSuccess = false;
 
-                CyriRaMgr.BackgroundResult br = e.Result as CyriRaMgr.BackgroundResult;
+                CyriRaMgr.BackgroundResult br = (e.Error == null && !e.Cancelled) ? e.Result as CyriRaMgr.BackgroundResult : null;
 
                 if (br == null && e.Error != null) {
                     UI.ShowError(this, e.Error);
@@ -278,7 +278,7 @@ namespace CyriRa {
 
                 explorerBar.Cursor = Cursors.Default;
 
-                activeDocument.OnBackgroundLoadCompleted(bSuccess, br);
+                activeDocument.OnBackgroundLoadCompleted(bSuccess, br ?? new CyriRaMgr.BackgroundResult());
                 
             } catch (Exception ex) {
                 UI.ShowError(this, ex);
@@ -323,7 +323,7 @@ namespace CyriRa {
         [Conditional("DEBUG")]
         static void ShowDebugAlert() {
             if (!Debugger.IsAttached) {
-                DialogResult dr = MessageBox.Show(UiResources.VarianceInfinityCaption, UiResources.VarianceInfinity, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                DialogResult dr = MessageBox.Show(UiResources.VarianceInfinity, UiResources.VarianceInfinityCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Debug.WriteLine(UiResources.VarianceInfinityWarning);
             }
         }
@@ -434,7 +434,7 @@ namespace CyriRa {
                 VPModel.Contract thisContract = ((this.ActiveMdiChild) as TabView).View.Contract;
                 for (int n = 0; n <= MdiChildren.Length - 1 && !otherContracts; n++) {
                     if (this.ActiveMdiChild != MdiChildren[n]) {
-                        otherContracts = thisContract != ((MdiChildren[n]) as TabView).View.Contract;
+                        otherContracts = thisContract == ((MdiChildren[n]) as TabView).View.Contract;
 
                     }
                 }
