@@ -33,9 +33,10 @@ namespace CyriRa
             UI.ShowError((Form) this, string.Format(UiResources.CyriRaUnableToReplaceContract, (object) e.Error));
           else if (e.Cancelled)
             UI.ShowError((Form) this, string.Format(UiResources.CyriRaUnableToReplaceContract, (object) new OperationCanceledException()));
-          if (e.Result is BackgroundResult)
+          object result = e.Error == null && !e.Cancelled ? e.Result : (object) new BackgroundResult();
+          if (result is BackgroundResult)
           {
-            BackgroundResult backgroundResult = (BackgroundResult) e.Result;
+            BackgroundResult backgroundResult = (BackgroundResult) result;
             bool renderingCompleted = true;
             List<VPModel.View> loadedViews = backgroundResult.SuccesfullyLoadedViews;
             if (loadedViews == null || loadedViews.Count == 0)
@@ -236,6 +237,7 @@ namespace CyriRa
         {
           MdiClient mdiClient = control as MdiClient;
           mdiClient.BackColor = color;
+          mdiClient.Paint -= new PaintEventHandler(this.OnMdiClientPaint);
           mdiClient.Paint += new PaintEventHandler(this.OnMdiClientPaint);
           break;
         }
@@ -265,6 +267,9 @@ namespace CyriRa
       clientRectangle = this.ClientRectangle;
       float top2 = (float) (clientRectangle.Top + 55);
       graphics.DrawString(cyriraOpenPortfolio, font2, (Brush) brush2, left2, top2);
+      font1.Dispose();
+      font2.Dispose();
+      solidBrush.Dispose();
     }
 
     private void OnTabActivated(object sender, MdiTabEventArgs e)
