@@ -199,7 +199,7 @@ namespace CyriRa
             try
             {
                 printButton.Enabled = PrinterSettings.InstalledPrinters.Count > 0 && printButton.Enabled;
-                printButton.ToolTipText = "CyriRaPrintToolTip";
+                printButton.ToolTipText = UiResources.CyriRaPrintToolTip;
             }
             catch (Win32Exception)
             {

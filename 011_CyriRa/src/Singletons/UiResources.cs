@@ -1087,6 +1087,12 @@ namespace Singletons {
             }
         }
         
+        internal static string CyriRaPrintToolTip {
+            get {
+                return ResourceManager.GetString("CyriRaPrintToolTip", resourceCulture);
+            }
+        }
+        
         internal static string CyriRaPAliase {
             get {
                 return ResourceManager.GetString("CyriRaPAliase", resourceCulture);
