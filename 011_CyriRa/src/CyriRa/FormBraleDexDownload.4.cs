@@ -416,6 +416,11 @@ namespace CyriRa
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                pollTimer?.Dispose();
+                progressTimer?.Dispose();
+            }
             base.Dispose(disposing);
         }
         #endregion

@@ -501,9 +501,10 @@ namespace CyriRa
                 }
                 else
                 {
-                    FormBraleDexDownload form = new FormBraleDexDownload();
-
-                    DialogResult dialogResult = form.ShowDialog(this);
+                    using (FormBraleDexDownload form = new FormBraleDexDownload())
+                    {
+                        DialogResult dialogResult = form.ShowDialog(this);
+                    }
                 }
             }
             catch (Exception exc)
