@@ -139,6 +139,8 @@ namespace CyriRa
 			catch (Exception ex)
 			{
 				CyriRa.LandaViaLogging.LogError(ex, "while starting download", new object[]{});
+				// Allow the user to try again
+				btnUpgrade.Enabled = true;
 				// an error has occurred, inform the user
 				VPUI.UI.ShowError(this, (StringsClass.Get(StringsClass.DotNum.E_FAILEDVERSIONDOWNLOADSTOP, ex)));
 				// Hide the progress panel
@@ -226,6 +228,12 @@ namespace CyriRa
 				if (components != null)
 				{
 					components.Dispose();
+				}
+				if (mUpgradeDownloadClient != null)
+				{
+					mUpgradeDownloadClient.DownloadProgressChanged -= mDownloadFileProgress;
+					mUpgradeDownloadClient.DownloadFileCompleted -= UpgradeDownloadFile;
+					mUpgradeDownloadClient.Dispose();
 				}
 			}
 			base.Dispose(disposing);
