@@ -523,7 +523,7 @@ namespace CyriRa
         private string FormatZoom(int points)
         {
             string text = Convert.ToString(points);
-            return "( " + text.Substring(2, text.Length - 2);
+            return "( " + text + " )";
         }
 
         public override bool ControlVisible
@@ -940,6 +940,8 @@ namespace CyriRa
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
             e.Graphics.DrawImage(pageImage, printRect);
+
+            pageImage.Dispose();
 
             pageNumber++;
 
