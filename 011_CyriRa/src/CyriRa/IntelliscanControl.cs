@@ -29,6 +29,7 @@ namespace CyriRa
 		private HelpProvider helpProvider;
 		private readonly int maxPeriod = 100;
 		private object ignoreUpdate = false;
+		private Icon filterDialogIcon;
 		public delegate void ApplyIntelliscanProperties(Dictionary<Guid, WorkspaceISIndicator> workspaceISIndicators);
 		
 		public IntelliscanControl()
@@ -369,7 +370,9 @@ namespace CyriRa
 				this.helpProvider.SetHelpNavigator(e.Dialog, HelpNavigator.KeywordIndex);
 				e.Dialog.HelpButton = true;
 				e.Dialog.Text = string.Format(UiResources.CyriRaIntelliscan + ": " + e.Dialog.Text.Replace('\n', ' '), new object[0]);
-				e.Dialog.Icon = Icon.FromHandle(UiResources.Accounts_Find.GetHicon());
+				if (filterDialogIcon == null)
+					filterDialogIcon = Icon.FromHandle(UiResources.Accounts_Find.GetHicon());
+				e.Dialog.Icon = filterDialogIcon;
 			}
 			catch (Exception exc)
 			{
@@ -786,7 +789,7 @@ namespace CyriRa
 				if (calculation == IntelliscanText.Exchange || calculation == IntelliscanText.Market || calculation == IntelliscanText.Contract)
 					continue;
 
-				string text = row.GetCellValue(column.Key).ToString();
+				string text = Convert.ToString(row.GetCellValue(column.Key));
 				UltraGridCell cell = grid.Rows.GetRowWithListIndex(row.Index).Cells[column.Key];
 				if (calculation == IntelliscanText.Signal)
 				{
