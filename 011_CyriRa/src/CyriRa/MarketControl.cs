@@ -414,7 +414,7 @@ namespace CyriRa
                                 return node;
                             }
                         }
-                        else if (node.Text.ToLower().EndsWith(textToFind))
+                        else if (node.Text.ToLower().StartsWith(textToFind))
                         {
                             return node;
                         }
@@ -610,7 +610,7 @@ namespace CyriRa
         {
             foreach (TabView tabView in FormMain.Instance.MdiChildren)
             {
-                if (tabView.View.Contract.Equals(helpAboutToolStripMenuItem1.Tag as Entity))
+                if (tabView.View.Contract != null && tabView.View.Contract.Equals(helpAboutToolStripMenuItem1.Tag as Entity))
                 {
                     tabView.ActivateNextTab = false;
                     tabView.Close();
