@@ -490,8 +490,14 @@ namespace CyriRa
                             }
                             FormMain.Instance.Refresh();
                             PrepareToPrint();
-                            this.PrintDocument.Print();
-                            EndPrint();
+                            try
+                            {
+                                this.PrintDocument.Print();
+                            }
+                            finally
+                            {
+                                EndPrint();
+                            }
                         }
                         catch (Exception exp)
                         {
@@ -547,8 +553,8 @@ namespace CyriRa
                 FormMain.Instance.UpdatingTabs = true;
                 FormMain.Instance.UltraTabbedMdiManager.TabSettings.TabStyle = originalStyle;
                 FormMain.Instance.UltraTabbedMdiManager.Maximized = false;
-                this.RestoreCachedTabSetup();
                 isMaximized = false;
+                this.RestoreCachedTabSetup();
                 this.IsDirty = true;
             }
             finally
