@@ -157,6 +157,8 @@ namespace Singletons
         {
             if (CyriRaMgr.BackgroundTaskList.Instance.IsBusy)
             {
+                e.TreeNode.Text = e.TreeNode.Key;
+                cancelContextMenu = false;
                 return;
             }
 
@@ -180,6 +182,11 @@ namespace Singletons
 
                         IAsyncResult r = nodeData.BeginInvoke(oldWSName, newWSName, null, null);
 
+                        autoExpandNodes = true;
+                    }
+                    else
+                    {
+                        e.TreeNode.Text = e.TreeNode.Key;
                         autoExpandNodes = true;
                     }
                 }
