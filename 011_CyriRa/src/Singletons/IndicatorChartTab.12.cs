@@ -299,7 +299,10 @@ namespace Singletons
 
 			RectangleF rect = new RectangleF( chart.Axes.Bottom.IStartPos + 1, leftMargin, chart.Axes.Bottom.IEndPos - chart.Axes.Bottom.IStartPos - 2, drag );
 			
-			g.FillRectangle( new SolidBrush( Color.FromArgb( 220, Color.FromKnownColor( KnownColor.ControlLight ) ) ), Convert.ToInt32( rect.Left ), Convert.ToInt32( rect.Top ), Convert.ToInt32( rect.Right ), Convert.ToInt32( rect.Bottom ) );
+			using ( SolidBrush boxBrush = new SolidBrush( Color.FromArgb( 220, Color.FromKnownColor( KnownColor.ControlLight ) ) ) )
+			{
+				g.FillRectangle( boxBrush, Convert.ToInt32( rect.Left ), Convert.ToInt32( rect.Top ), Convert.ToInt32( rect.Right ), Convert.ToInt32( rect.Bottom ) );
+			}
 		}
 
 		/// <summary>
