@@ -25,6 +25,7 @@ namespace Singletons
 
             var tab = CyriRa.FormMain.Instance.UltraTabbedMdiManager.TabFromForm(this);
             bool saveEnableUpdate = (tab != null) && this.Visible && this.IsActive && ((tab.IsSelected) || (tab.IsFormActive));
+            bool keepChartHidden = false;
 
             try
             {
@@ -37,6 +38,7 @@ namespace Singletons
                 if ((this.View.Chart == null) || (this.View.ViewableData.Keys.Count == 0))
                 {
                     chart.Hide();
+                    keepChartHidden = true;
                     CyriRa.FormMain.Instance.EnableChildClose(this, false);
 
                     if (saveEnableUpdate)
@@ -163,15 +165,24 @@ namespace Singletons
                 MessageBox.Show(strMsg, CyriRa.FormMain.Instance.GetProductDescription(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
                 CyriRa.FormMain.Instance.UpdatingTabs = false;
-                tab.Close();
+                if (tab != null)
+                {
+                    tab.Close();
+                }
             }
             finally
             {
                 if (!this.IsReplaceInProgress)
                 {
-                    CyriRa.FormMain.Instance.EnableChildClose(this, true);
+                    if (!keepChartHidden)
+                    {
+                        CyriRa.FormMain.Instance.EnableChildClose(this, true);
+                    }
                     this.Cursor = Cursors.Default;
-                    this.chart.Show();
+                    if (!keepChartHidden)
+                    {
+                        this.chart.Show();
+                    }
                     // the tool bar was updated above while the chart was still hidden (before its first data)
                     if (saveEnableUpdate)
                     {
