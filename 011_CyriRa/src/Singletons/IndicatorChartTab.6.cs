@@ -67,7 +67,8 @@ namespace Singletons
                                 if (!IsIndicatorVisible(ci))
                                 {
                                     isDisplayed = false;
-                                    --axisCount;
+                                    axisCount -= (ci.Indicator.IndicatorUnit == EIndicatorUnit.Price ||
+                                                  ci.Indicator.IndicatorUnit == EIndicatorUnit.Volume) ? 2 : 1;
                                     hasPrevious = false;
                                 }
                             }
