@@ -47,6 +47,9 @@ namespace Singletons
                 bt.Brush.ForegroundColor = line2.Color;
             }
             bt.Brush.Transparency = 90;
+
+            if (line1 != null && line2 != null)
+                bandToolIds.Add(bt, ind_id);
         }
 
         private void DrawIndicatorLabels(Graphics3D g, ref float x1, int y1, Steema.TeeChart.Drawing.ChartFont f)
@@ -177,7 +180,7 @@ namespace Singletons
                 for (int ii = 0; decs < 1 && ii <= 15; ii++)
                 {
                     if (Math.Round(a.Increment, ii) > 0)
-                        decs = Math.Round(a.Increment, ii - 1) > 0 ? ii : 0;
+                        decs = ii > 0 && Math.Round(a.Increment, ii - 1) > 0 ? ii : 0;
                     else
                         decs = 0;
                 }
@@ -203,7 +206,7 @@ namespace Singletons
                 retVal += ConstantCatalog.GetString(1134);
                 for (int ii = 0; decs < 1 && ii <= 4; ii++)
                 {
-                    decs = Math.Round(step, ii) > 0 ? (Math.Round(step, ii - 1) > 0 ? ii : 0) : 0;
+                    decs = Math.Round(step, ii) > 0 ? (ii > 0 && Math.Round(step, ii - 1) > 0 ? ii : 0) : 0;
                     retVal += ConstantCatalog.GetString(1131);
                 }
             }
@@ -259,7 +262,7 @@ namespace Singletons
             {
                 foreach (VPModel.ChartIndicator vi in indicatorsByUnit[grp].Keys)
                 {
-                    if (vi.IsEmptyRow)
+                    if (!vi.IsEmptyRow)
                     {
                         return true;
                     }
