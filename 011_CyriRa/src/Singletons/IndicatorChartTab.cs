@@ -193,6 +193,7 @@ namespace Singletons {
         Steema.TeeChart.Tools.Annotation annotation = new Steema.TeeChart.Tools.Annotation(this.chart.Chart);
         Pen pen = new Pen(Color.Black);
         Graphics graphics = null;
+        Bitmap chartImage = null;
         Image logo = UiResources.VPLogo;
         try {
           annotation.Shape.Brush.Color = Color.FromArgb(0, annotation.Shape.Brush.Color);
@@ -202,7 +203,7 @@ namespace Singletons {
           annotation.Left = chartRect.Left + 30;
           annotation.Top = chartRect.Bottom - 80;
 
-          Bitmap chartImage = chart.Bitmap;
+          chartImage = chart.Bitmap;
 
           Size size = new Size(chartImage.Size.Width, chartImage.Size.Height + logo.Size.Height);
           Bitmap bitmap = new Bitmap(size.Width, size.Height);
@@ -221,6 +222,7 @@ namespace Singletons {
           if (annotation != null) annotation.Dispose();
           if (pen != null) pen.Dispose();
           if (graphics != null) graphics.Dispose();
+          if (chartImage != null) chartImage.Dispose();
           if (logo != null) logo.Dispose();
         }
       }
