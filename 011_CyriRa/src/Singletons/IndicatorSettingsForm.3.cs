@@ -132,9 +132,9 @@ namespace Singletons
         {
             try
             {
-                if (e.KeyCode == Keys.Shift)
+                if (e.Modifiers == Keys.Shift)
                 {
-                    HandleToggleKey(e.KeyData);
+                    HandleToggleKey(e.KeyCode);
                 }
                 else
                 {
