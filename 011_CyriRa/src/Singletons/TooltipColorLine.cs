@@ -71,8 +71,9 @@ namespace Singletons
                     if (e.Button == MouseButtons.None)
                     {
                         double value = Axis.CalcPosValue(Value);
-                        if ((value - 1 <= e.Y) &&
-                            (value + 1 >= e.Y))
+                        int mousePos = IsVertical ? e.X : e.Y;
+                        if ((value - 1 <= mousePos) &&
+                            (value + 1 >= mousePos))
                         {
                             DoMouseMove(e.X + 3, e.Y + 3);
                             return; // mouse is over the line, show the value
