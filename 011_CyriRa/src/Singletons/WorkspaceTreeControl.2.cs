@@ -224,13 +224,15 @@ namespace Singletons
 						CyriRa.FormMain.Instance.AddViews(viewsToMove);
 					}
 				}
-
-				this.contextMenu.Visible = true;
-				this.menuFileItem.Visible = true;
 			}
 			catch (System.Exception ex)
 			{
 				UI.ShowError(CyriRa.FormMain.Instance, ex);
+			}
+			finally
+			{
+				this.contextMenu.Visible = true;
+				this.menuFileItem.Visible = true;
 			}
 		}
 
