@@ -160,7 +160,7 @@ namespace Singletons
 		{
 			if (this.InvokeRequired)
 			{
-				this.BeginInvoke(new RunWorkerCompletedEventHandler(this.OnSaveWorkspaceCompleted),
+				this.BeginInvoke(new RunWorkerCompletedEventHandler(this.OnWorkspaceLoadCompleted),
 					new object[] { sender, e });
 				return;
 			}
