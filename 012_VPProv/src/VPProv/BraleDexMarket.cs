@@ -125,7 +125,7 @@ namespace VPProv
 			{
 				BraleDexContract newContract = new BraleDexContract(this, contract.Id, contract.DeliveryDate);
 				if (this.contracts.ContainsKey(newContract.DeliveryDate))
-					return;
+					continue;
 
 				this.contracts.Add(newContract.DeliveryDate, newContract);
 			}
@@ -158,7 +158,7 @@ namespace VPProv
                         }
                     }
 
-                    if (defaultLastContract == null)
+                    if (defaultLastContract == null || providerContract.DeliveryDate.CompareTo(defaultLastContract.DeliveryDate) > 0)
                     {
                         defaultLastContract = providerContract;
                     }
