@@ -339,6 +339,8 @@ namespace WelleDex
             }
 
             mf.Mean = 0.0;
+            mf.Maximum = 0.0;
+            mf.Minimum = 0.0;
             bool first = true;
             int bad = 0;
             foreach (double d in mf.ComputedValues.Values)
