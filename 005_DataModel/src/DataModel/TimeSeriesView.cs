@@ -110,7 +110,9 @@ namespace DataModel
 		{
 			base.DoBackupInstanceData();
 
-			backup = current;
+			var copy = current;
+			copy.Indicators = new List<Indicator>(current.Indicators);
+			backup = copy;
 		}
 
 		protected override void DoClearBackupData()
