@@ -501,6 +501,7 @@ namespace Singletons
                     width = size.Width;
                 }
             }
+            g.Dispose();
         }
 
         private void UpdateListViewText(ListViewItem item)

@@ -26,7 +26,7 @@ namespace Singletons {
         this.endLineThicknessCombo.Enabled = false;
         this.startLineThicknessCombo.SelectedIndex = -1;
         this.endLineThicknessCombo.SelectedIndex = -1;
-        this.trendLineThicknessCombo.Items.Clear();
+        this.trendLineThicknessCombo.Clear();
         if (trendLineList.SelectedIndices.Count == 1) {
           this.trendLineThicknessCombo.Enabled = true;
           this.trendLineColorButton.Enabled = true;
