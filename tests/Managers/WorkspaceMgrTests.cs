@@ -111,6 +111,27 @@ namespace Tests.Managers
 		}
 
 		[Fact]
+		public void ACopyUnderANewNameKeepsItsViewsReportColumns()
+		{
+			using (Start())
+			{
+				Workspace workspace = WorkSpaceMgr.Instance.CreateWorkspace();
+				var view = new View { CurrentViewType = EViewType.Report, Ordinal = 0, MarketId = 3 };
+				view.Report.ReportIndicators.Add(EIndicatorType.Close, new ReportIndicator { Indicator = new Indicator { IndicatorType = EIndicatorType.Close }, Report = view.Report });
+				workspace.Views.Add(view.Ordinal, view);
+
+				View copied = WorkSpaceMgr.Instance.AddNewWorkspace(workspace, "Grains 2").Views[0];
+
+				Assert.Same(copied, copied.Report.View);
+				Assert.Same(copied, copied.Chart.View);
+				ReportIndicator column = Assert.Single(copied.Report.ReportIndicators.Values);
+				Assert.Equal(EIndicatorType.Close, column.Indicator.IndicatorType);
+				Assert.Same(copied.Report, column.Report);
+				Assert.Same(view.Report, view.Report.ReportIndicators[EIndicatorType.Close].Report);
+			}
+		}
+
+		[Fact]
 		public void ARepeatedOrUnknownNameIsRefused()
 		{
 			using (Start())
