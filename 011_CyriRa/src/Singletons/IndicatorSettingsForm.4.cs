@@ -216,8 +216,8 @@ namespace Singletons {
                                                  CyriRaMgr.AppMgr.Instance.GetProductTitle(),
                                                  System.Windows.Forms.MessageBoxButtons.YesNoCancel,
                                                  MessageBoxIcon.Question)) {
-            this.SaveSettings();
-            CyriRaMgr.ViewMgr.Instance.SetViewAsDefaults(this.view);
+            if (this.SaveSettings())
+              CyriRaMgr.ViewMgr.Instance.SetViewAsDefaults(this.view);
           }
         }
         else {
