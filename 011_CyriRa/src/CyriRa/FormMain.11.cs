@@ -349,7 +349,7 @@ namespace CyriRa
 		{
 			try
 			{
-				Process process = Process.Start(Durations.GetString(36735));
+				Process.Start(Durations.GetString(36735))?.Dispose();
 			}
 			catch (Exception ex)
 			{
@@ -361,7 +361,7 @@ namespace CyriRa
 		{
 			try
 			{
-				Process process = Process.Start(Durations.GetString(36828));
+				Process.Start(Durations.GetString(36828))?.Dispose();
 			}
 			catch (Exception ex)
 			{

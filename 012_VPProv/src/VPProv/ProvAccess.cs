@@ -9,7 +9,8 @@ namespace VPProv {
         /// Starts the file with the given arguments; true when a process was started.
         /// </summary>
         public static bool ShellOpenFile(string path, string args) {
-            return Process.Start(new ProcessStartInfo(path, args) { UseShellExecute = true }) != null;
+            using (Process process = Process.Start(new ProcessStartInfo(path, args) { UseShellExecute = true }))
+                return process != null;
         }
     }
 }
