@@ -519,11 +519,15 @@ namespace CyriRa
                 printPrv.WindowState = FormWindowState.Maximized;
 
                 PrepareToPrint();
-                System.Windows.Forms.DialogResult result = printPrv.ShowDialog(this);
-                printPrv.HelpRequested -= new HelpEventHandler(printPrv_HelpRequested);
-
-
-                EndPrint();
+                try
+                {
+                    System.Windows.Forms.DialogResult result = printPrv.ShowDialog(this);
+                    printPrv.HelpRequested -= new HelpEventHandler(printPrv_HelpRequested);
+                }
+                finally
+                {
+                    EndPrint();
+                }
             }
         }
 
