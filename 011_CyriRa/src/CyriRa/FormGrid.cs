@@ -203,7 +203,10 @@ namespace CyriRa
                     this.View.RaiseRemove();
                     DialogResult dlgRslt = MessageBox.Show(UiResources.GridInvalidDataRange, FormMain.Instance.GetProductDescription(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     FormMain.Instance.UpdatingTabs = false;
-                    tab.Close();
+                    if (tab != null)
+                    {
+                        tab.Close();
+                    }
                 }
             }
             catch (Exception)

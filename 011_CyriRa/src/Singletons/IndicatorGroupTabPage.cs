@@ -759,7 +759,8 @@ namespace Singletons
 
                     if (IsItemSelected(e.Item))
                     {
-                        e.Graphics.FillRectangle(new SolidBrush(Color.FromKnownColor(KnownColor.Highlight)), e.Bounds);
+                        using (SolidBrush highlightBrush = new SolidBrush(Color.FromKnownColor(KnownColor.Highlight)))
+                            e.Graphics.FillRectangle(highlightBrush, e.Bounds);
                         e.SubItem.ForeColor = Color.FromKnownColor(KnownColor.HighlightText);
                     }
                     else
