@@ -6,6 +6,8 @@ using Xunit;
 
 namespace Tests.Calc
 {
+	// The market search fills the program's own market cache, which the window tests read.
+	[Collection("Work folder")]
 	public class HelperTests
 	{
 		[Fact]
