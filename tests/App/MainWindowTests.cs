@@ -94,9 +94,14 @@ namespace Tests.App
 				BehindLicence.NewPortfolio(form);
 				UltraTree tree = Workspaces(form);
 				UltraTreeNode node = tree.Nodes.Cast<UltraTreeNode>().Single();
+				MethodInfo afterLabelEdit = typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.Instance | BindingFlags.NonPublic);
+				// The user edits the node's label and leaves it as it was: the edit ends.
+				node.BeginEdit();
+				afterLabelEdit.Invoke(tree, new object[] { new NodeLabelEditEventArgs(node, node.Text) });
+				Assert.False(node.IsInEditMode);
 				// The user edits the node's label.
 				node.BeginEdit();
-				typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new NodeLabelEditEventArgs(node, "Renamed") });
+				afterLabelEdit.Invoke(tree, new object[] { new NodeLabelEditEventArgs(node, "Renamed") });
 				for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end; System.Threading.Thread.Sleep(10))
 				{
 					Application.DoEvents();
