@@ -1,7 +1,7 @@
 namespace VPModel
 {
     /// <summary>
-    /// Model helpers of the chart tab (IndicatorChartTab.12) and the Intelliscan.
+    /// Model helpers of the chart tab (IndicatorChartTab.SeriesSelection) and the Intelliscan.
     /// </summary>
     public static class ModelUtility
     {

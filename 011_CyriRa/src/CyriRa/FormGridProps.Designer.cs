@@ -7,7 +7,7 @@ using VPUI;
 namespace CyriRa
 {
 	// The grid properties dialog's controls, laid out from the fields the other pieces use: the general tab (colour, display
-	// range, font), the columns tab (one check box per grid column, FormGridProps.2/.3), the placeholder tab whose list
+	// range, font), the columns tab (one check box per grid column, FormGridProps.Options/.Apply), the placeholder tab whose list
 	// TabGridIndicator copies (index 2, removed when built), and the buttons with their handlers.
 	public partial class FormGridProps
 	{

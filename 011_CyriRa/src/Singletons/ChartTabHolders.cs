@@ -9,7 +9,7 @@ using VPModel;
 
 namespace Singletons
 {
-	// One-call forwarders of IndicatorChartTab.5.cs (ConfigureIndicatorSeries, FormatSeriesTitle, ArrangeAxes).
+	// One-call forwarders of IndicatorChartTab.SeriesSetup.cs (ConfigureIndicatorSeries, FormatSeriesTitle, ArrangeAxes).
 
 	internal static class SingletonHolder0904
 	{
@@ -235,14 +235,14 @@ namespace Singletons
 		internal static void Invoke(Bevel bevel, BevelStyles style) { bevel.Outer = style; }
 	}
 
-	// One-call forwarder of IndicatorChartTab.15.cs (InitializeTrendLines).
+	// One-call forwarder of IndicatorChartTab.TrendLines.cs (InitializeTrendLines).
 	internal static class Holder140
 	{
 		// The call before the trend lines are made from the chart's axes: a redraw, as Reset does before them (chart.Draw()).
 		internal static void c732065918be37445c261487cf079eb47(TChart chart) { chart.Draw(); }
 	}
 
-	// One-call forwarders of IndicatorSettingsForm.2.cs (trend-line thickness and colour, indicator
+	// One-call forwarders of IndicatorSettingsForm.LineStyles.cs (trend-line thickness and colour, indicator
 	// thickness and colour, start and end points, title font).
 
 	internal static class EnumeratorHolder

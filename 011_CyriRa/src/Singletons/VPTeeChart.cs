@@ -5,7 +5,7 @@ using Steema.TeeChart.Styles;
 namespace VPUI
 {
 	/// <summary>
-	/// The chart tab's series helpers (IndicatorChartTab.10): show, clear and refresh one
+	/// The chart tab's series helpers (IndicatorChartTab.SeriesRefresh): show, clear and refresh one
 	/// indicator's TeeChart series.
 	/// </summary>
 	internal static class VPTeeChart

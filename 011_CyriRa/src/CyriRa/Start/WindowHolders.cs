@@ -13,7 +13,7 @@ using Infragistics.Win.UltraWinTabbedMdi;
 
 namespace CyriRa
 {
-	// One-call forwarders of the main window (FormMain.6 and FormMain.15). Where the call sites do
+	// One-call forwarders of the main window (FormMain.Menus and FormMain.NestedTypes). Where the call sites do
 	// not show which call, the plainest call that fits the arguments and the lines around it was
 	// picked; each says so.
 
