@@ -1,12 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using VPModel;
 
 namespace Holders
 {
-	// AssemblyAccess's forwarders: the strong-name check's framework calls, and the category
-	// mapper's members (after the key and the name: CategoryTypeId, Ordinal and Hash; a loaded
+	// AssemblyAccess's forwarders: the strong-name check's framework calls, the category
+	// mapper's parameters, texts and exceptions (where the call sites use several method names for
+	// one holder, Invoke/InvokeInstance, Call/Create/InvokeStatic, each name makes the same call), and its
+	// members (after the key and the name: CategoryTypeId, Ordinal and Hash; a loaded
 	// category is valid and not licensed).
 
 	internal static class AmberLocker
@@ -217,4 +221,186 @@ namespace Holders
 			category.IsValid = value;
 		}
 	}
+
+	/// <summary>
+	/// The command's parameter of that name.
+	/// </summary>
+	internal static class ValueHolder058
+	{
+		internal static SqlParameter Invoke(SqlParameterCollection parameters, string name)
+		{
+			return parameters[name];
+		}
+
+		internal static SqlParameter InvokeInstance(SqlParameterCollection parameters, string name)
+		{
+			return parameters[name];
+		}
+	}
+
+	/// <summary>
+	/// Sets the parameter's value.
+	/// </summary>
+	internal static class Holder025
+	{
+		internal static void Invoke(SqlParameter parameter, object value)
+		{
+			parameter.Value = value;
+		}
+
+		internal static void InvokeInstance(SqlParameter parameter, object value)
+		{
+			parameter.Value = value;
+		}
+	}
+
+	/// <summary>
+	/// The error thrown where a mapper does not support an operation.
+	/// </summary>
+	internal static class ValueHolder002
+	{
+		internal static Exception Call()
+		{
+			return new NotSupportedException();
+		}
+
+		internal static Exception Create()
+		{
+			return new NotSupportedException();
+		}
+
+		internal static Exception InvokeStatic()
+		{
+			return new NotSupportedException();
+		}
+	}
+
+	/// <summary>
+	/// The error thrown with a message, as the plain mappers throw for a wrong entity.
+	/// </summary>
+	internal static class ValueHolder042
+	{
+		internal static Exception Call(string message)
+		{
+			return new InvalidOperationException(message);
+		}
+
+		internal static Exception Create(string message)
+		{
+			return new InvalidOperationException(message);
+		}
+
+		internal static Exception InvokeStatic(string message)
+		{
+			return new InvalidOperationException(message);
+		}
+	}
+
+	/// <summary>
+	/// The key of a system entity; the mappers pass it for the ID parameter and compare market ids
+	/// with it.
+	/// </summary>
+	internal static class Sentinel29
+	{
+		internal static long Invoke(SystemEntity entity)
+		{
+			return entity.Id;
+		}
+
+		internal static long InvokeInstance(SystemEntity entity)
+		{
+			return entity.Id;
+		}
+	}
+
+	/// <summary>
+	/// Sets the key of a system entity from the first column.
+	/// </summary>
+	internal static class InstanceHolder0162
+	{
+		internal static void Invoke(SystemEntity entity, long value)
+		{
+			entity.Id = value;
+		}
+
+		internal static void InvokeInstance(SystemEntity entity, long value)
+		{
+			entity.Id = value;
+		}
+	}
+
+	/// <summary>
+	/// Sets the entity's name from the column after its key.
+	/// </summary>
+	internal static class Marker14
+	{
+		internal static void Invoke(Entity entity, string value)
+		{
+			entity.Name = value;
+		}
+
+		internal static void InvokeInstance(Entity entity, string value)
+		{
+			entity.Name = value;
+		}
+	}
+
+	internal static class InstanceHolder080
+	{
+		internal static string Invoke(object value)
+		{
+			return Convert.ToString(value);
+		}
+
+		internal static string InvokeInstance(object value)
+		{
+			return Convert.ToString(value);
+		}
+	}
+
+	internal static class SingletonHolder034
+	{
+		internal static int Invoke<T>(ICollection<T> items)
+		{
+			return items.Count;
+		}
+	}
+
+	/// <summary>
+	/// The entity's name.
+	/// </summary>
+	internal static class Sentinel65
+	{
+		internal static string Invoke(Entity entity)
+		{
+			return entity.Name;
+		}
+
+		internal static string InvokeInstance(Entity entity)
+		{
+			return entity.Name;
+		}
+	}
+
+	internal static class Marker09
+	{
+		internal static string Invoke(string text, int start, int length)
+		{
+			return text.Substring(start, length);
+		}
+
+		internal static string InvokeInstance(string text, int start, int length)
+		{
+			return text.Substring(start, length);
+		}
+	}
+
+	internal static class InstanceHolder1242
+	{
+		internal static int InvokeInstance(string text, char value)
+		{
+			return text.IndexOf(value);
+		}
+	}
+
 }

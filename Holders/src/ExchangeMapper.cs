@@ -2,6 +2,7 @@
  * Maps Exchange objects through one shared instance. AddParameters sends three named values,
  * FillEntity copies a long and two strings from the current row, and the DataRow path throws.
  */
+using System;
 using System.Data;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
@@ -31,13 +32,13 @@ namespace Holders
             var convEntity = entity as Exchange;
             if (convEntity == null)
             {
-                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // Parameter names come from StringTable offsets. Offsets 1921 and 3533 are also used
             // by the other mappers, so those parameters share their names.
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(1921)), Sentinel29.Invoke(convEntity));
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(3533)), ValueHolder080.Invoke(convEntity));
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(5992)), InstanceHolder068.Invoke(convEntity));
+            parms[StringTable.ReadString(1921)].Value = convEntity.Id;
+            parms[StringTable.ReadString(3533)].Value = convEntity.Name;
+            parms[StringTable.ReadString(5992)].Value = convEntity.FullName;
         }
         protected internal override void FillEntity(Entity entity)
         {
@@ -46,18 +47,18 @@ namespace Holders
             // before any setter runs.
             if (!(entity is Exchange))
             {
-                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // Reading is by position from 0: the long, then the two strings, in the order the
             // query must return them.
             var column = 0;		
-            InstanceHolder0162.Invoke(convEntity, GetLong(column++));
-            Marker52.Invoke(convEntity, GetString(column++));
-            SingletonHolder041.Invoke(convEntity, GetString(column++));
+            convEntity.Id = GetLong(column++);
+            convEntity.Name = GetString(column++);
+            convEntity.FullName = GetString(column++);
         }
         protected override void FillEntityFromRow(DataRow row, Entity entity)
         {
-            throw ValueHolder002.Call();
+            throw new NotSupportedException();
         }
     }
 }

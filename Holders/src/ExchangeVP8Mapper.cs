@@ -2,6 +2,7 @@
  * Reads Exchange rows into ExchangeVP8 objects through one shared instance. It only fills
  * entities; its parameter and DataRow paths throw instead.
  */
+using System;
 using System.Data;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
@@ -32,7 +33,7 @@ namespace Holders
 
         protected override void AddParameters(Entity entity, SqlParameterCollection parms)
         {
-            throw ValueHolder002.Call();
+            throw new NotSupportedException();
         }
         protected internal override void FillEntity(Entity entity)
         {
@@ -41,18 +42,18 @@ namespace Holders
             // ValueHolder042.Call with LocalizedStrings.VPADOInvalidEntity.
             if (!(entity is ExchangeVP8))
             {
-                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // column counts up from 0, so the query must return the Guid and then the two strings
             // as its first three columns, in this order.
             var column = 0;
-            InstanceHolder1012.Invoke(convEntity, GetGuid(column++));
-            Marker14.Invoke(convEntity, GetString(column++));
-            SingletonHolder059.Invoke(convEntity, GetString(column++));
+            convEntity.Id = GetGuid(column++);
+            convEntity.Name = GetString(column++);
+            convEntity.Url = GetString(column++);
         }
         protected override void FillEntityFromRow(DataRow row, Entity entity)
         {
-            throw ValueHolder002.Call();
+            throw new NotSupportedException();
         }
     }
 }

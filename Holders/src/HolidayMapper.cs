@@ -4,6 +4,7 @@
  * row back into an entity. Both reject any other type with the same localized exception. Building
  * from a DataRow is not supported and throws.
  */
+using System;
 using System.Data;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
@@ -35,38 +36,38 @@ namespace Holders
             var convEntity = entity as Holiday;
             if (convEntity == null)
             {
-                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // Each ValueHolder058.Invoke call takes the collection and a name read from
             // StringTable at a fixed offset, and Holder025.Invoke gets its result together with
             // the entity's value.
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(1921)), Sentinel29.Invoke(convEntity));
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(5836)), Holder008.Invoke(convEntity));
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(3533)), ValueHolder054.Invoke(convEntity));
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(5859)), InstanceHolder0422.Invoke(convEntity));
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(2013)), InstanceHolder067.Invoke(convEntity));
-            Holder025.Invoke(ValueHolder058.Invoke(parms, StringTable.ReadString(2030)), Sentinel05.Invoke(convEntity));
+            parms[StringTable.ReadString(1921)].Value = convEntity.Id;
+            parms[StringTable.ReadString(5836)].Value = convEntity.ExchangeId;
+            parms[StringTable.ReadString(3533)].Value = convEntity.Name;
+            parms[StringTable.ReadString(5859)].Value = convEntity.Celebrated;
+            parms[StringTable.ReadString(2013)].Value = convEntity.Created;
+            parms[StringTable.ReadString(2030)].Value = convEntity.Updated;
         }
         protected internal override void FillEntity(Entity entity)
         {
             var convEntity = entity as Holiday;
             if (!(entity is Holiday))
             {
-                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // Columns are read by position, two longs, one string, then three DateTime values, so
             // the query must return them in that order.
             var column = 0;
-            InstanceHolder0162.Invoke(convEntity, GetLong(column++));
-            Holder050.Invoke(convEntity, GetLong(column++));
-            SingletonHolder115.Invoke(convEntity, GetString(column++));
-            Marker19.Invoke(convEntity, GetDateTime(column++));
-            SingletonHolder141.Invoke(convEntity, GetDateTime(column++));
-            Holder129.Invoke(convEntity, GetDateTime(column++));
+            convEntity.Id = GetLong(column++);
+            convEntity.ExchangeId = GetLong(column++);
+            convEntity.Name = GetString(column++);
+            convEntity.Celebrated = GetDateTime(column++);
+            convEntity.Created = GetDateTime(column++);
+            convEntity.Updated = GetDateTime(column++);
         }
         protected override void FillEntityFromRow(DataRow row, Entity entity)
         {
-            throw ValueHolder002.Call();
+            throw new NotSupportedException();
         }
     }
 }

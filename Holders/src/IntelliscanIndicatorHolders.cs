@@ -192,4 +192,26 @@ namespace Holders
 			return number.ToString();
 		}
 	}
+
+	/// <summary>
+	/// The key of a user-data entity; the mappers pass it for the ID parameter and column.
+	/// </summary>
+	internal static class ValueHolder082
+	{
+		internal static Guid Invoke(UserDataEntity entity)
+		{
+			return entity.Id;
+		}
+	}
+
+	/// <summary>
+	/// Sets the key of a user-data entity from the first column.
+	/// </summary>
+	internal static class InstanceHolder1012
+	{
+		internal static void Invoke(UserDataEntity entity, Guid value)
+		{
+			entity.Id = value;
+		}
+	}
 }

@@ -61,40 +61,40 @@ namespace Holders {
         protected override void AddParameters(VPModel.Entity entity, SqlParameterCollection parameters) {
             VPModel.View view = entity as VPModel.View;
             if ((view == null)) {
-                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
-            Holder025.Invoke(ValueHolder058.Invoke(parameters, StringTable.ReadString(1921)), ((object)(ValueHolder082.Invoke(view))));
-            Holder025.Invoke(ValueHolder058.Invoke(parameters, StringTable.ReadString(8490)), ((object)(SilverSlot.Invoke(view))));
-            Holder025.Invoke(ValueHolder058.Invoke(parameters, StringTable.ReadString(4758)), ((object)(SingletonHolder022.Invoke(view))));
-            Holder025.Invoke(ValueHolder058.Invoke(parameters, StringTable.ReadString(4777)), ((object)(InstanceHolder1372.Invoke(view))));
-            Holder025.Invoke(ValueHolder058.Invoke(parameters, StringTable.ReadString(3575)), ((object)(ValueHolder034.Invoke(view))));
-            Holder025.Invoke(ValueHolder058.Invoke(parameters, StringTable.ReadString(156613)), ((object)(SingletonHolder039.Invoke(view))));
-            Holder025.Invoke(ValueHolder058.Invoke(parameters, StringTable.ReadString(156646)), ((object)(ValueHolder010.Invoke(view))));
-            Holder025.Invoke(ValueHolder058.Invoke(parameters, StringTable.ReadString(156667)), ((object)(InstanceHolder085.Invoke(view))));
+            parameters[StringTable.ReadString(1921)].Value = view.Id;
+            parameters[StringTable.ReadString(8490)].Value = view.WorkspaceId;
+            parameters[StringTable.ReadString(4758)].Value = view.MarketId;
+            parameters[StringTable.ReadString(4777)].Value = view.DeliveryDate;
+            parameters[StringTable.ReadString(3575)].Value = view.Ordinal;
+            parameters[StringTable.ReadString(156613)].Value = view.CurrentViewType;
+            parameters[StringTable.ReadString(156646)].Value = view.DataBegin;
+            parameters[StringTable.ReadString(156667)].Value = view.DataEnd;
         }
         
         protected internal override void FillEntity(VPModel.Entity entity) {
             VPModel.View view = entity as VPModel.View;
             if ((!(entity is VPModel.View))) {
-                throw ValueHolder042.Call(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // Reads columns strictly by position, so the order of these eight reads must follow
             // the column order of the query that feeds CurrentReader. The post-increment moves to
             // the next ordinal after each read.
             int column = 0;
-            InstanceHolder1012.Invoke(view, GetGuid(column++));
-            Sentinel72.Invoke(view, GetGuid(column++));
+            view.Id = GetGuid(column++);
+            view.WorkspaceId = GetGuid(column++);
             // The market column may hold a number or a legacy Guid key, so it is read through
             // GetMarketId rather than a plain typed getter.
-            SingletonHolder116.Invoke(view, GetMarketId(column++));
-            BlueLedger.Invoke(view, GetDateTime(column++));
-            ValueHolder127.Invoke(view, GetInt(column++));
-            InstanceHolder0482.Invoke(view, ((VPModel.EViewType)(GetInt(column++))));
-            InstanceHolder129.Invoke(view, GetDateTime(column++));
-            JadeLocker.Invoke(view, GetDateTime(column++));
+            view.MarketId = GetMarketId(column++);
+            view.DeliveryDate = GetDateTime(column++);
+            view.Ordinal = GetInt(column++);
+            view.CurrentViewType = ((VPModel.EViewType)(GetInt(column++)));
+            view.DataBegin = GetDateTime(column++);
+            view.DataEnd = GetDateTime(column++);
             // Every filled view ends with this flag set to false, after all column values are
             // assigned.
-            ValueHolder147.Invoke(view, false);
+            view.IsDirty = false;
         }
         
         /// <summary>
@@ -104,13 +104,13 @@ namespace Holders {
         /// zero when it fails.
         /// </summary>
         private long GetMarketId(int ordinal) {
-            if (ValueHolder090.Invoke(CurrentReader, ordinal)) {
+            if (CurrentReader.IsDBNull(ordinal)) {
                 return 0;
             }
-            object value = SingletonHolder049.Invoke(CurrentReader, ordinal);
+            object value = CurrentReader.GetValue(ordinal);
             if ((value is int) 
                         || (value is long)) {
-                return VioletSlot.Invoke(CurrentReader, ordinal);
+                return Convert.ToInt64(CurrentReader.GetValue(ordinal));
             }
             if ((value is System.Guid)) {
                 return ResolveMarketId(((System.Guid)(value)));
@@ -133,20 +133,20 @@ namespace Holders {
             // Must run before any exchange comparison, because ExchangesMatch and the warning
             // arguments read the legacy market's exchange.
             AttachExchange(marketVP8);
-            IEnumerable<VPModel.Market> markets = ((IEnumerable)(ValueHolder096.Invoke(VPAdo.Ado.Instance.Cache.Markets))).OfType<VPModel.Market>();
-            string symbolKey = Holder130.Invoke(marketVP8);
+            IEnumerable<VPModel.Market> markets = ((IEnumerable)(VPAdo.Ado.Instance.Cache.Markets.Values)).OfType<VPModel.Market>();
+            string symbolKey = marketVP8.Symbol;
             // An aliased symbol is logged and replaced, so candidates are searched under the alias
             // target.
-            if (ValueHolder094.Invoke(symbolAliases, symbolKey)) {
-                ValueHolder130.Call(StringTable.ReadString(156747), new object[] {
+            if (symbolAliases.ContainsKey(symbolKey)) {
+                Utility.Logging.Log.Trace(StringTable.ReadString(156747), new object[] {
                     symbolKey,
-                    Sentinel46.Invoke(symbolAliases, symbolKey)});
-                symbolKey = Sentinel46.Invoke(symbolAliases, symbolKey);
+                    symbolAliases[symbolKey]});
+                symbolKey = symbolAliases[symbolKey];
             }
-            List<VPModel.Market> candidates = markets.Where(market => ValueHolder091.Call(Holder018.Invoke(market), symbolKey)).ToList();
+            List<VPModel.Market> candidates = markets.Where(market => string.Equals(market.Symbol, symbolKey)).ToList();
             // Falls back from symbol matching to id matching when no symbol matches.
             if ((SingletonHolder034.Invoke(candidates) == 0)) {
-                candidates = markets.Where(market => ValueHolder091.Call(Sentinel65.Invoke(market), Sentinel65.Invoke(marketVP8))).ToList();
+                candidates = markets.Where(market => string.Equals(market.Name, marketVP8.Name)).ToList();
             }
             // With one candidate, the first check is silent. If it fails (-2), a single market
             // sharing the legacy id is tried instead, this time with logging; otherwise the
@@ -154,7 +154,7 @@ namespace Holders {
             if ((SingletonHolder034.Invoke(candidates) == 1)) {
                 long marketId = CheckMarketMatch(marketVP8, candidates.First(), false);
                 if ((marketId < 0)) {
-                    List<VPModel.Market> sameIdMarkets = markets.Where(market => ValueHolder091.Call(Sentinel65.Invoke(market), Sentinel65.Invoke(marketVP8))).ToList();
+                    List<VPModel.Market> sameIdMarkets = markets.Where(market => string.Equals(market.Name, marketVP8.Name)).ToList();
                     if ((SingletonHolder034.Invoke(sameIdMarkets) == 1)) {
                         return CheckMarketMatch(marketVP8, sameIdMarkets.First(), true);
                     }
@@ -171,15 +171,15 @@ namespace Holders {
                     candidates = compatible;
                 }
                 else {
-                    candidates = candidates.Where(market => ValueHolder091.Call(Sentinel65.Invoke(market), Sentinel65.Invoke(marketVP8))).ToList();
+                    candidates = candidates.Where(market => string.Equals(market.Name, marketVP8.Name)).ToList();
                 }
             }
             if ((SingletonHolder034.Invoke(candidates) == 1)) {
                 return CheckMarketMatch(marketVP8, candidates.First(), true);
             }
-            // Still ambiguous: drop markets for which Holder032 holds.
+            // Still ambiguous: drop the cancelled markets.
             if (candidates.Any()) {
-                candidates = candidates.Where(market => !Holder032.Invoke(market)).ToList();
+                candidates = candidates.Where(market => !market.IsCancelled).ToList();
             }
             if ((SingletonHolder034.Invoke(candidates) == 1)) {
                 return CheckMarketMatch(marketVP8, candidates.First(), true);
@@ -187,7 +187,7 @@ namespace Holders {
             // Last narrowing: search all markets again for both the unaliased legacy symbol and
             // the legacy id at once.
             if (candidates.Any()) {
-                candidates = markets.Where(market => ValueHolder091.Call(Holder018.Invoke(market), Holder130.Invoke(marketVP8))).Where(market => ValueHolder091.Call(Sentinel65.Invoke(market), Sentinel65.Invoke(marketVP8))).ToList();
+                candidates = markets.Where(market => string.Equals(market.Symbol, marketVP8.Symbol)).Where(market => string.Equals(market.Name, marketVP8.Name)).ToList();
             }
             if ((SingletonHolder034.Invoke(candidates) == 1)) {
                 return CheckMarketMatch(marketVP8, candidates.First(), true);
@@ -196,14 +196,14 @@ namespace Holders {
             // log the legacy id, symbol and exchange.
             if (candidates.Any()) {
                 return -Utility.Logging.LogExtensions.WithWarning<int>(1, StringTable.ReadString(156798), new object[] {
-                    Sentinel65.Invoke(marketVP8),
-                    Holder130.Invoke(marketVP8),
-                    Sentinel65.Invoke(Marker68.Invoke(marketVP8))});
+                    marketVP8.Name,
+                    marketVP8.Symbol,
+                    marketVP8.Exchange.Name});
             }
             return -Utility.Logging.LogExtensions.WithWarning<int>(1, StringTable.ReadString(156859), new object[] {
-                Sentinel65.Invoke(marketVP8),
-                Holder130.Invoke(marketVP8),
-                Sentinel65.Invoke(Marker68.Invoke(marketVP8))});
+                marketVP8.Name,
+                marketVP8.Symbol,
+                marketVP8.Exchange.Name});
         }
         
         /// <summary>
@@ -211,92 +211,92 @@ namespace Holders {
         /// whenever it is null or a different object.
         /// </summary>
         private static void AttachExchange(VPModel.MarketVP8 marketVP8) {
-            VPModel.ExchangeVP8 exchange = VPAdo.Ado.Instance.Cache.GetExchangeVP8(InstanceHolder1042.Invoke(marketVP8));
-            if ((Marker68.Invoke(marketVP8) == null)) {
-                ValueHolder111.Invoke(marketVP8, exchange);
+            VPModel.ExchangeVP8 exchange = VPAdo.Ado.Instance.Cache.GetExchangeVP8(marketVP8.ExchangeId);
+            if ((marketVP8.Exchange == null)) {
+                marketVP8.Exchange = exchange;
             }
-            if ((Marker68.Invoke(marketVP8) != exchange)) {
-                ValueHolder111.Invoke(marketVP8, exchange);
+            if ((marketVP8.Exchange != exchange)) {
+                marketVP8.Exchange = exchange;
             }
         }
         
         /// <summary>
-        /// Accepts the market on any of five tests: ids equal, Holder052 holding in either order, a
+        /// Accepts the market on any of five tests: ids equal, one symbol beginning with the other, either way round, a
         /// wildcard market id, or an aliased legacy symbol. Once accepted, symbol or exchange
         /// differences are only logged, and the market's number is still returned. Rejection
         /// returns -2, and logs only when logMismatch is set.
         /// </summary>
         private static long CheckMarketMatch(VPModel.MarketVP8 marketVP8, VPModel.Market market, bool logMismatch = true) {
-            if ((ValueHolder091.Call(Sentinel65.Invoke(market), Sentinel65.Invoke(marketVP8)) 
-                        || (Holder052.Invoke(Sentinel65.Invoke(market), Sentinel65.Invoke(marketVP8)) 
-                        || (Holder052.Invoke(Sentinel65.Invoke(marketVP8), Sentinel65.Invoke(market)) 
-                        || (Utility.Helpers.ValueHelper.In<long>(Sentinel29.Invoke(market), wildcardMarketIds) 
-                        || ValueHolder094.Invoke(symbolAliases, Holder130.Invoke(marketVP8))))))) {
+            if ((string.Equals(market.Name, marketVP8.Name) 
+                        || (market.Name.StartsWith(marketVP8.Name) 
+                        || (marketVP8.Name.StartsWith(market.Name) 
+                        || (Utility.Helpers.ValueHelper.In<long>(market.Id, wildcardMarketIds) 
+                        || symbolAliases.ContainsKey(marketVP8.Symbol)))))) {
                 if ((SymbolsMatch(market, marketVP8) == false)) {
-                    ValueHolder130.Call(StringTable.ReadString(156930), new object[] {
-                        Sentinel65.Invoke(marketVP8),
-                        Holder130.Invoke(marketVP8),
-                        Holder018.Invoke(market)});
+                    Utility.Logging.Log.Trace(StringTable.ReadString(156930), new object[] {
+                        marketVP8.Name,
+                        marketVP8.Symbol,
+                        market.Symbol});
                 }
                 if ((ExchangesMatch(market, marketVP8) == false)) {
-                    ValueHolder130.Call(StringTable.ReadString(157019), new object[] {
-                        Holder130.Invoke(marketVP8),
-                        Sentinel65.Invoke(Marker68.Invoke(marketVP8)),
-                        ValueHolder080.Invoke(CoralArchive.Invoke(market))});
+                    Utility.Logging.Log.Trace(StringTable.ReadString(157019), new object[] {
+                        marketVP8.Symbol,
+                        marketVP8.Exchange.Name,
+                        market.Exchange.Name});
                 }
-                return Sentinel29.Invoke(market);
+                return market.Id;
             }
             if (logMismatch) {
-                InstanceHolder1222.Call(StringTable.ReadString(157112), new object[] {
-                    Holder130.Invoke(marketVP8),
-                    Sentinel65.Invoke(marketVP8),
-                    Sentinel65.Invoke(market)});
+                Utility.Logging.Log.Warning(StringTable.ReadString(157112), new object[] {
+                    marketVP8.Symbol,
+                    marketVP8.Name,
+                    market.Name});
             }
             return -2;
         }
         
         /// <summary>
-        /// Reduces both symbols to their root: apply the same ValueHolder063 replacement, split on
+        /// Reduces both symbols to their root: apply the same Replace, split on
         /// '.' or '-', take the first piece, then apply the alias to the legacy root. Equal roots
         /// match. Otherwise the result comes from comparing the legacy root with a string formatted
         /// from the first character of the market root.
         /// </summary>
         private static bool SymbolsMatch(VPModel.Market market, VPModel.MarketVP8 marketVP8) {
-            string marketRoot = Enumerable.First<string>(Sentinel63.Invoke(ValueHolder063.Invoke(Holder018.Invoke(market), StringTable.ReadString(157197), StringTable.ReadString(25)), new char[] {
+            string marketRoot = Enumerable.First<string>(market.Symbol.Replace(StringTable.ReadString(157197), StringTable.ReadString(25)).Split(new char[] {
                                 '.',
                                 '-'}));
-            string legacyRoot = Enumerable.First<string>(Sentinel63.Invoke(ValueHolder063.Invoke(Holder130.Invoke(marketVP8), StringTable.ReadString(157197), StringTable.ReadString(25)), new char[] {
+            string legacyRoot = Enumerable.First<string>(marketVP8.Symbol.Replace(StringTable.ReadString(157197), StringTable.ReadString(25)).Split(new char[] {
                                 '.',
                                 '-'}));
-            if (ValueHolder094.Invoke(symbolAliases, legacyRoot)) {
-                legacyRoot = Sentinel46.Invoke(symbolAliases, legacyRoot);
+            if (symbolAliases.ContainsKey(legacyRoot)) {
+                legacyRoot = symbolAliases[legacyRoot];
             }
-            if ((ValueHolder091.Call(marketRoot, legacyRoot) == false)) {
-                return (SingletonHolder047.Call(legacyRoot, InstanceHolder133.Call(StringTable.ReadString(157200), new object[] {
-                                Marker09.Invoke(marketRoot, 0, 1)})));
+            if ((string.Equals(marketRoot, legacyRoot) == false)) {
+                return (string.Equals(legacyRoot, string.Format(StringTable.ReadString(157200), new object[] {
+                                marketRoot.Substring(0, 1)})));
             }
             return true;
         }
         
         /// <summary>
-        /// Exchanges match when their names compare equal under SingletonHolder047. Otherwise only
-        /// fixed pairings of exchange name and market exchange name match, each tested through
-        /// InstanceHolder0622. The last pairing is checked in both directions, and everything else
+        /// Exchanges match when their names are equal. Otherwise only
+        /// fixed pairings of exchange name and market exchange name match, each tested for
+        /// equality. The last pairing is checked in both directions, and everything else
         /// returns false.
         /// </summary>
         private static bool ExchangesMatch(VPModel.Market market, VPModel.MarketVP8 marketVP8) {
-            VPModel.ExchangeVP8 exchange = Marker68.Invoke(marketVP8);
-            if ((SingletonHolder047.Call(ValueHolder080.Invoke(CoralArchive.Invoke(market)), Sentinel65.Invoke(exchange)) == false)) {
-                if ((((InstanceHolder0622.Call(Sentinel65.Invoke(exchange), StringTable.ReadString(157209)) == false) 
-                            || (InstanceHolder0622.Call(ValueHolder080.Invoke(CoralArchive.Invoke(market)), StringTable.ReadString(157236)) == false)))) {
-                    if ((((InstanceHolder0622.Call(Sentinel65.Invoke(exchange), StringTable.ReadString(157245)) == false) 
-                                || (InstanceHolder0622.Call(ValueHolder080.Invoke(CoralArchive.Invoke(market)), StringTable.ReadString(157236)) == false)))) {
-                        if ((((InstanceHolder0622.Call(Sentinel65.Invoke(exchange), StringTable.ReadString(157209)) == false) 
-                                    || (InstanceHolder0622.Call(ValueHolder080.Invoke(CoralArchive.Invoke(market)), StringTable.ReadString(157245)) == false)))) {
-                            if ((((InstanceHolder0622.Call(Sentinel65.Invoke(exchange), StringTable.ReadString(157258)) == false) 
-                                        || (InstanceHolder0622.Call(ValueHolder080.Invoke(CoralArchive.Invoke(market)), StringTable.ReadString(157283)) == false)))) {
-                                if (InstanceHolder0622.Call(Sentinel65.Invoke(exchange), StringTable.ReadString(157283))) {
-                                    return InstanceHolder0622.Call(ValueHolder080.Invoke(CoralArchive.Invoke(market)), StringTable.ReadString(157258));
+            VPModel.ExchangeVP8 exchange = marketVP8.Exchange;
+            if ((string.Equals(market.Exchange.Name, exchange.Name) == false)) {
+                if ((((string.Equals(exchange.Name, StringTable.ReadString(157209)) == false) 
+                            || (string.Equals(market.Exchange.Name, StringTable.ReadString(157236)) == false)))) {
+                    if ((((string.Equals(exchange.Name, StringTable.ReadString(157245)) == false) 
+                                || (string.Equals(market.Exchange.Name, StringTable.ReadString(157236)) == false)))) {
+                        if ((((string.Equals(exchange.Name, StringTable.ReadString(157209)) == false) 
+                                    || (string.Equals(market.Exchange.Name, StringTable.ReadString(157245)) == false)))) {
+                            if ((((string.Equals(exchange.Name, StringTable.ReadString(157258)) == false) 
+                                        || (string.Equals(market.Exchange.Name, StringTable.ReadString(157283)) == false)))) {
+                                if (string.Equals(exchange.Name, StringTable.ReadString(157283))) {
+                                    return string.Equals(market.Exchange.Name, StringTable.ReadString(157258));
                                 }
                                 return false;
                             }
@@ -308,45 +308,45 @@ namespace Holders {
         }
         
         protected override void FillEntityFromRow(System.Data.DataRow row, VPModel.Entity entity) {
-            throw ValueHolder002.Call();
+            throw new NotSupportedException();
         }
         
         protected override void OnNotImplemented() {
             if ((Table == null)) {
                 // Creates the cache table once with eight columns. ApplyCache writes to them by
                 // these same names, so a renamed or added column must change in both places.
-                Table = Marker89.Call(StringTable.ReadString(978));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(2068), VioletLedger.Call(typeof(System.Guid).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(157290), VioletLedger.Call(typeof(System.Guid).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(6731), VioletLedger.Call(typeof(long).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(6777), VioletLedger.Call(typeof(System.DateTime).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(6506), VioletLedger.Call(typeof(int).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(157313), VioletLedger.Call(typeof(int).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(157344), VioletLedger.Call(typeof(System.DateTime).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Call(StringTable.ReadString(157363), VioletLedger.Call(typeof(System.DateTime).TypeHandle)));
+                Table = new DataTable(StringTable.ReadString(978));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(2068), Type.GetTypeFromHandle(typeof(System.Guid).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(157290), Type.GetTypeFromHandle(typeof(System.Guid).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(6731), Type.GetTypeFromHandle(typeof(long).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(6777), Type.GetTypeFromHandle(typeof(System.DateTime).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(6506), Type.GetTypeFromHandle(typeof(int).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(157313), Type.GetTypeFromHandle(typeof(int).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(157344), Type.GetTypeFromHandle(typeof(System.DateTime).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(157363), Type.GetTypeFromHandle(typeof(System.DateTime).TypeHandle)));
             }
         }
         
         protected override void ApplyCache(Hashtable cache) {
             // Clears existing rows first, so that the table holds exactly the views in the cache
             // afterwards rather than adding them to old rows.
-            SingletonHolder005.Invoke(Sentinel18.Invoke(Table));
+            Table.Rows.Clear();
             // Walks the cache values, each expected to be a View; any other value makes the cast
             // throw. It builds and adds one row per view.
-            IEnumerator enumerator = ValueHolder017.Invoke(SlateRegistry.Invoke(cache));
+            IEnumerator enumerator = cache.Values.GetEnumerator();
             try {
-                while (RedCache.Invoke(enumerator)) {
-                    VPModel.View view = ((VPModel.View)(ValueHolder085.Invoke(enumerator)));
-                    System.Data.DataRow row = SingletonHolder112.Invoke(Table);
-                    Sentinel71.Invoke(row, StringTable.ReadString(2068), ((object)(ValueHolder082.Invoke(view))));
-                    Sentinel71.Invoke(row, StringTable.ReadString(157290), ((object)(SilverSlot.Invoke(view))));
-                    Sentinel71.Invoke(row, StringTable.ReadString(6731), ((object)(SingletonHolder022.Invoke(view))));
-                    Sentinel71.Invoke(row, StringTable.ReadString(6777), ((object)(InstanceHolder1372.Invoke(view))));
-                    Sentinel71.Invoke(row, StringTable.ReadString(6506), ((object)(ValueHolder034.Invoke(view))));
-                    Sentinel71.Invoke(row, StringTable.ReadString(157313), ((object)(SingletonHolder039.Invoke(view))));
-                    Sentinel71.Invoke(row, StringTable.ReadString(157344), ((object)(ValueHolder010.Invoke(view))));
-                    Sentinel71.Invoke(row, StringTable.ReadString(157363), ((object)(InstanceHolder085.Invoke(view))));
-                    CoralBucket.Invoke(Sentinel18.Invoke(Table), row);
+                while (enumerator.MoveNext()) {
+                    VPModel.View view = ((VPModel.View)(enumerator.Current));
+                    System.Data.DataRow row = Table.NewRow();
+                    row[StringTable.ReadString(2068)] = view.Id;
+                    row[StringTable.ReadString(157290)] = view.WorkspaceId;
+                    row[StringTable.ReadString(6731)] = view.MarketId;
+                    row[StringTable.ReadString(6777)] = view.DeliveryDate;
+                    row[StringTable.ReadString(6506)] = view.Ordinal;
+                    row[StringTable.ReadString(157313)] = view.CurrentViewType;
+                    row[StringTable.ReadString(157344)] = view.DataBegin;
+                    row[StringTable.ReadString(157363)] = view.DataEnd;
+                    Table.Rows.Add(row);
                 }
             }
             finally {
@@ -354,25 +354,25 @@ namespace Holders {
                 // performs.
                 System.IDisposable disposable = (enumerator as System.IDisposable);
                 if ((disposable != null)) {
-                    Sentinel11.Invoke(disposable);
+                    disposable.Dispose();
                 }
             }
         }
         
         /// <summary>
-        /// Logs a start message, then resolves every market for which InstanceHolder0392 is false
+        /// Logs a start message, then resolves every market that is not cancelled
         /// and counts each result at or below zero as invalid. Each failed resolution also logs its
         /// own warning inside ResolveMarketId, and the total is logged at the end.
         /// </summary>
         internal static void CountInvalidMarkets(System.Collections.Generic.IList<VPModel.MarketVP8> markets) {
-            ValueHolder095.Call(StringTable.ReadString(157378));
+            Utility.Logging.Log.Trace(StringTable.ReadString(157378));
             int invalidCount = 0;
             // The filtered list is materialised with ToList, so the walk below runs over a fixed
             // copy of the selection.
-            List<VPModel.MarketVP8>.Enumerator enumerator = Sentinel19.Invoke(markets.Where(market => !InstanceHolder0392.Invoke(market)).ToList());
+            List<VPModel.MarketVP8>.Enumerator enumerator = markets.Where(market => !market.IsCancelled).ToList().GetEnumerator();
             try {
-                while (ValueHolder012.Call(ref enumerator)) {
-                    if ((ResolveMarketId(ValueHolder082.Invoke(InstanceHolder013.Call(ref enumerator))) <= 0)) {
+                while (enumerator.MoveNext()) {
+                    if ((ResolveMarketId(enumerator.Current.Id) <= 0)) {
                         invalidCount++;
                     }
                 }
@@ -380,7 +380,7 @@ namespace Holders {
             finally {
                 enumerator.Dispose();
             }
-            ValueHolder130.Call(StringTable.ReadString(157485), new object[] {
+            Utility.Logging.Log.Trace(StringTable.ReadString(157485), new object[] {
                 invalidCount});
         }
     }

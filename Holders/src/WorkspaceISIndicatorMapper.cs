@@ -47,18 +47,18 @@ namespace Holders
 
             if (k == null)
             {
-                throw ValueHolder042.Create(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
 
-            ValueHolder058.Invoke(j, "@Guid").Value = ValueHolder082.Invoke(k);
-            ValueHolder058.Invoke(j, "@ISIndicatorGuid").Value = Sentinel48.Invoke(k);
-            ValueHolder058.Invoke(j, "@WorkspaceGuid").Value = SingletonHolder028.Invoke(k);
-            ValueHolder058.Invoke(j, "@RowIndex").Value = InstanceHolder0082.Invoke(k);
-            ValueHolder058.Invoke(j, "@Color").Value = InstanceHolder1262.Invoke(k);
-            ValueHolder058.Invoke(j, "@Frequency").Value = InstanceHolder0842.Invoke(k);
-            ValueHolder058.Invoke(j, "@LagOffset").Value = Holder004.Invoke(k);
-            ValueHolder058.Invoke(j, "@IsIntervalBased").Value = InstanceHolder005.Invoke(k);
-            ValueHolder058.Invoke(j, "@ChartScale").Value = VioletStore.Invoke(k);
+            j["@Guid"].Value = k.Id;
+            j["@ISIndicatorGuid"].Value = k.IntelliscanIndicatorId;
+            j["@WorkspaceGuid"].Value = k.WorkspaceId;
+            j["@RowIndex"].Value = k.IsVisible;
+            j["@Color"].Value = k.Filter;
+            j["@Frequency"].Value = k.Ordinal;
+            j["@LagOffset"].Value = k.Sorted;
+            j["@IsIntervalBased"].Value = k.ColumnWidth;
+            j["@ChartScale"].Value = k.Pinned;
         }
 
         protected internal override void FillEntity(Entity i)
@@ -67,22 +67,22 @@ namespace Holders
 
             if (!(i is WorkspaceISIndicator))
             {
-                throw ValueHolder042.Create(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
 
             // Cursor over column ordinals: nine post-increment reads take columns 0 through 8 in
             // turn, so this order must match the query's column order.
             int j = 0;
 
-            InstanceHolder1012.Invoke(k, GetGuid(j++));
-            BlueBuffer.Invoke(k, GetGuid(j++));
-            BlueVault.Invoke(k, GetGuid(j++));
-            Marker03.Invoke(k, GetBool(j++));
-            InstanceHolder0192.Invoke(k, GetBytes(j++));
-            Sentinel84.Invoke(k, GetInt(j++));
-            Sentinel03.Invoke(k, GetShort(j++));
-            ValueHolder079.Invoke(k, GetInt(j++));
-            ValueHolder088.Invoke(k, GetBool(j++));
+            k.Id = GetGuid(j++);
+            k.IntelliscanIndicatorId = GetGuid(j++);
+            k.WorkspaceId = GetGuid(j++);
+            k.IsVisible = GetBool(j++);
+            k.Filter = GetBytes(j++);
+            k.Ordinal = GetInt(j++);
+            k.Sorted = GetShort(j++);
+            k.ColumnWidth = GetInt(j++);
+            k.Pinned = GetBool(j++);
 
         }
         /// <summary>
@@ -90,7 +90,7 @@ namespace Holders
         /// </summary>
         protected override void FillEntityFromRow(DataRow i, Entity j)
         {
-            throw ValueHolder002.Create();
+            throw new NotSupportedException();
         }
         protected override void OnNotImplemented()
         {
@@ -98,43 +98,43 @@ namespace Holders
             // table and never add its columns twice.
             if(Table == null)
             {
-            Table = Marker89.Create("Guid");
+            Table = new DataTable("Guid");
             // Each column gets a name and a type taken from a type handle, and these names are the
             // keys ApplyCache writes to.
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("Guid", VioletLedger.Create(typeof(Guid).TypeHandle)));
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("ISIndicatorGuid", VioletLedger.Create(typeof(Guid).TypeHandle)));
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("WorkspaceGuid", VioletLedger.Create(typeof(Guid).TypeHandle)));
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("IsIntervalBased", VioletLedger.Create(typeof(bool).TypeHandle)));
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("ChartScale", VioletLedger.Create(typeof(byte[]).TypeHandle)));
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("Color", VioletLedger.Create(typeof(int).TypeHandle)));
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("LagOffset", VioletLedger.Create(typeof(short).TypeHandle)));
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("Frequency", VioletLedger.Create(typeof(int).TypeHandle)));
-            ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create("RowIndex", VioletLedger.Create(typeof(bool).TypeHandle)));
+            Table.Columns.Add(new DataColumn("Guid", Type.GetTypeFromHandle(typeof(Guid).TypeHandle)));
+            Table.Columns.Add(new DataColumn("ISIndicatorGuid", Type.GetTypeFromHandle(typeof(Guid).TypeHandle)));
+            Table.Columns.Add(new DataColumn("WorkspaceGuid", Type.GetTypeFromHandle(typeof(Guid).TypeHandle)));
+            Table.Columns.Add(new DataColumn("IsIntervalBased", Type.GetTypeFromHandle(typeof(bool).TypeHandle)));
+            Table.Columns.Add(new DataColumn("ChartScale", Type.GetTypeFromHandle(typeof(byte[]).TypeHandle)));
+            Table.Columns.Add(new DataColumn("Color", Type.GetTypeFromHandle(typeof(int).TypeHandle)));
+            Table.Columns.Add(new DataColumn("LagOffset", Type.GetTypeFromHandle(typeof(short).TypeHandle)));
+            Table.Columns.Add(new DataColumn("Frequency", Type.GetTypeFromHandle(typeof(int).TypeHandle)));
+            Table.Columns.Add(new DataColumn("RowIndex", Type.GetTypeFromHandle(typeof(bool).TypeHandle)));
             }
         }
         protected override void ApplyCache(Hashtable i)
         {
-            // Called once per ApplyCache, before the loop, on the same Sentinel18 result that each
-            // finished row is later passed with.
-            SingletonHolder005.Invoke(Sentinel18.Invoke(Table));
+            // Called once per ApplyCache, before the loop, on the same rows that each finished row is
+            // later added to.
+            Table.Rows.Clear();
 
             // foreach casts each item to WorkspaceISIndicator, so an item of any other type ends
             // the copy with an InvalidCastException.
-            foreach (WorkspaceISIndicator k in SlateRegistry.Invoke(i))
+            foreach (WorkspaceISIndicator k in i.Values)
             {
                 // A DataRow is obtained for the table and given one value per named column. Only
-                // after all nine are set is it passed to CoralBucket.
-                DataRow l = SingletonHolder112.Invoke(Table);
-                Sentinel71.Invoke(l, "Guid", ValueHolder082.Invoke(k));
-                Sentinel71.Invoke(l, "ISIndicatorGuid", Sentinel48.Invoke(k));
-                Sentinel71.Invoke(l, "WorkspaceGuid", SingletonHolder028.Invoke(k));
-                Sentinel71.Invoke(l, "IsIntervalBased", InstanceHolder0082.Invoke(k));
-                Sentinel71.Invoke(l, "ChartScale", InstanceHolder1262.Invoke(k));
-                Sentinel71.Invoke(l, "Color", InstanceHolder0842.Invoke(k));
-                Sentinel71.Invoke(l, "LagOffset", Holder004.Invoke(k));
-                Sentinel71.Invoke(l, "Frequency", InstanceHolder005.Invoke(k));
-                Sentinel71.Invoke(l, "RowIndex", VioletStore.Invoke(k));
-                CoralBucket.Invoke(Sentinel18.Invoke(Table), l);
+                // after all nine are set is it added to the table's rows.
+                DataRow l = Table.NewRow();
+                l["Guid"] = k.Id;
+                l["ISIndicatorGuid"] = k.IntelliscanIndicatorId;
+                l["WorkspaceGuid"] = k.WorkspaceId;
+                l["IsIntervalBased"] = k.IsVisible;
+                l["ChartScale"] = k.Filter;
+                l["Color"] = k.Ordinal;
+                l["LagOffset"] = k.Sorted;
+                l["Frequency"] = k.ColumnWidth;
+                l["RowIndex"] = k.Pinned;
+                Table.Rows.Add(l);
             }
         }
     }

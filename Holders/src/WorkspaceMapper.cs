@@ -50,28 +50,28 @@ namespace Holders
 
             if (k == null)
             {
-                throw ValueHolder042.Create(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
 
-            ValueHolder058.Invoke(j, "@Guid").Value = ValueHolder082.Invoke(k);
-            ValueHolder058.Invoke(j, "@ProgramId").Value = Sentinel65.Invoke(k);
-            ValueHolder058.Invoke(j, "@MasterModelGuid").Value = SingletonHolder091.Invoke(k);
-            ValueHolder058.Invoke(j, "@UserGuid").Value = InstanceHolder1272.Invoke(k);
-            ValueHolder058.Invoke(j, "@UserName").Value = Holder112.Invoke(k);
-            ValueHolder058.Invoke(j, "@ApplicationGuid").Value = InstanceHolder1352.Invoke(k);
-            ValueHolder058.Invoke(j, "@ApplicationName").Value = ValueHolder053.Invoke(k);
-            ValueHolder058.Invoke(j, "@ComputerName").Value = InstanceHolder1382.Invoke(k);
-            ValueHolder058.Invoke(j, "@ModelCategoryGuid").Value = InstanceHolder1432.Invoke(k);
-            ValueHolder058.Invoke(j, "@ModelDate").Value = InstanceHolder041.Invoke(k);
-            ValueHolder058.Invoke(j, "@ModelUser").Value = Holder138.Invoke(k);
-            ValueHolder058.Invoke(j, "@ModelComment").Value = Holder123.Invoke(k);
-            ValueHolder058.Invoke(j, "@IsStartup").Value = InstanceHolder037.Invoke(k);
-            ValueHolder058.Invoke(j, "@RuntimeGuid").Value = SlatePool.Invoke(k);
-            ValueHolder058.Invoke(j, "@Key").Value = InstanceHolder0252.Invoke(k);
-            ValueHolder058.Invoke(j, "@NotKeyWatch").Value = InstanceHolder0212.Invoke(k);
-            ValueHolder058.Invoke(j, "@NotKeyUsed").Value = Holder040.Invoke(k);
-            ValueHolder058.Invoke(j, "@NotKeyCount").Value = ValueHolder098.Invoke(k);
-            ValueHolder058.Invoke(j, "@NotKeyLimit").Value = SingletonHolder018.Invoke(k);
+            j["@Guid"].Value = k.Id;
+            j["@ProgramId"].Value = k.Name;
+            j["@MasterModelGuid"].Value = k.Layout;
+            j["@UserGuid"].Value = k.Startup;
+            j["@UserName"].Value = k.ChartBottom;
+            j["@ApplicationGuid"].Value = k.ChartLeft;
+            j["@ApplicationName"].Value = k.ChartRight;
+            j["@ComputerName"].Value = k.ChartTop;
+            j["@ModelCategoryGuid"].Value = k.ChartLandscape;
+            j["@ModelDate"].Value = k.DailyRptBottom;
+            j["@ModelUser"].Value = k.DailyRptLeft;
+            j["@ModelComment"].Value = k.DailyRptRight;
+            j["@IsStartup"].Value = k.DailyRptTop;
+            j["@RuntimeGuid"].Value = k.DailyRptLandscape;
+            j["@Key"].Value = k.HistoryRptBottom;
+            j["@NotKeyWatch"].Value = k.HistoryRptLeft;
+            j["@NotKeyUsed"].Value = k.HistoryRptRight;
+            j["@NotKeyCount"].Value = k.HistoryRptTop;
+            j["@NotKeyLimit"].Value = k.HistoryRptLandscape;
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Holders
 
             if (!(i is Workspace))
             {
-                throw ValueHolder042.Create(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
 
             // Column cursor: each read uses j and then advances it. The first read takes column 0,
@@ -92,30 +92,30 @@ namespace Holders
             // removing one read shifts every later column by one.
             int j = 0;
 
-            InstanceHolder1012.Invoke(k, GetGuid(j++));
-            Marker14.Invoke(k, GetString(j++));
-            Sentinel06.Invoke(k, GetBytes(j++));
-            SingletonHolder054.Invoke(k, GetBool(j++));
-            Sentinel34.Invoke(k, GetInt(j++));
-            InstanceHolder1252.Invoke(k, GetInt(j++));
-            SingletonHolder006.Invoke(k, GetInt(j++));
-            InstanceHolder118.Invoke(k, GetInt(j++));
-            Holder140.Invoke(k, GetBool(j++));
-            InstanceHolder112.Invoke(k, GetInt(j++));
-            InstanceHolder071.Invoke(k, GetInt(j++));
-            Sentinel04.Invoke(k, GetInt(j++));
-            GoldenRegistry.Invoke(k, GetInt(j++));
-            Marker78.Invoke(k, GetBool(j++));
-            Holder094.Invoke(k, GetInt(j++));
-            AmberLedger.Invoke(k, GetInt(j++));
-            Marker05.Invoke(k, GetInt(j++));
-            InstanceHolder0492.Invoke(k, GetInt(j++));
-            AmberBuffer.Invoke(k, GetBool(j++));
+            k.Id = GetGuid(j++);
+            k.Name = GetString(j++);
+            k.Layout = GetBytes(j++);
+            k.Startup = GetBool(j++);
+            k.ChartBottom = GetInt(j++);
+            k.ChartLeft = GetInt(j++);
+            k.ChartRight = GetInt(j++);
+            k.ChartTop = GetInt(j++);
+            k.ChartLandscape = GetBool(j++);
+            k.DailyRptBottom = GetInt(j++);
+            k.DailyRptLeft = GetInt(j++);
+            k.DailyRptRight = GetInt(j++);
+            k.DailyRptTop = GetInt(j++);
+            k.DailyRptLandscape = GetBool(j++);
+            k.HistoryRptBottom = GetInt(j++);
+            k.HistoryRptLeft = GetInt(j++);
+            k.HistoryRptRight = GetInt(j++);
+            k.HistoryRptTop = GetInt(j++);
+            k.HistoryRptLandscape = GetBool(j++);
 
         }
         protected override void FillEntityFromRow(DataRow i, Entity j)
         {
-            throw ValueHolder002.Create();
+            throw new NotSupportedException();
         }
     }
 }

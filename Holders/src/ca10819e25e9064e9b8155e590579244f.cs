@@ -8,6 +8,7 @@
  * fills it from a Hashtable in ApplyCache, which uses Table without creating it.
  */
 using System;
+using System.Data;
 using System.Data.Linq;
 
 namespace Holders {
@@ -34,71 +35,70 @@ namespace Holders {
         protected override void AddParameters(VPModel.Entity i, System.Data.SqlClient.SqlParameterCollection j) {
             VPModel.ReportIndicator k = i as VPModel.ReportIndicator;
             if (k == null)
-                throw ValueHolder042.Create(
-    LocalizedStrings.VPADOInvalidEntity);
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(1921)), (object)ValueHolder082.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(8412)), (object)SingletonHolder048.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(4507)), (object)InstanceHolder1322.Invoke(k));
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
+            j[StringTable.ReadString(1921)].Value = (object)k.Id;
+            j[StringTable.ReadString(8412)].Value = (object)k.ReportId;
+            j[StringTable.ReadString(4507)].Value = (object)k.IndicatorId;
         }
         protected internal override void FillEntity(VPModel.Entity i) {
             VPModel.ReportIndicator k = i as VPModel.ReportIndicator;
             // The type test is made on i, so k is never null past this point.
             if (!(i is VPModel.ReportIndicator)) {
-                throw ValueHolder042.Create(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // Columns are read by position, 0 to 2, so the query's select list must keep this
             // order and supply all three Guid values.
             int j = 0;
-            InstanceHolder1012.Invoke(k, GetGuid(j++));
-            ValueHolder008.Invoke(k, GetGuid(j++));
-            InstanceHolder0242.Invoke(k, GetGuid(j++));
+            k.Id = GetGuid(j++);
+            k.ReportId = GetGuid(j++);
+            k.IndicatorId = GetGuid(j++);
         }
 
         /// <summary>
         /// Always throws, so report indicators can only be loaded through FillEntity.
         /// </summary>
         protected override void FillEntityFromRow(System.Data.DataRow i, VPModel.Entity j) {
-            throw ValueHolder002.Create();
+            throw new NotSupportedException();
         }
 
         protected override void OnNotImplemented() {
             // Table is built only while it is null, so repeated calls keep the columns already
             // added instead of adding them again.
             if (null == Table) {
-                Table = Marker89.Create(StringTable.ReadString(921));
+                Table = new DataTable(StringTable.ReadString(921));
                 // These three column names come from the same StringTable entries that ApplyCache
                 // uses to fill each row, so the two methods must change together.
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create(StringTable.ReadString(2068), VioletLedger.Create(typeof(System.Guid).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create(StringTable.ReadString(8431), VioletLedger.Create(typeof(System.Guid).TypeHandle)));
-                ValueHolder120.Invoke(InstanceHolder143.Invoke(Table), Marker28.Create(StringTable.ReadString(4627), VioletLedger.Create(typeof(System.Guid).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(2068), Type.GetTypeFromHandle(typeof(System.Guid).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(8431), Type.GetTypeFromHandle(typeof(System.Guid).TypeHandle)));
+                Table.Columns.Add(new DataColumn(StringTable.ReadString(4627), Type.GetTypeFromHandle(typeof(System.Guid).TypeHandle)));
             }
         }
 
         protected override void ApplyCache(System.Collections.Hashtable i) {
             // Runs on the same object that the loop later adds rows to, before any row is added.
-            SingletonHolder005.Invoke(Sentinel18.Invoke(Table));
+            Table.Rows.Clear();
 
-            System.Collections.IEnumerator j = ValueHolder017.Invoke(SlateRegistry.Invoke(i));
+            System.Collections.IEnumerator j = i.Values.GetEnumerator();
             try {
-                while (RedCache.Invoke(j)) {
+                while (j.MoveNext()) {
                     // Every element must be a ReportIndicator; any other object makes the cast
                     // throw and ends the loop.
-                    VPModel.ReportIndicator k = (VPModel.ReportIndicator)ValueHolder085.Invoke(j);
-                    System.Data.DataRow l = SingletonHolder112.Invoke(Table);
+                    VPModel.ReportIndicator k = (VPModel.ReportIndicator)j.Current;
+                    System.Data.DataRow l = Table.NewRow();
 
                     // A row carries the same three values, from the same getters, that
                     // AddParameters sends as command parameters.
-                    Sentinel71.Invoke(l, StringTable.ReadString(2068), (object)ValueHolder082.Invoke(k));
-                    Sentinel71.Invoke(l, StringTable.ReadString(8431), (object)(SingletonHolder048.Invoke(k)));
-                    Sentinel71.Invoke(l, StringTable.ReadString(4627), (object)(InstanceHolder1322.Invoke(k)));
-                    CoralBucket.Invoke(Sentinel18.Invoke(Table), l);
+                    l[StringTable.ReadString(2068)] = (object)k.Id;
+                    l[StringTable.ReadString(8431)] = (object)(k.ReportId);
+                    l[StringTable.ReadString(4627)] = (object)(k.IndicatorId);
+                    Table.Rows.Add(l);
                 }
             }
             finally {
                 // The enumerator is disposed even if a cast or row operation throws, as a foreach
                 // loop would do.
                 System.IDisposable k = j as System.IDisposable;
-                if (k != null) Sentinel11.Invoke(k);
+                if (k != null) k.Dispose();
             }
         }
     }
@@ -120,32 +120,32 @@ namespace Holders {
         protected override void AddParameters(VPModel.Entity i, System.Data.SqlClient.SqlParameterCollection j) {
             VPModel.Rollover k = i as VPModel.Rollover;
             if (k == null) {
-                throw ValueHolder042.Create(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(1921)), (object)Sentinel29.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(4758)), (object)CopperShelf.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(8448)), SingletonHolder125.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(8467)), (object)SingletonHolder064.Invoke(k));
+            j[StringTable.ReadString(1921)].Value = (object)k.Id;
+            j[StringTable.ReadString(4758)].Value = (object)k.MarketId;
+            j[StringTable.ReadString(8448)].Value = k.Contract;
+            j[StringTable.ReadString(8467)].Value = (object)k.TransitionDate;
         }
 
         protected internal override void FillEntity(VPModel.Entity i) {
             VPModel.Rollover k = i as VPModel.Rollover;
             if (!(i is VPModel.Rollover)) {
-                throw ValueHolder042.Create(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // Positions 0 to 3 must hold two longs, a string and a DateTime, in that order.
             int j = 0;
-            InstanceHolder0162.Invoke(k, GetLong(j++));
-            InstanceHolder065.Invoke(k, GetLong(j++));
-            Sentinel68.Invoke(k, GetString(j++));
-            Marker41.Invoke(k, GetDateTime(j++));
+            k.Id = GetLong(j++);
+            k.MarketId = GetLong(j++);
+            k.Contract = GetString(j++);
+            k.TransitionDate = GetDateTime(j++);
         }
 
         /// <summary>
         /// Always throws the exception built from VPADONotImplemented, like ScanMapper.
         /// </summary>
         protected override void FillEntityFromRow(System.Data.DataRow i, VPModel.Entity j) {
-            throw ValueHolder042.Create(LocalizedStrings.VPADONotImplemented);
+            throw new InvalidOperationException(LocalizedStrings.VPADONotImplemented);
         }
     }
     internal sealed class ScanMapper : EntityDataAccess {
@@ -159,34 +159,33 @@ namespace Holders {
         protected override void AddParameters(VPModel.Entity i, System.Data.SqlClient.SqlParameterCollection j) {
             VPModel.Scan k = i as VPModel.Scan;
             if (k == null)
-                throw ValueHolder042.Create(
-    LocalizedStrings.VPADOInvalidEntity);
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(1921)), (object)ValueHolder082.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(8490)), (object)CoralLocker.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(8515)), ValueHolder032.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(4587)), (object)InstanceHolder0032.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(8530)), (object)InstanceHolder0692.Invoke(k));
-            Holder025.Invoke(ValueHolder058.Invoke(j, StringTable.ReadString(8545)), (object)InstanceHolder0952.Invoke(k));
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
+            j[StringTable.ReadString(1921)].Value = (object)k.Id;
+            j[StringTable.ReadString(8490)].Value = (object)k.WorkspaceId;
+            j[StringTable.ReadString(8515)].Value = k.Layout;
+            j[StringTable.ReadString(4587)].Value = (object)k.IsVisible;
+            j[StringTable.ReadString(8530)].Value = (object)k.Height;
+            j[StringTable.ReadString(8545)].Value = (object)k.IsPinned;
         }
         protected internal override void FillEntity(VPModel.Entity i) {
             VPModel.Scan k = i as VPModel.Scan;
             if (!(i is VPModel.Scan)) {
-                throw ValueHolder042.Create(LocalizedStrings.VPADOInvalidEntity);
+                throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
             // Positions 0 to 5 must be Guid, Guid, byte array, bool, int and bool.
-            // InstanceHolder1012 receives the column 0 value here just as it does for report
+            // The Id receives the column 0 value here just as it does for report
             // indicators.
             int j = 0;
-            InstanceHolder1012.Invoke(k, GetGuid(j++));
-            Holder084.Invoke(k, GetGuid(j++));
-            ValueHolder026.Invoke(k, GetBytes(j++));
-            Sentinel67.Invoke(k, GetBool(j++));
-            Holder110.Invoke(k, GetInt(j++));
-            Holder066.Invoke(k, GetBool(j++));
+            k.Id = GetGuid(j++);
+            k.WorkspaceId = GetGuid(j++);
+            k.Layout = GetBytes(j++);
+            k.IsVisible = GetBool(j++);
+            k.Height = GetInt(j++);
+            k.IsPinned = GetBool(j++);
         }
 
         protected override void FillEntityFromRow(System.Data.DataRow i, VPModel.Entity j) {
-            throw ValueHolder042.Create(LocalizedStrings.VPADONotImplemented);
+            throw new InvalidOperationException(LocalizedStrings.VPADONotImplemented);
         }
 
         public static ScanMapper Instance {
