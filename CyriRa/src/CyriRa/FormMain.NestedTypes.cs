@@ -24,12 +24,12 @@ namespace CyriRa
 
             internal void HandleOutput(object sender, DataReceivedEventArgs e)
             {
-                StringBuilder result = Holder73.Invoke(Output, OutputLineReader.Invoke(e));
+                StringBuilder result = Output.AppendLine(e.Data);
             }
 
             internal void HandleError(object sender, DataReceivedEventArgs e)
             {
-                StringBuilder result = Holder73.Invoke(Output, OutputLineReader.Invoke(e));
+                StringBuilder result = Output.AppendLine(e.Data);
             }
         }
 
@@ -47,7 +47,7 @@ namespace CyriRa
 
             internal void ApplyUpdate(FormProductUpdate form)
             {
-                SingletonHolder1174.Invoke(form);
+                form.ShowDialog();
             }
         }
 
@@ -57,7 +57,7 @@ namespace CyriRa
 
             internal bool MatchesIdentity(FileSystemAccessRule rule)
             {
-                return InstanceHolder0586.Equal(InstanceHolder95.Invoke(SingletonHolder0594.Invoke(rule)), IdentityTokens.Invoke(Identity));
+                return string.Equals(rule.IdentityReference.Value, Identity.Name, StringComparison.OrdinalIgnoreCase);
             }
         }
 
@@ -67,7 +67,7 @@ namespace CyriRa
 
             internal void AddTab(Form form)
             {
-                InstanceHolder0712.Invoke(Tabs, form as TabView);
+                Tabs.Add(form as TabView);
             }
         }
 

@@ -1,60 +1,62 @@
+using System;
+
 namespace Singletons
 {
     internal sealed partial class IndicatorChartTab : CyriRa.TabView
     {
         private void ConfigureIndicatorSeries()
         {
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PHigh), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PLow), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PHighShort), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PLowShort), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PHighMiddle), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PLowMiddle), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PHighLong), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PLowLong), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PChannelUpper), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PChannelMiddle), false);
-            InstanceHolder0526.Invoke(IndicatorLookupHolder.Invoke(SingletonHolder0153.Invoke(SingletonHolder0904.Invoke(View)), VPModel.EIndicatorType.PChannelLower), false);
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PHigh].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PLow].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PHighShort].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PLowShort].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PHighMiddle].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PLowMiddle].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PHighLong].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PLowLong].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PChannelUpper].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PChannelMiddle].IsVisible = false;
+            View.Chart.ChartIndicators[VPModel.EIndicatorType.PChannelLower].IsVisible = false;
         }
 
         private string FormatSeriesTitle(string title, VPModel.Indicator indicator)
         {
-            if (IndicatorTypeHelper.Invoke(indicator) == VPModel.EIndicatorType.PHigh)
+            if (indicator.IndicatorType == VPModel.EIndicatorType.PHigh)
             {
-                title = InstanceHolder1394.Invoke(title, InstanceHolder0546.Invoke(indicator), UiResources.CyriRaPHigh);
+                title = title.Replace(indicator.Name, UiResources.CyriRaPHigh);
             }
-            else if (IndicatorTypeHelper.Invoke(indicator) == VPModel.EIndicatorType.PLow)
+            else if (indicator.IndicatorType == VPModel.EIndicatorType.PLow)
             {
-                title = InstanceHolder1394.Invoke(title, InstanceHolder0546.Invoke(indicator), UiResources.CyriRaPLow);
+                title = title.Replace(indicator.Name, UiResources.CyriRaPLow);
             }
             return title;
         }
 
         private void ArrangeAxes()
         {
-            Steema.TeeChart.Drawing.Graphics3D graphics = ChartBoundsReader.Invoke(chart);
-            Steema.TeeChart.Drawing.ChartFont labelFont = SingletonHolder0722.Invoke(InstanceHolder078.Invoke(SingletonHolder1117.Invoke(SingletonHolder0015.Invoke(chart))));
+            Steema.TeeChart.Drawing.Graphics3D graphics = chart.Graphics3D;
+            Steema.TeeChart.Drawing.ChartFont labelFont = chart.Axes.Left.Labels.Font;
             int leftWidth, rightWidth;
-            System.DateTime viewDate = InstanceHolder0252.Invoke(View);
-            leftWidth = Sentinel027.Call(SentinelEightyThree.Invoke(graphics, labelFont, SingletonHolder1115.Call(ref viewDate))) - SentinelHolder015.Invoke(InstanceHolder078.Invoke(SingletonHolder1117.Invoke(SingletonHolder0015.Invoke(chart))));
-            rightWidth = InstanceHolder0444.Invoke(InstanceHolder0792.Invoke(SingletonHolder0015.Invoke(chart))) ? InstanceHolder106.Call(MeasureAxisSpan(InstanceHolder0792.Invoke(SingletonHolder0015.Invoke(chart)))) : 0;
-            System.Collections.IEnumerator axes = InstanceHolder113.Invoke(SentinelThirteen.Invoke(SingletonHolder0015.Invoke(chart)));
+            System.DateTime viewDate = View.DataTo;
+            leftWidth = Convert.ToInt32(graphics.TextWidth(labelFont, viewDate.ToShortDateString())) - chart.Axes.Left.Labels.CustomSize;
+            rightWidth = chart.Axes.Right.Visible ? Convert.ToInt32(MeasureAxisSpan(chart.Axes.Right)) : 0;
+            System.Collections.IEnumerator axes = chart.Axes.Custom.GetEnumerator();
             try
             {
-                while (SingletonHolder0976.Invoke(axes))
+                while (axes.MoveNext())
                 {
-                    Steema.TeeChart.Axis axis = (Steema.TeeChart.Axis)SentinelEighty.Invoke(axes);
-                    if (InstanceHolder0444.Invoke(axis))
+                    Steema.TeeChart.Axis axis = (Steema.TeeChart.Axis)axes.Current;
+                    if (axis.Visible)
                     {
-                        int span = InstanceHolder106.Call(SpanHolder.Call(MeasureAxisSpan(axis)));
-                        Holder10.Invoke(InstanceHolder078.Invoke(axis), span);
-                        if (SingletonHolder124.Invoke(axis))
+                        int span = Convert.ToInt32(Math.Ceiling(MeasureAxisSpan(axis)));
+                        axis.Labels.CustomSize = span;
+                        if (axis.OtherSide)
                         {
-                            rightWidth = SingletonHolder1075.Call(rightWidth, span);
+                            rightWidth = Math.Max(rightWidth, span);
                         }
                         else
                         {
-                            leftWidth = SingletonHolder1075.Call(leftWidth, span);
+                            leftWidth = Math.Max(leftWidth, span);
                         }
                     }
                 }
@@ -64,31 +66,31 @@ namespace Singletons
                 System.IDisposable disposable = axes as System.IDisposable;
                 if (disposable != null)
                 {
-                    SingletonHolder0826.Invoke(disposable);
+                    disposable.Dispose();
                 }
             }
-            if (InstanceHolder0444.Invoke(SingletonHolder0893.Invoke(SingletonHolder0015.Invoke(chart))))
+            if (chart.Axes.Left.Visible)
             {
-                InstanceHolder27.Invoke(PanelHolder.Invoke(chart), 0d);
-                Holder10.Invoke(InstanceHolder078.Invoke(SingletonHolder0893.Invoke(SingletonHolder0015.Invoke(chart))), leftWidth);
+                chart.Panel.MarginLeft = 0d;
+                chart.Axes.Left.Labels.CustomSize = leftWidth;
             }
             else
             {
-                Holder10.Invoke(InstanceHolder078.Invoke(SingletonHolder0893.Invoke(SingletonHolder0015.Invoke(chart))), 0);
-                InstanceHolder27.Invoke(PanelHolder.Invoke(chart), leftWidth + InstanceHolder1007.Invoke(InstanceHolder0254.Invoke(SingletonHolder0893.Invoke(SingletonHolder0015.Invoke(chart)))) + InstanceHolder1007.Invoke(SingletonHolder127.Invoke(SingletonHolder0893.Invoke(SingletonHolder0015.Invoke(chart)))) + InstanceHolder1007.Invoke(SingletonHolder89.Invoke(SingletonHolder0893.Invoke(SingletonHolder0015.Invoke(chart)))));
+                chart.Axes.Left.Labels.CustomSize = 0;
+                chart.Panel.MarginLeft = leftWidth + chart.Axes.Left.Ticks.Length + chart.Axes.Left.TicksInner.Length + chart.Axes.Left.MinorTicks.Length;
             }
-            if (InstanceHolder0444.Invoke(InstanceHolder0792.Invoke(SingletonHolder0015.Invoke(chart))))
+            if (chart.Axes.Right.Visible)
             {
-                SingletonHolder0394.Invoke(PanelHolder.Invoke(chart), 0d);
-                Holder10.Invoke(InstanceHolder078.Invoke(InstanceHolder0792.Invoke(SingletonHolder0015.Invoke(chart))), rightWidth);
+                chart.Panel.MarginRight = 0d;
+                chart.Axes.Right.Labels.CustomSize = rightWidth;
             }
             else
             {
-                SingletonHolder0394.Invoke(PanelHolder.Invoke(chart), rightWidth + InstanceHolder1007.Invoke(InstanceHolder0254.Invoke(InstanceHolder0792.Invoke(SingletonHolder0015.Invoke(chart)))) + InstanceHolder1007.Invoke(SingletonHolder127.Invoke(InstanceHolder0792.Invoke(SingletonHolder0015.Invoke(chart)))) + InstanceHolder1007.Invoke(SingletonHolder89.Invoke(InstanceHolder0792.Invoke(SingletonHolder0015.Invoke(chart)))) + 16);
+                chart.Panel.MarginRight = rightWidth + chart.Axes.Right.Ticks.Length + chart.Axes.Right.TicksInner.Length + chart.Axes.Right.MinorTicks.Length + 16;
             }
-            InstanceHolder1202.Invoke(SingletonHolder068.Invoke(InstanceHolder0733.Invoke(Holder104.Invoke(chart))), 80);
-            Sentinel134.Invoke(BevelHolder.Invoke(PanelHolder.Invoke(chart)), Steema.TeeChart.Drawing.BevelStyles.None);
-            Sentinel097.Invoke(BevelHolder.Invoke(PanelHolder.Invoke(chart)), Steema.TeeChart.Drawing.BevelStyles.None);
+            chart.Axes.Bottom.Labels.CustomSize = 80;
+            chart.Panel.Bevel.Inner = Steema.TeeChart.Drawing.BevelStyles.None;
+            chart.Panel.Bevel.Outer = Steema.TeeChart.Drawing.BevelStyles.None;
         }
     }
 }

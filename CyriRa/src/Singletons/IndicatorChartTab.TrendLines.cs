@@ -8,7 +8,7 @@ using Steema.TeeChart.Drawing;
     internal sealed partial class IndicatorChartTab : TabView {
         void InitializeTrendLines() {
             try {
-                Holder140.c732065918be37445c261487cf079eb47(chart);
+                chart.Draw();
             } catch {
             }
             chartSettings.CreateTrendLines();

@@ -51,7 +51,7 @@ namespace Singletons {
         DateTime datetime;
         if (!DateTime.MinValue.Equals(trendLine.EndX)) {
           datetime = trendLine.EndX;
-          ocString = SingletonHolder1115.Call(ref datetime);
+          ocString = datetime.ToShortDateString();
         }
         else {
           ocString = UiResources.OCValueNA;
@@ -61,7 +61,7 @@ namespace Singletons {
         string beginTimeString;
         if (!DateTime.MinValue.Equals(trendLine.StartX)) {
           datetime = trendLine.StartX;
-          beginTimeString = SingletonHolder1115.Call(ref datetime);
+          beginTimeString = datetime.ToShortDateString();
         }
         else {
           beginTimeString = UiResources.OCValueNA;

@@ -10,17 +10,17 @@ namespace Singletons
 		{
 			try
 			{
-				global::System.Collections.IEnumerator enumerator = EnumeratorHolder.Invoke(InstanceHolder40.Invoke(this.trendLineList));
+				global::System.Collections.IEnumerator enumerator = this.trendLineList.SelectedItems.GetEnumerator();
 				try
 				{
-					while (SingletonHolder0976.Invoke(enumerator))
+					while (enumerator.MoveNext())
 					{
-						global::System.Windows.Forms.ListViewItem listViewItem = (global::System.Windows.Forms.ListViewItem)SentinelEighty.Invoke(enumerator);
-						VPModel.CustomTrendLine customTrendLine = InstanceHolder1012.Invoke(listViewItem) as VPModel.CustomTrendLine;
-						InstanceHolder0182.Invoke(customTrendLine, SingletonHolder080.Invoke(this.trendLineThicknessCombo) + 1);
-						global::System.Windows.Forms.ListViewItem.ListViewSubItem listViewSubItem = InstanceHolder0682.Invoke(SingletonHolder0903.Invoke(listViewItem), 2);
-						int thickness = InstanceHolder0426.Invoke(customTrendLine);
-						InstanceHolder1185.Invoke(listViewSubItem, SingletonHolder0496.InvokeRef(ref thickness));
+						global::System.Windows.Forms.ListViewItem listViewItem = (global::System.Windows.Forms.ListViewItem)enumerator.Current;
+						VPModel.CustomTrendLine customTrendLine = listViewItem.Tag as VPModel.CustomTrendLine;
+						customTrendLine.Width = this.trendLineThicknessCombo.SelectedIndex + 1;
+						global::System.Windows.Forms.ListViewItem.ListViewSubItem listViewSubItem = listViewItem.SubItems[2];
+						int thickness = customTrendLine.Width;
+						listViewSubItem.Text = thickness.ToString();
 					}
 				}
 				finally
@@ -28,7 +28,7 @@ namespace Singletons
 					global::System.IDisposable disposable = enumerator as global::System.IDisposable;
 					if (disposable != null)
 					{
-						SingletonHolder0826.Invoke(disposable);
+						disposable.Dispose();
 					}
 				}
 			}
@@ -42,17 +42,17 @@ namespace Singletons
 		{
 			try
 			{
-				global::System.Collections.IEnumerator enumerator = EnumeratorHolder.Invoke(InstanceHolder40.Invoke(this.trendLineList));
+				global::System.Collections.IEnumerator enumerator = this.trendLineList.SelectedItems.GetEnumerator();
 				try
 				{
-					while (SingletonHolder0976.Invoke(enumerator))
+					while (enumerator.MoveNext())
 					{
-						global::System.Windows.Forms.ListViewItem listViewItem = (global::System.Windows.Forms.ListViewItem)SentinelEighty.Invoke(enumerator);
-						CustomTrendLine customTrendLine = InstanceHolder1012.Invoke(listViewItem) as CustomTrendLine;
+						global::System.Windows.Forms.ListViewItem listViewItem = (global::System.Windows.Forms.ListViewItem)enumerator.Current;
+						CustomTrendLine customTrendLine = listViewItem.Tag as CustomTrendLine;
 						global::System.Drawing.Color color = this.trendLineColorButton.CenterColor;
-						TrendLineColorHolder.Invoke(customTrendLine, SingletonHolder0914.InvokeRef(ref color));
-						InstanceHolder1185.Invoke(InstanceHolder0682.Invoke(SingletonHolder0903.Invoke(listViewItem), 1), VPUI.UI.GetColorName(this.trendLineColorButton.CenterColor));
-						this.trendLineThicknessCombo.FillItems(this.trendLineColorButton.CenterColor, InstanceHolder0426.Invoke(customTrendLine) - 1);
+						customTrendLine.Color = color.ToArgb();
+						listViewItem.SubItems[1].Text = VPUI.UI.GetColorName(this.trendLineColorButton.CenterColor);
+						this.trendLineThicknessCombo.FillItems(this.trendLineColorButton.CenterColor, customTrendLine.Width - 1);
 					}
 				}
 				finally
@@ -60,7 +60,7 @@ namespace Singletons
 					global::System.IDisposable disposable = enumerator as global::System.IDisposable;
 					if (disposable != null)
 					{
-						SingletonHolder0826.Invoke(disposable);
+						disposable.Dispose();
 					}
 				}
 			}
@@ -89,7 +89,7 @@ namespace Singletons
 				VPModel.ChartIndicator chartIndicator = this.GetSelectedIndicator();
 				if (chartIndicator != null)
 				{
-					SingletonHolder088.Invoke(chartIndicator, SingletonHolder080.Invoke(this.lineThicknessCombo) + 1);
+					chartIndicator.LineWidth = this.lineThicknessCombo.SelectedIndex + 1;
 					this.UpdateIndicatorItems();
 				}
 			}
@@ -107,8 +107,8 @@ namespace Singletons
 				if (chartIndicator != null)
 				{
 					global::System.Drawing.Color color = this.centerColorButton2.CenterColor;
-					SingletonHolder0843.Invoke(chartIndicator, SingletonHolder0914.InvokeRef(ref color));
-					this.lineThicknessCombo.FillItems(this.centerColorButton2.CenterColor, SentinelHolder099.Invoke(chartIndicator) - 1);
+					chartIndicator.Color = color.ToArgb();
+					this.lineThicknessCombo.FillItems(this.centerColorButton2.CenterColor, chartIndicator.LineWidth - 1);
 					this.UpdateIndicatorItems();
 				}
 			}
@@ -124,7 +124,7 @@ namespace Singletons
 			CustomTrendLine customTrendLine = this.GetSelectedTrendLine();
 			if (customTrendLine != null)
 			{
-				Sentinel125.Invoke(this.endValueBox, InstanceHolder107.Invoke(SentinelOneHundredTen.Invoke(InstanceHolder1355.Invoke(this.View)), null, InstanceHolder1062.Invoke(customTrendLine)));
+				this.endValueBox.Text = this.View.Contract.Market.GetDisplayString(null, customTrendLine.StartY);
 			}
 		}
 
@@ -135,8 +135,8 @@ namespace Singletons
 			if (customTrendLine != null)
 			{
 				string ocValueNA;
-				ocValueNA = (SingletonHolder0793.InvokeRef(global::System.DateTime.MinValue, SentinelHolder117.Invoke(customTrendLine)) ? UiResources.OCValueNA : InstanceHolder107.Invoke(SentinelOneHundredTen.Invoke(InstanceHolder1355.Invoke(this.view)), null, InstanceHolder0644.Invoke(customTrendLine)));
-				Sentinel125.Invoke(this.endDateTextBox, ocValueNA);
+				ocValueNA = (((global::System.DateTime.MinValue) == customTrendLine.EndX) ? UiResources.OCValueNA : this.view.Contract.Market.GetDisplayString(null, customTrendLine.EndY));
+				this.endDateTextBox.Text = ocValueNA;
 			}
 		}
 
@@ -145,10 +145,10 @@ namespace Singletons
 			try
 			{
 				global::System.Windows.Forms.FontDialog fontDialog = c as global::System.Windows.Forms.FontDialog;
-				SingletonHolder1313.Invoke(this.view, SingletonHolder0864.Invoke(fontDialog));
+				this.view.Font = fontDialog.Font;
 				VPModel.View view = this.view;
-				global::System.Drawing.Color color = SingletonHolder0622.Invoke(fontDialog);
-				InstanceHolder1163.Invoke(view, SingletonHolder0914.InvokeRef(ref color));
+				global::System.Drawing.Color color = fontDialog.Color;
+				view.FontColor = color.ToArgb();
 				this.ApplyWithWaitCursor(false);
 			}
 			catch (global::System.Exception ex)
