@@ -55,13 +55,13 @@ namespace CyriRa
                   {
                     if (!renderingCompleted)
                     {
-                      Str.RemoveView(firstView);
-                      Str.SetCancelled(firstView, true);
+                      firstView.RaiseRemove();
+                      firstView.FailedToLoad = true;
                       tabView.UpdateMsgLabel(string.Empty);
-                      Str.FireContractChanged(firstView);
+                      firstView.RaiseViewableDataChanged();
                     }
                     tabView.FinishReplaceContract();
-                    Str.SetDirty(tabView.View, true);
+                    tabView.View.IsDirty = true;
                     break;
                   }
                 }
@@ -126,7 +126,7 @@ namespace CyriRa
           TabView tabView = this.MdiChildren[index2] as TabView;
           if ((object) backgroundTasks[index1] == (object) tabView.View)
           {
-            Str.SetCancelled(tabView.View, true);
+            tabView.View.FailedToLoad = true;
             if (object.ReferenceEquals((object) objB, (object) tabView))
               form = (Form) tabView;
             else
@@ -149,7 +149,7 @@ namespace CyriRa
     {
       if (0 >= this.pendingQueue.Count)
         return;
-      Str.FireContractChanged(this.pendingQueue.Dequeue() as VPModel.View);
+      (this.pendingQueue.Dequeue() as VPModel.View).RaiseViewableDataChanged();
     }
 
     public Form ShowView(VPModel.View view, bool undoMaximize)

@@ -100,8 +100,8 @@ namespace CyriRa {
 
                     //close the views we were going to load
                     for (int i = viewsIndex; i < views.Count; i++) {
-                        Str.SetCancelled(views[i], true);
-                        Str.RemoveView(views[i]);
+                        views[i].FailedToLoad = true;
+                        views[i].RaiseRemove();
                     }
 
                     Interlocked.Exchange(ref this.expectedDisplayIndex, this.actualDisplayIndex);
@@ -169,7 +169,7 @@ namespace CyriRa {
                             TabView holderView = GetTabView(v);
 
                             if (holderView != null) {
-                                Str.SetCancelled(v, true);
+                                v.FailedToLoad = true;
 
                                 holderView.Close();
                             }
