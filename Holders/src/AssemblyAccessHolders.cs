@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -355,14 +354,6 @@ namespace Holders
 		internal static string InvokeInstance(object value)
 		{
 			return Convert.ToString(value);
-		}
-	}
-
-	internal static class SingletonHolder034
-	{
-		internal static int Invoke<T>(ICollection<T> items)
-		{
-			return items.Count;
 		}
 	}
 

@@ -38,8 +38,8 @@ namespace Holders
         protected internal override void FillEntity(Entity entity)
         {
             var convEntity = entity as ExchangeVP8;
-            // The is test also fails for null, so a null or wrong entity raises the exception from
-            // ValueHolder042.Call with LocalizedStrings.VPADOInvalidEntity.
+            // The is test also fails for null, so a null or wrong entity raises an
+            // InvalidOperationException with LocalizedStrings.VPADOInvalidEntity.
             if (!(entity is ExchangeVP8))
             {
                 throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);

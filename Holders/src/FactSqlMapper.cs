@@ -38,9 +38,8 @@ namespace Holders
             if (fact == null)
                 throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
 
-            // Each line reads a name from StringTable, passes it with the collection to
-            // ValueHolder058, and hands that result to Holder025 together with one value read from
-            // the fact.
+            // Each line reads a name from StringTable and sets that parameter of the collection to
+            // one value read from the fact.
             parameters[StringTable.ReadString(1921)].Value = fact.Id;
             parameters[StringTable.ReadString(6079)].Value = fact.FannId;
             parameters[StringTable.ReadString(6094)].Value = fact.ExpressionId;

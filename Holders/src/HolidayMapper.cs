@@ -38,9 +38,8 @@ namespace Holders
             {
                 throw new InvalidOperationException(LocalizedStrings.VPADOInvalidEntity);
             }
-            // Each ValueHolder058.Invoke call takes the collection and a name read from
-            // StringTable at a fixed offset, and Holder025.Invoke gets its result together with
-            // the entity's value.
+            // Each line sets the parameter named by StringTable at a fixed offset to the entity's
+            // value.
             parms[StringTable.ReadString(1921)].Value = convEntity.Id;
             parms[StringTable.ReadString(5836)].Value = convEntity.ExchangeId;
             parms[StringTable.ReadString(3533)].Value = convEntity.Name;

@@ -28,9 +28,8 @@ namespace Holders {
         }
 
         /// <summary>
-        /// For each of the three values, ValueHolder058 looks up a parameter in j by a name from
-        /// StringTable, and Holder025 receives that parameter with the value read from the
-        /// indicator.
+        /// Each of the three values read from the indicator goes to the parameter of j named by
+        /// StringTable.
         /// </summary>
         protected override void AddParameters(VPModel.Entity i, System.Data.SqlClient.SqlParameterCollection j) {
             VPModel.ReportIndicator k = i as VPModel.ReportIndicator;

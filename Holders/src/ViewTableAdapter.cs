@@ -145,17 +145,17 @@ namespace Holders {
             }
             List<VPModel.Market> candidates = markets.Where(market => string.Equals(market.Symbol, symbolKey)).ToList();
             // Falls back from symbol matching to id matching when no symbol matches.
-            if ((SingletonHolder034.Invoke(candidates) == 0)) {
+            if ((candidates.Count == 0)) {
                 candidates = markets.Where(market => string.Equals(market.Name, marketVP8.Name)).ToList();
             }
             // With one candidate, the first check is silent. If it fails (-2), a single market
             // sharing the legacy id is tried instead, this time with logging; otherwise the
             // original candidate is re-checked so that the mismatch gets logged.
-            if ((SingletonHolder034.Invoke(candidates) == 1)) {
+            if ((candidates.Count == 1)) {
                 long marketId = CheckMarketMatch(marketVP8, candidates.First(), false);
                 if ((marketId < 0)) {
                     List<VPModel.Market> sameIdMarkets = markets.Where(market => string.Equals(market.Name, marketVP8.Name)).ToList();
-                    if ((SingletonHolder034.Invoke(sameIdMarkets) == 1)) {
+                    if ((sameIdMarkets.Count == 1)) {
                         return CheckMarketMatch(marketVP8, sameIdMarkets.First(), true);
                     }
                     return CheckMarketMatch(marketVP8, candidates.First(), true);
@@ -174,14 +174,14 @@ namespace Holders {
                     candidates = candidates.Where(market => string.Equals(market.Name, marketVP8.Name)).ToList();
                 }
             }
-            if ((SingletonHolder034.Invoke(candidates) == 1)) {
+            if ((candidates.Count == 1)) {
                 return CheckMarketMatch(marketVP8, candidates.First(), true);
             }
             // Still ambiguous: drop the cancelled markets.
             if (candidates.Any()) {
                 candidates = candidates.Where(market => !market.IsCancelled).ToList();
             }
-            if ((SingletonHolder034.Invoke(candidates) == 1)) {
+            if ((candidates.Count == 1)) {
                 return CheckMarketMatch(marketVP8, candidates.First(), true);
             }
             // Last narrowing: search all markets again for both the unaliased legacy symbol and
@@ -189,7 +189,7 @@ namespace Holders {
             if (candidates.Any()) {
                 candidates = markets.Where(market => string.Equals(market.Symbol, marketVP8.Symbol)).Where(market => string.Equals(market.Name, marketVP8.Name)).ToList();
             }
-            if ((SingletonHolder034.Invoke(candidates) == 1)) {
+            if ((candidates.Count == 1)) {
                 return CheckMarketMatch(marketVP8, candidates.First(), true);
             }
             // Several candidates left logs one warning and no candidate at all logs another; both
