@@ -30,10 +30,10 @@ namespace CyriRa
         try
         {
           if (e.Error != null)
-            UI.ShowError((Form) this, string.Format(UiResources.CyriRaUnableToReplaceContract, (object) e.Error));
+            UI.ShowError(this, string.Format(UiResources.CyriRaUnableToReplaceContract, e.Error));
           else if (e.Cancelled)
-            UI.ShowError((Form) this, string.Format(UiResources.CyriRaUnableToReplaceContract, (object) new OperationCanceledException()));
-          object result = e.Error == null && !e.Cancelled ? e.Result : (object) new BackgroundResult();
+            UI.ShowError(this, string.Format(UiResources.CyriRaUnableToReplaceContract, new OperationCanceledException()));
+          object result = e.Error == null && !e.Cancelled ? e.Result : new BackgroundResult();
           if (result is BackgroundResult)
           {
             BackgroundResult backgroundResult = (BackgroundResult) result;
@@ -80,7 +80,7 @@ namespace CyriRa
         }
         catch (Exception ex)
         {
-          UI.ShowError((Form) this, ex);
+          UI.ShowError(this, ex);
         }
         finally
         {
@@ -97,7 +97,7 @@ namespace CyriRa
       }
       catch (Exception ex)
       {
-        UI.ShowError((Form) this, ex);
+        UI.ShowError(this, ex);
       }
     }
 

@@ -58,7 +58,7 @@ namespace CyriRa {
             if(viewsToLoadRightAway < viewsRequested){
                 activeDocument.HasBlockedViews = true;
                 //tell the user why.
-                string toManyMsg = string.Format(UiResources.ToManyViewsOpen, (object) Properties.Settings.Default.MaxViews);
+                string toManyMsg = string.Format(UiResources.ToManyViewsOpen, Properties.Settings.Default.MaxViews);
                 CyriRaMgr.AppMgr.Instance.SafeFireWarning(toManyMsg);
 
                 //drop the views that will not be opened.
