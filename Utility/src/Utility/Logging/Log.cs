@@ -1016,8 +1016,8 @@ namespace Utility.Logging {
 			return string.Format(msg, callerMethod);
 		}
 
-		public static void MethodStartInfo() {
-			MethodStart(Level.Detailed, Reflection.CallerMethodName());
+		public static void MethodStartInfo([CallerMemberName] string methodName = "") {
+			MethodStart(Level.Detailed, methodName);
 		}
 
 		public static void MethodEndInfo([CallerMemberName] string methodName = "") {
