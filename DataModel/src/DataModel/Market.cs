@@ -39,6 +39,7 @@ namespace DataModel
         }
 
         private CultureInfo cultureInfo; // Contains the current PriceCulture based on the Currency
+        private Currency cultureCurrency; // The Currency cultureInfo was made for
         private MyData? backup;
         private MyData current;
         #region IFormatProvider Members
@@ -122,7 +123,6 @@ namespace DataModel
             current.TickValue = XmlHelper.GetFloatValue(element, "TickValue");
             current.MinMove = XmlHelper.GetFloatValue(element, "MinMove");
             current.Currency = XmlHelper.GetEnumValue<Currency>(element, "Currency");
-            cultureInfo = null;
             current.DailyPriceLimit = XmlHelper.GetFloatValue(element, "DailyPriceLimit");
             current.IsPricePerUnit = XmlHelper.GetBoolValue(element, "IsPricePerUnit");
             current.LastTrading = XmlHelper.GetStringValue(element, "LastTrading");
@@ -170,8 +170,7 @@ namespace DataModel
             if (entity != null)
             {
                 current = entity.current;
-                cultureInfo = null;
-            }
+                }
         }
 
         protected override void InitializeData()
@@ -216,7 +215,6 @@ namespace DataModel
 
             base.DoRestoreInstanceData();
             current = backup.Value;
-            cultureInfo = null;
             backup = null;
         }
 
@@ -298,7 +296,7 @@ namespace DataModel
         public Currency Currency
         {
             get { return current.Currency; }
-            set { this.SetWithNotification(ref current.Currency, value, "Currency"); cultureInfo = null; }
+            set { this.SetWithNotification(ref current.Currency, value, "Currency"); }
         }
 
         public float DailyPriceLimit
@@ -331,7 +329,18 @@ namespace DataModel
             set { this.SetWithNotification(ref current.URL, StringHelper.EmptyIfNull(value), "URL"); }
         }
 
-        public CultureInfo CultureInfo { get { return cultureInfo ?? (cultureInfo = PointTickHelper.GetCultureInfo(current.Currency)); } }
+        public CultureInfo CultureInfo
+        {
+            get
+            {
+                if (cultureInfo == null || cultureCurrency != current.Currency)
+                {
+                    cultureCurrency = current.Currency;
+                    cultureInfo = PointTickHelper.GetCultureInfo(cultureCurrency);
+                }
+                return cultureInfo;
+            }
+        }
         public bool IsPointsAndTicks { get { return PointTickHelper.IsPointsAndTicks(current.DisplayFactor); } }
 
         public string LicenseCode
