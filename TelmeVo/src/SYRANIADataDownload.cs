@@ -187,11 +187,6 @@ namespace TelmeVo
 
                     Log.Info("Total of {0} tasks/requests were made, {1} are going to be retried", tasks.Count, failedRequests.Count);
 
-                    if (tasks.Count(x => !x.IsCompleted) != 0)
-                    {
-                        Log.Error("SymbolThreadCount is '" + tasks.Count(x => !x.IsCompleted) + "' in method DownloadDataAsync after Task.WaitAll completed");
-                    }
-
                     var TaskFaultCount = 0;
                     foreach (var task in tasks)
                     {
