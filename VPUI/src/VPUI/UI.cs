@@ -242,8 +242,7 @@ IWin32Window owner, string text, string caption, MessageBoxButtons buttons, Mess
         public static Color GetRandomColor()
         {
             InitColorList();
-            Random r = random;
-            return ColorList[r.Next(0, ColorList.Count)];
+            return ColorList[random.Next(0, ColorList.Count)];
         }
 
         #endregion
