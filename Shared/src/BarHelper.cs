@@ -30,7 +30,7 @@ namespace Shared
 
                 IBar copyBar = primaryBar.New();
 
-                if (intermarketBars.Values[intermarketCount].StartTime == primaryBar.StartTime || intermarketCount == intermarketBars.Count - 1)
+                if (intermarketBars.Values[intermarketCount].StartTime <= primaryBar.StartTime)
                 {
                     copyBar.Copy(intermarketBars.Values[intermarketCount]);
                 }
@@ -73,7 +73,7 @@ namespace Shared
 
                 IBar copyBar = primaryBar.New();
 
-                if (secondaryBars[intermarketCount].StartTime == primaryBar.StartTime || intermarketCount == secondaryBars.Count - 1)
+                if (secondaryBars[intermarketCount].StartTime <= primaryBar.StartTime)
                 {
                     copyBar.Copy(secondaryBars[intermarketCount]);
                 }

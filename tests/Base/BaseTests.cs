@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using DataModel;
 using Shared;
+using Utility.Helpers;
 using Xunit;
 
 namespace Tests.Base
@@ -43,6 +44,10 @@ namespace Tests.Base
 			var matched = BarHelper.GetMatchingBars(primary, other).ToList();
 			Assert.Equal(new[] { 1, 2, 4, 6 }, matched.Select(b => b.StartTime.Day));
 			Assert.Equal(new float[] { 10, 20, 30, 50 }, matched.Select(b => b.Close));
+			var listed = BarHelper.GetMatchingBars(primary.ToList(), other.Cast<IBar>().ToList());
+			Assert.Equal(new float[] { 10, 20, 30, 50 }, listed.Select(b => b.Close));
+			var sorted = BarHelper.GetMatchingBars(primary.ToSortedList(b => b.Key), other.Cast<IBar>().ToSortedList(b => b.Key));
+			Assert.Equal(new float[] { 10, 20, 30, 50 }, sorted.Values.Select(b => b.Close));
 		}
 	}
 
