@@ -497,6 +497,9 @@ namespace DataAccess
         /// <returns>A <see cref="DataSet"/> containing the specified tables.</returns>
         public DataSet FetchEagerTables()
         {
+            if (allTables.IsNone())
+                allTables = GetTableNames();
+
             IEnumerable<string> tablesToLoad = allTables.Except(lazyLoadTables.EmptyIfNull());
 
             return DoFetchTables(tablesToLoad);
@@ -509,6 +512,9 @@ namespace DataAccess
         /// <returns>A <see cref="DataSet"/> containing the specified tables.</returns>
         public DataSet FetchAllTables()
         {
+            if (allTables.IsNone())
+                allTables = GetTableNames();
+
             return DoFetchTables(allTables);
         }
 

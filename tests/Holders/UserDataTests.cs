@@ -54,6 +54,8 @@ namespace Tests.Holders
 				// The next start opens the database made by the first: its schema updates are not run again.
 				using (var next = new UserDataSchemaManager { DataSource = users.DataSource })
 				{
+					// Before its start, a new instance fetches the table list that its cache is built from.
+					Assert.NotNull(next.Cache.Tables["Workspace"]);
 					next.Startup();
 				}
 
