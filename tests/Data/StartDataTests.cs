@@ -86,6 +86,8 @@ namespace Tests.Data
 					Assert.Equal("CME", exchange.Abbreviation);
 					Assert.Equal(new DateTime(2024, 1, 2), exchange.Updated);
 					Assert.Equal(new DateTime(2024, 12, 25), reader.LoadHolidays("ExchangeId = 1").Single().Celebrated);
+					// as the provider's data reads one exchange by its id
+					Assert.Equal("CME", VPProv.DataMgr.Instance.GetExchange(1).Abbreviation);
 
 					// Continuous contracts come before the others.
 					var symbols = reader.LoadSymbolsByMarket(1);

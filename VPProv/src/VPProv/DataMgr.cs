@@ -214,7 +214,7 @@ namespace VPProv
     {
       lock (syncRoot)
       {
-        var query = String.Format(DmlConstantsNonVolatileData.HolidayByExchangeId, exchangeId);
+        var query = String.Format(DmlConstantsNonVolatileData.ExchangeById, exchangeId);
         return Ado.Instance.NonVolatileData.LoadExchanges(query).First();
       }
     }

@@ -1,10 +1,11 @@
 /*
- * Filter that DataMgr passes to the start-data reader: the rows of one exchange.
+ * Filters that DataMgr passes to the start-data reader: one exchange's holidays, and the exchange.
  */
 namespace VPProv
 {
 	internal static class DmlConstantsNonVolatileData
 	{
 		internal const string HolidayByExchangeId = "ExchangeId = {0}";
+		internal const string ExchangeById = "Id = {0}";
 	}
 }
