@@ -52,6 +52,19 @@ namespace Tests.Calc
 		}
 
 		[Fact]
+		public void RelativeVolatilityIndexComputedAgainIsTheSame()
+		{
+			Contract contract = Series(10, 12, 11, 13, 16, 15, 18);
+
+			// as a view's reload computes it again over the same bars
+			FastMath.RelativeVolatilityIndex(0, 2, ECDProp.Temp5, Monday.AddDays(1), Monday.AddDays(9), contract);
+			double first = At(contract, 6, ECDProp.Temp5);
+			FastMath.RelativeVolatilityIndex(0, 2, ECDProp.Temp5, Monday.AddDays(1), Monday.AddDays(9), contract);
+
+			Assert.Equal(first, At(contract, 6, ECDProp.Temp5), 9);
+		}
+
+		[Fact]
 		public void StaffComputesAFieldFormulaAndItsStatistics()
 		{
 			Contract contract = Series(10, 11, 13, 16, 20, 21);

@@ -1594,10 +1594,17 @@ namespace WelleDex
                 Staff.Instance.ComputeStdDev(range);
                 double previos = contract.GetValue(dataAtual, offset - 1, high_low);
 
+                // The other side gets none of this day's deviation.
                 if (contract.GetValue(dataAtual, offset, high_low) > previos)
+                {
                     contract.SetValue(dataAtual, ECDProp.Temp, range.StdDev);
+                    contract.SetValue(dataAtual, ECDProp.Temp6, 0);
+                }
                 else
+                {
                     contract.SetValue(dataAtual, ECDProp.Temp6, range.StdDev);
+                    contract.SetValue(dataAtual, ECDProp.Temp, 0);
+                }
             }
 
             Ema(ECDProp.Temp, offset, periods, ECDProp.Temp2, dataBegin, dataEnd, contract);
