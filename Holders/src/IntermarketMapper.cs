@@ -74,10 +74,10 @@ namespace Holders
             iObj.Id = uk;
             iObj.MarketId = sCO;
             iObj.ParentMarketId = tCO;
-            // Date parsing uses the invariant culture. The flag must read "True" or "False" in any
-            // case. The value is parsed with the current thread culture, since no provider is
-            // passed.
-            iObj.DeliveryDate = Convert.ToDateTime(date, CultureInfo.InvariantCulture);
+            // The date and the value are parsed with the current thread culture they were written
+            // in above, since no provider is passed. The flag must read "True" or "False" in any
+            // case.
+            iObj.DeliveryDate = Convert.ToDateTime(date);
             iObj.IsChecked = Convert.ToBoolean(enabled);
             iObj.Correlation = Convert.ToDouble(value);
         }
