@@ -58,7 +58,8 @@ namespace CyriRaMgr
                     throw new VPException(String.Format(ManagerResources.ViewMgrLoadView2, view.Contract.Market.Name, view.Contract.Name), inner);
                 }
 
-                DateTime calcBegin = DateTime.Parse(AppMgr.VPProperties.DataBeginDate, CultureInfo.InvariantCulture);
+                string beginDate = AppMgr.VPProperties.DataBeginDate;
+                DateTime calcBegin = string.IsNullOrEmpty(beginDate) ? DateTime.MinValue : DateTime.Parse(beginDate, CultureInfo.InvariantCulture);
                 view.DataFrom = calcBegin > dataBegin ? calcBegin : dataBegin;
                 view.DataTo = dataEnd;
                 if (view.Contract.Id == 0L)
@@ -83,6 +84,10 @@ namespace CyriRaMgr
                         continue;
                     }
                     ContractData data = view.Contract.ContractDatas[dt] as ContractData;
+                    if (data == null)
+                    {
+                        continue;
+                    }
                     if (prevData != null)
                     {
                         data.ClosePrice = prevData.SettleNotAdjusted;
