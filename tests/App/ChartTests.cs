@@ -27,8 +27,8 @@ namespace Tests.App
 			return (IndicatorChartTab)form.GetTabView(BehindLicence.LoadView(form, EViewType.Chart));
 		}
 
-		// Properties on the tool bar; on the indicators' page the user ticks the indicator, then OK.
-		static void ShowInProperties(FormMain form, ChartIndicator indicator)
+		// Properties on the tool bar; on the indicators' page the user ticks the indicator (and selects it to make the change given), then OK.
+		static void ShowInProperties(FormMain form, ChartIndicator indicator, Action<IndicatorGroupTabPage> change = null)
 		{
 			using (BehindLicence.Answer("IndicatorSettingsForm", dialog =>
 			{
@@ -36,6 +36,13 @@ namespace Tests.App
 				ListViewItem item = tabs.TabPages.OfType<IndicatorGroupTabPage>().SelectMany(p => p.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()).Single(i => ((ChartIndicator)i.Tag).Indicator == indicator.Indicator);
 				tabs.SelectedTab = (TabPage)item.ListView.Parent;
 				item.Checked = true;
+				if (change != null)
+				{
+					// a click selects the one row
+					item.ListView.SelectedItems.Clear();
+					item.Selected = true;
+					change((IndicatorGroupTabPage)item.ListView.Parent);
+				}
 				Field<Button>(dialog, "okButton").PerformClick();
 			}))
 			{
@@ -72,12 +79,12 @@ namespace Tests.App
 			}, Catalogue());
 		}
 
-		// A catalogue of the indicators the chart reads by type (candles, drawn from the bars and so without a formula, market
+		// A catalogue of the indicators the chart reads by type (candles and the open, drawn from the bars and so without a formula, market
 		// and buyer/seller strength), a moving average a new chart shows (on the trend price axis, whose range lets lines be
 		// drawn) and those its properties dialog reads (of the pieces' other products).
 		internal static Indicator[] Catalogue()
 		{
-			Indicator[] catalogue = BehindLicence.Indicators("", EIndicatorType.CandleUp, EIndicatorType.CandleDown).Concat(BehindLicence.Indicators("Close(0)", EIndicatorType.SlowMA, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable)).ToArray();
+			Indicator[] catalogue = BehindLicence.Indicators("", EIndicatorType.CandleUp, EIndicatorType.CandleDown, EIndicatorType.Open).Concat(BehindLicence.Indicators("Close(0)", EIndicatorType.SlowMA, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable)).ToArray();
 			foreach (Indicator indicator in catalogue)
 			{
 				// drawn as lines, their checksums matching; the candles on a price range of their own
@@ -109,7 +116,34 @@ namespace Tests.App
 				Assert.Equal(drawn + 1, chart.Series.Cast<Steema.TeeChart.Styles.Series>().Count(s => s.Count > 0));
 				// its line: a point a day of the view and one for the next day
 				Assert.Equal(tab.View.ViewableData.Count + 1, ((Steema.TeeChart.Styles.Series)strength.Tag).Count);
+				// the bars' open prices, a point a day
+				ChartIndicator open = tab.View.Chart.ChartIndicators[EIndicatorType.Open];
+				ShowInProperties(form, open);
+				var openLine = (Steema.TeeChart.Styles.Series)open.Tag;
+				Assert.Equal(tab.View.ViewableData.Values.Select(d => d.OpenPrice), Enumerable.Range(0, tab.View.ViewableData.Count).Select(i => openLine.YValues[i]));
 			}, Catalogue());
+		}
+
+		[Fact]
+		public void AColourChosenForAnIndicatorsSecondLineGoesToThatLinePastASpacer()
+		{
+			// the moving average's lines: a spacer, which its rows skip, then its signal line
+			Indicator[] catalogue = Catalogue();
+			Indicator average = catalogue.Single(i => i.IndicatorType == EIndicatorType.MovingAverage);
+			Indicator[] lines = BehindLicence.Indicators("Close(0)", EIndicatorType.Spacer, EIndicatorType.SignalLine);
+			for (int ordinal = 0; ordinal < lines.Length; ordinal++)
+			{
+				lines[ordinal].ParentIndicatorId = average.Id;
+				lines[ordinal].Ordinal = 1000 + ordinal;
+				lines[ordinal].LineType = LineType.Indicator;
+				lines[ordinal].Hash = GaldaZa.Crypt.Hash(lines[ordinal].Id.ToString() + lines[ordinal].Ordinal + lines[ordinal].GroupType);
+			}
+			BehindLicence.Run(form =>
+			{
+				IndicatorChartTab tab = LoadChart(form);
+				ShowInProperties(form, tab.View.Chart.ChartIndicators[EIndicatorType.MovingAverage], page => Field<VPUI.ColorButton>(page, "colorButton_Input2").CenterColor = System.Drawing.Color.Red);
+				Assert.Equal(System.Drawing.Color.Red.ToArgb(), tab.View.Chart.ChartIndicators[EIndicatorType.SignalLine].Color);
+			}, catalogue.Concat(lines).ToArray());
 		}
 
 		[Fact]

@@ -87,6 +87,7 @@ namespace Singletons
                                 switch (eIndicatorType)
                                 {
                                 case VPModel.EIndicatorType.Open:
+                                    this.MarkSeriesValue(chartIndicator, index, contractData.OpenPrice);
                                     break;
                                 case VPModel.EIndicatorType.High:
                                     this.MarkSeriesValue(chartIndicator, index, contractData.HighPrice);

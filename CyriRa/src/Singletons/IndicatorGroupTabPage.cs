@@ -462,11 +462,14 @@ namespace Singletons
             return null;
         }
 
-        // Sub-indicator of the selected indicator, by position
+        // Sub-indicator of the selected indicator, by its position among those shown (spacers skipped)
         private ChartIndicator GetSubIndicator(int index)
         {
             foreach (Indicator sub in GetMasterChartIndicator().Indicator.ChildIndicators.Values)
             {
+                if (sub.IndicatorType == EIndicatorType.Spacer)
+                    continue;
+
                 if (index == 0)
                 {
                     return mView.Chart.ChartIndicators[sub.IndicatorType];
