@@ -72,7 +72,7 @@ namespace CyriRa
          var _percentage = (_status == Lib.Language.Message.DOWNLOADINGSTART) ? "0%" :
             (_status == Lib.Language.Message.EXTRACTED_REPORTS_COMPLETED) ? "51%" :
             (_status == Lib.Language.Message.COMPLETED) ? string.Empty : _status;
-         if (string.IsNullOrEmpty(_percentage))
+         if (!string.IsNullOrEmpty(_percentage) && _percentage == _status)
          {
             _percentage = string.Concat("Error:", _percentage);
          }

@@ -40,7 +40,7 @@ namespace Singletons
                 {
                     if (View.DisplayRange == VPModel.EDisplayRange.Months12 && e.Type == ScrollEventType.SmallDecrement)
                     {
-                        --toPosition;
+                        toPosition = Math.Max(toPosition - 1, 0);
                     }
                     else if (View.DisplayRange == VPModel.EDisplayRange.Months12 && e.Type == ScrollEventType.SmallIncrement)
                     {

@@ -130,16 +130,15 @@ namespace Singletons
           if (xPix >= 0 && xPix < this.View.ViewableData.Count)
           {
             // Example: with xPix 10, if CurrentDate is earlier than the key at position 10 and is
-            // itself in Data, the current bar is Data[CurrentDate]. The previous bar is then
-            // looked up by its Time minus one day instead of at position 9. If CurrentDate is not
-            // in Data, the current bar stays null.
+            // itself in Data, the current bar is Data[CurrentDate]. The previous bar is then the
+            // one before it in Data instead of at position 9. If CurrentDate is not in Data, the
+            // current bar stays null.
             if (this.View.CurrentDate < this.View.ViewableData.Keys[xPix])
             {
               if (this.View.ViewableData.ContainsKey(this.View.CurrentDate))
               {
                 this.contractData = this.View.ViewableData[this.View.CurrentDate];
-                DateTime prevKey = this.contractData.DataDate;
-                prevIndex = this.View.ViewableData.IndexOfKey(prevKey.AddDays(-1d));
+                prevIndex = this.View.ViewableData.IndexOfKey(this.View.CurrentDate) - 1;
               }
             }
             else
@@ -148,7 +147,7 @@ namespace Singletons
             }
           }
 
-          // The previous bar is also cleared. A negative IndexOfKey result, or xPix 0 giving -1,
+          // The previous bar is also cleared. The first bar's position less one, or xPix 0 giving -1,
           // fails the range check below and leaves it null. When xPix equals Data.Count, the
           // current bar is null but the previous bar is the last entry.
           this.previousContract = null;

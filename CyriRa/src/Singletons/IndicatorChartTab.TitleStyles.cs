@@ -76,7 +76,7 @@ namespace Singletons
                                                 DrawAnnotationBox(g, baseAxis);
                                                 if (View.Chart.ShowValues && selectedIndicator != null)
                                                 {
-                                                    if (selectedIndicator.Indicator != null && indicator != null && (selectedIndicator.Indicator.IndicatorUnit == EIndicatorUnit.Trend && indicator.Indicator.IndicatorType == EIndicatorType.CustomTrend) || indicatorsByUnit[selectedIndicator.Indicator.IndicatorUnit].Values[0].Axis == baseAxis)
+                                                    if (selectedIndicator.Indicator != null && indicator != null && ((selectedIndicator.Indicator.IndicatorUnit == EIndicatorUnit.Trend && indicator.Indicator.IndicatorType == EIndicatorType.CustomTrend) || indicatorsByUnit[selectedIndicator.Indicator.IndicatorUnit].Values[0].Axis == baseAxis))
                                                     {
                                                         if (cursorTool.Series.GetVertAxis.Maximum > cursorTool.YValue && cursorTool.Series.GetVertAxis.Minimum < cursorTool.YValue)
                                                         {
@@ -197,8 +197,8 @@ namespace Singletons
             {
                 if (temp.Tag is Steema.TeeChart.Styles.FastLine)
                 {
-                    ApplyFastLineStyle(temp);
                     temp.IsVisible = indicator.IsVisible;
+                    ApplyFastLineStyle(temp);
                 }
                 else
                 {

@@ -435,7 +435,7 @@ namespace Singletons
             // If this is our first time linking, count back from the last bar
             if (DateTime.MinValue == customTrendLine.StartX)
             {
-                customTrendLine.StartX = this._tView.View.ViewableData.Keys[this._tView.View.ViewableData.Keys.Count - barCount - 1];
+                customTrendLine.StartX = this._tView.View.ViewableData.Keys[Math.Max(this._tView.View.ViewableData.Keys.Count - barCount - 1, 0)];
                 lowerIndex = this._tView.View.ViewableData.IndexOfKey(customTrendLine.StartX);
             }
 
