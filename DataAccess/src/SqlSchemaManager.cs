@@ -497,10 +497,7 @@ namespace DataAccess
         /// <returns>A <see cref="DataSet"/> containing the specified tables.</returns>
         public DataSet FetchEagerTables()
         {
-            if (allTables.IsNone())
-                allTables = GetTableNames();
-
-            IEnumerable<string> tablesToLoad = allTables.Except(lazyLoadTables.EmptyIfNull());
+            IEnumerable<string> tablesToLoad = AllTables.Except(lazyLoadTables.EmptyIfNull());
 
             return DoFetchTables(tablesToLoad);
         }
@@ -512,10 +509,7 @@ namespace DataAccess
         /// <returns>A <see cref="DataSet"/> containing the specified tables.</returns>
         public DataSet FetchAllTables()
         {
-            if (allTables.IsNone())
-                allTables = GetTableNames();
-
-            return DoFetchTables(allTables);
+            return DoFetchTables(AllTables);
         }
 
         public string TableNameFromType(Type type)
@@ -568,16 +562,27 @@ namespace DataAccess
 
 
         /// <summary>
+        /// The names of the database's tables, read from it when they are not known yet.
+        /// </summary>
+        private string[] AllTables
+        {
+            get
+            {
+                if (allTables.IsNone())
+                    allTables = GetTableNames();
+
+                return allTables;
+            }
+        }
+
+        /// <summary>
         /// Checks whether each table in tableNames exists.
         /// Throws an exception if any of them does not.
         /// </summary>
         private void CheckTablesExist(IEnumerable<string> tableNames)
         {
-            if (allTables.IsNone())
-                allTables = GetTableNames();
-
             tableNames
-                .Except(allTables)
+                .Except(AllTables)
                 .FirstOrDefault()
                 .IfAssigned(tn =>
                 {
