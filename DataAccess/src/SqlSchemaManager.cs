@@ -427,8 +427,8 @@ namespace DataAccess
             using (var timer = Logging.Log.StartTimer("SQL: {0}", sql))
             using (ConnectionAccess<TConnectionType> connAccess = GetConnectionAccess())
             using (TCommandType cmd = NewCommand(sql, connAccess.Connection))
+            using (var reader = cmd.ExecuteReader())
             {
-                var reader = cmd.ExecuteReader();
                 if (!reader.Read())
                     return null;
 

@@ -74,6 +74,11 @@ namespace Tests.App
 					Assert.Equal(82d, candles.YValues[17]);
 					Assert.Equal(83d, Field<System.Collections.Generic.List<double>>(candles, "highs")[17]);
 					Assert.Equal(80d, Field<System.Collections.Generic.List<double>>(candles, "lows")[17]);
+					// The stochastic's simple average: on its last day, the mean of the 20 days up to it, those before the view as none.
+					System.Collections.SortedList closes = tab.View.Chart.ChartIndicators[EIndicatorType.SP_d].MarketFact.ComputedValues;
+					System.Collections.SortedList average = tab.View.Chart.ChartIndicators[EIndicatorType.SPStochD_SMA].MarketFact.ComputedValues;
+					DateTime last = (DateTime)average.GetKey(average.Count - 1);
+					Assert.Equal(closes.Keys.Cast<DateTime>().Where(day => day <= last).Sum(day => (double)closes[day]) / 20, (double)average[last], 9);
 					Assert.Empty(boxes.Texts);
 				}
 			}, Catalogue());
@@ -81,10 +86,10 @@ namespace Tests.App
 
 		// A catalogue of the indicators the chart reads by type (candles and the open, drawn from the bars and so without a formula, market
 		// and buyer/seller strength), a moving average a new chart shows (on the trend price axis, whose range lets lines be
-		// drawn) and those its properties dialog reads (of the pieces' other products).
+		// drawn), those its properties dialog reads (of the pieces' other products) and a stochastic with its simple average.
 		internal static Indicator[] Catalogue()
 		{
-			Indicator[] catalogue = BehindLicence.Indicators("", EIndicatorType.CandleUp, EIndicatorType.CandleDown, EIndicatorType.Open).Concat(BehindLicence.Indicators("Close(0)", EIndicatorType.SlowMA, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable)).ToArray();
+			Indicator[] catalogue = BehindLicence.Indicators("", EIndicatorType.CandleUp, EIndicatorType.CandleDown, EIndicatorType.Open).Concat(BehindLicence.Indicators("Close(0)", EIndicatorType.SlowMA, EIndicatorType.BarHL, EIndicatorType.MarketStrength, EIndicatorType.BuyerSellerStrength, EIndicatorType.KLineChart, EIndicatorType.Volume, EIndicatorType.BuySellChart, EIndicatorType.WinLossChart, EIndicatorType.MovingAverage, EIndicatorType.BollingerBand, EIndicatorType.KDChart, EIndicatorType.RSIChart, EIndicatorType.BiasChart, EIndicatorType.OBVChart, EIndicatorType.WilliamsChart, EIndicatorType.MACDChart, EIndicatorType.MarketProfile, EIndicatorType.ZoomChart, EIndicatorType.BSSummaryTable, EIndicatorType.ForeigherTable, EIndicatorType.DealerTable, EIndicatorType.DepositoryBSTable, EIndicatorType.FutureProfitsAndLossesTable, EIndicatorType.BSSummaryTableNoDay, EIndicatorType.BSQuotasTable, EIndicatorType.QuotasTable, EIndicatorType.LeverageTable, EIndicatorType.SliceBSTable, EIndicatorType.BidAskTable, EIndicatorType.OpenPxDiffTable, EIndicatorType.TotalBuySellRatio, EIndicatorType.BluePlanet, EIndicatorType.TailTable, EIndicatorType.BwTable, EIndicatorType.RisTable, EIndicatorType.RocTable, EIndicatorType.SP_d, EIndicatorType.SPStochD_SMA)).ToArray();
 			foreach (Indicator indicator in catalogue)
 			{
 				// drawn as lines, their checksums matching; the candles on a price range of their own

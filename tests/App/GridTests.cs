@@ -174,6 +174,29 @@ namespace Tests.App
 		}
 
 		[Fact]
+		public void FromToDatesCommitsTheDatesOnce()
+		{
+			BehindLicence.Run(form =>
+			{
+				form.Show();
+				BehindLicence.NewPortfolio(form);
+				VPModel.View view = BehindLicence.LoadView(form, EViewType.Grid);
+				using (var dates = new FormFromToDates(view.Clone()))
+				{
+					VPUI.FromToDates editors = Field<VPUI.FromToDates>(dates, "fromToDates");
+					DateTime from = dates.View.DataTo.AddDays(-14);
+					var dtFrom = Field<Infragistics.Win.UltraWinEditors.UltraDateTimeEditor>(editors, "dtFrom");
+					dtFrom.Value = from;
+					// Leaving the field commits the date to the view; the editors then hold what the view holds.
+					Invoke(editors, "dtFrom_Validating", dtFrom, new System.ComponentModel.CancelEventArgs());
+					Assert.False(editors.IsDirty);
+					((Button)dates.AcceptButton).PerformClick();
+					Assert.Equal(from, dates.View.DataFrom);
+				}
+			});
+		}
+
+		[Fact]
 		public void ContractPropertiesShowTheTradingDays()
 		{
 			BehindLicence.Run(form =>

@@ -25,6 +25,12 @@ namespace Tests.App
 	[Collection("Work folder")]
 	public class ReportTests
 	{
+		// The report's indicators, each the close.
+		static Indicator[] Columns()
+		{
+			return BehindLicence.Indicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.PStrength, EIndicatorType.PIndex, EIndicatorType.PHigh, EIndicatorType.PLow);
+		}
+
 		[Fact]
 		public void ReportViewOfTheContractListsItsDaysAndRendersAPage()
 		{
@@ -58,8 +64,30 @@ namespace Tests.App
 				}
 				Assert.Null(form.GetTabView(view));
 			},
-			// The report's indicators, each the close.
-			BehindLicence.Indicators("Close(0)", EIndicatorType.TrendS, EIndicatorType.TrendM, EIndicatorType.TrendL, EIndicatorType.PTrendS, EIndicatorType.PTrendM, EIndicatorType.PTrendL, EIndicatorType.DifPTrendS, EIndicatorType.DifPTrendM, EIndicatorType.DifPTrendL, EIndicatorType.PStrength, EIndicatorType.PIndex, EIndicatorType.PHigh, EIndicatorType.PLow));
+			Columns());
+		}
+
+		[Fact]
+		public void AReportsColumnsAreReadBackWithThePortfolio()
+		{
+			BehindLicence.Run(form =>
+			{
+				form.Show();
+				BehindLicence.NewPortfolio(form);
+				View view = BehindLicence.LoadView(form, EViewType.Report);
+				string name = form.ActiveDocument.CurrentWorkspace.Name;
+				// Saved from the portfolio menu, the portfolios read again and the portfolio opened as the tree opens it.
+				((ToolStripMenuItem)BehindLicence.Field<MenuStrip>(form, "mainMenu").Items[1]).DropDownItems[2].PerformClick();
+				BehindLicence.WaitForBackgroundTasks();
+				Guid[] saved = view.Report.ReportIndicators.Values.Select(i => i.Id).ToArray();
+				CyriRaMgr.WorkSpaceMgr.Instance.Cleanup();
+				CyriRaMgr.WorkSpaceMgr.Instance.Startup();
+				form.ActiveDocument.LoadWorkspace(CyriRaMgr.WorkSpaceMgr.Instance.GetWorkspace(name));
+				BehindLicence.WaitForBackgroundTasks();
+				// Its columns are the rows stored for it, not new ones from the defaults.
+				Assert.Equal(saved, form.ActiveDocument.CurrentWorkspace.Views.Values.Single().Report.ReportIndicators.Values.Select(i => i.Id).ToArray());
+			},
+			Columns());
 		}
 	}
 }

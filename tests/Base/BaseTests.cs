@@ -49,6 +49,15 @@ namespace Tests.Base
 			var sorted = BarHelper.GetMatchingBars(primary.ToSortedList(b => b.Key), other.Cast<IBar>().ToSortedList(b => b.Key));
 			Assert.Equal(new float[] { 10, 20, 30, 50 }, sorted.Values.Select(b => b.Close));
 		}
+
+		[Fact]
+		public void APriceShownInCentsSplitsIntoPointsAndTicks()
+		{
+			double points, ticks;
+			// one part a point, as GetPriceString reads the pair back
+			PointTickHelper.PointsTicks(80.25, DisplayFactor.Cents, out points, out ticks);
+			Assert.Equal("80^0", PointTickHelper.GetPriceString(points, ticks, DisplayFactor.Cents));
+		}
 	}
 
 	public class EntityTests

@@ -65,6 +65,22 @@ namespace Tests.Calc
 		}
 
 		[Fact]
+		public void AnOffsetMovesEveryInputOfAnIndicatorAlike()
+		{
+			Contract contract = Series(10, 11, 13, 16, 20, 25, 31, 38);
+
+			// Williams %R a day back (Tuesday 9) is the one of the day before (Monday 8): its window and its close.
+			FastMath.WilliamsPctR(ECDProp.High, ECDProp.Low, ECDProp.Close, 0, 3, 1, ECDProp.Temp5, Monday.AddDays(7), Monday.AddDays(8), contract);
+			FastMath.WilliamsPctR(ECDProp.High, ECDProp.Low, ECDProp.Close, -1, 3, 1, ECDProp.Temp5, Monday.AddDays(8), Monday.AddDays(9), contract);
+			Assert.Equal(100.0 / 11.0, At(contract, 5, ECDProp.Temp5), 9);
+			Assert.Equal(At(contract, 5, ECDProp.Temp5), At(contract, 6, ECDProp.Temp5), 9);
+
+			// On closes that only rise, each day's momentum is its own size: a day back, the index is 100 once its averages have days to read.
+			FastMath.TSI(ECDProp.Close, -1, 2, 2, ECDProp.Temp3, Monday.AddDays(3), Monday.AddDays(10), contract);
+			Assert.All(Enumerable.Range(5, 3), day => Assert.Equal(100.0, At(contract, day, ECDProp.Temp3), 9));
+		}
+
+		[Fact]
 		public void StaffComputesAFieldFormulaAndItsStatistics()
 		{
 			Contract contract = Series(10, 11, 13, 16, 20, 21);

@@ -29,7 +29,7 @@ IndicatorChartTab
                 {
                     if (0 < indicator.MarketFact.ComputedValues.Count)
                     {
-                        if (indicator.MarketFact.ComputedValues.ContainsKey(data.DataDate))
+                        if (null == data || indicator.MarketFact.ComputedValues.ContainsKey(data.DataDate))
                         {
                             var value = double.MinValue;
 

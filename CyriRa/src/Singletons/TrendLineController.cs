@@ -599,7 +599,7 @@ namespace Singletons
             else
                 customTrend.StartX = DateTime.MinValue;
             customTrend.StartXF = (float)xStartPos;
-            customTrend.EndX = xConvertEnd <= this._tView.View.ViewableData.Values.Count - 1 ? this._tView.View.ViewableData.Values[xConvertEnd].DataDate : DateTime.MinValue;
+            customTrend.EndX = 0 <= xConvertEnd && xConvertEnd <= this._tView.View.ViewableData.Values.Count - 1 ? this._tView.View.ViewableData.Values[xConvertEnd].DataDate : DateTime.MinValue;
             customTrend.EndXF = (float)xEndPos;
             customTrend.Color = dLine.Pen.Color.ToArgb();
             customTrend.Name = GenerateToolString();

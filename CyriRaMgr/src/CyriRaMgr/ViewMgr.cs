@@ -134,10 +134,10 @@ namespace CyriRaMgr
                                 SetMovingAverage(view, chartIndicator, EIndicatorType.D_k, 12);
                                 break;
                             case EIndicatorType.SPStochD_SMA:
-                                SetMovingAverage(view, chartIndicator, EIndicatorType.SP_d, 20);
+                                SetMovingAverage(view, chartIndicator, EIndicatorType.SP_d, 20, EMAType.SMA);
                                 break;
                             case EIndicatorType.SPStochSD_SMA:
-                                SetMovingAverage(view, chartIndicator, EIndicatorType.SP_sd, 20);
+                                SetMovingAverage(view, chartIndicator, EIndicatorType.SP_sd, 20, EMAType.SMA);
                                 break;
                         }
                     }
@@ -370,10 +370,10 @@ namespace CyriRaMgr
             }
             return enoughPeriods;
         }
-        private void SetMovingAverage(View view, ChartIndicator chartIndicator, EIndicatorType sourceType, int period)
+        private void SetMovingAverage(View view, ChartIndicator chartIndicator, EIndicatorType sourceType, int period, EMAType maType = EMAType.EMA)
         {
             ChartIndicator MA_Spot = view.Chart.ChartIndicators[sourceType];
-            chartIndicator.MarketFact = AddMA (view, MA_Spot.MarketFact, period, EMAType.EMA);
+            chartIndicator.MarketFact = AddMA (view, MA_Spot.MarketFact, period, maType);
             ShareMarketFact(view, chartIndicator);
         }
         private void ShareMarketFact(View view, ChartIndicator chartIndicator)

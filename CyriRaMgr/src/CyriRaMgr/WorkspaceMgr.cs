@@ -931,9 +931,9 @@ namespace CyriRaMgr
             foreach (ReportIndicator indicator in reportIndicators)
             {
                 // Artificial re-bake the indicator reference in the Grid and Chart Indicators
-                if (indicators.ContainsKey(indicator.Id))
+                if (indicators.ContainsKey(indicator.IndicatorId))
                 {
-                    indicator.Indicator = Ado.Instance.Cache.GetIndicator(indicator.Id);
+                    indicator.Indicator = Ado.Instance.Cache.GetIndicator(indicator.IndicatorId);
                     indicator.Report = report;
                     report.ReportIndicators.Add(indicator.Indicator.IndicatorType, indicator);
                 }

@@ -266,6 +266,10 @@ namespace DataModel
 					points = (Int32)price;
 					ticks = price - points;
 					break;
+				case DisplayFactor.Cents:
+				case DisplayFactor.Factor10:
+					CalcPointsTicks(price, 1, out points, out ticks);
+					break;
 				default:
 					throw new ArgumentException(df.ToString());  
 			}

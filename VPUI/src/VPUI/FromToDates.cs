@@ -92,6 +92,8 @@ namespace VPUI
                         view.DataFrom = this.dtFrom.DateTime;
                         view.DataTo = this.dtTo.DateTime;
                         view.ApplyDisplayRange();
+                        originalDtFrom = view.DataFrom;
+                        originalDtTo = view.DataTo;
                     }
                 }
             }

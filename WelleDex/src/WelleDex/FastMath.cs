@@ -643,7 +643,7 @@ namespace WelleDex
             double sum = 0;
             for (int i = start - periods; i < start; i++)
             {
-                double val = ((ContractData)contract.ContractDatas.GetByIndex(i)).GetProp(propFrom);
+                double val = i < 0 ? 0 : ((ContractData)contract.ContractDatas.GetByIndex(i)).GetProp(propFrom);
                 sum += val;
                 queue.Enqueue(val);
             }
@@ -826,8 +826,8 @@ namespace WelleDex
             Ema(ECDProp.Temp, offset, longPeriod, ECDProp.Temp2, dataBegin, dataEnd, contract);
             Ema(ECDProp.Temp2, offset, shortPeriod, ECDProp.Temp, dataBegin, dataEnd, contract);
 
-            Ema(ECDProp.Temp6, 0, longPeriod, ECDProp.Temp2, dataBegin, dataEnd, contract);
-            Ema(ECDProp.Temp2, 0, shortPeriod, ECDProp.Temp6, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp6, offset, longPeriod, ECDProp.Temp2, dataBegin, dataEnd, contract);
+            Ema(ECDProp.Temp2, offset, shortPeriod, ECDProp.Temp6, dataBegin, dataEnd, contract);
 
             //temp0 -> primeira, temp1 -> segunda
 
@@ -1095,7 +1095,7 @@ namespace WelleDex
                     minimum = Calc.Min(l, minimum);
                 }
 
-                double c = contract.GetValue(date, 0, close);
+                double c = contract.GetValue(date, offset, close);
 
                 double value = 50;
                 if (Calc.Abs(maximum - minimum) > 0.000001)
