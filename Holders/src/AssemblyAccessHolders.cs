@@ -8,7 +8,7 @@ namespace Holders
 {
 	// AssemblyAccess's forwarders: the strong-name check's framework calls, the category
 	// mapper's parameters, texts and exceptions (where the call sites use several method names for
-	// one holder, Invoke/InvokeInstance, Call/Create/InvokeStatic, each name makes the same call), and its
+	// one holder, Invoke/InvokeInstance, Call/InvokeStatic, each name makes the same call), and its
 	// members (after the key and the name: CategoryTypeId, Ordinal and Hash; a loaded
 	// category is valid and not licensed).
 
@@ -263,11 +263,6 @@ namespace Holders
 			return new NotSupportedException();
 		}
 
-		internal static Exception Create()
-		{
-			return new NotSupportedException();
-		}
-
 		internal static Exception InvokeStatic()
 		{
 			return new NotSupportedException();
@@ -284,11 +279,6 @@ namespace Holders
 			return new InvalidOperationException(message);
 		}
 
-		internal static Exception Create(string message)
-		{
-			return new InvalidOperationException(message);
-		}
-
 		internal static Exception InvokeStatic(string message)
 		{
 			return new InvalidOperationException(message);
@@ -301,11 +291,6 @@ namespace Holders
 	/// </summary>
 	internal static class Sentinel29
 	{
-		internal static long Invoke(SystemEntity entity)
-		{
-			return entity.Id;
-		}
-
 		internal static long InvokeInstance(SystemEntity entity)
 		{
 			return entity.Id;
@@ -317,11 +302,6 @@ namespace Holders
 	/// </summary>
 	internal static class InstanceHolder0162
 	{
-		internal static void Invoke(SystemEntity entity, long value)
-		{
-			entity.Id = value;
-		}
-
 		internal static void InvokeInstance(SystemEntity entity, long value)
 		{
 			entity.Id = value;
@@ -333,11 +313,6 @@ namespace Holders
 	/// </summary>
 	internal static class Marker14
 	{
-		internal static void Invoke(Entity entity, string value)
-		{
-			entity.Name = value;
-		}
-
 		internal static void InvokeInstance(Entity entity, string value)
 		{
 			entity.Name = value;
@@ -346,11 +321,6 @@ namespace Holders
 
 	internal static class InstanceHolder080
 	{
-		internal static string Invoke(object value)
-		{
-			return Convert.ToString(value);
-		}
-
 		internal static string InvokeInstance(object value)
 		{
 			return Convert.ToString(value);
@@ -362,11 +332,6 @@ namespace Holders
 	/// </summary>
 	internal static class Sentinel65
 	{
-		internal static string Invoke(Entity entity)
-		{
-			return entity.Name;
-		}
-
 		internal static string InvokeInstance(Entity entity)
 		{
 			return entity.Name;
@@ -375,11 +340,6 @@ namespace Holders
 
 	internal static class Marker09
 	{
-		internal static string Invoke(string text, int start, int length)
-		{
-			return text.Substring(start, length);
-		}
-
 		internal static string InvokeInstance(string text, int start, int length)
 		{
 			return text.Substring(start, length);
