@@ -126,6 +126,23 @@ namespace Tests.App
 			((System.Windows.Forms.ToolStripMenuItem)menu.Items[1]).DropDownItems[0].PerformClick();
 		}
 
+		/// <summary>Save Portfolio from the portfolio menu, its background save run to its end.</summary>
+		internal static void SavePortfolio(FormMain form)
+		{
+			var menu = Field<System.Windows.Forms.MenuStrip>(form, "mainMenu");
+			((System.Windows.Forms.ToolStripMenuItem)menu.Items[1]).DropDownItems[2].PerformClick();
+			WaitForBackgroundTasks();
+		}
+
+		/// <summary>The portfolios read again and the one named opened as the tree opens it, its views loaded.</summary>
+		internal static void ReopenPortfolio(FormMain form, string name)
+		{
+			WorkSpaceMgr.Instance.Cleanup();
+			WorkSpaceMgr.Instance.Startup();
+			form.ActiveDocument.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name));
+			WaitForBackgroundTasks();
+		}
+
 		/// <summary>
 		/// The made-up contract's view of the given type as the market tree makes it (createView), loaded as the
 		/// main window loads views: shown with its default indicators, its data read in the background, rendered.

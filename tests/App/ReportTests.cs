@@ -77,13 +77,9 @@ namespace Tests.App
 				View view = BehindLicence.LoadView(form, EViewType.Report);
 				string name = form.ActiveDocument.CurrentWorkspace.Name;
 				// Saved from the portfolio menu, the portfolios read again and the portfolio opened as the tree opens it.
-				((ToolStripMenuItem)BehindLicence.Field<MenuStrip>(form, "mainMenu").Items[1]).DropDownItems[2].PerformClick();
-				BehindLicence.WaitForBackgroundTasks();
+				BehindLicence.SavePortfolio(form);
 				Guid[] saved = view.Report.ReportIndicators.Values.Select(i => i.Id).ToArray();
-				CyriRaMgr.WorkSpaceMgr.Instance.Cleanup();
-				CyriRaMgr.WorkSpaceMgr.Instance.Startup();
-				form.ActiveDocument.LoadWorkspace(CyriRaMgr.WorkSpaceMgr.Instance.GetWorkspace(name));
-				BehindLicence.WaitForBackgroundTasks();
+				BehindLicence.ReopenPortfolio(form, name);
 				// Its columns are the rows stored for it, not new ones from the defaults.
 				Assert.Equal(saved, form.ActiveDocument.CurrentWorkspace.Views.Values.Single().Report.ReportIndicators.Values.Select(i => i.Id).ToArray());
 			},

@@ -54,15 +54,10 @@ namespace Tests.App
 				AssertLineFromBar5To14(tab.View);
 
 				// Saved from the portfolio menu, the portfolios read again and the portfolio opened as the tree opens it.
-				var portfolio = (ToolStripMenuItem)Field<MenuStrip>(form, "mainMenu").Items[1];
-				portfolio.DropDownItems[2].PerformClick();
-				WaitForBackgroundTasks();
+				SavePortfolio(form);
 				// Saved, the portfolio holds its view as it is: closing the window would not ask to save it again.
 				Assert.False(form.ActiveDocument.HasBlockedViews);
-				WorkSpaceMgr.Instance.Cleanup();
-				WorkSpaceMgr.Instance.Startup();
-				form.ActiveDocument.LoadWorkspace(WorkSpaceMgr.Instance.GetWorkspace(name));
-				WaitForBackgroundTasks();
+				ReopenPortfolio(form, name);
 				AssertLineFromBar5To14(form.ActiveDocument.CurrentWorkspace.Views.Values.Single());
 			}, ChartTests.Catalogue());
 		}
